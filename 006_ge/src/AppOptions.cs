@@ -1,0 +1,16 @@
+using Microsoft.VisualBasic.CompilerServices;
+
+#pragma warning disable 162, 164, 219, 414
+
+/// <summary>
+/// Application-wide default flags.
+/// </summary>
+[StandardModule]
+internal sealed class AppOptions
+{
+    public static bool IsEnabled = true;
+
+    public static bool IsDebug = false;
+
+    public static string DefaultLabel = "";
+}
