@@ -23,7 +23,7 @@ namespace EvreTra {
         }
 
         [STAThread]
-        public static void main(string[] CmdArgs) {
+        public static void Main(string[] CmdArgs) {
             CRegistry registry = new CRegistry();
             // Writing under HKEY_LOCAL_MACHINE makes the entry machine-wide, which normally needs
             // administrator rights.

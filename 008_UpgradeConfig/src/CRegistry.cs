@@ -1,0 +1,47 @@
+using System;
+using Microsoft.Win32;
+
+/// <summary>
+/// Thin access to the system registry, as the programs of the family call it: keys are named by a
+/// root and a path, and values are written and read under them.
+/// </summary>
+public class CRegistry
+{
+	public enum RootKey
+	{
+		HKEY_CLASSES_ROOT,
+		HKEY_CURRENT_USER,
+		HKEY_LOCAL_MACHINE,
+		HKEY_USERS,
+		HKEY_CURRENT_CONFIG
+	}
+
+	private static RegistryKey Base(RootKey root)
+	{
+		switch (root)
+		{
+			case RootKey.HKEY_CLASSES_ROOT: return Registry.ClassesRoot;
+			case RootKey.HKEY_LOCAL_MACHINE: return Registry.LocalMachine;
+			case RootKey.HKEY_USERS: return Registry.Users;
+			case RootKey.HKEY_CURRENT_CONFIG: return Registry.CurrentConfig;
+			default: return Registry.CurrentUser;
+		}
+	}
+
+	public bool CreateKey(RootKey root, string path)
+	{
+		using (RegistryKey key = Base(root).CreateSubKey(path))
+			return key != null;
+	}
+
+	/// <summary>Writes a value; an int becomes a DWORD, a string a string value. The key is created when missing.</summary>
+	public bool SetValue(RootKey root, string path, string name, object value, bool create)
+	{
+		using (RegistryKey key = Base(root).CreateSubKey(path))
+		{
+			if (key == null) return false;
+			key.SetValue(name, value);
+			return true;
+		}
+	}
+}
