@@ -1,14 +1,14 @@
-using SlimDX4;
-using SlimDX4.Direct3D9;
+using SlimDX;
+using SlimDX.Direct3D9;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
-using Device = SlimDX4.Direct3D9.Device;
+using Device = SlimDX.Direct3D9.Device;
 using Rectangle = System.Drawing.Rectangle;
 using Color = System.Drawing.Color;
-using Material = SlimDX4.Direct3D9.Material;
+using Material = SlimDX.Direct3D9.Material;
 
 public sealed class MeshTextureLoader
 {
