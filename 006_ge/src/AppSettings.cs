@@ -1,0 +1,211 @@
+// Front-end state: static holders and records read and written across MainForm, ArtworkResolver and Launcher.
+// Fields only, typed from their callers; other branches may add members in <Type>.<branch>.cs pieces.
+
+internal static partial class AppSettings
+{
+	public static AppSettings.HelpState q = new AppSettings.HelpState();
+	public static double x;
+	public static bool y;
+	public partial class HelpState
+	{
+		public int b;
+		public bool[] m;
+	}
+}
+
+internal static partial class Resources
+{
+	public static partial class AppSettings
+	{
+		public static string AddToFavoritesText => "Add To Favorites";
+		public static string CheckedText => "Checked";
+		public static string ControllerConnectedText => "Controller Connected";
+		public static string ControllerDisconnectedText => "Controller Disconnected";
+		public static string DownloadingText => "Downloading";
+		public static string ExitKeyHint => "Exit Key Hint";
+		public static string FavoriteAddedText => "Favorite Added";
+		public static string FavoriteRemovedText => "Favorite Removed";
+		public static string FavoritesFolder => "Favorites Folder";
+		public static string GamesSuffix => "Games Suffix";
+		public static string LastGameText => "Last Game";
+		public static string LaunchingText => "Launching";
+		public static string ListenText => "Listen";
+		public static string MenuAdult => "Adult";
+		public static string MenuAllEmulators => "All Emulators";
+		public static string MenuAtari => "Atari";
+		public static string MenuChd => "Chd";
+		public static string MenuControl => "Control";
+		public static string MenuCps => "Cps";
+		public static string MenuDaphne => "Daphne";
+		public static string MenuDeleteFavorite => "Delete Favorite";
+		public static string MenuEmulators => "Emulators";
+		public static string MenuExit => "Exit";
+		public static string MenuFavorites => "Favorites";
+		public static string MenuFourPlayer => "Four Player";
+		public static string MenuGenres => "Genres";
+		public static string MenuGolden => "Golden";
+		public static string MenuHibernate => "Hibernate";
+		public static string MenuHighestRated => "Highest Rated";
+		public static string MenuHorizontal => "Horizontal";
+		public static string MenuLastGame => "Last Game";
+		public static string MenuLastPlayed => "Last Played";
+		public static string MenuLightGun => "Light Gun";
+		public static string MenuLive => "Live";
+		public static string MenuLogOff => "Log Off";
+		public static string MenuLogOffUser => "Log Off User";
+		public static string MenuMame => "Mame";
+		public static string MenuMameAll => "Mame All";
+		public static string MenuModel2 => "Model2";
+		public static string MenuModel3 => "Model3";
+		public static string MenuMostPlayed => "Most Played";
+		public static string MenuMultiplayer => "Multiplayer";
+		public static string MenuNeoGeo => "Neo Geo";
+		public static string MenuNotPlayed => "Not Played";
+		public static string MenuOnlineFavorites => "Online Favorites";
+		public static string MenuOnlineMostPlayed => "Online Most Played";
+		public static string MenuOriginal => "Original";
+		public static string MenuPlayed => "Played";
+		public static string MenuRandom => "Random";
+		public static string MenuRestart => "Restart";
+		public static string MenuScreenSaver => "Screen Saver";
+		public static string MenuSearch => "Search";
+		public static string MenuShutdown => "Shutdown";
+		public static string MenuSpinner => "Spinner";
+		public static string MenuStatistics => "Statistics";
+		public static string MenuSuspend => "Suspend";
+		public static string MenuThemes => "Themes";
+		public static string MenuTrackball => "Trackball";
+		public static string MenuTwoPlayer => "Two Player";
+		public static string MenuUpdate => "Update";
+		public static string MenuVector => "Vector";
+		public static string MenuVertical => "Vertical";
+		public static string MenuWeather => "Weather";
+		public static string MenuZinc => "Zinc";
+		public static string NextText => "Next";
+		public static string NoGamesText => "No Games";
+		public static string NoRecentGamesText => "No Recent Games";
+		public static string NoVideosText => "No Videos";
+		public static string NowPlayingText => "Now Playing";
+		public static string PressBackText => "Press Back";
+		public static string RandomGameText => "Random Game";
+		public static string RemoveFromFavoritesText => "Remove From Favorites";
+		public static string SearchTitle => "Search Title";
+		public static string UncheckedText => "Unchecked";
+		public static string YouTubeFeedTitle => "You Tube Feed Title";
+		public static string ah => "ah";
+		public static string aq => "aq";
+		public static string ar => "ar";
+		public static string at => "at";
+		public static string au => "au";
+		public static string av => "av";
+		public static string aw => "aw";
+		public static string ax => "ax";
+		public static string ay => "ay";
+		public static string bi => "bi";
+		public static string bl => "bl";
+		public static string bpg => "bpg";
+		public static string bv => "bv";
+		public static string ca => "ca";
+		public static string cd => "cd";
+		public static string cf => "cf";
+		public static string cj => "cj";
+		public static string cw => "cw";
+		public static string di => "di";
+		public static string dr => "dr";
+		public static string dt => "dt";
+		public static string du => "du";
+		public static string dw => "dw";
+		public static string dy => "dy";
+		public static string e => "e";
+		public static string ea => "ea";
+		public static string eb => "eb";
+		public static string ed => "ed";
+		public static string eg => "eg";
+		public static string ei => "ei";
+		public static string ek => "ek";
+		public static string em => "em";
+		public static string eo => "eo";
+		public static string es => "es";
+		public static string eu => "eu";
+		public static string ew => "ew";
+		public static string ey => "ey";
+		public static string fa => "fa";
+		public static string fc => "fc";
+		public static string fe => "fe";
+		public static string fg => "fg";
+		public static string fi => "fi";
+		public static string fj => "fj";
+		public static string fm => "fm";
+		public static string fn => "fn";
+		public static string fo => "fo";
+		public static string fq => "fq";
+		public static string fs => "fs";
+		public static string fu => "fu";
+		public static string ha => "ha";
+		public static string hb => "hb";
+		public static string hc => "hc";
+		public static string hd => "hd";
+		public static string hf => "hf";
+		public static string hg => "hg";
+		public static string hs => "hs";
+		public static string hw => "hw";
+		public static string ia => "ia";
+		public static string ig => "ig";
+		public static string ih => "ih";
+		public static string ip => "ip";
+		public static string iq => "iq";
+		public static string @is => "is";
+		public static string iu => "iu";
+		public static string jb => "jb";
+		public static string jc => "jc";
+		public static string jd => "jd";
+		public static string je => "je";
+		public static string jr => "jr";
+		public static string kf => "kf";
+		public static string kj => "kj";
+		public static string kk => "kk";
+		public static string kl => "kl";
+		public static string ks => "ks";
+		public static string kx => "kx";
+		public static string kz => "kz";
+		public static string lb => "lb";
+		public static string lc => "lc";
+		public static string ld => "ld";
+		public static string li => "li";
+		public static string lm => "lm";
+		public static string q => "q";
+		public static string r => "r";
+		public static string s => "s";
+		public static string t => "t";
+		public static string v => "v";
+		public static string w => "w";
+		public static string x => "x";
+	}
+}
+
+internal static partial class ce
+{
+	public static partial class ConfigKeys
+	{
+		public static string al => "al";
+		public static string am => "am";
+		public static string ch => "ch";
+		public static string cm => "cm";
+		public static string cn => "cn";
+		public static string dg => "dg";
+		public static string f => "f";
+		public static string he => "he";
+		public static string hf => "hf";
+		public static string hg => "hg";
+		public static string hq => "hq";
+		public static string hr => "hr";
+		public static string ii => "ii";
+		public static string ik => "ik";
+		public static string il => "il";
+		public static string jj => "jj";
+		public static string jk => "jk";
+		public static string kf => "kf";
+		public static string kg => "kg";
+		public static string kh => "kh";
+	}
+}

@@ -1,0 +1,234 @@
+// Front-end state: static holders and records read and written across MainForm, ArtworkResolver and Launcher.
+// Fields only, typed from their callers; other branches may add members in <Type>.<branch>.cs pieces.
+
+internal static partial class AppOptions2
+{
+	public static string[] AlwaysInclude;
+	public static string CatverPath;
+	public static bool ClonesOnly;
+	public static string CustomFoldersPath;
+	public static AppOptions2.CustomList[] CustomLists;
+	public static bool FilterClones;
+	public static bool HideCasino;
+	public static bool HideClones;
+	public static bool HideMahjong;
+	public static bool HideMature;
+	public static bool HideMultiScreen;
+	public static string Mame32FavoritesPath;
+	public static string MameExe;
+	public static string MameFolder;
+	public static string NPlayersPath;
+	public static bool PreferSupportedClones;
+	public static string RomPath;
+	public static AppOptions2.RomSet RomSetList = new AppOptions2.RomSet();
+	public static bool ShowAdult;
+	public static bool ShowOriginal;
+	public static bool SimpleControlsOnly;
+	public static string UpdateFile;
+	public static string UpdateFolder;
+	public static string aa;
+	public static string ab;
+	public static string ac;
+	public static string ad;
+	public static string ae;
+	public static int n;
+	public static string o;
+	public static string p;
+	public static string q;
+	public static string r;
+	public static string s;
+	public static bool z;
+	public partial struct CustomList
+	{
+		public string RomName;
+		public string box;
+	}
+	public partial class RomSet
+	{
+		public bool Enabled;
+		public string IncludedSources;
+		public string Roms;
+		public string Sources;
+		public string k;
+	}
+}
+
+internal static partial class BackgroundSlots
+{
+	public static System.Drawing.Image BackgroundImage;
+	public static System.Drawing.Image BakImage;
+	public static string Current;
+	public static System.IDisposable CurrentVideo;
+	public static string DeferredVideo;
+	public static string Mode;
+	public static System.Drawing.Image OverlayImage;
+	public static BackgroundSlots.BackgroundSlot[] Slots;
+	public static string StartupVideoOverride;
+	public static bool UseAppFolder;
+	public static string VideoExtensions;
+	public static bool e;
+	public static string j;
+	public static bool l;
+	public static bool m;
+	public partial struct BackgroundSlot
+	{
+		public int Height;
+		public bool Loaded;
+		public string Path;
+		public int Width;
+	}
+}
+
+internal static partial class BackupEnums
+{
+	public static string MediaFolder;
+	public static string ThemeMediaPath;
+	public static BackupEnums.Layout bph = new BackupEnums.Layout();
+	public static string bpi;
+	public static string c;
+	public static string g;
+	public static bool h;
+	public enum BakSelected
+	{
+	}
+	public partial class Layout
+	{
+		public System.Drawing.Rectangle aa;
+		public System.Drawing.Rectangle ab;
+		public System.Drawing.Rectangle ac;
+		public System.Drawing.Rectangle ad;
+		public System.Drawing.Rectangle ai;
+		public System.Drawing.Rectangle y;
+		public System.Drawing.Rectangle z;
+	}
+}
+
+internal static partial class MediaOptions
+{
+	public static string[] WindowList;
+	public static string[] a;
+	public static bool b;
+	public static System.Collections.ArrayList c;
+	public static System.Collections.ArrayList d;
+	public static System.Collections.ArrayList e;
+	public static System.Collections.ArrayList f;
+	public static bool h;
+	public static string n;
+	public static string r;
+	public static bool s;
+}
+
+internal static partial class MediaPaths
+{
+	public static string BezelImage;
+	public static string BezelMask;
+	public static string CustomBezelFolder;
+	public static System.Threading.Thread LoaderThread;
+	public static bool UseBezelBuilder;
+	public static string VideoFolder;
+	public static int ab;
+	public static int al;
+	public static bool ap;
+	public static MediaPaths.AqEntry[] aq;
+	public static int ar;
+	public static System.Collections.ArrayList @as;
+	public static System.Collections.ArrayList at;
+	public static int b;
+	public static bool bc;
+	public static bool bd;
+	public static bool bia;
+	public static bool bk;
+	public static bool bo;
+	public static bool bq;
+	public static bool br;
+	public static string bx;
+	public static string by;
+	public static string bz;
+	public static System.Threading.Thread c;
+	public static string cc;
+	public static string cd;
+	public static bool ce;
+	public static int cf;
+	public static double cg;
+	public static string ch;
+	public static string ck;
+	public static int cm;
+	public static int co;
+	public static int cp;
+	public static int cq;
+	public static int cr;
+	public static bool ct;
+	public static string cu;
+	public static string cv;
+	public static string cw;
+	public static string cz;
+	public static string da;
+	public static string f;
+	public static int g;
+	public static string h;
+	public partial struct AqEntry
+	{
+		public int b;
+		public string bic;
+		public string c;
+		public string d;
+		public string e;
+		public string f;
+		public string g;
+		public string h;
+		public string i;
+		public string j;
+		public string k;
+		public string l;
+		public string m;
+		public string n;
+		public string o;
+		public string p;
+		public string q;
+		public string r;
+		public string s;
+		public string t;
+		public string u;
+		public string v;
+		public string w;
+		public string x;
+		public string y;
+		public int z;
+	}
+}
+
+internal static partial class Playlist
+{
+	public static int CurrentIndex;
+	public static Playlist.TagInfo[] DisplayTags;
+	public static string[] Files;
+	public static string Source;
+	public static Playlist.TagInfo[] Tags;
+	public static Playlist.PlaylistEntry[] b;
+	public static Playlist.PlaylistEntry[] d;
+	public static string e;
+	public static Playlist.PlaylistEntry[] f;
+	public static Playlist.PlaylistEntry[] h;
+	public static string i;
+	public static string[] k;
+	public static string[] m;
+	public static int n;
+	public static bool o;
+	public static string p;
+	public static int q;
+	public partial struct PlaylistEntry
+	{
+		public string b;
+		public string bpd;
+		public string c;
+		public string f;
+	}
+	public partial struct TagInfo
+	{
+		public string Album;
+		public string Artist;
+		public string Comment;
+		public string Genre;
+		public string Title;
+	}
+}
