@@ -1,0 +1,14 @@
+/// <summary>
+/// The desktop screen saver, switched off while the front end runs and back on when it ends.
+/// There is no desktop screen saver here: the switch is kept for the session.
+/// </summary>
+public static class ScreenSaverUtil
+{
+    private static bool active = true;
+
+    public static bool a() => active;
+
+    public static void a(bool value) => active = value;
+
+    public static void SetActive(bool value) => a(value);
+}
