@@ -364,7 +364,7 @@ namespace GameExtender {
                     Pic.Image.Dispose();
                     Pic.Image = null;
                 }
-                Pic.Image = new Bitmap(Pic.Width, Pic.Width);
+                Pic.Image = new Bitmap(Pic.Width, Pic.Height);
                 g2 = System.Drawing.Graphics.FromImage(Pic.Image);
                 g2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 g2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -387,6 +387,7 @@ namespace GameExtender {
                     Pic.Refresh();
                     // Keeps the splash text visible for 4.5 s before the first connection attempt.
                     // This blocks the UI thread, so it is skipped in marquee mode.
+                    System.Windows.Forms.Application.DoEvents();
                     System.Threading.Thread.Sleep(4500);
                 }
                 if (Created == false) {
@@ -418,7 +419,7 @@ namespace GameExtender {
                     Pic.Image.Dispose();
                     Pic.Image = null;
                 }
-                Pic.Image = new Bitmap(Pic.Width, Pic.Width);
+                Pic.Image = new Bitmap(Pic.Width, Pic.Height);
                 gBuffer2 = System.Drawing.Graphics.FromImage(Pic.Image);
                 gBuffer2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 gBuffer2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -446,7 +447,7 @@ namespace GameExtender {
                     Pic.Image.Dispose();
                     Pic.Image = null;
                 }
-                Pic.Image = new Bitmap(Pic.Width, Pic.Width);
+                Pic.Image = new Bitmap(Pic.Width, Pic.Height);
                 gBuffer2 = System.Drawing.Graphics.FromImage(Pic.Image);
                 gBuffer2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 gBuffer2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -468,13 +469,19 @@ namespace GameExtender {
             Buffer2 = new byte[7911026];
             total = 0;
             try {
+                s.ReceiveTimeout = 3000;
                 rec = s.Receive(Buffer2, Buffer2.Length, System.Net.Sockets.SocketFlags.None);
+                // Reads on until the server closes the connection, so a picture larger than one read arrives whole.
+                for (int more = (int)rec; more > 0; rec += more) {
+                    more = s.Receive(Buffer2, (int)rec, Buffer2.Length - (int)rec, System.Net.Sockets.SocketFlags.None);
+                }
             } catch (Exception ex) {
+                s.Close();
                 if (Pic.Image != null) {
                     Pic.Image.Dispose();
                     Pic.Image = null;
                 }
-                Pic.Image = new Bitmap(Pic.Width, Pic.Width);
+                Pic.Image = new Bitmap(Pic.Width, Pic.Height);
                 gBuffer2 = System.Drawing.Graphics.FromImage(Pic.Image);
                 gBuffer2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 gBuffer2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -492,8 +499,8 @@ namespace GameExtender {
                 return;
             }
             total += (int)rec;
-            // A first read under 200 bytes is taken as a command reply rather than an image. Two
-            // further reads follow and only the last one is searched.
+            // A reply under 200 bytes is taken as a command rather than an image. Two further reads
+            // follow (they find the connection closed) and the whole buffer is searched.
             if (rec < 200) {
                 if (Created == false) {
                     return;
@@ -501,6 +508,7 @@ namespace GameExtender {
                 rec = s.Receive(Buffer2, Buffer2.Length, System.Net.Sockets.SocketFlags.None);
                 try {
                     rec = s.Receive(Buffer2, Buffer2.Length, System.Net.Sockets.SocketFlags.None);
+                    s.Close();
                     // Every Receive writes from offset 0, and the whole buffer is decoded, so
                     // bytes left over from earlier reads in this call are searched too. show101 is
                     // tested first and wins if both appear.
@@ -525,9 +533,8 @@ namespace GameExtender {
                 System.Windows.Forms.Application.DoEvents();
                 return;
             }
-            // Image bytes come only from the single Receive at 435; nothing further is read before
-            // decoding.
             total += (int)rec;
+            s.Close();
             // Pic.Image is never null here, because the first call always creates one at 340
             // before reaching this point.
             Pic.Image.Dispose();
