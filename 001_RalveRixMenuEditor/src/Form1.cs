@@ -151,7 +151,7 @@ namespace RalveRixMenuEditor
                         // Strips the extension and then the folder, so "...\logos\Pac.png" becomes
                         // "Pac". A name present with several extensions is listed once per file.
                         item = Strings.Mid(item, 1, Strings.InStrRev(item, ".") - 1);
-                        item = Strings.Mid(item, Strings.InStrRev(item, @"\") + 1);
+                        item = Path.GetFileName(item);
                         TxtLogo.Items.Add(item);
                     }
                 }

@@ -10,8 +10,8 @@ using static UpgradeConfig.inireader;
 namespace UpgradeConfig
 {
 	/// <summary>
-	/// Holds a settings file as lines in memory. Lookups and edits work on these lines; only Flush
-	/// writes them back, while ReadStringLong and DeleteSection go to the file on disk directly.
+	/// Holds a settings file as lines in memory. Lookups and edits, DeleteSection included, work on
+	/// these lines; only Flush writes them back.
 	/// </summary>
 	public class inireader
 	{
@@ -196,11 +196,12 @@ namespace UpgradeConfig
                     section = section.Trim();
                     int KeyLine = Item;
                     // i + 1 always exists because the end marker follows every real section. The
-                    // scan runs from the line after this header up to the line after the next
-                    // header, inclusive.
+                    // scan runs from the line after this header and stops at the next header.
                     int EndOfSection = Conversions.ToInteger(SectionsSeek[i + 1]);
                     for (int z = KeyLine; z <= EndOfSection; z++)
                     {
+                        if (INI2[z].StartsWith("[") && INI2[z].EndsWith("]"))
+                            break;
                         // INI2 has no spaces, but the key is only lowercased. The key must start
                         // the line (InStr is 1-based), so "name=" does not match "username=".
                         if (CalviroVB.InStr(INI2[z], key.ToLower() + "=") == 1)
@@ -257,6 +258,8 @@ namespace UpgradeConfig
             int EndOfSection = Conversions.ToInteger(SectionsSeek[i + 1]);
             for (j = z; j <= EndOfSection; j++)
             {
+                if (INI2[j].StartsWith("[") && INI2[j].EndsWith("]"))
+                    break;
                 if (CalviroVB.InStr(INI2[j], key.ToLower() + "=") == 1)
                 {
                     // Rewrites the whole line, so the original spacing and case of the key are
@@ -320,18 +323,11 @@ namespace UpgradeConfig
         }
 		
 		/// <summary>
-		/// Reads from the file on disk through the Win32 profile API, so unsaved in-memory edits
-		/// are not seen. Values are limited to MAX_ENTRY_LONG characters.
+		/// Reads from the in-memory lines, as ReadString does.
 		/// </summary>
 		public string ReadStringLong(string section, string key, string defVal)
 		{
-			StringBuilder temp = new StringBuilder(MAX_ENTRY_LONG);
-			
-			var argFilename = Filename;
-			GetPrivateProfileString(ref section, ref key, ref defVal, temp, MAX_ENTRY_LONG, ref argFilename);
-			Filename = argFilename;
-			
-			return temp.ToString();
+			return ReadString(section, key, defVal);
 		}
 		
 		/// <summary>
@@ -360,7 +356,7 @@ namespace UpgradeConfig
             var fs = File.OpenText(Filename);
             string text1 = fs.ReadToEnd();
             fs.Close();
-            string[] arrstr1 = CalviroVB.Split(text1, CalviroVB.vbNewLine);
+            string[] arrstr1 = text1.Split(new[] { CalviroVB.vbNewLine, "\n" }, StringSplitOptions.None);
             z = CalviroVB.Ubound(arrstr1);
             for (EndOfIni = 0; EndOfIni <= z; EndOfIni++)
             {
@@ -520,7 +516,7 @@ namespace UpgradeConfig
 
 		/// <summary>
 		/// Returns true only when nothing needed saving; after writing it returns false. The file
-		/// is rewritten as UTF-16, one line per INI entry.
+		/// is rewritten as UTF-16, the INI entries joined by CRLF, so Reload gives the same lines.
 		/// </summary>
 		public bool Flush()
 		{
@@ -534,11 +530,7 @@ namespace UpgradeConfig
 				// Cleared before writing, so if the write throws, the changes count as saved.
 				Modified = false;
 				TextWriter tw = new StreamWriter(File.Create(Filename), Encoding.Unicode);
-				var loopTo = CalviroVB.Ubound(INI);
-				for (int i = 0; i <= loopTo; i++)
-				{
-					tw.WriteLine(INI[i]);
-				}
+				tw.Write(string.Join(CalviroVB.vbNewLine, INI));
 				tw.Flush();
 				tw.Close();
 			}
@@ -558,7 +550,7 @@ namespace UpgradeConfig
 			if (File.Exists(Filename))
 			{
 				StreamReader fs = File.OpenText(Filename);
-				INI = CalviroVB.Split(fs.ReadToEnd(), CalviroVB.vbNewLine);
+				INI = fs.ReadToEnd().Split(new[] { CalviroVB.vbNewLine, "\n" }, StringSplitOptions.None);
 				INI2 = new string[CalviroVB.Ubound(INI) + 1];
 				int i;
 				var loopTo = CalviroVB.Ubound(INI);
@@ -626,9 +618,8 @@ namespace UpgradeConfig
 		}
 
 		/// <summary>
-		/// Calls WritePrivateProfileSection with a null string on the file on disk; the in-memory
-		/// lines still contain the section. A later Flush with Modified set writes those lines
-		/// back, and a Reload is needed to see the disk state.
+		/// Removes the header and every line up to the next header from the in-memory lines; Flush
+		/// saves the result. Returns false when the section is not there.
 		/// </summary>
 		public bool DeleteSection(string section)
 		{
@@ -641,11 +632,29 @@ namespace UpgradeConfig
 			{
 				try
 				{
-					string tmp = null;
-                    var argFilename = Filename;
-                    int ret = WritePrivateProfileSection(ref section, ref tmp, ref argFilename);
-                    Filename = argFilename;
-					DeleteSection = ret != 0;
+					int i;
+					for (i = 0; i < Sections.Count - 1; i++)
+						if (Operators.CompareString("[" + section.ToLower().Trim() + "]", Sections[i].ToString(), false) == 0)
+							break;
+					if (i >= Sections.Count - 1)
+						return false;
+					int start = Conversions.ToInteger(SectionsSeek[i]) - 1;
+					int end = start + 1;
+					while (end <= CalviroVB.Ubound(INI) && !(INI2[end].StartsWith("[") && INI2[end].EndsWith("]")))
+						end++;
+					var lines = new ArrayList(INI);
+					lines.RemoveRange(start, end - start);
+					INI = (string[])lines.ToArray(typeof(string));
+					lines = new ArrayList(INI2);
+					lines.RemoveRange(start, end - start);
+					INI2 = (string[])lines.ToArray(typeof(string));
+					// Later headers, and the end marker, move up by the removed lines.
+					Sections.RemoveAt(i);
+					SectionsSeek.RemoveAt(i);
+					for (int j = i; j < SectionsSeek.Count; j++)
+						SectionsSeek[j] = Conversions.ToInteger(SectionsSeek[j]) - (end - start);
+					Modified = true;
+					DeleteSection = true;
 				}
 				catch (Exception e)
 				{
