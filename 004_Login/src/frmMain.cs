@@ -800,7 +800,7 @@ namespace Login
                             }
                             else
                             {
-                                Settings.Admin.Password = Convert.StrToMD5(m_password);
+                                Settings.Admin.Password = Global.IconHash["Admin"].Password = Convert.StrToMD5(m_password);
                                 ShowDisplay(DisplayType.AdminMenu, 0);
                             }
                             break;
