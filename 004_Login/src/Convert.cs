@@ -27,7 +27,7 @@ namespace Login
             return new string('*', str.Length);
         }
 
-        // The character that the key types, or '\0' where it types none.
+        // The character that the key types, or '\0' where it types none. Number pad digits arrive only while Num Lock is on.
         public static char KeyCodeToChar(Keys key, bool shift, bool caps, bool numLock)
         {
             if (key >= Keys.A && key <= Keys.Z)
@@ -35,7 +35,7 @@ namespace Login
             if (key >= Keys.D0 && key <= Keys.D9)
                 return shift ? ")!@#$%^&*("[key - Keys.D0] : (char)key;
             if (key >= Keys.NumPad0 && key <= Keys.NumPad9)
-                return numLock ? (char)('0' + (key - Keys.NumPad0)) : '\0';
+                return (char)('0' + (key - Keys.NumPad0));
             int index = Array.IndexOf(OemKeys, key);
             return index < 0 ? '\0' : (shift ? OemShiftChars : OemChars)[index];
         }

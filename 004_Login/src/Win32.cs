@@ -6,17 +6,10 @@ namespace Login
     // What the form asks of Windows, answered without user32 (which Mono lacks).
     public static class Win32
     {
-        // Bit 0 is the toggle state of Caps Lock (0x14) or Num Lock (0x90); 0 where it can't be told.
+        // Bit 0 is the toggle state of Caps Lock (0x14) or Num Lock (0x90), as Windows Forms knows it (off under Mono).
         public static short GetKeyState(int virtualKey)
         {
-            try
-            {
-                return (short)(Control.IsKeyLocked((Keys)virtualKey) ? 1 : 0);
-            }
-            catch
-            {
-                return 0;
-            }
+            return (short)(Control.IsKeyLocked((Keys)virtualKey) ? 1 : 0);
         }
 
         // No window of another program is known here: nothing is found.
