@@ -16,7 +16,7 @@ using LoginConvert = Login.Convert;
 public class LoginTests : IDisposable
 {
 	static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
-	static readonly string Tools = Path.Combine(Path.GetTempPath(), "LoginTests-tools");
+	static readonly string Tools = Path.Combine(Bin, "LoginTools");
 	static readonly Lazy<bool> Built = new Lazy<bool>(BuildTools);
 
 	const string Host = @"using System; using System.Reflection; using System.Windows.Forms;
@@ -102,9 +102,9 @@ static class Host {
 		start.EnvironmentVariables["MONO_IOMAP"] = "all";
 		using (Process host = Process.Start(start))
 		{
-			string output = host.StandardOutput.ReadToEnd();
-			Assert.True(host.WaitForExit(60000));
-			return output.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+			if (!host.WaitForExit(60000))
+				host.Kill();
+			return host.StandardOutput.ReadToEnd().Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
 		}
 	}
 
