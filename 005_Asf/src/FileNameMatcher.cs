@@ -472,7 +472,7 @@ internal sealed class FileNameMatcher
 		return result;
 	}
 
-	private string StripVersion(string text)
+	internal string StripVersion(string text)
 	{
 		return (text != null) ? ((StringEquality.CompareStrings(text, "", false) != 0) ? System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(text, "v[0-9]+.[0-9]+[a-z]?", "").Replace("  ", " "), "[ ]$+", ""), "(\\W(Rev|rev)(|\\W))(\\d+\\.?\\d*[a-z]*)", "").Replace("  ", " ") : "") : "";
 	}

@@ -13,4 +13,6 @@ internal sealed class AppOptions
     public static bool IsDebug = false;
 
     public static string DefaultLabel = "";
+
+    public static bool bhi, bhj, OverlayShown, OverlayRequested;
 }

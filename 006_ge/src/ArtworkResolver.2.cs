@@ -137,7 +137,7 @@ internal sealed partial class ArtworkResolver
 								isVideo = AppState.bk;
 								isModel = AppState.bp;
 								path = AppState.ch;
-								mediaFolder = AppState.bl;
+								mediaFolder = AppState2.bl;
 							}
 							// The following tests decide whether this entry should take its
 							// artwork from the main list entry GameList.i[1] instead of its own
@@ -535,7 +535,7 @@ internal sealed partial class ArtworkResolver
 							}
 							if (AppState2.sx == 1 || AppState2.sx == 3 || AppState2.sx == 5)
 							{
-								if (TextCompare.a(entry.e, "", false) != 0 && entry.u == 0 && TextCompare.a(AppState.cw, "", false) != 0)
+								if (TextCompare.a(entry.e, "", false) != 0 && entry.u == 0 && TextCompare.a(AppState2.cw, "", false) != 0)
 								{
 									bool found = false;
 									// Attempt 0 uses the whole entry.e. Attempt 1 uses only the
@@ -546,7 +546,7 @@ internal sealed partial class ArtworkResolver
 									for (int attempt = StringHelper.af(entry.e, "/") > 0 ? 0 : 1; attempt < 2 && !found; attempt++)
 									{
 										string name = attempt == 0 ? StringHelper.ay(RemoveUnsafeChars(StringHelper.ay(entry.e))) : StringHelper.ay(RemoveUnsafeChars(StringHelper.ay(StringHelper.av(entry.e, "/")[0])));
-										string art = AppState.cw + "\\" + name;
+										string art = AppState2.cw + "\\" + name;
 										found = true;
 										// Models are tried both as name.x and as name\name.x. They
 										// are skipped under forcePng or noModels.
@@ -1010,7 +1010,7 @@ internal sealed partial class ArtworkResolver
 								switch (StringHelper.aj(entry.p))
 								{
 								case "cabinet":
-									imageFolder = AppState.cz;
+									imageFolder = AppState2.cz;
 									break;
 								case "title":
 									imageFolder = AppState2.pn;
@@ -1400,7 +1400,7 @@ internal sealed partial class ArtworkResolver
 								// Snap videos are tried only while imageFolder is still the
 								// default cv folder and no image-only, wheel, title or forcePng
 								// option applies.
-								if (!imagesOnly && TextCompare.a(AppState.by, "", false) != 0 && TextCompare.a(imageFolder, AppState.cv, false) == 0 && !useEntryPath && !useWheel && !useTitle && !forcePng)
+								if (!imagesOnly && TextCompare.a(AppState2.by, "", false) != 0 && TextCompare.a(imageFolder, AppState.cv, false) == 0 && !useEntryPath && !useWheel && !useTitle && !forcePng)
 								{
 									// The same skip rules appear three times. The listed modes and
 									// 3200 to 3500 never use snaps. Blank main-entry names and the
@@ -1492,22 +1492,22 @@ internal sealed partial class ArtworkResolver
 										Launcher.LogText = entry.d + "||" + AppState2.pn + "||" + AppState2.po + "||mame||" + entry.o + "||" + entry.g;
 										if (!AppState.bo)
 										{
-											if (am(AppState.by + "\\" + entry.d + mp4Ext) && !useWheel && !useTitle)
+											if (am(AppState2.by + "\\" + entry.d + mp4Ext) && !useWheel && !useTitle)
 											{
-												path = AppState.by + "\\" + entry.d + mp4Ext;
+												path = AppState2.by + "\\" + entry.d + mp4Ext;
 												isVideo = canPlay;
 												isSnapVideo = true;
 											}
-											else if (am(AppState.by + "\\" + entry.o + mp4Ext) && !forcePng)
+											else if (am(AppState2.by + "\\" + entry.o + mp4Ext) && !forcePng)
 											{
-												path = AppState.by + "\\" + entry.o + mp4Ext;
+												path = AppState2.by + "\\" + entry.o + mp4Ext;
 												isVideo = canPlay;
 												isSnapVideo = true;
 											}
 										}
 									}
 								}
-								if ((mode == 9 || mode == 1002 || TextCompare.a(entry.s, "[DAPHNE]", false) == 0) && ((!imagesOnly && TextCompare.a(AppState.bz, "", false) != 0 && TextCompare.a(imageFolder, Launcher.Status, false) == 0 && !useEntryPath) & !useWheel & !forcePng & !useTitle && !forcePng))
+								if ((mode == 9 || mode == 1002 || TextCompare.a(entry.s, "[DAPHNE]", false) == 0) && ((!imagesOnly && TextCompare.a(AppState2.bz, "", false) != 0 && TextCompare.a(imageFolder, Launcher.Status, false) == 0 && !useEntryPath) & !useWheel & !forcePng & !useTitle && !forcePng))
 								{
 									bool skipSnap = false;
 									switch (mode)
@@ -1591,9 +1591,9 @@ internal sealed partial class ArtworkResolver
 									if (!skipSnap)
 									{
 										Launcher.LogText = entry.d + "||" + Launcher.SortOrder + "||" + Launcher.Filter + "||daphne||" + "||";
-										if (!AppState.bo && am(AppState.bz + "\\" + entry.d + mp4Ext) && !forcePng)
+										if (!AppState.bo && am(AppState2.bz + "\\" + entry.d + mp4Ext) && !forcePng)
 										{
-											path = AppState.bz + "\\" + entry.d + mp4Ext;
+											path = AppState2.bz + "\\" + entry.d + mp4Ext;
 											isVideo = canPlay;
 											isSnapVideo = true;
 										}
@@ -2989,7 +2989,7 @@ internal sealed partial class ArtworkResolver
 			{
 				if (!clearResult)
 				{
-					AppState.bl = mediaFolder;
+					AppState2.bl = mediaFolder;
 				}
 				AppState2.ke = isAnimated;
 				AppState.bk = isVideo;

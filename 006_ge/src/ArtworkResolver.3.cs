@@ -1313,7 +1313,7 @@ internal sealed partial class ArtworkResolver
 			{
 				// Several file patterns are separated by ';', for example "*.jpg;*.png". A file
 				// matching two patterns is added twice.
-				string[] patterns = filePattern.Split(';', StringSplitOptions.None);
+				string[] patterns = filePattern.Split(new[] { ';' }, StringSplitOptions.None);
 				for (int patternIndex = 0; patternIndex < patterns.Length; patternIndex++)
 				{
 					string pattern = patterns[patternIndex];
@@ -1395,7 +1395,7 @@ internal sealed partial class ArtworkResolver
 			AppState2.CurrentScanFolder = Strings.Split(Strings.Replace(folder.FullName, @"\", "/"), "/")[Information.UBound(Strings.Split(Strings.Replace(folder.FullName, @"\", "/"), "/"))];
 			// Unlike CollectMatchingEntries, this method has no null checks and no try blocks. A
 			// null pattern or an unreadable folder throws to the caller.
-			string[] patterns = filePattern.Split(';', StringSplitOptions.None);
+			string[] patterns = filePattern.Split(new[] { ';' }, StringSplitOptions.None);
 			for (int patternIndex = 0; patternIndex < patterns.Length; patternIndex++)
 			{
 				entries.AddRange(folder.GetFiles(patterns[patternIndex]));

@@ -562,7 +562,7 @@ internal sealed partial class ArtworkResolver
                 AppState2.m.dp();
                 if (hasFilePatterns)
                 {
-                    string[] patterns = filePatterns.Split(';', StringSplitOptions.None);
+                    string[] patterns = filePatterns.Split(new[] { ';' }, StringSplitOptions.None);
                     for (int i = 0; i < patterns.Length; i++)
                     {
                         string pattern = patterns[i];

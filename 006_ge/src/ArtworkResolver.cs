@@ -87,6 +87,41 @@ internal sealed partial class ArtworkResolver
     private static string[] SkippedPaths = new string[0];
     private static string ExportHeader = "";
     private static string ExportFooter = "";
+
+    // The five listing caches of the lookups in ge/ArtworkResolver.cs: folder keys (ArrayList),
+    // listings, sorted keys with their list positions, and the CacheEntry copies.
+    private static ArrayList blz = new ArrayList(), blx = new ArrayList(), bnp = new ArrayList();
+    private static string be = "";
+    private static int bf = -2;
+    private static string[] bnq = new string[0], bnr = new string[0];
+    private static int[] bd = new int[0];
+    private static CacheEntry[] bly = new CacheEntry[0];
+    private static string ca;
+    private static bool cb;
+    private static string bme = "";
+    private static int bmg = -2;
+    private static ArrayList bmb = new ArrayList(), bmj = new ArrayList(), bmc = new ArrayList();
+    private static string[] bmf = new string[0], bmh = new string[0];
+    private static int[] bmi = new int[0];
+    private static CacheEntry[] bmd = new CacheEntry[0];
+    private static ArrayList bmt = new ArrayList(), bmz = new ArrayList(), bmu = new ArrayList();
+    private static string[] bmw = new string[0], bmx = new string[0];
+    private static int[] bmy = new int[0];
+    private static CacheEntry[] bmv = new CacheEntry[0];
+    private static ArrayList bml = new ArrayList(), bmr = new ArrayList(), bmm = new ArrayList();
+    private static string[] bmo = new string[0], bmp = new string[0];
+    private static int[] bmq = new int[0];
+    private static CacheEntry[] bmn = new CacheEntry[0];
+    private static ArrayList bni = new ArrayList(), bno = new ArrayList(), bnj = new ArrayList();
+    private static string[] bnl = new string[0], bnm = new string[0];
+    private static int[] bnn = new int[0];
+    private static CacheEntry[] bnk = new CacheEntry[0];
+
+    /// <summary>Whether the file exists, through the memoised listing cache.</summary>
+    private static bool am(string path) => CachedFileExists(path);
+
+    /// <summary>The artwork file for title in folder, tried under its article variants.</summary>
+    private static string ak(string folder, string title, string extension) => ResolveArticleFileUncached(folder, title, extension);
     
     /// <summary>
     /// These MPR.dll imports enumerate network resources when scanning shares; each handle opened

@@ -10,6 +10,17 @@ using Microsoft.VisualBasic.CompilerServices;
 [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated]
 public partial class CreateVideosForm : global::System.Windows.Forms.Form
 {
+	private System.ComponentModel.IContainer components;
+	private Label _CleanupHelper, _DriverNoticeLabel, _StatusLabel, _SecondsLabel;
+	private ComboBox _SystemComboBox, _SecondsComboBox;
+	private Button _AllGamesButton, _CancelButton, _IndividualGameButton, _OpenFolderButton;
+	private CheckBox _LowResCheckBox;
+
+	/// <summary>What the user chose; read by the caller once the dialog acts.</summary>
+	public bool StartRequested, IndividualGame, OpenFolder;
+
+	private bool SettingsChanged;
+
 	/// <summary>
 	/// The Load handler is wired before InitializeComponent runs. The three flags start false and
 	/// are read by the caller after the dialog acts.

@@ -58,6 +58,11 @@ internal sealed partial class FontLoader
 
     public static int LineCount;
 
+    /// <summary>Fonts loaded from files, searched before the installed ones.</summary>
+    private static PrivateFontCollection c;
+
+    private static object e, f;
+
     /// <summary>
     /// 2073600 is 1920 × 1080 pixels.
     /// </summary>

@@ -294,6 +294,11 @@ sealed class Launcher
         public int Weight;
 
         public bool IsActive;
+
+        // The system row as the artwork lookup reads it: folders and names (strings) and flags.
+        public string q, an, aw, ax, ay, ak, ba, bb, bc, bd, be, cj, ck, cl, co, cp, t, u, di, bx, bz, ca, cb;
+
+        public bool p, k, r, az;
     }
     public struct MediaPaths
     {

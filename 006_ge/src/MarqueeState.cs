@@ -55,6 +55,8 @@ internal sealed partial class MarqueeState
 
     public static int RetryCount;
 
+    private static object o, p;
+
     static MarqueeState()
     {
         MarqueeState.o = null;

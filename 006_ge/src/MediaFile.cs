@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 /// <summary>A media file on disk, for the time it was last written (cge).</summary>
-public class MediaFile
+public partial class MediaFile
 {
     private readonly string path;
 

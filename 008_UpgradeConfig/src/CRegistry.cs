@@ -44,4 +44,39 @@ public class CRegistry
 			return true;
 		}
 	}
+	/// <summary>
+	/// The front end's calls name the root with its own enums (RegistryRoots.RegistryHive, cy.CurrentUserHive),
+	/// whose values are those of RootKey.
+	/// </summary>
+	private static RootKey Key(Enum root)
+	{
+		return (RootKey)Convert.ToInt32(root);
+	}
+
+	/// <summary>Reads a value; defaultValue when the key or the value is missing.</summary>
+	public object a(Enum root, string path, string name, object defaultValue)
+	{
+		using (RegistryKey key = Base(Key(root)).OpenSubKey(path))
+			return key == null ? defaultValue : key.GetValue(name, defaultValue);
+	}
+
+	public object ReadValue(Enum root, string path, string name, object defaultValue)
+	{
+		return a(root, path, name, defaultValue);
+	}
+
+	public object GetValue(Enum root, string path, string name, object defaultValue)
+	{
+		return a(root, path, name, defaultValue);
+	}
+
+	public bool a(Enum root, string path, string name, object value, bool create)
+	{
+		return SetValue(Key(root), path, name, value, create);
+	}
+
+	public bool SetValue(Enum root, string path, string name, object value, bool create)
+	{
+		return SetValue(Key(root), path, name, value, create);
+	}
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace ge
-{
 	internal sealed partial class ArtworkResolver
 	{
 		/// <summary>
@@ -1059,4 +1057,3 @@ namespace ge
 			return result;
 		}
 	}
-}

@@ -1,0 +1,7 @@
+// fe-helpers' piece of bf: the slot style type MarqueeState.Slot holds.
+partial class bf
+{
+    public struct a
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// fe-helpers' piece of ce: the slot size type MarqueeState.Slot holds.
+partial class ce
+{
+    public struct a
+    {
+    }
+}
