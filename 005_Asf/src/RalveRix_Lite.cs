@@ -81,7 +81,6 @@ internal sealed partial class WeatherWidget
 		renderHost = host;
 		d = form;
 		textDrawer = drawer;
-		location = "London";
 		city = location;
 		fadeAlpha = 0;
 		useMetric = metric;
