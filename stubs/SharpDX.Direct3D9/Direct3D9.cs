@@ -30,7 +30,7 @@ namespace SharpDX.Direct3D9
         public string Description { get; set; } = "";
     }
 
-    public class Device : ComObject
+    public partial class Device : ComObject
     {
         public Device() : base(IntPtr.Zero) { }
 
@@ -43,12 +43,12 @@ namespace SharpDX.Direct3D9
         public void EnableLight(int index, bool enable) { }
     }
 
-    public class Surface : ComObject
+    public partial class Surface : ComObject
     {
         public Surface() : base(IntPtr.Zero) { }
     }
 
-    public class Texture : ComObject
+    public partial class Texture : ComObject
     {
         public Texture() : base(IntPtr.Zero) { }
     }
