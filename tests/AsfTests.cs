@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using Xunit;
+
+// 005_Asf classes joined to the front end: the Wiimote report decoders and the weather view.
+public class AsfTests
+{
+	// Wiimote input reports: the core buttons, the status report and the MotionPlus flags, each
+	// decoded from its bytes; a report of the wrong length leaves the last state as it was.
+	[Fact]
+	public void WiimoteReportsDecodeFromBytes()
+	{
+		var device = new WiimoteDevice(IntPtr.Zero, "hid", wiimote.WiimoteType.WIIMOTE);
+		ButtonState buttons = device.GetButtons();
+		Assert.True(buttons.Decode(new byte[] { 0x18, 0x90 }));
+		Assert.True(buttons.IsAPressed() && buttons.IsMinusPressed() && buttons.IsPlusPressed() && buttons.IsHomePressed());
+		Assert.False(buttons.IsBPressed() || buttons.IsTwoPressed() || buttons.IsUpPressed());
+		Assert.False(buttons.Decode(new byte[] { 0, 0, 0 }));
+		Assert.True(buttons.IsHomePressed());
+
+		StatusPacketDecoder status = device.GetStatus();
+		Assert.True(status.Decode(new byte[] { 0x02, 0x64 }));
+		Assert.True(status.IsFlag1());
+		Assert.False(status.Decode(new byte[] { 0 }));
+		Assert.True(status.IsFlag1());
+
+		var motion = new MotionPacketDecoder(device);
+		Assert.True(motion.Decode(new byte[] { 0, 0, 0, 0x01, 0x02, 0 }));
+		Assert.True(motion.IsXFlagSet() && motion.IsZFlagSet());
+		Assert.False(motion.IsYFlagSet());
+		Assert.False(motion.Decode(new byte[5]));
+
+		// Register addresses go out big-endian in 3 bytes; report ids fix the payload length.
+		Assert.Equal(new byte[] { 0xA4, 0x00, 0xFA }, WiimoteDevice.IntToBigEndianBytes(0xA400FA, 3));
+		Assert.Equal(21, WiimoteDevice.GetReportLength(0x37));
+		Assert.Equal(0, WiimoteDevice.GetReportLength(0x99));
+	}
+
+	// Output reports and memory reads: 0x20-0x22 can't be set as a mode, a zero handle writes
+	// nothing, only one read is outstanding, and its chunks reach the handler as one block.
+	[Fact]
+	public void WiimoteWritesAndMemoryReads()
+	{
+		var device = new WiimoteDevice(IntPtr.Zero, "hid", wiimote.WiimoteType.WIIMOTE);
+		Assert.Equal(-2, device.SetReportMode(0x21));
+		Assert.Equal(-2, WiimoteManager.QueueWrite(IntPtr.Zero, new byte[] { 0x12, 0, 0x31 }));
+
+		byte[] received = null;
+		device.StartMemoryRead(4, 0xA400FA, 6, data => received = data);
+		Assert.NotNull(device.PendingRead);
+		Assert.Equal(-2, device.StartMemoryRead(4, 0, 1, data => { }));
+		device.PendingRead.AddData(new byte[] { 0, 0, 0xA4, 0x20 });
+		Assert.Null(received);
+		device.PendingRead.AddData(new byte[] { 0x01, 0x01 });
+		Assert.Equal(new byte[] { 0, 0, 0xA4, 0x20, 0x01, 0x01 }, received);
+		Assert.Equal(0xA400FA + 6, device.PendingRead.GetAddress());
+	}
+
+	// The exit check: a listed Wiimote without an open handle counts as known, not connected; the
+	// check releases the controllers, and an exit request is reported once.
+	[Fact]
+	public void WiimoteExitCheckReleasesControllers()
+	{
+		WiimoteManager.Wiimotes.Add(new WiimoteDevice(IntPtr.Zero, "hid", wiimote.WiimoteType.WIIMOTEPLUS));
+		Assert.False(WiimoteManager.HasConnectedWiimote());
+		Assert.True(WiimoteManager.HasKnownWiimote());
+		Assert.False(WiimoteManager.CheckJoystickExit());
+		Assert.Empty(WiimoteManager.GetWiimotes());
+		Assert.False(WiimoteManager.HasKnownWiimote());
+
+		WiimoteManager.ExitFlag = true;
+		Assert.True(WiimoteManager.ConsumeExitRequest());
+		Assert.False(WiimoteManager.ConsumeExitRequest());
+	}
+
+	// The weather view asks for the city it was given (not always London), in the chosen units,
+	// and fetches again only after 40 minutes.
+	[Fact]
+	public void WeatherAsksForTheGivenCityOnce()
+	{
+		var requests = new List<Uri>();
+		WebRequest.RegisterPrefix("https://api.openweathermap.org/", new FakeWeb(requests));
+		var host = new RenderHost(null, 800, 600, 0);
+		var weather = new WeatherWidget(host, null, "Paris", new TextDrawer(System.Drawing.SystemFonts.DefaultFont), true, "");
+		weather.Refresh();
+		weather.Refresh();
+		Assert.Single(requests);
+		Assert.Contains("q=Paris&units=metric", requests[0].ToString());
+	}
+
+	private sealed class FakeWeb : IWebRequestCreate
+	{
+		private readonly List<Uri> requests;
+
+		public FakeWeb(List<Uri> requests)
+		{
+			this.requests = requests;
+		}
+
+		public WebRequest Create(Uri uri)
+		{
+			requests.Add(uri);
+			return new FakeRequest(uri);
+		}
+	}
+
+	private sealed class FakeRequest : WebRequest
+	{
+		private readonly Uri uri;
+
+		public FakeRequest(Uri uri)
+		{
+			this.uri = uri;
+		}
+
+		public override Uri RequestUri => uri;
+		public override string Method { get; set; }
+		public override WebHeaderCollection Headers { get; set; } = new WebHeaderCollection();
+		public override ICredentials Credentials { get; set; }
+		public override IWebProxy Proxy { get; set; }
+		public override long ContentLength { get; set; }
+		public override string ContentType { get; set; }
+
+		public override WebResponse GetResponse()
+		{
+			return new FakeResponse("{\"weather\":[{\"main\":\"Clouds\",\"icon\":\"04d\"}],\"main\":{\"temp\":12.7,\"feels_like\":11.2,\"humidity\":81},\"wind\":{\"speed\":4.1,\"deg\":230},\"name\":\"Paris\",\"cod\":200}");
+		}
+	}
+
+	private sealed class FakeResponse : WebResponse
+	{
+		private readonly byte[] body;
+
+		public FakeResponse(string body)
+		{
+			this.body = Encoding.UTF8.GetBytes(body);
+		}
+
+		public override long ContentLength { get => body.Length; set { } }
+		public override WebHeaderCollection Headers => new WebHeaderCollection();
+		public override Stream GetResponseStream() => new MemoryStream(body);
+	}
+}
