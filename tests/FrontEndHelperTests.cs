@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Text;
+using Xunit;
+
+// The front end's helper layer (006) through the 005 classes it joins: VB string fronts,
+// CompareString, the INI file behind AppState.ConfigStore, the registry and Shell.
+public class FrontEndHelperTests
+{
+    [Fact]
+    public void StringFrontsAreOneBasedAndSafeOnEmpty()
+    {
+        Assert.Equal(3, StringUtil.af("abc", "c"));
+        Assert.Equal(0, StringUtil.af("", "c"));
+        Assert.Equal(0, StringHelper.af(null, "c"));
+        Assert.Equal(3, StringUtil.InStrFrom(2, "abcb", "c"));
+        Assert.Equal(4, StringUtil.ac("abcb", "b"));
+        Assert.Equal("ell", StringUtil.ap("hello", 2, 3));
+        Assert.Equal("lo", StringHelper.ao("hello", 4));
+        Assert.Equal("", StringUtil.Mid("hello", 9, 2));
+        Assert.Equal("ab", StringUtil.al("ab", 70));
+        Assert.Equal("lo", StringUtil.@as("hello", 2));
+        Assert.Equal("", StringUtil.ar("", "a", "b"));
+        Assert.Equal("", StringHelper.ar(null, "a", "b"));
+        Assert.Equal("abc", StringUtil.ar("abc", "", "x"));
+        Assert.Equal("a-b-c", StringUtil.ar("a b c", " ", "-"));
+        Assert.Equal(new[] { "a", "", "b" }, StringUtil.av("a||b", "|"));
+        Assert.Equal(-1, StringUtil.bj(new string[0]));
+        Assert.True(StringUtil.bv("rom.zip", "*.zip"));
+        Assert.True(StringHelper.k("a[1].png", "a[[]1[]].*"));
+        Assert.False(StringUtil.bv("rom.7z", "*.zip"));
+        Assert.Equal("", ArrayUtil.aq(null, "a", "b"));
+    }
+
+    [Fact]
+    public void CompareStringTreatsNullAsEmptyAndBinaryIsCaseSensitive()
+    {
+        Assert.Equal(0, StringCompare.a(null, "", false));
+        Assert.Equal(0, TextCompare.a("", null, false));
+        Assert.Equal(0, StringCompare.Compare("fav", "fav", false));
+        Assert.NotEqual(0, StringCompare.a("fav", "FAV", false));
+        Assert.NotEqual(0, TextCompare.a("x", "", false));
+    }
+
+    [Fact]
+    public void IniFileRoundTripKeepsSectionsAndGivesDefaults()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string path = Path.Combine(folder, "test.ini");
+        File.WriteAllText(path, "[General]\r\nTheme=Arcade\r\n\r\n[VideoCapture]\r\nSeconds=30\r\n", Encoding.UTF8);
+
+        IniFile ini = new IniFile(path);
+        Assert.Equal("Arcade", ini.a("general", "THEME", "x"));
+        Assert.Equal("Arcade", ini.cfl("Theme", "x"));
+        Assert.Equal(30, ini.GetInt("VideoCapture", "Seconds", 45));
+        Assert.Equal("none", ini.a("VideoCapture", "Missing", "none"));
+        Assert.Equal(7, ini.a("NoSection", "Count", 7));
+        Assert.True(ini.a("NoSection", "Flag", true));
+
+        ini.b("VideoCapture", "Seconds", 60);
+        ini.b("INTERNAL", "SelectedGame", "12");
+        ini.cff();
+
+        IniFile again = new IniFile(path);
+        Assert.Equal(60, again.a("videocapture", "seconds", 0));
+        Assert.Equal("12", again.ReadValue("Internal", "SelectedGame", ""));
+        Assert.Equal("Arcade", again.a("General", "Theme", ""));
+        Assert.Equal("test", again.GetProfileName());
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void RegistryReadsBackWhatItWritesUnderTheFrontEndsHiveNames()
+    {
+        CRegistry registry = new CRegistry();
+        string key = "Software\\RalveRixTest" + Guid.NewGuid().ToString("N");
+        registry.a(cy.CurrentUserHive.a, key, "LastLoginStatus", 2, true);
+        Assert.Equal("2", registry.a(RegistryRoots.RegistryHive.CurrentUser, key, "LastLoginStatus", "").ToString());
+        Assert.Equal("none", registry.ReadValue(RegistryRoots.RegistryHive.a, key, "Missing", "none").ToString());
+        Assert.Equal("none", registry.GetValue(RegistryRoots.RegistryHive.a, key + "\\Nope", "x", "none").ToString());
+    }
+
+    [Fact]
+    public void ShellRunsACommandLineAndReturnsItsProcessId()
+    {
+        string marker = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        int id = ProcessLauncher.a("/bin/sh -c \"sleep 1\"", 0, false);
+        Assert.True(id > 0);
+        Assert.Equal(id, System.Diagnostics.Process.GetProcessById(id).Id);
+
+        Assert.Equal(0, ProcessLauncher.a("\"/bin/sh\" -c \"echo x > " + marker + "\"", 1, true));
+        Assert.True(File.Exists(marker));
+        File.Delete(marker);
+
+        Assert.Equal("mame -rompath pac", ProcessLauncher.a("mame -rompath [ROM]", "[rom]", "pac"));
+    }
+}
