@@ -95,4 +95,16 @@ public class FrontEndHelperTests
 
         Assert.Equal("mame -rompath pac", ProcessLauncher.a("mame -rompath [ROM]", "[rom]", "pac"));
     }
+
+    [Fact]
+    public void CipherGivesBackTheSavedPasswordOnlyWithItsKey()
+    {
+        Cipher cipher = new Cipher();
+        cipher.a(Cipher.wc.b);
+        string stored = cipher.a("s3cret", "key-one");
+        Assert.NotEqual("s3cret", stored);
+        Assert.NotEqual(stored, cipher.a("s3cret", "key-one"));
+        Assert.Equal("s3cret", cipher.b(stored, "key-one"));
+        Assert.ThrowsAny<Exception>(() => Assert.Equal("s3cret", cipher.Decrypt(stored, "key-two")));
+    }
 }
