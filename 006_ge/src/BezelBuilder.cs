@@ -66,7 +66,8 @@ public class BezelBuilder
                 g.Clear(Color.Black);
                 if (File.Exists(picture))
                 {
-                    using (var image = Image.FromFile(picture))
+                    using (var stream = File.OpenRead(picture))
+                    using (var image = Image.FromStream(stream))
                         g.DrawImage(image, 0, 0, Width, Height);
                 }
                 using (var clear = new SolidBrush(Color.Transparent))

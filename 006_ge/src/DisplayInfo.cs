@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using SlimDX.Direct3D9;
 
@@ -8,7 +9,7 @@ using SlimDX.Direct3D9;
 /// </summary>
 public class DisplayInfo : DisplayTextures
 {
-    /// <summary>Kind of a preview mesh's texture subset.</summary>
+    /// <summary>Kind of a preview mesh's texture subset: a bezel, b screenshot, c other (as MeshTextureLoader.TextureKind).</summary>
     public enum TextureKind
     {
         a,
@@ -30,7 +31,9 @@ public class DisplayInfo : DisplayTextures
     public static Mesh g;
     public static Material[] h;
     public static Texture[] i;
-    public static TextureKind[] e;
+    /// <summary>Kinds of the preview mesh's subsets, as MeshTextureLoader found them.</summary>
+    public static TextureKind[] e =>
+        Array.ConvertAll(MeshTextureLoader.TextureKinds ?? new MeshTextureLoader.TextureKind[0], kind => (TextureKind)kind);
     public static bool d;
     public static int aj, ak, eu;
     /// <summary>Sprite flags of the menu icons.</summary>

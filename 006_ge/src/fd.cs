@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 
 /// <summary>
 /// A texture of the display: a GDI+ bitmap loaded from a file, made from a bitmap, or blank as an
@@ -16,7 +17,9 @@ public class fd
 
     public fd(string path, DisplayDevice device)
     {
-        using (var loaded = new Bitmap(path))
+        // Read through a stream, so that the paths' backslashes work under Mono as well.
+        using (var stream = File.OpenRead(path))
+        using (var loaded = new Bitmap(stream))
             Image = new Bitmap(loaded);
         this.device = device;
         metrics = new FrameMetrics(Image.Width, Image.Height);
