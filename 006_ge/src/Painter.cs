@@ -37,9 +37,9 @@ public class Painter
             g.DrawEllipse(pen, x1, y1, x2 - x1, y2 - y1);
     }
 
-    public void DrawImage(Rectangle dest, ImageFrame frame, Rectangle source, Color tint) => frame?.m(dest, source, tint.A);
+    public void DrawImage(RectangleF dest, ImageFrame frame, RectangleF source, Color tint) => frame?.m(dest, source, tint.A);
 
-    public void DrawImage(Rectangle dest, ImageFrame frame, Rectangle source, int flags) => frame?.m(dest, source, 255);
+    public void DrawImage(RectangleF dest, ImageFrame frame, RectangleF source, int flags) => frame?.m(dest, source, 255);
 
     public void Clear(int color) => device.aw(Color.FromArgb(color));
 

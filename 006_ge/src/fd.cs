@@ -82,9 +82,9 @@ public class fd
         texture?.m(new RectangleF(x, y, texture.metrics.a(), texture.metrics.b()), texture.Whole, 255);
 
     /// <summary>Sprite drawing: another texture stretched over a rectangle, tinted.</summary>
-    public void ai(Rectangle dest, fd texture, Color tint) => texture?.m(dest, texture.Whole, tint.A);
+    public void ai(RectangleF dest, fd texture, Color tint) => texture?.m(dest, texture.Whole, tint.A);
 
-    public void aj(Rectangle dest, fd texture, Rectangle source, Color tint) => texture?.m(dest, source, tint.A);
+    public void aj(RectangleF dest, fd texture, RectangleF source, Color tint) => texture?.m(dest, source, tint.A);
 
     /// <summary>Height of the texture, as a line position.</summary>
     public int x() => metrics.b();
