@@ -23,6 +23,9 @@ public static class Animator
 
     public static void Start(bool exclusive) => a(exclusive);
 
+    /// <summary>Forgets the held keys.</summary>
+    public static void a() => held.Clear();
+
     /// <summary>Reads the held keys; without a keyboard none is held.</summary>
     public static void b(bool wait = false)
     {

@@ -40,6 +40,9 @@ public class DisplayInfo : DisplayTextures
     public static int ew;
     public static Color ev = Color.White, BackgroundTint = Color.White;
 
+    /// <summary>A letter typed on the list: selects the game whose name starts with the letters typed.</summary>
+    public static void a(string letter) => MeshTextureLoader.SelectByName(letter);
+
     /// <summary>Releases a texture and clears the reference.</summary>
     public static void a(ref fd texture)
     {

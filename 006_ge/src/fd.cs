@@ -64,7 +64,7 @@ public class fd
     public void q(RectangleF dest, int alpha) => m(dest, Whole, alpha);
 
     /// <summary>Draws the texture centred on (x, y), turned by angle radians.</summary>
-    public void r(int x, int y, float angle, float depth, int alpha)
+    public void r(int x, int y, double angle, float depth, int alpha)
     {
         if (device == null || Image == null)
             return;

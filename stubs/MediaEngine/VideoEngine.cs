@@ -41,7 +41,12 @@ namespace MediaEngine
 
         public bool IsPlaying => playing && !Ended;
 
-        public bool Ended => IsOpen && playing && (DateTime.UtcNow - startedAt).TotalSeconds * BytesPerSecond >= length;
+        public bool Ended => IsOpen && playing && Position >= length;
+
+        /// <summary>Bytes of the video played, and of the whole video.</summary>
+        public long Position => playing ? Math.Min(length, (long)((DateTime.UtcNow - startedAt).TotalSeconds * BytesPerSecond)) : 0;
+
+        public long Length => length;
 
         /// <summary>Writes the current frame into the bitmap: there is no picture, so it stays as it is.</summary>
         public void ReadFrame(Bitmap target)
