@@ -134,10 +134,10 @@ internal sealed partial class ArtworkResolver
 							if (!ignoreState)
 							{
 								isAnimated = AppState2.ke;
-								isVideo = AppState.bk;
-								isModel = AppState.bp;
-								path = AppState.ch;
-								mediaFolder = AppState.bl;
+								isVideo = MediaPaths.bk;
+								isModel = MediaPaths.bp;
+								path = MediaPaths.ch;
+								mediaFolder = MediaPaths.bl;
 							}
 							// The following tests decide whether this entry should take its
 							// artwork from the main list entry GameList.i[1] instead of its own
@@ -535,7 +535,7 @@ internal sealed partial class ArtworkResolver
 							}
 							if (AppState2.sx == 1 || AppState2.sx == 3 || AppState2.sx == 5)
 							{
-								if (TextCompare.a(entry.e, "", false) != 0 && entry.u == 0 && TextCompare.a(AppState.cw, "", false) != 0)
+								if (TextCompare.a(entry.e, "", false) != 0 && entry.u == 0 && TextCompare.a(MediaPaths.cw, "", false) != 0)
 								{
 									bool found = false;
 									// Attempt 0 uses the whole entry.e. Attempt 1 uses only the
@@ -546,7 +546,7 @@ internal sealed partial class ArtworkResolver
 									for (int attempt = StringHelper.af(entry.e, "/") > 0 ? 0 : 1; attempt < 2 && !found; attempt++)
 									{
 										string name = attempt == 0 ? StringHelper.ay(RemoveUnsafeChars(StringHelper.ay(entry.e))) : StringHelper.ay(RemoveUnsafeChars(StringHelper.ay(StringHelper.av(entry.e, "/")[0])));
-										string art = AppState.cw + "\\" + name;
+										string art = MediaPaths.cw + "\\" + name;
 										found = true;
 										// Models are tried both as name.x and as name\name.x. They
 										// are skipped under forcePng or noModels.
@@ -1010,7 +1010,7 @@ internal sealed partial class ArtworkResolver
 								switch (StringHelper.aj(entry.p))
 								{
 								case "cabinet":
-									imageFolder = AppState.cz;
+									imageFolder = MediaPaths.cz;
 									break;
 								case "title":
 									imageFolder = AppState2.pn;
@@ -1019,13 +1019,13 @@ internal sealed partial class ArtworkResolver
 									imageFolder = AppState2.pz;
 									break;
 								case "marquee":
-									imageFolder = AppState.cu;
+									imageFolder = MediaPaths.cu;
 									break;
 								case "cabinet3d":
-									imageFolder = AppState.da;
+									imageFolder = MediaPaths.da;
 									break;
 								case "flyer":
-									imageFolder = AppState.cy;
+									imageFolder = MediaPaths.cy;
 									break;
 								case "pcb":
 									imageFolder = AppState2.pp;
@@ -1042,7 +1042,7 @@ internal sealed partial class ArtworkResolver
 								default:
 									if (TextCompare.a(entry.d, "||typejke||", false) != 0)
 									{
-										imageFolder = AppState.cv;
+										imageFolder = MediaPaths.cv;
 									}
 									break;
 								}
@@ -1056,12 +1056,12 @@ internal sealed partial class ArtworkResolver
 									imageFolder = MarqueeState.MarqueesPath;
 									videoFolder = imageFolder;
 								}
-								if (TextCompare.a(entry.d, "||typejke||", false) != 0 & TextCompare.a(imageFolder, AppState.cv, false) == 0 & useTitle)
+								if (TextCompare.a(entry.d, "||typejke||", false) != 0 & TextCompare.a(imageFolder, MediaPaths.cv, false) == 0 & useTitle)
 								{
 									imageFolder = AppState2.pn;
 									videoFolder = imageFolder;
 								}
-								if (TextCompare.a(entry.d, "||typejke||", false) != 0 & TextCompare.a(imageFolder, AppState.cv, false) == 0 & useWheel)
+								if (TextCompare.a(entry.d, "||typejke||", false) != 0 & TextCompare.a(imageFolder, MediaPaths.cv, false) == 0 & useWheel)
 								{
 									imageFolder = AppState2.po;
 									videoFolder = imageFolder;
@@ -1400,7 +1400,7 @@ internal sealed partial class ArtworkResolver
 								// Snap videos are tried only while imageFolder is still the
 								// default cv folder and no image-only, wheel, title or forcePng
 								// option applies.
-								if (!imagesOnly && TextCompare.a(AppState.by, "", false) != 0 && TextCompare.a(imageFolder, AppState.cv, false) == 0 && !useEntryPath && !useWheel && !useTitle && !forcePng)
+								if (!imagesOnly && TextCompare.a(MediaPaths.by, "", false) != 0 && TextCompare.a(imageFolder, MediaPaths.cv, false) == 0 && !useEntryPath && !useWheel && !useTitle && !forcePng)
 								{
 									// The same skip rules appear three times. The listed modes and
 									// 3200 to 3500 never use snaps. Blank main-entry names and the
@@ -1490,24 +1490,24 @@ internal sealed partial class ArtworkResolver
 										// LogText is set whenever snaps are allowed, even when no
 										// snap file turns up.
 										Launcher.LogText = entry.d + "||" + AppState2.pn + "||" + AppState2.po + "||mame||" + entry.o + "||" + entry.g;
-										if (!AppState.bo)
+										if (!MediaPaths.bo)
 										{
-											if (am(AppState.by + "\\" + entry.d + mp4Ext) && !useWheel && !useTitle)
+											if (am(MediaPaths.by + "\\" + entry.d + mp4Ext) && !useWheel && !useTitle)
 											{
-												path = AppState.by + "\\" + entry.d + mp4Ext;
+												path = MediaPaths.by + "\\" + entry.d + mp4Ext;
 												isVideo = canPlay;
 												isSnapVideo = true;
 											}
-											else if (am(AppState.by + "\\" + entry.o + mp4Ext) && !forcePng)
+											else if (am(MediaPaths.by + "\\" + entry.o + mp4Ext) && !forcePng)
 											{
-												path = AppState.by + "\\" + entry.o + mp4Ext;
+												path = MediaPaths.by + "\\" + entry.o + mp4Ext;
 												isVideo = canPlay;
 												isSnapVideo = true;
 											}
 										}
 									}
 								}
-								if ((mode == 9 || mode == 1002 || TextCompare.a(entry.s, "[DAPHNE]", false) == 0) && ((!imagesOnly && TextCompare.a(AppState.bz, "", false) != 0 && TextCompare.a(imageFolder, Launcher.Status, false) == 0 && !useEntryPath) & !useWheel & !forcePng & !useTitle && !forcePng))
+								if ((mode == 9 || mode == 1002 || TextCompare.a(entry.s, "[DAPHNE]", false) == 0) && ((!imagesOnly && TextCompare.a(MediaPaths.bz, "", false) != 0 && TextCompare.a(imageFolder, Launcher.Status, false) == 0 && !useEntryPath) & !useWheel & !forcePng & !useTitle && !forcePng))
 								{
 									bool skipSnap = false;
 									switch (mode)
@@ -1591,9 +1591,9 @@ internal sealed partial class ArtworkResolver
 									if (!skipSnap)
 									{
 										Launcher.LogText = entry.d + "||" + Launcher.SortOrder + "||" + Launcher.Filter + "||daphne||" + "||";
-										if (!AppState.bo && am(AppState.bz + "\\" + entry.d + mp4Ext) && !forcePng)
+										if (!MediaPaths.bo && am(MediaPaths.bz + "\\" + entry.d + mp4Ext) && !forcePng)
 										{
-											path = AppState.bz + "\\" + entry.d + mp4Ext;
+											path = MediaPaths.bz + "\\" + entry.d + mp4Ext;
 											isVideo = canPlay;
 											isSnapVideo = true;
 										}
@@ -1601,10 +1601,10 @@ internal sealed partial class ArtworkResolver
 								}
 								// The bx preview folder is searched by entry.d, then by entry.o,
 								// but only if no snap video was chosen.
-								if (!imagesOnly && TextCompare.a(AppState.bx, "", false) != 0 && TextCompare.a(imageFolder, AppState.cv, false) == 0 && !useEntryPath && !isSnapVideo && !forcePng)
+								if (!imagesOnly && TextCompare.a(MediaPaths.bx, "", false) != 0 && TextCompare.a(imageFolder, MediaPaths.cv, false) == 0 && !useEntryPath && !isSnapVideo && !forcePng)
 								{
-									string byName = AppState.bx + "\\" + entry.d;
-									string byOther = AppState.bx + "\\" + entry.o;
+									string byName = MediaPaths.bx + "\\" + entry.d;
+									string byOther = MediaPaths.bx + "\\" + entry.o;
 									if (am(byName + ".flv"))
 									{
 										path = byName + ".flv";
@@ -2500,7 +2500,7 @@ internal sealed partial class ArtworkResolver
 												if (!skipSnap)
 												{
 													Launcher.LogText = entry.d + "||" + Launcher.Games[systemIndex].co + "||" + Launcher.Games[systemIndex].cp + "||" + Launcher.Games[systemIndex].an + "||" + "||" + entry.g;
-													if (!AppState.bo)
+													if (!MediaPaths.bo)
 													{
 														// A found snap video ends the search at once.
 														if (am(snapFolder + "\\" + entry.d + mp4Ext) && !imagesOnly)
@@ -2989,14 +2989,14 @@ internal sealed partial class ArtworkResolver
 			{
 				if (!clearResult)
 				{
-					AppState.bl = mediaFolder;
+					MediaPaths.bl = mediaFolder;
 				}
 				AppState2.ke = isAnimated;
-				AppState.bk = isVideo;
-				AppState.bhx = isSnapVideo;
-				AppState.bp = isModel;
-				AppState.ch = path;
-				AppState.bw = isTransparent;
+				MediaPaths.bk = isVideo;
+				MediaPaths.bhx = isSnapVideo;
+				MediaPaths.bp = isModel;
+				MediaPaths.ch = path;
+				MediaPaths.bw = isTransparent;
 			}
 			return path;
 		}

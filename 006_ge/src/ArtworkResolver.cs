@@ -170,7 +170,7 @@ internal sealed partial class ArtworkResolver
         try
         {
             client.DownloadFile(url, destinationPath);
-            AppState.ch = "";
+            MediaPaths.ch = "";
             AppState2.mi = -1;
             // gameIndex must be a valid index into GameList.i; an out-of-range value throws here,
             // outside any catch.
@@ -190,7 +190,7 @@ internal sealed partial class ArtworkResolver
 
             // The same three fields are cleared on failure as on success, so the game's cached
             // media state is reset whichever way the download ends.
-            AppState.ch = "";
+            MediaPaths.ch = "";
             AppState2.mi = -1;
             GameList.i[gameIndex].aa = "";
         }

@@ -146,10 +146,15 @@ internal static partial class EmulatorConfig
 		public string bx;
 		public bool cd;
 		public string cf;
+		public string cg;
 		public string ch;
 		public string ci;
+		public string cj;
+		public string ck;
+		public string cl;
 		public string co;
 		public string cp;
+		public string cq;
 		public string cs;
 		public string ct;
 		public bool cx;
@@ -164,8 +169,10 @@ internal static partial class EmulatorConfig
 		public bool l;
 		public string t;
 		public string u;
+		public bool v;
 		public bool w;
 		public string x;
+		public string y;
 		public string[] z;
 	}
 	public partial struct EmulatorMapEntry

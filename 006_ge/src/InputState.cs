@@ -3,6 +3,8 @@
 
 internal enum AddinKind
 {
+	Emulator,
+	General,
 }
 
 internal static partial class ContextSelection
@@ -25,6 +27,35 @@ internal static partial class ContextSelection
 
 internal enum ControlAction
 {
+	Back,
+	ChannelDown,
+	ChannelUp,
+	DvdAngle,
+	DvdAudio,
+	DvdMenu,
+	DvdSubtitle,
+	FastForward,
+	Guide,
+	LiveTv,
+	MoreInfo,
+	Mute,
+	MyMusic,
+	MyPictures,
+	MyTv,
+	MyVideos,
+	NextTrack,
+	None,
+	Oem1,
+	Oem2,
+	Pause,
+	Play,
+	PreviousTrack,
+	Record,
+	RecordedTv,
+	Rewind,
+	Stop,
+	VolumeDown,
+	VolumeUp,
 }
 
 internal static partial class ControlProfiles

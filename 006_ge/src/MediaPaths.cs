@@ -90,6 +90,33 @@ internal static partial class BackupEnums
 	public static bool h;
 	public enum BakSelected
 	{
+		AllGames,
+		EmulatorSelect,
+		Favorites,
+		LastPlayed,
+		MAMESelect,
+		MameCab,
+		MostPlayed,
+		Start,
+		StartPageImageList,
+		ThemePicker,
+		YouTube,
+		bak,
+		daphne,
+		dvds,
+		ebooks,
+		emu,
+		juke,
+		karaoke,
+		library,
+		news,
+		notselected,
+		notselectedCur,
+		pictures,
+		radio,
+		search,
+		video,
+		wallpapers,
 	}
 	public partial class Layout
 	{
@@ -105,8 +132,8 @@ internal static partial class BackupEnums
 
 internal static partial class MediaOptions
 {
-	public static string[] WindowList;
-	public static string[] a;
+	public static System.Collections.ArrayList WindowList;
+	public static System.Collections.ArrayList a;
 	public static bool b;
 	public static System.Collections.ArrayList c;
 	public static System.Collections.ArrayList d;
@@ -136,11 +163,15 @@ internal static partial class MediaPaths
 	public static int b;
 	public static bool bc;
 	public static bool bd;
+	public static bool bhx;
 	public static bool bia;
 	public static bool bk;
+	public static string bl;
 	public static bool bo;
+	public static bool bp;
 	public static bool bq;
 	public static bool br;
+	public static bool bw;
 	public static string bx;
 	public static string by;
 	public static string bz;
@@ -161,6 +192,7 @@ internal static partial class MediaPaths
 	public static string cu;
 	public static string cv;
 	public static string cw;
+	public static string cy;
 	public static string cz;
 	public static string da;
 	public static string f;
@@ -200,10 +232,10 @@ internal static partial class MediaPaths
 internal static partial class Playlist
 {
 	public static int CurrentIndex;
-	public static Playlist.TagInfo[] DisplayTags;
+	public static Playlist.PlaylistEntry[] DisplayTags;
 	public static string[] Files;
 	public static string Source;
-	public static Playlist.TagInfo[] Tags;
+	public static Playlist.PlaylistEntry[] Tags;
 	public static Playlist.PlaylistEntry[] b;
 	public static Playlist.PlaylistEntry[] d;
 	public static string e;
@@ -218,17 +250,14 @@ internal static partial class Playlist
 	public static int q;
 	public partial struct PlaylistEntry
 	{
-		public string b;
-		public string bpd;
-		public string c;
-		public string f;
-	}
-	public partial struct TagInfo
-	{
 		public string Album;
 		public string Artist;
 		public string Comment;
 		public string Genre;
 		public string Title;
+		public string b;
+		public string bpd;
+		public string c;
+		public string f;
 	}
 }

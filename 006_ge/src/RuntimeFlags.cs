@@ -52,10 +52,6 @@ internal partial struct EpicLaunchEntry
 	public string e;
 }
 
-internal static partial class ExitHandler
-{
-}
-
 internal static partial class FeatureFlags
 {
 	public static bool UseSecondaryScreen;
@@ -169,18 +165,6 @@ internal partial struct WrapperEntry
 	public string e;
 }
 
-internal static partial class ak
-{
-}
-
-internal static partial class am
-{
-}
-
-internal static partial class ay
-{
-}
-
 internal static partial class bi
 {
 	public static string c;
@@ -198,20 +182,4 @@ internal static partial class ci
 	public static long s;
 	public static long t;
 	public static long u;
-}
-
-internal static partial class cq
-{
-}
-
-internal static partial class dp
-{
-}
-
-internal static partial class gg
-{
-}
-
-internal static partial class gh
-{
 }
