@@ -3,6 +3,7 @@
 
 internal static partial class AppState
 {
+	public static int ActiveDialog;
 	public static bool AlwaysMapKeys;
 	public static double AnimationClock;
 	public static int ArcadeMode;

@@ -16,7 +16,6 @@ internal static partial class EmulatorConfig
 	public static bool GroupsEnabled;
 	public static bool IsStarting;
 	public static int Layout;
-	public static int LoginStatus;
 	public static bool Model2Enabled;
 	public static bool Model2Found;
 	public static string Model2Path;

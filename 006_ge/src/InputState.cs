@@ -27,6 +27,7 @@ internal static partial class ContextSelection
 
 internal enum ControlAction
 {
+	None,
 	Back,
 	ChannelDown,
 	ChannelUp,
@@ -44,7 +45,6 @@ internal enum ControlAction
 	MyTv,
 	MyVideos,
 	NextTrack,
-	None,
 	Oem1,
 	Oem2,
 	Pause,

@@ -70,6 +70,7 @@ internal static partial class BackgroundSlots
 	public static string j;
 	public static bool l;
 	public static bool m;
+	public static ImageFrame o;
 	public partial struct BackgroundSlot
 	{
 		public int Height;
@@ -90,6 +91,7 @@ internal static partial class BackupEnums
 	public static bool h;
 	public enum BakSelected
 	{
+		notselected,
 		AllGames,
 		EmulatorSelect,
 		Favorites,
@@ -110,7 +112,6 @@ internal static partial class BackupEnums
 		karaoke,
 		library,
 		news,
-		notselected,
 		notselectedCur,
 		pictures,
 		radio,

@@ -136,6 +136,7 @@ internal static partial class RuntimeFlags2
 	public static bool y;
 	public static partial class AppState
 	{
+		public static ImageFrame[] Frames;
 		public static int b;
 		public static int bpa;
 		public static bool[] m;
