@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using System.Security.Principal;
 
-public class MainForm : Form
+public partial class MainForm : Form
 {
     /// <summary>
     /// Keeps the in-memory status and the registry copy under the product key in step.

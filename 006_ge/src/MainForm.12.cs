@@ -47,7 +47,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			// The output must be exactly one colon-separated pair. "a: 12" gives 12, since
 			// int.TryParse accepts the leading space. A second colon, no colon or a non-number
 			// gives 0.
-			string[] parts = output.Split(':', StringSplitOptions.None);
+			string[] parts = output.Split(new[] { ':' }, StringSplitOptions.None);
 			if (parts.Length == 2 && int.TryParse(parts[1], out int pageCount))
 			{
 				return pageCount;

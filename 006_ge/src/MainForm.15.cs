@@ -1722,18 +1722,17 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// Each rom name is passed as its own argument through ArgumentList, so no quoting is needed.
+    /// Each rom name is passed as its own quoted argument.
     /// The rom path goes last after -rompath.
     /// </summary>
     private static void AddVerifyArguments(ProcessStartInfo startInfo, string romNames)
     {
-        startInfo.ArgumentList.Add("-verifyroms");
+        string arguments = "-verifyroms";
         foreach (string romName in romNames.Split(' '))
         {
-            startInfo.ArgumentList.Add(romName);
+            arguments += " \"" + romName + "\"";
         }
-        startInfo.ArgumentList.Add("-rompath");
-        startInfo.ArgumentList.Add(AppOptions2.RomPath ?? "");
+        startInfo.Arguments = arguments + " -rompath \"" + (AppOptions2.RomPath ?? "") + "\"";
     }
 
     /// <summary>

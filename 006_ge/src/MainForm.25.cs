@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.Win32;
-using NetVideoPlayer;
 using SlimDX.Direct3D9;
 using SlimDX.DirectInput;
 using SlimDX.Windows;

@@ -1,5 +1,5 @@
 using System;
-using System.Data.SQLite4;
+using System.Data.SQLite;
 using System.Windows.Forms;
 
 public partial class MainForm : Form

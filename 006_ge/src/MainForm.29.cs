@@ -5,7 +5,6 @@ using System.Data.SQLite;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Management;
-using DirectShowLib;
 
 using System.Security.Cryptography.X509Certificates;
 
@@ -17,7 +16,6 @@ using SlimDX4.Direct3D9;
 
 using Microsoft.Win32;
 using System.Windows.Forms.VisualStyles;
-using NetVideoPlayer;
 public partial class MainForm : Form
 {
     private void ProcessLaunchListInput()

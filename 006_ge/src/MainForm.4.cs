@@ -618,7 +618,7 @@ public partial class MainForm : Form
 			{
 				// Asks AppState to wait for the configured device; it only succeeds when
 				// MediaOptions.c holds no empty or "EXPLORER" entry.
-				if (MediaOptions.f != null && this.AppState(Convert.ToInt32(MediaOptions.f[0]), MediaOptions.e[0].ToString(), option))
+				if (MediaOptions.f != null && this.WaitForDevice(Convert.ToInt32(MediaOptions.f[0]), MediaOptions.e[0].ToString(), option))
 				{
 					global::AppState.cc = true;
 					if (manageWorker)
@@ -714,7 +714,7 @@ public partial class MainForm : Form
 	/// Polls up to 3001 times with sk(10) between tries until DialogHelper.bl finds the device,
 	/// closing listed windows on every pass and on every exit.
 	/// </summary>
-	private bool AppState(int deviceIndex, string driveLetter, bool option)
+	private bool WaitForDevice(int deviceIndex, string driveLetter, bool option)
 	{
 		this.dp();
 		this.KillListedWindows();

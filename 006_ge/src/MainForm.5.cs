@@ -577,7 +577,7 @@ public partial class MainForm : Form
     /// updates the row. Returns "" on any failure, when offline with no stored text, or when the
     /// cleaned text is blank.
     /// </summary>
-    private string GetMovieDetails(string filePath, string name, ref global::System.Data.SQLite4.SQLiteConnection connection, bool offline, bool keepWorker, ref string rating, string mediaType, string description, ref string year, ref string genre, ref string actors, ref string director, ref string collection, ref string status)
+    private string GetMovieDetails(string filePath, string name, ref global::System.Data.SQLite.SQLiteConnection connection, bool offline, bool keepWorker, ref string rating, string mediaType, string description, ref string year, ref string genre, ref string actors, ref string director, ref string collection, ref string status)
     {
         bool booDatLocalConnect = false;
         name = global::StringUtil.ay(name);
@@ -590,7 +590,7 @@ public partial class MainForm : Form
 
             string strNameSer;
             strNameSer = global::ConnectionStrings.b;
-            connection = new global::System.Data.SQLite4.SQLiteConnection(strNameSer);
+            connection = new global::System.Data.SQLite.SQLiteConnection(strNameSer);
             connection.Open();
             booDatLocalConnect = true;
 
