@@ -25,6 +25,7 @@ public partial class MainForm : Form
     /// </summary>
     public MainForm(string a, float @do, int @if)
     {
+        InitializeComponent();
         KeyUp += new KeyEventHandler(dr);
         KeyDown += new KeyEventHandler(ds);
         MouseDown += new MouseEventHandler(du);
@@ -548,7 +549,7 @@ public partial class MainForm : Form
         RuntimeFlags2.m = true;
         RuntimeFlags2.i = true;
 
-        new MainForm();
+        new MainForm(null, 0f, 0);
         global::System.Windows.Forms.Application.Exit();
     }
 

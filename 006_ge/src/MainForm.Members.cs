@@ -1,0 +1,215 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+/// <summary>
+/// MainForm members that its pieces call and that were missing: the event handlers the constructor
+/// hooks, the waits and message pumps, and the short helpers. Where one method is called under
+/// several names, the other names call the one body.
+/// </summary>
+public partial class MainForm
+{
+    // Main calls this first; 2 is per-monitor DPI awareness. A failure is swallowed by Main.
+    [DllImport("shcore.dll", EntryPoint = "SetProcessDpiAwareness")]
+    private static extern int a(int awareness);
+
+    // The handlers the constructor hooks, each on the handler written for that event.
+    private void dr(object sender, KeyEventArgs e) => HandleKeyDownPending(sender, e);
+    private void ds(object sender, KeyEventArgs e) => HandleKeyDown(sender, e);
+    private void du(object sender, MouseEventArgs e) => HandleMouseDown(e);
+    private void dv(object sender, MouseEventArgs e) => HandleMouseUpEmpty(sender, e);
+    private void dw(object sender, EventArgs e) { }
+    private void dx(object sender, EventArgs e) => HandleActivated(sender, e);
+    private void dy(object sender, DragEventArgs e) => HandleDragDropEmpty(sender, e);
+    private void dz(object sender, FormClosingEventArgs e) => HandleFormClosing(sender, e);
+    private void ea(object sender, MouseEventArgs e) => HandleMouseWheel(sender, e);
+    private void eb(object sender, MouseEventArgs e) => HandleMouseMoveEmpty(sender, e);
+    private void ec(object sender, EventArgs e) => ClampToScreen(sender, e);
+    private void ed(object sender, EventArgs e) => RememberSize(sender, e);
+    private void ee(object sender, EventArgs e) => HandleSizeChanged(sender, e);
+    private void ef(object sender, EventArgs e) => ClampToScreen(sender, e);
+    private void HandleClick(MouseEventArgs e) => HandleMouseDown(e);
+
+    // Resuming from sleep rebuilds the display, as a return from a game does.
+    private void u(object sender, PowerModeChangedEventArgs e)
+    {
+        if (e.Mode == PowerModes.Resume)
+        {
+            amg = false;
+            amh = false;
+        }
+    }
+
+    // The global hook's events while a game runs: any key or click counts as input, so the idle
+    // and attract counters restart.
+    private void z(object sender, MouseEventArgs e) => CursorIdleState.e = 0;
+    private void aa(object sender, KeyEventArgs e) => AppState.nv = 0;
+    private void ab(object sender, KeyPressEventArgs e) => AppState.nv = 0;
+    private void ac(object sender, KeyEventArgs e) => AppState.nv = 0;
+
+    /// <summary>Sleeps the given milliseconds and lets the window handle its messages.</summary>
+    private void sk(int milliseconds)
+    {
+        Thread.Sleep(Math.Max(0, milliseconds));
+        dp();
+    }
+    private void Wait(int milliseconds) => sk(milliseconds);
+    private void Delay(int milliseconds) => sk(milliseconds);
+    private void WaitAndPump(int milliseconds) => sk(milliseconds);
+    private void Pause(int milliseconds) => sk(milliseconds);
+    private void WaitMilliseconds(int milliseconds) => sk(milliseconds);
+
+    private void dp() => Application.DoEvents();
+    private void ProcessEvents() => dp();
+    private void PumpMessages() => dp();
+
+    /// <summary>
+    /// Moves to another screen: DispatchState builds what the screen code asks for. azi marks the
+    /// change as running, so the frame loop shows the wait frame and input waits.
+    /// </summary>
+    private void hu(int screen, bool a, bool b, bool c)
+    {
+        azk = screen;
+        azf = ReadTickCount();
+        azi = true;
+        RunWithErrorLogging();
+    }
+    private void ChangeScreen(int screen, bool a, bool b, bool c) => hu(screen, a, b, c);
+    private void gp(int stage) => BuildMenu(stage);
+    private void StartSession(bool fromCommandLine) => TryStartWorkerWithFlag(fromCommandLine);
+
+    // The four-flag frame call, the eight-argument message call and the timed message are the
+    // same drawing under other names.
+    private void af(bool a, bool b, bool c, bool d) => RenderFrame(a, b, c, d);
+    private void RefreshView(bool a, bool b, bool c, bool d) => af(a, b, c, d);
+    private void DrawMessage(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => sa(x, y, text, a, b, c, d, e);
+    private void ShowMessage(string message, int seconds) => sf(message, seconds);
+    private void sf(string message, int seconds) => ShowMessage(message);
+
+    /// <summary>Draws one line of text at a screen position; alpha is its opacity.</summary>
+    private void rw(int x, int y, string text, int alpha)
+    {
+        if (DisplayInfo.bqq != null && !string.IsNullOrEmpty(text))
+        {
+            DisplayInfo.bqq.a(text, x, y, 0, false, Color.FromArgb(Math.Min(255, Math.Max(0, alpha)), 255, 255, 255));
+        }
+    }
+    private void se(int x, int y, string text) => rw(x, y, text, 255);
+    private void rv(int x, int y, string text) => rw(x, y, text, 255);
+    private void DrawText(int x, int y, string text, byte alpha) => rw(x, y, text, alpha);
+    private void sa(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => rw(x, y, text, 255);
+    private void rz(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => rw(x, y, text, 255);
+    private void ry(int x, int y, string text, bool a, int b, int c, int alpha, bool d) => rw(x, y, text, alpha);
+    private void ru(int x, int y, string text, int alpha) => rw(x, y, text, alpha < 0 ? 255 : alpha);
+
+    /// <summary>The width in pixels that a line of text takes in the menu font.</summary>
+    private int fo(string text)
+    {
+        using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(1, alu.Height), GraphicsUnit.Pixel))
+        {
+            return TextRenderer.MeasureText(text ?? "", font).Width;
+        }
+    }
+
+    /// <summary>A rectangle grown or shrunk about its centre by the given factor.</summary>
+    private RectangleF sq(RectangleF rect, double factor)
+    {
+        float width = (float)(rect.Width * factor);
+        float height = (float)(rect.Height * factor);
+        return new RectangleF(rect.X + (rect.Width - width) / 2f, rect.Y + (rect.Height - height) / 2f, width, height);
+    }
+    private RectangleF so(RectangleF rect, double factor) => sq(rect, factor);
+
+    /// <summary>A source rectangle in page pixels for a rectangle in screen pixels.</summary>
+    private RectangleF ScaleRect(RectangleF rect, double scale)
+    {
+        return new RectangleF((float)(rect.X / scale), (float)(rect.Y / scale), (float)(rect.Width / scale), (float)(rect.Height / scale));
+    }
+
+    private bool es(string path) => File.Exists(path);
+    // A ".ntf" marker records that a file was looked for online and not found.
+    private bool et(string path) => File.Exists(path);
+    private void ez(string path)
+    {
+        try
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path + ".ntf", "");
+        }
+        catch (Exception)
+        {
+        }
+    }
+    private void ey(string folder) => CreateFolder(folder);
+    private void EnsureFolder(string folder) => CreateFolder(folder);
+    private void CreateFolder(string folder)
+    {
+        if (!Directory.Exists(folder))
+        {
+            Directory.CreateDirectory(folder);
+        }
+    }
+
+    private string EscapeXml(string text) => System.Security.SecurityElement.Escape(text ?? "");
+
+    private DateTime TruncateToMinute(DateTime time) => new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0, time.Kind);
+
+    /// <summary>The first and last index of a range written "first-last" (or a single index).</summary>
+    private int ib(string range)
+    {
+        int.TryParse((range ?? "").Split('-')[0].Trim(), out int first);
+        return first;
+    }
+    private int ic(string range)
+    {
+        string[] parts = (range ?? "").Split('-');
+        int.TryParse(parts[parts.Length - 1].Trim(), out int last);
+        return last;
+    }
+
+    /// <summary>Downloads a page as text; any failure gives "".</summary>
+    private string DownloadString(string url)
+    {
+        try
+        {
+            using (var client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                return client.DownloadString(url);
+            }
+        }
+        catch (Exception)
+        {
+            return "";
+        }
+    }
+    private string DownloadPage(string url) => DownloadString(url);
+    private string DownloadPlaylist(string url) => DownloadString(url);
+    private string DownloadText(string url) => DownloadString(url);
+    private void RequestUrl(string url) => DownloadString(url);
+    private void su(string url) => DownloadString(url);
+    private string dg(TimedWebClient client, string url, string postData) => client.UploadString(url, postData);
+
+    /// <summary>Removes the bracketed and parenthesised parts of a title, as the menus show it.</summary>
+    private string CleanSearchText(string text)
+    {
+        text = System.Text.RegularExpressions.Regex.Replace(text ?? "", @"\([^)]*\)|\[[^\]]*\]", "");
+        return System.Text.RegularExpressions.Regex.Replace(text, @"\s+", " ").Trim();
+    }
+    private void CleanGameName(ref string name) => name = CleanSearchText(name);
+    private void CleanTitle(ref string title) => title = CleanSearchText(title);
+    private string rr(string text) => WebUtility.HtmlDecode(text ?? "").Trim();
+
+    private bool my(string processName) => Process.GetProcessesByName(Path.GetFileNameWithoutExtension(processName)).Length > 0;
+    // The front end runs below normal while a game has the machine, and gets its own priority back after.
+    private void tf(int processId) => Process.GetProcessById(processId).PriorityClass = ProcessPriorityClass.BelowNormal;
+    private void tg(int processId) => Process.GetProcessById(processId).PriorityClass = apg;
+}
