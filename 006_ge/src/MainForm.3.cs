@@ -758,7 +758,7 @@ public partial class MainForm : Form
 				{
 					ManageWindowState();
 					global::AppState.RedrawRequested = false;
-					DrawBackground(true, false, false);
+					DrawBackground();
 					DrawOverlayBox();
 					global::AppState.Overlay.Opacity = 1.0;
 					DrawMessage(global::AppState.CurrentWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.CurrentHeight - DisplayInfo.MessageLayout.Box.GetHeight() - 20 + 10, Resources.AppSettings.DownloadingText, false, false, false, true, false);

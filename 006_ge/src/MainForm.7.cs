@@ -718,7 +718,7 @@ public partial class MainForm : Form
 				this.sk(3000);
 				this.dp();
 				new ExitHandler();
-				ExitHandler.a(dy.e, false);
+				ExitHandler.a(global::dy.e, false);
 				return;
 			}
 			if (global::AppState.gw == 12)
@@ -728,7 +728,7 @@ public partial class MainForm : Form
 				this.sk(3000);
 				this.dp();
 				new ExitHandler();
-				ExitHandler.a(dy.f, false);
+				ExitHandler.a(global::dy.f, false);
 				return;
 			}
 			if (global::AppState.gw == 1)

@@ -1,0 +1,176 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+/// <summary>
+/// MainForm members that its pieces call and whose work is not written yet: each has the form its
+/// callers use and a neutral body (nothing done, false, "" or 0), so the rest of the front end
+/// builds. They are listed in the README as open.
+/// </summary>
+public partial class MainForm
+{
+    // Other names of bodies that exist.
+    private void RefreshWindow() => dp();
+    private void RestoreDisplay(bool a, bool b) => jh(a, b);
+    private void InitializeDisplay(bool a, bool b) => jh(a, b);
+    private void gm(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
+    private void LoadGameView(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
+    private void LoadGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
+    private void gr(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
+    private void RefreshGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
+    private void PollInput() => PollInput(false, false, false, false);
+    private void StopAllMedia() { StopMusic(); StopMedia(); }
+
+    // Lists and menus.
+    private void gq(string a, string b, string c, bool d, bool e) { }
+    private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) { }
+    private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
+    private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m) => new string[1, 2];
+    private void co(bool a, int emulator, string b, string c, string d, string e, bool f, bool g, bool h, bool i, bool j, bool k) { }
+    private void cm(bool a, int emulator) { }
+    private bool cr(int emulator) => false;
+    private int cs(int emulator) => 0;
+    private string cz(string rom, int emulator) => "";
+    private void bh(int emulator) { }
+    private void bj(int emulator) { }
+    private void hm(int emulator) { }
+    private void nd(int emulator) { }
+    private void x(int emulator) { }
+    private bool pv(int emulator) => false;
+    private int nb(int game) => 0;
+    private string na(int game) => "";
+    private void bv(GameList.GameEntry game) { }
+    private bool IsEmulatorReady(int emulator) => false;
+    private void SortGameList() { }
+    private void SortEmulatorMenu() { }
+    private void BuildCategoryMenu() { }
+    private void UpdateYearList() { }
+    private void UpdateManufacturerList() { }
+    private void UpdateCategoryList() { }
+    private void AddCatverInfo() { }
+    private void AddHistoryInfo() { }
+    private void AddHistorySeries() { }
+    private void AddHistorySeriesPass2() { }
+    private void AddMameInfo() { }
+    private void AddNPlayersInfo() { }
+    private bool ImportMameList() => false;
+    private void LoadMameGames(bool a, ref GameList.GameEntry[] games) { }
+    private GameList.GameEntry FindMameGame(string rom) => default;
+    private bool IsGoodRom(string rom) => false;
+    private string FindRomFile(string rom, int emulator) => "";
+    private string GetRomFolder(string rom, int emulator) => "";
+    private string GetAlternateRomFolder(string rom, int emulator) => "";
+    private string GetGameTitle(int emulator, string rom, bool a) => rom;
+    private bool HasLauncherEntry(int emulator, string rom) => false;
+    private bool IsSpecialGameAvailable(int emulator, string rom) => false;
+    private bool IsRomListed(int emulator, string rom) => false;
+    private bool CheckSpecialRom(int emulator, string rom) => false;
+    private bool IsStoreLauncherAvailable() => false;
+    private bool IsOptionalEmulatorAvailable() => false;
+    private bool HasDefaultLauncher() => false;
+    private bool HasAlternateRomSource() => false;
+    private bool HasEmulatorSelection() => false;
+    private bool CheckFile(ref string path, bool a) => File.Exists(path);
+    private void CreateIcons(bool a, bool b) { }
+    private void hv(string path) { }
+    private void hy(string path) { }
+    private void ps() { }
+    private string pr(string text) => "";
+    private void qo(string a, string b) { }
+    private void qn(DateTime launchTime, string rom, string a, int emulator, bool b, bool c) { }
+    private bool hq(int a, int b, bool c, bool d) => false;
+    private bool c(bool a, string b, bool d) => false;
+    private string bc() => "";
+
+    // Display and window.
+    private bool sj() => false;
+    private void jh(bool a, bool b) { }
+    private void iw(bool a, bool b, bool c) { }
+    private void ix(bool a, bool b, bool c, bool d) { }
+    private void je(bool a, bool b, bool c) { }
+    private void ob(bool a, bool b, bool c) { }
+    private void js(bool a, bool b, bool c) { }
+    private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
+    private void qg(bool a, bool b, bool c, bool d) { }
+    private void sg(int width, int height, bool a, bool b) { }
+    private void lx(bool a, bool b) { }
+    private void bb(bool a, ref Bitmap bitmap, int b) { }
+    private void pn(string path) { }
+    private ImageFrame LoadImageFrame(string path) => null;
+    private void ShowImageViewer(bool a) { }
+    private void HideMenu(bool a) { }
+    private void SetLoadingState(bool a) { }
+    private void ReleaseTextures(bool a, bool b, bool c) { }
+    private void RestoreWindowPosition() { }
+    private void ah(bool a) { }
+    private void al(bool a) { }
+    private void au(bool a) { }
+    private void nz(bool a) { }
+    private void ng(bool a) { }
+    private void os(bool a) { }
+    private void hn(bool a) { }
+    private void qb(bool a) { }
+    private void fn() { }
+    private void px() { }
+    private void py() { }
+    private void te() { }
+    private void ti() { }
+    private void ae() { }
+    private void fs() { }
+    private void hp() { }
+    private void jf() { }
+    private void ji() { }
+    private void jo() { }
+    private void ke() { }
+    private void kh() { }
+    private void nf() { }
+    private void ni() { }
+    private void nj() { }
+    private void ne() { }
+    private void hb() { }
+    private void hc() { }
+    private void ha() { }
+    private void gt() { }
+    private void gu() { }
+    private void gv() { }
+    private void gw() { }
+    private void ik() { }
+    private void cl() { }
+    private void sh() { }
+    private void pq() { }
+    private void pw() { }
+    private void qh() { }
+    private void qi() { }
+
+    // Media, input and launching.
+    private void StopMedia() { }
+    private void StopMusic() { }
+    private void StopVideo(string a, string b, string c, bool d, bool e) { }
+    private void qa() { }
+    private void qc() { }
+    private void mz() { }
+    private void om(string path) { }
+    private void nm(string rom) { }
+    private void nn(string exe, int processId, string rom, bool a) { }
+    private void ot(bool a, bool b, string path) { }
+    private void pu(string keys, bool a) { }
+    private void sr(string a, string b) { }
+    private int sl(long position) => 0;
+    private int sm(long position) => 0;
+    private string FindVideoFile(string path) => File.Exists(path) ? path : "";
+    private void OpenSelectedMedia() { }
+    private void RefreshStreamTitle() { }
+    private void LaunchMameGame() { }
+    private void PollInput(bool a, bool b, bool c, bool d) { }
+    private bool PollController(int controller) => false;
+    private void SuspendFrontend() { }
+    private void ResumeFrontend(bool a) { }
+    private void ReloadFrontend(bool a, string b, bool c) { }
+    private void PrepareSetupWizard() { }
+    private void PreparePlugInLoad() { }
+    private void RunDownloadScan() { }
+    private void cg() { }
+    private void ch() { }
+    private void di() { }
+}
