@@ -97,7 +97,6 @@ public partial class MainForm
     private void lx(bool a, bool b) { }
     private void bb(bool a, ref Bitmap bitmap, int b) { }
     private void pn(string path) { }
-    private ImageFrame LoadImageFrame(string path) => null;
     private void ShowImageViewer(bool a) { }
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }

@@ -99,7 +99,7 @@ public partial class MainForm
     {
         if (DisplayInfo.bqq != null && !string.IsNullOrEmpty(text))
         {
-            DisplayInfo.bqq.a(text, x, y, 0, false, Color.FromArgb(Math.Min(255, Math.Max(0, alpha)), 255, 255, 255));
+            DisplayInfo.bqq.a(text, x, y, Color.FromArgb(Math.Min(255, Math.Max(0, alpha)), 255, 255, 255));
         }
     }
     private void se(int x, int y, string text) => rw(x, y, text, 255);
@@ -212,4 +212,64 @@ public partial class MainForm
     // The front end runs below normal while a game has the machine, and gets its own priority back after.
     private void tf(int processId) => Process.GetProcessById(processId).PriorityClass = ProcessPriorityClass.BelowNormal;
     private void tg(int processId) => Process.GetProcessById(processId).PriorityClass = apg;
+    /// <summary>Loads an image (".png", else ".bmp") into a texture slot; a missing file leaves the slot empty.</summary>
+    private void ip(ref fd slot, string path, int kind)
+    {
+        DisplayInfo.a(ref slot);
+        string file = File.Exists(path + ".png") ? path + ".png" : path + ".bmp";
+        if (File.Exists(file))
+        {
+            slot = new fd(file, AppHost.c);
+        }
+    }
+
+    /// <summary>
+    /// Draws the theme background image scaled to the screen into the working bitmap, with the
+    /// foreground on top when there is one, and makes the result the background texture.
+    /// </summary>
+    private void jc(ref Graphics graphics, string name, Image foreground, ref Bitmap bitmap, ref fd slot)
+    {
+        string file = AppState.bpz + BackupEnums.c + name + ".png";
+        if (!File.Exists(file))
+        {
+            file = AppState.bpz + BackupEnums.c + name + ".bmp";
+        }
+        if (!File.Exists(file))
+        {
+            return;
+        }
+        if (bitmap == null)
+        {
+            bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
+            graphics = Graphics.FromImage(bitmap);
+        }
+        using (Image image = Image.FromFile(file))
+        {
+            graphics.DrawImage(image, 0, 0, bitmap.Width, bitmap.Height);
+        }
+        if (foreground != null)
+        {
+            graphics.DrawImage(foreground, 0, 0, bitmap.Width, bitmap.Height);
+        }
+        slot = new fd(bitmap, AppHost.c);
+    }
+
+    /// <summary>Loads the "_Foreground" layer of a theme background into its own texture.</summary>
+    private void jd(ref Graphics graphics, string name, ref Image foreground, ref Bitmap bitmap, ref fd slot)
+    {
+        string file = AppState.bpz + BackupEnums.c + name + ".png";
+        if (File.Exists(file))
+        {
+            foreground = Image.FromFile(file);
+            slot = new fd(new Bitmap(foreground), AppHost.c);
+        }
+    }
+
+    private ImageFrame LoadImageFrame(string path)
+    {
+        using (var bitmap = new Bitmap(path))
+        {
+            return new ImageFrame(bitmap, AppHost.c);
+        }
+    }
 }
