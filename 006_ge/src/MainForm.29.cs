@@ -11,8 +11,8 @@ using System.Security.Cryptography.X509Certificates;
 // add for 3d
 using System.Security.Cryptography;
 using System.Security.Principal;
-using SlimDX4;
-using SlimDX4.Direct3D9;
+using SlimDX;
+using SlimDX.Direct3D9;
 
 using Microsoft.Win32;
 using System.Windows.Forms.VisualStyles;
