@@ -761,12 +761,12 @@ public partial class MainForm : Form
     protected void SetupLighting()
     {
         AppHost.NotifierCore.ad().SetRenderState(SharpDX.Direct3D9.RenderState.Lighting, true);
-        var light = default(SlimDX4.Direct3D9.Light);
+        var light = default(SlimDX.Direct3D9.Light);
         light.Diffuse = (Color4)Color.White;
         // background diffuse
         light.Specular = (Color4)Color.White;
         // specular hilighting
-        light.Type = SlimDX4.Direct3D9.LightType.Directional;
+        light.Type = SlimDX.Direct3D9.LightType.Directional;
         // The light direction leans down and away from the camera, which sits at negative z.
         light.Direction = new Vector3(-1.0F, -1.0F, 3.0F);
 

@@ -21,9 +21,10 @@ public partial class MainForm
         rebuildingList, showAllEmulators, startRequested, suppressFocusExit, videoSuppressed, windowHidden;
     private int alb, alh, alq, alr, alt, ama, amc, amd, amz, ana, anb, anc, ane, ang, ank, anp, anu, anw, aok, apd, ape, aqs, ase,
         asp, ast, asu, asv, asw, asx, asy, asz, ata, ate, atf, ath, ati, atr, atw, auu, auv, axf, axh, axj, axk, axl, axn, axo,
-        axq, axx, azd, azf, azk, azt, azu, azy, azz, baa, bab, bac, backButtonAlpha, bad, bae, baf, bas, bat, bbb, bbc, bbf, bbl,
+        axq, azd, azf, azk, azt, azu, azy, azz, baa, bab, bac, backButtonAlpha, bad, bae, baf, bas, bat, bbb, bbc, bbf, bbl,
         clickEffectState, cornerTapCount, ebookPageCount, ebookViewMode, firstLoadedPage, firstVisiblePage, keyboardColumn,
         keyboardRow, lastClickTick, lastOverlayTick, lastVisiblePage, pageIndex, previousFirstPage;
+    private byte axx;
     private double alo, alp, animationTime, aoj, aso, ass, axe, clickEffectProgress;
     private float drawOffset, firstPageRemaining, scrollPosition;
     private string ale, amb, ann, aog, aoh, aot, api, apj, apk, apl, apm, apn, apo, app, atv, atx, aud, aug, auh, auk, aus, awb,

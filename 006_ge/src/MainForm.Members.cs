@@ -37,6 +37,8 @@ public partial class MainForm
     private void ee(object sender, EventArgs e) => HandleSizeChanged(sender, e);
     private void ef(object sender, EventArgs e) => ClampToScreen(sender, e);
     private void HandleClick(MouseEventArgs e) => HandleMouseDown(e);
+    // The e-book screen opens the selected file as the manual viewer does.
+    private void ci(string path) => OpenManual(path);
 
     // Resuming from sleep rebuilds the display, as a return from a game does.
     private void u(object sender, PowerModeChangedEventArgs e)

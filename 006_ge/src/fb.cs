@@ -3,7 +3,7 @@ using System.Drawing;
 /// <summary>
 /// A text renderer of the display: draws strings in one font into the render target.
 /// </summary>
-public class fb
+public partial class fb
 {
     private readonly Font font;
     private readonly DisplayDevice device;
