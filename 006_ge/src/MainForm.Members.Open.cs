@@ -21,6 +21,11 @@ public partial class MainForm
     private void RefreshGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void PollInput() => PollInput(false, false, false, false);
     private void StopAllMedia() { StopMusic(); StopMedia(); }
+    // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
+    private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
+    private void nz(bool force) => RefreshView(force);
+    private void ReleaseTextures(bool a, bool b, bool c) => js(a, b, c);
+    private void RestoreWindowPosition() => py();
 
     // Lists and menus.
     private void gq(string a, string b, string c, bool d, bool e) { }
@@ -89,7 +94,6 @@ public partial class MainForm
     private void iw(bool a, bool b, bool c) { }
     private void ix(bool a, bool b, bool c, bool d) { }
     private void je(bool a, bool b, bool c) { }
-    private void ob(bool a, bool b, bool c) { }
     private void js(bool a, bool b, bool c) { }
     private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
     private void qg(bool a, bool b, bool c, bool d) { }
@@ -100,19 +104,14 @@ public partial class MainForm
     private void ShowImageViewer(bool a) { }
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
-    private void ReleaseTextures(bool a, bool b, bool c) { }
-    private void RestoreWindowPosition() { }
     private void ah(bool a) { }
     private void al(bool a) { }
     private void au(bool a) { }
-    private void nz(bool a) { }
     private void ng(bool a) { }
     private void os(bool a) { }
     private void hn(bool a) { }
     private void qb(bool a) { }
     private void fn() { }
-    private void px() { }
-    private void py() { }
     private void te() { }
     private void ti() { }
     private void ae() { }

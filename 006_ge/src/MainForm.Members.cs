@@ -274,4 +274,23 @@ public partial class MainForm
             return new ImageFrame(bitmap, AppHost.c);
         }
     }
+    // The window's own position and size, kept while it is windowed (px) and put back on return (py).
+    private void px()
+    {
+        asz = Left;
+        ata = Top;
+        asx = Width;
+        asy = Height;
+    }
+
+    private void py()
+    {
+        if (asx > 0 && asy > 0)
+        {
+            Left = asz;
+            Top = ata;
+            Width = asx;
+            Height = asy;
+        }
+    }
 }
