@@ -2102,8 +2102,8 @@ public partial class MainForm : Form
 						}
 						else if (global::AppState.sy >= 3200 & global::AppState.sy <= 3500)
 						{
-							this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, bav.c[global::AppState.sy - 3200]);
-							global::AppState.CurrentGameInfo.blr = bav.c[global::AppState.sy - 3200];
+							this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, CustomMenuState.c[global::AppState.sy - 3200]);
+							global::AppState.CurrentGameInfo.blr = CustomMenuState.c[global::AppState.sy - 3200];
 						}
 						else if (global::AppState.sy != 8)
 						{
@@ -2420,8 +2420,8 @@ public partial class MainForm : Form
 						{
 							if (this.IsCustomMenuEnabled() && global::AppState.hs != 1)
 							{
-								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, bav.c[0]);
-								global::AppState.CurrentGameInfo.blr = bav.c[0];
+								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, CustomMenuState.c[0]);
+								global::AppState.CurrentGameInfo.blr = CustomMenuState.c[0];
 							}
 							else
 							{

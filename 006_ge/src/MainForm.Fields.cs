@@ -34,7 +34,7 @@ public partial class MainForm
     private string[] ask;
     private float[] bck;
     private object ald, alw, alx, anj, anm, anq, aoz, apa, asg, avh, avi, avj, avl, avm, avn, avo, avp, awn, awo, awp, awq, awr,
-        axm, bav, bbw, bcj, bcs, bct, bcu, bcv, bep;
+        axm, bbw, bcj, bcs, bct, bcu, bcv, bep;
     private ArrayList aoy, ash, atn, ato, avq, bbh, bcw, bcx, bcy, bcz, bda, ebookPages;
     private Rectangle alu, amm, amn, ant, aoe, aol, aom, aon, aoo;
     private Rectangle[] anx, any, anz, aoa, aob, aoc, aod;
