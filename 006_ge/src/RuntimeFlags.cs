@@ -171,10 +171,6 @@ internal static partial class bi
 	public static string c;
 }
 
-internal static partial class bo
-{
-}
-
 internal static partial class ci
 {
 	public static bool c;

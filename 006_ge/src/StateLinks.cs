@@ -1,6 +1,5 @@
 // Members of the state holders that use classes of the other front-end branches (the INI
-// class, the keyboard hook, the image drive, Launcher). Kept apart so the rest of the state builds before those
-// classes are in; this file joins the build when they are.
+// class, the keyboard hook, Launcher).
 
 internal static partial class AppState
 {
@@ -18,19 +17,9 @@ internal static partial class HiScoreCache
 	public static IniFile b;
 }
 
-internal static partial class bo
-{
-	public static IniFile b;
-}
-
 internal static partial class ControlProfiles
 {
 	public static IniFile GameDatabase;
-}
-
-internal static partial class MediaOptions
-{
-	public static ImageDrive t;
 }
 
 // EmulatorConfig's login status and online queue are Launcher's (Mode; QueueClear, QueueMessage,
