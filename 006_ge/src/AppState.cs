@@ -456,7 +456,7 @@ internal static partial class AppState
 	public static int sy;
 	public static int sz;
 	public static string ta;
-	public static string tc;
+	public static int tc;
 	public static bool td;
 	public static bool te;
 	public static bool tg;

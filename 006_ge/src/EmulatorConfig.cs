@@ -56,7 +56,7 @@ internal static partial class EmulatorConfig
 	public static EmulatorConfig.BgEntry[] bg;
 	public static int bi;
 	public static string bj;
-	public static string bk;
+	public static int bk;
 	public static int bl;
 	public static string bld;
 	public static string ble;

@@ -70,7 +70,6 @@ internal static partial class BackgroundSlots
 	public static string j;
 	public static bool l;
 	public static bool m;
-	public static ImageFrame o;
 	public partial struct BackgroundSlot
 	{
 		public int Height;
@@ -141,7 +140,7 @@ internal static partial class MediaOptions
 	public static System.Collections.ArrayList e;
 	public static System.Collections.ArrayList f;
 	public static bool h;
-	public static string n;
+	public static int n;
 	public static string r;
 	public static bool s;
 }
@@ -203,16 +202,16 @@ internal static partial class MediaPaths
 	{
 		public int b;
 		public string bic;
-		public string c;
-		public string d;
-		public string e;
-		public string f;
-		public string g;
-		public string h;
-		public string i;
-		public string j;
-		public string k;
-		public string l;
+		public int c;
+		public int d;
+		public int e;
+		public int f;
+		public int g;
+		public int h;
+		public int i;
+		public int j;
+		public int k;
+		public int l;
 		public string m;
 		public string n;
 		public string o;
