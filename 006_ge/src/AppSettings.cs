@@ -22,11 +22,11 @@ internal static partial class Resources
 		public static string ControllerConnectedText => "Controller Connected";
 		public static string ControllerDisconnectedText => "Controller Disconnected";
 		public static string DownloadingText => "Downloading";
-		public static string ExitKeyHint => "Exit Key Hint";
+		public static string ExitKeyHint => "Press Esc to exit";
 		public static string FavoriteAddedText => "Favorite Added";
 		public static string FavoriteRemovedText => "Favorite Removed";
-		public static string FavoritesFolder => "Favorites Folder";
-		public static string GamesSuffix => "Games Suffix";
+		public static string FavoritesFolder => "Favorites";
+		public static string GamesSuffix => "games";
 		public static string LastGameText => "Last Game";
 		public static string LaunchingText => "Launching";
 		public static string ListenText => "Listen";
@@ -89,9 +89,9 @@ internal static partial class Resources
 		public static string PressBackText => "Press Back";
 		public static string RandomGameText => "Random Game";
 		public static string RemoveFromFavoritesText => "Remove From Favorites";
-		public static string SearchTitle => "Search Title";
+		public static string SearchTitle => "Search";
 		public static string UncheckedText => "Unchecked";
-		public static string YouTubeFeedTitle => "You Tube Feed Title";
+		public static string YouTubeFeedTitle => "YouTube";
 		public static string ah => "ah";
 		public static string aq => "aq";
 		public static string ar => "ar";

@@ -331,7 +331,7 @@ internal static partial class AppState
 	public static bool kt;
 	public static string ku;
 	public static int kx;
-	public static object l;
+	public static object l = new object();
 	public static bool lc;
 	public static bool ld;
 	public static bool lg;

@@ -84,17 +84,9 @@ internal static partial class RuntimeFlags
 	public static string a;
 	public static int c;
 	public static bool d;
-	public static bool e;
-	public static RuntimeFlags.FState f = new RuntimeFlags.FState();
-	public partial class FState
-	{
-		public int ac;
-		public string d;
-		public string e;
-		public string p;
-		public string s;
-		public int u;
-	}
+	// -launchgame sets these under RuntimeFlags; the list code reads them as RuntimeFlags2.e and GameList.f.
+	public static bool e { get => RuntimeFlags2.e; set => RuntimeFlags2.e = value; }
+	public static ref GameList.GameEntry f => ref GameList.f;
 }
 
 internal static partial class RuntimeFlags2
