@@ -3,6 +3,7 @@
 
 internal static partial class AppState
 {
+	public static int ActiveDialog;
 	public static bool AlwaysMapKeys;
 	public static double AnimationClock;
 	public static int ArcadeMode;
@@ -33,7 +34,7 @@ internal static partial class AppState
 	public static string CurrentVideoTitle;
 	public static int CursorOffset;
 	public static int DesktopHeight;
-	public static float DesktopWidth;
+	public static int DesktopWidth;
 	public static bool DisableMouseEmulation;
 	public static int DisplayMode;
 	public static int EmulatorCount;
@@ -191,13 +192,10 @@ internal static partial class AppState
 	public static bool bc;
 	public static string be;
 	public static bool bf;
-	public static bool bhx;
 	public static bool bi;
 	public static int bj;
 	public static bool bk;
 	public static bool bl;
-	public static bool bo;
-	public static bool bp;
 	public static string bpz;
 	public static bool bq;
 	public static string bqa;
@@ -212,18 +210,14 @@ internal static partial class AppState
 	public static System.IntPtr cb;
 	public static bool cc;
 	public static int cg;
-	public static string ch;
 	public static double ci;
 	public static int cn;
 	public static int cp;
 	public static int cq;
 	public static bool ct;
-	public static string cu;
-	public static string cv;
+	public static bool cv;
 	public static bool cw;
-	public static string cy;
 	public static bool cz;
-	public static string da;
 	public static long db;
 	public static double dd;
 	public static int de;

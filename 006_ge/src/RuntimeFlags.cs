@@ -52,10 +52,6 @@ internal partial struct EpicLaunchEntry
 	public string e;
 }
 
-internal static partial class ExitHandler
-{
-}
-
 internal static partial class FeatureFlags
 {
 	public static bool UseSecondaryScreen;
@@ -140,6 +136,7 @@ internal static partial class RuntimeFlags2
 	public static bool y;
 	public static partial class AppState
 	{
+		public static ImageFrame[] Frames;
 		public static int b;
 		public static int bpa;
 		public static bool[] m;
@@ -169,18 +166,6 @@ internal partial struct WrapperEntry
 	public string e;
 }
 
-internal static partial class ak
-{
-}
-
-internal static partial class am
-{
-}
-
-internal static partial class ay
-{
-}
-
 internal static partial class bi
 {
 	public static string c;
@@ -198,20 +183,4 @@ internal static partial class ci
 	public static long s;
 	public static long t;
 	public static long u;
-}
-
-internal static partial class cq
-{
-}
-
-internal static partial class dp
-{
-}
-
-internal static partial class gg
-{
-}
-
-internal static partial class gh
-{
 }
