@@ -67,6 +67,12 @@ public class FrontEndHelperTests
         Assert.Equal("12", again.ReadValue("Internal", "SelectedGame", ""));
         Assert.Equal("Arcade", again.a("General", "Theme", ""));
         Assert.Equal("test", again.GetProfileName());
+
+        AppState.ConfigStore = again;
+        Assert.Equal("Arcade", ConfigReader.a("Theme", "x"));
+        Assert.Equal(640, ConfigReader.a("XRESOLUTION", 640));
+        Assert.Equal("12", ConfigReader.ReadValue("INTERNAL", "selectedgame", ""));
+        AppState.ConfigStore = null;
         Directory.Delete(folder, true);
     }
 

@@ -1,9 +1,18 @@
-// fe-helpers' piece of fe-state's AppState: the settings and registry objects (fe-helpers' types)
-// until fe-state declares them.
+using System;
+
+// fe-helpers' piece of fe-state's AppState: the settings store (fe-state's bg under its other name)
+// and the registry object, of fe-helpers' types.
 partial class AppState
 {
-    /// <summary>The front end's settings file, CONFIG\RalveRix.ini.</summary>
-    public static IniFile ConfigStore;
+    /// <summary>
+    /// The front end's settings: CONFIG\RalveRix.ini in the program folder, or the file named with
+    /// config= on the command line (jn); opened on first use.
+    /// </summary>
+    public static IniFile ConfigStore
+    {
+        get => bg ?? (bg = new IniFile((bpz ?? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/')) + "\\CONFIG\\" + (string.IsNullOrEmpty(jn) ? "RalveRix.ini" : jn)));
+        set => bg = value;
+    }
 
     public static CRegistry RegistryUtil = new CRegistry();
 }
