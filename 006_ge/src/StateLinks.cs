@@ -1,5 +1,5 @@
 // Members of the state holders that use classes of the other front-end branches (the INI
-// class, the keyboard hook, Launcher).
+// class, the keyboard hook, the image drive, Launcher).
 
 internal static partial class AppState
 {
@@ -20,6 +20,16 @@ internal static partial class HiScoreCache
 internal static partial class ControlProfiles
 {
 	public static IniFile GameDatabase;
+}
+
+internal static partial class bo
+{
+	public static IniFile b;
+}
+
+internal static partial class MediaOptions
+{
+	public static ImageDrive t;
 }
 
 // EmulatorConfig's login status and online queue are Launcher's (Mode; QueueClear, QueueMessage,
