@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 
 /// <summary>
 /// A texture of the display: a GDI+ bitmap loaded from a file, made from a bitmap, or blank as an
@@ -16,7 +17,9 @@ public class fd
 
     public fd(string path, DisplayDevice device)
     {
-        using (var loaded = new Bitmap(path))
+        // Read through a stream, so that the paths' backslashes work under Mono as well.
+        using (var stream = File.OpenRead(path))
+        using (var loaded = new Bitmap(stream))
             Image = new Bitmap(loaded);
         this.device = device;
         metrics = new FrameMetrics(Image.Width, Image.Height);
@@ -79,9 +82,9 @@ public class fd
         texture?.m(new RectangleF(x, y, texture.metrics.a(), texture.metrics.b()), texture.Whole, 255);
 
     /// <summary>Sprite drawing: another texture stretched over a rectangle, tinted.</summary>
-    public void ai(Rectangle dest, fd texture, Color tint) => texture?.m(dest, texture.Whole, tint.A);
+    public void ai(RectangleF dest, fd texture, Color tint) => texture?.m(dest, texture.Whole, tint.A);
 
-    public void aj(Rectangle dest, fd texture, Rectangle source, Color tint) => texture?.m(dest, source, tint.A);
+    public void aj(RectangleF dest, fd texture, RectangleF source, Color tint) => texture?.m(dest, source, tint.A);
 
     /// <summary>Height of the texture, as a line position.</summary>
     public int x() => metrics.b();
