@@ -46,9 +46,7 @@ public partial class MainForm
     private int nb(int game) => 0;
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
-    private bool IsEmulatorReady(int emulator) => false;
     private void SortGameList() { }
-    private void SortEmulatorMenu() { }
     private void BuildCategoryMenu() { }
     private void UpdateYearList() { }
     private void UpdateManufacturerList() { }
@@ -75,7 +73,6 @@ public partial class MainForm
     private bool IsOptionalEmulatorAvailable() => false;
     private bool HasDefaultLauncher() => false;
     private bool HasAlternateRomSource() => false;
-    private bool HasEmulatorSelection() => false;
     private bool CheckFile(ref string path, bool a) => File.Exists(path);
     private void CreateIcons(bool a, bool b) { }
     private void hv(string path) { }
@@ -84,15 +81,11 @@ public partial class MainForm
     private string pr(string text) => "";
     private void qo(string a, string b) { }
     private void qn(DateTime launchTime, string rom, string a, int emulator, bool b, bool c) { }
-    private bool hq(int a, int b, bool c, bool d) => false;
     private bool c(bool a, string b, bool d) => false;
     private string bc() => "";
 
     // Display and window.
     private bool sj() => false;
-    private void jh(bool a, bool b) { }
-    private void iw(bool a, bool b, bool c) { }
-    private void ix(bool a, bool b, bool c, bool d) { }
     private void je(bool a, bool b, bool c) { }
     private void js(bool a, bool b, bool c) { }
     private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
@@ -110,7 +103,6 @@ public partial class MainForm
     private void ng(bool a) { }
     private void os(bool a) { }
     private void hn(bool a) { }
-    private void qb(bool a) { }
     private void fn() { }
     private void te() { }
     private void ti() { }
@@ -142,11 +134,7 @@ public partial class MainForm
     private void qi() { }
 
     // Media, input and launching.
-    private void StopMedia() { }
-    private void StopMusic() { }
-    private void StopVideo(string a, string b, string c, bool d, bool e) { }
     private void qa() { }
-    private void qc() { }
     private void mz() { }
     private void om(string path) { }
     private void nm(string rom) { }

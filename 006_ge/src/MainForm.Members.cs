@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -293,4 +294,128 @@ public partial class MainForm
             Height = asy;
         }
     }
+    /// <summary>
+    /// Creates the display at the screen size (AppState.fb x fa): the device, the line painter and
+    /// the text font. AppState.in marks the display as up; ShutdownDisplay clears it.
+    /// </summary>
+    private void iw(bool a, bool vsync, bool wide)
+    {
+        AppHost.c = new DisplayDevice(this, AppState.fb, AppState.fa, AppState.ix, vsync, wide, ProcessLauncher.b());
+        DisplayInfo.Canvas = new Painter(AppHost.c);
+        DisplayInfo.Device = DisplayInfo.Canvas;
+        DisplayInfo.bqq = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel), AppHost.c);
+        AppState.@in = true;
+    }
+
+    /// <summary>Rebuilds the display after it was shut down or lost, with its flag surfaces.</summary>
+    private void jh(bool a, bool b)
+    {
+        if (AppHost.c != null)
+        {
+            AppHost.c.ab(this);
+        }
+        iw(a, true, b);
+        CreateSurfaces();
+        DisplayInfo.d = false;
+        Visible = true;
+    }
+
+    /// <summary>Applies the window mode that AppState.ix now holds (windowed or full screen) and rebuilds the display.</summary>
+    private void ix(bool a, bool b, bool c, bool d)
+    {
+        if (AppState.ix)
+        {
+            FormBorderStyle = FormBorderStyle.Sizable;
+            WindowState = FormWindowState.Normal;
+            ClientSize = new Size(AppState.fb, AppState.fa);
+            py();
+        }
+        else
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            WindowState = FormWindowState.Maximized;
+        }
+        jh(a, b);
+    }
+
+    /// <summary>
+    /// Draws the visible rows of the list, from row top with row selected highlighted, into the
+    /// list texture DisplayInfo.f, and records the list rectangle (rs) and the rows that fit (ny).
+    /// With ready set it only tells whether the texture holds a drawn list.
+    /// </summary>
+    private bool hq(int top, int selected, bool a, bool ready)
+    {
+        if (ready)
+        {
+            return DisplayInfo.f != null;
+        }
+        if (AppHost.c == null || DisplayInfo.bqq == null || GameList.i == null)
+        {
+            return false;
+        }
+        if (DisplayInfo.f == null)
+        {
+            DisplayInfo.f = new fd(AppState.fb, AppState.fa, AppHost.c);
+        }
+        int rowHeight = Math.Max(16, AppState.fa / 16);
+        AppState.ny = Math.Max(4, AppState.fa / rowHeight - 1);
+        AppState.rs = new Rectangle(AppState.fb / 3, rowHeight / 2, AppState.fb - AppState.fb / 3, AppState.ny * rowHeight);
+        AppHost.c.bq(DisplayInfo.f.cch);
+        AppHost.c.aw(Color.Transparent);
+        int last = Math.Min(StringUtil.UBound(GameList.i), top + AppState.ny - 1);
+        for (int row = Math.Max(1, top); row <= last; row++)
+        {
+            Color color = row == selected ? Color.White : Color.FromArgb(160, 160, 160);
+            DisplayInfo.bqq.a(GameList.i[row].e ?? "", AppState.rs.X, AppState.rs.Y + (row - top) * rowHeight, color);
+        }
+        AppHost.c.bq(AppHost.c.bp());
+        DisplayInfo.d = true;
+        return true;
+    }
+
+    /// <summary>Sorts the emulator entries of the menu (MenuItems from 1 up to the first empty one) by title.</summary>
+    private void SortEmulatorMenu()
+    {
+        int count = 0;
+        while (count + 1 <= StringUtil.UBound(GameList.MenuItems) && !string.IsNullOrEmpty(GameList.MenuItems[count + 1].Title))
+        {
+            count++;
+        }
+        Array.Sort(GameList.MenuItems, 1, count, Comparer<GameList.GameEntry>.Create((x, y) => string.Compare(x.Title, y.Title, StringComparison.OrdinalIgnoreCase)));
+    }
+
+    /// <summary>An emulator is ready when its rom folder is set and exists.</summary>
+    private bool IsEmulatorReady(int emulator)
+    {
+        return EmulatorConfig.Emulators != null && emulator <= StringUtil.UBound(EmulatorConfig.Emulators)
+            && !string.IsNullOrEmpty(EmulatorConfig.Emulators[emulator].RomPath) && Directory.Exists(EmulatorConfig.Emulators[emulator].RomPath);
+    }
+
+    /// <summary>True when at least one of the numbered emulators is enabled and ready.</summary>
+    private bool HasEmulatorSelection()
+    {
+        for (int emulator = 1; EmulatorConfig.Emulators != null && emulator <= StringUtil.UBound(EmulatorConfig.Emulators); emulator++)
+        {
+            if (EmulatorConfig.Emulators[emulator].Enabled && IsEmulatorReady(emulator))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // Music stops before a game or the exit (qc) and is started again after it (qb): from the
+    // position kept in AppState.gi (seconds) after a stop, or where it was paused.
+    private void qc() => DialogHelper.hk(SoundPlayer.i);
+    private void qb(bool resume)
+    {
+        if (!resume)
+        {
+            DialogHelper.hu(SoundPlayer.i, AppState.gi * 1000, 0);
+        }
+        DialogHelper.hl(SoundPlayer.i, 0);
+    }
+    private void StopMusic() => DialogHelper.bb(ref SoundPlayer.i);
+    private void StopMedia() => VideoDecoder.Stop();
+    private void StopVideo(string a, string b, string c, bool d, bool e) => StopMedia();
 }
