@@ -86,7 +86,6 @@ public partial class MainForm
 
     // Display and window.
     private bool sj() => false;
-    private void je(bool a, bool b, bool c) { }
     private void js(bool a, bool b, bool c) { }
     private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
     private void qg(bool a, bool b, bool c, bool d) { }

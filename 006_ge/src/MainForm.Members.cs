@@ -418,4 +418,12 @@ public partial class MainForm
     private void StopMusic() => DialogHelper.bb(ref SoundPlayer.i);
     private void StopMedia() => VideoDecoder.Stop();
     private void StopVideo(string a, string b, string c, bool d, bool e) => StopMedia();
+    /// <summary>Starts a frame on the display unless one is open; with clear set it starts black.</summary>
+    private void je(bool clear, bool a, bool b)
+    {
+        if (AppHost.c != null && !AppHost.c.af())
+        {
+            AppHost.c.ar(clear);
+        }
+    }
 }
