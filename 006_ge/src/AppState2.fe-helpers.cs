@@ -6,9 +6,6 @@ using System.Windows.Forms;
 // AppState.RegistryUtil) and the file-name and message-pump calls the artwork files make.
 partial class AppState2
 {
-    /// <summary>The artwork lookup's media folders (bl its last result), under the artwork files' names.</summary>
-    public static string bl = "", cw = "", cz = "", by = "", bz = "";
-
     public static CRegistry RegistryWriter { get => AppState.RegistryUtil; set => AppState.RegistryUtil = value; }
 
     /// <summary>The name with every character a file name can't hold replaced by replacement.</summary>
