@@ -36,7 +36,6 @@ public partial class MainForm
     private void cm(bool a, int emulator) { }
     private bool cr(int emulator) => false;
     private int cs(int emulator) => 0;
-    private string cz(string rom, int emulator) => "";
     private void bh(int emulator) { }
     private void bj(int emulator) { }
     private void hm(int emulator) { }
@@ -60,19 +59,10 @@ public partial class MainForm
     private bool ImportMameList() => false;
     private void LoadMameGames(bool a, ref GameList.GameEntry[] games) { }
     private GameList.GameEntry FindMameGame(string rom) => default;
-    private bool IsGoodRom(string rom) => false;
-    private string FindRomFile(string rom, int emulator) => "";
-    private string GetRomFolder(string rom, int emulator) => "";
-    private string GetAlternateRomFolder(string rom, int emulator) => "";
-    private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private bool HasLauncherEntry(int emulator, string rom) => false;
-    private bool IsSpecialGameAvailable(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
-    private bool CheckSpecialRom(int emulator, string rom) => false;
-    private bool IsStoreLauncherAvailable() => false;
-    private bool IsOptionalEmulatorAvailable() => false;
-    private bool HasDefaultLauncher() => false;
-    private bool HasAlternateRomSource() => false;
+    private bool IsGoodRom(string rom) => false;
+    private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private bool CheckFile(ref string path, bool a) => File.Exists(path);
     private void CreateIcons(bool a, bool b) { }
     private void hv(string path) { }

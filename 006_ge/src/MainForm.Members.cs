@@ -426,4 +426,49 @@ public partial class MainForm
             AppHost.c.ar(clear);
         }
     }
+    /// <summary>
+    /// The rom folder of an emulator that holds the rom file; an emulator can list several folders
+    /// separated by ";". When none holds it, the first folder.
+    /// </summary>
+    private string cz(string romFile, int emulator)
+    {
+        string[] folders = (EmulatorConfig.Emulators[emulator].RomPath ?? "").Split(';');
+        foreach (string folder in folders)
+        {
+            if (File.Exists(folder.Trim() + "\\" + romFile))
+            {
+                return folder.Trim();
+            }
+        }
+        return folders[0].Trim();
+    }
+    private string GetRomFolder(string romFile, int emulator) => cz(romFile, emulator);
+    private string GetAlternateRomFolder(string romFile, int emulator) => cz(romFile, emulator);
+
+    /// <summary>The rom file found anywhere below the emulator's rom folders, or "".</summary>
+    private string FindRomFile(string romFile, int emulator)
+    {
+        foreach (string folder in (EmulatorConfig.Emulators[emulator].RomPath ?? "").Split(';'))
+        {
+            if (folder.Trim() != "" && Directory.Exists(folder.Trim()))
+            {
+                string[] found = Directory.GetFiles(folder.Trim(), romFile, SearchOption.AllDirectories);
+                if (found.Length > 0)
+                {
+                    return found[0];
+                }
+            }
+        }
+        return "";
+    }
+
+    // Steam (1002): installed when its folder is in the registry; a game when Steam marks it installed.
+    private bool HasDefaultLauncher() => StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\Valve\\Steam", "SteamPath", "").ToString(), "", false) != 0;
+    private bool HasAlternateRomSource() => HasDefaultLauncher();
+    private bool IsSpecialGameAvailable(int emulator, string appId) => StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\Valve\\Steam\\Apps\\" + appId, "Installed", "0").ToString(), "1", false) == 0;
+    private bool CheckSpecialRom(int emulator, string appId) => IsSpecialGameAvailable(emulator, appId);
+
+    // TeknoParrot (1005) is there when its program is in the emulator's folder.
+    private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.bf[1005].bk + "\\teknoparrotui.exe");
+    private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
 }
