@@ -16,7 +16,6 @@ internal static partial class EmulatorConfig
 	public static bool GroupsEnabled;
 	public static bool IsStarting;
 	public static int Layout;
-	public static int LoginStatus;
 	public static bool Model2Enabled;
 	public static bool Model2Found;
 	public static string Model2Path;
@@ -57,7 +56,7 @@ internal static partial class EmulatorConfig
 	public static EmulatorConfig.BgEntry[] bg;
 	public static int bi;
 	public static string bj;
-	public static string bk;
+	public static int bk;
 	public static int bl;
 	public static string bld;
 	public static string ble;
@@ -146,10 +145,15 @@ internal static partial class EmulatorConfig
 		public string bx;
 		public bool cd;
 		public string cf;
+		public string cg;
 		public string ch;
 		public string ci;
+		public string cj;
+		public string ck;
+		public string cl;
 		public string co;
 		public string cp;
+		public string cq;
 		public string cs;
 		public string ct;
 		public bool cx;
@@ -164,8 +168,10 @@ internal static partial class EmulatorConfig
 		public bool l;
 		public string t;
 		public string u;
+		public bool v;
 		public bool w;
 		public string x;
+		public string y;
 		public string[] z;
 	}
 	public partial struct EmulatorMapEntry

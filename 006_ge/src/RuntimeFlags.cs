@@ -52,10 +52,6 @@ internal partial struct EpicLaunchEntry
 	public string e;
 }
 
-internal static partial class ExitHandler
-{
-}
-
 internal static partial class FeatureFlags
 {
 	public static bool UseSecondaryScreen;
@@ -88,17 +84,9 @@ internal static partial class RuntimeFlags
 	public static string a;
 	public static int c;
 	public static bool d;
-	public static bool e;
-	public static RuntimeFlags.FState f = new RuntimeFlags.FState();
-	public partial class FState
-	{
-		public int ac;
-		public string d;
-		public string e;
-		public string p;
-		public string s;
-		public int u;
-	}
+	// -launchgame sets these under RuntimeFlags; the list code reads them as RuntimeFlags2.e and GameList.f.
+	public static bool e { get => RuntimeFlags2.e; set => RuntimeFlags2.e = value; }
+	public static ref GameList.GameEntry f => ref GameList.f;
 }
 
 internal static partial class RuntimeFlags2
@@ -140,6 +128,7 @@ internal static partial class RuntimeFlags2
 	public static bool y;
 	public static partial class AppState
 	{
+		public static ImageFrame[] Frames;
 		public static int b;
 		public static int bpa;
 		public static bool[] m;
@@ -169,25 +158,9 @@ internal partial struct WrapperEntry
 	public string e;
 }
 
-internal static partial class ak
-{
-}
-
-internal static partial class am
-{
-}
-
-internal static partial class ay
-{
-}
-
 internal static partial class bi
 {
 	public static string c;
-}
-
-internal static partial class bo
-{
 }
 
 internal static partial class ci
@@ -198,20 +171,4 @@ internal static partial class ci
 	public static long s;
 	public static long t;
 	public static long u;
-}
-
-internal static partial class cq
-{
-}
-
-internal static partial class dp
-{
-}
-
-internal static partial class gg
-{
-}
-
-internal static partial class gh
-{
 }

@@ -1,0 +1,474 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+/// <summary>
+/// MainForm members that its pieces call and that were missing: the event handlers the constructor
+/// hooks, the waits and message pumps, and the short helpers. Where one method is called under
+/// several names, the other names call the one body.
+/// </summary>
+public partial class MainForm
+{
+    // Main calls this first; 2 is per-monitor DPI awareness. A failure is swallowed by Main.
+    [DllImport("shcore.dll", EntryPoint = "SetProcessDpiAwareness")]
+    private static extern int a(int awareness);
+
+    // The handlers the constructor hooks, each on the handler written for that event.
+    private void dr(object sender, KeyEventArgs e) => HandleKeyDownPending(sender, e);
+    private void ds(object sender, KeyEventArgs e) => HandleKeyDown(sender, e);
+    private void du(object sender, MouseEventArgs e) => HandleMouseDown(e);
+    private void dv(object sender, MouseEventArgs e) => HandleMouseUpEmpty(sender, e);
+    private void dw(object sender, EventArgs e) { }
+    private void dx(object sender, EventArgs e) => HandleActivated(sender, e);
+    private void dy(object sender, DragEventArgs e) => HandleDragDropEmpty(sender, e);
+    private void dz(object sender, FormClosingEventArgs e) => HandleFormClosing(sender, e);
+    private void ea(object sender, MouseEventArgs e) => HandleMouseWheel(sender, e);
+    private void eb(object sender, MouseEventArgs e) => HandleMouseMoveEmpty(sender, e);
+    private void ec(object sender, EventArgs e) => ClampToScreen(sender, e);
+    private void ed(object sender, EventArgs e) => RememberSize(sender, e);
+    private void ee(object sender, EventArgs e) => HandleSizeChanged(sender, e);
+    private void ef(object sender, EventArgs e) => ClampToScreen(sender, e);
+    private void HandleClick(MouseEventArgs e) => HandleMouseDown(e);
+    // The e-book screen opens the selected file as the manual viewer does.
+    private void ci(string path) => OpenManual(path);
+
+    // Resuming from sleep rebuilds the display, as a return from a game does.
+    private void u(object sender, PowerModeChangedEventArgs e)
+    {
+        if (e.Mode == PowerModes.Resume)
+        {
+            amg = false;
+            amh = false;
+        }
+    }
+
+    // The global hook's events while a game runs: any key or click counts as input, so the idle
+    // and attract counters restart.
+    private void z(object sender, MouseEventArgs e) => CursorIdleState.e = 0;
+    private void aa(object sender, KeyEventArgs e) => AppState.nv = 0;
+    private void ab(object sender, KeyPressEventArgs e) => AppState.nv = 0;
+    private void ac(object sender, KeyEventArgs e) => AppState.nv = 0;
+
+    /// <summary>Sleeps the given milliseconds and lets the window handle its messages.</summary>
+    private void sk(int milliseconds)
+    {
+        Thread.Sleep(Math.Max(0, milliseconds));
+        dp();
+    }
+    private void Wait(int milliseconds) => sk(milliseconds);
+    private void Delay(int milliseconds) => sk(milliseconds);
+    private void WaitAndPump(int milliseconds) => sk(milliseconds);
+    private void Pause(int milliseconds) => sk(milliseconds);
+    private void WaitMilliseconds(int milliseconds) => sk(milliseconds);
+
+    private void dp() => Application.DoEvents();
+    private void ProcessEvents() => dp();
+    private void PumpMessages() => dp();
+
+    /// <summary>
+    /// Moves to another screen: DispatchState builds what the screen code asks for. azi marks the
+    /// change as running, so the frame loop shows the wait frame and input waits.
+    /// </summary>
+    private void hu(int screen, bool a, bool b, bool c)
+    {
+        azk = screen;
+        azf = ReadTickCount();
+        azi = true;
+        RunWithErrorLogging();
+    }
+    private void ChangeScreen(int screen, bool a, bool b, bool c) => hu(screen, a, b, c);
+    private void gp(int stage) => BuildMenu(stage);
+    private void StartSession(bool fromCommandLine) => TryStartWorkerWithFlag(fromCommandLine);
+
+    // The four-flag frame call, the eight-argument message call and the timed message are the
+    // same drawing under other names.
+    private void af(bool a, bool b, bool c, bool d) => RenderFrame(a, b, c, d);
+    private void RefreshView(bool a, bool b, bool c, bool d) => af(a, b, c, d);
+    private void DrawMessage(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => sa(x, y, text, a, b, c, d, e);
+    private void ShowMessage(string message, int seconds) => sf(message, seconds);
+    private void sf(string message, int seconds) => ShowMessage(message);
+
+    /// <summary>Draws one line of text at a screen position; alpha is its opacity.</summary>
+    private void rw(int x, int y, string text, int alpha)
+    {
+        if (DisplayInfo.bqq != null && !string.IsNullOrEmpty(text))
+        {
+            DisplayInfo.bqq.a(text, x, y, Color.FromArgb(Math.Min(255, Math.Max(0, alpha)), 255, 255, 255));
+        }
+    }
+    private void se(int x, int y, string text) => rw(x, y, text, 255);
+    private void rv(int x, int y, string text) => rw(x, y, text, 255);
+    private void DrawText(int x, int y, string text, byte alpha) => rw(x, y, text, alpha);
+    private void sa(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => rw(x, y, text, 255);
+    private void rz(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => rw(x, y, text, 255);
+    private void ry(int x, int y, string text, bool a, int b, int c, int alpha, bool d) => rw(x, y, text, alpha);
+    private void ru(int x, int y, string text, int alpha) => rw(x, y, text, alpha < 0 ? 255 : alpha);
+
+    /// <summary>The width in pixels that a line of text takes in the menu font.</summary>
+    private int fo(string text)
+    {
+        using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(1, alu.Height), GraphicsUnit.Pixel))
+        {
+            return TextRenderer.MeasureText(text ?? "", font).Width;
+        }
+    }
+
+    /// <summary>A rectangle grown or shrunk about its centre by the given factor.</summary>
+    private RectangleF sq(RectangleF rect, double factor)
+    {
+        float width = (float)(rect.Width * factor);
+        float height = (float)(rect.Height * factor);
+        return new RectangleF(rect.X + (rect.Width - width) / 2f, rect.Y + (rect.Height - height) / 2f, width, height);
+    }
+    private RectangleF so(RectangleF rect, double factor) => sq(rect, factor);
+
+    /// <summary>A source rectangle in page pixels for a rectangle in screen pixels.</summary>
+    private RectangleF ScaleRect(RectangleF rect, double scale)
+    {
+        return new RectangleF((float)(rect.X / scale), (float)(rect.Y / scale), (float)(rect.Width / scale), (float)(rect.Height / scale));
+    }
+
+    private bool es(string path) => File.Exists(path);
+    // A ".ntf" marker records that a file was looked for online and not found.
+    private bool et(string path) => File.Exists(path);
+    private void ez(string path)
+    {
+        try
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path + ".ntf", "");
+        }
+        catch (Exception)
+        {
+        }
+    }
+    private void ey(string folder) => CreateFolder(folder);
+    private void EnsureFolder(string folder) => CreateFolder(folder);
+    private void CreateFolder(string folder)
+    {
+        if (!Directory.Exists(folder))
+        {
+            Directory.CreateDirectory(folder);
+        }
+    }
+
+    private string EscapeXml(string text) => System.Security.SecurityElement.Escape(text ?? "");
+
+    private DateTime TruncateToMinute(DateTime time) => new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0, time.Kind);
+
+    /// <summary>The first and last index of a range written "first-last" (or a single index).</summary>
+    private int ib(string range)
+    {
+        int.TryParse((range ?? "").Split('-')[0].Trim(), out int first);
+        return first;
+    }
+    private int ic(string range)
+    {
+        string[] parts = (range ?? "").Split('-');
+        int.TryParse(parts[parts.Length - 1].Trim(), out int last);
+        return last;
+    }
+
+    /// <summary>Downloads a page as text; any failure gives "".</summary>
+    private string DownloadString(string url)
+    {
+        try
+        {
+            using (var client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                return client.DownloadString(url);
+            }
+        }
+        catch (Exception)
+        {
+            return "";
+        }
+    }
+    private string DownloadPage(string url) => DownloadString(url);
+    private string DownloadPlaylist(string url) => DownloadString(url);
+    private string DownloadText(string url) => DownloadString(url);
+    private void RequestUrl(string url) => DownloadString(url);
+    private void su(string url) => DownloadString(url);
+    private string dg(TimedWebClient client, string url, string postData) => client.UploadString(url, postData);
+
+    /// <summary>Removes the bracketed and parenthesised parts of a title, as the menus show it.</summary>
+    private string CleanSearchText(string text)
+    {
+        text = System.Text.RegularExpressions.Regex.Replace(text ?? "", @"\([^)]*\)|\[[^\]]*\]", "");
+        return System.Text.RegularExpressions.Regex.Replace(text, @"\s+", " ").Trim();
+    }
+    private void CleanGameName(ref string name) => name = CleanSearchText(name);
+    private void CleanTitle(ref string title) => title = CleanSearchText(title);
+    private string rr(string text) => WebUtility.HtmlDecode(text ?? "").Trim();
+
+    private bool my(string processName) => Process.GetProcessesByName(Path.GetFileNameWithoutExtension(processName)).Length > 0;
+    // The front end runs below normal while a game has the machine, and gets its own priority back after.
+    private void tf(int processId) => Process.GetProcessById(processId).PriorityClass = ProcessPriorityClass.BelowNormal;
+    private void tg(int processId) => Process.GetProcessById(processId).PriorityClass = apg;
+    /// <summary>Loads an image (".png", else ".bmp") into a texture slot; a missing file leaves the slot empty.</summary>
+    private void ip(ref fd slot, string path, int kind)
+    {
+        DisplayInfo.a(ref slot);
+        string file = File.Exists(path + ".png") ? path + ".png" : path + ".bmp";
+        if (File.Exists(file))
+        {
+            slot = new fd(file, AppHost.c);
+        }
+    }
+
+    /// <summary>
+    /// Draws the theme background image scaled to the screen into the working bitmap, with the
+    /// foreground on top when there is one, and makes the result the background texture.
+    /// </summary>
+    private void jc(ref Graphics graphics, string name, Image foreground, ref Bitmap bitmap, ref fd slot)
+    {
+        string file = AppState.bpz + BackupEnums.c + name + ".png";
+        if (!File.Exists(file))
+        {
+            file = AppState.bpz + BackupEnums.c + name + ".bmp";
+        }
+        if (!File.Exists(file))
+        {
+            return;
+        }
+        if (bitmap == null)
+        {
+            bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
+            graphics = Graphics.FromImage(bitmap);
+        }
+        using (Image image = Image.FromFile(file))
+        {
+            graphics.DrawImage(image, 0, 0, bitmap.Width, bitmap.Height);
+        }
+        if (foreground != null)
+        {
+            graphics.DrawImage(foreground, 0, 0, bitmap.Width, bitmap.Height);
+        }
+        slot = new fd(bitmap, AppHost.c);
+    }
+
+    /// <summary>Loads the "_Foreground" layer of a theme background into its own texture.</summary>
+    private void jd(ref Graphics graphics, string name, ref Image foreground, ref Bitmap bitmap, ref fd slot)
+    {
+        string file = AppState.bpz + BackupEnums.c + name + ".png";
+        if (File.Exists(file))
+        {
+            foreground = Image.FromFile(file);
+            slot = new fd(new Bitmap(foreground), AppHost.c);
+        }
+    }
+
+    private ImageFrame LoadImageFrame(string path)
+    {
+        using (var bitmap = new Bitmap(path))
+        {
+            return new ImageFrame(bitmap, AppHost.c);
+        }
+    }
+    // The window's own position and size, kept while it is windowed (px) and put back on return (py).
+    private void px()
+    {
+        asz = Left;
+        ata = Top;
+        asx = Width;
+        asy = Height;
+    }
+
+    private void py()
+    {
+        if (asx > 0 && asy > 0)
+        {
+            Left = asz;
+            Top = ata;
+            Width = asx;
+            Height = asy;
+        }
+    }
+    /// <summary>
+    /// Creates the display at the screen size (AppState.fb x fa): the device, the line painter and
+    /// the text font. AppState.in marks the display as up; ShutdownDisplay clears it.
+    /// </summary>
+    private void iw(bool a, bool vsync, bool wide)
+    {
+        AppHost.c = new DisplayDevice(this, AppState.fb, AppState.fa, AppState.ix, vsync, wide, ProcessLauncher.b());
+        DisplayInfo.Canvas = new Painter(AppHost.c);
+        DisplayInfo.Device = DisplayInfo.Canvas;
+        DisplayInfo.bqq = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel), AppHost.c);
+        AppState.@in = true;
+    }
+
+    /// <summary>Rebuilds the display after it was shut down or lost, with its flag surfaces.</summary>
+    private void jh(bool a, bool b)
+    {
+        if (AppHost.c != null)
+        {
+            AppHost.c.ab(this);
+        }
+        iw(a, true, b);
+        CreateSurfaces();
+        DisplayInfo.d = false;
+        Visible = true;
+    }
+
+    /// <summary>Applies the window mode that AppState.ix now holds (windowed or full screen) and rebuilds the display.</summary>
+    private void ix(bool a, bool b, bool c, bool d)
+    {
+        if (AppState.ix)
+        {
+            FormBorderStyle = FormBorderStyle.Sizable;
+            WindowState = FormWindowState.Normal;
+            ClientSize = new Size(AppState.fb, AppState.fa);
+            py();
+        }
+        else
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            WindowState = FormWindowState.Maximized;
+        }
+        jh(a, b);
+    }
+
+    /// <summary>
+    /// Draws the visible rows of the list, from row top with row selected highlighted, into the
+    /// list texture DisplayInfo.f, and records the list rectangle (rs) and the rows that fit (ny).
+    /// With ready set it only tells whether the texture holds a drawn list.
+    /// </summary>
+    private bool hq(int top, int selected, bool a, bool ready)
+    {
+        if (ready)
+        {
+            return DisplayInfo.f != null;
+        }
+        if (AppHost.c == null || DisplayInfo.bqq == null || GameList.i == null)
+        {
+            return false;
+        }
+        if (DisplayInfo.f == null)
+        {
+            DisplayInfo.f = new fd(AppState.fb, AppState.fa, AppHost.c);
+        }
+        int rowHeight = Math.Max(16, AppState.fa / 16);
+        AppState.ny = Math.Max(4, AppState.fa / rowHeight - 1);
+        AppState.rs = new Rectangle(AppState.fb / 3, rowHeight / 2, AppState.fb - AppState.fb / 3, AppState.ny * rowHeight);
+        AppHost.c.bq(DisplayInfo.f.cch);
+        AppHost.c.aw(Color.Transparent);
+        int last = Math.Min(StringUtil.UBound(GameList.i), top + AppState.ny - 1);
+        for (int row = Math.Max(1, top); row <= last; row++)
+        {
+            Color color = row == selected ? Color.White : Color.FromArgb(160, 160, 160);
+            DisplayInfo.bqq.a(GameList.i[row].e ?? "", AppState.rs.X, AppState.rs.Y + (row - top) * rowHeight, color);
+        }
+        AppHost.c.bq(AppHost.c.bp());
+        DisplayInfo.d = true;
+        return true;
+    }
+
+    /// <summary>Sorts the emulator entries of the menu (MenuItems from 1 up to the first empty one) by title.</summary>
+    private void SortEmulatorMenu()
+    {
+        int count = 0;
+        while (count + 1 <= StringUtil.UBound(GameList.MenuItems) && !string.IsNullOrEmpty(GameList.MenuItems[count + 1].Title))
+        {
+            count++;
+        }
+        Array.Sort(GameList.MenuItems, 1, count, Comparer<GameList.GameEntry>.Create((x, y) => string.Compare(x.Title, y.Title, StringComparison.OrdinalIgnoreCase)));
+    }
+
+    /// <summary>An emulator is ready when its rom folder is set and exists.</summary>
+    private bool IsEmulatorReady(int emulator)
+    {
+        return EmulatorConfig.Emulators != null && emulator <= StringUtil.UBound(EmulatorConfig.Emulators)
+            && !string.IsNullOrEmpty(EmulatorConfig.Emulators[emulator].RomPath) && Directory.Exists(EmulatorConfig.Emulators[emulator].RomPath);
+    }
+
+    /// <summary>True when at least one of the numbered emulators is enabled and ready.</summary>
+    private bool HasEmulatorSelection()
+    {
+        for (int emulator = 1; EmulatorConfig.Emulators != null && emulator <= StringUtil.UBound(EmulatorConfig.Emulators); emulator++)
+        {
+            if (EmulatorConfig.Emulators[emulator].Enabled && IsEmulatorReady(emulator))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // Music stops before a game or the exit (qc) and is started again after it (qb): from the
+    // position kept in AppState.gi (seconds) after a stop, or where it was paused.
+    private void qc() => DialogHelper.hk(SoundPlayer.i);
+    private void qb(bool resume)
+    {
+        if (!resume)
+        {
+            DialogHelper.hu(SoundPlayer.i, AppState.gi * 1000, 0);
+        }
+        DialogHelper.hl(SoundPlayer.i, 0);
+    }
+    private void StopMusic() => DialogHelper.bb(ref SoundPlayer.i);
+    private void StopMedia() => VideoDecoder.Stop();
+    private void StopVideo(string a, string b, string c, bool d, bool e) => StopMedia();
+    /// <summary>Starts a frame on the display unless one is open; with clear set it starts black.</summary>
+    private void je(bool clear, bool a, bool b)
+    {
+        if (AppHost.c != null && !AppHost.c.af())
+        {
+            AppHost.c.ar(clear);
+        }
+    }
+    /// <summary>
+    /// The rom folder of an emulator that holds the rom file; an emulator can list several folders
+    /// separated by ";". When none holds it, the first folder.
+    /// </summary>
+    private string cz(string romFile, int emulator)
+    {
+        string[] folders = (EmulatorConfig.Emulators[emulator].RomPath ?? "").Split(';');
+        foreach (string folder in folders)
+        {
+            if (File.Exists(folder.Trim() + "\\" + romFile))
+            {
+                return folder.Trim();
+            }
+        }
+        return folders[0].Trim();
+    }
+    private string GetRomFolder(string romFile, int emulator) => cz(romFile, emulator);
+    private string GetAlternateRomFolder(string romFile, int emulator) => cz(romFile, emulator);
+
+    /// <summary>The rom file found anywhere below the emulator's rom folders, or "".</summary>
+    private string FindRomFile(string romFile, int emulator)
+    {
+        foreach (string folder in (EmulatorConfig.Emulators[emulator].RomPath ?? "").Split(';'))
+        {
+            if (folder.Trim() != "" && Directory.Exists(folder.Trim()))
+            {
+                string[] found = Directory.GetFiles(folder.Trim(), romFile, SearchOption.AllDirectories);
+                if (found.Length > 0)
+                {
+                    return found[0];
+                }
+            }
+        }
+        return "";
+    }
+
+    // Steam (1002): installed when its folder is in the registry; a game when Steam marks it installed.
+    private bool HasDefaultLauncher() => StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\Valve\\Steam", "SteamPath", "").ToString(), "", false) != 0;
+    private bool HasAlternateRomSource() => HasDefaultLauncher();
+    private bool IsSpecialGameAvailable(int emulator, string appId) => StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\Valve\\Steam\\Apps\\" + appId, "Installed", "0").ToString(), "1", false) == 0;
+    private bool CheckSpecialRom(int emulator, string appId) => IsSpecialGameAvailable(emulator, appId);
+
+    // TeknoParrot (1005) is there when its program is in the emulator's folder.
+    private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.bf[1005].bk + "\\teknoparrotui.exe");
+    private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
+}
