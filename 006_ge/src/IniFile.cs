@@ -20,6 +20,11 @@ internal partial class IniFile : IniFile2
 
     public bool a(string section, string key, bool defaultValue) => GetBool(section, key, defaultValue);
 
+    /// <summary>The path of this file.</summary>
+    public string a() => GetFilePath();
+
+    public string GetField(string section, string key, string defaultValue) => GetValue(section, key, defaultValue);
+
     public string ReadValue(string section, string key, string defaultValue) => GetValue(section, key, defaultValue);
 
     public string Read(string section, string key, string defaultValue) => GetValue(section, key, defaultValue);
@@ -88,4 +93,6 @@ internal sealed class ConfigReader
     public static string GetValue(string key, string defaultValue) => a(key, defaultValue);
 
     public static string GetValue(string section, string key, string defaultValue) => a(section, key, defaultValue);
+
+    public static int GetValue(string section, string key, int defaultValue) => AppState.ConfigStore.GetInt(section, key, defaultValue);
 }

@@ -96,6 +96,8 @@ internal class ProcessLauncher
 
     public static bool IsTrue(object value) => value is string text ? ValueConverters.ParseBool(text) : Convert.ToBoolean(value);
 
+    public static double a(string value) => ValueConverters.ParseDouble(value);
+
     public static double ParseNumber(string value) => ValueConverters.ParseDouble(value);
 
     public static double ToNumber(string value) => ValueConverters.ParseDouble(value);

@@ -157,6 +157,10 @@ internal class StringUtil
 
     public static long DateDiff(DateInterval interval, DateTime startDate, DateTime endDate, FirstDayOfWeek firstDayOfWeek, FirstWeekOfYear firstWeekOfYear) => StringHelpers.DateDiff((int)interval, startDate, endDate, (int)firstDayOfWeek, (int)firstWeekOfYear);
 
+    public static long DateDiff(int interval, DateTime startDate, DateTime endDate, int firstDayOfWeek, int firstWeekOfYear) => StringHelpers.DateDiff(interval, startDate, endDate, firstDayOfWeek, firstWeekOfYear);
+
+    public static DateTime DateAdd(int interval, double number, DateTime date) => DateAndTime.DateAdd((DateInterval)interval, number, date);
+
     public static DateTime bm(int interval, double number, DateTime date) => DateAndTime.DateAdd((DateInterval)interval, number, date);
 
     public static DateTime DateAdd(DateInterval interval, double number, DateTime date) => DateAndTime.DateAdd(interval, number, date);

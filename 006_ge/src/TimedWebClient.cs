@@ -4,7 +4,7 @@ using System.Net;
 #pragma warning disable 162, 164, 219, 414
 
 /// <summary>The web client the upload posts go through: a WebClient whose requests time out.</summary>
-internal class TimedWebClient : WebClient
+public class TimedWebClient : WebClient
 {
     /// <summary>Milliseconds a request may take.</summary>
     public int Timeout = 30000;

@@ -60,6 +60,12 @@ public class CRegistry
 			return key == null ? defaultValue : key.GetValue(name, defaultValue);
 	}
 
+	/// <summary>Reads a number; defaultValue when the key or the value is missing.</summary>
+	public int a(Enum root, string path, string name, int defaultValue)
+	{
+		return Convert.ToInt32(a(root, path, name, (object)defaultValue));
+	}
+
 	public object ReadValue(Enum root, string path, string name, object defaultValue)
 	{
 		return a(root, path, name, defaultValue);
