@@ -44,3 +44,14 @@ internal static partial class EmulatorConfig
 
 	public static void a(string message, string romName, string title, int listType, bool isPlayed) => Launcher.QueueHighScore(message, romName, title, listType, isPlayed);
 }
+
+// The bezel offsets read per game (rom or parent name) when a bezel is built.
+internal static partial class MediaPaths
+{
+	public static BezelOffsets BezelInfo = new BezelOffsets();
+
+	public partial class BezelOffsets
+	{
+		public System.Collections.Generic.Dictionary<string, BezelEntry> Offsets = new System.Collections.Generic.Dictionary<string, BezelEntry>();
+	}
+}
