@@ -2,7 +2,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Windows.Forms;
 
 internal static partial class AppState
 {
@@ -12,8 +11,9 @@ internal static partial class AppState
 	/// <summary>The same test under the name the worker loops use: false once the front end exits.</summary>
 	public static bool a() => IsRunning();
 
-	/// <summary>True while a window of the front end is the active one.</summary>
-	public static bool IsActive() => Form.ActiveForm != null;
+	/// <summary>True while the front end's window stays up: no exit and no close has been asked for.
+	/// Long loops (a download, a playback) end and ask for the exit once it is false.</summary>
+	public static bool IsActive() => !ExitRequested && !CloseRequested;
 
 	/// <summary>Puts multi-line text (a hiscore listing) on one line for the INI cache; b undoes it.</summary>
 	public static string a(string text) => text.Replace("\r\n", "\n").Replace("\n", "|n|");
