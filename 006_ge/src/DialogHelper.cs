@@ -88,8 +88,8 @@ public static class DialogHelper
     /// <summary>Index of a CD drive, -1 when there is none.</summary>
     public static int bl(int drive) => -1;
 
-    /// <summary>Opens a CD audio track of a drive (by letter): no CD drive here.</summary>
-    public static int bp(string drive, int track, int flags) => 0;
+    /// <summary>Opens a CD audio track: no CD drive here.</summary>
+    public static int bp(int drive, int track, int flags) => bl(drive) == -1 ? 0 : drive;
 
     public static void hk(int handle) => AudioEngine.Pause(handle);
 
