@@ -25,8 +25,7 @@ namespace SlimDX.Direct3D9
 
     public struct Material
     {
-        public Color4 Diffuse, Ambient, Specular, Emissive;
-        public float Power;
+        public Color4 Diffuse, Ambient;
     }
 
     public struct ExtendedMaterial
@@ -38,8 +37,8 @@ namespace SlimDX.Direct3D9
     public struct Light
     {
         public LightType Type;
-        public Color4 Diffuse, Specular, Ambient;
-        public Vector3 Position, Direction;
+        public Color4 Diffuse, Specular;
+        public Vector3 Direction;
     }
 
     public class Device : ComObject

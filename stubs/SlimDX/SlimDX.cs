@@ -8,8 +8,7 @@ namespace SlimDX
     public abstract class ComObject : IDisposable
     {
         public IntPtr ComPointer { get; protected set; }
-        public bool Disposed { get; private set; }
-        public void Dispose() { Disposed = true; }
+        public void Dispose() { }
     }
 
     public struct Vector3
