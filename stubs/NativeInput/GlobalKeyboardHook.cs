@@ -1,10 +1,8 @@
+// Stand-in for the front end's system-wide keyboard and mouse hook (Win32 SetWindowsHookEx), which watches
+// the keys while a game has the focus: handlers are added, then the hook is installed (a()) and removed
+// (b()). There is no system-wide hook here: the handlers are kept and no key of another program reaches them.
 using System.Windows.Forms;
 
-/// <summary>
-/// The system-wide keyboard and mouse hook that watches the keys while a game has the focus:
-/// handlers are added, then the hook is installed (a()) and removed (b()). No system-wide hook
-/// exists here, so the handlers are only called for the front end's own windows' events.
-/// </summary>
 public class GlobalKeyboardHook
 {
     public event MouseEventHandler MouseDown;

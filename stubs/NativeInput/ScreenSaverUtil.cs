@@ -1,7 +1,5 @@
-/// <summary>
-/// The desktop screen saver, switched off while the front end runs and back on when it ends.
-/// There is no desktop screen saver here: the switch is kept for the session.
-/// </summary>
+// Stand-in for the Windows desktop screen saver setting (SystemParametersInfo), switched off while the front end
+// runs and back on when it ends. There is no such setting here: the switch is kept for the session.
 public static class ScreenSaverUtil
 {
     private static bool active = true;
