@@ -15,11 +15,8 @@ internal static partial class AppOptions2
 	public static bool HideMature;
 	public static bool HideMultiScreen;
 	public static string Mame32FavoritesPath;
-	public static string MameExe;
-	public static string MameFolder;
 	public static string NPlayersPath;
 	public static bool PreferSupportedClones;
-	public static string RomPath;
 	public static AppOptions2.RomSet RomSetList = new AppOptions2.RomSet();
 	public static bool ShowAdult;
 	public static bool ShowOriginal;
@@ -51,6 +48,11 @@ internal static partial class AppOptions2
 		public string Sources;
 		public string k;
 	}
+
+	// The MAME folder, program and rom path under the names the list rebuild uses (o, p, s elsewhere).
+	public static string MameFolder { get => o; set => o = value; }
+	public static string MameExe { get => p; set => p = value; }
+	public static string RomPath { get => s; set => s = value; }
 }
 
 internal static partial class BackgroundSlots
