@@ -6,9 +6,7 @@ internal static partial class EmulatorConfig
 	public static int CurrentIndex;
 	public static bool DaphneDisabled;
 	public static bool DaphneEnabled;
-	public static string DaphneExe;
 	public static bool DaphneHidden;
-	public static string DaphnePath;
 	public static EmulatorConfig.EmulatorMapEntry[] EmulatorMap;
 	public static EmulatorConfig.EmulatorInfo[] Emulators;
 	public static bool ForceEmulatorsEntry;
@@ -76,6 +74,9 @@ internal static partial class EmulatorConfig
 	public static EmulatorConfig.LibraryItem[] x;
 	public static bool y;
 	public static string z;
+	// The Daphne folder and program under the names the menu uses (al and ak where the launch writes its batch).
+	public static string DaphnePath { get => al; set => al = value; }
+	public static string DaphneExe { get => ak; set => ak = value; }
 	public partial struct AsEntry
 	{
 		public string a;
