@@ -74,9 +74,11 @@ internal static partial class EmulatorConfig
 	public static EmulatorConfig.LibraryItem[] x;
 	public static bool y;
 	public static string z;
+
 	// The Daphne folder and program under the names the menu uses (al and ak where the launch writes its batch).
 	public static string DaphnePath { get => al; set => al = value; }
 	public static string DaphneExe { get => ak; set => ak = value; }
+
 	public partial struct AsEntry
 	{
 		public string a;
