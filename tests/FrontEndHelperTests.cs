@@ -113,4 +113,18 @@ public class FrontEndHelperTests
         Assert.Equal("s3cret", cipher.b(stored, "key-one"));
         Assert.ThrowsAny<Exception>(() => Assert.Equal("s3cret", cipher.Decrypt(stored, "key-two")));
     }
+
+    [Fact]
+    public void ArtworkLookupFindsTheFileUnderTheTitleOrItsShortForm()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "Galaga.png"), "x");
+        Assert.True(FileHelper.al(folder + "\\Galaga.png"));
+        Assert.False(FileHelper.al(folder + "\\Pacman.png"));
+        Assert.EndsWith("Galaga.png", ArtworkResolver.FindExistingFile(folder, "Galaga (Namco 1981)", "png"));
+        Assert.Equal("", ArtworkResolver.FindExistingFile(folder, "Pacman", "png"));
+        Assert.True(FileHelper.t(ref folder));
+        Directory.Delete(folder, true);
+    }
 }

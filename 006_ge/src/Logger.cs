@@ -77,7 +77,8 @@ internal class FileCache : Logger
 
     public static bool cgj(string path) => File.Exists(path);
 
-    public static bool IsExists(string path) => File.Exists(path);
+    /// <summary>A file or folder is there.</summary>
+    public static bool IsExists(string path) => File.Exists(path) || Directory.Exists(path);
 
     public static void cgi(string path) => File.Delete(path);
 
