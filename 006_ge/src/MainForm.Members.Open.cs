@@ -71,7 +71,6 @@ public partial class MainForm
     private string pr(string text) => "";
     private void qo(string a, string b) { }
     private void qn(DateTime launchTime, string rom, string a, int emulator, bool b, bool c) { }
-    private bool c(bool a, string b, bool d) => false;
     private string bc() => "";
 
     // Display and window.
@@ -139,9 +138,6 @@ public partial class MainForm
     private void LaunchMameGame() { }
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private bool PollController(int controller) => false;
-    private void SuspendFrontend() { }
-    private void ResumeFrontend(bool a) { }
-    private void ReloadFrontend(bool a, string b, bool c) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
     private void RunDownloadScan() { }

@@ -415,6 +415,8 @@ public partial class MainForm
         }
         DialogHelper.hl(SoundPlayer.i, 0);
     }
+    private void SuspendFrontend() => qc();
+    private void ResumeFrontend(bool resume) => qb(resume);
     private void StopMusic() => DialogHelper.bb(ref SoundPlayer.i);
     private void StopMedia() => VideoDecoder.Stop();
     private void StopVideo(string a, string b, string c, bool d, bool e) => StopMedia();
@@ -471,4 +473,23 @@ public partial class MainForm
     // TeknoParrot (1005) is there when its program is in the emulator's folder.
     private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.bf[1005].bk + "\\teknoparrotui.exe");
     private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
+    /// <summary>
+    /// Reloads the front end after its settings changed (a new theme is already saved): the display
+    /// is built again, the backdrop redrawn and the main menu shown. False when that fails.
+    /// </summary>
+    private bool c(bool a, string theme, bool b)
+    {
+        try
+        {
+            jh(false, false);
+            AppState.je = BackupEnums.BakSelected.notselected;
+            hu(8, true, false, true);
+            return true;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+    private void ReloadFrontend(bool a, string theme, bool b) => c(a, theme, b);
 }
