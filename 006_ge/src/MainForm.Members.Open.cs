@@ -70,7 +70,6 @@ public partial class MainForm
     private void ps() { }
     private string pr(string text) => "";
     private void qo(string a, string b) { }
-    private void qn(DateTime launchTime, string rom, string a, int emulator, bool b, bool c) { }
     private string bc() => "";
 
     // Display and window.

@@ -492,4 +492,13 @@ public partial class MainForm
         }
     }
     private void ReloadFrontend(bool a, string theme, bool b) => c(a, theme, b);
+    /// <summary>Records the play time of the game that was started at launchTime, for the online user.</summary>
+    private void qn(DateTime launchTime, string romFile, string a, int emulator, bool b, bool c)
+    {
+        string userName = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString();
+        if (StringCompare.a(userName, "", false) != 0)
+        {
+            PublishPlayTimeAsync(userName, romFile, Math.Round((DateTime.Now - launchTime).TotalMinutes, 1));
+        }
+    }
 }
