@@ -501,4 +501,16 @@ public partial class MainForm
             PublishPlayTimeAsync(userName, romFile, Math.Round((DateTime.Now - launchTime).TotalMinutes, 1));
         }
     }
+    /// <summary>Lists the letters of the optical drives in MediaOptions.d, where the DVD code looks for video_ts.</summary>
+    private void au(bool a)
+    {
+        MediaOptions.d = new ArrayList();
+        foreach (DriveInfo drive in DriveInfo.GetDrives())
+        {
+            if (drive.DriveType == DriveType.CDRom)
+            {
+                MediaOptions.d.Add(drive.Name.Substring(0, 1));
+            }
+        }
+    }
 }
