@@ -70,8 +70,6 @@ public partial class MainForm
     private void ps() { }
     private string pr(string text) => "";
     private void qo(string a, string b) { }
-    private void qn(DateTime launchTime, string rom, string a, int emulator, bool b, bool c) { }
-    private bool c(bool a, string b, bool d) => false;
     private string bc() => "";
 
     // Display and window.
@@ -88,7 +86,6 @@ public partial class MainForm
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
     private void al(bool a) { }
-    private void au(bool a) { }
     private void ng(bool a) { }
     private void os(bool a) { }
     private void hn(bool a) { }
@@ -139,9 +136,6 @@ public partial class MainForm
     private void LaunchMameGame() { }
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private bool PollController(int controller) => false;
-    private void SuspendFrontend() { }
-    private void ResumeFrontend(bool a) { }
-    private void ReloadFrontend(bool a, string b, bool c) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
     private void RunDownloadScan() { }
