@@ -6,7 +6,7 @@ using Microsoft.VisualBasic.CompilerServices;
 /// Application-wide default flags.
 /// </summary>
 [StandardModule]
-internal sealed class AppOptions
+internal sealed partial class AppOptions
 {
     public static bool IsEnabled = true;
 

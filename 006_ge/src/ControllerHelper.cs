@@ -15,6 +15,12 @@ public static class ControllerHelper
         public bool g;
     }
 
+    /// <summary>A pad's stick: c left/right, d up/down, from -1000 to 1000.</summary>
+    public struct Stick
+    {
+        public int c, d;
+    }
+
     public static Pad[] bhq = new Pad[0];
     /// <summary>Last button pressed, -1 for none.</summary>
     public static int n = -1;
@@ -73,8 +79,16 @@ public static class ControllerHelper
         return false;
     }
 
-    /// <summary>Pad index has input.</summary>
-    public static bool a(int index, bool repeat) => index >= 0 && index < bhq.Length && bhq[index].g;
+    /// <summary>Reads pad index into AppOptions.bhm (stick) and AppOptions.bho (buttons); false when it is not there.</summary>
+    public static bool a(int index, bool repeat)
+    {
+        if (index < 0 || index >= bhq.Length || !bhq[index].g)
+            return false;
+        JoystickState state = bhq[index].State;
+        AppOptions.bhm = new Stick { c = state.X, d = state.Y };
+        AppOptions.bho = state.GetButtons();
+        return true;
+    }
 
     /// <summary>Any button is pressed.</summary>
     public static bool a() => AnyPressed();

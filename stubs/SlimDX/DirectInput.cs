@@ -23,6 +23,8 @@ namespace SlimDX.DirectInput
 
     public class JoystickState
     {
+        public int X { get; set; }
+        public int Y { get; set; }
         public bool[] GetButtons() => new bool[128];
     }
 
