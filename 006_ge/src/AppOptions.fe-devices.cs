@@ -1,8 +1,8 @@
 /// <summary>fe-devices' piece of AppOptions: the pad states that the input pass reads.</summary>
 internal sealed partial class AppOptions
 {
-    /// <summary>The DirectInput pad read last (ControllerHelper.a): its stick (c left/right, d up/down,
-    /// -1000 to 1000) and its buttons.</summary>
+    /// <summary>The DirectInput pad read last (ControllerHelper.a): its buttons and stick, and its buttons
+    /// alone.</summary>
     public static ControllerHelper.Stick bhm;
     public static bool[] bho = new bool[128];
     /// <summary>The XInput pad read last.</summary>

@@ -15,9 +15,10 @@ public static class ControllerHelper
         public bool g;
     }
 
-    /// <summary>A pad's stick: c left/right, d up/down, from -1000 to 1000.</summary>
+    /// <summary>A pad's state: its buttons (a) and stick (c left/right, d up/down, -1000 to 1000).</summary>
     public struct Stick
     {
+        public bool[] a;
         public int c, d;
     }
 
@@ -85,7 +86,7 @@ public static class ControllerHelper
         if (index < 0 || index >= bhq.Length || !bhq[index].g)
             return false;
         JoystickState state = bhq[index].State;
-        AppOptions.bhm = new Stick { c = state.X, d = state.Y };
+        AppOptions.bhm = new Stick { a = state.GetButtons(), c = state.X, d = state.Y };
         AppOptions.bho = state.GetButtons();
         return true;
     }
