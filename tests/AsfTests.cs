@@ -76,19 +76,35 @@ public class AsfTests
 		Assert.False(WiimoteManager.ConsumeExitRequest());
 	}
 
-	// The weather view asks for the city it was given (not always London), in the chosen units,
-	// and fetches again only after 40 minutes.
+	// The weather view asks for the city it was given (not always London), in the chosen units, and
+	// fetches again only after 40 minutes. When the service has no weather for a city, the view draws
+	// its fallback text on the front end's display.
 	[Fact]
-	public void WeatherAsksForTheGivenCityOnce()
+	public void WeatherAsksForTheGivenCityAndDrawsOnTheDisplay()
 	{
 		var requests = new List<Uri>();
 		WebRequest.RegisterPrefix("https://api.openweathermap.org/", new FakeWeb(requests));
-		var host = new RenderHost(null, 800, 600, 0);
-		var weather = new WeatherWidget(host, null, "Paris", new TextDrawer(System.Drawing.SystemFonts.DefaultFont), true, "");
+		var display = new DisplayDevice(null, 320, 240, true, false, false, false);
+		var font = System.Drawing.SystemFonts.DefaultFont;
+		var weather = new WeatherWidget(new RenderHost(display), null, "Paris", new fb(font, display), true, "");
 		weather.Refresh();
 		weather.Refresh();
 		Assert.Single(requests);
 		Assert.Contains("q=Paris&units=metric", requests[0].ToString());
+
+		var unknown = new WeatherWidget(new RenderHost(display), null, "Nowhere", new fb(font, display), false, "");
+		unknown.Refresh();
+		Assert.Contains("q=Nowhere&units=imperial", requests[1].ToString());
+		display.ar(true);
+		unknown.DrawWeather(0, 0, 20, "No weather");
+		using (var shown = (System.Drawing.Bitmap)display.aq(true))
+		{
+			bool drawn = false;
+			for (int x = 0; x < shown.Width && !drawn; x++)
+				for (int y = 0; y < shown.Height && !drawn; y++)
+					drawn = shown.GetPixel(x, y).ToArgb() != System.Drawing.Color.Black.ToArgb();
+			Assert.True(drawn);
+		}
 	}
 
 	private sealed class FakeWeb : IWebRequestCreate
@@ -126,6 +142,8 @@ public class AsfTests
 
 		public override WebResponse GetResponse()
 		{
+			if (uri.Query.Contains("q=Nowhere"))
+				throw new WebException("city not found");
 			return new FakeResponse("{\"weather\":[{\"main\":\"Clouds\",\"icon\":\"04d\"}],\"main\":{\"temp\":12.7,\"feels_like\":11.2,\"humidity\":81},\"wind\":{\"speed\":4.1,\"deg\":230},\"name\":\"Paris\",\"cod\":200}");
 		}
 	}

@@ -12,7 +12,7 @@ internal sealed partial class WeatherWidget
 	private string lastWeatherKey;
 	private RenderHost renderHost;
 
-	private TextDrawer textDrawer;
+	private fb textDrawer;
 
 	private string city;
 
@@ -76,7 +76,7 @@ internal sealed partial class WeatherWidget
 		return false;
 	}
 
-	public WeatherWidget(RenderHost host, Form form, string location, TextDrawer drawer, bool metric, string iconPath)
+	public WeatherWidget(RenderHost host, Form form, string location, fb drawer, bool metric, string iconPath)
 	{
 		renderHost = host;
 		d = form;
