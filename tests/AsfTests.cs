@@ -107,6 +107,60 @@ public class AsfTests
 		}
 	}
 
+	// The online media catalog (the main form's download pass, as ResourceIndex): each query is a form
+	// POST with the user and password; the answer is one name a line, kept, so a list is asked for
+	// once, and a system the catalog did not list is not asked about.
+	[Fact]
+	public void MediaCatalogPostsQueriesOnceAndKeepsTheAnswers()
+	{
+		var listener = new HttpListener();
+		var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		listener.Prefixes.Add("http://*:" + port + "/");
+		listener.Start();
+		var bodies = new List<string>();
+		var server = new System.Threading.Thread(() =>
+		{
+			try
+			{
+				while (true)
+				{
+					HttpListenerContext context = listener.GetContext();
+					string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+					lock (bodies)
+						bodies.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body);
+					byte[] answer = Encoding.UTF8.GetBytes(body.StartsWith("getsystems=1") ? "MAME\r\nNES" : "Snaps\r\nTitles");
+					context.Response.OutputStream.Write(answer, 0, answer.Length);
+					context.Response.Close();
+				}
+			}
+			catch (HttpListenerException)
+			{
+			}
+		});
+		server.IsBackground = true;
+		server.Start();
+		IWebProxy saved = WebRequest.DefaultWebProxy;
+		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port + "/", true);
+		try
+		{
+			var catalog = new MediaCatalog("ann", "pass word");
+			Assert.Equal(new[] { "MAME", "NES" }, catalog.GetSystems());
+			Assert.Equal(new[] { "MAME", "NES" }, catalog.GetSystems());
+			Assert.Empty(catalog.GetFolders("C64"));
+			Assert.Equal(new[] { "Snaps", "Titles" }, catalog.GetFolders("NES"));
+			Assert.Equal(new[] { "POST /Media_Search_RalveRix.aspx getsystems=1&user=ann&password=pass%20word",
+				"POST /Media_Search_RalveRix.aspx gettypes=1&system=nes&user=ann&password=pass%20word" }, bodies);
+		}
+		finally
+		{
+			WebRequest.DefaultWebProxy = saved;
+			listener.Stop();
+		}
+	}
+
 	private sealed class FakeWeb : IWebRequestCreate
 	{
 		private readonly List<Uri> requests;
