@@ -67,6 +67,12 @@ public class FrontEndHelperTests
         Assert.Equal("12", again.ReadValue("Internal", "SelectedGame", ""));
         Assert.Equal("Arcade", again.a("General", "Theme", ""));
         Assert.Equal("test", again.GetProfileName());
+
+        AppState.ConfigStore = again;
+        Assert.Equal("Arcade", ConfigReader.a("Theme", "x"));
+        Assert.Equal(640, ConfigReader.a("XRESOLUTION", 640));
+        Assert.Equal("12", ConfigReader.ReadValue("INTERNAL", "selectedgame", ""));
+        AppState.ConfigStore = null;
         Directory.Delete(folder, true);
     }
 
@@ -106,5 +112,19 @@ public class FrontEndHelperTests
         Assert.NotEqual(stored, cipher.a("s3cret", "key-one"));
         Assert.Equal("s3cret", cipher.b(stored, "key-one"));
         Assert.ThrowsAny<Exception>(() => Assert.Equal("s3cret", cipher.Decrypt(stored, "key-two")));
+    }
+
+    [Fact]
+    public void ArtworkLookupFindsTheFileUnderTheTitleOrItsShortForm()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "Galaga.png"), "x");
+        Assert.True(FileHelper.al(folder + "\\Galaga.png"));
+        Assert.False(FileHelper.al(folder + "\\Pacman.png"));
+        Assert.EndsWith("Galaga.png", ArtworkResolver.FindExistingFile(folder, "Galaga (Namco 1981)", "png"));
+        Assert.Equal("", ArtworkResolver.FindExistingFile(folder, "Pacman", "png"));
+        Assert.True(FileHelper.t(ref folder));
+        Directory.Delete(folder, true);
     }
 }

@@ -331,7 +331,7 @@ internal static partial class AppState
 	public static bool kt;
 	public static string ku;
 	public static int kx;
-	public static object l;
+	public static object l = new object();
 	public static bool lc;
 	public static bool ld;
 	public static bool lg;
@@ -456,7 +456,7 @@ internal static partial class AppState
 	public static int sy;
 	public static int sz;
 	public static string ta;
-	public static string tc;
+	public static int tc;
 	public static bool td;
 	public static bool te;
 	public static bool tg;

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using SlimDX.Direct3D9;
 
@@ -8,7 +9,7 @@ using SlimDX.Direct3D9;
 /// </summary>
 public class DisplayInfo : DisplayTextures
 {
-    /// <summary>Kind of a preview mesh's texture subset.</summary>
+    /// <summary>Kind of a preview mesh's texture subset: a bezel, b screenshot, c other (as MeshTextureLoader.TextureKind).</summary>
     public enum TextureKind
     {
         a,
@@ -30,12 +31,17 @@ public class DisplayInfo : DisplayTextures
     public static Mesh g;
     public static Material[] h;
     public static Texture[] i;
-    public static TextureKind[] e;
+    /// <summary>Kinds of the preview mesh's subsets, as MeshTextureLoader found them.</summary>
+    public static TextureKind[] e =>
+        Array.ConvertAll(MeshTextureLoader.TextureKinds ?? new MeshTextureLoader.TextureKind[0], kind => (TextureKind)kind);
     public static bool d;
     public static int aj, ak, eu;
     /// <summary>Sprite flags of the menu icons.</summary>
     public static int ew;
     public static Color ev = Color.White, BackgroundTint = Color.White;
+
+    /// <summary>A letter typed on the list: selects the game whose name starts with the letters typed.</summary>
+    public static void a(string letter) => MeshTextureLoader.SelectByName(letter);
 
     /// <summary>Releases a texture and clears the reference.</summary>
     public static void a(ref fd texture)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -291,6 +292,225 @@ public partial class MainForm
             Top = ata;
             Width = asx;
             Height = asy;
+        }
+    }
+    /// <summary>
+    /// Creates the display at the screen size (AppState.fb x fa): the device, the line painter and
+    /// the text font. AppState.in marks the display as up; ShutdownDisplay clears it.
+    /// </summary>
+    private void iw(bool a, bool vsync, bool wide)
+    {
+        AppHost.c = new DisplayDevice(this, AppState.fb, AppState.fa, AppState.ix, vsync, wide, ProcessLauncher.b());
+        DisplayInfo.Canvas = new Painter(AppHost.c);
+        DisplayInfo.Device = DisplayInfo.Canvas;
+        DisplayInfo.bqq = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel), AppHost.c);
+        AppState.@in = true;
+    }
+
+    /// <summary>Rebuilds the display after it was shut down or lost, with its flag surfaces.</summary>
+    private void jh(bool a, bool b)
+    {
+        if (AppHost.c != null)
+        {
+            AppHost.c.ab(this);
+        }
+        iw(a, true, b);
+        CreateSurfaces();
+        DisplayInfo.d = false;
+        Visible = true;
+    }
+
+    /// <summary>Applies the window mode that AppState.ix now holds (windowed or full screen) and rebuilds the display.</summary>
+    private void ix(bool a, bool b, bool c, bool d)
+    {
+        if (AppState.ix)
+        {
+            FormBorderStyle = FormBorderStyle.Sizable;
+            WindowState = FormWindowState.Normal;
+            ClientSize = new Size(AppState.fb, AppState.fa);
+            py();
+        }
+        else
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            WindowState = FormWindowState.Maximized;
+        }
+        jh(a, b);
+    }
+
+    /// <summary>
+    /// Draws the visible rows of the list, from row top with row selected highlighted, into the
+    /// list texture DisplayInfo.f, and records the list rectangle (rs) and the rows that fit (ny).
+    /// With ready set it only tells whether the texture holds a drawn list.
+    /// </summary>
+    private bool hq(int top, int selected, bool a, bool ready)
+    {
+        if (ready)
+        {
+            return DisplayInfo.f != null;
+        }
+        if (AppHost.c == null || DisplayInfo.bqq == null || GameList.i == null)
+        {
+            return false;
+        }
+        if (DisplayInfo.f == null)
+        {
+            DisplayInfo.f = new fd(AppState.fb, AppState.fa, AppHost.c);
+        }
+        int rowHeight = Math.Max(16, AppState.fa / 16);
+        AppState.ny = Math.Max(4, AppState.fa / rowHeight - 1);
+        AppState.rs = new Rectangle(AppState.fb / 3, rowHeight / 2, AppState.fb - AppState.fb / 3, AppState.ny * rowHeight);
+        AppHost.c.bq(DisplayInfo.f.cch);
+        AppHost.c.aw(Color.Transparent);
+        int last = Math.Min(StringUtil.UBound(GameList.i), top + AppState.ny - 1);
+        for (int row = Math.Max(1, top); row <= last; row++)
+        {
+            Color color = row == selected ? Color.White : Color.FromArgb(160, 160, 160);
+            DisplayInfo.bqq.a(GameList.i[row].e ?? "", AppState.rs.X, AppState.rs.Y + (row - top) * rowHeight, color);
+        }
+        AppHost.c.bq(AppHost.c.bp());
+        DisplayInfo.d = true;
+        return true;
+    }
+
+    /// <summary>Sorts the emulator entries of the menu (MenuItems from 1 up to the first empty one) by title.</summary>
+    private void SortEmulatorMenu()
+    {
+        int count = 0;
+        while (count + 1 <= StringUtil.UBound(GameList.MenuItems) && !string.IsNullOrEmpty(GameList.MenuItems[count + 1].Title))
+        {
+            count++;
+        }
+        Array.Sort(GameList.MenuItems, 1, count, Comparer<GameList.GameEntry>.Create((x, y) => string.Compare(x.Title, y.Title, StringComparison.OrdinalIgnoreCase)));
+    }
+
+    /// <summary>An emulator is ready when its rom folder is set and exists.</summary>
+    private bool IsEmulatorReady(int emulator)
+    {
+        return EmulatorConfig.Emulators != null && emulator <= StringUtil.UBound(EmulatorConfig.Emulators)
+            && !string.IsNullOrEmpty(EmulatorConfig.Emulators[emulator].RomPath) && Directory.Exists(EmulatorConfig.Emulators[emulator].RomPath);
+    }
+
+    /// <summary>True when at least one of the numbered emulators is enabled and ready.</summary>
+    private bool HasEmulatorSelection()
+    {
+        for (int emulator = 1; EmulatorConfig.Emulators != null && emulator <= StringUtil.UBound(EmulatorConfig.Emulators); emulator++)
+        {
+            if (EmulatorConfig.Emulators[emulator].Enabled && IsEmulatorReady(emulator))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // Music stops before a game or the exit (qc) and is started again after it (qb): from the
+    // position kept in AppState.gi (seconds) after a stop, or where it was paused.
+    private void qc() => DialogHelper.hk(SoundPlayer.i);
+    private void qb(bool resume)
+    {
+        if (!resume)
+        {
+            DialogHelper.hu(SoundPlayer.i, AppState.gi * 1000, 0);
+        }
+        DialogHelper.hl(SoundPlayer.i, 0);
+    }
+    private void SuspendFrontend() => qc();
+    private void ResumeFrontend(bool resume) => qb(resume);
+    private void StopMusic() => DialogHelper.bb(ref SoundPlayer.i);
+    private void StopMedia() => VideoDecoder.Stop();
+    private void StopVideo(string a, string b, string c, bool d, bool e) => StopMedia();
+    /// <summary>Starts a frame on the display unless one is open; with clear set it starts black.</summary>
+    private void je(bool clear, bool a, bool b)
+    {
+        if (AppHost.c != null && !AppHost.c.af())
+        {
+            AppHost.c.ar(clear);
+        }
+    }
+    /// <summary>
+    /// The rom folder of an emulator that holds the rom file; an emulator can list several folders
+    /// separated by ";". When none holds it, the first folder.
+    /// </summary>
+    private string cz(string romFile, int emulator)
+    {
+        string[] folders = (EmulatorConfig.Emulators[emulator].RomPath ?? "").Split(';');
+        foreach (string folder in folders)
+        {
+            if (File.Exists(folder.Trim() + "\\" + romFile))
+            {
+                return folder.Trim();
+            }
+        }
+        return folders[0].Trim();
+    }
+    private string GetRomFolder(string romFile, int emulator) => cz(romFile, emulator);
+    private string GetAlternateRomFolder(string romFile, int emulator) => cz(romFile, emulator);
+
+    /// <summary>The rom file found anywhere below the emulator's rom folders, or "".</summary>
+    private string FindRomFile(string romFile, int emulator)
+    {
+        foreach (string folder in (EmulatorConfig.Emulators[emulator].RomPath ?? "").Split(';'))
+        {
+            if (folder.Trim() != "" && Directory.Exists(folder.Trim()))
+            {
+                string[] found = Directory.GetFiles(folder.Trim(), romFile, SearchOption.AllDirectories);
+                if (found.Length > 0)
+                {
+                    return found[0];
+                }
+            }
+        }
+        return "";
+    }
+
+    // Steam (1002): installed when its folder is in the registry; a game when Steam marks it installed.
+    private bool HasDefaultLauncher() => StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\Valve\\Steam", "SteamPath", "").ToString(), "", false) != 0;
+    private bool HasAlternateRomSource() => HasDefaultLauncher();
+    private bool IsSpecialGameAvailable(int emulator, string appId) => StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\Valve\\Steam\\Apps\\" + appId, "Installed", "0").ToString(), "1", false) == 0;
+    private bool CheckSpecialRom(int emulator, string appId) => IsSpecialGameAvailable(emulator, appId);
+
+    // TeknoParrot (1005) is there when its program is in the emulator's folder.
+    private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.bf[1005].bk + "\\teknoparrotui.exe");
+    private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
+    /// <summary>
+    /// Reloads the front end after its settings changed (a new theme is already saved): the display
+    /// is built again, the backdrop redrawn and the main menu shown. False when that fails.
+    /// </summary>
+    private bool c(bool a, string theme, bool b)
+    {
+        try
+        {
+            jh(false, false);
+            AppState.je = BackupEnums.BakSelected.notselected;
+            hu(8, true, false, true);
+            return true;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+    private void ReloadFrontend(bool a, string theme, bool b) => c(a, theme, b);
+    /// <summary>Records the play time of the game that was started at launchTime, for the online user.</summary>
+    private void qn(DateTime launchTime, string romFile, string a, int emulator, bool b, bool c)
+    {
+        string userName = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString();
+        if (StringCompare.a(userName, "", false) != 0)
+        {
+            PublishPlayTimeAsync(userName, romFile, Math.Round((DateTime.Now - launchTime).TotalMinutes, 1));
+        }
+    }
+    /// <summary>Lists the letters of the optical drives in MediaOptions.d, where the DVD code looks for video_ts.</summary>
+    private void au(bool a)
+    {
+        MediaOptions.d = new ArrayList();
+        foreach (DriveInfo drive in DriveInfo.GetDrives())
+        {
+            if (drive.DriveType == DriveType.CDRom)
+            {
+                MediaOptions.d.Add(drive.Name.Substring(0, 1));
+            }
         }
     }
 }

@@ -15,11 +15,8 @@ internal static partial class AppOptions2
 	public static bool HideMature;
 	public static bool HideMultiScreen;
 	public static string Mame32FavoritesPath;
-	public static string MameExe;
-	public static string MameFolder;
 	public static string NPlayersPath;
 	public static bool PreferSupportedClones;
-	public static string RomPath;
 	public static AppOptions2.RomSet RomSetList = new AppOptions2.RomSet();
 	public static bool ShowAdult;
 	public static bool ShowOriginal;
@@ -51,6 +48,11 @@ internal static partial class AppOptions2
 		public string Sources;
 		public string k;
 	}
+
+	// The MAME folder, program and rom path under the names the list rebuild uses (o, p, s elsewhere).
+	public static string MameFolder { get => o; set => o = value; }
+	public static string MameExe { get => p; set => p = value; }
+	public static string RomPath { get => s; set => s = value; }
 }
 
 internal static partial class BackgroundSlots
@@ -70,7 +72,6 @@ internal static partial class BackgroundSlots
 	public static string j;
 	public static bool l;
 	public static bool m;
-	public static ImageFrame o;
 	public partial struct BackgroundSlot
 	{
 		public int Height;
@@ -141,7 +142,7 @@ internal static partial class MediaOptions
 	public static System.Collections.ArrayList e;
 	public static System.Collections.ArrayList f;
 	public static bool h;
-	public static string n;
+	public static int n;
 	public static string r;
 	public static bool s;
 }
@@ -203,16 +204,16 @@ internal static partial class MediaPaths
 	{
 		public int b;
 		public string bic;
-		public string c;
-		public string d;
-		public string e;
-		public string f;
-		public string g;
-		public string h;
-		public string i;
-		public string j;
-		public string k;
-		public string l;
+		public int c;
+		public int d;
+		public int e;
+		public int f;
+		public int g;
+		public int h;
+		public int i;
+		public int j;
+		public int k;
+		public int l;
 		public string m;
 		public string n;
 		public string o;
