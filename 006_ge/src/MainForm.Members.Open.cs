@@ -45,7 +45,6 @@ public partial class MainForm
     private int nb(int game) => 0;
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
-    private void SortGameList() { }
     private void BuildCategoryMenu() { }
     private void UpdateYearList() { }
     private void UpdateManufacturerList() { }

@@ -513,4 +513,28 @@ public partial class MainForm
             }
         }
     }
+    /// <summary>
+    /// Sorts the game list (Entries from 1 up to the first one without a rom name) by description,
+    /// case-insensitively and keeping equal ones in their order; the source file of each entry moves with it.
+    /// </summary>
+    private void SortGameList()
+    {
+        int count = 0;
+        while (count + 1 <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[count + 1].RomName))
+        {
+            count++;
+        }
+        int[] order = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Range(1, count),
+            i => GameList.Entries[i].Description ?? "", StringComparer.OrdinalIgnoreCase));
+        GameList.GameEntry[] entries = (GameList.GameEntry[])GameList.Entries.Clone();
+        string[] sources = GameList.SourceFiles == null ? null : (string[])GameList.SourceFiles.Clone();
+        for (int i = 0; i < count; i++)
+        {
+            GameList.Entries[i + 1] = entries[order[i]];
+            if (sources != null && order[i] < sources.Length && i + 1 < sources.Length)
+            {
+                GameList.SourceFiles[i + 1] = sources[order[i]];
+            }
+        }
+    }
 }
