@@ -415,6 +415,8 @@ public partial class MainForm
         }
         DialogHelper.hl(SoundPlayer.i, 0);
     }
+    private void SuspendFrontend() => qc();
+    private void ResumeFrontend(bool resume) => qb(resume);
     private void StopMusic() => DialogHelper.bb(ref SoundPlayer.i);
     private void StopMedia() => VideoDecoder.Stop();
     private void StopVideo(string a, string b, string c, bool d, bool e) => StopMedia();
@@ -471,4 +473,68 @@ public partial class MainForm
     // TeknoParrot (1005) is there when its program is in the emulator's folder.
     private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.bf[1005].bk + "\\teknoparrotui.exe");
     private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
+    /// <summary>
+    /// Reloads the front end after its settings changed (a new theme is already saved): the display
+    /// is built again, the backdrop redrawn and the main menu shown. False when that fails.
+    /// </summary>
+    private bool c(bool a, string theme, bool b)
+    {
+        try
+        {
+            jh(false, false);
+            AppState.je = BackupEnums.BakSelected.notselected;
+            hu(8, true, false, true);
+            return true;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+    private void ReloadFrontend(bool a, string theme, bool b) => c(a, theme, b);
+    /// <summary>Records the play time of the game that was started at launchTime, for the online user.</summary>
+    private void qn(DateTime launchTime, string romFile, string a, int emulator, bool b, bool c)
+    {
+        string userName = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString();
+        if (StringCompare.a(userName, "", false) != 0)
+        {
+            PublishPlayTimeAsync(userName, romFile, Math.Round((DateTime.Now - launchTime).TotalMinutes, 1));
+        }
+    }
+    /// <summary>Lists the letters of the optical drives in MediaOptions.d, where the DVD code looks for video_ts.</summary>
+    private void au(bool a)
+    {
+        MediaOptions.d = new ArrayList();
+        foreach (DriveInfo drive in DriveInfo.GetDrives())
+        {
+            if (drive.DriveType == DriveType.CDRom)
+            {
+                MediaOptions.d.Add(drive.Name.Substring(0, 1));
+            }
+        }
+    }
+    /// <summary>
+    /// Sorts the game list (Entries from 1 up to the first one without a rom name) by description,
+    /// case-insensitively and keeping equal ones in their order; the source file of each entry moves with it.
+    /// </summary>
+    private void SortGameList()
+    {
+        int count = 0;
+        while (count + 1 <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[count + 1].RomName))
+        {
+            count++;
+        }
+        int[] order = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Range(1, count),
+            i => GameList.Entries[i].Description ?? "", StringComparer.OrdinalIgnoreCase));
+        GameList.GameEntry[] entries = (GameList.GameEntry[])GameList.Entries.Clone();
+        string[] sources = GameList.SourceFiles == null ? null : (string[])GameList.SourceFiles.Clone();
+        for (int i = 0; i < count; i++)
+        {
+            GameList.Entries[i + 1] = entries[order[i]];
+            if (sources != null && order[i] < sources.Length && i + 1 < sources.Length)
+            {
+                GameList.SourceFiles[i + 1] = sources[order[i]];
+            }
+        }
+    }
 }
