@@ -89,7 +89,6 @@ public partial class MainForm
     private void os(bool a) { }
     private void hn(bool a) { }
     private void fn() { }
-    private void te() { }
     private void ti() { }
     private void ae() { }
     private void fs() { }

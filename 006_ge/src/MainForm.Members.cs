@@ -212,9 +212,56 @@ public partial class MainForm
     private string rr(string text) => WebUtility.HtmlDecode(text ?? "").Trim();
 
     private bool my(string processName) => Process.GetProcessesByName(Path.GetFileNameWithoutExtension(processName)).Length > 0;
-    // The front end runs below normal while a game has the machine, and gets its own priority back after.
-    private void tf(int processId) => Process.GetProcessById(processId).PriorityClass = ProcessPriorityClass.BelowNormal;
-    private void tg(int processId) => Process.GetProcessById(processId).PriorityClass = apg;
+    // The other front end that started this one is paused while its game runs (tf) and woken
+    // after (tg), thread by thread. Where a thread cannot be opened the call stops there.
+    [DllImport("kernel32.dll")]
+    private static extern IntPtr OpenThread(int access, bool inheritHandle, uint threadId);
+    [DllImport("kernel32.dll")]
+    private static extern uint SuspendThread(IntPtr thread);
+    [DllImport("kernel32.dll")]
+    private static extern int ResumeThread(IntPtr thread);
+
+    private void tf(int processId)
+    {
+        foreach (ProcessThread thread in Process.GetProcessById(processId).Threads)
+        {
+            IntPtr handle = OpenThread(2, true, (uint)thread.Id);
+            if (handle == IntPtr.Zero)
+            {
+                return;
+            }
+            SuspendThread(handle);
+        }
+    }
+
+    private void tg(int processId)
+    {
+        foreach (ProcessThread thread in Process.GetProcessById(processId).Threads)
+        {
+            IntPtr handle = OpenThread(2, false, (uint)thread.Id);
+            if (handle == IntPtr.Zero)
+            {
+                return;
+            }
+            ResumeThread(handle);
+        }
+    }
+
+    // Every 721 frames of the full-screen menu the machine is told that it is in use, so it does
+    // not sleep or blank the screen; where that call does not exist, nothing happens.
+    [DllImport("kernel32.dll")]
+    private static extern uint SetThreadExecutionState(uint flags);
+
+    private void te()
+    {
+        try
+        {
+            SetThreadExecutionState(0x80000000u | 0x1u | 0x2u | 0x40u);
+        }
+        catch (Exception)
+        {
+        }
+    }
     /// <summary>Loads an image (".png", else ".bmp") into a texture slot; a missing file leaves the slot empty.</summary>
     private void ip(ref fd slot, string path, int kind)
     {
