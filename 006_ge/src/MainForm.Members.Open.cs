@@ -41,7 +41,6 @@ public partial class MainForm
     private void hm(int emulator) { }
     private void nd(int emulator) { }
     private void x(int emulator) { }
-    private bool pv(int emulator) => false;
     private int nb(int game) => 0;
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
@@ -133,7 +132,6 @@ public partial class MainForm
     private void RefreshStreamTitle() { }
     private void LaunchMameGame() { }
     private void PollInput(bool a, bool b, bool c, bool d) { }
-    private bool PollController(int controller) => false;
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
     private void RunDownloadScan() { }

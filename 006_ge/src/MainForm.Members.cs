@@ -584,4 +584,11 @@ public partial class MainForm
             }
         }
     }
+    /// <summary>While a game runs: polls the pads and tells whether the exit combination is held.</summary>
+    private bool pv(int emulator)
+    {
+        ControllerHelper.Poll();
+        return ControllerHelper.b();
+    }
+    private bool PollController(int controller) => pv(controller);
 }
