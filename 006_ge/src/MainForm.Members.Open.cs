@@ -123,7 +123,6 @@ public partial class MainForm
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
     private void ot(bool a, bool b, string path) { }
-    private void pu(string keys, bool a) { }
     private void sr(string a, string b) { }
     private int sl(long position) => 0;
     private int sm(long position) => 0;

@@ -591,4 +591,16 @@ public partial class MainForm
         return ControllerHelper.b();
     }
     private bool PollController(int controller) => pv(controller);
+    /// <summary>Sends keystrokes, written as the "sendkeys" settings hold them, to the window in front; wait lets them be handled first.</summary>
+    private void pu(string keys, bool wait)
+    {
+        if (wait)
+        {
+            SendKeys.SendWait(keys);
+        }
+        else
+        {
+            SendKeys.Send(keys);
+        }
+    }
 }
