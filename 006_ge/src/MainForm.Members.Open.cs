@@ -21,6 +21,7 @@ public partial class MainForm
     private void RefreshGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void PollInput() => PollInput(false, false, false, false);
     private void StopAllMedia() { StopMusic(); StopMedia(); }
+    private void ShowImageViewer(bool a) => os(a);
     // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
     private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
     private void nz(bool force) => RefreshView(force);
@@ -79,7 +80,6 @@ public partial class MainForm
     private void lx(bool a, bool b) { }
     private void bb(bool a, ref Bitmap bitmap, int b) { }
     private void pn(string path) { }
-    private void ShowImageViewer(bool a) { }
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
@@ -119,7 +119,6 @@ public partial class MainForm
     // Media, input and launching.
     private void qa() { }
     private void mz() { }
-    private void om(string path) { }
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
     private void ot(bool a, bool b, string path) { }

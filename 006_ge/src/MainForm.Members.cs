@@ -40,6 +40,8 @@ public partial class MainForm
     private void HandleClick(MouseEventArgs e) => HandleMouseDown(e);
     // The e-book screen opens the selected file as the manual viewer does.
     private void ci(string path) => OpenManual(path);
+    // The manual and history commands show their file in the same viewer.
+    private void om(string path) => OpenManual(path);
 
     // Resuming from sleep rebuilds the display, as a return from a game does.
     private void u(object sender, PowerModeChangedEventArgs e)
