@@ -16,7 +16,6 @@ public partial class MainForm
     private void InitializeDisplay(bool a, bool b) => jh(a, b);
     private void gm(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
     private void LoadGameView(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
-    private void LoadGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void gr(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void RefreshGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void PollInput() => PollInput(false, false, false, false);
@@ -29,7 +28,6 @@ public partial class MainForm
     private void RestoreWindowPosition() => py();
 
     // Lists and menus.
-    private void gq(string a, string b, string c, bool d, bool e) { }
     private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) { }
     private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
     private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m) => new string[1, 2];

@@ -605,4 +605,59 @@ public partial class MainForm
             SendKeys.Send(keys);
         }
     }
+    /// <summary>
+    /// Reads DATA\\gamelist.txt, one game a line in FormatGameLine's 22 fields, into GameList.Entries
+    /// and SourceFiles from 1. A non-empty filter (the value picked in a category, manufacturer or
+    /// year list) keeps only the games that have it as their category, manufacturer or year; hidden
+    /// games are kept only when withHidden is set.
+    /// </summary>
+    private void gq(string filter1, string filter2, string filter3, bool a, bool withHidden)
+    {
+        string path = AppState.AppFolder + "\\DATA\\gamelist.txt";
+        string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+        GameList.Entries = new GameList.GameEntry[lines.Length + 2];
+        GameList.SourceFiles = new string[lines.Length + 2];
+        int count = 0;
+        foreach (string line in lines)
+        {
+            string[] f = line.Split('|');
+            if (f.Length < 22 || IsEmpty(f[0]))
+            {
+                continue;
+            }
+            GameList.GameEntry entry = default;
+            entry.RomName = f[0];
+            entry.Description = f[1];
+            entry.Manufacturer = f[2];
+            entry.Year = f[3];
+            entry.CustomEmulator = ProcessLauncher.ParseBool(f[4]);
+            entry.Category = f[5];
+            entry.Verified = ProcessLauncher.ParseBool(f[6]);
+            entry.Orientation = f[7];
+            int.TryParse(f[8], out entry.Players);
+            int.TryParse(f[9], out entry.Buttons);
+            entry.CloneOf = f[10];
+            entry.InfoText = f[11];
+            entry.Series = f[12];
+            entry.MameInfo = f[13];
+            int.TryParse(f[14], out entry.EmulatorId);
+            entry.Favorite = ProcessLauncher.ParseBool(f[15]);
+            entry.Hidden = ProcessLauncher.ParseBool(f[16]);
+            entry.Controls = f[17];
+            entry.Status = f[18];
+            double.TryParse(f[20], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out entry.RefreshRate);
+            entry.Extra = f[21];
+            if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3))
+            {
+                continue;
+            }
+            count++;
+            GameList.Entries[count] = entry;
+            GameList.SourceFiles[count] = f[19];
+        }
+
+        bool HasFilterValue(GameList.GameEntry entry, string value) =>
+            IsEmpty(value) || SameText(entry.Category, value) || SameText(entry.Manufacturer, value) || SameText(entry.Year, value);
+    }
+    private void LoadGameList(string filter1, string filter2, string filter3, bool a, bool withHidden) => gq(filter1, filter2, filter3, a, withHidden);
 }
