@@ -54,8 +54,6 @@ public partial class MainForm
     private void AddMameInfo() { }
     private void AddNPlayersInfo() { }
     private bool ImportMameList() => false;
-    private void LoadMameGames(bool a, ref GameList.GameEntry[] games) { }
-    private GameList.GameEntry FindMameGame(string rom) => default;
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
     private bool IsGoodRom(string rom) => false;

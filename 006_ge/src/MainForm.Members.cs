@@ -660,4 +660,47 @@ public partial class MainForm
             IsEmpty(value) || SameText(entry.Category, value) || SameText(entry.Manufacturer, value) || SameText(entry.Year, value);
     }
     private void LoadGameList(string filter1, string filter2, string filter3, bool a, bool withHidden) => gq(filter1, filter2, filter3, a, withHidden);
+    /// <summary>
+    /// Loads the MAME game table (gamelist.txt) into GameList.MameGames, each game shown under its
+    /// description, without disturbing the list in GameList.Entries.
+    /// </summary>
+    private void LoadMameGames(bool withHidden, ref GameList.GameEntry[] games)
+    {
+        GameList.GameEntry[] entries = GameList.Entries;
+        string[] sources = GameList.SourceFiles;
+        gq("", "", "", false, withHidden);
+        games = GameList.Entries;
+        for (int i = 1; i < games.Length; i++)
+        {
+            if (!IsEmpty(games[i].RomName))
+            {
+                games[i].DisplayName = games[i].Description;
+                games[i].Title = games[i].Description;
+            }
+        }
+        GameList.MameGames = games;
+        GameList.Entries = entries;
+        GameList.SourceFiles = sources;
+    }
+
+    /// <summary>The MAME table's entry of a rom (its name with or without the file extension), or an empty entry.</summary>
+    private GameList.GameEntry FindMameGame(string romFile)
+    {
+        if (GameList.MameGames == null)
+        {
+            GameList.GameEntry[] games = null;
+            LoadMameGames(false, ref games);
+        }
+        string romName = Path.GetFileNameWithoutExtension(romFile ?? "");
+        for (int i = 1; i < GameList.MameGames.Length; i++)
+        {
+            if (!IsEmpty(GameList.MameGames[i].RomName) && (SameText(StringUtil.LCase(GameList.MameGames[i].RomName), StringUtil.LCase(romFile)) || SameText(StringUtil.LCase(GameList.MameGames[i].RomName), StringUtil.LCase(romName))))
+            {
+                return GameList.MameGames[i];
+            }
+        }
+        GameList.GameEntry none = default;
+        none.RomName = "";
+        return none;
+    }
 }
