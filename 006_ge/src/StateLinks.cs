@@ -1,5 +1,5 @@
 // Members of the state holders that use classes of the other front-end branches (the INI
-// class, the keyboard hook, Launcher).
+// class, the keyboard hook, the image drive, Launcher).
 
 internal static partial class AppState
 {
@@ -22,6 +22,16 @@ internal static partial class ControlProfiles
 	public static IniFile GameDatabase;
 }
 
+internal static partial class bo
+{
+	public static IniFile b;
+}
+
+internal static partial class MediaOptions
+{
+	public static ImageDrive t;
+}
+
 // EmulatorConfig's login status and online queue are Launcher's (Mode; QueueClear, QueueMessage,
 // QueueHighScore: the same calls under the names the MainForm files use).
 internal static partial class EmulatorConfig
@@ -33,4 +43,15 @@ internal static partial class EmulatorConfig
 	public static void a(string message) => Launcher.QueueMessage(message);
 
 	public static void a(string message, string romName, string title, int listType, bool isPlayed) => Launcher.QueueHighScore(message, romName, title, listType, isPlayed);
+}
+
+// The bezel offsets read per game (rom or parent name) when a bezel is built.
+internal static partial class MediaPaths
+{
+	public static BezelOffsets BezelInfo = new BezelOffsets();
+
+	public partial class BezelOffsets
+	{
+		public System.Collections.Generic.Dictionary<string, BezelEntry> Offsets = new System.Collections.Generic.Dictionary<string, BezelEntry>();
+	}
 }
