@@ -58,7 +58,6 @@ public partial class MainForm
     private bool IsRomListed(int emulator, string rom) => false;
     private bool IsGoodRom(string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
-    private bool CheckFile(ref string path, bool a) => File.Exists(path);
     private void CreateIcons(bool a, bool b) { }
     private void hv(string path) { }
     private void hy(string path) { }
@@ -121,7 +120,6 @@ public partial class MainForm
     private void sr(string a, string b) { }
     private int sl(long position) => 0;
     private int sm(long position) => 0;
-    private string FindVideoFile(string path) => File.Exists(path) ? path : "";
     private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
     private void LaunchMameGame() { }

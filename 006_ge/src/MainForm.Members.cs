@@ -703,4 +703,18 @@ public partial class MainForm
         none.RomName = "";
         return none;
     }
+    /// <summary>The video of a name without extension (mp4, webm, m4v, avi or flv, in that order), or "".</summary>
+    private string FindVideoFile(string path)
+    {
+        foreach (string extension in new[] { ".mp4", ".webm", ".m4v", ".avi", ".flv" })
+        {
+            if (File.Exists(path + extension))
+            {
+                return path + extension;
+            }
+        }
+        return "";
+    }
+
+    private bool CheckFile(ref string path, bool a) => File.Exists(path);
 }
