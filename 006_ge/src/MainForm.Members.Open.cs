@@ -56,7 +56,6 @@ public partial class MainForm
     private bool ImportMameList() => false;
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
-    private bool IsGoodRom(string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private void CreateIcons(bool a, bool b) { }
     private void hv(string path) { }

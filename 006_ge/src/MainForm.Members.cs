@@ -717,4 +717,6 @@ public partial class MainForm
     }
 
     private bool CheckFile(ref string path, bool a) => File.Exists(path);
+    /// <summary>A rom set that MAME's verification listed as good (or best available).</summary>
+    private bool IsGoodRom(string romName) => ControlProfiles.GoodRoms != null && Array.IndexOf(ControlProfiles.GoodRoms, StringUtil.LCase(romName), 1) > 0;
 }
