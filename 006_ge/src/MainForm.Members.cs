@@ -609,7 +609,7 @@ public partial class MainForm
     /// Reads DATA\\gamelist.txt, one game a line in FormatGameLine's 22 fields, into GameList.Entries
     /// and SourceFiles from 1. A non-empty filter (the value picked in a category, manufacturer or
     /// year list) keeps only the games that have it as their category, manufacturer or year; hidden
-    /// games are kept only when withHidden is set.
+    /// games are kept only when withHidden is set, and without them the list is also the one shown.
     /// </summary>
     private void gq(string filter1, string filter2, string filter3, bool a, bool withHidden)
     {
@@ -654,6 +654,19 @@ public partial class MainForm
             count++;
             GameList.Entries[count] = entry;
             GameList.SourceFiles[count] = f[19];
+        }
+        // A list loaded for the screen (hidden games left out) becomes the shown list: each row
+        // shows the description and carries the rom name, as the other lists of DispatchState do.
+        if (!withHidden)
+        {
+            GameList.i = new GameList.GameEntry[count + 2];
+            for (int row = 1; row <= count; row++)
+            {
+                GameList.i[row] = GameList.Entries[row];
+                GameList.i[row].e = GameList.Entries[row].Description;
+                GameList.i[row].d = GameList.Entries[row].RomName;
+            }
+            AppState.oj = count;
         }
 
         bool HasFilterValue(GameList.GameEntry entry, string value) =>
