@@ -675,12 +675,13 @@ public partial class MainForm
     private void LoadGameList(string filter1, string filter2, string filter3, bool a, bool withHidden) => gq(filter1, filter2, filter3, a, withHidden);
     /// <summary>
     /// Loads the MAME game table (gamelist.txt) into GameList.MameGames, each game shown under its
-    /// description, without disturbing the list in GameList.Entries.
+    /// description, without disturbing GameList.Entries or the shown list.
     /// </summary>
     private void LoadMameGames(bool withHidden, ref GameList.GameEntry[] games)
     {
-        GameList.GameEntry[] entries = GameList.Entries;
+        GameList.GameEntry[] entries = GameList.Entries, shown = GameList.i;
         string[] sources = GameList.SourceFiles;
+        int shownCount = AppState.oj;
         gq("", "", "", false, withHidden);
         games = GameList.Entries;
         for (int i = 1; i < games.Length; i++)
@@ -694,6 +695,8 @@ public partial class MainForm
         GameList.MameGames = games;
         GameList.Entries = entries;
         GameList.SourceFiles = sources;
+        GameList.i = shown;
+        AppState.oj = shownCount;
     }
 
     /// <summary>The MAME table's entry of a rom (its name with or without the file extension), or an empty entry.</summary>
