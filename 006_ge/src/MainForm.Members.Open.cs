@@ -58,9 +58,6 @@ public partial class MainForm
     private bool IsRomListed(int emulator, string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private void CreateIcons(bool a, bool b) { }
-    private void hv(string path) { }
-    private void hy(string path) { }
-    private void ps() { }
     private string pr(string text) => "";
     private void qo(string a, string b) { }
     private string bc() => "";

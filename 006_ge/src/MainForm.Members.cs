@@ -735,4 +735,52 @@ public partial class MainForm
     private bool CheckFile(ref string path, bool a) => File.Exists(path);
     /// <summary>A rom set that MAME's verification listed as good (or best available).</summary>
     private bool IsGoodRom(string romName) => ControlProfiles.GoodRoms != null && Array.IndexOf(ControlProfiles.GoodRoms, StringUtil.LCase(romName), 1) > 0;
+    /// <summary>
+    /// Searches the MAME table for the text in AppState.rl (in the description, ignoring case) and
+    /// shows the games found, or one row saying that nothing was found.
+    /// </summary>
+    private void ps()
+    {
+        string text = StringUtil.LCase(StringUtil.ay(AppState.rl));
+        GameList.GameEntry[] games = null;
+        LoadMameGames(false, ref games);
+        var found = new ArrayList();
+        for (int i = 1; i < games.Length; i++)
+        {
+            if (!IsEmpty(games[i].RomName) && StringUtil.af(StringUtil.LCase(games[i].Description), text) > 0)
+            {
+                found.Add(games[i].RomName);
+            }
+        }
+        ShowSearchResults(found);
+    }
+
+    // The search cache of one search text holds the rom names found, one a line (hy writes it,
+    // hv shows it again).
+    private void hy(string path) => File.WriteAllLines(path, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+        System.Linq.Enumerable.Range(1, AppState.oj), row => GameList.i[row].d ?? "")));
+    private void hv(string path) => ShowSearchResults(new ArrayList(File.ReadAllLines(path)));
+
+    private void ShowSearchResults(ArrayList romNames)
+    {
+        GameList.i = new GameList.GameEntry[romNames.Count + 2];
+        AppState.oj = 0;
+        foreach (string romName in romNames)
+        {
+            GameList.GameEntry game = FindMameGame(romName);
+            if (!IsEmpty(game.RomName))
+            {
+                AppState.oj++;
+                GameList.i[AppState.oj] = game;
+                GameList.i[AppState.oj].e = game.Description;
+                GameList.i[AppState.oj].d = game.RomName;
+            }
+        }
+        if (AppState.oj == 0)
+        {
+            AppState.oj = 1;
+            GameList.i[1].e = Resources.AppSettings.hs;
+            GameList.i[1].d = "";
+        }
+    }
 }
