@@ -123,7 +123,5 @@ public partial class MainForm
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
     private void RunDownloadScan() { }
-    private void cg() { }
-    private void ch() { }
     private void di() { }
 }

@@ -783,4 +783,50 @@ public partial class MainForm
             GameList.i[1].d = "";
         }
     }
+    /// <summary>
+    /// The two download threads: each takes the entries of its queue ("url|||file|||...") in order
+    /// and saves each url to its file, keeping the count of what is left (ath, ati). A thread ends
+    /// at shutdown or once its queue has stayed empty for two seconds.
+    /// </summary>
+    private void cg() => RunDownloads(atn, ref ath);
+    private void ch() => RunDownloads(ato, ref ati);
+
+    private void RunDownloads(ArrayList queue, ref int pending)
+    {
+        int idle = 0;
+        while (!AppState.lq && idle < 20)
+        {
+            string entry = null;
+            lock (queue)
+            {
+                pending = queue.Count;
+                if (queue.Count > 0)
+                {
+                    entry = (string)queue[0];
+                    queue.RemoveAt(0);
+                }
+            }
+            if (entry == null)
+            {
+                idle++;
+                Thread.Sleep(100);
+                continue;
+            }
+            idle = 0;
+            string[] parts = StringUtil.av(entry, "|||");
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(parts[1]));
+                using (var client = new WebClient())
+                {
+                    client.DownloadFile(parts[0], parts[1]);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.h("Download failed: " + parts[0] + " " + ex.Message);
+            }
+        }
+        pending = 0;
+    }
 }
