@@ -114,8 +114,6 @@ public partial class MainForm
     private void nn(string exe, int processId, string rom, bool a) { }
     private void ot(bool a, bool b, string path) { }
     private void sr(string a, string b) { }
-    private int sl(long position) => 0;
-    private int sm(long position) => 0;
     private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
     private void LaunchMameGame() { }

@@ -829,4 +829,7 @@ public partial class MainForm
         }
         pending = 0;
     }
+    // A channel's level packs the left channel in its low word and the right one in the high word (0 to 32768).
+    private int sl(long level) => level < 0 ? 0 : (int)(level & 0xFFFF);
+    private int sm(long level) => level < 0 ? 0 : (int)((level >> 16) & 0xFFFF);
 }
