@@ -16,11 +16,11 @@ public partial class MainForm
     private void InitializeDisplay(bool a, bool b) => jh(a, b);
     private void gm(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
     private void LoadGameView(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
-    private void LoadGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void gr(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void RefreshGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void PollInput() => PollInput(false, false, false, false);
     private void StopAllMedia() { StopMusic(); StopMedia(); }
+    private void ShowImageViewer(bool a) => os(a);
     // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
     private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
     private void nz(bool force) => RefreshView(force);
@@ -28,7 +28,6 @@ public partial class MainForm
     private void RestoreWindowPosition() => py();
 
     // Lists and menus.
-    private void gq(string a, string b, string c, bool d, bool e) { }
     private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) { }
     private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
     private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m) => new string[1, 2];
@@ -41,7 +40,6 @@ public partial class MainForm
     private void hm(int emulator) { }
     private void nd(int emulator) { }
     private void x(int emulator) { }
-    private bool pv(int emulator) => false;
     private int nb(int game) => 0;
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
@@ -56,17 +54,10 @@ public partial class MainForm
     private void AddMameInfo() { }
     private void AddNPlayersInfo() { }
     private bool ImportMameList() => false;
-    private void LoadMameGames(bool a, ref GameList.GameEntry[] games) { }
-    private GameList.GameEntry FindMameGame(string rom) => default;
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
-    private bool IsGoodRom(string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
-    private bool CheckFile(ref string path, bool a) => File.Exists(path);
     private void CreateIcons(bool a, bool b) { }
-    private void hv(string path) { }
-    private void hy(string path) { }
-    private void ps() { }
     private string pr(string text) => "";
     private void qo(string a, string b) { }
     private string bc() => "";
@@ -80,7 +71,6 @@ public partial class MainForm
     private void lx(bool a, bool b) { }
     private void bb(bool a, ref Bitmap bitmap, int b) { }
     private void pn(string path) { }
-    private void ShowImageViewer(bool a) { }
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
@@ -89,7 +79,6 @@ public partial class MainForm
     private void os(bool a) { }
     private void hn(bool a) { }
     private void fn() { }
-    private void te() { }
     private void ti() { }
     private void ae() { }
     private void fs() { }
@@ -121,24 +110,16 @@ public partial class MainForm
     // Media, input and launching.
     private void qa() { }
     private void mz() { }
-    private void om(string path) { }
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
     private void ot(bool a, bool b, string path) { }
-    private void pu(string keys, bool a) { }
     private void sr(string a, string b) { }
-    private int sl(long position) => 0;
-    private int sm(long position) => 0;
-    private string FindVideoFile(string path) => File.Exists(path) ? path : "";
     private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
     private void LaunchMameGame() { }
     private void PollInput(bool a, bool b, bool c, bool d) { }
-    private bool PollController(int controller) => false;
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
     private void RunDownloadScan() { }
-    private void cg() { }
-    private void ch() { }
     private void di() { }
 }

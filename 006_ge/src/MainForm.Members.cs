@@ -40,6 +40,8 @@ public partial class MainForm
     private void HandleClick(MouseEventArgs e) => HandleMouseDown(e);
     // The e-book screen opens the selected file as the manual viewer does.
     private void ci(string path) => OpenManual(path);
+    // The manual and history commands show their file in the same viewer.
+    private void om(string path) => OpenManual(path);
 
     // Resuming from sleep rebuilds the display, as a return from a game does.
     private void u(object sender, PowerModeChangedEventArgs e)
@@ -212,9 +214,56 @@ public partial class MainForm
     private string rr(string text) => WebUtility.HtmlDecode(text ?? "").Trim();
 
     private bool my(string processName) => Process.GetProcessesByName(Path.GetFileNameWithoutExtension(processName)).Length > 0;
-    // The front end runs below normal while a game has the machine, and gets its own priority back after.
-    private void tf(int processId) => Process.GetProcessById(processId).PriorityClass = ProcessPriorityClass.BelowNormal;
-    private void tg(int processId) => Process.GetProcessById(processId).PriorityClass = apg;
+    // The other front end that started this one is paused while its game runs (tf) and woken
+    // after (tg), thread by thread. Where a thread cannot be opened the call stops there.
+    [DllImport("kernel32.dll")]
+    private static extern IntPtr OpenThread(int access, bool inheritHandle, uint threadId);
+    [DllImport("kernel32.dll")]
+    private static extern uint SuspendThread(IntPtr thread);
+    [DllImport("kernel32.dll")]
+    private static extern int ResumeThread(IntPtr thread);
+
+    private void tf(int processId)
+    {
+        foreach (ProcessThread thread in Process.GetProcessById(processId).Threads)
+        {
+            IntPtr handle = OpenThread(2, true, (uint)thread.Id);
+            if (handle == IntPtr.Zero)
+            {
+                return;
+            }
+            SuspendThread(handle);
+        }
+    }
+
+    private void tg(int processId)
+    {
+        foreach (ProcessThread thread in Process.GetProcessById(processId).Threads)
+        {
+            IntPtr handle = OpenThread(2, false, (uint)thread.Id);
+            if (handle == IntPtr.Zero)
+            {
+                return;
+            }
+            ResumeThread(handle);
+        }
+    }
+
+    // Every 721 frames of the full-screen menu the machine is told that it is in use, so it does
+    // not sleep or blank the screen; where that call does not exist, nothing happens.
+    [DllImport("kernel32.dll")]
+    private static extern uint SetThreadExecutionState(uint flags);
+
+    private void te()
+    {
+        try
+        {
+            SetThreadExecutionState(0x80000000u | 0x1u | 0x2u | 0x40u);
+        }
+        catch (Exception)
+        {
+        }
+    }
     /// <summary>Loads an image (".png", else ".bmp") into a texture slot; a missing file leaves the slot empty.</summary>
     private void ip(ref fd slot, string path, int kind)
     {
@@ -537,4 +586,250 @@ public partial class MainForm
             }
         }
     }
+    /// <summary>While a game runs: polls the pads and tells whether the exit combination is held.</summary>
+    private bool pv(int emulator)
+    {
+        ControllerHelper.Poll();
+        return ControllerHelper.b();
+    }
+    private bool PollController(int controller) => pv(controller);
+    /// <summary>Sends keystrokes, written as the "sendkeys" settings hold them, to the window in front; wait lets them be handled first.</summary>
+    private void pu(string keys, bool wait)
+    {
+        if (wait)
+        {
+            SendKeys.SendWait(keys);
+        }
+        else
+        {
+            SendKeys.Send(keys);
+        }
+    }
+    /// <summary>
+    /// Reads DATA\\gamelist.txt, one game a line in FormatGameLine's 22 fields, into GameList.Entries
+    /// and SourceFiles from 1. A non-empty filter (the value picked in a category, manufacturer or
+    /// year list) keeps only the games that have it as their category, manufacturer or year; hidden
+    /// games are kept only when withHidden is set, and without them the list is also the one shown.
+    /// </summary>
+    private void gq(string filter1, string filter2, string filter3, bool a, bool withHidden)
+    {
+        string path = AppState.AppFolder + "\\DATA\\gamelist.txt";
+        string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+        GameList.Entries = new GameList.GameEntry[lines.Length + 2];
+        GameList.SourceFiles = new string[lines.Length + 2];
+        int count = 0;
+        foreach (string line in lines)
+        {
+            string[] f = line.Split('|');
+            if (f.Length < 22 || IsEmpty(f[0]))
+            {
+                continue;
+            }
+            GameList.GameEntry entry = default;
+            entry.RomName = f[0];
+            entry.Description = f[1];
+            entry.Manufacturer = f[2];
+            entry.Year = f[3];
+            entry.CustomEmulator = ProcessLauncher.ParseBool(f[4]);
+            entry.Category = f[5];
+            entry.Verified = ProcessLauncher.ParseBool(f[6]);
+            entry.Orientation = f[7];
+            int.TryParse(f[8], out entry.Players);
+            int.TryParse(f[9], out entry.Buttons);
+            entry.CloneOf = f[10];
+            entry.InfoText = f[11];
+            entry.Series = f[12];
+            entry.MameInfo = f[13];
+            int.TryParse(f[14], out entry.EmulatorId);
+            entry.Favorite = ProcessLauncher.ParseBool(f[15]);
+            entry.Hidden = ProcessLauncher.ParseBool(f[16]);
+            entry.Controls = f[17];
+            entry.Status = f[18];
+            double.TryParse(f[20], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out entry.RefreshRate);
+            entry.Extra = f[21];
+            if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3))
+            {
+                continue;
+            }
+            count++;
+            GameList.Entries[count] = entry;
+            GameList.SourceFiles[count] = f[19];
+        }
+        // A list loaded for the screen (hidden games left out) becomes the shown list: each row
+        // shows the description and carries the rom name, as the other lists of DispatchState do.
+        if (!withHidden)
+        {
+            GameList.i = new GameList.GameEntry[count + 2];
+            for (int row = 1; row <= count; row++)
+            {
+                GameList.i[row] = GameList.Entries[row];
+                GameList.i[row].e = GameList.Entries[row].Description;
+                GameList.i[row].d = GameList.Entries[row].RomName;
+            }
+            AppState.oj = count;
+        }
+
+        bool HasFilterValue(GameList.GameEntry entry, string value) =>
+            IsEmpty(value) || SameText(entry.Category, value) || SameText(entry.Manufacturer, value) || SameText(entry.Year, value);
+    }
+    private void LoadGameList(string filter1, string filter2, string filter3, bool a, bool withHidden) => gq(filter1, filter2, filter3, a, withHidden);
+    /// <summary>
+    /// Loads the MAME game table (gamelist.txt) into GameList.MameGames, each game shown under its
+    /// description, without disturbing GameList.Entries or the shown list.
+    /// </summary>
+    private void LoadMameGames(bool withHidden, ref GameList.GameEntry[] games)
+    {
+        GameList.GameEntry[] entries = GameList.Entries, shown = GameList.i;
+        string[] sources = GameList.SourceFiles;
+        int shownCount = AppState.oj;
+        gq("", "", "", false, withHidden);
+        games = GameList.Entries;
+        for (int i = 1; i < games.Length; i++)
+        {
+            if (!IsEmpty(games[i].RomName))
+            {
+                games[i].DisplayName = games[i].Description;
+                games[i].Title = games[i].Description;
+            }
+        }
+        GameList.MameGames = games;
+        GameList.Entries = entries;
+        GameList.SourceFiles = sources;
+        GameList.i = shown;
+        AppState.oj = shownCount;
+    }
+
+    /// <summary>The MAME table's entry of a rom (its name with or without the file extension), or an empty entry.</summary>
+    private GameList.GameEntry FindMameGame(string romFile)
+    {
+        if (GameList.MameGames == null)
+        {
+            GameList.GameEntry[] games = null;
+            LoadMameGames(false, ref games);
+        }
+        string romName = Path.GetFileNameWithoutExtension(romFile ?? "");
+        for (int i = 1; i < GameList.MameGames.Length; i++)
+        {
+            if (!IsEmpty(GameList.MameGames[i].RomName) && (SameText(StringUtil.LCase(GameList.MameGames[i].RomName), StringUtil.LCase(romFile)) || SameText(StringUtil.LCase(GameList.MameGames[i].RomName), StringUtil.LCase(romName))))
+            {
+                return GameList.MameGames[i];
+            }
+        }
+        GameList.GameEntry none = default;
+        none.RomName = "";
+        return none;
+    }
+    /// <summary>The video of a name without extension (mp4, webm, m4v, avi or flv, in that order), or "".</summary>
+    private string FindVideoFile(string path)
+    {
+        foreach (string extension in new[] { ".mp4", ".webm", ".m4v", ".avi", ".flv" })
+        {
+            if (File.Exists(path + extension))
+            {
+                return path + extension;
+            }
+        }
+        return "";
+    }
+
+    private bool CheckFile(ref string path, bool a) => File.Exists(path);
+    /// <summary>A rom set that MAME's verification listed as good (or best available).</summary>
+    private bool IsGoodRom(string romName) => ControlProfiles.GoodRoms != null && Array.IndexOf(ControlProfiles.GoodRoms, StringUtil.LCase(romName), 1) > 0;
+    /// <summary>
+    /// Searches the MAME table for the text in AppState.rl (in the description, ignoring case) and
+    /// shows the games found, or one row saying that nothing was found.
+    /// </summary>
+    private void ps()
+    {
+        string text = StringUtil.LCase(StringUtil.ay(AppState.rl));
+        GameList.GameEntry[] games = null;
+        LoadMameGames(false, ref games);
+        var found = new ArrayList();
+        for (int i = 1; i < games.Length; i++)
+        {
+            if (!IsEmpty(games[i].RomName) && StringUtil.af(StringUtil.LCase(games[i].Description), text) > 0)
+            {
+                found.Add(games[i].RomName);
+            }
+        }
+        ShowSearchResults(found);
+    }
+
+    // The search cache of one search text holds the rom names found, one a line (hy writes it,
+    // hv shows it again).
+    private void hy(string path) => File.WriteAllLines(path, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+        System.Linq.Enumerable.Range(1, AppState.oj), row => GameList.i[row].d ?? "")));
+    private void hv(string path) => ShowSearchResults(new ArrayList(File.ReadAllLines(path)));
+
+    private void ShowSearchResults(ArrayList romNames)
+    {
+        GameList.i = new GameList.GameEntry[romNames.Count + 2];
+        AppState.oj = 0;
+        foreach (string romName in romNames)
+        {
+            GameList.GameEntry game = FindMameGame(romName);
+            if (!IsEmpty(game.RomName))
+            {
+                AppState.oj++;
+                GameList.i[AppState.oj] = game;
+                GameList.i[AppState.oj].e = game.Description;
+                GameList.i[AppState.oj].d = game.RomName;
+            }
+        }
+        if (AppState.oj == 0)
+        {
+            AppState.oj = 1;
+            GameList.i[1].e = Resources.AppSettings.hs;
+            GameList.i[1].d = "";
+        }
+    }
+    /// <summary>
+    /// The two download threads: each takes the entries of its queue ("url|||file|||...") in order
+    /// and saves each url to its file, keeping the count of what is left (ath, ati). A thread ends
+    /// at shutdown or once its queue has stayed empty for two seconds.
+    /// </summary>
+    private void cg() => RunDownloads(atn, ref ath);
+    private void ch() => RunDownloads(ato, ref ati);
+
+    private void RunDownloads(ArrayList queue, ref int pending)
+    {
+        int idle = 0;
+        while (!AppState.lq && idle < 20)
+        {
+            string entry = null;
+            lock (queue)
+            {
+                pending = queue.Count;
+                if (queue.Count > 0)
+                {
+                    entry = (string)queue[0];
+                    queue.RemoveAt(0);
+                }
+            }
+            if (entry == null)
+            {
+                idle++;
+                Thread.Sleep(100);
+                continue;
+            }
+            idle = 0;
+            string[] parts = StringUtil.av(entry, "|||");
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(parts[1]));
+                using (var client = new WebClient())
+                {
+                    client.DownloadFile(parts[0], parts[1]);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.h("Download failed: " + parts[0] + " " + ex.Message);
+            }
+        }
+        pending = 0;
+    }
+    // A channel's level packs the left channel in its low word and the right one in the high word (0 to 32768).
+    private int sl(long level) => level < 0 ? 0 : (int)(level & 0xFFFF);
+    private int sm(long level) => level < 0 ? 0 : (int)((level >> 16) & 0xFFFF);
 }
