@@ -37,7 +37,8 @@ internal partial class IniFile : IniFile2
 
     public string b(string key, string defaultValue) => GetGeneralValue(key, defaultValue);
 
-    public string c(string key, string defaultValue) => GetGeneralValue(key, defaultValue);
+    /// <summary>A key of a section, "" when it is missing (the uplay data and custom menu titles).</summary>
+    public string c(string section, string key) => GetValue(section, key, "");
 
     public string cfl(string key, string defaultValue) => GetGeneralValue(key, defaultValue);
 

@@ -88,7 +88,6 @@ public partial class MainForm
         RunWithErrorLogging();
     }
     private void ChangeScreen(int screen, bool a, bool b, bool c) => hu(screen, a, b, c);
-    private void gp(int stage) => BuildMenu(stage);
     private void StartSession(bool fromCommandLine) => TryStartWorkerWithFlag(fromCommandLine);
 
     // The four-flag frame call, the eight-argument message call and the timed message are the

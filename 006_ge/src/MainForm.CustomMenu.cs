@@ -1,0 +1,84 @@
+using System;
+using System.Windows.Forms;
+
+public partial class MainForm : Form
+{
+    /// <summary>
+    /// The commands of the custom menu's item types, in the order of the menu editor's type list
+    /// (001: MAME, Emulator, Application, ...). "" marks a type that no command of the front end opens.
+    /// </summary>
+    private static readonly string[] CustomMenuCommands = {
+        "-|-STARTMAME-|-", "-|-Emu-|-", "-|-App-|-", "-|-HTML-|-", "-|-THEMEPICKER-|-", "-|-SCREENIE-|-",
+        "-|-App-|-", "-|-STATISTICS-|-", "-|-MCEEXPORT-|-", "-|-Most-|-", "-|-Last-|-",
+        "-|-Random-|-", "-|-MAMEF-|-", "-|-MAMEALL-|-", "-|-NEWS-|-", "-|-STARTSEARCH-|-", "-|-Exit-|-", "-|-LogOff-|-", "-|-Shutdown-|-",
+        "-|-Hibernate-|-", "-|-Suspend-|-", "-|-Restart-|-", "-|-VIDEO-|-", "-|-DVD-|-", "-|-Jukebox-|-", "-|-DVDDISK-|-", "-|-Radio-|-",
+        "-|-Mediaplayer-|-", "-|-EBOOK-|-", "-|-Karaoke-|-", "-|-Pictures-|-", "-|-Daphne-|-", "-|-Emu-|-", "---TEXT---",
+        "-|-YOUTUBE-|-", "", "-|-MAMENET-|-", "", "", "-|-TV-|-", "", "",
+        "-|-MOVIES-|-", "-|-WEATHER-|-", "", "", "", "-|-Addin-|-" };
+
+    /// <summary>
+    /// The menu of the front end's menu screens: the custom menu of CONFIG\CustomMenu.ini when it is
+    /// enabled ([ROOT] on the main screen 8, [MENU_n] on screen 3200 + n), else the built menu.
+    /// </summary>
+    private void gp(int stage)
+    {
+        if (stage == 0 && (AppState.sy == 8 || AppState.sy >= 3200 && AppState.sy <= 3500) && IsCustomMenuEnabled())
+        {
+            BuildCustomMenu(AppState.sy == 8 ? "ROOT" : "MENU_" + (AppState.sy - 3200));
+        }
+        else
+        {
+            BuildMenu(stage);
+        }
+    }
+
+    /// <summary>
+    /// Fills the menu with the items ITEM_1..ITEM_300 of one section of CustomMenu.ini, each
+    /// "type,name,para[,logo]" as the menu editor writes it; type -1 opens the submenu MENU_para.
+    /// </summary>
+    private void BuildCustomMenu(string section)
+    {
+        var ini = new IniFile(AppState.bpz + @"\CONFIG\CustomMenu.ini");
+        GameList.ClearGameList();
+        int count = 0;
+        for (int item = 1; item <= 300; item++)
+        {
+            string[] fields = StringUtil.av(ini.a(section, "ITEM_" + item, ""), ",");
+            int type, para = 0;
+            if (fields.Length < 2 || !int.TryParse(fields[0].Trim(), out type) || fields.Length > 2 && !int.TryParse(fields[2].Trim(), out para)
+                || type < -1 || type >= CustomMenuCommands.Length)
+            {
+                continue;
+            }
+            count += 1;
+            GameList.MenuItems[count].Title = fields[1].Trim();
+            GameList.MenuItems[count].Name = fields.Length > 3 && fields[3].Trim() != "0" ? fields[3].Trim() : fields[1].Trim();
+            GameList.MenuItems[count].Number = para;
+            if (type == -1)
+            {
+                GameList.MenuItems[count].Command = "-|-MENU-|-";
+                GameList.MenuItems[count].Number = 3200 + para;
+            }
+            else if (type == 33)
+            {
+                GameList.MenuItems[count].Name = CustomMenuCommands[type];
+            }
+            else if (type == 2 || type == 6)
+            {
+                // An application item carries the [ExternalApplications] entry of its slot, as the built menu's do.
+                string slot = (type == 6 ? 99 : para).ToString();
+                GameList.MenuItems[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + slot, "");
+                GameList.MenuItems[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + slot, "")).Replace("[apppath]", AppState.AppPath);
+                GameList.MenuItems[count].Extra = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + slot, "");
+                GameList.MenuItems[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + slot, "");
+                GameList.MenuItems[count].Number = int.Parse(slot);
+                GameList.MenuItems[count].Command = CustomMenuCommands[type];
+            }
+            else
+            {
+                GameList.MenuItems[count].Command = CustomMenuCommands[type];
+            }
+        }
+        AppState.MenuItemCount = count;
+    }
+}
