@@ -112,8 +112,6 @@ public partial class MainForm
     private void mz() { }
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
-    private void ot(bool a, bool b, string path) { }
-    private void sr(string a, string b) { }
     private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
     private void LaunchMameGame() { }

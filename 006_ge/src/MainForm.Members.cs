@@ -832,4 +832,33 @@ public partial class MainForm
     // A channel's level packs the left channel in its low word and the right one in the high word (0 to 32768).
     private int sl(long level) => level < 0 ? 0 : (int)(level & 0xFFFF);
     private int sm(long level) => level < 0 ? 0 : (int)((level >> 16) & 0xFFFF);
+    /// <summary>Shows a picture over the whole screen: an emulator's own picture of the game that is starting.</summary>
+    private void ot(bool a, bool b, string path)
+    {
+        if (AppHost.c == null)
+        {
+            return;
+        }
+        var picture = new fd(path, AppHost.c);
+        je(true, false, false);
+        picture.q(new RectangleF(0, 0, AppState.fb, AppState.fa), 255);
+        AppHost.c.ay();
+        picture.y();
+    }
+
+    /// <summary>Puts the flash game (a web address or a file) where the player opens it.</summary>
+    private void sr(string source, string target)
+    {
+        if (StringUtil.af(StringUtil.aj(source), "http") == 1)
+        {
+            using (var client = new WebClient())
+            {
+                client.DownloadFile(source, target);
+            }
+        }
+        else
+        {
+            File.Copy(source, target, true);
+        }
+    }
 }
