@@ -115,10 +115,10 @@ public partial class MainForm
     private void ry(int x, int y, string text, bool a, int b, int c, int alpha, bool d) => rw(x, y, text, alpha);
     private void ru(int x, int y, string text, int alpha) => rw(x, y, text, alpha < 0 ? 255 : alpha);
 
-    /// <summary>The width in pixels that a line of text takes in the menu font.</summary>
+    /// <summary>The width in pixels that a line of text takes in the display's text font (the one iw makes).</summary>
     private int fo(string text)
     {
-        using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(1, alu.Height), GraphicsUnit.Pixel))
+        using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel))
         {
             return TextRenderer.MeasureText(text ?? "", font).Width;
         }
@@ -167,18 +167,10 @@ public partial class MainForm
 
     private DateTime TruncateToMinute(DateTime time) => new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0, time.Kind);
 
-    /// <summary>The first and last index of a range written "first-last" (or a single index).</summary>
-    private int ib(string range)
-    {
-        int.TryParse((range ?? "").Split('-')[0].Trim(), out int first);
-        return first;
-    }
-    private int ic(string range)
-    {
-        string[] parts = (range ?? "").Split('-');
-        int.TryParse(parts[parts.Length - 1].Trim(), out int last);
-        return last;
-    }
+    // The first and last index of the game table (GameList.k) where a rom name is looked for: the
+    // whole table, so every entry is compared.
+    private int ib(string romName) => 1;
+    private int ic(string romName) => StringUtil.UBound(GameList.k);
 
     /// <summary>Downloads a page as text; any failure gives "".</summary>
     private string DownloadString(string url)
@@ -606,7 +598,7 @@ public partial class MainForm
         }
     }
     /// <summary>
-    /// Reads DATA\\gamelist.txt, one game a line in FormatGameLine's 22 fields, into GameList.Entries
+    /// Reads DATA\gamelist.txt, one game a line in FormatGameLine's 22 fields, into GameList.Entries
     /// and SourceFiles from 1. A non-empty filter (the value picked in a category, manufacturer or
     /// year list) keeps only the games that have it as their category, manufacturer or year; hidden
     /// games are kept only when withHidden is set, and without them the list is also the one shown.
