@@ -212,6 +212,11 @@ public partial class MainForm : Form
 				SaveListSelection();
 			}
 			break;
+		case 120:
+			global::AppState.jd = BackupEnums.BakSelected.pictures;
+			RenderBackdrop();
+			LoadPictures();
+			break;
 		case 131:
 			global::AppState.jd = BackupEnums.BakSelected.radio;
 			RenderBackdrop();

@@ -98,7 +98,6 @@ public partial class MainForm
     private void gt() { }
     private void gu() { }
     private void gv() { }
-    private void gw() { }
     private void ik() { }
     private void cl() { }
     private void sh() { }
