@@ -232,6 +232,11 @@ public partial class MainForm : Form
 				SaveListSelection();
 			}
 			break;
+		case 134:
+			global::AppState.jd = BackupEnums.BakSelected.radio;
+			RenderBackdrop();
+			ListRadioStations(false);
+			break;
 		case 130:
 			global::AppState.jd = BackupEnums.BakSelected.radio;
 			RenderBackdrop();

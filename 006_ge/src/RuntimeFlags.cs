@@ -62,7 +62,8 @@ internal static partial class FeatureFlags
 
 internal static partial class FolderNames
 {
-	public static string c;
+	/// <summary>The theme's MEDIA folder under the program folder, one storage with BackupEnums.c.</summary>
+	public static string c { get => BackupEnums.c; set => BackupEnums.c = value; }
 }
 
 internal static partial class HiScoreCache
