@@ -51,34 +51,34 @@ public partial class MainForm : Form
                 continue;
             }
             count += 1;
-            GameList.MenuItems[count].Title = fields[1].Trim();
-            GameList.MenuItems[count].Name = fields.Length > 3 && fields[3].Trim() != "0" ? fields[3].Trim() : fields[1].Trim();
-            GameList.MenuItems[count].Number = para;
+            GameList.i[count].e = fields[1].Trim();
+            GameList.i[count].d = fields.Length > 3 && fields[3].Trim() != "0" ? fields[3].Trim() : fields[1].Trim();
+            GameList.i[count].u = para;
             if (type == -1)
             {
-                GameList.MenuItems[count].Command = "-|-MENU-|-";
-                GameList.MenuItems[count].Number = 3200 + para;
+                GameList.i[count].p = "-|-MENU-|-";
+                GameList.i[count].u = 3200 + para;
             }
             else if (type == 33)
             {
-                GameList.MenuItems[count].Name = CustomMenuCommands[type];
+                GameList.i[count].d = CustomMenuCommands[type];
             }
             else if (type == 2 || type == 6)
             {
                 // An application item carries the [ExternalApplications] entry of its slot, as the built menu's do.
                 string slot = (type == 6 ? 99 : para).ToString();
-                GameList.MenuItems[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + slot, "");
-                GameList.MenuItems[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + slot, "")).Replace("[apppath]", AppState.AppPath);
-                GameList.MenuItems[count].Extra = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + slot, "");
-                GameList.MenuItems[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + slot, "");
-                GameList.MenuItems[count].Number = int.Parse(slot);
-                GameList.MenuItems[count].Command = CustomMenuCommands[type];
+                GameList.i[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + slot, "");
+                GameList.i[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + slot, "")).Replace("[apppath]", AppState.AppPath);
+                GameList.i[count].s = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + slot, "");
+                GameList.i[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + slot, "");
+                GameList.i[count].u = int.Parse(slot);
+                GameList.i[count].p = CustomMenuCommands[type];
             }
             else
             {
-                GameList.MenuItems[count].Command = CustomMenuCommands[type];
+                GameList.i[count].p = CustomMenuCommands[type];
             }
         }
-        AppState.MenuItemCount = count;
+        AppState.oj = count;
     }
 }
