@@ -94,7 +94,8 @@ internal static partial class AppState
 	public static int MaxPlayMinutes;
 	public static int MediaStream;
 	public static string MediaType;
-	public static int MenuItemCount;
+	// The count of the menu that BuildMenu fills: the shown list's count (one storage with oj).
+	public static int MenuItemCount { get => oj; set => oj = value; }
 	public static bool MenuLoaded;
 	public static bool MenuShown;
 	public static int MenuStage;

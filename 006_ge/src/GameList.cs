@@ -13,7 +13,8 @@ internal static partial class GameList
 	public static GameList.GameEntry[] Games;
 	public static GameList.GameEntry[] Items;
 	public static GameList.GameEntry[] MameGames;
-	public static GameList.GameEntry[] MenuItems;
+	// The menu that BuildMenu fills is the shown list (one storage with i).
+	public static GameList.GameEntry[] MenuItems { get => i; set => i = value; }
 	public static GameList.GameEntry SelectedEntry;
 	public static GameList.SettingEntry[] Settings;
 	public static string[] SourceFiles;

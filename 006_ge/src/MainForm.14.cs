@@ -70,13 +70,13 @@ public partial class MainForm : Form
         // entry.
         if (!AppState.SingleMenu & stage == 0 & !mameDisabled & !AppState.EmulatorSelectionMode) {
             count += 1;
-            GameList.MenuItems[count].Title = Resources.AppSettings.MenuMame;
-            GameList.MenuItems[count].Name = "MAME";
-            GameList.MenuItems[count].Command = "-|-STARTMAME-|-";
+            GameList.MenuItems[count].e = Resources.AppSettings.MenuMame;
+            GameList.MenuItems[count].d = "MAME";
+            GameList.MenuItems[count].p = "-|-STARTMAME-|-";
             // Every arcade list entry carries the same "90345" Extra value, and the emulator and
             // app entries never use it. Keep it in step with any new arcade entry.
-            GameList.MenuItems[count].Extra = "90345";
-            GameList.MenuItems[count].ListType = "ISLIST";
+            GameList.MenuItems[count].s = "90345";
+            GameList.MenuItems[count].z = "ISLIST";
         }
 
         // Counts the arcade systems other than MAME. When it goes above 2, the top level shows a
@@ -94,10 +94,10 @@ public partial class MainForm : Form
                 if ((!RuntimeFlags2.ArcadeOnly && requestedStage != 1)) {
                     if (AppState.ShowGenres) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuGenres;
-                        GameList.MenuItems[count].Name = "GENRES";
-                        GameList.MenuItems[count].Command = "-|-GENRES-|-";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuGenres;
+                        GameList.MenuItems[count].d = "GENRES";
+                        GameList.MenuItems[count].p = "-|-GENRES-|-";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     // Show All Emulators
@@ -105,10 +105,10 @@ public partial class MainForm : Form
                         if (showAllEmulators) {
                             count += 1;
                             GameList.MenuItems[count].Info = "";
-                            GameList.MenuItems[count].Number = 0;
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuAllEmulators;
-                            GameList.MenuItems[count].Name = "ALLEMU";
-                            GameList.MenuItems[count].Command = "-|-AllEmu-|-";
+                            GameList.MenuItems[count].u = 0;
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuAllEmulators;
+                            GameList.MenuItems[count].d = "ALLEMU";
+                            GameList.MenuItems[count].p = "-|-AllEmu-|-";
                             GameList.MenuItems[count].IconId = 0;
                             // The game count is stored per profile under "<profile>_G_ALL". When
                             // the value is missing, Info stays empty and no suffix is added.
@@ -116,16 +116,16 @@ public partial class MainForm : Form
                             if (StringCompare.Compare(GameList.MenuItems[count].Info, "", false) != 0) {
                                 GameList.MenuItems[count].Info += " " + Resources.AppSettings.GamesSuffix;
                             }
-                            GameList.MenuItems[count].ListType = "ISLIST";
+                            GameList.MenuItems[count].z = "ISLIST";
                         }
                     }
 
                     // Search option
                     if (AppState.ShowSearch) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.SearchTitle;
-                        GameList.MenuItems[count].Name = "Search";
-                        GameList.MenuItems[count].Command = "-|-STARTSEARCH-|-";
+                        GameList.MenuItems[count].e = Resources.AppSettings.SearchTitle;
+                        GameList.MenuItems[count].d = "Search";
+                        GameList.MenuItems[count].p = "-|-STARTSEARCH-|-";
                     }
                 }
 
@@ -185,11 +185,11 @@ public partial class MainForm : Form
                     if (requestedStage != 1 && arcadeCount > 2) {
                         if (!mameDisabled) {
                             count += 1;
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuMame;
-                            GameList.MenuItems[count].Name = "MAME";
-                            GameList.MenuItems[count].Command = "-|-STARTMAME-|-";
-                            GameList.MenuItems[count].Extra = "90345";
-                            GameList.MenuItems[count].ListType = "ISLIST";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuMame;
+                            GameList.MenuItems[count].d = "MAME";
+                            GameList.MenuItems[count].p = "-|-STARTMAME-|-";
+                            GameList.MenuItems[count].s = "90345";
+                            GameList.MenuItems[count].z = "ISLIST";
                         }
                         mameEntryOnly = true;
                     }
@@ -202,31 +202,31 @@ public partial class MainForm : Form
                     // explicitly false.
                     if (ProcessLauncher.ParseBool(ConfigReader.ReadValue("ShowAllMAME", "True"))) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuMameAll;
-                        GameList.MenuItems[count].Name = "MAMEAll";
-                        GameList.MenuItems[count].Command = "-|-MAMEALL-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuMameAll;
+                        GameList.MenuItems[count].d = "MAMEAll";
+                        GameList.MenuItems[count].p = "-|-MAMEALL-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppOptions2.ShowOriginal) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuOriginal;
-                        GameList.MenuItems[count].Name = "Original";
-                        GameList.MenuItems[count].Command = "-|-ORIGINAL-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuOriginal;
+                        GameList.MenuItems[count].d = "Original";
+                        GameList.MenuItems[count].p = "-|-ORIGINAL-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     // The Adult list is hidden whenever ClonesOnly is set, even if ShowAdult is
                     // on.
                     if (AppOptions2.ShowAdult && !AppOptions2.ClonesOnly) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuAdult;
-                        GameList.MenuItems[count].Name = "Adult";
-                        GameList.MenuItems[count].Command = "-|-ADULT-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuAdult;
+                        GameList.MenuItems[count].d = "Adult";
+                        GameList.MenuItems[count].p = "-|-ADULT-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     // The Multiplayer entry also needs the game list's upper bound to be above 3,
@@ -236,11 +236,11 @@ public partial class MainForm : Form
                         // any game past index 15 does not count.
                         if (HasMultiplayerGames()) {
                             count += 1;
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuMultiplayer;
-                            GameList.MenuItems[count].Name = "MameMulti";
-                            GameList.MenuItems[count].Command = "-|-MAMEMulti-|-";
-                            GameList.MenuItems[count].Extra = "90345";
-                            GameList.MenuItems[count].ListType = "ISLIST";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuMultiplayer;
+                            GameList.MenuItems[count].d = "MameMulti";
+                            GameList.MenuItems[count].p = "-|-MAMEMulti-|-";
+                            GameList.MenuItems[count].s = "90345";
+                            GameList.MenuItems[count].z = "ISLIST";
                         }
                     }
 
@@ -250,22 +250,22 @@ public partial class MainForm : Form
                         if (HasMultiplayerGames()) {
                             if (AppState.ShowTwoPlayer) {
                                 count += 1;
-                                GameList.MenuItems[count].Title = Resources.AppSettings.MenuTwoPlayer;
-                                GameList.MenuItems[count].Name = "2player";
-                                GameList.MenuItems[count].Command = "-|-2player-|-";
-                                GameList.MenuItems[count].Extra = "90345";
-                                GameList.MenuItems[count].ListType = "ISLIST";
+                                GameList.MenuItems[count].e = Resources.AppSettings.MenuTwoPlayer;
+                                GameList.MenuItems[count].d = "2player";
+                                GameList.MenuItems[count].p = "-|-2player-|-";
+                                GameList.MenuItems[count].s = "90345";
+                                GameList.MenuItems[count].z = "ISLIST";
                             }
 
                             if (AppState.ShowFourPlayer && !InputState.ArcadeHidden) {
                                 count += 1;
-                                GameList.MenuItems[count].Title = Resources.AppSettings.MenuFourPlayer;
+                                GameList.MenuItems[count].e = Resources.AppSettings.MenuFourPlayer;
                                 // The four-player entry reuses the Multiplayer entry's Name, so
                                 // both show the same image. The Command is what tells them apart.
-                                GameList.MenuItems[count].Name = "MameMulti";
-                                GameList.MenuItems[count].Command = "-|-4player-|-";
-                                GameList.MenuItems[count].Extra = "90345";
-                                GameList.MenuItems[count].ListType = "ISLIST";
+                                GameList.MenuItems[count].d = "MameMulti";
+                                GameList.MenuItems[count].p = "-|-4player-|-";
+                                GameList.MenuItems[count].s = "90345";
+                                GameList.MenuItems[count].z = "ISLIST";
                             }
                         }
                     }
@@ -299,134 +299,134 @@ public partial class MainForm : Form
                             // launched directly.
                             if (found) {
                                 count += 1;
-                                GameList.MenuItems[count].Title = Resources.AppSettings.MenuLastGame;
-                                GameList.MenuItems[count].Name = AppState.LastGameName;
+                                GameList.MenuItems[count].e = Resources.AppSettings.MenuLastGame;
+                                GameList.MenuItems[count].d = AppState.LastGameName;
                                 GameList.MenuItems[count].CategoryId = GameList.Games[game].CategoryId;
                                 GameList.MenuItems[count].RomPath = GameList.Games[game].RomPath;
-                                GameList.MenuItems[count].Command = "-|-LASTGAME-|-";
+                                GameList.MenuItems[count].p = "-|-LASTGAME-|-";
                             }
                         }
                     }
 
                     if (AppState.ShowVector && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuVector;
-                        GameList.MenuItems[count].Name = "Vector";
-                        GameList.MenuItems[count].Command = "-|-Vector-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuVector;
+                        GameList.MenuItems[count].d = "Vector";
+                        GameList.MenuItems[count].p = "-|-Vector-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowNotPlayed) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuNotPlayed;
-                        GameList.MenuItems[count].Name = "NOTPLAYED";
-                        GameList.MenuItems[count].Command = "-|-NOTPLAYED-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuNotPlayed;
+                        GameList.MenuItems[count].d = "NOTPLAYED";
+                        GameList.MenuItems[count].p = "-|-NOTPLAYED-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (ProcessLauncher.ParseBool(ConfigReader.ReadValue("ShowCHD", "True")) && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuChd;
-                        GameList.MenuItems[count].Name = "CHD";
-                        GameList.MenuItems[count].Command = "-|-CHD-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuChd;
+                        GameList.MenuItems[count].d = "CHD";
+                        GameList.MenuItems[count].p = "-|-CHD-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowHorizontal && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuHorizontal;
-                        GameList.MenuItems[count].Name = "HORIZONTAL";
-                        GameList.MenuItems[count].Command = "-|-HORIZONTAL-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuHorizontal;
+                        GameList.MenuItems[count].d = "HORIZONTAL";
+                        GameList.MenuItems[count].p = "-|-HORIZONTAL-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowVertical && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuVertical;
-                        GameList.MenuItems[count].Name = "VERTICAL";
-                        GameList.MenuItems[count].Command = "-|-VERTICAL-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuVertical;
+                        GameList.MenuItems[count].d = "VERTICAL";
+                        GameList.MenuItems[count].p = "-|-VERTICAL-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowLive && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuLive;
-                        GameList.MenuItems[count].Name = "LIVE";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuLive;
+                        GameList.MenuItems[count].d = "LIVE";
                         // The Live entry's Command is "-|-MAWS-|-", not a LIVE command. The
                         // handler goes by the Command, not by the Name.
-                        GameList.MenuItems[count].Command = "-|-MAWS-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].p = "-|-MAWS-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowPlayed && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuPlayed;
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuPlayed;
                         // The Played entry reuses the Name "Live", so it shows the same image as
                         // the Live entry.
-                        GameList.MenuItems[count].Name = "Live";
-                        GameList.MenuItems[count].Command = "-|-GAMEEXPLAYED-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].d = "Live";
+                        GameList.MenuItems[count].p = "-|-GAMEEXPLAYED-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowNeoGeo && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuNeoGeo;
-                        GameList.MenuItems[count].Name = "NeoGeo";
-                        GameList.MenuItems[count].Command = "-|-NeoGeo-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuNeoGeo;
+                        GameList.MenuItems[count].d = "NeoGeo";
+                        GameList.MenuItems[count].p = "-|-NeoGeo-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowCps && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuCps;
-                        GameList.MenuItems[count].Name = "CPS";
-                        GameList.MenuItems[count].Command = "-|-CPS-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuCps;
+                        GameList.MenuItems[count].d = "CPS";
+                        GameList.MenuItems[count].p = "-|-CPS-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowAtari && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuAtari;
-                        GameList.MenuItems[count].Name = "ATARI";
-                        GameList.MenuItems[count].Command = "-|-ATARI-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuAtari;
+                        GameList.MenuItems[count].d = "ATARI";
+                        GameList.MenuItems[count].p = "-|-ATARI-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowLightGun && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuLightGun;
-                        GameList.MenuItems[count].Name = "LIGHTGUN";
-                        GameList.MenuItems[count].Command = "-|-GUN-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuLightGun;
+                        GameList.MenuItems[count].d = "LIGHTGUN";
+                        GameList.MenuItems[count].p = "-|-GUN-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowTrackball && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuTrackball;
-                        GameList.MenuItems[count].Name = "TRACKBALL";
-                        GameList.MenuItems[count].Command = "-|-TRACKBALL-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuTrackball;
+                        GameList.MenuItems[count].d = "TRACKBALL";
+                        GameList.MenuItems[count].p = "-|-TRACKBALL-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ShowSpinner && !InputState.ArcadeHidden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuSpinner;
-                        GameList.MenuItems[count].Name = "SPINNER";
-                        GameList.MenuItems[count].Command = "-|-SPINNER-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuSpinner;
+                        GameList.MenuItems[count].d = "SPINNER";
+                        GameList.MenuItems[count].p = "-|-SPINNER-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
                 }
 
@@ -434,10 +434,10 @@ public partial class MainForm : Form
                 // readiness, path and exe checks that were used to count it.
                 if (!RuntimeFlags2.ArcadeOnly && !(arcadeCount > 2 & requestedStage == 1) && IsEmulatorReady(1000) & EmulatorConfig.DaphneEnabled && !EmulatorConfig.DaphneDisabled && StringCompare.Compare(EmulatorConfig.DaphnePath, "", false) != 0 && StringCompare.Compare(EmulatorConfig.DaphneExe, "", false) != 0) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuDaphne;
-                    GameList.MenuItems[count].Name = "Daphne";
-                    GameList.MenuItems[count].Command = "-|-Daphne-|-";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuDaphne;
+                    GameList.MenuItems[count].d = "Daphne";
+                    GameList.MenuItems[count].p = "-|-Daphne-|-";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
 
                 // The golden and custom lists are skipped when the arcade systems collapsed on a
@@ -445,11 +445,11 @@ public partial class MainForm : Form
                 if (!(arcadeCount > 2 & !(requestedStage == 1)) && !mameDisabled) {
                     if (AppState.ShowGolden) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuGolden;
-                        GameList.MenuItems[count].Name = "GOLDEN";
-                        GameList.MenuItems[count].Command = "-|-GOLDEN-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuGolden;
+                        GameList.MenuItems[count].d = "GOLDEN";
+                        GameList.MenuItems[count].p = "-|-GOLDEN-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     // CustomLists may be null or empty. UBound returning -1 means no entries.
@@ -462,13 +462,13 @@ public partial class MainForm : Form
                                 count += 1;
                                 // The title is the box text with its square brackets removed. For
                                 // example, "[Shooters]" becomes "Shooters".
-                                GameList.MenuItems[count].Title = StringUtil.Replace(StringUtil.Replace(AppOptions2.CustomLists[list].box, "[", ""), "]", "");
+                                GameList.MenuItems[count].e = StringUtil.Replace(StringUtil.Replace(AppOptions2.CustomLists[list].box, "[", ""), "]", "");
                                 // The Name packs box and ROM as "box=RomName". For example,
                                 // "[Shooters]=1942".
-                                GameList.MenuItems[count].Name = AppOptions2.CustomLists[list].box + "=" + AppOptions2.CustomLists[list].RomName;
-                                GameList.MenuItems[count].Command = "-|-CUSTOMMAMELIST-|-";
-                                GameList.MenuItems[count].Extra = "90345";
-                                GameList.MenuItems[count].ListType = "ISLIST";
+                                GameList.MenuItems[count].d = AppOptions2.CustomLists[list].box + "=" + AppOptions2.CustomLists[list].RomName;
+                                GameList.MenuItems[count].p = "-|-CUSTOMMAMELIST-|-";
+                                GameList.MenuItems[count].s = "90345";
+                                GameList.MenuItems[count].z = "ISLIST";
                             }
                         }
                     }
@@ -478,29 +478,29 @@ public partial class MainForm : Form
                 if (!mameDisabled && !(arcadeCount > 2 & !(requestedStage == 1))) {
                     if (EmulatorConfig.ZincEnabled && !InputState.ArcadeHidden && !(AppState.RestrictedMode | AppState.GuestMode) && StringCompare.Compare(EmulatorConfig.ZincPath, "", false) != 0 && StringCompare.Compare(EmulatorConfig.ZincExe, "", false) != 0 && !EmulatorConfig.ZincDisabled) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuZinc;
-                        GameList.MenuItems[count].Name = "Zinc";
-                        GameList.MenuItems[count].Command = "-|-Zinc-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuZinc;
+                        GameList.MenuItems[count].d = "Zinc";
+                        GameList.MenuItems[count].p = "-|-Zinc-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ArcadeMode != 2 && !InputState.ArcadeHidden && AppState.ArcadeMode != 3 && EmulatorConfig.Model2Enabled && EmulatorConfig.Model2Found && !(AppState.RestrictedMode | AppState.GuestMode) && StringCompare.Compare(EmulatorConfig.Model2Path, "", false) != 0) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuModel2;
-                        GameList.MenuItems[count].Name = "SEGAMODEL2";
-                        GameList.MenuItems[count].Command = "-|-MODEL2-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuModel2;
+                        GameList.MenuItems[count].d = "SEGAMODEL2";
+                        GameList.MenuItems[count].p = "-|-MODEL2-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
 
                     if (AppState.ArcadeMode != 2 && !InputState.ArcadeHidden && AppState.ArcadeMode != 3 && EmulatorConfig.Model3Enabled && EmulatorConfig.Model3Found && !(AppState.RestrictedMode | AppState.GuestMode) && StringCompare.Compare(EmulatorConfig.Model3Path, "", false) != 0) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuModel3;
-                        GameList.MenuItems[count].Name = "SEGAMODEL3";
-                        GameList.MenuItems[count].Command = "-|-MODEL3-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuModel3;
+                        GameList.MenuItems[count].d = "SEGAMODEL3";
+                        GameList.MenuItems[count].p = "-|-MODEL3-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
                 }
 
@@ -511,24 +511,24 @@ public partial class MainForm : Form
                     for (int foo = 1; foo <= 30; ++foo) {
                         if (EmulatorConfig.Groups[foo].Enabled) {
                             count += 1;
-                            GameList.MenuItems[count].Name = EmulatorConfig.Groups[foo].Image;
+                            GameList.MenuItems[count].d = EmulatorConfig.Groups[foo].Image;
                             // A group without an image falls back to the name "gameextext".
-                            if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                                GameList.MenuItems[count].Name = "gameextext";
+                            if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                                GameList.MenuItems[count].d = "gameextext";
                             }
 
-                            GameList.MenuItems[count].Title = EmulatorConfig.Groups[foo].Title;
-                            GameList.MenuItems[count].Command = "-|-Emu-|-";
+                            GameList.MenuItems[count].e = EmulatorConfig.Groups[foo].Title;
+                            GameList.MenuItems[count].p = "-|-Emu-|-";
                             // A group opens through its first emulator number. EmulatorNumbers[0]
                             // has to be set for every enabled group.
-                            GameList.MenuItems[count].Number = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
-                            GameList.MenuItems[count].EmulatorNumber = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
+                            GameList.MenuItems[count].u = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
+                            GameList.MenuItems[count].ac = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
                             GameList.MenuItems[count].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_G_" + foo, "").ToString();
                             if (StringCompare.Compare(GameList.MenuItems[count].Info, "", false) != 0) {
                                 GameList.MenuItems[count].Info += " " + Resources.AppSettings.GamesSuffix;
                             }
 
-                            GameList.MenuItems[count].ListType = "ISLIST";
+                            GameList.MenuItems[count].z = "ISLIST";
                         }
                     }
 
@@ -538,28 +538,28 @@ public partial class MainForm : Form
                         // slot appears here whenever it meets these conditions.
                         if ((EmulatorConfig.Emulators[foo].Enabled || StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0) & (IsEmulatorReady(foo) | StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0)) {
                             count += 1;
-                            GameList.MenuItems[count].Name = EmulatorConfig.Emulators[foo].Image;
-                            if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                                GameList.MenuItems[count].Name = "gameextext";
+                            GameList.MenuItems[count].d = EmulatorConfig.Emulators[foo].Image;
+                            if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                                GameList.MenuItems[count].d = "gameextext";
                             }
 
-                            GameList.MenuItems[count].Title = EmulatorConfig.Emulators[foo].Title;
-                            GameList.MenuItems[count].Command = "-|-Emu-|-";
+                            GameList.MenuItems[count].e = EmulatorConfig.Emulators[foo].Title;
+                            GameList.MenuItems[count].p = "-|-Emu-|-";
                             // An emulator with an Error string is listed with the EmuErr command
                             // so the error can be shown. A clean emulator that has not been
                             // scanned gets icon 90004.
                             if (StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0) {
-                                GameList.MenuItems[count].Command = "-|-EmuErr-|-";
+                                GameList.MenuItems[count].p = "-|-EmuErr-|-";
                             } else if (!EmulatorConfig.Emulators[foo].Scanned) {
                                 GameList.MenuItems[count].IconId = 90004;
                             }
 
-                            GameList.MenuItems[count].Number = foo;
+                            GameList.MenuItems[count].u = foo;
                             GameList.MenuItems[count].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_E_" + foo, "").ToString();
                             if (StringCompare.Compare(GameList.MenuItems[count].Info, "", false) != 0) {
                                 GameList.MenuItems[count].Info += " " + Resources.AppSettings.GamesSuffix;
                             }
-                            GameList.MenuItems[count].ListType = "ISLIST";
+                            GameList.MenuItems[count].z = "ISLIST";
                         }
                     }
 
@@ -568,9 +568,9 @@ public partial class MainForm : Form
                     for (int addin = 0; addin <= lastAddin; ++addin) {
                         if (AddinRegistry.Addins[addin] != null && AddinRegistry.Kinds[addin] == (int)AddinKind.Emulator) {
                             count += 1;
-                            GameList.MenuItems[count].Title = AddinRegistry.GetName(addin);
-                            GameList.MenuItems[count].Command = "-|-Addin-|-";
-                            GameList.MenuItems[count].Name = AddinRegistry.ImagePaths[addin];
+                            GameList.MenuItems[count].e = AddinRegistry.GetName(addin);
+                            GameList.MenuItems[count].p = "-|-Addin-|-";
+                            GameList.MenuItems[count].d = AddinRegistry.ImagePaths[addin];
                             GameList.MenuItems[count].Tag = addin.ToString();
                         }
                     }
@@ -585,9 +585,9 @@ public partial class MainForm : Form
                         string updatePath = AppOptions2.UpdateFolder + "\\" + AppOptions2.UpdateFile;
                         if (FileHelper.FileExists(ref updatePath)) {
                             count += 1;
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuUpdate;
-                            GameList.MenuItems[count].Name = "Update";
-                            GameList.MenuItems[count].Command = "-|-Update-|-";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuUpdate;
+                            GameList.MenuItems[count].d = "Update";
+                            GameList.MenuItems[count].p = "-|-Update-|-";
                         }
                     }
                 }
@@ -599,30 +599,30 @@ public partial class MainForm : Form
             for (int foo = 1; foo <= 250; ++foo) {
                 if (foo == 99) {
                     count += 1;
-                    GameList.MenuItems[count].Name = ConfigReader.ReadValue("ExternalApplications", "Snap_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                    if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                        GameList.MenuItems[count].Name = "gameextext";
+                    GameList.MenuItems[count].d = ConfigReader.ReadValue("ExternalApplications", "Snap_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                    if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                        GameList.MenuItems[count].d = "gameextext";
                     }
 
                     // Always true inside this branch, so the Snap image read above is always
                     // replaced by "Configuration".
                     if (foo == 99) {
-                        GameList.MenuItems[count].Name = "Configuration";
+                        GameList.MenuItems[count].d = "Configuration";
                     }
 
-                    GameList.MenuItems[count].Title = ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                    GameList.MenuItems[count].e = ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
                     GameList.MenuItems[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
                     // The path is lowercased before the "[apppath]" token is replaced. The
                     // lowercased token still matches even when the setting writes it in upper
                     // case.
                     GameList.MenuItems[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + ObjectConverter.ToText(foo).Replace(" ", ""), "")).Replace("[apppath]", AppState.AppPath);
-                    GameList.MenuItems[count].Extra = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                    GameList.MenuItems[count].Command = "-|-App-|-";
+                    GameList.MenuItems[count].s = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                    GameList.MenuItems[count].p = "-|-App-|-";
                     GameList.MenuItems[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                    GameList.MenuItems[count].Number = foo;
+                    GameList.MenuItems[count].u = foo;
                     // This assignment replaces the Name_99 title read above, so the entry always
                     // shows "Settings".
-                    GameList.MenuItems[count].Title = "Settings";
+                    GameList.MenuItems[count].e = "Settings";
                 }
             }
         }
@@ -632,11 +632,11 @@ public partial class MainForm : Form
         if (RuntimeFlags2.CompactMenu & !RuntimeFlags2.ArcadeOnly & !(requestedStage == 1 & arcadeCount > 2)) {
             if (AppState.ShowFavorites && !mameDisabled) {
                 count += 1;
-                GameList.MenuItems[count].Title = Resources.AppSettings.MenuFavorites;
-                GameList.MenuItems[count].Name = "MameFavor";
-                GameList.MenuItems[count].Command = "-|-MAMEF-|-";
-                GameList.MenuItems[count].Extra = "90345";
-                GameList.MenuItems[count].ListType = "ISLIST";
+                GameList.MenuItems[count].e = Resources.AppSettings.MenuFavorites;
+                GameList.MenuItems[count].d = "MameFavor";
+                GameList.MenuItems[count].p = "-|-MAMEF-|-";
+                GameList.MenuItems[count].s = "90345";
+                GameList.MenuItems[count].z = "ISLIST";
             }
 
             // ShowMostPlayed defaults to "False", so this entry appears only when the setting
@@ -646,11 +646,11 @@ public partial class MainForm : Form
                 // enabled or at least one emulator.
                 if (!mameDisabled || AppState.EmulatorCount != 0) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuMostPlayed;
-                    GameList.MenuItems[count].Name = "Most";
-                    GameList.MenuItems[count].Command = "-|-Most-|-";
-                    GameList.MenuItems[count].Extra = "90345";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuMostPlayed;
+                    GameList.MenuItems[count].d = "Most";
+                    GameList.MenuItems[count].p = "-|-Most-|-";
+                    GameList.MenuItems[count].s = "90345";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
             }
 
@@ -663,11 +663,11 @@ public partial class MainForm : Form
                     // If there is no history, no Last Played entry is added.
                     if (dataTable.Rows.Count > 0) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuLastPlayed;
-                        GameList.MenuItems[count].Name = "Last";
-                        GameList.MenuItems[count].Command = "-|-Last-|-";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuLastPlayed;
+                        GameList.MenuItems[count].d = "Last";
+                        GameList.MenuItems[count].p = "-|-Last-|-";
                         GameList.MenuItems[count].SubCommand = "-|-Last-|-";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].z = "ISLIST";
                         if (StringCompare.Compare(dataTable.Rows[0][0].ToString(), "0", false) == 0) {
                             bool found = false;
                             int lastGame = StringUtil.UBound(GameList.Games);
@@ -688,7 +688,7 @@ public partial class MainForm : Form
                             // If the MAME game is no longer in the list, the entry keeps the plain
                             // name "Last" and opens the Last list instead of launching the game.
                             if (found) {
-                                GameList.MenuItems[count].Name = dataTable.Rows[0][1].ToString();
+                                GameList.MenuItems[count].d = dataTable.Rows[0][1].ToString();
                                 GameList.MenuItems[count].CategoryId = GameList.Games[foo].CategoryId;
                                 GameList.MenuItems[count].RomPath = GameList.Games[foo].RomPath;
                             }
@@ -696,31 +696,31 @@ public partial class MainForm : Form
                             // A Daphne row gets extra details only while Daphne is enabled.
                             // Otherwise the entry stays a plain Last entry.
                             if (EmulatorConfig.DaphneEnabled && !EmulatorConfig.DaphneDisabled) {
-                                GameList.MenuItems[count].Extra = "[DAPHNE]";
+                                GameList.MenuItems[count].s = "[DAPHNE]";
                                 // The Daphne ROM name and options are read from the "daphne"
                                 // section, keyed by the stored game name.
-                                GameList.MenuItems[count].Name = ConfigReader.ReadValue("daphne", "RomName_" + dataTable.Rows[0][1].ToString(), "");
+                                GameList.MenuItems[count].d = ConfigReader.ReadValue("daphne", "RomName_" + dataTable.Rows[0][1].ToString(), "");
                                 GameList.MenuItems[count].Info = ConfigReader.ReadValue("daphne", "GameOptions_" + dataTable.Rows[0][1].ToString(), "");
-                                GameList.MenuItems[count].Command = dataTable.Rows[0][1].ToString();
-                                GameList.MenuItems[count].Number = 1000;
-                                GameList.MenuItems[count].EmulatorNumber = 1000;
+                                GameList.MenuItems[count].p = dataTable.Rows[0][1].ToString();
+                                GameList.MenuItems[count].u = 1000;
+                                GameList.MenuItems[count].ac = 1000;
                             }
                         } else {
                             // Removes the extension after the last dot. For example,
                             // "game.v1.zip": the last dot is at position 8, so Mid takes 7
                             // characters and gives "game.v1".
                             if (StringUtil.InStr(dataTable.Rows[0][1].ToString(), ".") > 0) {
-                                GameList.MenuItems[count].Name = StringUtil.Mid(dataTable.Rows[0][1].ToString(), 1, StringUtil.InStrRev(dataTable.Rows[0][1].ToString(), ".") - 1);
+                                GameList.MenuItems[count].d = StringUtil.Mid(dataTable.Rows[0][1].ToString(), 1, StringUtil.InStrRev(dataTable.Rows[0][1].ToString(), ".") - 1);
                             } else {
-                                GameList.MenuItems[count].Name = dataTable.Rows[0][1].ToString();
+                                GameList.MenuItems[count].d = dataTable.Rows[0][1].ToString();
                             }
 
-                            GameList.MenuItems[count].Extra = "[EMU]";
+                            GameList.MenuItems[count].s = "[EMU]";
                             // Column 0 goes through int.Parse, so a non-numeric value there throws
                             // FormatException and the rebuild stops.
-                            GameList.MenuItems[count].Number = int.Parse(dataTable.Rows[0][0].ToString());
-                            GameList.MenuItems[count].EmulatorNumber = int.Parse(dataTable.Rows[0][0].ToString());
-                            GameList.MenuItems[count].Command = dataTable.Rows[0][1].ToString();
+                            GameList.MenuItems[count].u = int.Parse(dataTable.Rows[0][0].ToString());
+                            GameList.MenuItems[count].ac = int.Parse(dataTable.Rows[0][0].ToString());
+                            GameList.MenuItems[count].p = dataTable.Rows[0][1].ToString();
                         }
                     }
                 }
@@ -730,9 +730,9 @@ public partial class MainForm : Form
             if (!(requestedStage == 1 & arcadeCount > 2) && ProcessLauncher.ParseBool(ConfigReader.ReadValue("ShowRandomGame", "False"))) {
                 if (!mameDisabled || AppState.EmulatorCount != 0) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuRandom;
-                    GameList.MenuItems[count].Name = "Random";
-                    GameList.MenuItems[count].Command = "-|-Random-|-";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuRandom;
+                    GameList.MenuItems[count].d = "Random";
+                    GameList.MenuItems[count].p = "-|-Random-|-";
                 }
             }
 
@@ -741,18 +741,18 @@ public partial class MainForm : Form
             if (count > 0 && !(requestedStage == 1 & arcadeCount > 2)) {
                 if (!AppState.HideExit || AppState.ShowHiddenItems) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuExit;
-                    GameList.MenuItems[count].Name = "Exit";
-                    GameList.MenuItems[count].Command = "-|-Exit-|-";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuExit;
+                    GameList.MenuItems[count].d = "Exit";
+                    GameList.MenuItems[count].p = "-|-Exit-|-";
                 }
 
                 if (!AppState.HideShutdown || AppState.ShowHiddenItems) {
                     // Shutdown is never offered in hosted mode.
                     if (!ProcessLauncher.IsHostedMode()) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuShutdown;
-                        GameList.MenuItems[count].Name = "ShutDown";
-                        GameList.MenuItems[count].Command = "-|-Shutdown-|-";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuShutdown;
+                        GameList.MenuItems[count].d = "ShutDown";
+                        GameList.MenuItems[count].p = "-|-Shutdown-|-";
                     }
                 }
 
@@ -778,11 +778,11 @@ public partial class MainForm : Form
             if ((requestedStage == 0) && ProcessLauncher.ParseBool(ConfigReader.ReadValue("ShowMostPlayed", "False"))) {
                 if (!mameDisabled || AppState.EmulatorCount != 0) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuMostPlayed;
-                    GameList.MenuItems[count].Name = "Most";
-                    GameList.MenuItems[count].Command = "-|-Most-|-";
-                    GameList.MenuItems[count].Extra = "90345";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuMostPlayed;
+                    GameList.MenuItems[count].d = "Most";
+                    GameList.MenuItems[count].p = "-|-Most-|-";
+                    GameList.MenuItems[count].s = "90345";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
             }
 
@@ -791,11 +791,11 @@ public partial class MainForm : Form
                     DataTable dataTable2 = FavoriteStore.GetLastPlayed();
                     if (dataTable2.Rows.Count > 0) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuLastPlayed;
-                        GameList.MenuItems[count].Name = "Last";
-                        GameList.MenuItems[count].Command = "-|-Last-|-";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuLastPlayed;
+                        GameList.MenuItems[count].d = "Last";
+                        GameList.MenuItems[count].p = "-|-Last-|-";
                         GameList.MenuItems[count].SubCommand = "-|-Last-|-";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].z = "ISLIST";
                         if (StringCompare.Compare(dataTable2.Rows[0][0].ToString(), "0", false) == 0) {
                             bool found = false;
                             int lastGame = StringUtil.UBound(GameList.Games);
@@ -812,33 +812,33 @@ public partial class MainForm : Form
                             }
 
                             if (found) {
-                                GameList.MenuItems[count].Name = dataTable2.Rows[0][1].ToString();
+                                GameList.MenuItems[count].d = dataTable2.Rows[0][1].ToString();
                                 GameList.MenuItems[count].CategoryId = GameList.Games[foo].CategoryId;
                                 GameList.MenuItems[count].RomPath = GameList.Games[foo].RomPath;
                             }
                         } else if (StringCompare.Compare(dataTable2.Rows[0][0].ToString(), "1000", false) == 0) {
                             if (EmulatorConfig.DaphneEnabled && !EmulatorConfig.DaphneDisabled) {
-                                GameList.MenuItems[count].Extra = "[DAPHNE]";
-                                GameList.MenuItems[count].Name = ConfigReader.ReadValue("daphne", "RomName_" + dataTable2.Rows[0][1].ToString(), "");
+                                GameList.MenuItems[count].s = "[DAPHNE]";
+                                GameList.MenuItems[count].d = ConfigReader.ReadValue("daphne", "RomName_" + dataTable2.Rows[0][1].ToString(), "");
                                 GameList.MenuItems[count].Info = ConfigReader.ReadValue("daphne", "GameOptions_" + dataTable2.Rows[0][1].ToString(), "");
-                                GameList.MenuItems[count].Command = dataTable2.Rows[0][1].ToString();
+                                GameList.MenuItems[count].p = dataTable2.Rows[0][1].ToString();
                                 // Unlike the compact branch, this Daphne entry does not set
                                 // EmulatorNumber. Only Number is set to 1000.
-                                GameList.MenuItems[count].Number = 1000;
+                                GameList.MenuItems[count].u = 1000;
                             }
                         } else {
                             if (StringUtil.InStr(dataTable2.Rows[0][1].ToString(), ".") > 0) {
-                                GameList.MenuItems[count].Name = StringUtil.Mid(dataTable2.Rows[0][1].ToString(), 1, StringUtil.InStrRev(dataTable2.Rows[0][1].ToString(), ".") - 1);
+                                GameList.MenuItems[count].d = StringUtil.Mid(dataTable2.Rows[0][1].ToString(), 1, StringUtil.InStrRev(dataTable2.Rows[0][1].ToString(), ".") - 1);
                             } else {
-                                GameList.MenuItems[count].Name = dataTable2.Rows[0][1].ToString();
+                                GameList.MenuItems[count].d = dataTable2.Rows[0][1].ToString();
                             }
 
-                            GameList.MenuItems[count].Extra = "[EMU]";
+                            GameList.MenuItems[count].s = "[EMU]";
                             // Same int.Parse rule as the compact branch: a non-numeric column 0
                             // throws.
-                            GameList.MenuItems[count].Number = int.Parse(dataTable2.Rows[0][0].ToString());
-                            GameList.MenuItems[count].EmulatorNumber = int.Parse(dataTable2.Rows[0][0].ToString());
-                            GameList.MenuItems[count].Command = dataTable2.Rows[0][1].ToString();
+                            GameList.MenuItems[count].u = int.Parse(dataTable2.Rows[0][0].ToString());
+                            GameList.MenuItems[count].ac = int.Parse(dataTable2.Rows[0][0].ToString());
+                            GameList.MenuItems[count].p = dataTable2.Rows[0][1].ToString();
                         }
                     }
                 }
@@ -847,9 +847,9 @@ public partial class MainForm : Form
             if ((requestedStage == 0) && ProcessLauncher.ParseBool(ConfigReader.ReadValue("ShowRandomGame", "False"))) {
                 if (!mameDisabled || AppState.EmulatorCount != 0) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuRandom;
-                    GameList.MenuItems[count].Name = "Random";
-                    GameList.MenuItems[count].Command = "-|-Random-|-";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuRandom;
+                    GameList.MenuItems[count].d = "Random";
+                    GameList.MenuItems[count].p = "-|-Random-|-";
                 }
             }
 
@@ -894,21 +894,21 @@ public partial class MainForm : Form
                     if (EmulatorConfig.Groups[foo].Enabled) {
                         if (!EmulatorConfig.Groups[foo].InEmulatorMenu || AppState.SingleMenu) {
                             count += 1;
-                            GameList.MenuItems[count].Name = EmulatorConfig.Groups[foo].Image;
-                            if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                                GameList.MenuItems[count].Name = "gameextext";
+                            GameList.MenuItems[count].d = EmulatorConfig.Groups[foo].Image;
+                            if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                                GameList.MenuItems[count].d = "gameextext";
                             }
 
-                            GameList.MenuItems[count].Title = EmulatorConfig.Groups[foo].Title;
-                            GameList.MenuItems[count].Command = "-|-Emu-|-";
-                            GameList.MenuItems[count].Number = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
-                            GameList.MenuItems[count].EmulatorNumber = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
+                            GameList.MenuItems[count].e = EmulatorConfig.Groups[foo].Title;
+                            GameList.MenuItems[count].p = "-|-Emu-|-";
+                            GameList.MenuItems[count].u = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
+                            GameList.MenuItems[count].ac = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
                             GameList.MenuItems[count].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_G_" + foo, "").ToString();
                             if (StringCompare.Compare(GameList.MenuItems[count].Info, "", false) != 0) {
                                 GameList.MenuItems[count].Info += " " + Resources.AppSettings.GamesSuffix;
                             }
 
-                            GameList.MenuItems[count].ListType = "ISLIST";
+                            GameList.MenuItems[count].z = "ISLIST";
                         }
                     }
                 }
@@ -919,10 +919,10 @@ public partial class MainForm : Form
             if (!AppState.SingleMenu && requestedStage == 0) {
                 if (showEmulatorsEntry) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuEmulators;
-                    GameList.MenuItems[count].Name = "EMUS";
-                    GameList.MenuItems[count].Command = "-|-STARTEMU-|-";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuEmulators;
+                    GameList.MenuItems[count].d = "EMUS";
+                    GameList.MenuItems[count].p = "-|-STARTEMU-|-";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
             }
 
@@ -932,19 +932,19 @@ public partial class MainForm : Form
                 // instead of having its own top-level entry.
                 if (requestedStage == 2 && !mameDisabled && AppState.EmulatorSelectionMode) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuMame;
-                    GameList.MenuItems[count].Name = "MAME";
-                    GameList.MenuItems[count].Command = "-|-STARTMAME-|-";
-                    GameList.MenuItems[count].Extra = "90345";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuMame;
+                    GameList.MenuItems[count].d = "MAME";
+                    GameList.MenuItems[count].p = "-|-STARTMAME-|-";
+                    GameList.MenuItems[count].s = "90345";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
 
                 if (IsEmulatorReady(1000) & EmulatorConfig.DaphneEnabled && !EmulatorConfig.DaphneDisabled && StringCompare.Compare(EmulatorConfig.DaphnePath, "", false) != 0 && StringCompare.Compare(EmulatorConfig.DaphneExe, "", false) != 0) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuDaphne;
-                    GameList.MenuItems[count].Name = "Daphne";
-                    GameList.MenuItems[count].Command = "-|-Daphne-|-";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuDaphne;
+                    GameList.MenuItems[count].d = "Daphne";
+                    GameList.MenuItems[count].p = "-|-Daphne-|-";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
 
                 for (int foo = 1; foo <= 30; ++foo) {
@@ -952,51 +952,51 @@ public partial class MainForm : Form
                     // because the group loop above has already added every enabled group there.
                     if ((EmulatorConfig.Groups[foo].Enabled && EmulatorConfig.Groups[foo].InEmulatorMenu && !AppState.SingleMenu)) {
                         count += 1;
-                        GameList.MenuItems[count].Name = EmulatorConfig.Groups[foo].Image;
-                        if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                            GameList.MenuItems[count].Name = "gameextext";
+                        GameList.MenuItems[count].d = EmulatorConfig.Groups[foo].Image;
+                        if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                            GameList.MenuItems[count].d = "gameextext";
                         }
 
-                        GameList.MenuItems[count].Title = EmulatorConfig.Groups[foo].Title;
-                        GameList.MenuItems[count].Command = "-|-Emu-|-";
-                        GameList.MenuItems[count].Number = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
-                        GameList.MenuItems[count].EmulatorNumber = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
+                        GameList.MenuItems[count].e = EmulatorConfig.Groups[foo].Title;
+                        GameList.MenuItems[count].p = "-|-Emu-|-";
+                        GameList.MenuItems[count].u = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
+                        GameList.MenuItems[count].ac = EmulatorConfig.Groups[foo].EmulatorNumbers[0];
                         GameList.MenuItems[count].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_G_" + foo, "").ToString();
                         if (StringCompare.Compare(GameList.MenuItems[count].Info, "", false) != 0) {
                             GameList.MenuItems[count].Info += " " + Resources.AppSettings.GamesSuffix;
                         }
 
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
                 }
 
                 for (int foo = 1; foo <= 1006; ++foo) {
                     if ((EmulatorConfig.Emulators[foo].Enabled || StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0) & (IsEmulatorReady(foo) | StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0)) {
                         count += 1;
-                        GameList.MenuItems[count].Name = EmulatorConfig.Emulators[foo].Image;
-                        if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                            GameList.MenuItems[count].Name = "gameextext";
+                        GameList.MenuItems[count].d = EmulatorConfig.Emulators[foo].Image;
+                        if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                            GameList.MenuItems[count].d = "gameextext";
                         }
 
                         // Here the title is DisplayName. The arcade section uses Title for the
                         // same emulators.
-                        GameList.MenuItems[count].Title = EmulatorConfig.Emulators[foo].DisplayName;
-                        GameList.MenuItems[count].Command = "-|-Emu-|-";
+                        GameList.MenuItems[count].e = EmulatorConfig.Emulators[foo].DisplayName;
+                        GameList.MenuItems[count].p = "-|-Emu-|-";
                         GameList.MenuItems[count].SubCommand = "";
                         if (StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0) {
-                            GameList.MenuItems[count].Command = "-|-EmuErr-|-";
+                            GameList.MenuItems[count].p = "-|-EmuErr-|-";
                         } else if (!EmulatorConfig.Emulators[foo].Scanned) {
                             GameList.MenuItems[count].IconId = 90004;
                         }
 
-                        GameList.MenuItems[count].Number = foo;
-                        GameList.MenuItems[count].EmulatorNumber = foo;
+                        GameList.MenuItems[count].u = foo;
+                        GameList.MenuItems[count].ac = foo;
                         GameList.MenuItems[count].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_E_" + foo, "").ToString();
                         if (StringCompare.Compare(GameList.MenuItems[count].Info, "", false) != 0) {
                             GameList.MenuItems[count].Info += " " + Resources.AppSettings.GamesSuffix;
                         }
 
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].z = "ISLIST";
                     }
                 }
 
@@ -1027,18 +1027,18 @@ public partial class MainForm : Form
                     // Favorites and 1201 for Online Most Played. Their game counts are stored
                     // under "_E_<number>".
                     emulatorNumber = 1203;
-                    GameList.MenuItems[1].Name = "HighestRated";
-                    GameList.MenuItems[1].Title = Resources.AppSettings.MenuHighestRated;
-                    GameList.MenuItems[1].Command = "-|-Emu-|-";
+                    GameList.MenuItems[1].d = "HighestRated";
+                    GameList.MenuItems[1].e = Resources.AppSettings.MenuHighestRated;
+                    GameList.MenuItems[1].p = "-|-Emu-|-";
                     GameList.MenuItems[1].SubCommand = "";
                     GameList.MenuItems[1].IconId = 91002;
-                    GameList.MenuItems[1].Number = emulatorNumber;
+                    GameList.MenuItems[1].u = emulatorNumber;
                     GameList.MenuItems[1].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_E_" + emulatorNumber, "").ToString();
                     if (StringCompare.Compare(GameList.MenuItems[1].Info, "", false) != 0) {
                         GameList.MenuItems[1].Info += " " + Resources.AppSettings.GamesSuffix;
                     }
 
-                    GameList.MenuItems[1].ListType = "ISLIST";
+                    GameList.MenuItems[1].z = "ISLIST";
                 }
 
                 // The online entries need online mode 3 and a local data file for that list. If
@@ -1051,17 +1051,17 @@ public partial class MainForm : Form
                     GameList.MenuItems[1] = default(GameList.GameEntry);
                     count++;
                     emulatorNumber = 1202;
-                    GameList.MenuItems[1].Name = "MameFavor";
-                    GameList.MenuItems[1].Title = Resources.AppSettings.MenuOnlineFavorites;
-                    GameList.MenuItems[1].Command = "-|-Emu-|-";
+                    GameList.MenuItems[1].d = "MameFavor";
+                    GameList.MenuItems[1].e = Resources.AppSettings.MenuOnlineFavorites;
+                    GameList.MenuItems[1].p = "-|-Emu-|-";
                     GameList.MenuItems[1].IconId = 91002;
-                    GameList.MenuItems[1].Number = emulatorNumber;
+                    GameList.MenuItems[1].u = emulatorNumber;
                     GameList.MenuItems[1].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_E_" + emulatorNumber, "").ToString();
                     if (StringCompare.Compare(GameList.MenuItems[1].Info, "", false) != 0) {
                         GameList.MenuItems[1].Info += " " + Resources.AppSettings.GamesSuffix;
                     }
 
-                    GameList.MenuItems[1].ListType = "ISLIST";
+                    GameList.MenuItems[1].z = "ISLIST";
                 }
 
                 if ((AppState.OnlineEnabled && (AppState.EmulatorCount > 1 || (AppState.EmulatorCount == 1 && !mameDisabled))) && RuntimeFlags2.ArcadeOnly == false && RuntimeFlags2.SimpleMenu == false && Logger.Exists(AppState.AppPath + "\\DATA\\RalveRix_Online_MostPlayed.data") && EmulatorConfig.OnlineMode == 3) {
@@ -1074,17 +1074,17 @@ public partial class MainForm : Form
                     count++;
                     emulatorNumber = 1201;
                     GameList.MenuItems[1] = default(GameList.GameEntry);
-                    GameList.MenuItems[1].Name = "Most";
-                    GameList.MenuItems[1].Title = Resources.AppSettings.MenuOnlineMostPlayed;
-                    GameList.MenuItems[1].Command = "-|-Emu-|-";
+                    GameList.MenuItems[1].d = "Most";
+                    GameList.MenuItems[1].e = Resources.AppSettings.MenuOnlineMostPlayed;
+                    GameList.MenuItems[1].p = "-|-Emu-|-";
                     GameList.MenuItems[1].IconId = 91001;
-                    GameList.MenuItems[1].Number = emulatorNumber;
+                    GameList.MenuItems[1].u = emulatorNumber;
                     GameList.MenuItems[1].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_E_" + emulatorNumber, "").ToString();
                     if (StringCompare.Compare(GameList.MenuItems[1].Info, "", false) != 0) {
                         GameList.MenuItems[1].Info += " " + Resources.AppSettings.GamesSuffix;
                     }
 
-                    GameList.MenuItems[1].ListType = "ISLIST";
+                    GameList.MenuItems[1].z = "ISLIST";
                 }
             }
 
@@ -1094,16 +1094,16 @@ public partial class MainForm : Form
                 if (AppState.EmulatorCount > 0 || !mameDisabled) {
                     if ((AppState.ShowFavorites)) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuFavorites;
-                        GameList.MenuItems[count].Name = "MameFavor";
-                        GameList.MenuItems[count].Command = "-|-MAMEF-|-";
-                        GameList.MenuItems[count].Extra = "90345";
-                        GameList.MenuItems[count].ListType = "ISLIST";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuFavorites;
+                        GameList.MenuItems[count].d = "MameFavor";
+                        GameList.MenuItems[count].p = "-|-MAMEF-|-";
+                        GameList.MenuItems[count].s = "90345";
+                        GameList.MenuItems[count].z = "ISLIST";
                         if ((AppState.ShowHiddenItems)) {
                             count += 1;
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuDeleteFavorite;
-                            GameList.MenuItems[count].Name = "MameFavor";
-                            GameList.MenuItems[count].Command = "-|-DELETEFAV-|-";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuDeleteFavorite;
+                            GameList.MenuItems[count].d = "MameFavor";
+                            GameList.MenuItems[count].p = "-|-DELETEFAV-|-";
                         }
                     }
                 }
@@ -1112,9 +1112,9 @@ public partial class MainForm : Form
             if (AppState.SingleMenu || requestedStage == 0) {
                 if (AppState.ShowSearch) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuSearch;
-                    GameList.MenuItems[count].Name = "Search";
-                    GameList.MenuItems[count].Command = "-|-STARTSEARCH-|-";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuSearch;
+                    GameList.MenuItems[count].d = "Search";
+                    GameList.MenuItems[count].p = "-|-STARTSEARCH-|-";
                 }
             }
 
@@ -1126,9 +1126,9 @@ public partial class MainForm : Form
                     for (int addin = 0; addin <= lastAddin; ++addin) {
                         if (AddinRegistry.Addins[addin] != null && AddinRegistry.Kinds[addin] == (int)AddinKind.General) {
                             count += 1;
-                            GameList.MenuItems[count].Title = AddinRegistry.GetName(addin);
-                            GameList.MenuItems[count].Command = "-|-Addin-|-";
-                            GameList.MenuItems[count].Name = AddinRegistry.ImagePaths[addin];
+                            GameList.MenuItems[count].e = AddinRegistry.GetName(addin);
+                            GameList.MenuItems[count].p = "-|-Addin-|-";
+                            GameList.MenuItems[count].d = AddinRegistry.ImagePaths[addin];
                             GameList.MenuItems[count].Tag = addin.ToString();
                         }
                     }
@@ -1142,40 +1142,40 @@ public partial class MainForm : Form
                     // is skipped even when it is enabled.
                     if (foo == 99 && ProcessLauncher.ParseBool(ConfigReader.ReadValue("General", "EnabledConfigurationApp", "True")) && StringCompare.Compare(ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), ""), "", false) != 0 && StringCompare.Compare(ConfigReader.ReadValue("ExternalApplications", "Path_" + ObjectConverter.ToText(foo).Replace(" ", ""), ""), "", false) != 0 && StringCompare.Compare(ConfigReader.ReadValue("ExternalApplications", "CMD_" + ObjectConverter.ToText(foo).Replace(" ", ""), ""), "", false) != 0) {
                         count += 1;
-                        GameList.MenuItems[count].Name = ConfigReader.ReadValue("ExternalApplications", "Snap_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                        if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                            GameList.MenuItems[count].Name = "gameextext";
+                        GameList.MenuItems[count].d = ConfigReader.ReadValue("ExternalApplications", "Snap_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                        if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                            GameList.MenuItems[count].d = "gameextext";
                         }
                         // Always true inside this block, so slot 99 always uses the
                         // "Configuration" image.
                         if (foo == 99) {
-                            GameList.MenuItems[count].Name = "Configuration";
+                            GameList.MenuItems[count].d = "Configuration";
                         }
-                        GameList.MenuItems[count].Title = ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                        GameList.MenuItems[count].e = ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
                         GameList.MenuItems[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
                         GameList.MenuItems[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + ObjectConverter.ToText(foo).Replace(" ", ""), "")).Replace("[apppath]", AppState.AppPath);
-                        GameList.MenuItems[count].Extra = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                        GameList.MenuItems[count].Command = "-|-App-|-";
+                        GameList.MenuItems[count].s = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                        GameList.MenuItems[count].p = "-|-App-|-";
                         GameList.MenuItems[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                        GameList.MenuItems[count].Number = foo;
+                        GameList.MenuItems[count].u = foo;
                     }
 
                     // Slot numbers are written as plain text, for example "Name_12".
                     if (ProcessLauncher.ParseBool(ConfigReader.ReadValue("ExternalApplications", "Enabled_" + ObjectConverter.ToText(foo).Replace(" ", ""), "False")) & foo != 99) {
                         if (StringCompare.Compare(ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), ""), "", false) != 0 && StringCompare.Compare(ConfigReader.ReadValue("ExternalApplications", "Path_" + ObjectConverter.ToText(foo).Replace(" ", ""), ""), "", false) != 0 && StringCompare.Compare(ConfigReader.ReadValue("ExternalApplications", "CMD_" + ObjectConverter.ToText(foo).Replace(" ", ""), ""), "", false) != 0) {
                             count += 1;
-                            GameList.MenuItems[count].Name = ConfigReader.ReadValue("ExternalApplications", "Snap_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                            if (StringCompare.Compare(GameList.MenuItems[count].Name, "", false) == 0) {
-                                GameList.MenuItems[count].Name = "gameextext";
+                            GameList.MenuItems[count].d = ConfigReader.ReadValue("ExternalApplications", "Snap_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                            if (StringCompare.Compare(GameList.MenuItems[count].d, "", false) == 0) {
+                                GameList.MenuItems[count].d = "gameextext";
                             }
 
-                            GameList.MenuItems[count].Title = ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                            GameList.MenuItems[count].e = ConfigReader.ReadValue("ExternalApplications", "Name_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
                             GameList.MenuItems[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
                             GameList.MenuItems[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + ObjectConverter.ToText(foo).Replace(" ", ""), "")).Replace("[apppath]", AppState.AppPath);
-                            GameList.MenuItems[count].Extra = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                            GameList.MenuItems[count].Command = "-|-App-|-";
+                            GameList.MenuItems[count].s = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
+                            GameList.MenuItems[count].p = "-|-App-|-";
                             GameList.MenuItems[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + ObjectConverter.ToText(foo).Replace(" ", ""), "");
-                            GameList.MenuItems[count].Number = foo;
+                            GameList.MenuItems[count].u = foo;
                         }
                     } else if (foo > 101) {
                         break;
@@ -1184,34 +1184,34 @@ public partial class MainForm : Form
 
                 if (AppState.ShowThemePicker) {
                     count += 1;
-                    GameList.MenuItems[count].Name = "themes";
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuThemes;
-                    GameList.MenuItems[count].Command = "-|-THEMEPICKER-|-";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].d = "themes";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuThemes;
+                    GameList.MenuItems[count].p = "-|-THEMEPICKER-|-";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
 
                 // Statistics is hidden whenever HideSystemPages is set.
                 if (AppState.ShowStatistics && (AppState.HideSystemPages == false)) {
                     count += 1;
-                    GameList.MenuItems[count].Name = "stats";
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuStatistics;
-                    GameList.MenuItems[count].Command = "-|-STATISTICS-|-";
+                    GameList.MenuItems[count].d = "stats";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuStatistics;
+                    GameList.MenuItems[count].p = "-|-STATISTICS-|-";
                 }
 
                 // The weather code defaults to "London", so the page appears unless the code is
                 // set to empty, the weather form does not exist, or EnablePage is false.
                 if (((StringCompare.Compare(AppState.ConfigStore.ReadValue("Weather", "Code", "London"), "", false) != 0) & (AppHost.WeatherForm != null)) && ProcessLauncher.ParseBool(AppState.ConfigStore.ReadValue("Weather", "EnablePage", "true"))) {
                     count += 1;
-                    GameList.MenuItems[count].Name = "weather";
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuWeather;
-                    GameList.MenuItems[count].Command = "-|-WEATHER-|-";
+                    GameList.MenuItems[count].d = "weather";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuWeather;
+                    GameList.MenuItems[count].p = "-|-WEATHER-|-";
                 }
 
                 if (AppState.ShowScreenSaver) {
                     count += 1;
-                    GameList.MenuItems[count].Name = "ScreenSaver";
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuScreenSaver;
-                    GameList.MenuItems[count].Command = "-|-SCREENIE-|-";
+                    GameList.MenuItems[count].d = "ScreenSaver";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuScreenSaver;
+                    GameList.MenuItems[count].p = "-|-SCREENIE-|-";
                 }
             }
 
@@ -1220,10 +1220,10 @@ public partial class MainForm : Form
             if (!AppState.SingleMenu && requestedStage == 0) {
                 if ((!AppState.HideExit || !AppState.HideSuspend || !AppState.HideHibernate || !AppState.HideRestart || !AppState.HideShutdown || !AppState.HideLogOff || AppState.ShowHiddenItems)) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuControl;
-                    GameList.MenuItems[count].Name = "CONTROL";
-                    GameList.MenuItems[count].Command = "-|-STARTCONTROL-|-";
-                    GameList.MenuItems[count].ListType = "ISLIST";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuControl;
+                    GameList.MenuItems[count].d = "CONTROL";
+                    GameList.MenuItems[count].p = "-|-STARTCONTROL-|-";
+                    GameList.MenuItems[count].z = "ISLIST";
                 }
             }
 
@@ -1232,8 +1232,8 @@ public partial class MainForm : Form
             if ((AppState.SingleMenu)) {
                 if ((!AppState.HideExit || !AppState.HideRestart || !AppState.HideSuspend || !AppState.HideHibernate || !AppState.HideShutdown || !AppState.HideLogOff || AppState.ShowHiddenItems)) {
                     count += 1;
-                    GameList.MenuItems[count].Title = " ";
-                    GameList.MenuItems[count].Name = "||TEXT||";
+                    GameList.MenuItems[count].e = " ";
+                    GameList.MenuItems[count].d = "||TEXT||";
                 }
             }
 
@@ -1244,18 +1244,18 @@ public partial class MainForm : Form
                     if ((RuntimeFlags2.SimpleMenu || RuntimeFlags2.ArcadeOnly)) {
                         if (AppState.ShowUpdate) {
                             count += 1;
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuUpdate;
-                            GameList.MenuItems[count].Name = "Update";
-                            GameList.MenuItems[count].Command = "-|-Update-|-";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuUpdate;
+                            GameList.MenuItems[count].d = "Update";
+                            GameList.MenuItems[count].p = "-|-Update-|-";
                         }
                     }
                 }
 
                 if ((!AppState.HideExit || AppState.ShowHiddenItems)) {
                     count += 1;
-                    GameList.MenuItems[count].Title = Resources.AppSettings.MenuExit;
-                    GameList.MenuItems[count].Name = "Exit";
-                    GameList.MenuItems[count].Command = "-|-Exit-|-";
+                    GameList.MenuItems[count].e = Resources.AppSettings.MenuExit;
+                    GameList.MenuItems[count].d = "Exit";
+                    GameList.MenuItems[count].p = "-|-Exit-|-";
                 }
 
                 if ((!AppState.HideLogOff || AppState.ShowHiddenItems)) {
@@ -1264,13 +1264,13 @@ public partial class MainForm : Form
                     if (!ProcessLauncher.IsHostedMode()) {
                         count += 1;
                         if (StringCompare.Compare(AppState.UserName, "", false) != 0) {
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuLogOffUser + " " + AppState.UserName;
-                            GameList.MenuItems[count].Name = "LogOff";
-                            GameList.MenuItems[count].Command = "-|-LogOffUser-|-";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuLogOffUser + " " + AppState.UserName;
+                            GameList.MenuItems[count].d = "LogOff";
+                            GameList.MenuItems[count].p = "-|-LogOffUser-|-";
                         } else {
-                            GameList.MenuItems[count].Title = Resources.AppSettings.MenuLogOff;
-                            GameList.MenuItems[count].Name = "LogOff";
-                            GameList.MenuItems[count].Command = "-|-LogOff-|-";
+                            GameList.MenuItems[count].e = Resources.AppSettings.MenuLogOff;
+                            GameList.MenuItems[count].d = "LogOff";
+                            GameList.MenuItems[count].p = "-|-LogOff-|-";
                         }
                     }
                 }
@@ -1278,40 +1278,40 @@ public partial class MainForm : Form
                 if ((!AppState.HideSuspend || AppState.ShowHiddenItems)) {
                     if (!ProcessLauncher.IsHostedMode()) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuSuspend;
-                        GameList.MenuItems[count].Name = "Suspend";
-                        GameList.MenuItems[count].Command = "-|-Suspend-|-";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuSuspend;
+                        GameList.MenuItems[count].d = "Suspend";
+                        GameList.MenuItems[count].p = "-|-Suspend-|-";
                     }
                 }
 
                 if ((!AppState.HideHibernate || AppState.ShowHiddenItems)) {
                     if (!ProcessLauncher.IsHostedMode()) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuHibernate;
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuHibernate;
                         // Hibernate reuses the Name "Suspend" for its image. The Command is what
                         // sets it apart.
-                        GameList.MenuItems[count].Name = "Suspend";
-                        GameList.MenuItems[count].Command = "-|-Hibernate-|-";
+                        GameList.MenuItems[count].d = "Suspend";
+                        GameList.MenuItems[count].p = "-|-Hibernate-|-";
                     }
                 }
 
                 if ((!AppState.HideShutdown || AppState.ShowHiddenItems)) {
                     if (!ProcessLauncher.IsHostedMode()) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuShutdown;
-                        GameList.MenuItems[count].Name = "ShutDown";
-                        GameList.MenuItems[count].Command = "-|-Shutdown-|-";
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuShutdown;
+                        GameList.MenuItems[count].d = "ShutDown";
+                        GameList.MenuItems[count].p = "-|-Shutdown-|-";
                     }
                 }
 
                 if ((!AppState.HideRestart || AppState.ShowHiddenItems)) {
                     if (!ProcessLauncher.IsHostedMode()) {
                         count += 1;
-                        GameList.MenuItems[count].Title = Resources.AppSettings.MenuRestart;
+                        GameList.MenuItems[count].e = Resources.AppSettings.MenuRestart;
                         // Restart uses "Shutdown" with a lowercase d, which is not the same Name
                         // as "ShutDown" above.
-                        GameList.MenuItems[count].Name = "Shutdown";
-                        GameList.MenuItems[count].Command = "-|-Restart-|-";
+                        GameList.MenuItems[count].d = "Shutdown";
+                        GameList.MenuItems[count].p = "-|-Restart-|-";
                     }
                 }
             }

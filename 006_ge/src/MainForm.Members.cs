@@ -77,12 +77,14 @@ public partial class MainForm
     private void PumpMessages() => dp();
 
     /// <summary>
-    /// Moves to another screen: DispatchState builds what the screen code asks for. azi marks the
-    /// change as running, so the frame loop shows the wait frame and input waits.
+    /// Moves to another screen: AppState.sy becomes the screen and DispatchState builds it (its
+    /// switch is on sy; azk keeps the screen it came from). azi marks the change as running, so the
+    /// frame loop shows the wait frame and input waits.
     /// </summary>
     private void hu(int screen, bool a, bool b, bool c)
     {
-        azk = screen;
+        azk = AppState.sy;
+        AppState.sy = screen;
         azf = ReadTickCount();
         azi = true;
         RunWithErrorLogging();
@@ -295,7 +297,8 @@ public partial class MainForm
             bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
             graphics = Graphics.FromImage(bitmap);
         }
-        using (Image image = Image.FromFile(file))
+        using (Stream stream = File.OpenRead(file))
+        using (Image image = Image.FromStream(stream))
         {
             graphics.DrawImage(image, 0, 0, bitmap.Width, bitmap.Height);
         }
@@ -312,7 +315,7 @@ public partial class MainForm
         string file = AppState.bpz + BackupEnums.c + name + ".png";
         if (File.Exists(file))
         {
-            foreground = Image.FromFile(file);
+            foreground = new Bitmap(new MemoryStream(File.ReadAllBytes(file)));
             slot = new fd(new Bitmap(foreground), AppHost.c);
         }
     }
@@ -353,6 +356,7 @@ public partial class MainForm
         DisplayInfo.Canvas = new Painter(AppHost.c);
         DisplayInfo.Device = DisplayInfo.Canvas;
         DisplayInfo.bqq = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel), AppHost.c);
+        aws = new fd(AppState.fb, AppState.fa, AppHost.c);
         AppState.@in = true;
     }
 
@@ -426,11 +430,11 @@ public partial class MainForm
     private void SortEmulatorMenu()
     {
         int count = 0;
-        while (count + 1 <= StringUtil.UBound(GameList.MenuItems) && !string.IsNullOrEmpty(GameList.MenuItems[count + 1].Title))
+        while (count + 1 <= StringUtil.UBound(GameList.MenuItems) && !string.IsNullOrEmpty(GameList.MenuItems[count + 1].e))
         {
             count++;
         }
-        Array.Sort(GameList.MenuItems, 1, count, Comparer<GameList.GameEntry>.Create((x, y) => string.Compare(x.Title, y.Title, StringComparison.OrdinalIgnoreCase)));
+        Array.Sort(GameList.MenuItems, 1, count, Comparer<GameList.GameEntry>.Create((x, y) => string.Compare(x.e, y.e, StringComparison.OrdinalIgnoreCase)));
     }
 
     /// <summary>An emulator is ready when its rom folder is set and exists.</summary>

@@ -549,7 +549,7 @@ public partial class MainForm : Form
         RuntimeFlags2.m = true;
         RuntimeFlags2.i = true;
 
-        new MainForm(null, 0f, 0);
+        Start(global::AppState.bpz ?? global::System.Windows.Forms.Application.StartupPath);
         global::System.Windows.Forms.Application.Exit();
     }
 

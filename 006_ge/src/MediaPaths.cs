@@ -83,8 +83,9 @@ internal static partial class BackgroundSlots
 
 internal static partial class BackupEnums
 {
-	public static string MediaFolder;
-	public static string ThemeMediaPath;
+	// The theme's media folder below the program folder ("\\THEMES\\<theme>\\MEDIA\\"): one setting under three names.
+	public static string MediaFolder { get => c; set => c = value; }
+	public static string ThemeMediaPath { get => c; set => c = value; }
 	public static BackupEnums.Layout bph = new BackupEnums.Layout();
 	public static string bpi;
 	public static string c;

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+/// <summary>
+/// The start that Main runs after the switches: the settings, the lists, the display, the main menu
+/// and the frame loop, until the exit flags end it.
+/// </summary>
+public partial class MainForm
+{
+    /// <summary>
+    /// Starts the front end in the given program folder (Main passes the exe's folder) and runs it
+    /// until AppState.lq is set.
+    /// </summary>
+    internal static void Start(string appFolder)
+    {
+        // One storage for the program folder (AppPath, AppFolder, AppState2.bpv); the settings and
+        // the log are opened from it.
+        AppState.bpz = appFolder.TrimEnd('\\', '/');
+        AppState.bg = null;
+        Logger.LogPath = AppState.bpz + "\\LOG\\RalveRix.log";
+        AppState.lq = false;
+        AppState.lr = false;
+        ReadSettings();
+
+        // The lists that the constructor and the loop read before anything fills them.
+        GameList.i = new GameList.GameEntry[1001];
+        GameList.Games = new GameList.GameEntry[101];
+        AppState.ol = 1;
+        // The frame rate the loop holds (UpdateFrame shows frames per second against 60).
+        AppState.cg = 60;
+        AppState.nk = 1;
+        GameList.t = new GameList.TEntry[10002];
+        EmulatorConfig.bf = new EmulatorConfig.EmulatorInfo[1101];
+        AppState.fb = ConfigReader.a("XRESOLUTION", 800);
+        AppState.fa = ConfigReader.a("YRESOLUTION", 600);
+        Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
+
+        MainForm form = new MainForm(null, 0f, 0);
+        SystemEvents.PowerModeChanged += form.aly;
+        form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
+        form.Show();
+        form.jh(false, false);
+        form.LoadThemeTextures();
+        form.e.Enabled = true;
+        form.hu(8, true, false, true);
+        while (!AppState.lq && !form.IsDisposed)
+        {
+            form.SetScreenSize(AppState.fb, AppState.fa);
+            Application.DoEvents();
+        }
+        SystemEvents.PowerModeChanged -= form.aly;
+        Logger.h("RalveRix exits");
+        form.Dispose();
+    }
+
+    /// <summary>The settings that the menus read under their own names, from [General].</summary>
+    private static void ReadSettings()
+    {
+        BackupEnums.c = "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\";
+        AppState.MameDisabled = Setting("DisableMAME");
+        AppState.SingleMenu = Setting("SingleMenu");
+        AppState.ShowGenres = Setting("ShowGenres");
+        AppState.ShowSearch = Setting("ShowSearch");
+        AppState.ShowFavorites = Setting("ShowFavorites");
+        AppState.HideExit = Setting("HideExit");
+        AppState.HideShutdown = Setting("HideShutdown");
+        AppState.HideRestart = Setting("HideRestart");
+        AppState.HideLogOff = Setting("HideLogOff");
+        AppState.HideSuspend = Setting("HideSuspend");
+        AppState.HideHibernate = Setting("HideHibernate");
+    }
+
+    /// <summary>The theme's pictures that the frame draws, from its MEDIA folder (.png or .bmp).</summary>
+    private void LoadThemeTextures()
+    {
+        string media = AppState.bpz + BackupEnums.c;
+        ip(ref DisplayInfo.ep, media + "Splash", 0);
+    }
+
+    private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));
+}

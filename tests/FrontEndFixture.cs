@@ -1,0 +1,186 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+/// <summary>
+/// Starts the front end (RalveRix, 006) for a test on a temp copy of bin/ and data/, in this process,
+/// through MainForm.Main with the given switches, and drives it: keys go to the form's own KeyDown,
+/// state is read from AppState/GameList, the drawn picture from the display's back buffer.
+/// The front end's state is static, so only one runs at a time: Start waits for the one before to be
+/// disposed. Put test classes that use it in [Collection("FrontEnd")].
+/// </summary>
+public sealed class FrontEndFixture : IDisposable
+{
+    private static readonly SemaphoreSlim OneAtATime = new SemaphoreSlim(1, 1);
+    private readonly Thread thread;
+    private Exception failure;
+
+    /// <summary>The temp program folder (AppState.bpz).</summary>
+    public string AppFolder { get; }
+    public Form Form { get; private set; }
+
+    // MainForm is reached by name, so this file builds whichever MainForm pieces are in the build.
+    private static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
+
+    /// <summary>Copies bin/ and data/, starts Main with the switches and waits for the main menu.</summary>
+    public static FrontEndFixture Start(params string[] args) => Start(null, args);
+
+    /// <summary>As Start; prepare may change the copied files (settings, lists) before the start.</summary>
+    public static FrontEndFixture Start(Action<string> prepare, params string[] args)
+    {
+        OneAtATime.Wait();
+        try
+        {
+            return new FrontEndFixture(prepare, args);
+        }
+        catch
+        {
+            OneAtATime.Release();
+            throw;
+        }
+    }
+
+    private FrontEndFixture(Action<string> prepare, string[] args)
+    {
+        AppFolder = Path.Combine(Path.GetTempPath(), "ralverix-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(AppFolder);
+        string binFolder = Path.GetDirectoryName(typeof(AppState).Assembly.Location);
+        string root = binFolder;
+        while (!Directory.Exists(Path.Combine(root, "data", "CONFIG")))
+            root = Path.GetDirectoryName(root);
+        // cp -a keeps the data's case links (config -> CONFIG, ralverix.ini -> RalveRix.ini).
+        Run("sh", "-c \"cp -a '" + binFolder + "'/*.* '" + AppFolder + "'/ 2>/dev/null; cp -a '" + Path.Combine(root, "data") + "'/. '" + AppFolder + "'/\"");
+        prepare?.Invoke(AppFolder);
+
+        AppState.bpz = AppFolder;
+        thread = new Thread(() =>
+        {
+            try
+            {
+                MainForm.GetMethod("Main").Invoke(null, new object[] { args });
+            }
+            catch (TargetInvocationException ex)
+            {
+                failure = ex.InnerException;
+            }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.IsBackground = true;
+        thread.Start();
+        WaitFor(() => MenuShown, 60);
+        Form = Application.OpenForms.Cast<Form>().First(form => MainForm.IsInstanceOfType(form));
+    }
+
+    /// <summary>True once the main loop has drawn a list of rows.</summary>
+    public bool MenuShown => AppState.oj > 0 && DisplayInfo.d && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
+
+    /// <summary>True while the front end's Main has not returned.</summary>
+    public bool Running => thread.IsAlive;
+
+    /// <summary>The rows of the shown list (GameList.i[1..oj]), as the list draws them.</summary>
+    public string[] Rows => Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e ?? "").ToArray();
+
+    /// <summary>The selected row's number and text.</summary>
+    public int Selected => AppState.ol;
+    public string SelectedRow => GameList.i[AppState.ol].e;
+
+    /// <summary>A key pressed on the window (KeyDown then KeyUp), then a few frames run.</summary>
+    public void Key(Keys key, int frames = 10)
+    {
+        OnUi("OnKeyDown", new KeyEventArgs(key));
+        OnUi("OnKeyUp", new KeyEventArgs(key));
+        Frames(frames);
+    }
+
+    /// <summary>A turn of the mouse wheel on the window (120 = one notch up).</summary>
+    public void Wheel(int delta, int frames = 10)
+    {
+        OnUi("OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 10, delta));
+        Frames(frames);
+    }
+
+    /// <summary>Lets the loop run the given number of frames: each call to the window waits for the loop's next message pass.</summary>
+    public void Frames(int count)
+    {
+        for (int frame = 0; frame < count && Running; frame++)
+            Form.Invoke((Action)(() => { }));
+    }
+
+    /// <summary>A copy of the display's back buffer: what the window shows.</summary>
+    public Bitmap Screen() => (Bitmap)AppHost.c.aq(true);
+
+    /// <summary>Waits for Main to return; the exit code the process would end with.</summary>
+    public int WaitForExit(int seconds = 30)
+    {
+        if (!thread.Join(seconds * 1000))
+            throw new TimeoutException("The front end did not exit.");
+        if (failure != null)
+            throw new Exception("The front end failed", failure);
+        return Environment.ExitCode;
+    }
+
+    /// <summary>Waits until the condition holds; fails after the given seconds, or when Main ended with an exception.</summary>
+    public void WaitFor(Func<bool> condition, int seconds)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (failure != null)
+                throw new Exception("The front end failed", failure);
+            if (clock.Elapsed.TotalSeconds > seconds)
+                throw new TimeoutException("The front end did not get there in " + seconds + " s; log:\n" + Log);
+            Thread.Sleep(20);
+        }
+    }
+
+    /// <summary>The front end's log file (LOG\RalveRix.log).</summary>
+    public string Log
+    {
+        get
+        {
+            string path = Path.Combine(AppFolder, "LOG", "RalveRix.log");
+            return File.Exists(path) ? File.ReadAllText(path) : "";
+        }
+    }
+
+    public void Dispose()
+    {
+        try
+        {
+            if (thread.IsAlive)
+            {
+                AppState.lq = true;
+                thread.Join(30000);
+            }
+            AppState.bpz = null;
+            try
+            {
+                Directory.Delete(AppFolder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+        finally
+        {
+            OneAtATime.Release();
+        }
+    }
+
+    private void OnUi(string method, EventArgs args)
+    {
+        MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+        Form.Invoke((Action)(() => handler.Invoke(Form, new object[] { args })));
+    }
+
+    private static void Run(string file, string arguments)
+    {
+        using (Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false }))
+            process.WaitForExit();
+    }
+}
