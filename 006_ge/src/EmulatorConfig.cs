@@ -8,7 +8,6 @@ internal static partial class EmulatorConfig
 	public static bool DaphneEnabled;
 	public static bool DaphneHidden;
 	public static EmulatorConfig.EmulatorMapEntry[] EmulatorMap;
-	public static EmulatorConfig.EmulatorInfo[] Emulators;
 	public static bool ForceEmulatorsEntry;
 	public static EmulatorConfig.EmulatorGroup[] Groups;
 	public static bool GroupsEnabled;
@@ -101,20 +100,14 @@ internal static partial class EmulatorConfig
 	public partial struct EmulatorInfo
 	{
 		public bool CheckRomExists;
-		public string DisplayName;
-		public bool Enabled;
 		public string Error;
 		public bool HasRomFilter;
-		public string Image;
 		public bool Loaded;
-		public string Name;
 		public string NameFile;
-		public string Path;
 		public bool RequireRomFile;
 		public string RomPath;
 		public bool Scanned;
 		public bool SkipGameList;
-		public string Title;
 		public string TitleListFile;
 		public bool UseNameFile;
 		public bool UseTitleList;

@@ -130,6 +130,21 @@ public static class FavoriteStore
 
     public static void SetFavorite(int emulator, string romFile, bool favorite) => Set(emulator, romFile, favorite);
 
+    /// <summary>The rom files of an emulator's favourite games.</summary>
+    public static System.Collections.Generic.HashSet<string> GetFavorites(int emulator)
+    {
+        var favorites = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        using (SQLiteConnection connection = Open())
+        using (var command = new SQLiteCommand("SELECT RomFile FROM PLAYED WHERE Favorite <> 0 AND EmuNumber = @p0", connection))
+        {
+            command.Parameters.AddWithValue("@p0", emulator);
+            using (SQLiteDataReader reader = command.ExecuteReader())
+                while (reader.Read())
+                    favorites.Add(reader.GetString(0));
+        }
+        return favorites;
+    }
+
     /// <summary>Takes the favourite mark off every game.</summary>
     public static void cgz() => Execute("UPDATE PLAYED SET Favorite = 0");
 
@@ -139,9 +154,9 @@ public static class FavoriteStore
 
     /// <summary>The played games, last played first.</summary>
     public static DataTable LoadRecentGames() =>
-        Query("SELECT EmuNumber, RomFile FROM PLAYED WHERE LastPlayed IS NOT NULL ORDER BY LastPlayed DESC");
+        Query("SELECT EmuNumber, RomFile, Plays AS TimesPlayed FROM PLAYED WHERE LastPlayed IS NOT NULL ORDER BY LastPlayed DESC");
 
     /// <summary>The played games, most played first.</summary>
     public static DataTable LoadTable() =>
-        Query("SELECT EmuNumber, RomFile, Plays FROM PLAYED WHERE Plays > 0 ORDER BY Plays DESC, LastPlayed DESC");
+        Query("SELECT EmuNumber, RomFile, Plays AS TimesPlayed FROM PLAYED WHERE Plays > 0 ORDER BY Plays DESC, LastPlayed DESC");
 }

@@ -1019,8 +1019,8 @@ partial class MainForm : System.Windows.Forms.Form
             }
 
             string preCommand = StringUtil.ay(EmulatorConfig.bf[emulatorId].ch);
-            preCommand = ProcessLauncher.a(preCommand, "[virutaldrive]", virtualDrive);
-            preCommand = ProcessLauncher.a(preCommand, "[-virutaldrive-]", "");
+            preCommand = ProcessLauncher.a(preCommand, "[virtualdrive]", virtualDrive);
+            preCommand = ProcessLauncher.a(preCommand, "[-virtualdrive-]", "");
             preCommand = ProcessLauncher.a(preCommand, "[romfile]", GameList.i[AppState.ol].p);
             preCommand = ProcessLauncher.a(preCommand, "[rom]", GameList.i[AppState.ol].d);
             preCommand = ProcessLauncher.a(preCommand, "[workingpath]", EmulatorConfig.bf[emulatorId].bk);

@@ -25,33 +25,33 @@ public partial class MainForm : Form {
             if (AppState.DisableMouseEmulation) {
                 mouseEmulation = -1;
             } else {
-                mouseEmulation = AppState.ConfigStore.GetValue("ExternalApplications", "EmulateMouse_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), -1);
+                mouseEmulation = AppState.ConfigStore.GetValue("ExternalApplications", "EmulateMouse_" + GameList.i[AppState.ol].u.ToString(), -1);
                 if (mouseEmulation >= 0) {
                     mouseEmulation += 3;
                 }
             }
 
-            alsoLaunch = AppState.ConfigStore.GetValue("ExternalApplications", "alsolaunch_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), "");
+            alsoLaunch = AppState.ConfigStore.GetValue("ExternalApplications", "alsolaunch_" + GameList.i[AppState.ol].u.ToString(), "");
             if (isApplication) {
                 if (appId == 2001) {
-                    AppState.SelectedIndex = 1;
+                    AppState.ol = 1;
                 }
 
                 id = appId;
-                GameList.Entries[1].Snap = ConfigReader.GetValue("ExternalApplications", "Snap_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.Entries[1].Name = ConfigReader.GetValue("ExternalApplications", "Name_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.Entries[1].Command = ConfigReader.GetValue("ExternalApplications", "cmd_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.Entries[1].Path = StringUtil.Replace(
+                GameList.i[1].d = ConfigReader.GetValue("ExternalApplications", "Snap_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].e = ConfigReader.GetValue("ExternalApplications", "Name_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].l = ConfigReader.GetValue("ExternalApplications", "cmd_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].o = StringUtil.Replace(
                     StringUtil.LCase(ConfigReader.GetValue("ExternalApplications", "Path_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "")),
                     "[apppath]", AppState.AppPath);
-                GameList.Entries[1].ShowDesktop = ConfigReader.GetValue("ExternalApplications", "ShowDesktop_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.Entries[1].Category = "-|-App-|-";
-                GameList.Entries[1].MapKeys = ConfigReader.GetValue("ExternalApplications", "MapKeys_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.Entries[1].AppId = id;
+                GameList.i[1].s = ConfigReader.GetValue("ExternalApplications", "ShowDesktop_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].p = "-|-App-|-";
+                GameList.i[1].h = ConfigReader.GetValue("ExternalApplications", "MapKeys_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].u = id;
                 if (AppState.DisableMouseEmulation) {
                     mouseEmulation = -1;
                 } else {
-                    mouseEmulation = AppState.ConfigStore.GetValue("ExternalApplications", "EmulateMouse_" + GameList.Entries[1].AppId.ToString(), -1);
+                    mouseEmulation = AppState.ConfigStore.GetValue("ExternalApplications", "EmulateMouse_" + GameList.i[1].u.ToString(), -1);
                     if (mouseEmulation >= 0) {
                         mouseEmulation += 3;
                     }
@@ -65,7 +65,7 @@ public partial class MainForm : Form {
 
         AppState.CurrentGameInfo.Status = Resources.AppSettings.LaunchingText;
         AppState.CurrentGameInfo.MediaTitle = "";
-        AppState.CurrentGameInfo.GameName = GameList.Entries[AppState.SelectedIndex].Name;
+        AppState.CurrentGameInfo.GameName = GameList.i[AppState.ol].e;
         AppState.ResumeMusic = 0;
         timer1.Enabled = false;
         timer2.Enabled = false;
@@ -82,19 +82,19 @@ public partial class MainForm : Form {
                 return;
             }
 
-            if (InputState.ShowLaunchHelp | StringCompare.Compare(AppState.ConfigStore.GetValue("ExternalApplications", "HelpText_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), ""), "", false) != 0
+            if (InputState.ShowLaunchHelp | StringCompare.Compare(AppState.ConfigStore.GetValue("ExternalApplications", "HelpText_" + GameList.i[AppState.ol].u.ToString(), ""), "", false) != 0
                ) {
                 message = "";
                 if (InputState.ShowExitHint) {
                     message += Resources.AppSettings.ExitKeyHint;
                 }
 
-                if (StringCompare.Compare(AppState.ConfigStore.GetValue("ExternalApplications", "HelpText_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), ""), "", false) != 0) {
+                if (StringCompare.Compare(AppState.ConfigStore.GetValue("ExternalApplications", "HelpText_" + GameList.i[AppState.ol].u.ToString(), ""), "", false) != 0) {
                     if (StringCompare.Compare(message, "", false) != 0) {
                         message = message + StringUtil.NewLine + StringUtil.NewLine;
                     }
 
-                    message += AppState.ConfigStore.GetValue("ExternalApplications", "HelpText_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), "");
+                    message += AppState.ConfigStore.GetValue("ExternalApplications", "HelpText_" + GameList.i[AppState.ol].u.ToString(), "");
                 }
 
                 if (StringCompare.Compare(message, "", false) != 0) {
@@ -107,7 +107,7 @@ public partial class MainForm : Form {
             } catch (Exception ex) {
             }
 
-            if (GameList.Entries[AppState.SelectedIndex].AppId == 99) {
+            if (GameList.i[AppState.ol].u == 99) {
                 PrepareSetupWizard();
             }
 
@@ -129,24 +129,24 @@ public partial class MainForm : Form {
             writer.WriteLine("chcp 65001");
         }
 
-        writer.WriteLine(StringUtil.Left(GameList.Entries[AppState.SelectedIndex].Path, 2));
-        drive = StringUtil.Left(GameList.Entries[AppState.SelectedIndex].Path, 2);
-        writer.WriteLine("CD \"" + GameList.Entries[AppState.SelectedIndex].Path + "\"");
-        writer.WriteLine(AppState.ConfigStore.GetValue("ExternalApplications", "Launchbefore_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), ""));
-        if (GameList.Entries[AppState.SelectedIndex].AppId == 99) {
+        writer.WriteLine(StringUtil.Left(GameList.i[AppState.ol].o, 2));
+        drive = StringUtil.Left(GameList.i[AppState.ol].o, 2);
+        writer.WriteLine("CD \"" + GameList.i[AppState.ol].o + "\"");
+        writer.WriteLine(AppState.ConfigStore.GetValue("ExternalApplications", "Launchbefore_" + GameList.i[AppState.ol].u.ToString(), ""));
+        if (GameList.i[AppState.ol].u == 99) {
             if (!AppState.WindowedMode) {
                 writer.WriteLine("setupwizard.exe -arcademode");
             } else {
                 writer.WriteLine("setupwizard.exe");
             }
         } else {
-            writer.WriteLine(GameList.Entries[AppState.SelectedIndex].Command);
+            writer.WriteLine(GameList.i[AppState.ol].l);
         }
 
-        writer.WriteLine(AppState.ConfigStore.GetValue("ExternalApplications", "Launchafter_" + GameList.Entries[AppState.SelectedIndex].AppId.ToString(), ""));
+        writer.WriteLine(AppState.ConfigStore.GetValue("ExternalApplications", "Launchafter_" + GameList.i[AppState.ol].u.ToString(), ""));
         writer.Flush();
         writer.Close();
-        commandLine = "cmd.exe /c " + drive + " " + GameList.Entries[AppState.SelectedIndex].Command;
+        commandLine = "cmd.exe /c " + drive + " " + GameList.i[AppState.ol].l;
         batchCommand = "\"" + AppState.AppPath + "\\DATA\\runitgame.bat\"";
         Logger.Write("Running: " + commandLine);
         if (mouseEmulation >= 0) {
@@ -169,7 +169,7 @@ public partial class MainForm : Form {
         timer5.Enabled = false;
         AppState.TimersEnabled = false;
         timer3.Enabled = false;
-        if (GameList.Entries[AppState.SelectedIndex].AppId == 99) {
+        if (GameList.i[AppState.ol].u == 99) {
             AppState.ConfigStore.Save();
         }
 
@@ -185,7 +185,7 @@ public partial class MainForm : Form {
             SuspendFrontend();
         }
 
-        if (GameList.Entries[AppState.SelectedIndex].AppId == 99) {
+        if (GameList.i[AppState.ol].u == 99) {
             if (!AppState.WindowedMode) {
                 processId = ProcessLauncher.Run("cmd.exe /c " + batchCommand, (short)1, false);
             } else {
@@ -198,14 +198,14 @@ public partial class MainForm : Form {
         processName = Process.GetProcessById(processId).ProcessName;
         AppState.LaunchTime = StringUtil.Now();
         lastActivity = StringUtil.Now();
-        if (StringCompare.Compare(ConfigReader.GetValue("ExternalApplications", "sendkeys_" + StringUtil.Replace(ObjectConverter.ToText(GameList.Entries[AppState.SelectedIndex].AppId), " ", ""),
+        if (StringCompare.Compare(ConfigReader.GetValue("ExternalApplications", "sendkeys_" + StringUtil.Replace(ObjectConverter.ToText(GameList.i[AppState.ol].u), " ", ""),
                    ""), "", false) != 0) {
             ProcessEvents();
             try {
-                Wait(ConfigReader.GetValue("ExternalApplications", "WaitBeforeKeys_" + ObjectConverter.ToText(GameList.Entries[AppState.SelectedIndex].AppId), 1000));
+                Wait(ConfigReader.GetValue("ExternalApplications", "WaitBeforeKeys_" + ObjectConverter.ToText(GameList.i[AppState.ol].u), 1000));
                 ProcessEvents();
                 SendKeys.SendWait(ConfigReader.GetValue("ExternalApplications",
-                    "sendkeys_" + StringUtil.Replace(ObjectConverter.ToText(GameList.Entries[AppState.SelectedIndex].AppId), " ", ""), ""));
+                    "sendkeys_" + StringUtil.Replace(ObjectConverter.ToText(GameList.i[AppState.ol].u), " ", ""), ""));
                 ProcessEvents();
                 Wait(100);
                 ProcessEvents();
@@ -214,14 +214,14 @@ public partial class MainForm : Form {
         }
 
         Wait(1000);
-        ProcessLauncher.IsTrue(GameList.Entries[AppState.SelectedIndex].ShowDesktop);
-        if (GameList.Entries[AppState.SelectedIndex].AppId == 99) {
-            GameList.Entries[AppState.SelectedIndex].ShowDesktop = "True";
+        ProcessLauncher.IsTrue(GameList.i[AppState.ol].s);
+        if (GameList.i[AppState.ol].u == 99) {
+            GameList.i[AppState.ol].s = "True";
         }
 
-        ProcessLauncher.IsTrue(GameList.Entries[AppState.SelectedIndex].ShowDesktop);
+        ProcessLauncher.IsTrue(GameList.i[AppState.ol].s);
         desktopStart = 0;
-        if (ProcessLauncher.IsTrue(GameList.Entries[AppState.SelectedIndex].ShowDesktop)) {
+        if (ProcessLauncher.IsTrue(GameList.i[AppState.ol].s)) {
             desktopStart = ReadTickCount();
         }
 
@@ -326,7 +326,7 @@ public partial class MainForm : Form {
 
             currentCount = StringUtil.UBound(Process.GetProcessesByName(processName));
             if (currentCount == processCount && currentCount >= 0) {
-                if (!ProcessLauncher.IsTrue(GameList.Entries[AppState.SelectedIndex].MapKeys)) {
+                if (!ProcessLauncher.IsTrue(GameList.i[AppState.ol].h)) {
                     if (!AppState.AlwaysMapKeys) {
                         continue;
                     }
@@ -336,7 +336,7 @@ public partial class MainForm : Form {
                             (InputState.JoystickEnabled && (KeyboardInput.ReadJoystick(50) & -268435456) != 0 && ((KeyboardInput.ReadJoystick(52) & -268435456) != 0 ||
                                 (KeyboardInput.ReadJoystick(54) & -268435456) != 0 &&
                                 InputState.AltExitCombo)) || (InputState.JoystickEnabled & KeyboardInput.KeyDown(27) != 0 || ControllerHelper.BackPressed() || StringCompare.Compare(InputState.ControllerCommand, "BACK", false) == 0 ||
-                                StringCompare.Compare(InputState.LastCommand, "BACK", false) == 0)) && ProcessLauncher.IsTrue(GameList.Entries[AppState.SelectedIndex].MapKeys)) {
+                                StringCompare.Compare(InputState.LastCommand, "BACK", false) == 0)) && ProcessLauncher.IsTrue(GameList.i[AppState.ol].h)) {
                     break;
                 }
 
@@ -356,8 +356,8 @@ public partial class MainForm : Form {
                 process = processes[i];
                 if (StringCompare.Compare(
                         StringUtil.UCase(process.ProcessName),
-                        StringUtil.UCase(StringUtil.Mid(GameList.Entries[AppState.SelectedIndex].Command, StringUtil.InStr(GameList.Entries[AppState.SelectedIndex].Command, Logger.Backslash) + 1,
-                            StringUtil.InStr(GameList.Entries[AppState.SelectedIndex].Command, ".") - 1 - StringUtil.InStr(GameList.Entries[AppState.SelectedIndex].Command, Logger.Backslash))), false) == 0) {
+                        StringUtil.UCase(StringUtil.Mid(GameList.i[AppState.ol].l, StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash) + 1,
+                            StringUtil.InStr(GameList.i[AppState.ol].l, ".") - 1 - StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash))), false) == 0) {
                     process.CloseMainWindow();
                     ProcessEvents();
                     Wait(400);
@@ -385,8 +385,8 @@ public partial class MainForm : Form {
                     process = remaining[j];
                     if (StringCompare.Compare(
                             StringUtil.UCase(process.ProcessName),
-                            StringUtil.UCase(StringUtil.Mid(GameList.Entries[AppState.SelectedIndex].Command, StringUtil.InStr(GameList.Entries[AppState.SelectedIndex].Command, Logger.Backslash) + 1,
-                                StringUtil.InStr(GameList.Entries[AppState.SelectedIndex].Command, ".") - 1 - StringUtil.InStr(GameList.Entries[AppState.SelectedIndex].Command, Logger.Backslash))), false) == 0) {
+                            StringUtil.UCase(StringUtil.Mid(GameList.i[AppState.ol].l, StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash) + 1,
+                                StringUtil.InStr(GameList.i[AppState.ol].l, ".") - 1 - StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash))), false) == 0) {
                         try {
                             process.CloseMainWindow();
                             ProcessEvents();
@@ -451,7 +451,7 @@ public partial class MainForm : Form {
         }
 
         if (!RuntimeFlags.Headless) {
-            if (GameList.Entries[AppState.SelectedIndex].AppId == 99) {
+            if (GameList.i[AppState.ol].u == 99) {
                 AppState.ReloadRequired = true;
                 try {
                     ShutdownDisplay(true);
@@ -479,7 +479,7 @@ public partial class MainForm : Form {
                 CursorIdleState.Ticks = 58;
                 RuntimeFlags2.FadeLevel = 0.05;
                 AppState.ScrollDelay = -20;
-                GameList.Entries[AppState.SelectedIndex].Caption = "";
+                GameList.i[AppState.ol].aa = "";
                 timer5.Enabled = true;
                 AppState.LastInput = "";
                 RefreshView((false), false, false, false);
@@ -501,7 +501,7 @@ public partial class MainForm : Form {
                 LoadMedia(ContextSelection.Url, true, true);
             }
 
-            if (ProcessLauncher.IsTrue(GameList.Entries[AppState.SelectedIndex].ShowDesktop) && !AppState.WindowedMode) {
+            if (ProcessLauncher.IsTrue(GameList.i[AppState.ol].s) && !AppState.WindowedMode) {
                 LaunchHideOs(true, "");
             }
 
@@ -539,7 +539,7 @@ public partial class MainForm : Form {
             CursorIdleState.Ticks = 58;
             RuntimeFlags2.FadeLevel = 0.05;
             AppState.ScrollDelay = -20;
-            GameList.Entries[AppState.SelectedIndex].Caption = "";
+            GameList.i[AppState.ol].aa = "";
             timer5.Enabled = true;
             AppState.LastInput = "";
             RefreshView((false), false, false, false);
@@ -562,19 +562,19 @@ public partial class MainForm : Form {
                 string romName;
                 if (!fromGameList)
                 {
-                    command = ProcessLauncher.ReplaceToken(command, "[ORESX]", StringUtil.Trim(ObjectConverter.ToText(GameList.Entries[AppState.SelectedIndex].ResX)));
-                    command = ProcessLauncher.ReplaceToken(command, "[ORESY]", StringUtil.Trim(ObjectConverter.ToText(GameList.Entries[AppState.SelectedIndex].ResY)));
-                    if (StringCompare.Compare(GameList.Entries[AppState.SelectedIndex].Name, Resources.AppSettings.RandomGameText, false) == 0 |
-                        StringCompare.Compare(GameList.Entries[AppState.SelectedIndex].Name, Resources.AppSettings.LastGameText, false) == 0)
+                    command = ProcessLauncher.ReplaceToken(command, "[ORESX]", StringUtil.Trim(ObjectConverter.ToText(GameList.i[AppState.ol].ResX)));
+                    command = ProcessLauncher.ReplaceToken(command, "[ORESY]", StringUtil.Trim(ObjectConverter.ToText(GameList.i[AppState.ol].ResY)));
+                    if (StringCompare.Compare(GameList.i[AppState.ol].e, Resources.AppSettings.RandomGameText, false) == 0 |
+                        StringCompare.Compare(GameList.i[AppState.ol].e, Resources.AppSettings.LastGameText, false) == 0)
                     {
                         command = ProcessLauncher.ReplaceToken(command, "[GAME]", GameList.CurrentGame.Name);
                     }
                     else
                     {
-                        command = ProcessLauncher.ReplaceToken(command, "[GAME]", GameList.Entries[AppState.SelectedIndex].Name);
+                        command = ProcessLauncher.ReplaceToken(command, "[GAME]", GameList.i[AppState.ol].e);
                     }
 
-                    command = ProcessLauncher.ReplaceToken(command, "[ROM]", GameList.Entries[AppState.SelectedIndex].Snap);
+                    command = ProcessLauncher.ReplaceToken(command, "[ROM]", GameList.i[AppState.ol].d);
                     if (StringCompare.Compare(GameList.CurrentGame.CloneOf, "", false) != 0)
                     {
                         romName = GameList.CurrentGame.CloneOf;
@@ -661,7 +661,7 @@ public partial class MainForm : Form {
                     ContextSelection.AutoPlay = autoPlay;
                     if (!keepTitle || StringCompare.Compare(ContextSelection.Title, "", false) == 0)
                     {
-                        ContextSelection.Title = GameList.Entries[AppState.SelectedIndex].Category;
+                        ContextSelection.Title = GameList.i[AppState.ol].p;
                     }
 
                     if (ProcessLauncher.IsTrue(AppState.ConfigStore.GetSetting("LoadRadioOnThread", "True")))
@@ -786,7 +786,7 @@ public partial class MainForm : Form {
                     {
                         if (!keepTitle || StringCompare.Compare(ContextSelection.Title, "", false) == 0)
                         {
-                            ContextSelection.Title = GameList.Entries[AppState.SelectedIndex].Category;
+                            ContextSelection.Title = GameList.i[AppState.ol].p;
                         }
 
                         DialogHelper.Play(AppState.MediaStream, 0);

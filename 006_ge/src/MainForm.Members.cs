@@ -610,6 +610,7 @@ public partial class MainForm
         GameList.Entries = new GameList.GameEntry[lines.Length + 2];
         GameList.SourceFiles = new string[lines.Length + 2];
         int count = 0;
+        favoriteGames = null;
         foreach (string line in lines)
         {
             string[] f = line.Split('|');
@@ -639,7 +640,9 @@ public partial class MainForm
             entry.Status = f[18];
             double.TryParse(f[20], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out entry.RefreshRate);
             entry.Extra = f[21];
-            if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3))
+            entry.Driver = f[19];
+            if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3)
+                || (!withHidden && AppState.sy == 0 && !IsInOpenList(entry)))
             {
                 continue;
             }

@@ -1,0 +1,54 @@
+// The emulator systems, read from the [Emulator_N] sections of the settings into bf[N]. The readable
+// names the menu and list files use (Emulators[], Enabled, Name ...) are the same storage.
+
+internal static partial class EmulatorConfig
+{
+	public static EmulatorConfig.EmulatorInfo[] Emulators { get => bf; set => bf = value; }
+
+	/// <summary>
+	/// Fills bf[1..] from [Emulator_N] (N up to 999; 1000 and above are the built-in launchers):
+	/// Enabled, StartPageName (the system's name), Logo, RomPath (folders separated by ";"),
+	/// RomFilter (masks separated by ";"), ExcludedFilesWithNames, Command (the launch line with
+	/// [rom], [romfile], [rompath] ...), WorkingPath, LaunchBefore, LaunchAfter, AlsoLaunch,
+	/// SnapPath and VideoPath; [apppath] in paths is the front end's folder.
+	/// </summary>
+	public static void Load()
+	{
+		bf = new EmulatorConfig.EmulatorInfo[1101];
+		IniFile ini = AppState.ConfigStore;
+		for (int n = 1; n < 1000; n++)
+		{
+			string section = "Emulator_" + n;
+			string name = ini.a(section, "StartPageName", "");
+			if (name == "")
+				continue;
+			ref EmulatorConfig.EmulatorInfo emulator = ref bf[n];
+			emulator.aj = name;
+			emulator.af = ProcessLauncher.cgb(ini.a(section, "Enabled", "True"));
+			emulator.ay = Expand(ini.a(section, "Logo", ""));
+			emulator.RomPath = Expand(ini.a(section, "RomPath", ""));
+			emulator.ap = ini.a(section, "RomFilter", "*.*");
+			emulator.ct = ini.a(section, "ExcludedFilesWithNames", "");
+			emulator.cf = ini.a(section, "Command", "");
+			emulator.bk = Expand(ini.a(section, "WorkingPath", ""));
+			emulator.ch = ini.a(section, "LaunchBefore", "");
+			emulator.ci = ini.a(section, "LaunchAfter", "");
+			emulator.bu = ini.a(section, "AlsoLaunch", "");
+			emulator.aw = Expand(ini.a(section, "SnapPath", ""));
+			emulator.ax = Expand(ini.a(section, "VideoPath", ""));
+			emulator.CheckRomExists = emulator.RequireRomFile = true;
+		}
+	}
+
+	private static string Expand(string path) => ProcessLauncher.a(path, "[apppath]", AppState.AppPath);
+
+	public partial struct EmulatorInfo
+	{
+		public bool Enabled { get => af; set => af = value; }
+		public string Name { get => aj; set => aj = value; }
+		public string Title { get => aj; set => aj = value; }
+		public string DisplayName { get => aj; set => aj = value; }
+		public string Image { get => ay; set => ay = value; }
+		public string Path { get => bk; set => bk = value; }
+	}
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+/// <summary>
+/// The game lists of the main form that read files: an emulator system's games from its rom folders
+/// (cm), and which MAME games belong to the list picked in the menu (AppState.ow, set by the list
+/// commands: FAV, VERTICAL ...).
+/// </summary>
+public partial class MainForm
+{
+    /// <summary>
+    /// Lists the games of emulator system n: the files in its rom folders (RomPath, ";" between
+    /// folders) that match its masks (RomFilter, ";" between masks) and are not excluded
+    /// (ExcludedFilesWithNames, kept as ";file;" in cs), sorted by title, into the shown rows
+    /// GameList.i[1..] (d the rom name, p the rom file, e the title, u the system, s "[EMU]").
+    /// </summary>
+    private void cm(bool a, int emulator)
+    {
+        ref EmulatorConfig.EmulatorInfo system = ref EmulatorConfig.bf[emulator];
+        if (system.cs == null)
+        {
+            system.cs = "";
+            foreach (string excluded in (system.ct ?? "").Split(';'))
+            {
+                if (excluded != "")
+                {
+                    system.cs += ";" + StringUtil.av(excluded, "|-|")[0] + ";";
+                }
+            }
+        }
+        var files = new SortedDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        foreach (string folder in (system.RomPath ?? "").Split(';'))
+        {
+            string path = folder.Trim().Replace('\\', Path.DirectorySeparatorChar);
+            if (path == "" || !Directory.Exists(path))
+            {
+                continue;
+            }
+            foreach (string mask in (StringUtil.ay(system.ap) == "" ? "*.*" : system.ap).Split(';'))
+            {
+                foreach (string file in Directory.GetFiles(path, mask.Trim()))
+                {
+                    string name = Path.GetFileName(file);
+                    if (StringUtil.af(StringUtil.aj(system.cs), ";" + StringUtil.aj(name) + ";") == 0)
+                    {
+                        files[Path.GetFileNameWithoutExtension(name) + "|" + name] = name;
+                    }
+                }
+            }
+        }
+        GameList.i = new GameList.GameEntry[files.Count + 2];
+        int row = 0;
+        foreach (string name in files.Values)
+        {
+            row++;
+            GameList.i[row].p = name;
+            GameList.i[row].d = Path.GetFileNameWithoutExtension(name);
+            GameList.i[row].r = GameList.i[row].d;
+            GameList.i[row].e = GetGameTitle(emulator, name, false);
+            GameList.i[row].u = emulator;
+            GameList.i[row].s = "[EMU]";
+        }
+        AppState.oj = row;
+        system.Scanned = true;
+    }
+
+    /// <summary>The favourite MAME games, read once for a list that is being loaded.</summary>
+    private HashSet<string> favoriteGames;
+
+    /// <summary>True when a MAME game belongs to the list the menu opened (AppState.ow); other lists hold all games.</summary>
+    private bool IsInOpenList(GameList.GameEntry entry)
+    {
+        switch (StringUtil.ak(AppState.ow ?? ""))
+        {
+            case "FAV":
+                favoriteGames = favoriteGames ?? FavoriteStore.GetFavorites(0);
+                return entry.Favorite || favoriteGames.Contains(entry.RomName);
+            case "VERTICAL":
+                return SameText(entry.Orientation, "V");
+            case "HORIZONTAL":
+                return SameText(entry.Orientation, "H");
+            case "ORIGINAL":
+                return IsEmpty(entry.CloneOf);
+            case "4PLAYER":
+                return entry.Players >= 4;
+            case "NEOGEO":
+                return StringUtil.af(StringUtil.aj(entry.Driver), "neogeo") > 0;
+            case "CPS":
+                return StringUtil.af(StringUtil.aj(entry.Driver), "cps") == 1;
+            case "ATARI":
+                return StringUtil.af(StringUtil.aj(entry.Manufacturer), "atari") > 0;
+            case "GUN":
+                return StringUtil.af(StringUtil.aj(entry.Controls), "gun") > 0;
+            case "SPINNER":
+                return StringUtil.af(StringUtil.aj(entry.Controls), "dial") > 0 || StringUtil.af(StringUtil.aj(entry.Controls), "paddle") > 0;
+            case "TRACKBALL":
+                return StringUtil.af(StringUtil.aj(entry.Controls), "trackball") > 0;
+            default:
+                return true;
+        }
+    }
+}
