@@ -234,11 +234,14 @@ internal static partial class MediaPaths
 
 internal static partial class Playlist
 {
-	public static int CurrentIndex;
-	public static Playlist.PlaylistEntry[] DisplayTags;
-	public static string[] Files;
-	public static string Source;
-	public static Playlist.PlaylistEntry[] Tags;
+	// The music playlist under the names MainForm.32 builds it with, one storage with the short
+	// names the player reads (MainForm.13): the files k, their source i, the index n, the tags f and
+	// their display copies b.
+	public static int CurrentIndex { get => n; set => n = value; }
+	public static Playlist.PlaylistEntry[] DisplayTags { get => b; set => b = value; }
+	public static string[] Files { get => k; set => k = value; }
+	public static string Source { get => i; set => i = value; }
+	public static Playlist.PlaylistEntry[] Tags { get => f; set => f = value; }
 	public static Playlist.PlaylistEntry[] b;
 	public static Playlist.PlaylistEntry[] d;
 	public static string e;
