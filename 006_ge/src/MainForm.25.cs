@@ -212,6 +212,11 @@ public partial class MainForm : Form
 				SaveListSelection();
 			}
 			break;
+		case 40:
+			global::AppState.jd = BackupEnums.BakSelected.video;
+			RenderBackdrop();
+			LoadMovieLibrary();
+			break;
 		case 120:
 			global::AppState.jd = BackupEnums.BakSelected.pictures;
 			RenderBackdrop();

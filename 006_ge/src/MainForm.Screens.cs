@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.Windows.Forms;
 
 public partial class MainForm : Form
@@ -24,6 +25,32 @@ public partial class MainForm : Form
                 GameList.i[count].e = ConfigReader.Read("Radio", "Name_" + station, url);
                 GameList.i[count].p = GameList.i[count].e;
                 GameList.i[count].d = url;
+            }
+        }
+        AppState.oj = count;
+    }
+
+    /// <summary>
+    /// The video library (screen 40, opened by Videos and Movie Database): the visible movies of the
+    /// MOVIES table in DATA\RalveRix.db, by name; each row carries the name in e and the file in d,
+    /// the movie's key in the table for its details (GetMovieDetails).
+    /// </summary>
+    private void LoadMovieLibrary()
+    {
+        GameList.ClearGameList();
+        int count = 0;
+        using (var connection = new SQLiteConnection(ConnectionStrings.Database))
+        using (var command = new SQLiteCommand("SELECT NAME, FilePath FROM MOVIES WHERE Visible = '1' ORDER BY NAME", connection))
+        {
+            connection.Open();
+            using (SQLiteDataReader reader = command.ExecuteReader())
+            {
+                while (reader.Read() && count < StringUtil.bj(GameList.i))
+                {
+                    count += 1;
+                    GameList.i[count].e = reader.GetString(0);
+                    GameList.i[count].d = reader.IsDBNull(1) ? "" : reader.GetString(1);
+                }
             }
         }
         AppState.oj = count;

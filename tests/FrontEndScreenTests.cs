@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The front end's media and menu screens (006 jobs 9-13, 15), each started from the program's start
+/// on a copy of the shipped data and reached through the custom menu that 001 edits, as a user would.
+/// </summary>
+[Collection("FrontEnd")]
+public class FrontEndScreenTests
+{
+	// The custom menu turned on in CONFIG\CustomMenu.ini through 001's own INI writer (UTF-16, CRLF).
+	static Action<string> CustomMenu(params string[] items) => app =>
+	{
+		var ini = new IniReader(Path.Combine(app, "CONFIG", "CustomMenu.ini"));
+		ini.Write("GENERAL", "Enabled", "True");
+		for (int item = 0; item < items.Length; item++)
+			ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
+		File.WriteAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"), File.ReadAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"))
+			.Replace("Paths=MEDIA\\PICTURES", "Paths=" + app + "\\MEDIA\\PICTURES"));
+	};
+
+	static FrontEndFixture Open(Action<string> prepare, int row)
+	{
+		var fe = FrontEndFixture.Start(prepare, "-glaunch");
+		for (int down = 1; down < row; down++)
+			fe.Key(Keys.Down);
+		fe.Key(Keys.Enter);
+		return fe;
+	}
+
+	// Job 9: an item added in 001 shows in the front end's main menu, and a submenu item opens its MENU_n.
+	[Fact]
+	public void CustomMenuEditedIn001ShowsInTheFrontEnd()
+	{
+		using (var fe = Open(CustomMenu("0,MAME,0", "-1,Media,1", "16,Leave,0"), 2))
+		{
+			fe.WaitFor(() => AppState.sy == 3201, 10);
+			Assert.Equal(new[] { "Pictures", "Radio" }, fe.Rows);
+		}
+	}
+
+	// Job 13: Pictures lists the picture files of the [Pictures] folders.
+	[Fact]
+	public void PicturesListThePictureFolders()
+	{
+		using (var fe = Open(CustomMenu("30,Pictures,0"), 1))
+		{
+			fe.WaitFor(() => AppState.sy == 120, 10);
+			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
+			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
+		}
+	}
+
+	// Job 12: Radio lists the stations of [Radio].
+	[Fact]
+	public void RadioListsTheStations()
+	{
+		using (var fe = Open(CustomMenu("26,Radio,0"), 1))
+		{
+			fe.WaitFor(() => AppState.sy == 134, 10);
+			Assert.Equal(new[] { "Local Radio", "Night Radio" }, fe.Rows);
+			Assert.Equal("http://127.0.0.1:8000/radio.mp3", GameList.i[1].d);
+		}
+	}
+
+	// The rules under the screens, called on the front end's form in a program folder of its own
+	// (a copy of the shipped CONFIG and DATA) without the frame loop.
+	static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
+
+	static object Call(string name, params object[] args) =>
+		MainForm.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).First(m => m.Name == name && m.GetParameters().Length == args.Length)
+			.Invoke(FormatterServices.GetUninitializedObject(MainForm), args);
+
+	static string App()
+	{
+		string data = AppDomain.CurrentDomain.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(data, "data", "CONFIG")))
+			data = Path.GetDirectoryName(data.TrimEnd('/'));
+		string app = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
+		foreach (string file in Directory.GetFiles(Path.Combine(data, "data"), "*", SearchOption.AllDirectories).Where(f => f.Contains("/CONFIG/") || f.Contains("/DATA/")))
+		{
+			string copy = app + file.Substring(data.Length + 5);
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		AppState.bpz = app;
+		AppState.bg = null;
+		GameList.i = new GameList.GameEntry[101];
+		return app;
+	}
+
+	// 001's item lines: type,name,para[,logo]; -1 opens MENU_para, 33 is a blank line, an application
+	// takes its [ExternalApplications] slot; lines of another form are passed over.
+	[Fact]
+	public void CustomMenuItemsFollowTheEditorsFormat()
+	{
+		string app = App();
+		var ini = new IniReader(Path.Combine(app, "CONFIG", "CustomMenu.ini"));
+		ini.Write("GENERAL", "Enabled", "True");
+		string[] items = { "0,MAME,0", "x,Bad,0", "-1,Games,3", "33,Line,0", "Notepad", "2,Notepad,1,note.png", "99,Unknown,0" };
+		for (int item = 0; item < items.Length; item++)
+			ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
+		ini.Write("MENU_3", "ITEM_1", "30,Pictures,0");
+		string settings = Path.Combine(app, "CONFIG", "RalveRix.ini");
+		File.WriteAllText(settings, File.ReadAllText(settings).Replace("name_1=Notepad", "name_1=Notepad\r\ncmd_1=notes.txt"));
+		RuntimeFlags2.j = false;
+		CustomMenuState.a = false;
+		AppState.sy = 8;
+		Call("gp", 0);
+		Assert.Equal(new[] { "MAME", "Games", "Line", "Notepad" }, Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e));
+		Assert.Equal(new[] { "-|-STARTMAME-|-", "-|-MENU-|-", null, "-|-App-|-" }, Enumerable.Range(1, 4).Select(row => GameList.i[row].p));
+		Assert.Equal(3203, GameList.i[2].u);
+		Assert.Equal("---TEXT---", GameList.i[3].d);
+		Assert.Equal(("note.png", 1, "notes.txt"), (GameList.i[4].d, GameList.i[4].u, GameList.i[4].Info));
+		AppState.sy = 3203;
+		Call("gp", 0);
+		Assert.Equal(("Pictures", "-|-Pictures-|-"), (GameList.i[1].e, GameList.i[1].p));
+		RuntimeFlags2.j = true;
+		CustomMenuState.a = false;
+		Assert.False((bool)Call("IsCustomMenuEnabled"));
+	}
+}
