@@ -72,9 +72,13 @@ public class FrontEndScreenTests
 	// (a copy of the shipped CONFIG and DATA) without the frame loop.
 	static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
 
-	static object Call(string name, params object[] args) =>
-		MainForm.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).First(m => m.Name == name && m.GetParameters().Length == args.Length)
-			.Invoke(FormatterServices.GetUninitializedObject(MainForm), args);
+	static object Call(string name, params object[] args)
+	{
+		object form = FormatterServices.GetUninitializedObject(MainForm);
+		foreach (string timer in new[] { "b", "d", "e", "f" })
+			MainForm.GetField(timer, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, new Timer());
+		return MainForm.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(form, args);
+	}
 
 	static string App()
 	{
@@ -123,5 +127,50 @@ public class FrontEndScreenTests
 		RuntimeFlags2.j = true;
 		CustomMenuState.a = false;
 		Assert.False((bool)Call("IsCustomMenuEnabled"));
+	}
+
+	// Job 12's playlist: the audio files below a folder, written one a line to DATA\Playlist.txt, are
+	// the list the player plays (Playlist.k from 1).
+	[Fact]
+	public void MusicPlaylistIsWrittenAndPlayed()
+	{
+		string app = App();
+		string music = Directory.CreateDirectory(Path.Combine(app, "MUSIC", "Album")).FullName;
+		foreach (string file in new[] { "one.mp3", "two.ogg", "cover.jpg" })
+			File.WriteAllText(Path.Combine(music, file), "");
+		Call("BuildMusicPlaylist", false, Path.Combine(app, "MUSIC"));
+		string[] lines = File.ReadAllLines(Path.Combine(app, "DATA", "Playlist.txt")).Select(line => line.Trim()).ToArray();
+		Assert.Equal(new[] { "one.mp3", "two.ogg" }, lines.Select(Path.GetFileName).OrderBy(name => name));
+		Assert.Equal(lines, Playlist.k.Skip(1).Take(2));
+		Assert.Equal("Emu", Playlist.i);
+	}
+
+	// Job 15's cache (DATA\MAMEHiScores.ini): a game's table kept there is given without running Hi2Txt;
+	// a game without a hiscore description or without its .hi file has none.
+	[Fact]
+	public void HiScoresComeFromTheCache()
+	{
+		string app = App();
+		AppOptions2.o = Directory.CreateDirectory(Path.Combine(app, "MAME", "hi")).Parent.FullName;
+		File.WriteAllText(Path.Combine(AppOptions2.o, "hi", "pacman.hi"), "");
+		HiScoreCache.a = new[] { "dkong ", "galaga ", "pacman ", "zaxxon " };
+		HiScoreCache.b = null;
+		bool changed = false;
+		Assert.Equal("RANK|SCORE|NAME\r\n1|12,345|AAA", (string)Call("GetHiScoreText", "pacman", true, changed));
+		Assert.Equal("", (string)Call("GetHiScoreText", "galaga", true, changed));
+		Assert.Equal("", (string)Call("GetHiScoreText", "mspacman", true, changed));
+	}
+
+	// Job 11: the library lists the visible movies of the MOVIES table, and a movie's details come
+	// from its row.
+	[Fact]
+	public void MovieLibraryComesFromTheDatabase()
+	{
+		App();
+		Call("LoadMovieLibrary");
+		Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e));
+		object[] details = { GameList.i[2].d, GameList.i[2].e, null, true, true, "", "video", "", "", "", "", "", "", "" };
+		object description = Call("GetMovieDetails", details);
+		Assert.Equal(("A summer on the coast.", "1962", "Drama", "NOTCHECKED"), (description, details[8], details[9], details[13]));
 	}
 }
