@@ -69,7 +69,7 @@ public class FrontEndScreenTests
 	}
 
 	// The rules under the screens, called on the front end's form in a program folder of its own
-	// (a copy of the shipped CONFIG and DATA) without the frame loop.
+	// (a copy of the shipped CONFIG, DATA and MEDIA) without the frame loop.
 	static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
 
 	static object Call(string name, params object[] args)
@@ -77,7 +77,7 @@ public class FrontEndScreenTests
 		object form = FormatterServices.GetUninitializedObject(MainForm);
 		foreach (string timer in new[] { "b", "d", "e", "f" })
 			MainForm.GetField(timer, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, new Timer());
-		return MainForm.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(form, args);
+		return MainForm.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(form, args);
 	}
 
 	static string App()
@@ -86,12 +86,13 @@ public class FrontEndScreenTests
 		while (!Directory.Exists(Path.Combine(data, "data", "CONFIG")))
 			data = Path.GetDirectoryName(data.TrimEnd('/'));
 		string app = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
-		foreach (string file in Directory.GetFiles(Path.Combine(data, "data"), "*", SearchOption.AllDirectories).Where(f => f.Contains("/CONFIG/") || f.Contains("/DATA/")))
-		{
-			string copy = app + file.Substring(data.Length + 5);
-			Directory.CreateDirectory(Path.GetDirectoryName(copy));
-			File.Copy(file, copy);
-		}
+		foreach (string folder in new[] { "CONFIG", "DATA", "MEDIA" })
+			foreach (string file in Directory.GetFiles(Path.Combine(data, "data", folder), "*", SearchOption.AllDirectories))
+			{
+				string copy = app + file.Substring(data.Length + 5);
+				Directory.CreateDirectory(Path.GetDirectoryName(copy));
+				File.Copy(file, copy);
+			}
 		AppState.bpz = app;
 		AppState.bg = null;
 		GameList.i = new GameList.GameEntry[101];
@@ -172,5 +173,23 @@ public class FrontEndScreenTests
 		object[] details = { GameList.i[2].d, GameList.i[2].e, null, true, true, "", "video", "", "", "", "", "", "", "" };
 		object description = Call("GetMovieDetails", details);
 		Assert.Equal(("A summer on the coast.", "1962", "Drama", "NOTCHECKED"), (description, details[8], details[9], details[13]));
+	}
+
+	// Job 10: the selected game's artwork is looked up by ArtworkResolver in the MEDIA folders that
+	// the start sets (MEDIA\MAME\SNAP, MARQUEE ...); a game without one has none.
+	[Fact]
+	public void SelectedGameArtworkComesFromTheMediaFolders()
+	{
+		string app = App();
+		Call("SetMediaFolders");
+		GameList.t = new GameList.TEntry[10002];
+		AppState.sy = 0;
+		string Artwork(string rom, bool marquee)
+		{
+			bool a = false, b = false, c = false, d = false, e = false;
+			return FileHelper.d(new GameList.GameEntry { d = rom, e = rom, p = rom }, ref a, ref b, ref c, ref d, ref e, true, true, 0, false, false, marquee, false, false, false, false, 0, true);
+		}
+		Assert.Equal(app + "\\MEDIA\\MAME\\SNAP\\pacman.png", Artwork("pacman", false));
+		Assert.Equal("", Artwork("galaga", false));
 	}
 }

@@ -55,4 +55,18 @@ public partial class MainForm : Form
         }
         AppState.oj = count;
     }
+
+    /// <summary>
+    /// The MAME media folders below the program's MEDIA folder (MEDIA\MAME\SNAP, VIDEO, TITLE,
+    /// MARQUEE), named as the artwork download pass names them, where ArtworkResolver looks up the
+    /// selected game's snap, video, title and marquee.
+    /// </summary>
+    private static void SetMediaFolders()
+    {
+        AppState.bqa = AppState.bpz + "\\MEDIA";
+        MediaPaths.cv = AppState.bqa + "\\MAME\\SNAP";
+        MediaPaths.bx = AppState.bqa + "\\MAME\\VIDEO";
+        AppState.po = AppState.bqa + "\\MAME\\TITLE";
+        MediaPaths.cu = AppState.bqa + "\\MAME\\MARQUEE";
+    }
 }

@@ -23,6 +23,7 @@ public partial class MainForm
         AppState.lq = false;
         AppState.lr = false;
         ReadSettings();
+        SetMediaFolders();
 
         // The lists that the constructor and the loop read before anything fills them.
         GameList.i = new GameList.GameEntry[1001];
