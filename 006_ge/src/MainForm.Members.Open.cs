@@ -21,6 +21,9 @@ public partial class MainForm
     private void PollInput() => PollInput(false, false, false, false);
     private void StopAllMedia() { StopMusic(); StopMedia(); }
     private void ShowImageViewer(bool a) => os(a);
+    // After its launch request passed, a game starts as the mode-21 rows start theirs.
+    private void mz() => LaunchGame(false);
+    private void LaunchMameGame() => mz();
     // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
     private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
     private void nz(bool force) => RefreshView(force);
@@ -109,12 +112,10 @@ public partial class MainForm
 
     // Media, input and launching.
     private void qa() { }
-    private void mz() { }
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
     private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
-    private void LaunchMameGame() { }
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
