@@ -585,6 +585,19 @@ public partial class MainForm
         return ControllerHelper.b();
     }
     private bool PollController(int controller) => pv(controller);
+    /// <summary>Sends keystrokes to the window with the given title (au.bhv.r): it is brought to the front first.</summary>
+    private void pu(string keys, string window)
+    {
+        try
+        {
+            Microsoft.VisualBasic.Interaction.AppActivate(window);
+        }
+        catch (Exception)
+        {
+        }
+        pu(keys, true);
+    }
+
     /// <summary>Sends keystrokes, written as the "sendkeys" settings hold them, to the window in front; wait lets them be handled first.</summary>
     private void pu(string keys, bool wait)
     {
