@@ -250,8 +250,8 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                     // ciphertext.
                     global::AppState.RegistryUtil.a(global::RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "pass", cipher.a(parts[4], "CIPHER_KEY_PLACEHOLDER") + "|||EE", true);
                     global::AppState.RegistryUtil.a(global::RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "u", parts[3], true);
-                    global::AppState.RegistryUtil.bsh.cff();
-                    global::AppState.RegistryUtil.bsh.c();
+                    global::AppState.ConfigStore.cff();
+                    global::AppState.ConfigStore.c();
                     // The client is disposed here because this return skips the Dispose call at
                     // the end of the method.
                     client.Dispose();
