@@ -98,7 +98,6 @@ public partial class MainForm
     private void hb() { }
     private void hc() { }
     private void ha() { }
-    private void gt() { }
     private void gu() { }
     private void gv() { }
     private void gw() { }

@@ -866,4 +866,29 @@ public partial class MainForm
             File.Copy(source, target, true);
         }
     }
+    /// <summary>
+    /// Shows the category list (screen 1): every category of the MAME table once, sorted; picking
+    /// one opens its games (screen 2 loads them with gq and the category as filter).
+    /// </summary>
+    private void gt()
+    {
+        GameList.GameEntry[] games = null;
+        LoadMameGames(false, ref games);
+        var categories = new SortedSet<string>(StringComparer.OrdinalIgnoreCase);
+        for (int i = 1; i < games.Length; i++)
+        {
+            if (!IsEmpty(games[i].RomName) && !IsEmpty(games[i].Category))
+            {
+                categories.Add(games[i].Category);
+            }
+        }
+        GameList.i = new GameList.GameEntry[categories.Count + 2];
+        AppState.oj = 0;
+        foreach (string category in categories)
+        {
+            AppState.oj++;
+            GameList.i[AppState.oj].e = category;
+            GameList.i[AppState.oj].d = category;
+        }
+    }
 }
