@@ -24,6 +24,8 @@ public partial class MainForm
     // After its launch request passed, a game starts as the mode-21 rows start theirs.
     private void mz() => LaunchGame(false);
     private void LaunchMameGame() => mz();
+    // The menu loop's once-per-frame mouse pass, with the back button drawn.
+    private void hp() => RefreshPointer(true);
     // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
     private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
     private void nz(bool force) => RefreshView(force);
@@ -85,7 +87,6 @@ public partial class MainForm
     private void ti() { }
     private void ae() { }
     private void fs() { }
-    private void hp() { }
     private void jf() { }
     private void ji() { }
     private void jo() { }
