@@ -56,6 +56,17 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 11: Movie Database lists the visible movies of the MOVIES table (DATA\RalveRix.db).
+	[Fact]
+	public void MovieDatabaseListsTheMovieLibrary()
+	{
+		using (var fe = Open(CustomMenu("42,Movies,0"), 1))
+		{
+			fe.WaitFor(() => AppState.sy == 40, 10);
+			Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, fe.Rows);
+		}
+	}
+
 	// Job 12: Radio lists the stations of [Radio].
 	[Fact]
 	public void RadioListsTheStations()
@@ -162,15 +173,13 @@ public class FrontEndScreenTests
 		Assert.Equal("", (string)Call("GetHiScoreText", "mspacman", true, changed));
 	}
 
-	// Job 11: the library lists the visible movies of the MOVIES table, and a movie's details come
-	// from its row.
+	// Job 11: a movie's details come from its MOVIES row, without a lookup; an unknown one has none.
 	[Fact]
-	public void MovieLibraryComesFromTheDatabase()
+	public void MovieDetailsComeFromTheDatabase()
 	{
 		App();
-		Call("LoadMovieLibrary");
-		Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e));
-		object[] details = { GameList.i[2].d, GameList.i[2].e, null, true, true, "", "video", "", "", "", "", "", "", "" };
+		Assert.Equal("", Call("GetMovieDetails", "", "Unknown Movie", null, true, true, "", "video", "", "", "", "", "", "", ""));
+		object[] details = { "", "ocean days", null, true, true, "", "video", "", "", "", "", "", "", "" };
 		object description = Call("GetMovieDetails", details);
 		Assert.Equal(("A summer on the coast.", "1962", "Drama", "NOTCHECKED"), (description, details[8], details[9], details[13]));
 	}
