@@ -59,6 +59,18 @@ public partial class MainForm : Form
                 GameList.i[count].p = "-|-MENU-|-";
                 GameList.i[count].u = 3200 + para;
             }
+            else if (type == 32)
+            {
+                // A group opens through its first emulator number, as the built menu's group rows do.
+                GameList.i[count].p = CustomMenuCommands[type];
+                GameList.i[count].u = EmulatorConfig.Groups[para].EmulatorNumbers[0];
+            }
+            else if (type == 37 || type == 41)
+            {
+                // Steam and Uplay are the front end's emulator slots 1002 and 1004.
+                GameList.i[count].p = "-|-Emu-|-";
+                GameList.i[count].u = type == 37 ? 1002 : 1004;
+            }
             else if (type == 33)
             {
                 GameList.i[count].d = CustomMenuCommands[type];
