@@ -245,8 +245,8 @@ internal static partial class au
 		public string n;
 		public string o;
 		public string r;
-		public string[] s;
-		public string[] t;
+		public string[] s = new string[0];
+		public string[] t = new string[0];
 	}
 	public partial struct InputState
 	{

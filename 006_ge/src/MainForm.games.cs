@@ -57,7 +57,7 @@ public partial class MainForm
             GameList.i[row].p = name;
             GameList.i[row].d = Path.GetFileNameWithoutExtension(name);
             GameList.i[row].r = GameList.i[row].d;
-            GameList.i[row].e = GetGameTitle(emulator, name, false);
+            GameList.i[row].e = GameList.i[row].d;
             GameList.i[row].u = emulator;
             GameList.i[row].s = "[EMU]";
         }
