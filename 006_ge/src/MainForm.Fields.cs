@@ -43,7 +43,10 @@ public partial class MainForm
     private ActivityLogger aza;
     private AppOptions ayz;
     private Dictionary<string, string> bej;
-    private Encoding all, batchEncoding, textEncoding;
+    private Encoding all;
+    // The batch files are written in the one encoding the constructor sets (all).
+    private Encoding batchEncoding => all;
+    private Encoding textEncoding => all;
     private FormWindowState amf, restoreWindowState;
     private Painter Painter;
     private PowerModeChangedEventHandler aly;
