@@ -10,7 +10,7 @@ internal static partial class EmulatorConfig
 	/// Enabled, StartPageName (the system's name), Logo, RomPath (folders separated by ";"),
 	/// RomFilter (masks separated by ";"), ExcludedFilesWithNames, Command (the launch line with
 	/// [rom], [romfile], [rompath] ...), WorkingPath, LaunchBefore, LaunchAfter, AlsoLaunch,
-	/// SnapPath and VideoPath; [apppath] in paths is the front end's folder.
+	/// SnapPath and VideoPath; [apppath] in paths is the front end's folder. Then MAME's settings.
 	/// </summary>
 	public static void Load()
 	{
@@ -38,6 +38,13 @@ internal static partial class EmulatorConfig
 			emulator.ax = Expand(ini.a(section, "VideoPath", ""));
 			emulator.CheckRomExists = emulator.RequireRomFile = true;
 		}
+		// MAME from [MAME]: Path (its folder), Exe and RomPath. With no MAME there the executable is
+		// demo.exe, the code's own demo mode: the list rebuild is skipped and a launch runs demo.exe.
+		AppOptions2.o = Expand(ini.a("MAME", "Path", "[apppath]\\EMULATORS\\MAME"));
+		AppOptions2.p = ini.a("MAME", "Exe", "demo.exe");
+		if (!System.IO.File.Exists(AppOptions2.o + "\\" + AppOptions2.p))
+			AppOptions2.p = "demo.exe";
+		AppOptions2.s = Expand(ini.a("MAME", "RomPath", AppOptions2.o + "\\roms"));
 	}
 
 	private static string Expand(string path) => ProcessLauncher.a(path, "[apppath]", AppState.AppPath);

@@ -122,7 +122,7 @@ internal static partial class InputState
 	public static bool ae;
 	public static string af;
 	public static bool ag;
-	public static int[] aj;
+	public static int[] aj = new int[0];
 	public static bool[] ak;
 	public static bool am;
 	public static bool ao;
