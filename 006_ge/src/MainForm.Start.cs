@@ -32,7 +32,7 @@ public partial class MainForm
         AppState.cg = 60;
         AppState.nk = 1;
         GameList.t = new GameList.TEntry[10002];
-        EmulatorConfig.bf = new EmulatorConfig.EmulatorInfo[1101];
+        EmulatorConfig.Load();
         AppState.fb = ConfigReader.a("XRESOLUTION", 800);
         AppState.fa = ConfigReader.a("YRESOLUTION", 600);
         Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
