@@ -122,7 +122,7 @@ internal static partial class InputState
 	public static bool ae;
 	public static string af;
 	public static bool ag;
-	public static int[] aj;
+	public static int[] aj = new int[0];
 	public static bool[] ak;
 	public static bool am;
 	public static bool ao;
@@ -245,8 +245,8 @@ internal static partial class au
 		public string n;
 		public string o;
 		public string r;
-		public string[] s;
-		public string[] t;
+		public string[] s = new string[0];
+		public string[] t = new string[0];
 	}
 	public partial struct InputState
 	{
