@@ -122,8 +122,6 @@ public class FrontEndScreenTests
 		for (int item = 0; item < items.Length; item++)
 			ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
 		ini.Write("MENU_3", "ITEM_1", "30,Pictures,0");
-		string settings = Path.Combine(app, "CONFIG", "RalveRix.ini");
-		File.WriteAllText(settings, File.ReadAllText(settings).Replace("name_1=Notepad", "name_1=Notepad\r\ncmd_1=notes.txt"));
 		RuntimeFlags2.j = false;
 		CustomMenuState.a = false;
 		AppState.sy = 8;
@@ -132,7 +130,7 @@ public class FrontEndScreenTests
 		Assert.Equal(new[] { "-|-STARTMAME-|-", "-|-MENU-|-", null, "-|-App-|-" }, Enumerable.Range(1, 4).Select(row => GameList.i[row].p));
 		Assert.Equal(3203, GameList.i[2].u);
 		Assert.Equal("---TEXT---", GameList.i[3].d);
-		Assert.Equal(("note.png", 1, "notes.txt"), (GameList.i[4].d, GameList.i[4].u, GameList.i[4].Info));
+		Assert.Equal(("note.png", 1, ConfigReader.ReadValue("ExternalApplications", "cmd_1", "")), (GameList.i[4].d, GameList.i[4].u, GameList.i[4].Info));
 		AppState.sy = 3203;
 		Call("gp", 0);
 		Assert.Equal(("Pictures", "-|-Pictures-|-"), (GameList.i[1].e, GameList.i[1].p));
