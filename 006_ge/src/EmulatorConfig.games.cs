@@ -15,6 +15,7 @@ internal static partial class EmulatorConfig
 	public static void Load()
 	{
 		bf = new EmulatorConfig.EmulatorInfo[1101];
+		AppState.EmulatorCount = 0;
 		IniFile ini = AppState.ConfigStore;
 		for (int n = 1; n < 1000; n++)
 		{
@@ -37,6 +38,7 @@ internal static partial class EmulatorConfig
 			emulator.aw = Expand(ini.a(section, "SnapPath", ""));
 			emulator.ax = Expand(ini.a(section, "VideoPath", ""));
 			emulator.CheckRomExists = emulator.RequireRomFile = true;
+			AppState.EmulatorCount++;
 		}
 		// MAME from [MAME]: Path (its folder), Exe and RomPath. With no MAME there the executable is
 		// demo.exe, the code's own demo mode: the list rebuild is skipped and a launch runs demo.exe.

@@ -57,7 +57,6 @@ public partial class MainForm
     private bool IsRomListed(int emulator, string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private void CreateIcons(bool a, bool b) { }
-    private string pr(string text) => "";
     private void qo(string a, string b) { }
     private string bc() => "";
 
@@ -101,7 +100,6 @@ public partial class MainForm
     private void ik() { }
     private void cl() { }
     private void sh() { }
-    private void pq() { }
     private void pw() { }
     private void qh() { }
     private void qi() { }

@@ -740,7 +740,7 @@ public partial class MainForm
     /// </summary>
     private void ps()
     {
-        string text = StringUtil.LCase(StringUtil.ay(AppState.rl));
+        string text = StringUtil.LCase(pr(AppState.rl));
         GameList.GameEntry[] games = null;
         LoadMameGames(false, ref games);
         var found = new ArrayList();

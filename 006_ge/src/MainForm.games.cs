@@ -100,4 +100,16 @@ public partial class MainForm
                 return true;
         }
     }
+
+    /// <summary>The search text typed on the on-screen keyboard: without its cursor blank, typed blanks ("_") as blanks.</summary>
+    private string pr(string text) => StringUtil.ay(StringUtil.ar(text, "_", " "));
+
+    /// <summary>Enter on the search screen: searches for the typed text, as the keyboard's ENT key does.</summary>
+    private void pq()
+    {
+        if (StringCompare.a(pr(AppState.rl), "", false) != 0)
+        {
+            hu(2011, true, false, true);
+        }
+    }
 }

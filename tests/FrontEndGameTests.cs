@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+// The front end's game jobs (006): MAME lists from DATA\gamelist.txt, emulator systems and their rom
+// folders, external applications, launching through DATA\runitgame.bat and the cmd.exe stand-in (the
+// fake emulator writes its arguments to fakeemu.out), play counts and favourites. Each test starts
+// the front end on a temp copy of the data and opens screens and launches as its menu commands do.
+[Collection("FrontEnd")]
+public class FrontEndGameTests
+{
+    static FrontEndGameTests() => Environment.SetEnvironmentVariable("FAKEEMU_SECONDS", "1");
+
+    // A method of the main form, run on its window's thread.
+    private static object Call(FrontEndFixture fe, string name, params object[] args)
+    {
+        MethodInfo method = fe.Form.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+            .First(m => m.Name == name && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(args.Select(a => a.GetType())));
+        return fe.Form.Invoke((Func<object>)(() => method.Invoke(fe.Form, args)));
+    }
+
+    // Opens a screen with the list type a menu command sets (AppState.ow), as the list commands do.
+    private static void Open(FrontEndFixture fe, int screen, string list = "")
+    {
+        AppState.ow = list;
+        Call(fe, "hu", screen, true, false, true);
+    }
+
+    private static void Select(FrontEndFixture fe, string row) => AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
+
+    private static string Output(FrontEndFixture fe, string folder) => File.ReadAllText(Path.Combine(fe.AppFolder, "EMULATORS", folder, "fakeemu.out")).Trim();
+
+    [Fact]
+    public void MameListsShowTheGamesOfTheOpenedList()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            Open(fe, 0);
+            Assert.Equal(new[] { "Pac-Man (Midway)", "Galaga", "Metal Slug", "Street Fighter II" }, fe.Rows);
+            Open(fe, 0, "VERTICAL");
+            Assert.Equal(new[] { "Galaga" }, fe.Rows);
+            Open(fe, 0, "NEOGEO");
+            Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
+        }
+    }
+
+    [Fact]
+    public void FavouritesAreAddedAndDeleted()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            FavoriteStore.Set(0, "sf2", true);
+            Open(fe, 0, "FAV");
+            Assert.Equal(new[] { "Street Fighter II" }, fe.Rows);
+            FavoriteStore.cgz();
+            Open(fe, 0, "FAV");
+            Assert.Empty(fe.Rows);
+        }
+    }
+
+    [Fact]
+    public void SearchFindsTheTypedText()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            Open(fe, 2010, "SEARCH");
+            AppState.rl = "metal_sl ";
+            Call(fe, "pq");
+            Assert.Equal(2011, AppState.sy);
+            Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
+        }
+    }
+
+    [Fact]
+    public void BadListLinesAreSkipped()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(app => File.WriteAllText(Path.Combine(app, "DATA", "gamelist.txt"),
+            "short|Too Few Fields\r\n|No Rom|x|1980|0|Maze|True|H|2|1||||0.250|0|False|False|joy|good|x.cpp|60|\r\n" +
+            "dkong|Donkey Kong|Nintendo|1981|0|Platform|True|V|two|1||||0.250|0|False|False|joy|good|dkong.cpp|bad|\r\n" +
+            "hidden|Hidden Game|x|1980|0|Maze|True|H|2|1||||0.250|0|False|True|joy|good|x.cpp|60|\r\n")))
+        {
+            Open(fe, 0);
+            Assert.Equal(new[] { "Donkey Kong" }, fe.Rows);
+        }
+    }
+
+    [Fact]
+    public void EmulatorGameLaunchesTheFakeEmulatorAndComesBack()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            Assert.Equal("Fake System", EmulatorConfig.Emulators[1].Name);
+            EmulatorConfig.bl = 1;
+            Open(fe, 20, "EMU");
+            Assert.Equal(new[] { "Maze Runner", "Space Rocks" }, fe.Rows);
+            Select(fe, "Space Rocks");
+            EmulatorConfig.bf[1].ch = "echo [virtualdrive] [rom]";
+            Call(fe, "LaunchGame", false);
+
+            string bat = File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat"));
+            Assert.Contains("CD \"" + fe.AppFolder + "\\EMULATORS\\FakeEmu\"", bat);
+            Assert.Contains("echo Install ISO Support Space Rocks", bat);
+            Assert.Equal(fe.AppFolder + "\\ROMS\\FakeSystem\\Space Rocks.rom -game Space Rocks", Output(fe, "FakeEmu"));
+            Assert.Equal(1, FavoriteStore.cgv(1, "Space Rocks.rom"));
+            Assert.Equal("Space Rocks.rom", FavoriteStore.LoadRecentGames().Rows[0]["RomFile"]);
+            fe.Frames(10);
+            Assert.True(fe.MenuShown);
+        }
+    }
+
+    [Fact]
+    public void MameGameLaunchesInDemoMode()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            Assert.Equal("demo.exe", AppOptions2.p);
+            Open(fe, 0);
+            Select(fe, "Galaga");
+            Call(fe, "LaunchGame", "");
+            Assert.StartsWith("galaga -rompath " + fe.AppFolder + "\\EMULATORS\\MAME\\roms", Output(fe, "MAME"));
+            Assert.Equal(1, FavoriteStore.cgv(0, "galaga"));
+        }
+    }
+
+    [Fact]
+    public void ExternalApplicationIsLaunched()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            RuntimeFlags2.FadeLevel = -2;
+            Call(fe, "LaunchGame", true, 1);
+            Assert.Contains("fakeemu --app fake", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
+            Assert.Equal("--app fake", Output(fe, "FakeEmu"));
+        }
+    }
+}
