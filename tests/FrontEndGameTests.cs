@@ -135,4 +135,14 @@ public class FrontEndGameTests
             Assert.Equal("--app fake", Output(fe, "FakeEmu"));
         }
     }
+
+    [Fact]
+    public void LaunchGameSwitchPlaysTheNamedRom()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start("-launchgame", "info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1"))
+        {
+            Assert.EndsWith("Maze Runner.rom -game Maze Runner", Output(fe, "FakeEmu"));
+            Assert.Equal(1, FavoriteStore.cgv(1, "Maze Runner.rom"));
+        }
+    }
 }

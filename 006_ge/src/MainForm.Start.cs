@@ -45,6 +45,11 @@ public partial class MainForm
         form.LoadThemeTextures();
         form.e.Enabled = true;
         form.hu(8, true, false, true);
+        // -launchgame: the named game is played before the menu is shown.
+        if (RuntimeFlags2.e)
+        {
+            form.LaunchCommandLineGame();
+        }
         while (!AppState.lq && !form.IsDisposed)
         {
             form.SetScreenSize(AppState.fb, AppState.fa);

@@ -112,4 +112,27 @@ public partial class MainForm
             hu(2011, true, false, true);
         }
     }
+
+    /// <summary>
+    /// -launchgame info:|KIND|...: starts the game the switch names (GameList.f) at once, with the
+    /// launcher of its kind: MAME, APP (an external application) or EMU (a system's rom).
+    /// </summary>
+    private void LaunchCommandLineGame()
+    {
+        GameList.i[AppState.ol] = GameList.f;
+        if (StringCompare.a(GameList.f.s, "[MAME]", false) == 0)
+        {
+            LaunchGame("");
+        }
+        else if (StringCompare.a(GameList.f.s, "[APP]", false) == 0)
+        {
+            RuntimeFlags2.FadeLevel = -2;
+            LaunchGame(true, GameList.f.u);
+        }
+        else
+        {
+            EmulatorConfig.bl = GameList.f.u;
+            LaunchGame(false);
+        }
+    }
 }

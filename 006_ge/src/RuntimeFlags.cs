@@ -105,7 +105,7 @@ internal static partial class RuntimeFlags2
 	public static bool SearchView;
 	public static bool SimpleMenu;
 	public static double boy;
-	public static RuntimeFlags2.BozEntry[] boz;
+	public static RuntimeFlags2.BozEntry[] boz = new RuntimeFlags2.BozEntry[1];
 	public static bool d;
 	public static bool e;
 	public static bool f;
