@@ -62,7 +62,6 @@ public partial class MainForm
     private bool IsRomListed(int emulator, string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private void CreateIcons(bool a, bool b) { }
-    private string pr(string text) => "";
     private void qo(string a, string b) { }
     private string bc() => "";
 
@@ -103,7 +102,6 @@ public partial class MainForm
     private void ik() { }
     private void cl() { }
     private void sh() { }
-    private void pq() { }
     private void pw() { }
     private void qh() { }
     private void qi() { }
