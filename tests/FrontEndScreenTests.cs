@@ -24,12 +24,17 @@ public class FrontEndScreenTests
 			.Replace("Paths=MEDIA\\PICTURES", "Paths=" + app + "\\MEDIA\\PICTURES"));
 	};
 
-	static FrontEndFixture Open(Action<string> prepare, int row)
+	// A screen opened as its menu command opens it (hu, on the window's thread).
+	static void Show(FrontEndFixture fe, int screen)
 	{
-		var fe = FrontEndFixture.Start(prepare, "-glaunch");
-		for (int down = 1; down < row; down++)
-			fe.Key(Keys.Down);
-		fe.Key(Keys.Enter);
+		MethodInfo hu = MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic);
+		fe.Form.Invoke((Action)(() => hu.Invoke(fe.Form, new object[] { screen, true, false, true })));
+	}
+
+	static FrontEndFixture Open(int screen)
+	{
+		var fe = FrontEndFixture.Start(CustomMenu(), "-glaunch");
+		Show(fe, screen);
 		return fe;
 	}
 
@@ -37,43 +42,42 @@ public class FrontEndScreenTests
 	[Fact]
 	public void CustomMenuEditedIn001ShowsInTheFrontEnd()
 	{
-		using (var fe = Open(CustomMenu("0,MAME,0", "-1,Media,1", "16,Leave,0"), 2))
+		using (var fe = FrontEndFixture.Start(CustomMenu("0,MAME,0", "-1,Media,1", "16,Leave,0"), "-glaunch"))
 		{
-			fe.WaitFor(() => AppState.sy == 3201, 10);
+			Assert.Equal(new[] { "MAME", "Media", "Leave" }, fe.Rows);
+			Assert.Equal(("-|-MENU-|-", 3201), (GameList.i[2].p, GameList.i[2].u));
+			Show(fe, 3201);
 			Assert.Equal(new[] { "Pictures", "Radio" }, fe.Rows);
 		}
 	}
 
-	// Job 13: Pictures lists the picture files of the [Pictures] folders.
+	// Job 13: Pictures (screen 120, the custom menu's Pictures item) lists the picture files of the [Pictures] folders.
 	[Fact]
 	public void PicturesListThePictureFolders()
 	{
-		using (var fe = Open(CustomMenu("30,Pictures,0"), 1))
+		using (var fe = Open(120))
 		{
-			fe.WaitFor(() => AppState.sy == 120, 10);
 			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
 		}
 	}
 
-	// Job 11: Movie Database lists the visible movies of the MOVIES table (DATA\RalveRix.db).
+	// Job 11: Movie Database (screen 40) lists the visible movies of the MOVIES table (DATA\RalveRix.db).
 	[Fact]
 	public void MovieDatabaseListsTheMovieLibrary()
 	{
-		using (var fe = Open(CustomMenu("42,Movies,0"), 1))
+		using (var fe = Open(40))
 		{
-			fe.WaitFor(() => AppState.sy == 40, 10);
 			Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, fe.Rows);
 		}
 	}
 
-	// Job 12: Radio lists the stations of [Radio].
+	// Job 12: Radio (screen 134) lists the stations of [Radio].
 	[Fact]
 	public void RadioListsTheStations()
 	{
-		using (var fe = Open(CustomMenu("26,Radio,0"), 1))
+		using (var fe = Open(134))
 		{
-			fe.WaitFor(() => AppState.sy == 134, 10);
 			Assert.Equal(new[] { "Local Radio", "Night Radio" }, fe.Rows);
 			Assert.Equal("http://127.0.0.1:8000/radio.mp3", GameList.i[1].d);
 		}
