@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.CSharp;
 using Xunit;
@@ -42,8 +43,19 @@ static class Host {
 	const string FrontEnd = @"static class FrontEnd { static void Main(string[] args) {
 		System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + ""/started.txt"", string.Join("" "", args)); } }";
 
+	[DllImport("libX11.so.6")]
+	static extern IntPtr XOpenDisplay(string name);
+
 	static bool BuildTools()
 	{
+		// This process holds a connection to the X server: Xvfb as xvfb-run starts it resets whenever its last client
+		// leaves (a WinForms process on Mono closes a first connection before it opens its own), and a host that opens
+		// the display during the reset fails. The hold is a bare one, retried while a reset may still be under way.
+		for (int i = 0; XOpenDisplay(null) == IntPtr.Zero; i++)
+		{
+			Assert.True(i < 50, "No X display");
+			Thread.Sleep(100);
+		}
 		Directory.CreateDirectory(Tools);
 		Compile(Host, "LoginHost.exe", "System.dll", "System.Windows.Forms.dll", Path.Combine(Bin, "Login.exe"));
 		Compile(FrontEnd, "RalveRix.exe");
@@ -98,13 +110,21 @@ static class Host {
 			File.Copy(file, copy, true);
 		}
 		ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + P("LoginHost.exe") + "\" " + string.Join(" ", keys))
-			{ UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = App };
+			{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = App };
 		start.EnvironmentVariables["MONO_IOMAP"] = "all";
 		using (Process host = Process.Start(start))
 		{
-			if (!host.WaitForExit(60000))
+			var output = host.StandardOutput.ReadToEndAsync();
+			var errors = host.StandardError.ReadToEndAsync();
+			bool exited = host.WaitForExit(60000);
+			if (!exited)
 				host.Kill();
-			return host.StandardOutput.ReadToEnd().Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+			string[] lines = output.Result.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+			// A line per key, or fewer once the form is closed.
+			Assert.True(exited && host.ExitCode == 0 && (lines.Length == keys.Length + 1 || lines.LastOrDefault() == "Closed"),
+				"LoginHost " + (exited ? "exited with " + host.ExitCode : "hung and was ended") +
+				"\nstdout:\n" + output.Result + "\nstderr:\n" + errors.Result);
+			return lines;
 		}
 	}
 
