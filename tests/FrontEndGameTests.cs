@@ -30,6 +30,13 @@ public class FrontEndGameTests
 
     private static void Select(FrontEndFixture fe, string row) => AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
 
+    // A launcher as the frame loop calls it once the launch fade has run down.
+    private static void Launch(FrontEndFixture fe, params object[] args)
+    {
+        RuntimeFlags2.t = -2;
+        Call(fe, "LaunchGame", args);
+    }
+
     private static string Output(FrontEndFixture fe, string folder) => File.ReadAllText(Path.Combine(fe.AppFolder, "EMULATORS", folder, "fakeemu.out")).Trim();
 
     [Fact]
@@ -97,7 +104,7 @@ public class FrontEndGameTests
             Assert.Equal(new[] { "Maze Runner", "Space Rocks" }, fe.Rows);
             Select(fe, "Space Rocks");
             EmulatorConfig.bf[1].ch = "echo [virtualdrive] [rom]";
-            Call(fe, "LaunchGame", false);
+            Launch(fe, false);
 
             string bat = File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat"));
             Assert.Contains("CD \"" + fe.AppFolder + "\\EMULATORS\\FakeEmu\"", bat);
@@ -118,7 +125,7 @@ public class FrontEndGameTests
             Assert.Equal("demo.exe", AppOptions2.p);
             Open(fe, 0);
             Select(fe, "Galaga");
-            Call(fe, "LaunchGame", "");
+            Launch(fe, "");
             Assert.StartsWith("galaga -rompath " + fe.AppFolder + "\\EMULATORS\\MAME\\roms", Output(fe, "MAME"));
             Assert.Equal(1, FavoriteStore.cgv(0, "galaga"));
         }
@@ -129,8 +136,7 @@ public class FrontEndGameTests
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
-            RuntimeFlags2.FadeLevel = -2;
-            Call(fe, "LaunchGame", true, 1);
+            Launch(fe, true, 1);
             Assert.Contains("fakeemu --app fake", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
             Assert.Equal("--app fake", Output(fe, "FakeEmu"));
         }
@@ -139,10 +145,19 @@ public class FrontEndGameTests
     [Fact]
     public void LaunchGameSwitchPlaysTheNamedRom()
     {
-        using (FrontEndFixture fe = FrontEndFixture.Start("-launchgame", "info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1"))
+        try
         {
-            Assert.EndsWith("Maze Runner.rom -game Maze Runner", Output(fe, "FakeEmu"));
-            Assert.Equal(1, FavoriteStore.cgv(1, "Maze Runner.rom"));
+            using (FrontEndFixture fe = FrontEndFixture.Start("-launchgame", "info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1"))
+            {
+                Assert.EndsWith("Maze Runner.rom -game Maze Runner", Output(fe, "FakeEmu"));
+                Assert.Equal(1, FavoriteStore.cgv(1, "Maze Runner.rom"));
+            }
+        }
+        finally
+        {
+            // The switch's game stays in the front end's static state: the next start in this process must not play it.
+            RuntimeFlags2.e = false;
+            GameList.f = default;
         }
     }
 }

@@ -22,7 +22,7 @@ internal static partial class GameList
 	public static string[] boi;
 	public static int[] boj;
 	public static string d;
-	public static System.Collections.ArrayList e;
+	public static System.Collections.ArrayList e = new System.Collections.ArrayList();
 	public static GameList.GameEntry f;
 	public static bool g;
 	public static int h;

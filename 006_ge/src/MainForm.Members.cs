@@ -359,6 +359,8 @@ public partial class MainForm
         {
             AppHost.c.ab(this);
         }
+        // The back surface kept as render target belonged to the display let go above.
+        DisplayInfo.j = null;
         iw(a, true, b);
         CreateSurfaces();
         DisplayInfo.d = false;

@@ -27,6 +27,7 @@ public partial class MainForm
         // The lists that the constructor and the loop read before anything fills them.
         GameList.i = new GameList.GameEntry[1001];
         GameList.Games = new GameList.GameEntry[101];
+        GameList.Items = new GameList.GameEntry[201];
         AppState.ol = 1;
         // The frame rate the loop holds (UpdateFrame shows frames per second against 60).
         AppState.cg = 60;

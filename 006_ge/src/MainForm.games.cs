@@ -120,13 +120,14 @@ public partial class MainForm
     private void LaunchCommandLineGame()
     {
         GameList.i[AppState.ol] = GameList.f;
+        // Started at once: no launch fade.
+        RuntimeFlags2.t = -2;
         if (StringCompare.a(GameList.f.s, "[MAME]", false) == 0)
         {
             LaunchGame("");
         }
         else if (StringCompare.a(GameList.f.s, "[APP]", false) == 0)
         {
-            RuntimeFlags2.FadeLevel = -2;
             LaunchGame(true, GameList.f.u);
         }
         else

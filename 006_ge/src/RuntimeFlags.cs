@@ -94,7 +94,8 @@ internal static partial class RuntimeFlags2
 	public static bool ArcadeOnly;
 	public static bool CategoryMode;
 	public static bool CompactMenu;
-	public static double FadeLevel;
+	// The launch fade under the name MainForm.22 and .27 use (t elsewhere).
+	public static double FadeLevel { get => t; set => t = value; }
 	public static double FadeStep;
 	public static bool FavoritesView;
 	public static bool GameListReady;
