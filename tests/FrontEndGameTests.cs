@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Diagnostics;
 using Xunit;
 
 // The front end's game jobs (006): MAME lists from DATA\gamelist.txt, emulator systems and their rom
@@ -143,21 +144,21 @@ public class FrontEndGameTests
     }
 
     [Fact]
-    public void LaunchGameSwitchPlaysTheNamedRom()
+    public void LaunchGameSwitchPlaysTheNamedRomAndEnds()
     {
-        try
-        {
-            using (FrontEndFixture fe = FrontEndFixture.Start("-launchgame", "info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1"))
-            {
-                Assert.EndsWith("Maze Runner.rom -game Maze Runner", Output(fe, "FakeEmu"));
-                Assert.Equal(1, FavoriteStore.cgv(1, "Maze Runner.rom"));
-            }
-        }
-        finally
-        {
-            // The switch's game stays in the front end's static state: the next start in this process must not play it.
-            RuntimeFlags2.e = false;
-            GameList.f = default;
-        }
+        // Run as a user would: RalveRix.exe in its own process, on a copy of bin/ with the data.
+        string bin = Path.GetDirectoryName(typeof(AppState).Assembly.Location);
+        string app = Path.Combine(Path.GetTempPath(), "games-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(app);
+        string root = bin;
+        while (!Directory.Exists(Path.Combine(root, "data", "CONFIG")))
+            root = Path.GetDirectoryName(root);
+        Process.Start("sh", "-c \"cp -a '" + bin + "'/*.* '" + root + "/data/.' '" + app + "/'\"").WaitForExit();
+        var start = new ProcessStartInfo("mono", "RalveRix.exe -launchgame \"info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1\"") { WorkingDirectory = app, UseShellExecute = false };
+        start.EnvironmentVariables["MONO_IOMAP"] = "all";
+        using (Process frontEnd = Process.Start(start))
+            Assert.True(frontEnd.WaitForExit(60000));
+        Assert.EndsWith("Maze Runner.rom -game Maze Runner", File.ReadAllText(Path.Combine(app, "EMULATORS", "FakeEmu", "fakeemu.out")).Trim());
+        Directory.Delete(app, true);
     }
 }

@@ -46,10 +46,12 @@ public partial class MainForm
         form.LoadThemeTextures();
         form.e.Enabled = true;
         form.hu(8, true, false, true);
-        // -launchgame: the named game is played before the menu is shown.
+        // -launchgame: the named game is played; the launchers leave the display down in this mode,
+        // so the front end ends with the game.
         if (RuntimeFlags2.e)
         {
             form.LaunchCommandLineGame();
+            AppState.lq = true;
         }
         while (!AppState.lq && !form.IsDisposed)
         {
