@@ -27,6 +27,7 @@ public class FrontEndGameTests
     {
         AppState.ow = list;
         Call(fe, "hu", screen, true, false, true);
+        fe.Frames(2);
     }
 
     private static void Select(FrontEndFixture fe, string row) => AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
@@ -76,6 +77,7 @@ public class FrontEndGameTests
             Open(fe, 2010, "SEARCH");
             AppState.rl = "metal_sl ";
             Call(fe, "pq");
+            fe.Frames(2);
             Assert.Equal(2011, AppState.sy);
             Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
         }

@@ -87,7 +87,16 @@ public partial class MainForm
         AppState.sy = screen;
         azf = ReadTickCount();
         azi = true;
-        RunWithErrorLogging();
+        // The screen is built once the caller has set what it asks for (ow, bl ...), as by the
+        // dispatch thread the loop waits for: on the window's next message pass.
+        if (IsHandleCreated)
+        {
+            BeginInvoke((Action)RunWithErrorLogging);
+        }
+        else
+        {
+            RunWithErrorLogging();
+        }
     }
     private void ChangeScreen(int screen, bool a, bool b, bool c) => hu(screen, a, b, c);
     private void gp(int stage) => BuildMenu(stage);

@@ -50,8 +50,11 @@ public partial class MainForm
         // so the front end ends with the game.
         if (RuntimeFlags2.e)
         {
-            form.LaunchCommandLineGame();
-            AppState.lq = true;
+            form.BeginInvoke((Action)(() =>
+            {
+                form.LaunchCommandLineGame();
+                AppState.lq = true;
+            }));
         }
         while (!AppState.lq && !form.IsDisposed)
         {
