@@ -52,6 +52,11 @@ public class FrontEndGameTests
             Assert.Equal(new[] { "Galaga" }, fe.Rows);
             Open(fe, 0, "NEOGEO");
             Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
+            // The list rebuild with MAME in its demo mode (demo.exe) is skipped: the menu goes on (state 16).
+            RuntimeFlags2.t = -2;
+            Call(fe, "RunMameListUpdate");
+            Assert.Equal(16, AppState.na);
+            Assert.Equal(4, File.ReadAllLines(Path.Combine(fe.AppFolder, "DATA", "gamelist.txt")).Length);
         }
     }
 
