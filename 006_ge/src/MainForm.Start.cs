@@ -28,6 +28,7 @@ public partial class MainForm
         // The lists that the constructor and the loop read before anything fills them.
         GameList.i = new GameList.GameEntry[1001];
         GameList.Games = new GameList.GameEntry[101];
+        GameList.Items = new GameList.GameEntry[201];
         AppState.ol = 1;
         // The frame rate the loop holds (UpdateFrame shows frames per second against 60).
         AppState.cg = 60;
@@ -46,10 +47,15 @@ public partial class MainForm
         form.LoadThemeTextures();
         form.e.Enabled = true;
         form.hu(8, true, false, true);
-        // -launchgame: the named game is played before the menu is shown.
+        // -launchgame: the named game is played; the launchers leave the display down in this mode,
+        // so the front end ends with the game.
         if (RuntimeFlags2.e)
         {
-            form.LaunchCommandLineGame();
+            form.BeginInvoke((Action)(() =>
+            {
+                form.LaunchCommandLineGame();
+                AppState.lq = true;
+            }));
         }
         while (!AppState.lq && !form.IsDisposed)
         {
