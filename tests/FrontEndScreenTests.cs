@@ -29,6 +29,7 @@ public class FrontEndScreenTests
 	{
 		MethodInfo hu = MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic);
 		fe.Form.Invoke((Action)(() => hu.Invoke(fe.Form, new object[] { screen, true, false, true })));
+		fe.Frames(2);
 	}
 
 	static FrontEndFixture Open(int screen)
