@@ -29,7 +29,9 @@ public class FrontEndScreenTests
 	{
 		MethodInfo hu = MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic);
 		fe.Form.Invoke((Action)(() => hu.Invoke(fe.Form, new object[] { screen, true, false, true })));
-		fe.Frames(2);
+		// azi is set while the screen is being built (DispatchState pumps messages meanwhile).
+		FieldInfo building = MainForm.GetField("azi", BindingFlags.Instance | BindingFlags.NonPublic);
+		fe.WaitFor(() => !(bool)building.GetValue(fe.Form), 10);
 	}
 
 	static FrontEndFixture Open(int screen)
@@ -101,7 +103,7 @@ public class FrontEndScreenTests
 		string data = AppDomain.CurrentDomain.BaseDirectory;
 		while (!Directory.Exists(Path.Combine(data, "data", "CONFIG")))
 			data = Path.GetDirectoryName(data.TrimEnd('/'));
-		string app = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N"));
+		string app = Path.Combine(Path.GetTempPath(), "screens-tests", Guid.NewGuid().ToString("N"));
 		foreach (string folder in new[] { "CONFIG", "DATA", "MEDIA" })
 			foreach (string file in Directory.GetFiles(Path.Combine(data, "data", folder), "*", SearchOption.AllDirectories))
 			{
