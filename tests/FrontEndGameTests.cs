@@ -30,6 +30,17 @@ public class FrontEndGameTests
         fe.Frames(2);
     }
 
+    // A menu row with the given command, confirmed as Enter confirms it.
+    private static void Command(FrontEndFixture fe, string command)
+    {
+        GameList.i[AppState.ol].p = command;
+        InputState.bb = "ENTER";
+        AppState.ps = 2;
+        AppState.oa = 0;
+        Call(fe, "ActivateSelectedItem", true, true);
+        fe.Frames(2);
+    }
+
     private static void Select(FrontEndFixture fe, string row) => AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
 
     // A launcher as the frame loop calls it once the launch fade has run down.
@@ -53,9 +64,14 @@ public class FrontEndGameTests
             Open(fe, 0, "NEOGEO");
             Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
             // The list rebuild with MAME in its demo mode (demo.exe) is skipped: the menu goes on (state 16).
+            double fade = RuntimeFlags2.t;
+            int state = AppState.na;
             RuntimeFlags2.t = -2;
             Call(fe, "RunMameListUpdate");
             Assert.Equal(16, AppState.na);
+            // The front end's state is static: put back what the next start in this process reads.
+            RuntimeFlags2.t = fade;
+            AppState.na = state;
             Assert.Equal(4, File.ReadAllLines(Path.Combine(fe.AppFolder, "DATA", "gamelist.txt")).Length);
         }
     }
@@ -66,7 +82,7 @@ public class FrontEndGameTests
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
             FavoriteStore.Set(0, "sf2", true);
-            Open(fe, 0, "FAV");
+            Command(fe, "-|-MAMEF-|-");
             Assert.Equal(new[] { "Street Fighter II" }, fe.Rows);
             FavoriteStore.cgz();
             Open(fe, 0, "FAV");
