@@ -40,13 +40,13 @@ public partial class MainForm : Form {
                 id = appId;
                 GameList.i[1].d = ConfigReader.GetValue("ExternalApplications", "Snap_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
                 GameList.i[1].e = ConfigReader.GetValue("ExternalApplications", "Name_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.i[1].l = ConfigReader.GetValue("ExternalApplications", "cmd_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
-                GameList.i[1].o = StringUtil.Replace(
+                GameList.i[1].Info = ConfigReader.GetValue("ExternalApplications", "cmd_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].Path = StringUtil.Replace(
                     StringUtil.LCase(ConfigReader.GetValue("ExternalApplications", "Path_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "")),
                     "[apppath]", AppState.AppPath);
                 GameList.i[1].s = ConfigReader.GetValue("ExternalApplications", "ShowDesktop_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
                 GameList.i[1].p = "-|-App-|-";
-                GameList.i[1].h = ConfigReader.GetValue("ExternalApplications", "MapKeys_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
+                GameList.i[1].MapKeys = ConfigReader.GetValue("ExternalApplications", "MapKeys_" + StringUtil.Replace(ObjectConverter.ToText(id), " ", ""), "");
                 GameList.i[1].u = id;
                 if (AppState.DisableMouseEmulation) {
                     mouseEmulation = -1;
@@ -129,9 +129,9 @@ public partial class MainForm : Form {
             writer.WriteLine("chcp 65001");
         }
 
-        writer.WriteLine(StringUtil.Left(GameList.i[AppState.ol].o, 2));
-        drive = StringUtil.Left(GameList.i[AppState.ol].o, 2);
-        writer.WriteLine("CD \"" + GameList.i[AppState.ol].o + "\"");
+        writer.WriteLine(StringUtil.Left(GameList.i[AppState.ol].Path, 2));
+        drive = StringUtil.Left(GameList.i[AppState.ol].Path, 2);
+        writer.WriteLine("CD \"" + GameList.i[AppState.ol].Path + "\"");
         writer.WriteLine(AppState.ConfigStore.GetValue("ExternalApplications", "Launchbefore_" + GameList.i[AppState.ol].u.ToString(), ""));
         if (GameList.i[AppState.ol].u == 99) {
             if (!AppState.WindowedMode) {
@@ -140,13 +140,13 @@ public partial class MainForm : Form {
                 writer.WriteLine("setupwizard.exe");
             }
         } else {
-            writer.WriteLine(GameList.i[AppState.ol].l);
+            writer.WriteLine(GameList.i[AppState.ol].Info);
         }
 
         writer.WriteLine(AppState.ConfigStore.GetValue("ExternalApplications", "Launchafter_" + GameList.i[AppState.ol].u.ToString(), ""));
         writer.Flush();
         writer.Close();
-        commandLine = "cmd.exe /c " + drive + " " + GameList.i[AppState.ol].l;
+        commandLine = "cmd.exe /c " + drive + " " + GameList.i[AppState.ol].Info;
         batchCommand = "\"" + AppState.AppPath + "\\DATA\\runitgame.bat\"";
         Logger.Write("Running: " + commandLine);
         if (mouseEmulation >= 0) {
@@ -326,7 +326,7 @@ public partial class MainForm : Form {
 
             currentCount = StringUtil.UBound(Process.GetProcessesByName(processName));
             if (currentCount == processCount && currentCount >= 0) {
-                if (!ProcessLauncher.IsTrue(GameList.i[AppState.ol].h)) {
+                if (!ProcessLauncher.IsTrue(GameList.i[AppState.ol].MapKeys)) {
                     if (!AppState.AlwaysMapKeys) {
                         continue;
                     }
@@ -336,7 +336,7 @@ public partial class MainForm : Form {
                             (InputState.JoystickEnabled && (KeyboardInput.ReadJoystick(50) & -268435456) != 0 && ((KeyboardInput.ReadJoystick(52) & -268435456) != 0 ||
                                 (KeyboardInput.ReadJoystick(54) & -268435456) != 0 &&
                                 InputState.AltExitCombo)) || (InputState.JoystickEnabled & KeyboardInput.KeyDown(27) != 0 || ControllerHelper.BackPressed() || StringCompare.Compare(InputState.ControllerCommand, "BACK", false) == 0 ||
-                                StringCompare.Compare(InputState.LastCommand, "BACK", false) == 0)) && ProcessLauncher.IsTrue(GameList.i[AppState.ol].h)) {
+                                StringCompare.Compare(InputState.LastCommand, "BACK", false) == 0)) && ProcessLauncher.IsTrue(GameList.i[AppState.ol].MapKeys)) {
                     break;
                 }
 
@@ -356,8 +356,8 @@ public partial class MainForm : Form {
                 process = processes[i];
                 if (StringCompare.Compare(
                         StringUtil.UCase(process.ProcessName),
-                        StringUtil.UCase(StringUtil.Mid(GameList.i[AppState.ol].l, StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash) + 1,
-                            StringUtil.InStr(GameList.i[AppState.ol].l, ".") - 1 - StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash))), false) == 0) {
+                        StringUtil.UCase(StringUtil.Mid(GameList.i[AppState.ol].Info, StringUtil.InStr(GameList.i[AppState.ol].Info, Logger.Backslash) + 1,
+                            StringUtil.InStr(GameList.i[AppState.ol].Info, ".") - 1 - StringUtil.InStr(GameList.i[AppState.ol].Info, Logger.Backslash))), false) == 0) {
                     process.CloseMainWindow();
                     ProcessEvents();
                     Wait(400);
@@ -385,8 +385,8 @@ public partial class MainForm : Form {
                     process = remaining[j];
                     if (StringCompare.Compare(
                             StringUtil.UCase(process.ProcessName),
-                            StringUtil.UCase(StringUtil.Mid(GameList.i[AppState.ol].l, StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash) + 1,
-                                StringUtil.InStr(GameList.i[AppState.ol].l, ".") - 1 - StringUtil.InStr(GameList.i[AppState.ol].l, Logger.Backslash))), false) == 0) {
+                            StringUtil.UCase(StringUtil.Mid(GameList.i[AppState.ol].Info, StringUtil.InStr(GameList.i[AppState.ol].Info, Logger.Backslash) + 1,
+                                StringUtil.InStr(GameList.i[AppState.ol].Info, ".") - 1 - StringUtil.InStr(GameList.i[AppState.ol].Info, Logger.Backslash))), false) == 0) {
                         try {
                             process.CloseMainWindow();
                             ProcessEvents();
