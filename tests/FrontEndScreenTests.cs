@@ -29,7 +29,13 @@ public class FrontEndScreenTests
 	{
 		MethodInfo hu = MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic);
 		fe.Form.Invoke((Action)(() => hu.Invoke(fe.Form, new object[] { screen, true, false, true })));
-		// azi is set while the screen is being built (DispatchState pumps messages meanwhile).
+		Built(fe);
+	}
+
+	// Waits while the screen is being built: azi is set until DispatchState, which pumps messages
+	// meanwhile, has filled the list.
+	static void Built(FrontEndFixture fe)
+	{
 		FieldInfo building = MainForm.GetField("azi", BindingFlags.Instance | BindingFlags.NonPublic);
 		fe.WaitFor(() => !(bool)building.GetValue(fe.Form), 10);
 	}
@@ -47,7 +53,7 @@ public class FrontEndScreenTests
 	{
 		using (var fe = FrontEndFixture.Start(CustomMenu("0,MAME,0", "-1,Media,1", "16,Leave,0"), "-glaunch"))
 		{
-			Assert.Equal(new[] { "MAME", "Media", "Leave" }, fe.Rows);
+			fe.WaitFor(() => fe.Rows.SequenceEqual(new[] { "MAME", "Media", "Leave" }), 10);
 			Assert.Equal(("-|-MENU-|-", 3201), (GameList.i[2].p, GameList.i[2].u));
 			Show(fe, 3201);
 			Assert.Equal(new[] { "Pictures", "Radio" }, fe.Rows);
