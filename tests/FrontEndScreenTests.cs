@@ -131,7 +131,7 @@ public class FrontEndScreenTests
 		string app = App();
 		var ini = new IniReader(Path.Combine(app, "CONFIG", "CustomMenu.ini"));
 		ini.Write("GENERAL", "Enabled", "True");
-		string[] items = { "0,MAME,0", "x,Bad,0", "-1,Games,3", "33,Line,0", "Notepad", "2,Notepad,1,note.png", "99,Unknown,0" };
+		string[] items = { "0,MAME,0", "x,Bad,0", "-1,Games,3", "33,Line,0", "Notepad", "2,Notepad,1,note.png", "99,Unknown,0", "0,Long,0,logo,more" };
 		for (int item = 0; item < items.Length; item++)
 			ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
 		ini.Write("MENU_3", "ITEM_1", "30,Pictures,0");

@@ -45,7 +45,7 @@ public partial class MainForm : Form
         {
             string[] fields = StringUtil.av(ini.a(section, "ITEM_" + item, ""), ",");
             int type, para = 0;
-            if (fields.Length < 2 || !int.TryParse(fields[0].Trim(), out type) || fields.Length > 2 && !int.TryParse(fields[2].Trim(), out para)
+            if (fields.Length < 2 || fields.Length > 4 || !int.TryParse(fields[0].Trim(), out type) || fields.Length > 2 && !int.TryParse(fields[2].Trim(), out para)
                 || type < -1 || type >= CustomMenuCommands.Length)
             {
                 continue;
