@@ -100,7 +100,6 @@ public partial class MainForm
     private void ha() { }
     private void gu() { }
     private void gv() { }
-    private void gw() { }
     private void ik() { }
     private void cl() { }
     private void sh() { }
