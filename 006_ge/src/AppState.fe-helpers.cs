@@ -14,5 +14,5 @@ partial class AppState
         set => bg = value;
     }
 
-    public static CRegistry RegistryUtil = new CRegistry();
+    internal static SettingsRegistry RegistryUtil = new SettingsRegistry();
 }

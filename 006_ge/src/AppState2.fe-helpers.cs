@@ -6,7 +6,7 @@ using System.Windows.Forms;
 // AppState.RegistryUtil) and the file-name and message-pump calls the artwork files make.
 partial class AppState2
 {
-    public static CRegistry RegistryWriter { get => AppState.RegistryUtil; set => AppState.RegistryUtil = value; }
+    internal static CRegistry RegistryWriter { get => AppState.RegistryUtil; set => AppState.RegistryUtil = (SettingsRegistry)value; }
 
     /// <summary>The name with every character a file name can't hold replaced by replacement.</summary>
     public static string c(string name, string replacement) => ArtworkResolver.ReplaceUnsafeChars(name, replacement);
