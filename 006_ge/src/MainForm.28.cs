@@ -1111,6 +1111,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-WEATHER-|-", false) == 0)
 			{
+				AppHost.k?.Refresh();
 				hu(1170, true, false, true);
 				global::AppState.ow = "WEATHER";
 				global::AppState.ku = global::AppState.ow;

@@ -470,6 +470,7 @@ public partial class MainForm : Form
 				global::AppState.qm = "";
 				global::AppState.qn = "";
 				global::AppState.qj = global::AppState.jb;
+				this.StartDownloadThread();
 				this.AnimateTransition(true);
 				// This loop keeps animating until k is cleared, either by lq or o, or because a()
 				// returns false. Drawing is skipped while the window is minimised.
@@ -573,6 +574,13 @@ public partial class MainForm : Form
 					}
 					catch (Exception)
 					{
+					}
+					this.StartUpdateCheck();
+					this.StartDownloadThread();
+					if (!asn)
+					{
+						asn = true;
+						this.LoadPlugIns();
 					}
 					// In d or e modes the selected launch list entry n is restored. A negative n
 					// is moved to the last index, and an n past the end wraps to 0. The value is

@@ -101,7 +101,6 @@ public partial class MainForm
     private void gw() { }
     private void ik() { }
     private void cl() { }
-    private void sh() { }
     private void pq() { }
     private void pw() { }
     private void qh() { }
@@ -118,6 +117,5 @@ public partial class MainForm
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
-    private void RunDownloadScan() { }
     private void di() { }
 }

@@ -3,7 +3,8 @@
 
 internal static partial class ActionState
 {
-	public static bool a;
+	// The update check is on unless something turns it off (as in the other version, 005).
+	public static bool a = true;
 	public static bool c;
 }
 

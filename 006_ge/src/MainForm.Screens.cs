@@ -1,0 +1,112 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+
+/// <summary>
+/// The joins of the settings, exit, weather, update, online and download jobs (screens-b): what the
+/// screens and commands call and no first-commit piece holds.
+/// </summary>
+public partial class MainForm
+{
+    /// <summary>
+    /// After the frame loop: the program that LogOffUser named (RuntimeFlags.a, the login screen) is
+    /// started, and the power action of the exit menu is carried out (AppState.bj: 1 shut down,
+    /// 2 log off, 3 restart; the Windows call is a stand-in that logs).
+    /// </summary>
+    internal static void RunExitAction()
+    {
+        if (!string.IsNullOrEmpty(RuntimeFlags.a))
+        {
+            Logger.h("Starting " + RuntimeFlags.a);
+            try
+            {
+                ProcessLauncher.a("\"" + RuntimeFlags.a.Replace("\\", Logger.bqg) + "\"", 1, false);
+            }
+            catch (Exception ex)
+            {
+                Logger.h(ex.Message);
+            }
+            RuntimeFlags.a = "";
+        }
+        switch (AppState.bj)
+        {
+            case 1:
+                ExitHandler.a(global::dy.a, false);
+                break;
+            case 2:
+                ExitHandler.a(global::dy.c, false);
+                break;
+            case 3:
+                ExitHandler.a(global::dy.b, false);
+                break;
+        }
+        AppState.bj = 0;
+    }
+
+    /// <summary>
+    /// The weather view (AppHost.k) of the [Weather] Code city, drawn on the weather screen; the main
+    /// menu offers the weather page only once it exists.
+    /// </summary>
+    private void CreateWeatherView()
+    {
+        string city = AppState.ConfigStore.ReadValue("Weather", "Code", "London");
+        if (AppHost.k == null && AppHost.c != null && city != "")
+        {
+            AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, "");
+        }
+    }
+
+    /// <summary>The update check on its own thread (amj); the frame loop offers the update once it has ended.</summary>
+    private void StartUpdateCheck()
+    {
+        if (ActionState.a && amj == null)
+        {
+            amj = new Thread(CheckForUpdate) { IsBackground = true, Priority = ThreadPriority.BelowNormal };
+            amj.Start();
+        }
+    }
+
+    /// <summary>The theme picker's list: one row a folder of THEMES (d = the folder name written as THEME).</summary>
+    private void sh()
+    {
+        GameList.ClearGameList();
+        int row = 0;
+        string[] themes = new string[0];
+        try
+        {
+            themes = Directory.GetDirectories(AppState.bpz + Logger.bqg + "THEMES");
+        }
+        catch (Exception)
+        {
+        }
+        Array.Sort(themes, StringComparer.OrdinalIgnoreCase);
+        foreach (string theme in themes)
+        {
+            if (row + 1 > StringUtil.bj(GameList.i))
+                break;
+            row++;
+            GameList.i[row].d = Path.GetFileName(theme);
+            GameList.i[row].e = GameList.i[row].d;
+            if (StringCompare.a(GameList.i[row].d, AppState.ConfigStore.cfl("THEME", ""), true) == 0)
+                AppState.ol = row;
+        }
+        AppState.oj = row;
+    }
+
+    /// <summary>The artwork and metadata download pass (cf), run by the download thread.</summary>
+    private void RunDownloadScan() => cf();
+
+    /// <summary>
+    /// The download thread (atk), started once: the download pass, which ends the download-only
+    /// mode (-artworkdownload) when it is done.
+    /// </summary>
+    private void StartDownloadThread()
+    {
+        if (atk == null)
+        {
+            atk = new Thread(FinishLoading) { IsBackground = true, Priority = ThreadPriority.BelowNormal };
+            atk.Start();
+        }
+    }
+}
