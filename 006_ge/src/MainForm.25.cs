@@ -212,6 +212,11 @@ public partial class MainForm : Form
 				SaveListSelection();
 			}
 			break;
+		case 120:
+			global::AppState.jd = BackupEnums.BakSelected.pictures;
+			RenderBackdrop();
+			LoadPictures();
+			break;
 		case 131:
 			global::AppState.jd = BackupEnums.BakSelected.radio;
 			RenderBackdrop();
@@ -226,6 +231,11 @@ public partial class MainForm : Form
 				SetFavoriteEntry(GameList.i[global::AppState.ol].p, GameList.i[global::AppState.ol].d);
 				SaveListSelection();
 			}
+			break;
+		case 134:
+			global::AppState.jd = BackupEnums.BakSelected.radio;
+			RenderBackdrop();
+			ListRadioStations(false);
 			break;
 		case 130:
 			global::AppState.jd = BackupEnums.BakSelected.radio;
