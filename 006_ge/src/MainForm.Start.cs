@@ -43,6 +43,7 @@ public partial class MainForm
         form.Show();
         form.jh(false, false);
         form.LoadThemeTextures();
+        form.CreateWeatherView();
         form.e.Enabled = true;
         form.hu(8, true, false, true);
         while (!AppState.lq && !form.IsDisposed)
@@ -53,6 +54,7 @@ public partial class MainForm
         SystemEvents.PowerModeChanged -= form.aly;
         Logger.h("RalveRix exits");
         form.Dispose();
+        RunExitAction();
     }
 
     /// <summary>The settings that the menus read under their own names, from [General].</summary>
@@ -70,6 +72,8 @@ public partial class MainForm
         AppState.HideLogOff = Setting("HideLogOff");
         AppState.HideSuspend = Setting("HideSuspend");
         AppState.HideHibernate = Setting("HideHibernate");
+        AppState.ShowThemePicker = Setting("ShowThemePicker");
+        AppState.ShowScreenSaver = Setting("ShowScreenSaver");
     }
 
     /// <summary>The theme's pictures that the frame draws, from its MEDIA folder (.png or .bmp).</summary>
