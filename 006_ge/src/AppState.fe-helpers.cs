@@ -14,5 +14,5 @@ partial class AppState
         set => bg = value;
     }
 
-    internal static SettingsRegistry RegistryUtil = new SettingsRegistry();
+    public static CRegistry RegistryUtil = new CRegistry();
 }
