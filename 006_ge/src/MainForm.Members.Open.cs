@@ -102,7 +102,6 @@ public partial class MainForm
     private void gv() { }
     private void ik() { }
     private void cl() { }
-    private void sh() { }
     private void pq() { }
     private void pw() { }
     private void qh() { }
@@ -117,6 +116,5 @@ public partial class MainForm
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
-    private void RunDownloadScan() { }
     private void di() { }
 }
