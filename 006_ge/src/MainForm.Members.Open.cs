@@ -97,9 +97,6 @@ public partial class MainForm
     private void ne() { }
     private void hb() { }
     private void hc() { }
-    private void ha() { }
-    private void gu() { }
-    private void gv() { }
     private void ik() { }
     private void cl() { }
     private void pq() { }

@@ -876,25 +876,53 @@ public partial class MainForm
     /// Shows the category list (screen 1): every category of the MAME table once, sorted; picking
     /// one opens its games (screen 2 loads them with gq and the category as filter).
     /// </summary>
-    private void gt()
+    private void gt() => ShowGameValues(game => game.Category);
+    /// <summary>The manufacturer list (screen 3); picking one opens its games (screen 4: gq with the maker as filter).</summary>
+    private void gu() => ShowGameValues(game => game.Manufacturer);
+    /// <summary>The year list (screen 5); picking one opens its games (screen 6: gq with the year as filter).</summary>
+    private void ha() => ShowGameValues(game => game.Year);
+
+    /// <summary>Shows every value of one field of the MAME table once, sorted, as the rows of the list.</summary>
+    private void ShowGameValues(Func<GameList.GameEntry, string> field)
     {
         GameList.GameEntry[] games = null;
         LoadMameGames(false, ref games);
-        var categories = new SortedSet<string>(StringComparer.OrdinalIgnoreCase);
+        var values = new SortedSet<string>(StringComparer.OrdinalIgnoreCase);
         for (int i = 1; i < games.Length; i++)
         {
-            if (!IsEmpty(games[i].RomName) && !IsEmpty(games[i].Category))
+            if (!IsEmpty(games[i].RomName) && !IsEmpty(field(games[i])))
             {
-                categories.Add(games[i].Category);
+                values.Add(field(games[i]));
             }
         }
-        GameList.i = new GameList.GameEntry[categories.Count + 2];
+        GameList.i = new GameList.GameEntry[values.Count + 2];
         AppState.oj = 0;
-        foreach (string category in categories)
+        foreach (string value in values)
         {
             AppState.oj++;
-            GameList.i[AppState.oj].e = category;
-            GameList.i[AppState.oj].d = category;
+            GameList.i[AppState.oj].e = value;
+            GameList.i[AppState.oj].d = value;
+        }
+    }
+
+    /// <summary>
+    /// The Daphne list (screen 9): the enabled games of [daphne] (slots 1 to 100, as the launcher
+    /// looks them up), each row with the rom name (d), the game's name (e) and its options (i).
+    /// </summary>
+    private void gv()
+    {
+        GameList.i = new GameList.GameEntry[102];
+        AppState.oj = 0;
+        for (int slot = 1; slot <= 100; slot++)
+        {
+            string rom = ConfigReader.a("daphne", "RomName_" + slot, "");
+            if (ProcessLauncher.cgb(ConfigReader.a("daphne", "Enabled_" + slot, "False")) && !IsEmpty(rom))
+            {
+                AppState.oj++;
+                GameList.i[AppState.oj].d = rom;
+                GameList.i[AppState.oj].e = ConfigReader.a("daphne", "GameName_" + slot, rom);
+                GameList.i[AppState.oj].i = ConfigReader.a("daphne", "GameOptions_" + slot, "");
+            }
         }
     }
 }
