@@ -48,9 +48,6 @@ public partial class MainForm
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
     private void BuildCategoryMenu() { }
-    private void UpdateYearList() { }
-    private void UpdateManufacturerList() { }
-    private void UpdateCategoryList() { }
     private void AddCatverInfo() { }
     private void AddHistoryInfo() { }
     private void AddHistorySeries() { }

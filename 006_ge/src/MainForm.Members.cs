@@ -887,23 +887,36 @@ public partial class MainForm
     {
         GameList.GameEntry[] games = null;
         LoadMameGames(false, ref games);
+        string[] values = GameValues(games, field);
+        GameList.i = new GameList.GameEntry[values.Length + 1];
+        for (int row = 1; row < values.Length; row++)
+        {
+            GameList.i[row].e = values[row];
+            GameList.i[row].d = values[row];
+        }
+        AppState.oj = values.Length - 1;
+    }
+
+    /// <summary>Every value of one field of the games (from index 1), once and sorted, in a list that starts at index 1.</summary>
+    private static string[] GameValues(GameList.GameEntry[] games, Func<GameList.GameEntry, string> field)
+    {
         var values = new SortedSet<string>(StringComparer.OrdinalIgnoreCase);
         for (int i = 1; i < games.Length; i++)
         {
             if (!IsEmpty(games[i].RomName) && !IsEmpty(field(games[i])))
             {
-                values.Add(field(games[i]));
+                values.Add(field(games[i]).Trim());
             }
         }
-        GameList.i = new GameList.GameEntry[values.Count + 2];
-        AppState.oj = 0;
-        foreach (string value in values)
-        {
-            AppState.oj++;
-            GameList.i[AppState.oj].e = value;
-            GameList.i[AppState.oj].d = value;
-        }
+        var list = new List<string> { "" };
+        list.AddRange(values);
+        return list.ToArray();
     }
+
+    // The rebuild's name lists (written to yearlist/manulist/catlist.txt) from the new game list.
+    private void UpdateYearList() => ControlProfiles.Years = GameValues(GameList.Entries, game => game.Year);
+    private void UpdateManufacturerList() => ControlProfiles.Manufacturers = GameValues(GameList.Entries, game => game.Manufacturer);
+    private void UpdateCategoryList() => ControlProfiles.Categories = GameValues(GameList.Entries, game => game.Category);
 
     /// <summary>
     /// The Daphne list (screen 9): the enabled games of [daphne] (slots 1 to 100, as the launcher
