@@ -54,7 +54,6 @@ public partial class MainForm
     private void AddHistorySeriesPass2() { }
     private void AddMameInfo() { }
     private void AddNPlayersInfo() { }
-    private bool ImportMameList() => false;
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;

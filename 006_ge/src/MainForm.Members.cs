@@ -913,6 +913,108 @@ public partial class MainForm
         return list.ToArray();
     }
 
+    /// <summary>
+    /// The rebuild's import: runs the MAME executable with -listxml and fills GameList.Entries (and
+    /// GameList.SourceFiles) from slot 1 with every runnable machine that is neither a device nor a
+    /// BIOS, leaving room after them for the [ADD_n] games. Orientation has one letter per screen
+    /// (H, or V for a screen turned by 90 or 270 degrees); controls are joined with ",".
+    /// False when MAME gives no game.
+    /// </summary>
+    private bool ImportMameList()
+    {
+        var games = new List<GameList.GameEntry>();
+        var sources = new List<string>();
+        Process process = new Process();
+        process.StartInfo.FileName = AppOptions2.MameFolder + "\\" + AppOptions2.MameExe;
+        process.StartInfo.WorkingDirectory = AppOptions2.MameFolder;
+        process.StartInfo.Arguments = "-listxml";
+        process.StartInfo.RedirectStandardOutput = true;
+        process.StartInfo.UseShellExecute = false;
+        process.StartInfo.CreateNoWindow = true;
+        process.Start();
+        var settings = new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Ignore };
+        using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(process.StandardOutput, settings))
+        {
+            GameList.GameEntry game = default;
+            bool skip = true;
+            while (reader.Read())
+            {
+                if (reader.NodeType == System.Xml.XmlNodeType.EndElement && (reader.Name == "machine" || reader.Name == "game") && !skip)
+                {
+                    games.Add(game);
+                    if (games.Count % 1000 == 0)
+                    {
+                        SetMediaName("Importing MAME Game List (" + games.Count + ")");
+                    }
+                    continue;
+                }
+                if (reader.NodeType != System.Xml.XmlNodeType.Element)
+                {
+                    continue;
+                }
+                switch (reader.Name)
+                {
+                    case "machine":
+                    case "game":
+                        game = default;
+                        game.RomName = reader.GetAttribute("name");
+                        game.CloneOf = reader.GetAttribute("cloneof") ?? "";
+                        game.Orientation = "";
+                        game.Controls = "";
+                        game.Extra = "";
+                        skip = reader.IsEmptyElement || reader.GetAttribute("isdevice") == "yes" || reader.GetAttribute("isbios") == "yes" || reader.GetAttribute("runnable") == "no";
+                        if (!skip)
+                        {
+                            sources.Add(reader.GetAttribute("sourcefile") ?? "");
+                        }
+                        break;
+                    case "description":
+                        game.Description = reader.ReadString();
+                        break;
+                    case "year":
+                        game.Year = reader.ReadString();
+                        break;
+                    case "manufacturer":
+                        game.Manufacturer = reader.ReadString();
+                        break;
+                    case "display":
+                        string rotate = reader.GetAttribute("rotate");
+                        game.Orientation += rotate == "90" || rotate == "270" ? "V" : "H";
+                        double.TryParse(reader.GetAttribute("refresh"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out game.RefreshRate);
+                        break;
+                    case "input":
+                        int.TryParse(reader.GetAttribute("players"), out game.Players);
+                        int.TryParse(reader.GetAttribute("buttons"), out game.Buttons);
+                        AddControl(ref game, reader.GetAttribute("control"), null);
+                        break;
+                    case "control":
+                        AddControl(ref game, reader.GetAttribute("type"), reader.GetAttribute("ways"));
+                        int.TryParse(reader.GetAttribute("buttons"), out int buttons);
+                        game.Buttons = Math.Max(game.Buttons, buttons);
+                        break;
+                    case "driver":
+                        game.Status = reader.GetAttribute("status") ?? "";
+                        break;
+                }
+            }
+        }
+        process.WaitForExit();
+        GameList.Entries = new GameList.GameEntry[games.Count + 202];
+        GameList.SourceFiles = new string[games.Count + 202];
+        games.CopyTo(GameList.Entries, 1);
+        sources.CopyTo(GameList.SourceFiles, 1);
+        return games.Count > 0;
+
+        void AddControl(ref GameList.GameEntry entry, string type, string ways)
+        {
+            string control = IsEmpty(type) ? "" : type + (IsEmpty(ways) ? "" : ways + "way");
+            if (!IsEmpty(control) && !HasWord(entry.Controls, control))
+            {
+                entry.Controls += (IsEmpty(entry.Controls) ? "" : ",") + control;
+            }
+        }
+    }
+
     // The rebuild's name lists (written to yearlist/manulist/catlist.txt) from the new game list.
     private void UpdateYearList() => ControlProfiles.Years = GameValues(GameList.Entries, game => game.Year);
     private void UpdateManufacturerList() => ControlProfiles.Manufacturers = GameValues(GameList.Entries, game => game.Manufacturer);
