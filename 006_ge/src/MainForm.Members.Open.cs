@@ -37,8 +37,6 @@ public partial class MainForm
     private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
     private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m) => new string[1, 2];
     private void co(bool a, int emulator, string b, string c, string d, string e, bool f, bool g, bool h, bool i, bool j, bool k) { }
-    private bool cr(int emulator) => false;
-    private int cs(int emulator) => 0;
     private void bh(int emulator) { }
     private void bj(int emulator) { }
     private void hm(int emulator) { }
@@ -91,9 +89,7 @@ public partial class MainForm
     private void ni() { }
     private void nj() { }
     private void ne() { }
-    private void hb() { }
     private void hc() { }
-    private void ik() { }
     private void cl() { }
     private void pq() { }
     private void pw() { }

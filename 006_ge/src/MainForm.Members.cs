@@ -1020,6 +1020,52 @@ public partial class MainForm
     private void UpdateManufacturerList() => ControlProfiles.Manufacturers = GameValues(GameList.Entries, game => game.Manufacturer);
     private void UpdateCategoryList() => ControlProfiles.Categories = GameValues(GameList.Entries, game => game.Category);
 
+    /// <summary>Sorts the shown rows (1 to AppState.oj) by their text.</summary>
+    private void hb()
+    {
+        if (AppState.oj > 1)
+        {
+            GameList.GameEntry[] rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(
+                System.Linq.Enumerable.Skip(System.Linq.Enumerable.Take(GameList.i, AppState.oj + 1), 1), row => row.e ?? "", StringComparer.OrdinalIgnoreCase));
+            Array.Copy(rows, 0, GameList.i, 1, rows.Length);
+        }
+    }
+
+    /// <summary>Drops the shown rows whose text an earlier row already has (the genre lists take one row per tag of each system and game) and closes the gaps.</summary>
+    private void ik()
+    {
+        var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        int kept = 0;
+        for (int row = 1; row <= AppState.oj; row++)
+        {
+            if (seen.Add(GameList.i[row].e ?? ""))
+            {
+                GameList.i[++kept] = GameList.i[row];
+            }
+        }
+        if (kept > 0)
+        {
+            Array.Clear(GameList.i, kept + 1, AppState.oj - kept);
+            AppState.oj = kept;
+        }
+    }
+
+    /// <summary>True when emulator system n stands alone, in no enabled group of EmulatorConfig.bg.</summary>
+    private bool cr(int emulator) => cs(emulator) == 0;
+
+    /// <summary>The enabled group of EmulatorConfig.bg that holds emulator system n, or 0.</summary>
+    private int cs(int emulator)
+    {
+        for (int group = 1; EmulatorConfig.bg != null && group <= StringUtil.bj(EmulatorConfig.bg); group++)
+        {
+            if (EmulatorConfig.bg[group].a && EmulatorConfig.bg[group].i != null && Array.IndexOf(EmulatorConfig.bg[group].i, emulator) >= 0)
+            {
+                return group;
+            }
+        }
+        return 0;
+    }
+
     /// <summary>
     /// The Daphne list (screen 9): the enabled games of [daphne] (slots 1 to 100, as the launcher
     /// looks them up), each row with the rom name (d), the game's name (e) and its options (i).
