@@ -61,7 +61,6 @@ public partial class MainForm
     private string bc() => "";
 
     // Display and window.
-    private bool sj() => false;
     private void js(bool a, bool b, bool c) { }
     private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
     private void qg(bool a, bool b, bool c, bool d) { }

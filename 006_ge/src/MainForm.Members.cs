@@ -300,6 +300,42 @@ public partial class MainForm
         slot = new fd(bitmap, AppHost.c);
     }
 
+    /// <summary>
+    /// Draws the emulator screens' background: the theme's "emubak" image with its foreground, as
+    /// RenderBackdrop draws the other sections (unchanged when it is already shown); a theme
+    /// without one gets the plain background. While the waiting loop runs (azj) the draw is left
+    /// to its next pass (azm), as RenderBackdrop leaves its own (azl).
+    /// </summary>
+    private bool sj()
+    {
+        if (azj)
+        {
+            azm = true;
+            return true;
+        }
+        if (!Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.png") && !Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.bmp"))
+        {
+            AppState.jd = BackupEnums.BakSelected.bak;
+            RenderBackdrop();
+            return true;
+        }
+        if (AppState.ea || AppState.je == BackupEnums.BakSelected.emu)
+        {
+            return true;
+        }
+        Image foreground = null;
+        var bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
+        var graphics = Graphics.FromImage(bitmap);
+        DisplayInfo.a(ref DisplayInfo.ab);
+        DisplayInfo.a(ref DisplayInfo.ad);
+        jc(ref graphics, "emubak", foreground, ref bitmap, ref DisplayInfo.ab);
+        jd(ref graphics, "emubak_Foreground", ref foreground, ref bitmap, ref DisplayInfo.ad);
+        AppState.je = BackupEnums.BakSelected.emu;
+        GraphicsUtil.a(ref bitmap);
+        GraphicsUtil.a(ref graphics);
+        return true;
+    }
+
     /// <summary>Loads the "_Foreground" layer of a theme background into its own texture.</summary>
     private void jd(ref Graphics graphics, string name, ref Image foreground, ref Bitmap bitmap, ref fd slot)
     {
