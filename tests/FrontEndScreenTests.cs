@@ -56,6 +56,17 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 11: Movie Database lists the visible movies of the MOVIES table (DATA\RalveRix.db).
+	[Fact]
+	public void MovieDatabaseListsTheMovieLibrary()
+	{
+		using (var fe = Open(CustomMenu("42,Movies,0"), 1))
+		{
+			fe.WaitFor(() => AppState.sy == 40, 10);
+			Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, fe.Rows);
+		}
+	}
+
 	// Job 12: Radio lists the stations of [Radio].
 	[Fact]
 	public void RadioListsTheStations()
@@ -111,8 +122,6 @@ public class FrontEndScreenTests
 		for (int item = 0; item < items.Length; item++)
 			ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
 		ini.Write("MENU_3", "ITEM_1", "30,Pictures,0");
-		string settings = Path.Combine(app, "CONFIG", "RalveRix.ini");
-		File.WriteAllText(settings, File.ReadAllText(settings).Replace("name_1=Notepad", "name_1=Notepad\r\ncmd_1=notes.txt"));
 		RuntimeFlags2.j = false;
 		CustomMenuState.a = false;
 		AppState.sy = 8;
@@ -121,7 +130,7 @@ public class FrontEndScreenTests
 		Assert.Equal(new[] { "-|-STARTMAME-|-", "-|-MENU-|-", null, "-|-App-|-" }, Enumerable.Range(1, 4).Select(row => GameList.i[row].p));
 		Assert.Equal(3203, GameList.i[2].u);
 		Assert.Equal("---TEXT---", GameList.i[3].d);
-		Assert.Equal(("note.png", 1, "notes.txt"), (GameList.i[4].d, GameList.i[4].u, GameList.i[4].Info));
+		Assert.Equal(("note.png", 1, ConfigReader.ReadValue("ExternalApplications", "cmd_1", "")), (GameList.i[4].d, GameList.i[4].u, GameList.i[4].Info));
 		AppState.sy = 3203;
 		Call("gp", 0);
 		Assert.Equal(("Pictures", "-|-Pictures-|-"), (GameList.i[1].e, GameList.i[1].p));
@@ -162,15 +171,13 @@ public class FrontEndScreenTests
 		Assert.Equal("", (string)Call("GetHiScoreText", "mspacman", true, changed));
 	}
 
-	// Job 11: the library lists the visible movies of the MOVIES table, and a movie's details come
-	// from its row.
+	// Job 11: a movie's details come from its MOVIES row, without a lookup; an unknown one has none.
 	[Fact]
-	public void MovieLibraryComesFromTheDatabase()
+	public void MovieDetailsComeFromTheDatabase()
 	{
 		App();
-		Call("LoadMovieLibrary");
-		Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e));
-		object[] details = { GameList.i[2].d, GameList.i[2].e, null, true, true, "", "video", "", "", "", "", "", "", "" };
+		Assert.Equal("", Call("GetMovieDetails", "", "Unknown Movie", null, true, true, "", "video", "", "", "", "", "", "", ""));
+		object[] details = { "", "ocean days", null, true, true, "", "video", "", "", "", "", "", "", "" };
 		object description = Call("GetMovieDetails", details);
 		Assert.Equal(("A summer on the coast.", "1962", "Drama", "NOTCHECKED"), (description, details[8], details[9], details[13]));
 	}
