@@ -58,6 +58,8 @@ public sealed class FrontEndFixture : IDisposable
         prepare?.Invoke(AppFolder);
 
         AppState.bpz = AppFolder;
+        // As RalveRix.exe.config does for the program: the front end's web requests go to this machine.
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:8399/", false);
         thread = new Thread(() =>
         {
             try
