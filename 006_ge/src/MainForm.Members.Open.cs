@@ -78,7 +78,6 @@ public partial class MainForm
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
-    private void al(bool a) { }
     private void ng(bool a) { }
     private void os(bool a) { }
     private void hn(bool a) { }

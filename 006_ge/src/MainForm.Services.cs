@@ -94,6 +94,28 @@ public partial class MainForm
         AppState.oj = row;
     }
 
+    /// <summary>
+    /// The screen saver (screen 341, the menu's Screen Saver entry): attract mode plays random games of
+    /// the emulator system last opened (EmulatorConfig.bl), each through LaunchGame(true) for [GENERAL]
+    /// AtractModeNewGameTimer minutes, the next when one has run its time, until a player takes over or
+    /// leaves. The display tick calls it unforced; only the menu entry starts it.
+    /// </summary>
+    private void al(bool force)
+    {
+        if (!force || EmulatorConfig.bl < 1 || EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+            return;
+        cm(true, EmulatorConfig.bl);
+        var random = new Random();
+        int games = StringUtil.bj(GameList.i) - 1;
+        bool next = games > 0;
+        while (next && !AppState.lq)
+        {
+            AppState.ol = random.Next(1, games + 1);
+            Logger.h("Attract mode: " + GameList.i[AppState.ol].e);
+            next = LaunchGame(true);
+        }
+    }
+
     /// <summary>The artwork and metadata download pass (cf), run by the download thread.</summary>
     private void RunDownloadScan() => cf();
 

@@ -38,9 +38,15 @@ public partial class MainForm
         Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
 
         MainForm form = new MainForm(null, 0f, 0);
+        form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
         form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
         form.Show();
+        // -createvideos: the video creation dialog, whose choices the launches read (CreateVideosForm).
+        if (BackgroundSlots.e)
+        {
+            new CreateVideosForm().Show(form);
+        }
         form.jh(false, false);
         form.LoadThemeTextures();
         form.CreateWeatherView();
