@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.Windows.Forms;
 
 public partial class MainForm : Form
@@ -27,5 +28,45 @@ public partial class MainForm : Form
             }
         }
         AppState.oj = count;
+    }
+
+    /// <summary>
+    /// The video library (screen 40, opened by Videos and Movie Database): the visible movies of the
+    /// MOVIES table in DATA\RalveRix.db, by name; each row carries the name in e and the file in d,
+    /// the movie's key in the table for its details (GetMovieDetails).
+    /// </summary>
+    private void LoadMovieLibrary()
+    {
+        GameList.ClearGameList();
+        int count = 0;
+        using (var connection = new SQLiteConnection(ConnectionStrings.Database))
+        using (var command = new SQLiteCommand("SELECT NAME, FilePath FROM MOVIES WHERE Visible = '1' ORDER BY NAME", connection))
+        {
+            connection.Open();
+            using (SQLiteDataReader reader = command.ExecuteReader())
+            {
+                while (reader.Read() && count < StringUtil.bj(GameList.i))
+                {
+                    count += 1;
+                    GameList.i[count].e = reader.GetString(0);
+                    GameList.i[count].d = reader.IsDBNull(1) ? "" : reader.GetString(1);
+                }
+            }
+        }
+        AppState.oj = count;
+    }
+
+    /// <summary>
+    /// The MAME media folders below the program's MEDIA folder (MEDIA\MAME\SNAP, VIDEO, TITLE,
+    /// MARQUEE), named as the artwork download pass names them, where ArtworkResolver looks up the
+    /// selected game's snap, video, title and marquee.
+    /// </summary>
+    private static void SetMediaFolders()
+    {
+        AppState.bqa = AppState.bpz + "\\MEDIA";
+        MediaPaths.cv = AppState.bqa + "\\MAME\\SNAP";
+        MediaPaths.bx = AppState.bqa + "\\MAME\\VIDEO";
+        AppState.po = AppState.bqa + "\\MAME\\TITLE";
+        MediaPaths.cu = AppState.bqa + "\\MAME\\MARQUEE";
     }
 }
