@@ -46,8 +46,6 @@ public partial class MainForm
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
     private void BuildCategoryMenu() { }
-    private void AddCatverInfo() { }
-    private void AddHistoryInfo() { }
     private void AddHistorySeries() { }
     private void AddHistorySeriesPass2() { }
     private void AddMameInfo() { }

@@ -1051,6 +1051,80 @@ public partial class MainForm
         }
     }
 
+    /// <summary>The rebuild's categories: each game listed under [Category] of catver.ini (rom=Category / Sub) gets that category.</summary>
+    private void AddCatverInfo()
+    {
+        var categories = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        bool inCategories = false;
+        foreach (string line in File.ReadAllLines(AppOptions2.CatverPath))
+        {
+            string text = line.Trim();
+            if (text.StartsWith("["))
+            {
+                inCategories = SameText(text, "[Category]");
+            }
+            else if (inCategories && text.IndexOf('=') > 0)
+            {
+                categories[text.Substring(0, text.IndexOf('=')).Trim()] = text.Substring(text.IndexOf('=') + 1).Trim();
+            }
+        }
+        for (int i = 1; i <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[i].RomName); i++)
+        {
+            if (categories.TryGetValue(GameList.Entries[i].RomName, out string category))
+            {
+                GameList.Entries[i].Category = category;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The rebuild's info texts from history.dat: the $bio text of each "$info=rom1,rom2," entry
+    /// (up to $end) becomes the InfoText of those games, its lines joined with "[-LF-]".
+    /// </summary>
+    private void AddHistoryInfo()
+    {
+        var texts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        string[] roms = new string[0];
+        List<string> bio = null;
+        foreach (string line in File.ReadAllLines(global::AppState.HistoryDatPath))
+        {
+            if (line.StartsWith("$info="))
+            {
+                roms = line.Substring(6).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+            else if (line.StartsWith("$bio"))
+            {
+                bio = new List<string>();
+            }
+            else if (line.StartsWith("$end") && bio != null)
+            {
+                while (bio.Count > 0 && bio[bio.Count - 1] == "")
+                {
+                    bio.RemoveAt(bio.Count - 1);
+                }
+                foreach (string rom in roms)
+                {
+                    texts[rom.Trim()] = string.Join("[-LF-]", bio);
+                }
+                bio = null;
+            }
+            else if (bio != null)
+            {
+                if (bio.Count > 0 || line.Trim() != "")
+                {
+                    bio.Add(line.TrimEnd());
+                }
+            }
+        }
+        for (int i = 1; i <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[i].RomName); i++)
+        {
+            if (texts.TryGetValue(GameList.Entries[i].RomName, out string text))
+            {
+                GameList.Entries[i].InfoText = text;
+            }
+        }
+    }
+
     // The rebuild's name lists (written to yearlist/manulist/catlist.txt) from the new game list.
     private void UpdateYearList() => ControlProfiles.Years = GameValues(GameList.Entries, game => game.Year);
     private void UpdateManufacturerList() => ControlProfiles.Manufacturers = GameValues(GameList.Entries, game => game.Manufacturer);
