@@ -37,8 +37,6 @@ public partial class MainForm
     private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
     private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m) => new string[1, 2];
     private void co(bool a, int emulator, string b, string c, string d, string e, bool f, bool g, bool h, bool i, bool j, bool k) { }
-    private bool cr(int emulator) => false;
-    private int cs(int emulator) => 0;
     private void bh(int emulator) { }
     private void bj(int emulator) { }
     private void hm(int emulator) { }
@@ -48,16 +46,10 @@ public partial class MainForm
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
     private void BuildCategoryMenu() { }
-    private void UpdateYearList() { }
-    private void UpdateManufacturerList() { }
-    private void UpdateCategoryList() { }
-    private void AddCatverInfo() { }
-    private void AddHistoryInfo() { }
     private void AddHistorySeries() { }
     private void AddHistorySeriesPass2() { }
     private void AddMameInfo() { }
     private void AddNPlayersInfo() { }
-    private bool ImportMameList() => false;
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
@@ -66,7 +58,6 @@ public partial class MainForm
     private string bc() => "";
 
     // Display and window.
-    private bool sj() => false;
     private void js(bool a, bool b, bool c) { }
     private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
     private void qg(bool a, bool b, bool c, bool d) { }
@@ -77,7 +68,6 @@ public partial class MainForm
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
-    private void al(bool a) { }
     private void ng(bool a) { }
     private void os(bool a) { }
     private void hn(bool a) { }
@@ -94,14 +84,8 @@ public partial class MainForm
     private void ni() { }
     private void nj() { }
     private void ne() { }
-    private void hb() { }
     private void hc() { }
-    private void ha() { }
-    private void gu() { }
-    private void gv() { }
-    private void ik() { }
     private void cl() { }
-    private void sh() { }
     private void pw() { }
     private void qh() { }
     private void qi() { }
@@ -115,6 +99,5 @@ public partial class MainForm
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
-    private void RunDownloadScan() { }
     private void di() { }
 }

@@ -309,6 +309,42 @@ public partial class MainForm
         slot = new fd(bitmap, AppHost.c);
     }
 
+    /// <summary>
+    /// Draws the emulator screens' background: the theme's "emubak" image with its foreground, as
+    /// RenderBackdrop draws the other sections (unchanged when it is already shown); a theme
+    /// without one gets the plain background. While the waiting loop runs (azj) the draw is left
+    /// to its next pass (azm), as RenderBackdrop leaves its own (azl).
+    /// </summary>
+    private bool sj()
+    {
+        if (azj)
+        {
+            azm = true;
+            return true;
+        }
+        if (!Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.png") && !Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.bmp"))
+        {
+            AppState.jd = BackupEnums.BakSelected.bak;
+            RenderBackdrop();
+            return true;
+        }
+        if (AppState.ea || AppState.je == BackupEnums.BakSelected.emu)
+        {
+            return true;
+        }
+        Image foreground = null;
+        var bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
+        var graphics = Graphics.FromImage(bitmap);
+        DisplayInfo.a(ref DisplayInfo.ab);
+        DisplayInfo.a(ref DisplayInfo.ad);
+        jc(ref graphics, "emubak", foreground, ref bitmap, ref DisplayInfo.ab);
+        jd(ref graphics, "emubak_Foreground", ref foreground, ref bitmap, ref DisplayInfo.ad);
+        AppState.je = BackupEnums.BakSelected.emu;
+        GraphicsUtil.a(ref bitmap);
+        GraphicsUtil.a(ref graphics);
+        return true;
+    }
+
     /// <summary>Loads the "_Foreground" layer of a theme background into its own texture.</summary>
     private void jd(ref Graphics graphics, string name, ref Image foreground, ref Bitmap bitmap, ref fd slot)
     {
@@ -887,25 +923,288 @@ public partial class MainForm
     /// Shows the category list (screen 1): every category of the MAME table once, sorted; picking
     /// one opens its games (screen 2 loads them with gq and the category as filter).
     /// </summary>
-    private void gt()
+    private void gt() => ShowGameValues(game => game.Category);
+    /// <summary>The manufacturer list (screen 3); picking one opens its games (screen 4: gq with the maker as filter).</summary>
+    private void gu() => ShowGameValues(game => game.Manufacturer);
+    /// <summary>The year list (screen 5); picking one opens its games (screen 6: gq with the year as filter).</summary>
+    private void ha() => ShowGameValues(game => game.Year);
+
+    /// <summary>Shows every value of one field of the MAME table once, sorted, as the rows of the list.</summary>
+    private void ShowGameValues(Func<GameList.GameEntry, string> field)
     {
         GameList.GameEntry[] games = null;
         LoadMameGames(false, ref games);
-        var categories = new SortedSet<string>(StringComparer.OrdinalIgnoreCase);
+        string[] values = GameValues(games, field);
+        GameList.i = new GameList.GameEntry[values.Length + 1];
+        for (int row = 1; row < values.Length; row++)
+        {
+            GameList.i[row].e = values[row];
+            GameList.i[row].d = values[row];
+        }
+        AppState.oj = values.Length - 1;
+    }
+
+    /// <summary>Every value of one field of the games (from index 1), once and sorted, in a list that starts at index 1.</summary>
+    private static string[] GameValues(GameList.GameEntry[] games, Func<GameList.GameEntry, string> field)
+    {
+        var values = new SortedSet<string>(StringComparer.OrdinalIgnoreCase);
         for (int i = 1; i < games.Length; i++)
         {
-            if (!IsEmpty(games[i].RomName) && !IsEmpty(games[i].Category))
+            if (!IsEmpty(games[i].RomName) && !IsEmpty(field(games[i])))
             {
-                categories.Add(games[i].Category);
+                values.Add(field(games[i]).Trim());
             }
         }
-        GameList.i = new GameList.GameEntry[categories.Count + 2];
-        AppState.oj = 0;
-        foreach (string category in categories)
+        var list = new List<string> { "" };
+        list.AddRange(values);
+        return list.ToArray();
+    }
+
+    /// <summary>
+    /// The rebuild's import: runs the MAME executable with -listxml and fills GameList.Entries (and
+    /// GameList.SourceFiles) from slot 1 with every runnable machine that is neither a device nor a
+    /// BIOS, leaving room after them for the [ADD_n] games. Orientation has one letter per screen
+    /// (H, or V for a screen turned by 90 or 270 degrees); controls are joined with ",".
+    /// False when MAME gives no game.
+    /// </summary>
+    private bool ImportMameList()
+    {
+        var games = new List<GameList.GameEntry>();
+        var sources = new List<string>();
+        Process process = new Process();
+        process.StartInfo.FileName = AppOptions2.MameFolder + "\\" + AppOptions2.MameExe;
+        process.StartInfo.WorkingDirectory = AppOptions2.MameFolder;
+        process.StartInfo.Arguments = "-listxml";
+        process.StartInfo.RedirectStandardOutput = true;
+        process.StartInfo.UseShellExecute = false;
+        process.StartInfo.CreateNoWindow = true;
+        process.Start();
+        var settings = new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Ignore };
+        using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(process.StandardOutput, settings))
         {
-            AppState.oj++;
-            GameList.i[AppState.oj].e = category;
-            GameList.i[AppState.oj].d = category;
+            GameList.GameEntry game = default;
+            bool skip = true;
+            while (reader.Read())
+            {
+                if (reader.NodeType == System.Xml.XmlNodeType.EndElement && (reader.Name == "machine" || reader.Name == "game") && !skip)
+                {
+                    games.Add(game);
+                    if (games.Count % 1000 == 0)
+                    {
+                        SetMediaName("Importing MAME Game List (" + games.Count + ")");
+                    }
+                    continue;
+                }
+                if (reader.NodeType != System.Xml.XmlNodeType.Element)
+                {
+                    continue;
+                }
+                switch (reader.Name)
+                {
+                    case "machine":
+                    case "game":
+                        game = default;
+                        game.RomName = reader.GetAttribute("name");
+                        game.CloneOf = reader.GetAttribute("cloneof") ?? "";
+                        game.Orientation = "";
+                        game.Controls = "";
+                        game.Extra = "";
+                        skip = reader.IsEmptyElement || reader.GetAttribute("isdevice") == "yes" || reader.GetAttribute("isbios") == "yes" || reader.GetAttribute("runnable") == "no";
+                        if (!skip)
+                        {
+                            sources.Add(reader.GetAttribute("sourcefile") ?? "");
+                        }
+                        break;
+                    case "description":
+                        game.Description = reader.ReadString();
+                        break;
+                    case "year":
+                        game.Year = reader.ReadString();
+                        break;
+                    case "manufacturer":
+                        game.Manufacturer = reader.ReadString();
+                        break;
+                    case "display":
+                        string rotate = reader.GetAttribute("rotate");
+                        game.Orientation += rotate == "90" || rotate == "270" ? "V" : "H";
+                        double.TryParse(reader.GetAttribute("refresh"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out game.RefreshRate);
+                        break;
+                    case "input":
+                        int.TryParse(reader.GetAttribute("players"), out game.Players);
+                        int.TryParse(reader.GetAttribute("buttons"), out game.Buttons);
+                        AddControl(ref game, reader.GetAttribute("control"), null);
+                        break;
+                    case "control":
+                        AddControl(ref game, reader.GetAttribute("type"), reader.GetAttribute("ways"));
+                        int.TryParse(reader.GetAttribute("buttons"), out int buttons);
+                        game.Buttons = Math.Max(game.Buttons, buttons);
+                        break;
+                    case "driver":
+                        game.Status = reader.GetAttribute("status") ?? "";
+                        break;
+                }
+            }
+        }
+        process.WaitForExit();
+        GameList.Entries = new GameList.GameEntry[games.Count + 202];
+        GameList.SourceFiles = new string[games.Count + 202];
+        games.CopyTo(GameList.Entries, 1);
+        sources.CopyTo(GameList.SourceFiles, 1);
+        return games.Count > 0;
+
+        void AddControl(ref GameList.GameEntry entry, string type, string ways)
+        {
+            string control = IsEmpty(type) ? "" : type + (IsEmpty(ways) ? "" : ways + "way");
+            if (!IsEmpty(control) && !HasWord(entry.Controls, control))
+            {
+                entry.Controls += (IsEmpty(entry.Controls) ? "" : ",") + control;
+            }
+        }
+    }
+
+    /// <summary>The rebuild's categories: each game listed under [Category] of catver.ini (rom=Category / Sub) gets that category.</summary>
+    private void AddCatverInfo()
+    {
+        var categories = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        bool inCategories = false;
+        foreach (string line in File.ReadAllLines(AppOptions2.CatverPath))
+        {
+            string text = line.Trim();
+            if (text.StartsWith("["))
+            {
+                inCategories = SameText(text, "[Category]");
+            }
+            else if (inCategories && text.IndexOf('=') > 0)
+            {
+                categories[text.Substring(0, text.IndexOf('=')).Trim()] = text.Substring(text.IndexOf('=') + 1).Trim();
+            }
+        }
+        for (int i = 1; i <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[i].RomName); i++)
+        {
+            if (categories.TryGetValue(GameList.Entries[i].RomName, out string category))
+            {
+                GameList.Entries[i].Category = category;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The rebuild's info texts from history.dat: the $bio text of each "$info=rom1,rom2," entry
+    /// (up to $end) becomes the InfoText of those games, its lines joined with "[-LF-]".
+    /// </summary>
+    private void AddHistoryInfo()
+    {
+        var texts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        string[] roms = new string[0];
+        List<string> bio = null;
+        foreach (string line in File.ReadAllLines(global::AppState.HistoryDatPath))
+        {
+            if (line.StartsWith("$info="))
+            {
+                roms = line.Substring(6).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+            else if (line.StartsWith("$bio"))
+            {
+                bio = new List<string>();
+            }
+            else if (line.StartsWith("$end") && bio != null)
+            {
+                while (bio.Count > 0 && bio[bio.Count - 1] == "")
+                {
+                    bio.RemoveAt(bio.Count - 1);
+                }
+                foreach (string rom in roms)
+                {
+                    texts[rom.Trim()] = string.Join("[-LF-]", bio);
+                }
+                bio = null;
+            }
+            else if (bio != null)
+            {
+                if (bio.Count > 0 || line.Trim() != "")
+                {
+                    bio.Add(line.TrimEnd());
+                }
+            }
+        }
+        for (int i = 1; i <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[i].RomName); i++)
+        {
+            if (texts.TryGetValue(GameList.Entries[i].RomName, out string text))
+            {
+                GameList.Entries[i].InfoText = text;
+            }
+        }
+    }
+
+    // The rebuild's name lists (written to yearlist/manulist/catlist.txt) from the new game list.
+    private void UpdateYearList() => ControlProfiles.Years = GameValues(GameList.Entries, game => game.Year);
+    private void UpdateManufacturerList() => ControlProfiles.Manufacturers = GameValues(GameList.Entries, game => game.Manufacturer);
+    private void UpdateCategoryList() => ControlProfiles.Categories = GameValues(GameList.Entries, game => game.Category);
+
+    /// <summary>Sorts the shown rows (1 to AppState.oj) by their text.</summary>
+    private void hb()
+    {
+        if (AppState.oj > 1)
+        {
+            GameList.GameEntry[] rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(
+                System.Linq.Enumerable.Skip(System.Linq.Enumerable.Take(GameList.i, AppState.oj + 1), 1), row => row.e ?? "", StringComparer.OrdinalIgnoreCase));
+            Array.Copy(rows, 0, GameList.i, 1, rows.Length);
+        }
+    }
+
+    /// <summary>Drops the shown rows whose text an earlier row already has (the genre lists take one row per tag of each system and game) and closes the gaps.</summary>
+    private void ik()
+    {
+        var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        int kept = 0;
+        for (int row = 1; row <= AppState.oj; row++)
+        {
+            if (seen.Add(GameList.i[row].e ?? ""))
+            {
+                GameList.i[++kept] = GameList.i[row];
+            }
+        }
+        if (kept > 0)
+        {
+            Array.Clear(GameList.i, kept + 1, AppState.oj - kept);
+            AppState.oj = kept;
+        }
+    }
+
+    /// <summary>True when emulator system n stands alone, in no enabled group of EmulatorConfig.bg.</summary>
+    private bool cr(int emulator) => cs(emulator) == 0;
+
+    /// <summary>The enabled group of EmulatorConfig.bg that holds emulator system n, or 0.</summary>
+    private int cs(int emulator)
+    {
+        for (int group = 1; EmulatorConfig.bg != null && group <= StringUtil.bj(EmulatorConfig.bg); group++)
+        {
+            if (EmulatorConfig.bg[group].a && EmulatorConfig.bg[group].i != null && Array.IndexOf(EmulatorConfig.bg[group].i, emulator) >= 0)
+            {
+                return group;
+            }
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// The Daphne list (screen 9): the enabled games of [daphne] (slots 1 to 100, as the launcher
+    /// looks them up), each row with the rom name (d), the game's name (e) and its options (i).
+    /// </summary>
+    private void gv()
+    {
+        GameList.i = new GameList.GameEntry[102];
+        AppState.oj = 0;
+        for (int slot = 1; slot <= 100; slot++)
+        {
+            string rom = ConfigReader.a("daphne", "RomName_" + slot, "");
+            if (ProcessLauncher.cgb(ConfigReader.a("daphne", "Enabled_" + slot, "False")) && !IsEmpty(rom))
+            {
+                AppState.oj++;
+                GameList.i[AppState.oj].d = rom;
+                GameList.i[AppState.oj].e = ConfigReader.a("daphne", "GameName_" + slot, rom);
+                GameList.i[AppState.oj].i = ConfigReader.a("daphne", "GameOptions_" + slot, "");
+            }
         }
     }
 }

@@ -40,11 +40,18 @@ public partial class MainForm
         Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
 
         MainForm form = new MainForm(null, 0f, 0);
+        form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
         form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
         form.Show();
+        // -createvideos: the video creation dialog, whose choices the launches read (CreateVideosForm).
+        if (BackgroundSlots.e)
+        {
+            new CreateVideosForm().Show(form);
+        }
         form.jh(false, false);
         form.LoadThemeTextures();
+        form.CreateWeatherView();
         form.e.Enabled = true;
         form.hu(8, true, false, true);
         // -launchgame: the named game is played; the launchers leave the display down in this mode,
@@ -65,6 +72,7 @@ public partial class MainForm
         SystemEvents.PowerModeChanged -= form.aly;
         Logger.h("RalveRix exits");
         form.Dispose();
+        RunExitAction();
     }
 
     /// <summary>The settings that the menus read under their own names, from [General].</summary>
@@ -82,6 +90,8 @@ public partial class MainForm
         AppState.HideLogOff = Setting("HideLogOff");
         AppState.HideSuspend = Setting("HideSuspend");
         AppState.HideHibernate = Setting("HideHibernate");
+        AppState.ShowThemePicker = Setting("ShowThemePicker");
+        AppState.ShowScreenSaver = Setting("ShowScreenSaver");
     }
 
     /// <summary>The theme's pictures that the frame draws, from its MEDIA folder (.png or .bmp).</summary>
