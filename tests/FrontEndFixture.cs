@@ -49,7 +49,8 @@ public sealed class FrontEndFixture : IDisposable
     {
         AppFolder = Path.Combine(Path.GetTempPath(), "ralverix-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(AppFolder);
-        string binFolder = Path.GetDirectoryName(typeof(AppState).Assembly.Location);
+        // CodeBase: where the assembly was built to, even when the test runner shadow-copies it.
+        string binFolder = Path.GetDirectoryName(new Uri(typeof(AppState).Assembly.CodeBase).LocalPath);
         string root = binFolder;
         while (!Directory.Exists(Path.Combine(root, "data", "CONFIG")))
             root = Path.GetDirectoryName(root);
@@ -57,6 +58,7 @@ public sealed class FrontEndFixture : IDisposable
         Run("sh", "-c \"cp -a '" + binFolder + "'/*.* '" + AppFolder + "'/ 2>/dev/null; cp -a '" + Path.Combine(root, "data") + "'/. '" + AppFolder + "'/\"");
         prepare?.Invoke(AppFolder);
 
+        ResetState();
         AppState.bpz = AppFolder;
         thread = new Thread(() =>
         {
@@ -76,8 +78,11 @@ public sealed class FrontEndFixture : IDisposable
         Form = Application.OpenForms.Cast<Form>().First(form => MainForm.IsInstanceOfType(form));
     }
 
-    /// <summary>True once the main loop has drawn a list of rows.</summary>
-    public bool MenuShown => AppState.oj > 0 && DisplayInfo.d && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
+    /// <summary>
+    /// True once the window shows a list of rows that takes input: the start's splash is over (oc
+    /// jumps to 4900 and on), the menu state is 5 and its fade-in (RuntimeFlags2.t) is complete.
+    /// </summary>
+    public bool MenuShown => AppState.oj > 0 && AppState.oc >= 4900 && AppState.na == 5 && RuntimeFlags2.t == 1.0 && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
 
     /// <summary>True while the front end's Main has not returned.</summary>
     public bool Running => thread.IsAlive;
@@ -104,11 +109,21 @@ public sealed class FrontEndFixture : IDisposable
         Frames(frames);
     }
 
-    /// <summary>Lets the loop run the given number of frames: each call to the window waits for the loop's next message pass.</summary>
+    /// <summary>Lets the loop run about the given number of frames (25 ms each, the timers' ticks among them).</summary>
     public void Frames(int count)
     {
         for (int frame = 0; frame < count && Running; frame++)
-            Form.Invoke((Action)(() => { }));
+        {
+            Thread.Sleep(25);
+            try
+            {
+                Form.Invoke((Action)(() => { }));
+            }
+            catch (InvalidOperationException)
+            {
+                // The window has closed: the front end is ending.
+            }
+        }
     }
 
     /// <summary>A copy of the display's back buffer: what the window shows.</summary>
@@ -170,6 +185,22 @@ public sealed class FrontEndFixture : IDisposable
         {
             OneAtATime.Release();
         }
+    }
+
+    /// <summary>
+    /// Puts every static field of the front end back to its starting value (cleared, then the
+    /// type initialisers run again), so that a start sees nothing of the one before.
+    /// </summary>
+    private static void ResetState()
+    {
+        Type[] types = typeof(AppState).Assembly.GetTypes().Where(type => type.IsAbstract && type.IsSealed && !type.ContainsGenericParameters
+            || type == typeof(DisplayInfo) || type == typeof(AppHost)).ToArray();
+        foreach (Type type in types)
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!field.IsLiteral)
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        foreach (Type type in types)
+            type.TypeInitializer?.Invoke(null, null);
     }
 
     private void OnUi(string method, EventArgs args)

@@ -11,7 +11,7 @@ internal static partial class AppState
 	public static bool AvailableRomsOnly;
 	public static bool BackRequested;
 	public static bool BackgroundHidden;
-	public static BackupEnums.BakSelected BackgroundSource;
+	public static BackupEnums.BakSelected BackgroundSource { get => jd; set => jd = value; }
 	public static BackupEnums.BakSelected BakSelection;
 	public static string BaseDirectory;
 	public static double BorderWidth;
@@ -29,7 +29,7 @@ internal static partial class AppState
 	public static AppState.GameInfo CurrentGameInfo = new AppState.GameInfo();
 	public static string CurrentGameName;
 	public static string CurrentList;
-	public static int CurrentScreen;
+	public static int CurrentScreen { get => sy; set => sy = value; }
 	public static string CurrentVideoFile;
 	public static string CurrentVideoTitle;
 	public static int CursorOffset;
@@ -177,7 +177,7 @@ internal static partial class AppState
 	public static bool VerifyRoms;
 	public static bool VideoPlaying;
 	public static int ViewMode;
-	public static bool Windowed;
+	public static bool Windowed { get => ix; set => ix = value; }
 	public static bool WindowedMode;
 	public static System.Threading.Thread WorkerThread;
 	public static int WorkerTick;

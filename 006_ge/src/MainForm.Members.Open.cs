@@ -81,7 +81,6 @@ public partial class MainForm
     private void ti() { }
     private void ae() { }
     private void fs() { }
-    private void hp() { }
     private void jf() { }
     private void ji() { }
     private void jo() { }

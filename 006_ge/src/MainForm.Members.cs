@@ -95,8 +95,10 @@ public partial class MainForm
 
     // The four-flag frame call, the eight-argument message call and the timed message are the
     // same drawing under other names.
-    private void af(bool a, bool b, bool c, bool d) => RenderFrame(a, b, c, d);
-    private void RefreshView(bool a, bool b, bool c, bool d) => af(a, b, c, d);
+    // The loop's af, called mid-frame before the background and list are drawn, is not this
+    // present (the frame is presented once at its end): its work is open.
+    private void af(bool a, bool b, bool c, bool d) { }
+    private void RefreshView(bool a, bool b, bool c, bool d) => RenderFrame(a, b, c, d);
     private void DrawMessage(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => sa(x, y, text, a, b, c, d, e);
     private void ShowMessage(string message, int seconds) => sf(message, seconds);
     private void sf(string message, int seconds) => ShowMessage(message);
@@ -298,7 +300,7 @@ public partial class MainForm
         {
             graphics.DrawImage(foreground, 0, 0, bitmap.Width, bitmap.Height);
         }
-        slot = new fd(bitmap, AppHost.c);
+        slot = new ImageFrame(bitmap, AppHost.c);
     }
 
     /// <summary>Loads the "_Foreground" layer of a theme background into its own texture.</summary>

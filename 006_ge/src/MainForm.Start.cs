@@ -28,11 +28,15 @@ public partial class MainForm
         GameList.i = new GameList.GameEntry[1001];
         GameList.Games = new GameList.GameEntry[101];
         AppState.ol = 1;
+        // The list has the input (2; 1 is the picture pane).
+        AppState.ps = 2;
         // The frame rate the loop holds (UpdateFrame shows frames per second against 60).
         AppState.cg = 60;
+        // The menus fade in over ten frames.
+        RuntimeFlags2.w = 0.1;
         AppState.nk = 1;
         GameList.t = new GameList.TEntry[10002];
-        EmulatorConfig.bf = new EmulatorConfig.EmulatorInfo[1101];
+        EmulatorConfig.Load();
         AppState.fb = ConfigReader.a("XRESOLUTION", 800);
         AppState.fa = ConfigReader.a("YRESOLUTION", 600);
         Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
@@ -43,7 +47,8 @@ public partial class MainForm
         form.Show();
         form.jh(false, false);
         form.LoadThemeTextures();
-        form.e.Enabled = true;
+        // The four timers run while the menus are shown, as after a game (input, fade, display, playback).
+        form.b.Enabled = form.d.Enabled = form.e.Enabled = form.f.Enabled = true;
         form.hu(8, true, false, true);
         while (!AppState.lq && !form.IsDisposed)
         {
@@ -53,6 +58,19 @@ public partial class MainForm
         SystemEvents.PowerModeChanged -= form.aly;
         Logger.h("RalveRix exits");
         form.Dispose();
+    }
+
+    /// <summary>
+    /// Runs on every frame of the menus: a screen that has just been built (state 16, set by the
+    /// start and by screen changes) becomes the menu that takes input (state 5), where it fades in
+    /// by RuntimeFlags2.w a frame.
+    /// </summary>
+    private void hp()
+    {
+        if (AppState.na == 16)
+        {
+            AppState.na = 5;
+        }
     }
 
     /// <summary>The settings that the menus read under their own names, from [General].</summary>
@@ -77,6 +95,7 @@ public partial class MainForm
     {
         string media = AppState.bpz + BackupEnums.c;
         ip(ref DisplayInfo.ep, media + "Splash", 0);
+        ip(ref DisplayInfo.cu, media + "MenuBak", 0);
     }
 
     private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));
