@@ -61,12 +61,13 @@ public partial class MainForm
     }
 
     /// <summary>
-    /// Runs on every frame of the menus: a screen that has just been built (state 16, set by the
-    /// start and by screen changes) becomes the menu that takes input (state 5), where it fades in
-    /// by RuntimeFlags2.w a frame.
+    /// Runs on every frame of the menus: the mouse pass (fe-mainform's), and a screen that has just
+    /// been built (state 16, set by the start and by screen changes) becomes the menu that takes
+    /// input (state 5), where it fades in by RuntimeFlags2.w a frame.
     /// </summary>
     private void hp()
     {
+        RefreshPointer(true);
         if (AppState.na == 16)
         {
             AppState.na = 5;
