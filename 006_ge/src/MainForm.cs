@@ -356,14 +356,6 @@ public partial class MainForm : Form
                                 a[@do] = a[@do] + a[@do + 1];
                                 a[@do + 1] = "";
                             }
-                            else
-                            {
-                                // Any other token that has no "=" is also joined with its
-                                // neighbour, so plain words separated by spaces end up in one
-                                // entry.
-                                a[@do] = a[@do] + a[@do + 1];
-                                a[@do + 1] = "";
-                            }
                         }
                         else if (StringUtil.bj(a) > @do && StringUtil.ai(a[@do]) > 1 && StringCompare.a(StringUtil.@as(a[@do], 1), "=", false) == 0)
                         {
