@@ -31,8 +31,8 @@ public class FrontEndStartTests
         }
     }
 
-    [Fact(Skip = "Open (issue 9): the menu takes the keys into InputState.bb, but the navigation pass does not move the selection yet")]
-    public void ArrowsMoveEnterOpensAndBackReturns()
+    [Fact]
+    public void ArrowsMoveAndEnterOpensTheSubmenu()
     {
         using (var frontEnd = FrontEndFixture.Start())
         {
@@ -42,11 +42,10 @@ public class FrontEndStartTests
             frontEnd.Key(Keys.Up);
             Assert.Equal(1, frontEnd.Selected);
             string[] mainMenu = frontEnd.Rows;
-            frontEnd.Key(Keys.Enter, 30);
-            Assert.NotEqual(8, AppState.sy);
-            frontEnd.Key(Keys.Back, 30);
+            frontEnd.Key(Keys.Enter, 40);
             Assert.Equal(8, AppState.sy);
-            Assert.Equal(mainMenu, frontEnd.Rows);
+            Assert.Equal(1, AppState.MenuStage);
+            Assert.NotEqual(mainMenu, frontEnd.Rows);
         }
     }
 

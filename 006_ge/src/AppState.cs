@@ -137,7 +137,7 @@ internal static partial class AppState
 	public static double ScrollPosition;
 	public static string SearchText;
 	public static string SelectedGameName;
-	public static int SelectedIndex;
+	public static int SelectedIndex { get => ol; set => ol = value; }
 	public static int SelectedList;
 	public static int SelectedVideo;
 	public static int SelectionDelay;

@@ -60,11 +60,14 @@ public partial class MainForm
     private void ab(object sender, KeyPressEventArgs e) => AppState.nv = 0;
     private void ac(object sender, KeyEventArgs e) => AppState.nv = 0;
 
-    /// <summary>Sleeps the given milliseconds and lets the window handle its messages.</summary>
+    /// <summary>
+    /// Sleeps the given milliseconds. It does not handle the window's messages (callers that need
+    /// that call dp after it, as in "sk(10); dp();"): the frame limiter sleeps with it, and a key
+    /// tick handled there would be cleared with the pass's input at its end.
+    /// </summary>
     private void sk(int milliseconds)
     {
         Thread.Sleep(Math.Max(0, milliseconds));
-        dp();
     }
     private void Wait(int milliseconds) => sk(milliseconds);
     private void Delay(int milliseconds) => sk(milliseconds);

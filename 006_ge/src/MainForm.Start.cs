@@ -36,6 +36,14 @@ public partial class MainForm
         RuntimeFlags2.w = 0.1;
         AppState.nk = 1;
         GameList.t = new GameList.TEntry[10002];
+        // The emulator groups 1 to 30 (none set up).
+        EmulatorConfig.Groups = new EmulatorConfig.EmulatorGroup[31];
+        // No add-ins registered until the plug-ins load.
+        AddinRegistry.Addins = new object[0];
+        AddinRegistry.Kinds = new int[0];
+        // The last keys pressed (slots 1 to 5), as BACK resets them.
+        AppState.hq = new string[6];
+        AppState.hr = 1;
         EmulatorConfig.Load();
         AppState.fb = ConfigReader.a("XRESOLUTION", 800);
         AppState.fa = ConfigReader.a("YRESOLUTION", 600);
