@@ -173,13 +173,8 @@ public sealed class FrontEndFixture : IDisposable
                 thread.Join(30000);
             }
             AppState.bpz = null;
-            try
-            {
-                Directory.Delete(AppFolder, true);
-            }
-            catch (IOException)
-            {
-            }
+            // rm -rf: Directory.Delete follows the case links and stops half-way.
+            Run("rm", "-rf '" + AppFolder + "'");
         }
         finally
         {
