@@ -203,7 +203,18 @@ public sealed class FrontEndFixture : IDisposable
     private void OnUi(string method, EventArgs args)
     {
         MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
-        Form.Invoke((Action)(() => handler.Invoke(Form, new object[] { args })));
+        // Waited for only while the front end runs: a key that ends it (Esc) closes the window before the next call.
+        try
+        {
+            IAsyncResult call = Form.BeginInvoke((Action)(() => handler.Invoke(Form, new object[] { args })));
+            while (!call.AsyncWaitHandle.WaitOne(20) && Running)
+            {
+            }
+        }
+        catch (InvalidOperationException)
+        {
+            // The window has closed: the front end is ending.
+        }
     }
 
     private static void Run(string file, string arguments)

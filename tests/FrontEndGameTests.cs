@@ -30,14 +30,18 @@ public class FrontEndGameTests
         fe.Frames(2);
     }
 
-    // A menu row with the given command, confirmed as Enter confirms it.
+    // A menu row with the given command, confirmed as Enter confirms it. The key is set on the
+    // window's thread with the confirm: the loop clears a pass's key (InputState.bb) at its end.
     private static void Command(FrontEndFixture fe, string command)
     {
-        GameList.i[AppState.ol].p = command;
-        InputState.bb = "ENTER";
-        AppState.ps = 2;
-        AppState.oa = 0;
-        Call(fe, "ActivateSelectedItem", true, true);
+        fe.Form.Invoke((Action)(() =>
+        {
+            GameList.i[AppState.ol].p = command;
+            InputState.bb = "ENTER";
+            AppState.ps = 2;
+            AppState.oa = 0;
+            Call(fe, "ActivateSelectedItem", true, true);
+        }));
         fe.Frames(2);
     }
 

@@ -406,7 +406,7 @@ public partial class MainForm : Form
                     global::AppState.gx = 0;
                     while (global::AppState.gx <= cne)
                     {
-                        if (StringUtil.af(StringUtil.aj(StringUtil.ar(a[@do], "\"", "")), "info:") > 0)
+                        if (StringUtil.af(StringUtil.aj(StringUtil.ar(a[global::AppState.gx], "\"", "")), "info:") > 0)
                         {
                             RuntimeFlags.e = true;
                             // The launch details are pipe-separated, with field 1 naming the kind.
@@ -415,7 +415,7 @@ public partial class MainForm : Form
                             // "info:|EMU|a|b|c|7" sets d="a", e="b", p="c" and u=ac=7. int.Parse
                             // throws on a non-numeric field, and a missing field throws an index
                             // exception.
-                            string[] cnf = StringUtil.av(StringUtil.ar(a[@do], "\"", ""), "|");
+                            string[] cnf = StringUtil.av(StringUtil.ar(a[global::AppState.gx], "\"", ""), "|");
                             // The kind is stored wrapped in square brackets, for example "[EMU]".
                             RuntimeFlags.f.s = "[" + StringUtil.ay(StringUtil.ak(cnf[1])) + "]";
                             if (StringCompare.a(StringUtil.ak(cnf[1]), "MAME", false) == 0)
