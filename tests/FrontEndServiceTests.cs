@@ -152,6 +152,30 @@ public class FrontEndServiceTests
         }
     }
 
+    // Job 14's feed rule: the YouTube search answer becomes a feed, and the feed list one row a wrapped
+    // title or description line, then a link row carrying the video's player page.
+    [Fact]
+    public void VideoSearchAnswerBecomesFeedRows()
+    {
+        App();
+        AppState.SelectedGameName = "Pac-Man";
+        AppState.sx = 4000;
+        Web.Answers["https://youtube.googleapis.com/"] = "{\"items\": [{\"id\": {\"videoId\": \"abc123\"}, \"snippet\": {\"title\": \"Pac-Man world record\", \"description\": \"A perfect game\"}}," +
+            " {\"id\": {\"videoId\": \"def456\"}, \"snippet\": {\"title\": \"Pac-Man ghosts\", \"description\": \"How they move\"}}]}";
+        try
+        {
+            Call("SearchYouTubeFeed", "", false);
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
+        Assert.Contains(Web.Asked, uri => uri.StartsWith("https://youtube.googleapis.com/youtube/v3/search?") && uri.Contains("q=pac-man"));
+        var rows = Enumerable.Range(1, AppState.oj).Select(row => (GameList.i[row].e.Trim(), GameList.i[row].d)).ToArray();
+        Assert.Equal(new[] { "Pac-Man world record", "A perfect game", "[YouTube]", "", "Pac-Man ghosts", "How they move", "[YouTube]" }, rows.Select(row => row.Item1));
+        Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", rows[2].Item2);
+    }
+
     // The web as the front end sees it in these tests: the services' addresses answer from here (a
     // request with no answer set fails, as an unreachable service does).
     private sealed class Web : IWebRequestCreate
@@ -161,7 +185,7 @@ public class FrontEndServiceTests
 
         static Web()
         {
-            foreach (string prefix in new[] { "https://updates.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso" })
+            foreach (string prefix in new[] { "https://updates.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
                 WebRequest.RegisterPrefix(prefix, new Web());
         }
 

@@ -6,8 +6,9 @@ using System.Xml;
 #pragma warning disable 162, 164, 219, 414
 
 /// <summary>
-/// Reads an RSS feed: a(url, ...) loads it, chy() gives it as a DataSet with a "channel" table (title,
-/// link, description) and an "items" table (title, link, description per item).
+/// Reads an RSS feed: a(url, ...) loads it (or reads it from the text itself, as the YouTube search
+/// hands over the feed it builds), chy() gives it as a DataSet with a "channel" table (title, link,
+/// description) and an "items" table (title, link, description per item).
 /// </summary>
 internal sealed class FeedReader
 {
@@ -18,8 +19,11 @@ internal sealed class FeedReader
         XmlDocument document = new XmlDocument();
         try
         {
-            using (WebClient client = new WebClient())
-                document.LoadXml(client.DownloadString(url));
+            if (url.TrimStart().StartsWith("<"))
+                document.LoadXml(url);
+            else
+                using (WebClient client = new WebClient())
+                    document.LoadXml(client.DownloadString(url));
         }
         catch (Exception)
         {

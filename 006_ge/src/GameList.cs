@@ -11,7 +11,8 @@ internal static partial class GameList
 	public static int[] ExtraIndexes;
 	public static string[] ExtraNames;
 	public static GameList.GameEntry[] Games;
-	public static GameList.GameEntry[] Items;
+	// The shown list under the name the YouTube list and the launch code use (one storage with i).
+	public static GameList.GameEntry[] Items { get => i; set => i = value; }
 	public static GameList.GameEntry[] MameGames;
 	// The menu that BuildMenu fills is the shown list (one storage with i).
 	public static GameList.GameEntry[] MenuItems { get => i; set => i = value; }
@@ -36,7 +37,8 @@ internal static partial class GameList
 		public int AppId;
 		public string AttachedFile;
 		public int Buttons;
-		public string Caption;
+		// A row's text and link under the YouTube list's names (e and d).
+		public string Caption { get => e; set => e = value; }
 		public string Category;
 		public int CategoryId;
 		public string CloneOf;
@@ -95,7 +97,7 @@ internal static partial class GameList
 		public int TimesPlayed;
 		public string Title;
 		public string Type;
-		public string Url;
+		public string Url { get => d; set => d = value; }
 		public bool Verified;
 		public string VideoFile;
 		public string Year;

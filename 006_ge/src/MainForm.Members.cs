@@ -114,7 +114,6 @@ public partial class MainForm
     private void sa(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => rw(x, y, text, 255);
     private void rz(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => rw(x, y, text, 255);
     private void ry(int x, int y, string text, bool a, int b, int c, int alpha, bool d) => rw(x, y, text, alpha);
-    private void ru(int x, int y, string text, int alpha) => rw(x, y, text, alpha < 0 ? 255 : alpha);
 
     /// <summary>The width in pixels that a line of text takes in the display's text font (the one iw makes).</summary>
     private int fo(string text)

@@ -116,6 +116,32 @@ public partial class MainForm
         }
     }
 
+    /// <summary>
+    /// Wraps text into the lines (AppState.kj) that fit a row of the given width in pixels, less the
+    /// margin, in the menu font: the feed list makes one row a line.
+    /// </summary>
+    private void ru(int width, int margin, string text, int alpha)
+    {
+        var lines = new System.Collections.Generic.List<string>();
+        string line = "";
+        foreach (string word in (text ?? "").Split(' '))
+        {
+            string longer = line == "" ? word : line + " " + word;
+            if (line != "" && width > margin && fo(longer) > width - margin)
+            {
+                lines.Add(line);
+                line = word;
+            }
+            else
+            {
+                line = longer;
+            }
+        }
+        if (line.Trim() != "")
+            lines.Add(line);
+        AppState.kj = lines.ToArray();
+    }
+
     /// <summary>The artwork and metadata download pass (cf), run by the download thread.</summary>
     private void RunDownloadScan() => cf();
 
