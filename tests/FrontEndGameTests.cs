@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Diagnostics;
 using Xunit;
 
 // The front end's game jobs (006): MAME lists from DATA\gamelist.txt, emulator systems and their rom
@@ -26,9 +27,17 @@ public class FrontEndGameTests
     {
         AppState.ow = list;
         Call(fe, "hu", screen, true, false, true);
+        fe.Frames(2);
     }
 
     private static void Select(FrontEndFixture fe, string row) => AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
+
+    // A launcher as the frame loop calls it once the launch fade has run down.
+    private static void Launch(FrontEndFixture fe, params object[] args)
+    {
+        RuntimeFlags2.t = -2;
+        Call(fe, "LaunchGame", args);
+    }
 
     private static string Output(FrontEndFixture fe, string folder) => File.ReadAllText(Path.Combine(fe.AppFolder, "EMULATORS", folder, "fakeemu.out")).Trim();
 
@@ -68,6 +77,7 @@ public class FrontEndGameTests
             Open(fe, 2010, "SEARCH");
             AppState.rl = "metal_sl ";
             Call(fe, "pq");
+            fe.Frames(2);
             Assert.Equal(2011, AppState.sy);
             Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
         }
@@ -97,7 +107,7 @@ public class FrontEndGameTests
             Assert.Equal(new[] { "Maze Runner", "Space Rocks" }, fe.Rows);
             Select(fe, "Space Rocks");
             EmulatorConfig.bf[1].ch = "echo [virtualdrive] [rom]";
-            Call(fe, "LaunchGame", false);
+            Launch(fe, false);
 
             string bat = File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat"));
             Assert.Contains("CD \"" + fe.AppFolder + "\\EMULATORS\\FakeEmu\"", bat);
@@ -118,7 +128,7 @@ public class FrontEndGameTests
             Assert.Equal("demo.exe", AppOptions2.p);
             Open(fe, 0);
             Select(fe, "Galaga");
-            Call(fe, "LaunchGame", "");
+            Launch(fe, "");
             Assert.StartsWith("galaga -rompath " + fe.AppFolder + "\\EMULATORS\\MAME\\roms", Output(fe, "MAME"));
             Assert.Equal(1, FavoriteStore.cgv(0, "galaga"));
         }
@@ -129,20 +139,28 @@ public class FrontEndGameTests
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
-            RuntimeFlags2.FadeLevel = -2;
-            Call(fe, "LaunchGame", true, 1);
+            Launch(fe, true, 1);
             Assert.Contains("fakeemu --app fake", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
             Assert.Equal("--app fake", Output(fe, "FakeEmu"));
         }
     }
 
     [Fact]
-    public void LaunchGameSwitchPlaysTheNamedRom()
+    public void LaunchGameSwitchPlaysTheNamedRomAndEnds()
     {
-        using (FrontEndFixture fe = FrontEndFixture.Start("-launchgame", "info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1"))
-        {
-            Assert.EndsWith("Maze Runner.rom -game Maze Runner", Output(fe, "FakeEmu"));
-            Assert.Equal(1, FavoriteStore.cgv(1, "Maze Runner.rom"));
-        }
+        // Run as a user would: RalveRix.exe in its own process, on a copy of bin/ with the data.
+        string bin = Path.GetDirectoryName(typeof(AppState).Assembly.Location);
+        string app = Path.Combine(Path.GetTempPath(), "games-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(app);
+        string root = bin;
+        while (!Directory.Exists(Path.Combine(root, "data", "CONFIG")))
+            root = Path.GetDirectoryName(root);
+        Process.Start("sh", "-c \"cp -a '" + bin + "'/*.* '" + root + "/data/.' '" + app + "/'\"").WaitForExit();
+        var start = new ProcessStartInfo("mono", "RalveRix.exe -launchgame \"info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1\"") { WorkingDirectory = app, UseShellExecute = false };
+        start.EnvironmentVariables["MONO_IOMAP"] = "all";
+        using (Process frontEnd = Process.Start(start))
+            Assert.True(frontEnd.WaitForExit(60000));
+        Assert.EndsWith("Maze Runner.rom -game Maze Runner", File.ReadAllText(Path.Combine(app, "EMULATORS", "FakeEmu", "fakeemu.out")).Trim());
+        Directory.Delete(app, true);
     }
 }

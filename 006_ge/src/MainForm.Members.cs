@@ -87,7 +87,16 @@ public partial class MainForm
         AppState.sy = screen;
         azf = ReadTickCount();
         azi = true;
-        RunWithErrorLogging();
+        // The screen is built once the caller has set what it asks for (ow, bl ...), as by the
+        // dispatch thread the loop waits for: on the window's next message pass.
+        if (IsHandleCreated)
+        {
+            BeginInvoke((Action)RunWithErrorLogging);
+        }
+        else
+        {
+            RunWithErrorLogging();
+        }
     }
     private void ChangeScreen(int screen, bool a, bool b, bool c) => hu(screen, a, b, c);
     private void StartSession(bool fromCommandLine) => TryStartWorkerWithFlag(fromCommandLine);
@@ -357,6 +366,8 @@ public partial class MainForm
         {
             AppHost.c.ab(this);
         }
+        // The back surface kept as render target belonged to the display let go above.
+        DisplayInfo.j = null;
         iw(a, true, b);
         CreateSurfaces();
         DisplayInfo.d = false;
