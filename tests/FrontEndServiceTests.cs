@@ -40,6 +40,7 @@ public class FrontEndServiceTests
         AppState.bg = null;
         Logger.LogPath = Path.Combine(app, "LOG", "RalveRix.log");
         GameList.i = new GameList.GameEntry[101];
+        GameList.Items = new GameList.GameEntry[201];
         return app;
     }
 

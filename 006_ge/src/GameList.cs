@@ -11,8 +11,7 @@ internal static partial class GameList
 	public static int[] ExtraIndexes;
 	public static string[] ExtraNames;
 	public static GameList.GameEntry[] Games;
-	// The shown list under the name the YouTube list and the launch code use (one storage with i).
-	public static GameList.GameEntry[] Items { get => i; set => i = value; }
+	public static GameList.GameEntry[] Items;
 	public static GameList.GameEntry[] MameGames;
 	// The menu that BuildMenu fills is the shown list (one storage with i).
 	public static GameList.GameEntry[] MenuItems { get => i; set => i = value; }
@@ -37,8 +36,7 @@ internal static partial class GameList
 		public int AppId;
 		public string AttachedFile;
 		public int Buttons;
-		// A row's text and link under the YouTube list's names (e and d).
-		public string Caption { get => e; set => e = value; }
+		public string Caption;
 		public string Category;
 		public int CategoryId;
 		public string CloneOf;
@@ -97,7 +95,7 @@ internal static partial class GameList
 		public int TimesPlayed;
 		public string Title;
 		public string Type;
-		public string Url { get => d; set => d = value; }
+		public string Url;
 		public bool Verified;
 		public string VideoFile;
 		public string Year;
