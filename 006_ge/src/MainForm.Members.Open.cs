@@ -113,5 +113,4 @@ public partial class MainForm
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
-    private void di() { }
 }

@@ -142,6 +142,21 @@ public partial class MainForm
         AppState.kj = lines.ToArray();
     }
 
+    /// <summary>
+    /// The online login thread (EmulatorConfig.blf), started with the hardware report (EmulatorConfig.t):
+    /// signs in the stored user (Software\RalveRixOnline U, pass); signed in is u 3, which ratings and the
+    /// download pass wait for. The sign-in service is a stand-in that refuses: the status becomes 0.
+    /// </summary>
+    private void di()
+    {
+        string user = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString();
+        string password = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "pass", "").ToString();
+        bool signedIn = OnlineSignIn.a(user, password, EmulatorConfig.t);
+        EmulatorConfig.u = signedIn ? 3 : 0;
+        Logger.h("Online login of " + user + (signedIn ? ": signed in" : ": refused"));
+        SaveLoginStatus(signedIn ? 4 : 0);
+    }
+
     /// <summary>The artwork and metadata download pass (cf), run by the download thread.</summary>
     private void RunDownloadScan() => cf();
 
