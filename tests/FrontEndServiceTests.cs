@@ -17,6 +17,82 @@ using Xunit;
 [Collection("FrontEnd")]
 public class FrontEndServiceTests
 {
+    // Enter on the selected row carrying a menu command, as the loop hands it on once the list is ready
+    // (ps 2): the front end's dispatcher (ActivateSelectedItem) acts on it.
+    private static void Choose(FrontEndFixture fe, string command)
+    {
+        MethodInfo activate = fe.Form.GetType().GetMethod("ActivateSelectedItem", BindingFlags.Instance | BindingFlags.NonPublic);
+        fe.Form.Invoke((Action)(() =>
+        {
+            if (command != null)
+                GameList.i[AppState.ol].p = command;
+            AppState.ps = 2;
+            InputState.bb = "ENTER";
+            activate.Invoke(fe.Form, new object[] { true, false });
+            InputState.bb = "";
+        }));
+        if (!AppState.lq)
+            fe.Frames(5);
+    }
+
+    // Job 16: the theme picker lists the THEMES folders; Enter on one writes it as [General] THEME.
+    [Fact]
+    public void ThemePickerWritesTheChosenTheme()
+    {
+        using (var fe = FrontEndFixture.Start())
+        {
+            Choose(fe, "-|-THEMEPICKER-|-");
+            fe.WaitFor(() => AppState.sy == 550, 10);
+            Assert.Equal(new[] { "default - default", "Default - Media Center" }, fe.Rows);
+            AppState.ol = 1;
+            Choose(fe, null);
+            fe.WaitFor(() => AppState.sy == 551, 10);
+            Assert.Equal("default - default", AppState.ConfigStore.cfl("THEME", ""));
+        }
+    }
+
+    // Job 23: Log Off User ends the front end, which then starts the login screen (004) from its folder.
+    [Fact]
+    public void LogOffUserStartsTheLoginScreen()
+    {
+        using (var fe = FrontEndFixture.Start(folder =>
+        {
+            string probe = Path.Combine(folder, "Login.exe");
+            File.Delete(probe);
+            File.WriteAllText(probe, "#!/bin/sh\ntouch \"$(dirname \"$0\")/login-started\"\n");
+            using (var chmod = Process.Start("chmod", "+x '" + probe + "'"))
+                chmod.WaitForExit();
+        }))
+        {
+            Choose(fe, "-|-LogOffUser-|-");
+            Assert.Equal(0, fe.WaitForExit());
+            fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "login-started")), 10);
+        }
+    }
+
+    // Job 14: the weather view of [Weather] Code is made at the start; the weather page asks the weather
+    // service for that city.
+    [Fact]
+    public void WeatherPageAsksForTheConfiguredCity()
+    {
+        Web.Answers["https://api.openweathermap.org/"] = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
+        try
+        {
+            using (var fe = FrontEndFixture.Start(folder => File.AppendAllText(Path.Combine(folder, "CONFIG", "RalveRix.ini"), "\r\n[Weather]\r\nCode=Tromso\r\n")))
+            {
+                Assert.NotNull(AppHost.WeatherForm);
+                Choose(fe, "-|-WEATHER-|-");
+                fe.WaitFor(() => AppState.sy == 1170, 10);
+                Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+            AppHost.k = null;
+        }
+    }
+
     // The rules under the jobs, called on the front end's form in a program folder of its own (a copy
     // of the shipped CONFIG and THEMES) without the frame loop.
     private static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
@@ -38,6 +114,7 @@ public class FrontEndServiceTests
             copy.WaitForExit();
         AppState.bpz = app;
         AppState.bg = null;
+        AppState.lq = false;
         Logger.LogPath = Path.Combine(app, "LOG", "RalveRix.log");
         GameList.i = new GameList.GameEntry[101];
         GameList.Items = new GameList.GameEntry[201];
@@ -68,36 +145,15 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 23's rule: after the loop, LogOffUser's program (login.exe beside the front end, here a probe)
-    // is started, and a shut down goes only to the log.
+    // Job 23's rule: after the loop, a shut down (or restart, log off) of this machine goes only to the log.
     [Fact]
-    public void ExitActionStartsTheLoginProgramAndOnlyLogsTheShutdown()
-    {
-        string app = App();
-        string probe = Path.Combine(app, "Login.exe");
-        File.Delete(probe);
-        File.WriteAllText(probe, "#!/bin/sh\ntouch \"$(dirname \"$0\")/login-started\"\n");
-        using (var chmod = Process.Start("chmod", "+x '" + probe + "'"))
-            chmod.WaitForExit();
-        RuntimeFlags.a = app + "\\login.exe";
-        AppState.bj = 1;
-        Call("RunExitAction");
-        for (int wait = 0; wait < 100 && !File.Exists(Path.Combine(app, "login-started")); wait++)
-            System.Threading.Thread.Sleep(50);
-        Assert.True(File.Exists(Path.Combine(app, "login-started")));
-        Assert.Contains("Power request (not carried out here): Shut down", File.ReadAllText(Logger.LogPath));
-        Assert.Equal(0, AppState.bj);
-    }
-
-    // Job 16's rule: the theme picker lists the THEMES folders, the current theme selected.
-    [Fact]
-    public void ThemeListHoldsTheThemeFolders()
+    public void ShutdownIsOnlyLogged()
     {
         App();
-        Call("sh");
-        Assert.Equal(2, AppState.oj);
-        Assert.Equal(new[] { "default - default", "Default - Media Center" }, new[] { GameList.i[1].d, GameList.i[2].d });
-        Assert.Equal(2, AppState.ol);
+        AppState.bj = 1;
+        Call("RunExitAction");
+        Assert.Contains("Power request (not carried out here): Shut down", File.ReadAllText(Logger.LogPath));
+        Assert.Equal(0, AppState.bj);
     }
 
     // Job 21's rule: an enabled [PlugIn_n] whose name is a DLL in PlugIns is loaded and initialised with
@@ -128,31 +184,6 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 14's rule: the weather view is made for the [Weather] Code city and asks the weather service
-    // for it (the -|-WEATHER-|- command refreshes it).
-    [Fact]
-    public void WeatherViewAsksForTheConfiguredCity()
-    {
-        string app = App();
-        File.AppendAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"), "\r\n[Weather]\r\nCode=Tromso\r\n");
-        AppHost.c = new DisplayDevice(null, 320, 240, true, false, false, false);
-        AppHost.k = null;
-        object form = FormatterServices.GetUninitializedObject(MainForm);
-        MainForm.GetMethod("CreateWeatherView", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
-        Assert.NotNull(AppHost.WeatherForm);
-        Web.Answers["https://api.openweathermap.org/"] = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
-        try
-        {
-            AppHost.k.Refresh();
-            Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
-        }
-        finally
-        {
-            Web.Answers.Clear();
-            AppHost.k = null;
-        }
-    }
-
     // Job 14's feed rule: the YouTube search answer becomes a feed, and the feed list one row a wrapped
     // title or description line, then a link row carrying the video's player page.
     [Fact]
@@ -160,6 +191,7 @@ public class FrontEndServiceTests
     {
         App();
         AppState.SelectedGameName = "Pac-Man";
+        int width = AppState.sx;
         AppState.sx = 4000;
         Web.Answers["https://youtube.googleapis.com/"] = "{\"items\": [{\"id\": {\"videoId\": \"abc123\"}, \"snippet\": {\"title\": \"Pac-Man world record\", \"description\": \"A perfect game\"}}," +
             " {\"id\": {\"videoId\": \"def456\"}, \"snippet\": {\"title\": \"Pac-Man ghosts\", \"description\": \"How they move\"}}]}";
@@ -170,6 +202,7 @@ public class FrontEndServiceTests
         finally
         {
             Web.Answers.Clear();
+            AppState.sx = width;
         }
         Assert.Contains(Web.Asked, uri => uri.StartsWith("https://youtube.googleapis.com/youtube/v3/search?") && uri.Contains("q=pac-man"));
         var rows = Enumerable.Range(1, AppState.oj).Select(row => (GameList.i[row].e.Trim(), GameList.i[row].d)).ToArray();

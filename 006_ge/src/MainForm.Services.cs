@@ -51,7 +51,7 @@ public partial class MainForm
     private void CreateWeatherView()
     {
         string city = AppState.ConfigStore.ReadValue("Weather", "Code", "London");
-        if (AppHost.k == null && AppHost.c != null && city != "")
+        if (AppHost.c != null && city != "")
         {
             AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, "");
         }
