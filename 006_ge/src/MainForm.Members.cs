@@ -60,11 +60,14 @@ public partial class MainForm
     private void ab(object sender, KeyPressEventArgs e) => AppState.nv = 0;
     private void ac(object sender, KeyEventArgs e) => AppState.nv = 0;
 
-    /// <summary>Sleeps the given milliseconds and lets the window handle its messages.</summary>
+    /// <summary>
+    /// Sleeps the given milliseconds. It does not handle the window's messages (callers that need
+    /// that call dp after it, as in "sk(10); dp();"): the frame limiter sleeps with it, and a key
+    /// tick handled there would be cleared with the pass's input at its end.
+    /// </summary>
     private void sk(int milliseconds)
     {
         Thread.Sleep(Math.Max(0, milliseconds));
-        dp();
     }
     private void Wait(int milliseconds) => sk(milliseconds);
     private void Delay(int milliseconds) => sk(milliseconds);
@@ -103,8 +106,10 @@ public partial class MainForm
 
     // The four-flag frame call, the eight-argument message call and the timed message are the
     // same drawing under other names.
-    private void af(bool a, bool b, bool c, bool d) => RenderFrame(a, b, c, d);
-    private void RefreshView(bool a, bool b, bool c, bool d) => af(a, b, c, d);
+    // The loop's af, called mid-frame before the background and list are drawn, is not this
+    // present (the frame is presented once at its end): its work is open.
+    private void af(bool a, bool b, bool c, bool d) { }
+    private void RefreshView(bool a, bool b, bool c, bool d) => RenderFrame(a, b, c, d);
     private void DrawMessage(int x, int y, string text, bool a, bool b, bool c, bool d, bool e) => sa(x, y, text, a, b, c, d, e);
     private void ShowMessage(string message, int seconds) => sf(message, seconds);
     private void sf(string message, int seconds) => ShowMessage(message);
@@ -305,7 +310,7 @@ public partial class MainForm
         {
             graphics.DrawImage(foreground, 0, 0, bitmap.Width, bitmap.Height);
         }
-        slot = new fd(bitmap, AppHost.c);
+        slot = new ImageFrame(bitmap, AppHost.c);
     }
 
     /// <summary>

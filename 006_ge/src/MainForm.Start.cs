@@ -30,10 +30,22 @@ public partial class MainForm
         GameList.Games = new GameList.GameEntry[101];
         GameList.Items = new GameList.GameEntry[201];
         AppState.ol = 1;
+        // The list has the input (2; 1 is the picture pane).
+        AppState.ps = 2;
         // The frame rate the loop holds (UpdateFrame shows frames per second against 60).
         AppState.cg = 60;
+        // The menus fade in over ten frames.
+        RuntimeFlags2.w = 0.1;
         AppState.nk = 1;
         GameList.t = new GameList.TEntry[10002];
+        // The emulator groups 1 to 30 (none set up).
+        EmulatorConfig.Groups = new EmulatorConfig.EmulatorGroup[31];
+        // No add-ins registered until the plug-ins load.
+        AddinRegistry.Addins = new object[0];
+        AddinRegistry.Kinds = new int[0];
+        // The last keys pressed (slots 1 to 5), as BACK resets them.
+        AppState.hq = new string[6];
+        AppState.hr = 1;
         EmulatorConfig.Load();
         AppState.fb = ConfigReader.a("XRESOLUTION", 800);
         AppState.fa = ConfigReader.a("YRESOLUTION", 600);
@@ -52,7 +64,8 @@ public partial class MainForm
         form.jh(false, false);
         form.LoadThemeTextures();
         form.CreateWeatherView();
-        form.e.Enabled = true;
+        // The four timers run while the menus are shown, as after a game (input, fade, display, playback).
+        form.b.Enabled = form.d.Enabled = form.e.Enabled = form.f.Enabled = true;
         form.hu(8, true, false, true);
         // -launchgame: the named game is played; the launchers leave the display down in this mode,
         // so the front end ends with the game.
@@ -73,6 +86,20 @@ public partial class MainForm
         Logger.h("RalveRix exits");
         form.Dispose();
         RunExitAction();
+    }
+
+    /// <summary>
+    /// Runs on every frame of the menus: the mouse pass (fe-mainform's), and a screen that has just
+    /// been built (state 16, set by the start and by screen changes) becomes the menu that takes
+    /// input (state 5), where it fades in by RuntimeFlags2.w a frame.
+    /// </summary>
+    private void hp()
+    {
+        RefreshPointer(true);
+        if (AppState.na == 16)
+        {
+            AppState.na = 5;
+        }
     }
 
     /// <summary>The settings that the menus read under their own names, from [General].</summary>
@@ -99,6 +126,7 @@ public partial class MainForm
     {
         string media = AppState.bpz + BackupEnums.c;
         ip(ref DisplayInfo.ep, media + "Splash", 0);
+        ip(ref DisplayInfo.cu, media + "MenuBak", 0);
     }
 
     private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));
