@@ -288,8 +288,7 @@ internal static partial class AppState
 	public static System.Drawing.Rectangle hm;
 	public static bool ho;
 	public static bool hp;
-	// The last keys (slots 1 to 5), read from the first key on.
-	public static string[] hq = new string[6];
+	public static string[] hq;
 	public static int hr;
 	public static int hs;
 	public static int ht;

@@ -28,7 +28,6 @@ public partial class MainForm
         // The lists that the constructor and the loop read before anything fills them.
         GameList.i = new GameList.GameEntry[1001];
         GameList.Games = new GameList.GameEntry[101];
-        GameList.Items = new GameList.GameEntry[201];
         AppState.ol = 1;
         // The list has the input (2; 1 is the picture pane).
         AppState.ps = 2;
