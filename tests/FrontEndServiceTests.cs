@@ -35,17 +35,27 @@ public class FrontEndServiceTests
             fe.Frames(5);
     }
 
-    // Job 16: the theme picker lists the THEMES folders; Enter on one writes it as [General] THEME.
+    // The main menu made of these custom menu items, as 001 writes them (CONFIG\CustomMenu.ini, type,name,para).
+    private static Action<string> Menu(params string[] items) => folder =>
+    {
+        var ini = new IniReader(Path.Combine(folder, "CONFIG", "CustomMenu.ini"));
+        ini.Write("GENERAL", "Enabled", "True");
+        for (int item = 0; item < items.Length; item++)
+            ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
+    };
+
+    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME.
     [Fact]
     public void ThemePickerWritesTheChosenTheme()
     {
-        using (var fe = FrontEndFixture.Start())
+        using (var fe = FrontEndFixture.Start(Menu("4,Themes,0"), "-glaunch"))
         {
-            Choose(fe, "-|-THEMEPICKER-|-");
+            fe.Key(Keys.Enter);
             fe.WaitFor(() => AppState.sy == 550, 10);
             Assert.Equal(new[] { "default - default", "Default - Media Center" }, fe.Rows);
-            AppState.ol = 1;
-            Choose(fe, null);
+            while (fe.Selected != 1)
+                fe.Key(Keys.Up);
+            fe.Key(Keys.Enter);
             fe.WaitFor(() => AppState.sy == 551, 10);
             Assert.Equal("default - default", AppState.ConfigStore.cfl("THEME", ""));
         }
@@ -78,10 +88,14 @@ public class FrontEndServiceTests
         Web.Answers["https://api.openweathermap.org/"] = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
         try
         {
-            using (var fe = FrontEndFixture.Start(folder => File.AppendAllText(Path.Combine(folder, "CONFIG", "RalveRix.ini"), "\r\n[Weather]\r\nCode=Tromso\r\n")))
+            using (var fe = FrontEndFixture.Start(folder =>
+            {
+                Menu("43,Weather,0")(folder);
+                File.AppendAllText(Path.Combine(folder, "CONFIG", "RalveRix.ini"), "\r\n[Weather]\r\nCode=Tromso\r\n");
+            }, "-glaunch"))
             {
                 Assert.NotNull(AppHost.WeatherForm);
-                Choose(fe, "-|-WEATHER-|-");
+                fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 1170, 10);
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
             }
