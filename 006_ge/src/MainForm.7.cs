@@ -575,13 +575,6 @@ public partial class MainForm : Form
 					catch (Exception)
 					{
 					}
-					this.StartUpdateCheck();
-					this.StartDownloadThread();
-					if (!asn)
-					{
-						asn = true;
-						this.LoadPlugIns();
-					}
 					// In d or e modes the selected launch list entry n is restored. A negative n
 					// is moved to the last index, and an n past the end wraps to 0. The value is
 					// saved to the INTERNAL section before it is used.

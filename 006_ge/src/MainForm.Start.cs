@@ -66,6 +66,17 @@ public partial class MainForm
         // The four timers run while the menus are shown, as after a game (input, fade, display, playback).
         form.b.Enabled = form.d.Enabled = form.e.Enabled = form.f.Enabled = true;
         form.hu(8, true, false, true);
+        // Once, at the start: the plug-ins and the update check (on its own thread).
+        form.asn = true;
+        try
+        {
+            form.LoadPlugIns();
+        }
+        catch (Exception ex)
+        {
+            Logger.h(ex.Message);
+        }
+        form.StartUpdateCheck();
         // -launchgame: the named game is played; the launchers leave the display down in this mode,
         // so the front end ends with the game.
         if (RuntimeFlags2.e)
