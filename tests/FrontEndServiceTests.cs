@@ -1,43 +1,288 @@
 using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using Xunit;
-using Xunit.Abstractions;
 
+// The front end's settings, exit, weather, update, plug-in and online jobs (006, screens-b), each run
+// from the front end's start; the web services answer from replacements in this process.
 [Collection("FrontEnd")]
 public class FrontEndServiceTests
 {
-    private readonly ITestOutputHelper output;
-    public FrontEndServiceTests(ITestOutputHelper output) { this.output = output; }
-
-    // Keys added to [General] of the copied CONFIG\RalveRix.ini.
-    private static void General(string folder, params string[] lines)
-    {
-        string ini = Path.Combine(folder, "CONFIG", "RalveRix.ini");
-        File.WriteAllText(ini, File.ReadAllText(ini).Replace("[General]\r\n", "[General]\r\n" + string.Join("\r\n", lines) + "\r\n"));
-    }
-
-    // The selected row carries the command of a menu entry (as BuildMenu's rows do) and Enter confirms it.
+    // Enter on the selected row carrying a menu command, as the loop hands it on once the list is ready
+    // (ps 2): the front end's dispatcher (ActivateSelectedItem) acts on it.
     private static void Choose(FrontEndFixture fe, string command)
     {
-        fe.Form.Invoke((Action)(() => { GameList.i[AppState.ol].p = command; GameList.i[AppState.ol].d = command; }));
-        fe.Key(Keys.Enter, 30);
+        MethodInfo activate = fe.Form.GetType().GetMethod("ActivateSelectedItem", BindingFlags.Instance | BindingFlags.NonPublic);
+        fe.Form.Invoke((Action)(() =>
+        {
+            if (command != null)
+                GameList.i[AppState.ol].p = command;
+            AppState.ps = 2;
+            InputState.bb = "ENTER";
+            activate.Invoke(fe.Form, new object[] { true, false });
+            InputState.bb = "";
+        }));
+        if (!AppState.lq)
+            fe.Frames(5);
     }
 
-    [Fact]
-    public void Explore()
+    // The main menu made of these custom menu items, as 001 writes them (CONFIG\CustomMenu.ini, type,name,para).
+    private static Action<string> Menu(params string[] items) => folder =>
     {
-        using (var fe = FrontEndFixture.Start())
+        var ini = new IniReader(Path.Combine(folder, "CONFIG", "CustomMenu.ini"));
+        ini.Write("GENERAL", "Enabled", "True");
+        for (int item = 0; item < items.Length; item++)
+            ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
+    };
+
+    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME.
+    [Fact]
+    public void ThemePickerWritesTheChosenTheme()
+    {
+        using (var fe = FrontEndFixture.Start(Menu("4,Themes,0"), "-glaunch"))
         {
-            fe.Key(Keys.Down); fe.Key(Keys.Enter, 30);
-            output.WriteLine(string.Join("\n", fe.Rows) + "\nsy=" + AppState.sy);
-            Choose(fe, "-|-THEMEPICKER-|-");
-            output.WriteLine(string.Join("\n", fe.Rows) + "\nsy=" + AppState.sy);
-            fe.Key(Keys.Down); fe.Key(Keys.Enter, 60);
-            output.WriteLine(string.Join("\n", fe.Rows) + "\nsy=" + AppState.sy);
-            output.WriteLine(File.ReadAllText(Path.Combine(fe.AppFolder, "CONFIG", "RalveRix.ini")));
-            output.WriteLine(fe.Log);
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => AppState.sy == 550, 10);
+            Assert.Equal(new[] { "default - default", "Default - Media Center" }, fe.Rows);
+            while (fe.Selected != 1)
+                fe.Key(Keys.Up);
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => AppState.sy == 551, 10);
+            Assert.Equal("default - default", AppState.ConfigStore.cfl("THEME", ""));
+        }
+    }
+
+    // Job 23: Log Off User ends the front end, which then starts the login screen (004) from its folder.
+    [Fact]
+    public void LogOffUserStartsTheLoginScreen()
+    {
+        using (var fe = FrontEndFixture.Start(folder =>
+        {
+            string probe = Path.Combine(folder, "Login.exe");
+            File.Delete(probe);
+            File.WriteAllText(probe, "#!/bin/sh\ntouch \"$(dirname \"$0\")/login-started\"\n");
+            using (var chmod = Process.Start("chmod", "+x '" + probe + "'"))
+                chmod.WaitForExit();
+        }))
+        {
+            Choose(fe, "-|-LogOffUser-|-");
+            Assert.Equal(0, fe.WaitForExit());
+            fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "login-started")), 10);
+        }
+    }
+
+    // Job 14: the weather view of [Weather] Code is made at the start; the weather page asks the weather
+    // service for that city.
+    [Fact]
+    public void WeatherPageAsksForTheConfiguredCity()
+    {
+        Web.Answers["https://api.openweathermap.org/"] = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
+        try
+        {
+            using (var fe = FrontEndFixture.Start(folder =>
+            {
+                Menu("43,Weather,0")(folder);
+                File.AppendAllText(Path.Combine(folder, "CONFIG", "RalveRix.ini"), "\r\n[Weather]\r\nCode=Tromso\r\n");
+            }, "-glaunch"))
+            {
+                Assert.NotNull(AppHost.WeatherForm);
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 1170, 10);
+                Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+            AppHost.k = null;
+        }
+    }
+
+    // The rules under the jobs, called on the front end's form in a program folder of its own (a copy
+    // of the shipped CONFIG and THEMES) without the frame loop.
+    private static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
+
+    private static object Call(string name, params object[] args)
+    {
+        object form = FormatterServices.GetUninitializedObject(MainForm);
+        return MainForm.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+            .First(method => method.Name == name && method.GetParameters().Length == args.Length).Invoke(form, args);
+    }
+
+    private static string App()
+    {
+        string root = AppDomain.CurrentDomain.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(root, "data", "CONFIG")))
+            root = Path.GetDirectoryName(root.TrimEnd('/'));
+        string app = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
+        using (var copy = Process.Start("cp", "-a '" + Path.Combine(root, "data") + "/.' '" + app + "'"))
+            copy.WaitForExit();
+        AppState.bpz = app;
+        AppState.bg = null;
+        AppState.lq = false;
+        Logger.LogPath = Path.Combine(app, "LOG", "RalveRix.log");
+        GameList.i = new GameList.GameEntry[101];
+        GameList.Items = new GameList.GameEntry[201];
+        return app;
+    }
+
+    // Job 22's rule: a newer version on the update server is written to DATA\AutoUpdate\Config.ini for
+    // the loop to offer (the version the prompt expects, 19.98); an older one writes nothing.
+    [Fact]
+    public void UpdateCheckWritesTheOfferOnlyForANewerVersion()
+    {
+        string app = App();
+        string offer = Path.Combine(app, "DATA", "AutoUpdate", "Config.ini");
+        try
+        {
+            Web.Answers["https://updates.example/infoae.php"] = "<info><version>19.50</version></info>";
+            Call("CheckForUpdate");
+            Assert.False(File.Exists(offer));
+            Web.Answers["https://updates.example/infoae.php"] = "<info><version>20.01</version></info>";
+            Call("CheckForUpdate");
+            Assert.Contains("update=true", File.ReadAllText(offer).ToLower());
+            Assert.Contains("version=19.98", File.ReadAllText(offer).ToLower());
+            Assert.Contains(Web.Asked, uri => uri.StartsWith("https://updates.example/infoae.php?rnd="));
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
+    }
+
+    // Job 23's rule: after the loop, a shut down (or restart, log off) of this machine goes only to the log.
+    [Fact]
+    public void ShutdownIsOnlyLogged()
+    {
+        App();
+        AppState.bj = 1;
+        Call("RunExitAction");
+        Assert.Contains("Power request (not carried out here): Shut down", File.ReadAllText(Logger.LogPath));
+        Assert.Equal(0, AppState.bj);
+    }
+
+    // Job 21's rule: an enabled [PlugIn_n] whose name is a DLL in PlugIns is loaded and initialised with
+    // the front end's version; with none the list hooks let lists open.
+    [Fact]
+    public void EnabledPlugInIsLoadedAndInitialised()
+    {
+        string app = App();
+        AudioPlayer.PlugIns = new object[0];
+        Assert.True(AudioPlayer.chi("MAME"));
+        Directory.CreateDirectory(Path.Combine(app, "PlugIns"));
+        var options = new CompilerParameters { OutputAssembly = Path.Combine(app, "PlugIns", "Probe.dll") };
+        CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+            "public class Probe { public string Name = \"Probe\"; public string Version = \"1.0\"; public string Author = \"Tests\"; public string PluginVersion = \"2\";" +
+            " public bool Initialize(string version) { return version == \"19.98\"; } public bool ListOpening(string list) { return list != \"MAME\"; } }");
+        Assert.Empty(built.Errors);
+        File.AppendAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"), "\r\n[PlugIn_1]\r\nEnabled=True\r\nname=probe.dll\r\n[PlugIn_2]\r\nEnabled=False\r\nname=probe.dll\r\n");
+        try
+        {
+            Call("LoadPlugIns");
+            Assert.Single(AudioPlayer.PlugIns);
+            Assert.Contains("PlugIn: \"Probe\" Initialized OK", File.ReadAllText(Logger.LogPath));
+            Assert.False(AudioPlayer.chi("MAME"));
+        }
+        finally
+        {
+            AudioPlayer.PlugIns = new object[0];
+        }
+    }
+
+    // Job 14's feed rule: the YouTube search answer becomes a feed, and the feed list one row a wrapped
+    // title or description line, then a link row carrying the video's player page.
+    [Fact]
+    public void VideoSearchAnswerBecomesFeedRows()
+    {
+        App();
+        AppState.SelectedGameName = "Pac-Man";
+        int width = AppState.sx;
+        AppState.sx = 4000;
+        Web.Answers["https://youtube.googleapis.com/"] = "{\"items\": [{\"id\": {\"videoId\": \"abc123\"}, \"snippet\": {\"title\": \"Pac-Man world record\", \"description\": \"A perfect game\"}}," +
+            " {\"id\": {\"videoId\": \"def456\"}, \"snippet\": {\"title\": \"Pac-Man ghosts\", \"description\": \"How they move\"}}]}";
+        try
+        {
+            Call("SearchYouTubeFeed", "", false);
+        }
+        finally
+        {
+            Web.Answers.Clear();
+            AppState.sx = width;
+        }
+        Assert.Contains(Web.Asked, uri => uri.StartsWith("https://youtube.googleapis.com/youtube/v3/search?") && uri.Contains("q=pac-man"));
+        var rows = Enumerable.Range(1, AppState.oj).Select(row => (GameList.i[row].e.Trim(), GameList.i[row].d)).ToArray();
+        Assert.Equal(new[] { "Pac-Man world record", "A perfect game", "[YouTube]", "", "Pac-Man ghosts", "How they move", "[YouTube]" }, rows.Select(row => row.Item1));
+        Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", rows[2].Item2);
+    }
+
+    // The web as the front end sees it in these tests: the services' addresses answer from here (a
+    // request with no answer set fails, as an unreachable service does).
+    private sealed class Web : IWebRequestCreate
+    {
+        public static readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
+        public static readonly List<string> Asked = new List<string>();
+
+        static Web()
+        {
+            foreach (string prefix in new[] { "https://updates.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
+                WebRequest.RegisterPrefix(prefix, new Web());
+        }
+
+        public WebRequest Create(Uri uri)
+        {
+            lock (Asked)
+                Asked.Add(uri.ToString());
+            string answer = Answers.Where(entry => uri.ToString().StartsWith(entry.Key)).Select(entry => entry.Value).FirstOrDefault();
+            return new Request(uri, answer);
+        }
+
+        private sealed class Request : WebRequest
+        {
+            private readonly Uri uri;
+            private readonly string answer;
+
+            public Request(Uri uri, string answer)
+            {
+                this.uri = uri;
+                this.answer = answer;
+            }
+
+            public override Uri RequestUri => uri;
+            public override string Method { get; set; }
+            public override WebHeaderCollection Headers { get; set; } = new WebHeaderCollection();
+            public override ICredentials Credentials { get; set; }
+            public override IWebProxy Proxy { get; set; }
+            public override int Timeout { get; set; }
+
+            public override WebResponse GetResponse()
+            {
+                if (answer == null)
+                    throw new WebException("no answer from " + uri.Host);
+                return new Response(answer);
+            }
+        }
+
+        private sealed class Response : WebResponse
+        {
+            private readonly byte[] body;
+
+            public Response(string body)
+            {
+                this.body = Encoding.UTF8.GetBytes(body);
+            }
+
+            public override long ContentLength { get => body.Length; set { } }
+            public override WebHeaderCollection Headers => new WebHeaderCollection();
+            public override Stream GetResponseStream() => new MemoryStream(body);
         }
     }
 }

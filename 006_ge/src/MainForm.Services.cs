@@ -51,7 +51,7 @@ public partial class MainForm
     private void CreateWeatherView()
     {
         string city = AppState.ConfigStore.ReadValue("Weather", "Code", "London");
-        if (AppHost.k == null && AppHost.c != null && city != "")
+        if (AppHost.c != null && city != "")
         {
             AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, "");
         }
@@ -114,6 +114,47 @@ public partial class MainForm
             Logger.h("Attract mode: " + GameList.i[AppState.ol].e);
             next = LaunchGame(true);
         }
+    }
+
+    /// <summary>
+    /// Wraps text into the lines (AppState.kj) that fit a row of the given width in pixels, less the
+    /// margin, in the menu font: the feed list makes one row a line.
+    /// </summary>
+    private void ru(int width, int margin, string text, int alpha)
+    {
+        var lines = new System.Collections.Generic.List<string>();
+        string line = "";
+        foreach (string word in (text ?? "").Split(' '))
+        {
+            string longer = line == "" ? word : line + " " + word;
+            if (line != "" && width > margin && fo(longer) > width - margin)
+            {
+                lines.Add(line);
+                line = word;
+            }
+            else
+            {
+                line = longer;
+            }
+        }
+        if (line.Trim() != "")
+            lines.Add(line);
+        AppState.kj = lines.ToArray();
+    }
+
+    /// <summary>
+    /// The online login thread (EmulatorConfig.blf), started with the hardware report (EmulatorConfig.t):
+    /// signs in the stored user (Software\RalveRixOnline U, pass); signed in is u 3, which ratings and the
+    /// download pass wait for. The sign-in service is a stand-in that refuses: the status becomes 0.
+    /// </summary>
+    private void di()
+    {
+        string user = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString();
+        string password = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "pass", "").ToString();
+        bool signedIn = OnlineSignIn.a(user, password, EmulatorConfig.t);
+        EmulatorConfig.u = signedIn ? 3 : 0;
+        Logger.h("Online login of " + user + (signedIn ? ": signed in" : ": refused"));
+        SaveLoginStatus(signedIn ? 4 : 0);
     }
 
     /// <summary>The artwork and metadata download pass (cf), run by the download thread.</summary>
