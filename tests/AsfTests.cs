@@ -198,21 +198,7 @@ public class AsfTests
 		{
 			if (uri.Query.Contains("q=Nowhere"))
 				throw new WebException("city not found");
-			return new FakeResponse("{\"weather\":[{\"main\":\"Clouds\",\"icon\":\"04d\"}],\"main\":{\"temp\":12.7,\"feels_like\":11.2,\"humidity\":81},\"wind\":{\"speed\":4.1,\"deg\":230},\"name\":\"Paris\",\"cod\":200}");
+			return new TextResponse("{\"weather\":[{\"main\":\"Clouds\",\"icon\":\"04d\"}],\"main\":{\"temp\":12.7,\"feels_like\":11.2,\"humidity\":81},\"wind\":{\"speed\":4.1,\"deg\":230},\"name\":\"Paris\",\"cod\":200}");
 		}
-	}
-
-	private sealed class FakeResponse : WebResponse
-	{
-		private readonly byte[] body;
-
-		public FakeResponse(string body)
-		{
-			this.body = Encoding.UTF8.GetBytes(body);
-		}
-
-		public override long ContentLength { get => body.Length; set { } }
-		public override WebHeaderCollection Headers => new WebHeaderCollection();
-		public override Stream GetResponseStream() => new MemoryStream(body);
 	}
 }

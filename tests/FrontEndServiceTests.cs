@@ -267,22 +267,8 @@ public class FrontEndServiceTests
             {
                 if (answer == null)
                     throw new WebException("no answer from " + uri.Host);
-                return new Response(answer);
+                return new TextResponse(answer);
             }
-        }
-
-        private sealed class Response : WebResponse
-        {
-            private readonly byte[] body;
-
-            public Response(string body)
-            {
-                this.body = Encoding.UTF8.GetBytes(body);
-            }
-
-            public override long ContentLength { get => body.Length; set { } }
-            public override WebHeaderCollection Headers => new WebHeaderCollection();
-            public override Stream GetResponseStream() => new MemoryStream(body);
         }
     }
 }
