@@ -50,6 +50,22 @@ public class FrontEndStartTests
     }
 
     [Fact]
+    public void BackReturnsToTheMenuBefore()
+    {
+        using (var frontEnd = FrontEndFixture.Start())
+        {
+            frontEnd.Key(Keys.Down);
+            string[] mainMenu = frontEnd.Rows;
+            frontEnd.Key(Keys.Enter, 40);
+            Assert.NotEqual(mainMenu, frontEnd.Rows);
+            frontEnd.Key(Keys.Back, 40);
+            Assert.Equal(mainMenu, frontEnd.Rows);
+            Assert.Equal(2, frontEnd.Selected);
+            Assert.Equal(0, AppState.MenuStage);
+        }
+    }
+
+    [Fact]
     public void EscapeExitsWithCodeZero()
     {
         using (var frontEnd = FrontEndFixture.Start())

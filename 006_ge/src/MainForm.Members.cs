@@ -86,6 +86,11 @@ public partial class MainForm
     /// </summary>
     private void hu(int screen, bool a, bool b, bool c)
     {
+        if (c & !MediaPaths.ap)
+        {
+            RecordScreen();
+        }
+        AppState.tc = screen;
         azk = AppState.sy;
         AppState.sy = screen;
         azf = ReadTickCount();

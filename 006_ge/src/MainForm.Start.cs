@@ -106,6 +106,7 @@ public partial class MainForm
     private void hp()
     {
         RefreshPointer(true);
+        ReturnToPreviousScreen();
         if (AppState.na == 16)
         {
             AppState.na = 5;

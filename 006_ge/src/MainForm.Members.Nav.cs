@@ -1,0 +1,62 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+/// <summary>
+/// MainForm members of the menu navigation: the screen history that BACK returns through, the
+/// mouse, and the display calls of the frame loop.
+/// </summary>
+public partial class MainForm
+{
+    /// <summary>
+    /// A screen opened by a move of the user (hu with its last flag) puts the screen being left into
+    /// the history MediaPaths.aq[ar], with the values the form keeps for it (azt ... bat): its
+    /// selected and top rows, list keys, the rows it was built from, its emulator and its screen
+    /// (AppState.tc, the one hu opened). BACK reopens aq[ar - 1] from these (see hp).
+    /// </summary>
+    private void RecordScreen()
+    {
+        if (MediaPaths.aq == null || MediaPaths.ar + 1 >= MediaPaths.aq.Length)
+        {
+            Array.Resize(ref MediaPaths.aq, MediaPaths.ar + 21);
+        }
+        ref MediaPaths.AqEntry entry = ref MediaPaths.aq[MediaPaths.ar];
+        entry.b = AppState.tc;
+        entry.e = AppState.ol;
+        entry.f = AppState.nk;
+        entry.p = AppState.qw;
+        entry.m = AppState.qy;
+        entry.o = AppState.qx;
+        entry.q = GameList.q.d;
+        entry.t = GameList.i[AppState.ol].p;
+        entry.y = GameList.i[AppState.ol].t;
+        entry.bic = GameList.q.e;
+        entry.u = GameList.i[1].p;
+        entry.v = GameList.i[1].r;
+        entry.w = GameList.i[1].e;
+        entry.n = AppState.rl;
+        entry.x = AppState.ku;
+        // The emulator whose list is shown (the constructor's copy reads EmulatorConfig.bk, which nothing sets).
+        entry.z = EmulatorConfig.bl;
+        MediaPaths.ar++;
+    }
+
+    /// <summary>
+    /// BACK (MediaPaths.ap, set by the BACK key, a game's return or a screen's own BACK) reopens the
+    /// screen before this one: the dispatch rebuilds it from its history entry and puts back its
+    /// selection. ap ends once that dispatch has run.
+    /// </summary>
+    private void ReturnToPreviousScreen()
+    {
+        if (!MediaPaths.ap || azi)
+        {
+            return;
+        }
+        if (MediaPaths.ar > 1)
+        {
+            MediaPaths.ar--;
+            hu(MediaPaths.aq[MediaPaths.ar].b, true, false, true);
+        }
+        BeginInvoke((Action)(() => MediaPaths.ap = false));
+    }
+}
