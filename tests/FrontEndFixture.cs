@@ -111,6 +111,14 @@ public sealed class FrontEndFixture : IDisposable
         Frames(frames);
     }
 
+    /// <summary>A press and release of a mouse button on the window.</summary>
+    public void Click(MouseButtons button, int frames = 10)
+    {
+        OnUi("OnMouseDown", new MouseEventArgs(button, 1, 10, 10, 0));
+        OnUi("OnMouseUp", new MouseEventArgs(button, 1, 10, 10, 0));
+        Frames(frames);
+    }
+
     /// <summary>Lets the loop run about the given number of frames (25 ms each, the timers' ticks among them).</summary>
     public void Frames(int count)
     {

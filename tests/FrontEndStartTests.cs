@@ -66,6 +66,23 @@ public class FrontEndStartTests
     }
 
     [Fact]
+    public void MouseWheelMovesAndButtonsOpenAndGoBack()
+    {
+        using (var frontEnd = FrontEndFixture.Start())
+        {
+            frontEnd.Wheel(-120);
+            Assert.Equal(2, frontEnd.Selected);
+            string[] mainMenu = frontEnd.Rows;
+            frontEnd.Click(MouseButtons.Middle, 40);
+            Assert.Equal(2, AppState.MenuStage);
+            frontEnd.Click(MouseButtons.Right, 40);
+            Assert.Equal(mainMenu, frontEnd.Rows);
+            frontEnd.Wheel(120);
+            Assert.Equal(1, frontEnd.Selected);
+        }
+    }
+
+    [Fact]
     public void EscapeExitsWithCodeZero()
     {
         using (var frontEnd = FrontEndFixture.Start())

@@ -111,7 +111,7 @@ internal static partial class Resources
 		public static string cj => "cj";
 		public static string cw => "cw";
 		public static string di => "di";
-		public static string dr => "dr";
+		public static string dr => "";
 		public static string dt => "dt";
 		public static string du => "du";
 		public static string dw => "dw";

@@ -92,8 +92,10 @@ internal static partial class InputState
 	public static bool AnimationsEnabled;
 	public static bool ArcadeHidden;
 	public static bool ArrowScrollEnabled;
-	public static string Command;
-	public static bool CommandReady;
+	// The pass's command (bb), the command waiting for the next tick (cc) and its flag (cf), under the
+	// names the back arrow, the on-screen keyboard and the viewers use.
+	public static string Command { get => bb; set => bb = value; }
+	public static bool CommandReady { get => cf; set => cf = value; }
 	public static InputState.ControlType[] ControlTypes;
 	public static string ControllerCommand;
 	public static bool ControllerMode;
@@ -113,7 +115,7 @@ internal static partial class InputState
 	public static bool MouseHeld;
 	public static int MouseX;
 	public static int MouseY;
-	public static string PendingCommand;
+	public static string PendingCommand { get => cc; set => cc = value; }
 	public static string Rotation;
 	public static int Sample;
 	public static bool ShowClickEffect;

@@ -59,4 +59,30 @@ public partial class MainForm
         }
         BeginInvoke((Action)(() => MediaPaths.ap = false));
     }
+
+    /// <summary>Lets go of the theme's textures when the display is torn down (ShutdownDisplay, the update).</summary>
+    private void js(bool a, bool b, bool c)
+    {
+        DisplayInfo.a(ref DisplayInfo.ep);
+        DisplayInfo.a(ref DisplayInfo.cu);
+        DisplayInfo.a(ref DisplayInfo.x);
+    }
+    private void ReleaseTextures(bool a, bool b, bool c) => js(a, b, c);
+
+    /// <summary>
+    /// After a reset or a new window size the display is made again at the size AppState.fb/fa
+    /// now holds, with its textures, as jh does when the window mode changes.
+    /// </summary>
+    private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) => jh(a, b);
+
+    /// <summary>
+    /// Reads input while a viewer or a started program holds the loop: the window's key and mouse
+    /// events and timer ticks (InputState.cc, then Command), and the pads.
+    /// </summary>
+    private void PollInput(bool a, bool b, bool c, bool d)
+    {
+        dp();
+        ControllerHelper.h();
+    }
+    private void PollInput() => PollInput(false, false, false, false);
 }

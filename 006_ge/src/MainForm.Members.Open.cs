@@ -18,7 +18,6 @@ public partial class MainForm
     private void LoadGameView(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) => go(rom, a, b, c, ref result, d, e);
     private void gr(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
     private void RefreshGameList(string a, string b, string c, bool d, bool e) => gq(a, b, c, d, e);
-    private void PollInput() => PollInput(false, false, false, false);
     private void StopAllMedia() { StopMusic(); StopMedia(); }
     private void ShowImageViewer(bool a) => os(a);
     // After its launch request passed, a game starts as the mode-21 rows start theirs.
@@ -27,7 +26,6 @@ public partial class MainForm
     // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
     private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
     private void nz(bool force) => RefreshView(force);
-    private void ReleaseTextures(bool a, bool b, bool c) => js(a, b, c);
     private void RestoreWindowPosition() => py();
 
     // Lists and menus.
@@ -56,8 +54,6 @@ public partial class MainForm
     private string bc() => "";
 
     // Display and window.
-    private void js(bool a, bool b, bool c) { }
-    private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) { }
     private void qg(bool a, bool b, bool c, bool d) { }
     private void sg(int width, int height, bool a, bool b) { }
     private void lx(bool a, bool b) { }
@@ -94,7 +90,6 @@ public partial class MainForm
     private void nn(string exe, int processId, string rom, bool a) { }
     private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
-    private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
 }

@@ -400,7 +400,14 @@ public partial class MainForm
         AppHost.c = new DisplayDevice(this, AppState.fb, AppState.fa, AppState.ix, vsync, wide, ProcessLauncher.b());
         DisplayInfo.Canvas = new Painter(AppHost.c);
         DisplayInfo.Device = DisplayInfo.Canvas;
-        DisplayInfo.bqq = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel), AppHost.c);
+        Font font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel);
+        DisplayInfo.bqq = new fb(font, AppHost.c);
+        // The size of each character of the text font, by its code, that text positions are measured with.
+        RuntimeFlags2.r = new Size[256];
+        for (int code = 0; code < 256; code++)
+        {
+            RuntimeFlags2.r[code] = TextRenderer.MeasureText(((char)code).ToString(), font);
+        }
         aws = new fd(AppState.fb, AppState.fa, AppHost.c);
         AppState.@in = true;
     }
@@ -416,6 +423,7 @@ public partial class MainForm
         DisplayInfo.j = null;
         iw(a, true, b);
         CreateSurfaces();
+        LoadThemeTextures();
         DisplayInfo.d = false;
         Visible = true;
     }

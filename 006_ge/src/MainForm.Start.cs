@@ -61,7 +61,6 @@ public partial class MainForm
             new CreateVideosForm().Show(form);
         }
         form.jh(false, false);
-        form.LoadThemeTextures();
         form.CreateWeatherView();
         // The four timers run while the menus are shown, as after a game (input, fade, display, playback).
         form.b.Enabled = form.d.Enabled = form.e.Enabled = form.f.Enabled = true;
@@ -132,12 +131,17 @@ public partial class MainForm
         AppState.ShowScreenSaver = Setting("ShowScreenSaver");
     }
 
-    /// <summary>The theme's pictures that the frame draws, from its MEDIA folder (.png or .bmp).</summary>
+    /// <summary>
+    /// The theme's pictures that the frame draws, from its MEDIA folder (.png or .bmp): loaded with
+    /// each display (jh), let go with it (js).
+    /// </summary>
     private void LoadThemeTextures()
     {
         string media = AppState.bpz + BackupEnums.c;
         ip(ref DisplayInfo.ep, media + "Splash", 0);
         ip(ref DisplayInfo.cu, media + "MenuBak", 0);
+        // The box of the confirm and update offers (DrawOverlayBox).
+        ip(ref DisplayInfo.x, media + "MessageBak", 0);
     }
 
     private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));
