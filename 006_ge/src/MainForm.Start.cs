@@ -98,7 +98,8 @@ public partial class MainForm
     }
 
     /// <summary>
-    /// Runs on every frame of the menus: the mouse pass (fe-mainform's), and a screen that has just
+    /// Runs on every frame of the menus: the mouse pass (fe-mainform's), BACK's return to the screen
+    /// before (ReturnToPreviousScreen), and a screen that has just
     /// been built (state 16, set by the start and by screen changes) becomes the menu that takes
     /// input (state 5), where it fades in by RuntimeFlags2.w a frame.
     /// </summary>
