@@ -137,6 +137,9 @@ public partial class MainForm : Form
                 // The current list is loaded and then cleared, so the import starts from empty
                 // entry arrays.
                 LoadGameList("", "", "", false, true);
+                // The favourites of the list before (its marks and the store's, from 1), which pass 1 keeps.
+                global::AppState.Favorites = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(new[] { "" }, System.Linq.Enumerable.Concat(FavoriteStore.GetFavorites(0),
+                    System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(GameList.Entries, entry => entry.Favorite), entry => entry.RomName))));
                 GameList.ClearGameList();
                 RuntimeFlags2.LoadProgress = 0.1;
                 GameList.ResetLists();
@@ -174,7 +177,7 @@ public partial class MainForm : Form
                 {
                     // Finds the first empty slot after the imported games. Added entries go from
                     // there until the array runs out.
-                    while (!IsEmpty(GameList.Entries[index].RomName) && index <= StringUtil.UBound(GameList.Items))
+                    while (!IsEmpty(GameList.Entries[index].RomName) && index <= StringUtil.UBound(GameList.Entries))
                     {
                         index++;
                     }
@@ -371,7 +374,7 @@ public partial class MainForm : Form
                 index = 1;
                 // This array is indexed like Entries. It holds parent rom names displaced by a
                 // custom-emulator clone, and pass 2 hides those parents.
-                string[] replacedParents = new string[StringUtil.UBound(GameList.Items) + 1];
+                string[] replacedParents = new string[StringUtil.UBound(GameList.Entries) + 1];
                 if (!IsEmpty(global::AppState.HistoryDatPath))
                 {
                     SetMediaName("Adding history.dat to gamelist (70%)");
@@ -515,7 +518,7 @@ public partial class MainForm : Form
                                             else if (AppOptions2.PreferSupportedClones)
                                             {
                                                 bool parentFound = false;
-                                                int parentUpper = StringUtil.UBound(GameList.Items);
+                                                int parentUpper = StringUtil.UBound(GameList.Entries);
                                                 int parent = 1;
                                                 for (; parent <= parentUpper; parent++)
                                                 {

@@ -739,7 +739,7 @@ public partial class MainForm : Form
 				global::AppState.ol = global::AppState.ConfigStore.a("INTERNAL", "GLaunchListSelected_" + RuntimeFlags2.n, 1);
 				global::AppState.nk = global::AppState.ConfigStore.a("INTERNAL", "GLaunchListTop_" + RuntimeFlags2.n, 1);
 			}
-			if ((!Logger.cgn(global::AppState.bpz + "\\DATA\\gamelist.txt") || ProcessLauncher.cgb(global::AppState.ConfigStore.b("MAMEPromptUpdate", ""))) & !global::AppState.jm & StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) != 0 & !ProcessLauncher.g())
+			if ((!Logger.cgn(global::AppState.bpz + "\\DATA\\gamelist.txt") || ProcessLauncher.cgb(global::AppState.ConfigStore.a("INTERNAL", "MAMEPromptUpdate", "False"))) & !global::AppState.jm & StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) != 0 & !ProcessLauncher.g())
 			{
 				bool flag2 = true;
 				string text2 = AppOptions2.o + "\\" + AppOptions2.p;

@@ -33,8 +33,6 @@ public partial class MainForm
     // Lists and menus.
     private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) { }
     private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
-    private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m) => new string[1, 2];
-    private void co(bool a, int emulator, string b, string c, string d, string e, bool f, bool g, bool h, bool i, bool j, bool k) { }
     private void bh(int emulator) { }
     private void bj(int emulator) { }
     private void hm(int emulator) { }
@@ -50,7 +48,6 @@ public partial class MainForm
     private void AddNPlayersInfo() { }
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
-    private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private void CreateIcons(bool a, bool b) { }
     private void qo(string a, string b) { }
     private string bc() => "";

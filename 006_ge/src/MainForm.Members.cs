@@ -666,9 +666,10 @@ public partial class MainForm
     }
     /// <summary>
     /// Reads DATA\gamelist.txt, one game a line in FormatGameLine's 22 fields, into GameList.Entries
-    /// and SourceFiles from 1. A non-empty filter (the value picked in a category, manufacturer or
-    /// year list) keeps only the games that have it as their category, manufacturer or year; hidden
-    /// games are kept only when withHidden is set, and without them the list is also the one shown.
+    /// and SourceFiles from 1, and every game that is not hidden into the MAME table GameList.k. A
+    /// non-empty filter (the value picked in a category, manufacturer or year list) keeps only the
+    /// games that have it as their category, manufacturer or year; hidden games are kept only when
+    /// withHidden is set, and without them the list is also the one shown.
     /// </summary>
     private void gq(string filter1, string filter2, string filter3, bool a, bool withHidden)
     {
@@ -678,6 +679,7 @@ public partial class MainForm
         GameList.SourceFiles = new string[lines.Length + 2];
         int count = 0;
         favoriteGames = null;
+        var table = new List<GameList.GameEntry> { default };
         foreach (string line in lines)
         {
             string[] f = line.Split('|');
@@ -708,6 +710,20 @@ public partial class MainForm
             double.TryParse(f[20], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out entry.RefreshRate);
             entry.Extra = f[21];
             entry.Driver = f[19];
+            // The same game under the short names that the MAME table (GameList.k) is read by.
+            entry.d = entry.RomName;
+            entry.e = entry.Description;
+            entry.f = entry.Manufacturer;
+            entry.g = entry.Year;
+            entry.i = entry.Category;
+            entry.o = entry.CloneOf;
+            entry.a = entry.RefreshRate;
+            entry.v = entry.Favorite;
+            if (!entry.Hidden)
+            {
+                entry.w = table.Count;
+                table.Add(entry);
+            }
             if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3)
                 || (!withHidden && AppState.sy == 0 && !IsInOpenList(entry)))
             {
@@ -717,6 +733,8 @@ public partial class MainForm
             GameList.Entries[count] = entry;
             GameList.SourceFiles[count] = f[19];
         }
+        table.Add(default);
+        GameList.k = table.ToArray();
         // A list loaded for the screen (hidden games left out) becomes the shown list: each row
         // shows the description and carries the rom name, as the other lists of DispatchState do.
         if (!withHidden)

@@ -45,12 +45,18 @@ public partial class MainForm
         // The last keys pressed (slots 1 to 5), as BACK resets them.
         AppState.hq = new string[6];
         AppState.hr = 1;
+        // The list names, the first of which the MAME list rebuild makes the current one.
+        AppState.Lists = new string[2];
+        // The roms that the rebuilt MAME list always keeps (none set).
+        AppOptions2.AlwaysInclude = new string[0];
         EmulatorConfig.Load();
         AppState.fb = ConfigReader.a("XRESOLUTION", 800);
         AppState.fa = ConfigReader.a("YRESOLUTION", 600);
         Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
 
         MainForm form = new MainForm(null, 0f, 0);
+        // The MAME table (GameList.k) that the genre lists, the launch and the favourites read.
+        form.gq("", "", "", false, true);
         form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
         form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);

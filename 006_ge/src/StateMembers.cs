@@ -27,10 +27,14 @@ internal static partial class AppState
 
 internal static partial class GameList
 {
-	/// <summary>Empties the entries of the current lists, keeping their sizes: rebuilds write from slot 1 up.</summary>
+	/// <summary>
+	/// Empties the entries of the current lists: rebuilds write from slot 1 up, so the shown list
+	/// keeps room for the menu (1000 rows) and for a row per game of the MAME table (the genre lists).
+	/// </summary>
 	public static void ClearGameList()
 	{
-		if (i != null) Array.Clear(i, 0, i.Length);
+		if (i == null || i.Length < Math.Max(1001, (k?.Length ?? 0) + 2)) i = new GameEntry[Math.Max(1001, (k?.Length ?? 0) + 2)];
+		Array.Clear(i, 0, i.Length);
 		if (MenuItems != null) Array.Clear(MenuItems, 0, MenuItems.Length);
 		if (Items != null) Array.Clear(Items, 0, Items.Length);
 	}
