@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+// The front end's list jobs (006): the MAME genres and the games of a genre, the list of all games
+// (MAME and every system), and the MAME list rebuild from the emulator's own -listxml.
+[Collection("FrontEnd")]
+public class FrontEndListTests
+{
+    // The main menu with the genres row (single menu), as a user sets it in the settings.
+    private static void ShowGenres(string app)
+    {
+        string ini = Path.Combine(app, "CONFIG", "RalveRix.ini");
+        File.WriteAllText(ini, File.ReadAllText(ini).Replace("[General]\r\n", "[General]\r\nSingleMenu=True\r\nShowGenres=True\r\n"));
+    }
+
+    // Selects the row with the given text and presses Enter; waits for the screen it opens.
+    private static void Enter(FrontEndFixture fe, string row, int screen)
+    {
+        string[] before = fe.Rows;
+        AppState.ol = Array.IndexOf(before, row) + 1;
+        fe.Key(Keys.Enter);
+        fe.WaitFor(() => AppState.sy == screen && !fe.Rows.SequenceEqual(before), 20);
+    }
+
+    [Fact]
+    public void GenresListTheMameCategoriesAndTheirGames()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(ShowGenres))
+        {
+            Enter(fe, "Genres", 2221);
+            Assert.Equal(new[] { "Fighter", "Maze", "Platform", "Shooter" }, fe.Rows);
+            Enter(fe, "Maze", 2222);
+            Assert.Equal(new[] { "Pac-Man (Midway)" }, fe.Rows);
+            Assert.Equal("pacman", GameList.i[1].d);
+        }
+    }
+
+    [Fact]
+    public void AllGamesListsMameAndEverySystem()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            fe.Form.Invoke((Action)(() =>
+            {
+                GameList.i[AppState.ol].p = "-|-AllEmu-|-";
+                InputState.bb = "ENTER";
+                AppState.ps = 2;
+                AppState.oa = 0;
+                fe.Form.GetType().GetMethod("ActivateSelectedItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { true, true });
+            }));
+            fe.WaitFor(() => AppState.sy == 2220 && fe.Rows.Contains("Space Rocks"), 20);
+            Assert.Equal(new[] { "Galaga", "Maze Runner", "Metal Slug", "Pac-Man (Midway)", "Space Rocks", "Street Fighter II" }, fe.Rows);
+            Assert.Equal("[EMU]", GameList.i[2].s);
+            Assert.Equal("[MAME]", GameList.i[1].s);
+        }
+    }
+
+    [Fact]
+    public void ListRebuildWritesTheGamesMameLists()
+    {
+        // A MAME that answers -listxml with two games and a BIOS, which the rebuild leaves out.
+        using (FrontEndFixture fe = FrontEndFixture.Start(app =>
+        {
+            string mame = Path.Combine(app, "EMULATORS", "MAME", "mame");
+            File.WriteAllText(mame, "#!/bin/sh\ncat <<'XML'\n<mame><machine name=\"dkong\" sourcefile=\"dkong.cpp\"><description>Donkey Kong</description>" +
+                "<year>1981</year><manufacturer>Nintendo</manufacturer><display rotate=\"90\" refresh=\"60.6\"/><input players=\"2\" buttons=\"1\"/></machine>" +
+                "<machine name=\"neogeo\" isbios=\"yes\"><description>Neo-Geo</description></machine>" +
+                "<machine name=\"bubbles\" sourcefile=\"williams.cpp\"><description>Bubbles</description><year>1982</year><manufacturer>Williams</manufacturer></machine></mame>\nXML\n");
+            Process.Start("chmod", "+x '" + mame + "'").WaitForExit();
+            File.AppendAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"), "[MAME]\r\nExe=mame\r\n");
+        }))
+        {
+            FavoriteStore.Set(0, "dkong", true);
+            double fade = RuntimeFlags2.t;
+            RuntimeFlags2.t = -2;
+            fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("RunMameListUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, null)));
+            string list = Path.Combine(fe.AppFolder, "DATA", "gamelist.txt");
+            fe.WaitFor(() => fe.Log.Contains("MAME list update took"), 30);
+            RuntimeFlags2.t = fade;
+            string[] games = File.ReadAllLines(list);
+            Assert.Equal(new[] { "bubbles", "dkong", "FFFF" }, games.Select(line => line.Split('|')[0]));
+            Assert.Equal("V", games[1].Split('|')[7]);
+            Assert.Equal("True", games[1].Split('|')[15]);
+        }
+    }
+}
