@@ -754,16 +754,17 @@ public partial class MainForm
     }
     private void LoadGameList(string filter1, string filter2, string filter3, bool a, bool withHidden) => gq(filter1, filter2, filter3, a, withHidden);
     /// <summary>
-    /// Loads the MAME game table (gamelist.txt) into GameList.MameGames, each game shown under its
-    /// description, without disturbing GameList.Entries or the shown list.
+    /// Loads the MAME game table (gamelist.txt) into GameList.MameGames, the same table as GameList.k
+    /// (the games that are not hidden, whichever list is open), each game shown under its description,
+    /// without disturbing GameList.Entries or the shown list.
     /// </summary>
     private void LoadMameGames(bool withHidden, ref GameList.GameEntry[] games)
     {
         GameList.GameEntry[] entries = GameList.Entries, shown = GameList.i;
         string[] sources = GameList.SourceFiles;
         int shownCount = AppState.oj;
-        gq("", "", "", false, withHidden);
-        games = GameList.Entries;
+        gq("", "", "", false, true);
+        games = GameList.k;
         for (int i = 1; i < games.Length; i++)
         {
             if (!IsEmpty(games[i].RomName))
