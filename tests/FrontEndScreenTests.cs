@@ -92,6 +92,28 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
+	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder, in the message banner.
+	[Fact]
+	public void HiScoreRowShowsTheGamesTable()
+	{
+		using (var fe = FrontEndFixture.Start())
+		{
+			AppState.ow = "";
+			Show(fe, 0);
+			File.WriteAllText(Directory.CreateDirectory(AppOptions2.o + "\\hi").FullName + "\\pacman.hi", "");
+			HiScoreCache.a = new[] { "dkong ", "galaga ", "pacman ", "zaxxon " };
+			fe.Form.Invoke((Action)(() =>
+			{
+				AppState.ol = 1;
+				GameList.q = GameList.i[1];
+				GameList.i[1].p = "hi";
+			}));
+			fe.Key(Keys.Enter);
+			Assert.Equal("Pac-Man (Midway): RANK SCORE NAME   1 12,345 AAA", MainForm.GetField("axp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fe.Form));
+		}
+	}
+
 	// The rules under the screens, called on the front end's form in a program folder of its own
 	// (a copy of the shipped CONFIG, DATA and MEDIA) without the frame loop.
 	static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");

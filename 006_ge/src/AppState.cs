@@ -73,7 +73,7 @@ internal static partial class AppState
 	public static bool InputLocked;
 	public static bool IsBackgrounded;
 	public static bool IsBlocked;
-	public static bool IsBusy;
+	public static bool IsBusy { get => mm; set => mm = value; }
 	public static bool IsClosing;
 	public static bool IsDragging;
 	public static bool IsLaunching;
@@ -118,7 +118,7 @@ internal static partial class AppState
 	public static bool PlaybackActive;
 	public static bool PlaylistReady;
 	public static AppState.PlugInMessageInfo PlugInMessage = new AppState.PlugInMessageInfo();
-	public static int PointerFade;
+	public static int PointerFade { get => ec; set => ec = value; }
 	public static bool RedrawRequested;
 	public static bool RefreshPending;
 	public static bool ReloadRequired;
@@ -131,7 +131,7 @@ internal static partial class AppState
 	public static string[] RomPaths;
 	public static bool Rotated;
 	public static bool RotatedClockwise;
-	public static int ScreenMode;
+	public static int ScreenMode { get => sy; set => sy = value; }
 	public static int ScrollDelay;
 	public static int ScrollOffset;
 	public static double ScrollPosition;

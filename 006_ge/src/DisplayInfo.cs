@@ -20,7 +20,9 @@ public class DisplayInfo : DisplayTextures
     public static fd ab, ad, ae, af, ag, ah, ai, al, ao, ax, ay, bm, bqs, cg, cu, el, eg, ej, ep, eq, es, f, x, z;
     public static fd l, m, n, o, p, q, r, s;
     public static fd[] aq = new fd[0];
-    public static ImageFrame Overlay, BackgroundTexture, OverlayTexture, Backdrop, MessageLayout;
+    public static ImageFrame Overlay, BackgroundTexture, OverlayTexture, MessageLayout;
+    /// <summary>The texture whose height bounds the pointer fade (ao, as the frame loop reads it).</summary>
+    public static ImageFrame Backdrop { get => ao as ImageFrame; set => ao = value; }
     /// <summary>The theme background that RenderBackdrop makes (ab).</summary>
     public static ImageFrame Background { get => ab as ImageFrame; set => ab = value; }
     public static ImageFrame[] BackgroundFrames = new ImageFrame[100];

@@ -92,7 +92,7 @@ internal static partial class InputState
 	public static bool AnimationsEnabled;
 	public static bool ArcadeHidden;
 	public static bool ArrowScrollEnabled;
-	public static string Command;
+	public static string Command { get => bb; set => bb = value; }
 	public static bool CommandReady;
 	public static InputState.ControlType[] ControlTypes;
 	public static string ControllerCommand;
@@ -102,7 +102,7 @@ internal static partial class InputState
 	public static int CursorY;
 	public static bool DevicesChanged;
 	public static string HeldCommand;
-	public static int InputMode;
+	public static int InputMode { get => bs; set => bs = value; }
 	public static bool JoystickEnabled;
 	public static string LastAction;
 	public static string LastCommand;
@@ -185,7 +185,7 @@ internal static partial class InputState
 
 internal static partial class PendingInput
 {
-	public static string Command;
+	public static string Command { get => s; set => s = value; }
 	public static PendingInput.PendingEntry[] i;
 	public static bool l;
 	public static bool m;

@@ -16,7 +16,7 @@ public partial class MainForm
 {
     private bool akz, alg, ali, alj, als, alv, alz, amg, amh, amu, anf, anh, anv, aof, aoi, aop, aoq, aor, aou, aov, aow, aph,
         aqd, asi, asj, asl, asm, asn, asq, atb, atg, atj, atp, atq, aue, auf, aui, auj, aur, awd, awe, awf, awg, awt, ayj, ayk,
-        ayl, ayy, azb, aze, azg, azh, azi, azj, azl, azm, azo, azq, azr, azs, backgroundVideoDisabled, bau, baw, bax, bbu, bbv,
+        ayl, ayy, azb, aze, azg, azh, azi, azj, azl, azm, azo, azq, azr, azs, backgroundVideoDisabled, bau, baw, bbu, bbv,
         bdp, bea, ebookOpen, extendedMode, ffmpegChecked, ffmpegFound, lastGameEnabled, mediaRefreshBlocked, mouseDown,
         rebuildingList, showAllEmulators, startRequested, suppressFocusExit, videoSuppressed, windowHidden;
     private int alb, alh, alq, alr, alt, ama, amc, amd, amz, ana, anb, anc, ane, ang, ank, anp, anu, anw, aok, apd, ape, aqs, ase,
@@ -35,7 +35,8 @@ public partial class MainForm
     private float[] bck;
     private object ald, alw, alx, anj, anm, anq, aoz, apa, asg, avh, avi, avj, avl, avm, avn, avo, avp, awn, awo, awp, awq, awr,
         axm, bbw, bcj, bcs, bct, bcu, bcv, bep;
-    private ArrayList aoy, ash, atn, ato, avq, bbh, bcw, bcx, bcy, bcz, bda, ebookPages;
+    private ArrayList aoy, ash, atn, ato, avq, bbh, bcw, bcx, bcy, bcz, bda;
+    private ArrayList ebookPages = new ArrayList();
     private Rectangle alu, amm, amn, ant, aoe, aol, aom, aon, aoo;
     private Rectangle[] anx, any, anz, aoa, aob, aoc, aod;
     private RectangleF atc, atd, bbp, bbq, destRect, sourceRect;

@@ -52,7 +52,6 @@ public partial class MainForm
     private bool IsRomListed(int emulator, string rom) => false;
     private string GetGameTitle(int emulator, string rom, bool a) => rom;
     private void CreateIcons(bool a, bool b) { }
-    private void qo(string a, string b) { }
     private string bc() => "";
 
     // Display and window.
@@ -67,7 +66,6 @@ public partial class MainForm
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
     private void ng(bool a) { }
-    private void os(bool a) { }
     private void hn(bool a) { }
     private void fn() { }
     private void ti() { }
@@ -92,7 +90,6 @@ public partial class MainForm
     private void qa() { }
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
-    private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
     private void PollInput(bool a, bool b, bool c, bool d) { }
     private void PrepareSetupWizard() { }

@@ -362,7 +362,9 @@ public partial class MainForm
 
     private ImageFrame LoadImageFrame(string path)
     {
-        using (var bitmap = new Bitmap(path))
+        // Through a stream, so the backslash paths the viewer builds open as other files do.
+        using (var stream = File.OpenRead(path))
+        using (var bitmap = new Bitmap(stream))
         {
             return new ImageFrame(bitmap, AppHost.c);
         }
