@@ -68,6 +68,10 @@ public class FrontEndScreenTests
 		{
 			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
+			// Enter opens a picture in the image viewer (the screen's own branch), not as a game.
+			fe.Key(Keys.Enter);
+			Assert.Equal(120, AppState.sy);
+			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
 		}
 	}
 

@@ -59,7 +59,7 @@ internal static partial class BackgroundSlots
 {
 	public static System.Drawing.Image BackgroundImage;
 	public static System.Drawing.Image BakImage;
-	public static string Current;
+	public static string Current { get => j; set => j = value; }
 	public static System.IDisposable CurrentVideo;
 	public static string DeferredVideo;
 	public static string Mode;
