@@ -68,6 +68,10 @@ public class FrontEndScreenTests
 		{
 			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
+			// Enter opens a picture in the image viewer (the screen's own branch), not as a game.
+			fe.Key(Keys.Enter);
+			Assert.Equal(120, AppState.sy);
+			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
 		}
 	}
 
@@ -89,6 +93,28 @@ public class FrontEndScreenTests
 		{
 			Assert.Equal(new[] { "Local Radio", "Night Radio" }, fe.Rows);
 			Assert.Equal("http://127.0.0.1:8000/radio.mp3", GameList.i[1].d);
+		}
+	}
+
+	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
+	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder, in the message banner.
+	[Fact]
+	public void HiScoreRowShowsTheGamesTable()
+	{
+		using (var fe = FrontEndFixture.Start())
+		{
+			AppState.ow = "";
+			Show(fe, 0);
+			File.WriteAllText(Directory.CreateDirectory(AppOptions2.o + "\\hi").FullName + "\\pacman.hi", "");
+			HiScoreCache.a = new[] { "dkong ", "galaga ", "pacman ", "zaxxon " };
+			fe.Form.Invoke((Action)(() =>
+			{
+				AppState.ol = 1;
+				GameList.q = GameList.i[1];
+				GameList.i[1].p = "hi";
+			}));
+			fe.Key(Keys.Enter);
+			Assert.Equal("Pac-Man (Midway): RANK SCORE NAME   1 12,345 AAA", MainForm.GetField("axp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fe.Form));
 		}
 	}
 

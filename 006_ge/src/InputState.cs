@@ -104,7 +104,7 @@ internal static partial class InputState
 	public static int CursorY;
 	public static bool DevicesChanged;
 	public static string HeldCommand;
-	public static int InputMode;
+	public static int InputMode { get => bs; set => bs = value; }
 	public static bool JoystickEnabled;
 	public static string LastAction;
 	public static string LastCommand;
@@ -187,7 +187,7 @@ internal static partial class InputState
 
 internal static partial class PendingInput
 {
-	public static string Command;
+	public static string Command { get => s; set => s = value; }
 	public static PendingInput.PendingEntry[] i;
 	public static bool l;
 	public static bool m;

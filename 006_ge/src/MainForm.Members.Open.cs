@@ -47,7 +47,6 @@ public partial class MainForm
     private bool HasLauncherEntry(int emulator, string rom) => false;
     private bool IsRomListed(int emulator, string rom) => false;
     private void CreateIcons(bool a, bool b) { }
-    private void qo(string a, string b) { }
     private string bc() => "";
 
     // Display and window.
@@ -60,7 +59,6 @@ public partial class MainForm
     private void SetLoadingState(bool a) { }
     private void ah(bool a) { }
     private void ng(bool a) { }
-    private void os(bool a) { }
     private void hn(bool a) { }
     private void fn() { }
     private void ti() { }
@@ -85,7 +83,6 @@ public partial class MainForm
     private void qa() { }
     private void nm(string rom) { }
     private void nn(string exe, int processId, string rom, bool a) { }
-    private void OpenSelectedMedia() { }
     private void RefreshStreamTitle() { }
     private void PrepareSetupWizard() { }
     private void PreparePlugInLoad() { }
