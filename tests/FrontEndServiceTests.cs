@@ -44,20 +44,27 @@ public class FrontEndServiceTests
             ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
     };
 
-    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME.
+    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME,
+    // and the loop saves the settings to disk and reloads the front end in that theme.
     [Fact]
     public void ThemePickerWritesTheChosenTheme()
     {
-        using (var fe = FrontEndFixture.Start(Menu("4,Themes,0"), "-glaunch"))
+        using (var fe = FrontEndFixture.Start(folder =>
+        {
+            Menu("4,Themes,0")(folder);
+            using (var copy = Process.Start("cp", "-a '" + Path.Combine(folder, "themes", "Default - Media Center") + "' '" + Path.Combine(folder, "themes", "Arcade") + "'"))
+                copy.WaitForExit();
+        }, "-glaunch"))
         {
             fe.Key(Keys.Enter);
             fe.WaitFor(() => AppState.sy == 550, 10);
-            Assert.Equal(new[] { "default - default", "Default - Media Center" }, fe.Rows);
+            Assert.Equal(new[] { "Arcade", "default - default", "Default - Media Center" }, fe.Rows);
             while (fe.Selected != 1)
                 fe.Key(Keys.Up);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => AppState.sy == 551, 10);
-            Assert.Equal("default - default", AppState.ConfigStore.cfl("THEME", ""));
+            fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+            Assert.Contains("theme=arcade", File.ReadAllText(Path.Combine(fe.AppFolder, "CONFIG", "RalveRix.ini")).ToLower());
+            Assert.Equal("\\THEMES\\Arcade\\MEDIA\\", BackupEnums.c);
         }
     }
 

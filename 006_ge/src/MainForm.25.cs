@@ -1122,6 +1122,7 @@ public partial class MainForm : Form
 				global::AppState.ConfigStore.b("INTERNAL", "GameListTop", ObjectConverter.cme(global::AppState.nk));
 				azh = true;
 				azg = true;
+				azj = true;
 				return;
 			}
 			break;

@@ -570,13 +570,16 @@ public partial class MainForm
     private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
     /// <summary>
     /// Reloads the front end after its settings changed (a new theme is already saved): the display
-    /// is built again, the backdrop redrawn and the main menu shown. False when that fails.
+    /// is built again with the settings and theme pictures read anew, the backdrop redrawn and the
+    /// main menu shown. False when that fails.
     /// </summary>
     private bool c(bool a, string theme, bool b)
     {
         try
         {
             jh(false, false);
+            ReadSettings();
+            LoadThemeTextures();
             AppState.je = BackupEnums.BakSelected.notselected;
             hu(8, true, false, true);
             return true;
