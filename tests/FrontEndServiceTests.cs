@@ -114,6 +114,34 @@ public class FrontEndServiceTests
         }
     }
 
+    // Job 19: Setup asks the online service for this front end's link; not linked yet, the connection
+    // screen shows the code and polls until the account is linked, then stores the user and starts the
+    // online login with the hardware report (the sign-in stand-in refuses).
+    [Fact]
+    public void SetupShowsTheLinkCodeUntilTheAccountIsLinked()
+    {
+        Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\RalveRixOnline", false);
+        Web.Answers["https://online.arcadeportal.example/utility.aspx?u=&p="] = "x||-||x||-||K7Q2||-||||-||";
+        Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
+        try
+        {
+            using (var fe = FrontEndFixture.Start())
+            {
+                Choose(fe, "-|-SETUP-|-");
+                fe.WaitFor(() => AppState.na == 89, 10);
+                Assert.Equal(new[] { "Change Emulator", "Edit ROM folder" }, fe.Rows);
+                fe.WaitFor(() => Web.Asked.Any(uri => uri.Contains("?c=K7Q2")), 10);
+                fe.WaitFor(() => fe.Log.Contains("Online login of player1: refused"), 15);
+                Assert.Equal("player1", AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString());
+                Assert.Equal(0, EmulatorConfig.u);
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
+    }
+
     // The rules under the jobs, called on the front end's form in a program folder of its own (a copy
     // of the shipped CONFIG and THEMES) without the frame loop.
     private static readonly Type MainForm = typeof(AppState).Assembly.GetType("MainForm");
@@ -240,7 +268,7 @@ public class FrontEndServiceTests
 
         static Web()
         {
-            foreach (string prefix in new[] { "https://updates.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
+            foreach (string prefix in new[] { "https://updates.example/", "https://online.arcadeportal.example/", "https://online.arcade-portal.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
                 WebRequest.RegisterPrefix(prefix, new Web());
         }
 

@@ -875,7 +875,7 @@ public partial class MainForm : Form
 			}
 			webClient.Dispose();
 			webClient = null;
-			StringUtil.av(text5, "||-||");
+			string[] reply = StringUtil.av(text5, "||-||");
 			GameList.ClearGameList();
 			int num7 = 0;
 			if (num7 == 0)
@@ -890,6 +890,13 @@ public partial class MainForm : Form
 				GameList.i[num7].d = "-|-EDITROMPATH-|-";
 				GameList.i[num7].p = "-|-EDITROMPATH-|-";
 				global::AppState.oj = num7;
+			}
+			// A reply with a code and no user: this front end is not linked yet, and the connection
+			// screen shows the code until the account is linked (PollConnectionCode).
+			if (StringUtil.bj(reply) > 3 && StringCompare.a(reply[3], "", false) == 0)
+			{
+				azp = reply[2];
+				global::AppState.na = 89;
 			}
 			break;
 		}

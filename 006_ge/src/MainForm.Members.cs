@@ -395,7 +395,13 @@ public partial class MainForm
         AppHost.c = new DisplayDevice(this, AppState.fb, AppState.fa, AppState.ix, vsync, wide, ProcessLauncher.b());
         DisplayInfo.Canvas = new Painter(AppHost.c);
         DisplayInfo.Device = DisplayInfo.Canvas;
-        DisplayInfo.bqq = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel), AppHost.c);
+        var font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel);
+        DisplayInfo.bqq = new fb(font, AppHost.c);
+        // The size of each character in that font (RuntimeFlags2.r, by character code), which the
+        // screens take their line heights from.
+        RuntimeFlags2.r = new Size[256];
+        for (int code = 0; code < 256; code++)
+            RuntimeFlags2.r[code] = TextRenderer.MeasureText(((char)code).ToString(), font);
         aws = new fd(AppState.fb, AppState.fa, AppHost.c);
         AppState.@in = true;
     }

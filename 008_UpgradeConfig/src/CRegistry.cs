@@ -40,10 +40,13 @@ public class CRegistry
 		using (RegistryKey key = Base(root).CreateSubKey(path))
 		{
 			if (key == null) return false;
-			key.SetValue(name, value);
+			key.SetValue(Name(key, name), value);
 			return true;
 		}
 	}
+	// A value's name matches whatever its case, as in the Windows registry (Mono's registry keeps the case).
+	private static string Name(RegistryKey key, string name) => Array.Find(key.GetValueNames(), other => string.Equals(other, name, StringComparison.OrdinalIgnoreCase)) ?? name;
+
 	/// <summary>
 	/// The front end's calls name the root with its own enums (RegistryRoots.RegistryHive, cy.CurrentUserHive),
 	/// whose values are those of RootKey.
@@ -57,7 +60,7 @@ public class CRegistry
 	public object a(Enum root, string path, string name, object defaultValue)
 	{
 		using (RegistryKey key = Base(Key(root)).OpenSubKey(path))
-			return key == null ? defaultValue : key.GetValue(name, defaultValue);
+			return key == null ? defaultValue : key.GetValue(Name(key, name), defaultValue);
 	}
 
 	/// <summary>Reads a number; defaultValue when the key or the value is missing.</summary>
