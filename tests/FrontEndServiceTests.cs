@@ -68,6 +68,34 @@ public class FrontEndServiceTests
         }
     }
 
+    // Job 14: the YouTube entry lists the videos the search service finds for the selected game; Enter
+    // on a row and again opens its player page in the browser screen.
+    [Fact]
+    public void YouTubePageListsTheFoundVideos()
+    {
+        Web.Answers["https://youtube.googleapis.com/"] = "{\"items\": [{\"id\": {\"videoId\": \"abc123\"}, \"snippet\": {\"title\": \"Galaga high score\", \"description\": \"Stage 255\"}}]}";
+        try
+        {
+            using (var fe = FrontEndFixture.Start(Menu("34,YouTube,0"), "-glaunch"))
+            {
+                AppState.SelectedGameName = "Galaga";
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 503 && fe.Rows.Length == 3, 10);
+                Assert.Equal(new[] { "Galaga high score ", "Stage 255", "[YouTube]" }, fe.Rows);
+                Assert.Contains(Web.Asked, uri => uri.Contains("q=galaga&"));
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 504, 10);
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 30, 10);
+                Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", GameList.i[AppState.ol].d);
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
+    }
+
     // Job 23: Log Off User ends the front end, which then starts the login screen (004) from its folder.
     [Fact]
     public void LogOffUserStartsTheLoginScreen()
@@ -139,6 +167,22 @@ public class FrontEndServiceTests
         finally
         {
             Web.Answers.Clear();
+        }
+    }
+
+    // Job 17: the Screen Saver entry runs attract mode: a random game of the system last opened, started
+    // through the launcher's attract path (the fake emulator writes its arguments and ends by itself).
+    [Fact]
+    public void ScreenSaverPlaysAGameOfTheLastOpenedSystem()
+    {
+        using (var fe = FrontEndFixture.Start())
+        {
+            string output = Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out");
+            EmulatorConfig.bl = 1;
+            Choose(fe, "-|-SCREENIE-|-");
+            fe.WaitFor(() => File.Exists(output), 20);
+            Assert.Contains("Attract mode: ", fe.Log);
+            Assert.Matches("ROMS.FakeSystem.(Maze Runner|Space Rocks).rom -game (Maze Runner|Space Rocks)", File.ReadAllText(output));
         }
     }
 

@@ -1984,6 +1984,10 @@ public partial class MainForm : Form
 		case 8788:
 		case 1170:
 			break;
+		case 503:
+			// The YouTube screen lists the videos found for the selected game.
+			SearchYouTubeFeed("", false);
+			break;
 		default:
 			if (global::AppState.sy >= 3200 && global::AppState.sy <= 3500)
 			{
