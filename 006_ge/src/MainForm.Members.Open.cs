@@ -72,7 +72,6 @@ public partial class MainForm
     private void fn() { }
     private void ti() { }
     private void ae() { }
-    private void fs() { }
     private void jf() { }
     private void ji() { }
     private void jo() { }
