@@ -115,6 +115,21 @@ public class FrontEndServiceTests
         }
     }
 
+    // Job 23's crash report: a frame loop that keeps failing ends the front end, with the first and
+    // the last exception in the log.
+    [Fact]
+    public void FailingFrameLoopEndsWithTheCrashReport()
+    {
+        using (var fe = FrontEndFixture.Start())
+        {
+            fe.Form.Invoke((Action)(() => GameList.i = null));
+            fe.WaitForExit(60);
+            Assert.Contains("21 Consecutive Exceptions Occured: Exiting", fe.Log);
+            Assert.Contains("First Exception:", fe.Log);
+            Assert.Contains("RalveRix exits", fe.Log);
+        }
+    }
+
     // Job 14: the weather view of [Weather] Code is made at the start; the weather page asks the weather
     // service for that city.
     [Fact]
