@@ -44,20 +44,55 @@ public class FrontEndServiceTests
             ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
     };
 
-    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME.
+    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME,
+    // and the loop saves the settings to disk and reloads the front end in that theme.
     [Fact]
     public void ThemePickerWritesTheChosenTheme()
     {
-        using (var fe = FrontEndFixture.Start(Menu("4,Themes,0"), "-glaunch"))
+        using (var fe = FrontEndFixture.Start(folder =>
+        {
+            Menu("4,Themes,0")(folder);
+            using (var copy = Process.Start("cp", "-a '" + Path.Combine(folder, "themes", "Default - Media Center") + "' '" + Path.Combine(folder, "themes", "Arcade") + "'"))
+                copy.WaitForExit();
+        }, "-glaunch"))
         {
             fe.Key(Keys.Enter);
             fe.WaitFor(() => AppState.sy == 550, 10);
-            Assert.Equal(new[] { "default - default", "Default - Media Center" }, fe.Rows);
+            Assert.Equal(new[] { "Arcade", "default - default", "Default - Media Center" }, fe.Rows);
             while (fe.Selected != 1)
                 fe.Key(Keys.Up);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => AppState.sy == 551, 10);
-            Assert.Equal("default - default", AppState.ConfigStore.cfl("THEME", ""));
+            fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+            Assert.Contains("theme=arcade", File.ReadAllText(Path.Combine(fe.AppFolder, "CONFIG", "RalveRix.ini")).ToLower());
+            Assert.Equal("\\THEMES\\Arcade\\MEDIA\\", BackupEnums.c);
+        }
+    }
+
+    // Job 14: the YouTube entry lists the videos the search service finds for the selected game; Enter
+    // on a row and again opens its player page in the browser screen.
+    [Fact]
+    public void YouTubePageListsTheFoundVideos()
+    {
+        Web.Answers["https://youtube.googleapis.com/"] = "{\"items\": [{\"id\": {\"videoId\": \"abc123\"}, \"snippet\": {\"title\": \"Galaga high score\", \"description\": \"Stage 255\"}}]}";
+        try
+        {
+            using (var fe = FrontEndFixture.Start(Menu("34,YouTube,0"), "-glaunch"))
+            {
+                AppState.SelectedGameName = "Galaga";
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 503 && fe.Rows.Length == 3, 10);
+                Assert.Equal(new[] { "Galaga high score ", "Stage 255", "[YouTube]" }, fe.Rows);
+                Assert.Contains(Web.Asked, uri => uri.Contains("q=galaga&"));
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 504, 10);
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 30, 10);
+                Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", GameList.i[AppState.ol].d);
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
         }
     }
 
@@ -77,6 +112,21 @@ public class FrontEndServiceTests
             Choose(fe, "-|-LogOffUser-|-");
             Assert.Equal(0, fe.WaitForExit());
             fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "login-started")), 10);
+        }
+    }
+
+    // Job 23's crash report: a frame loop that keeps failing ends the front end, with the first and
+    // the last exception in the log.
+    [Fact]
+    public void FailingFrameLoopEndsWithTheCrashReport()
+    {
+        using (var fe = FrontEndFixture.Start())
+        {
+            fe.Form.Invoke((Action)(() => GameList.i = null));
+            fe.WaitForExit(60);
+            Assert.Contains("21 Consecutive Exceptions Occured: Exiting", fe.Log);
+            Assert.Contains("First Exception:", fe.Log);
+            Assert.Contains("RalveRix exits", fe.Log);
         }
     }
 
@@ -104,6 +154,50 @@ public class FrontEndServiceTests
         {
             Web.Answers.Clear();
             AppHost.k = null;
+        }
+    }
+
+    // Job 19: Setup asks the online service for this front end's link; not linked yet, the connection
+    // screen shows the code and polls until the account is linked, then stores the user and starts the
+    // online login with the hardware report (the sign-in stand-in refuses).
+    [Fact]
+    public void SetupShowsTheLinkCodeUntilTheAccountIsLinked()
+    {
+        Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\RalveRixOnline", false);
+        Web.Answers["https://online.arcadeportal.example/utility.aspx?u=&p="] = "x||-||x||-||K7Q2||-||||-||";
+        Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
+        try
+        {
+            using (var fe = FrontEndFixture.Start())
+            {
+                Choose(fe, "-|-SETUP-|-");
+                fe.WaitFor(() => AppState.na == 89, 10);
+                Assert.Equal(new[] { "Change Emulator", "Edit ROM folder" }, fe.Rows);
+                fe.WaitFor(() => Web.Asked.Any(uri => uri.Contains("?c=K7Q2")), 10);
+                fe.WaitFor(() => fe.Log.Contains("Online login of player1: refused"), 15);
+                Assert.Equal("player1", AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString());
+                Assert.Equal(0, EmulatorConfig.u);
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
+    }
+
+    // Job 17: the Screen Saver entry runs attract mode: a random game of the system last opened, started
+    // through the launcher's attract path (the fake emulator writes its arguments and ends by itself).
+    [Fact]
+    public void ScreenSaverPlaysAGameOfTheLastOpenedSystem()
+    {
+        using (var fe = FrontEndFixture.Start())
+        {
+            string output = Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out");
+            EmulatorConfig.bl = 1;
+            Choose(fe, "-|-SCREENIE-|-");
+            fe.WaitFor(() => File.Exists(output), 20);
+            Assert.Contains("Attract mode: ", fe.Log);
+            Assert.Matches("ROMS.FakeSystem.(Maze Runner|Space Rocks).rom -game (Maze Runner|Space Rocks)", File.ReadAllText(output));
         }
     }
 
@@ -233,7 +327,7 @@ public class FrontEndServiceTests
 
         static Web()
         {
-            foreach (string prefix in new[] { "https://updates.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
+            foreach (string prefix in new[] { "https://updates.example/", "https://online.arcadeportal.example/", "https://online.arcade-portal.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
                 WebRequest.RegisterPrefix(prefix, new Web());
         }
 
