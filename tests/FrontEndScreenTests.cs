@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -68,8 +69,23 @@ public class FrontEndScreenTests
 		{
 			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
-			// Enter opens a picture in the image viewer (the screen's own branch), not as a game.
+			// Enter shows a picture in the image viewer, not as a game, until Back. The viewer draws with three
+			// display textures that nothing creates yet (README): the test makes them.
+			fe.Form.Invoke((Action)(() =>
+			{
+				DisplayInfo.ao = new ImageFrame(new Bitmap(100, 40), AppHost.c);
+				DisplayInfo.al = new ImageFrame(new Bitmap(100, 100), AppHost.c);
+				DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
+			}));
+			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
+			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-1.png");
 			fe.Key(Keys.Enter);
+			Assert.True((bool)viewer.GetValue(fe.Form));
+			using (var picture = new Bitmap(page))
+				Assert.Equal(new Bitmap(GameList.i[AppState.ol].d.Replace('\\', '/')).Size, picture.Size);
+			fe.Key(Keys.Back);
+			Assert.False((bool)viewer.GetValue(fe.Form));
+			Assert.False(File.Exists(page));
 			Assert.Equal(120, AppState.sy);
 			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
 		}
