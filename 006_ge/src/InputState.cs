@@ -92,8 +92,10 @@ internal static partial class InputState
 	public static bool AnimationsEnabled;
 	public static bool ArcadeHidden;
 	public static bool ArrowScrollEnabled;
+	// The pass's command (bb), the command waiting for the next tick (cc) and its flag (cf), under the
+	// names the back arrow, the on-screen keyboard and the viewers use.
 	public static string Command { get => bb; set => bb = value; }
-	public static bool CommandReady;
+	public static bool CommandReady { get => cf; set => cf = value; }
 	public static InputState.ControlType[] ControlTypes;
 	public static string ControllerCommand;
 	public static bool ControllerMode;
