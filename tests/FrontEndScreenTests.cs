@@ -69,14 +69,7 @@ public class FrontEndScreenTests
 		{
 			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
-			// Enter shows a picture in the image viewer, not as a game, until Back. The viewer draws with three
-			// display textures that nothing creates yet (README): the test makes them.
-			fe.Form.Invoke((Action)(() =>
-			{
-				DisplayInfo.ao = new ImageFrame(new Bitmap(100, 40), AppHost.c);
-				DisplayInfo.al = new ImageFrame(new Bitmap(100, 100), AppHost.c);
-				DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
-			}));
+			// Enter shows a picture in the image viewer, not as a game, until Back.
 			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
 			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-1.png");
 			fe.Key(Keys.Enter);
@@ -88,6 +81,29 @@ public class FrontEndScreenTests
 			Assert.False(File.Exists(page));
 			Assert.Equal(120, AppState.sy);
 			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
+		}
+	}
+
+	// Job 10: the selected game of a list shows its art beside the list (ae, DrawVideoPreview): its snap, or
+	// its video playing; a game without art shows none.
+	[Fact]
+	public void SelectedGamePreviewShowsBesideTheList()
+	{
+		using (var fe = FrontEndFixture.Start(app => File.WriteAllText(Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "VIDEO")).FullName + "/galaga.mp4", new string('v', 4000000))))
+		{
+			fe.Key(Keys.Enter);
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => fe.SelectedRow == "Pac-Man (Midway)" && DisplayInfo.el != null, 10);
+			Assert.EndsWith("SNAP\\pacman.png", MediaPaths.ck);
+			Color snap = new Bitmap(Path.Combine(fe.AppFolder, "MEDIA", "MAME", "SNAP", "pacman.png")).GetPixel(4, 4);
+			Assert.Equal(snap, DisplayInfo.el.Image.GetPixel(4, 4));
+			fe.Key(Keys.Down);
+			fe.WaitFor(() => BackgroundSlots.o != null, 10);
+			Assert.True(BackgroundSlots.o.ba());
+			Assert.EndsWith("galaga.mp4", MediaPaths.ck);
+			fe.Key(Keys.Down);
+			fe.WaitFor(() => MediaPaths.ck == "", 10);
+			Assert.Null(DisplayInfo.el);
 		}
 	}
 

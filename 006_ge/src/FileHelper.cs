@@ -42,7 +42,8 @@ internal sealed class FileHelper
 
     public static bool al(string path) => ArtworkResolver.FileExistsInCache(path);
 
-    public static bool aw(string path) => ArtworkResolver.FileExistsInFolderCache(path);
+    // Whether a found preview is a video (played into BackgroundSlots.o) rather than a picture.
+    public static bool aw(string path) => ArtworkResolver.IsVideoFile(path);
 
     public static bool av(string path) => ArtworkResolver.DirectoryHasEntry(path);
 

@@ -853,7 +853,7 @@ public partial class MainForm : Form
 						// proportion.
 						if (max_cx > AppState.mf)
 						{
-							alu.Height = System.Convert.ToInt32((dimen.b() / (dimen.a() / AppState.mf)));
+							alu.Height = System.Convert.ToInt32((dimen.b() / (dimen.a() / (double)AppState.mf)));
 							alu.Width = System.Convert.ToInt32(AppState.mf);
 						}
 						else
@@ -878,7 +878,7 @@ public partial class MainForm : Form
 							{
 								if (max_cx > AppState.mf)
 								{
-									alu.Height = System.Convert.ToInt32((dimen.b() / (dimen.a() / AppState.mf)));
+									alu.Height = System.Convert.ToInt32((dimen.b() / (dimen.a() / (double)AppState.mf)));
 									alu.Width = System.Convert.ToInt32(AppState.mf);
 								}
 								else

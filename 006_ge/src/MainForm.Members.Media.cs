@@ -49,4 +49,51 @@ public partial class MainForm
 
     // A picture row of the Pictures screen (120) opens in the image viewer.
     private void OpenSelectedMedia() => os(true);
+
+    /// <summary>
+    /// The selected row's preview beside the list, which DrawVideoPreview draws next (the loop calls
+    /// both on list screens): its box starts at the top of the area left of the list (alu; the area's
+    /// width MediaPaths.g, the preview at most mf wide). When the selection changed (mj is not ol) the
+    /// row's preview is loaded (ah).
+    /// </summary>
+    private void ae()
+    {
+        alu = new Rectangle(0, AppState.rs.Y, 0, 0);
+        MediaPaths.g = AppState.rs.X;
+        AppState.mf = AppState.rs.X;
+        if (AppState.mj != AppState.ol)
+        {
+            AppState.mj = AppState.ol;
+            ah(false);
+        }
+    }
+
+    /// <summary>
+    /// Loads the selected row's preview (MediaPaths.ck): on the main and custom menus the next video or
+    /// picture of the row's list (GetVideoPath, which turns to the next each call; the preview asks
+    /// again when one has played), on lists the row's art as ArtworkResolver finds it (its stored
+    /// result MediaPaths.ch). A video plays into BackgroundSlots.o and its frames go into
+    /// DisplayInfo.el, a picture is loaded into el; it fades in from at = 0.
+    /// </summary>
+    private void ah(bool a)
+    {
+        DisplayInfo.a(ref DisplayInfo.el);
+        BackgroundSlots.o?.Dispose();
+        BackgroundSlots.o = null;
+        MediaPaths.ch = "";
+        MediaPaths.cm = 0;
+        bool entryPath = false, imagesOnly = false, noPreview = false, noThumbnail = false, filePreview = false;
+        MediaPaths.ck = AppState.sy == 8 || AppState.sy >= 3200 && AppState.sy <= 3500 ? GetVideoPath()
+            : FileHelper.d(GameList.i[AppState.ol], ref entryPath, ref imagesOnly, ref noPreview, ref noThumbnail, ref filePreview, false, false, AppState.sy, false, false, false, false, false, false, false, 0, false);
+        if (FileHelper.aw(MediaPaths.ck))
+        {
+            BackgroundSlots.o = new VideoClip(MediaPaths.ck, AppHost.c);
+            BackgroundSlots.o.f(ref DisplayInfo.el, true);
+        }
+        else if (File.Exists(MediaPaths.ck))
+        {
+            DisplayInfo.el = new fd(MediaPaths.ck, AppHost.c);
+        }
+        AppState.at = 0;
+    }
 }

@@ -57,12 +57,10 @@ public partial class MainForm
     private void pn(string path) { }
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
-    private void ah(bool a) { }
     private void ng(bool a) { }
     private void hn(bool a) { }
     private void fn() { }
     private void ti() { }
-    private void ae() { }
     private void jf() { }
     private void ji() { }
     private void jo() { }

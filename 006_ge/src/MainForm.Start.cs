@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -149,6 +150,17 @@ public partial class MainForm
         ip(ref DisplayInfo.cu, media + "MenuBak", 0);
         // The box of the confirm and update offers (DrawOverlayBox).
         ip(ref DisplayInfo.x, media + "MessageBak", 0);
+        // The page viewer's textures: the sprite it draws through (es, screen sized), the plain black
+        // it clears the screen with (al, 100 x 100, DrawBackdrop) and its backdrop (ao, whose height
+        // bounds the pointer fade).
+        DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
+        using (var black = new Bitmap(100, 100))
+        using (var graphics = Graphics.FromImage(black))
+        {
+            graphics.Clear(Color.Black);
+            DisplayInfo.al = new fd(black, AppHost.c);
+            DisplayInfo.ao = new ImageFrame(black, AppHost.c);
+        }
     }
 
     private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));
