@@ -114,6 +114,12 @@ public class FrontEndScreenTests
 		using (var fe = Open(40))
 		{
 			Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, fe.Rows);
+			// Enter goes to the playback screen (400) with the selected movie; Back there returns to the menus.
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => AppState.sy == 400 && BackgroundSlots.j == "VIDEO", 10);
+			fe.Key(Keys.Back);
+			fe.WaitFor(() => AppState.sy != 400 && fe.MenuShown, 10);
+			Assert.True(fe.Running);
 		}
 	}
 
@@ -129,16 +135,19 @@ public class FrontEndScreenTests
 	}
 
 	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
-	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder, in the message banner.
+	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder (shipped for pacman; the games
+	// with a description in DATA\hiscoredb), in the message banner. The reader asks for .NET 4.5.1 or
+	// later in the machine's registry, which Windows holds and Mono's registry does not: the test
+	// writes it there.
 	[Fact]
 	public void HiScoreRowShowsTheGamesTable()
 	{
+		using (Microsoft.Win32.RegistryKey framework = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full"))
+			framework.SetValue("Release", 528040);
 		using (var fe = FrontEndFixture.Start())
 		{
 			AppState.ow = "";
 			Show(fe, 0);
-			File.WriteAllText(Directory.CreateDirectory(AppOptions2.o + "\\hi").FullName + "\\pacman.hi", "");
-			HiScoreCache.a = new[] { "dkong ", "galaga ", "pacman ", "zaxxon " };
 			fe.Form.Invoke((Action)(() =>
 			{
 				AppState.ol = 1;
