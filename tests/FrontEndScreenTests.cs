@@ -89,7 +89,7 @@ public class FrontEndScreenTests
 	[Fact]
 	public void SelectedGamePreviewShowsBesideTheList()
 	{
-		using (var fe = FrontEndFixture.Start(app => File.WriteAllText(Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "VIDEO")).FullName + "/galaga.mp4", new string('v', 4000000))))
+		using (var fe = FrontEndFixture.Start(app => File.WriteAllText(Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "VIDEO")).FullName + "/galaga.mp4", new string('v', 20000000))))
 		{
 			fe.Key(Keys.Enter);
 			fe.Key(Keys.Enter);
