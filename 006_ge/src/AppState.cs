@@ -85,7 +85,8 @@ internal static partial class AppState
 	public static string LastMediaType;
 	public static int LaunchMode;
 	public static System.DateTime LaunchTime;
-	public static int ListCount;
+	// The count of the shown list (LoadGameList's name for oj).
+	public static int ListCount { get => oj; set => oj = value; }
 	public static int ListPosition;
 	public static int ListScrollOffset;
 	public static string[] Lists;

@@ -90,7 +90,6 @@ internal static partial class GameList
 		public string ShowDesktop;
 		public string Snap;
 		public string Status;
-		public string SubCommand;
 		public string Tag;
 		public string Text;
 		public int TimesPlayed;

@@ -666,7 +666,7 @@ public partial class MainForm : Form
                         GameList.MenuItems[count].e = Resources.AppSettings.MenuLastPlayed;
                         GameList.MenuItems[count].d = "Last";
                         GameList.MenuItems[count].p = "-|-Last-|-";
-                        GameList.MenuItems[count].SubCommand = "-|-Last-|-";
+                        GameList.MenuItems[count].r = "-|-Last-|-";
                         GameList.MenuItems[count].z = "ISLIST";
                         if (StringCompare.Compare(dataTable.Rows[0][0].ToString(), "0", false) == 0) {
                             bool found = false;
@@ -794,7 +794,7 @@ public partial class MainForm : Form
                         GameList.MenuItems[count].e = Resources.AppSettings.MenuLastPlayed;
                         GameList.MenuItems[count].d = "Last";
                         GameList.MenuItems[count].p = "-|-Last-|-";
-                        GameList.MenuItems[count].SubCommand = "-|-Last-|-";
+                        GameList.MenuItems[count].r = "-|-Last-|-";
                         GameList.MenuItems[count].z = "ISLIST";
                         if (StringCompare.Compare(dataTable2.Rows[0][0].ToString(), "0", false) == 0) {
                             bool found = false;
@@ -982,7 +982,7 @@ public partial class MainForm : Form
                         // same emulators.
                         GameList.MenuItems[count].e = EmulatorConfig.Emulators[foo].DisplayName;
                         GameList.MenuItems[count].p = "-|-Emu-|-";
-                        GameList.MenuItems[count].SubCommand = "";
+                        GameList.MenuItems[count].r = "";
                         if (StringCompare.Compare(EmulatorConfig.Emulators[foo].Error, "", false) != 0) {
                             GameList.MenuItems[count].p = "-|-EmuErr-|-";
                         } else if (!EmulatorConfig.Emulators[foo].Scanned) {
@@ -1030,7 +1030,7 @@ public partial class MainForm : Form
                     GameList.MenuItems[1].d = "HighestRated";
                     GameList.MenuItems[1].e = Resources.AppSettings.MenuHighestRated;
                     GameList.MenuItems[1].p = "-|-Emu-|-";
-                    GameList.MenuItems[1].SubCommand = "";
+                    GameList.MenuItems[1].r = "";
                     GameList.MenuItems[1].IconId = 91002;
                     GameList.MenuItems[1].u = emulatorNumber;
                     GameList.MenuItems[1].Info = AppState.RegistryUtil.ReadValue(RegistryRoots.RegistryHive.CurrentUser, "Software\\RalveRix\\Emulators", AppState.ConfigStore.GetProfileName() + "_E_" + emulatorNumber, "").ToString();

@@ -815,73 +815,73 @@ public partial class MainForm : Form
             {
                 if (RuntimeFlags2.FavoritesView == false & RuntimeFlags2.SearchView == false)
                 {
-                    GameList.Items[itemIndex].Category = "-|-Last-|-";
+                    GameList.Items[itemIndex].r = "-|-Last-|-";
                 }
 
                 if (emulatorNumber == 0)
                 {
-                    GameList.Items[itemIndex].ListTag = "ISLIST";
+                    GameList.Items[itemIndex].z = "ISLIST";
                     // Assigning the whole entry replaces the ListTag set just above.
                     GameList.Items[itemIndex] = mameEntry;
-                    GameList.Items[itemIndex].Kind = "[MAME]";
+                    GameList.Items[itemIndex].s = "[MAME]";
                     GameList.Items[itemIndex].TimesPlayed = Convert.ToInt32(row["TimesPlayed"]);
                     if (AppState.CleanMameTitles)
-                        CleanTitle(ref GameList.Items[itemIndex].Title);
+                        CleanTitle(ref GameList.Items[itemIndex].e);
                 }
                 else if (emulatorNumber == 1000)
                 {
                     if (EmulatorConfig.DaphneEnabled == true & EmulatorConfig.DaphneHidden == false)
                     {
-                        GameList.Items[itemIndex].Kind = "[DAPHNE]";
-                        GameList.Items[itemIndex].RomName = ConfigReader.ReadValue("daphne", "RomName_" + romFile, "");
-                        GameList.Items[itemIndex].Title = ConfigReader.ReadValue("daphne", "GameName_" + romFile, "");
-                        GameList.Items[itemIndex].Options = ConfigReader.ReadValue("daphne", "GameOptions_" + romFile, "");
-                        GameList.Items[itemIndex].RomFile = romFile;
+                        GameList.Items[itemIndex].s = "[DAPHNE]";
+                        GameList.Items[itemIndex].d = ConfigReader.ReadValue("daphne", "RomName_" + romFile, "");
+                        GameList.Items[itemIndex].e = ConfigReader.ReadValue("daphne", "GameName_" + romFile, "");
+                        GameList.Items[itemIndex].i = ConfigReader.ReadValue("daphne", "GameOptions_" + romFile, "");
+                        GameList.Items[itemIndex].p = romFile;
                         GameList.Items[itemIndex].TimesPlayed = Convert.ToInt32(row["TimesPlayed"]);
-                        GameList.Items[itemIndex].EmulatorNumber = emulatorNumber;
-                        GameList.Items[itemIndex].OriginalEmulator = emulatorNumber;
+                        GameList.Items[itemIndex].ac = emulatorNumber;
+                        GameList.Items[itemIndex].u = emulatorNumber;
                         if (AppState.CleanEmulatorTitles)
-                            CleanTitle(ref GameList.Items[itemIndex].Title);
+                            CleanTitle(ref GameList.Items[itemIndex].e);
                     }
                 }
                 else
                 {
-                    GameList.Items[itemIndex].Title = "";
-                    GameList.Items[itemIndex].Title = GetGameTitle(emulatorNumber, romFile, false);
-                    GameList.Items[itemIndex].Kind = "[EMU]";
-                    GameList.Items[itemIndex].RomFile = romFile;
+                    GameList.Items[itemIndex].e = "";
+                    GameList.Items[itemIndex].e = GetGameTitle(emulatorNumber, romFile, false);
+                    GameList.Items[itemIndex].s = "[EMU]";
+                    GameList.Items[itemIndex].p = romFile;
                     // RomName is the file name without its last extension, so "game.v1.zip"
                     // becomes "game.v1". A name whose only dot is the first character is kept
                     // whole.
                     if (StringUtil.InStrRev(romFile, ".") > 1)
-                        GameList.Items[itemIndex].RomName = StringUtil.Mid(romFile, 1, StringUtil.InStrRev(romFile, ".") - 1);
+                        GameList.Items[itemIndex].d = StringUtil.Mid(romFile, 1, StringUtil.InStrRev(romFile, ".") - 1);
                     else
-                        GameList.Items[itemIndex].RomName = romFile;
+                        GameList.Items[itemIndex].d = romFile;
                     GameList.Items[itemIndex].TimesPlayed = Convert.ToInt32(row["TimesPlayed"]);
-                    GameList.Items[itemIndex].EmulatorNumber = emulatorNumber;
-                    GameList.Items[itemIndex].OriginalEmulator = emulatorNumber;
+                    GameList.Items[itemIndex].ac = emulatorNumber;
+                    GameList.Items[itemIndex].u = emulatorNumber;
                     if (EmulatorConfig.Emulators[emulatorNumber].UseTitleList == false || StringCompare.Compare(EmulatorConfig.Emulators[emulatorNumber].TitleListFile, "", false) == 0)
                     {
                         if (AppState.CleanEmulatorTitles)
-                            CleanTitle(ref GameList.Items[itemIndex].Title);
+                            CleanTitle(ref GameList.Items[itemIndex].e);
                     }
                 }
 
                 AppState.ListCount = itemIndex;
                 // The slot is kept only if it ended up with a title, so a later row can overwrite
                 // a Daphne entry skipped while Daphne is hidden.
-                if (!(StringCompare.Compare(GameList.Items[itemIndex].Title, "", false) == 0))
+                if (!(StringCompare.Compare(GameList.Items[itemIndex].e, "", false) == 0))
                     itemIndex += 1;
             }
         }
 
         GraphicsUtil.DisposeTable(ref recentGames);
         StopWorker();
-        if (StringCompare.Compare(GameList.Items[1].Title, "", false) == 0)
+        if (StringCompare.Compare(GameList.Items[1].e, "", false) == 0)
         {
             GameList.ClearGameList();
-            GameList.Items[1].Title = Resources.AppSettings.NoRecentGamesText;
-            GameList.Items[1].RomName = "";
+            GameList.Items[1].e = Resources.AppSettings.NoRecentGamesText;
+            GameList.Items[1].d = "";
             AppState.ListCount = 1;
             return;
         }
@@ -896,9 +896,9 @@ public partial class MainForm : Form
             // six.
             if (entryCount > 199 || (consoleList && entryCount > 6))
                 break;
-            if (StringCompare.Compare(GameList.Items[itemIndex].Title, "", false) != 0)
+            if (StringCompare.Compare(GameList.Items[itemIndex].e, "", false) != 0)
             {
-                if (StringCompare.Compare(GameList.Items[itemIndex].Kind, "[MAME]", false) == 0)
+                if (StringCompare.Compare(GameList.Items[itemIndex].s, "[MAME]", false) == 0)
                 {
                     int lastMame;
                     lastMame = StringUtil.UBound(GameList.MameGames);
@@ -912,10 +912,10 @@ public partial class MainForm : Form
                         if (StringCompare.Compare(StringUtil.LCase(GameList.MameGames[mameIndex].RomName), StringUtil.LCase(GameList.Items[itemIndex].RomName), false) == 0)
                         {
                             entries[entryCount] = GameList.MameGames[mameIndex];
-                            entries[entryCount].Title = entries[entryCount].Title;
+                            entries[entryCount].e = entries[entryCount].e;
                             if (consoleList)
-                                entries[entryCount].Category = "-|-LastConsole-|-";
-                            entries[entryCount].Kind = "[MAME]";
+                                entries[entryCount].r = "-|-LastConsole-|-";
+                            entries[entryCount].s = "[MAME]";
                             entryCount += 1;
                             break;
                         }
@@ -924,9 +924,9 @@ public partial class MainForm : Form
                 else
                 {
                     entries[entryCount] = GameList.Items[itemIndex];
-                    entries[entryCount].Title = entries[entryCount].Title;
+                    entries[entryCount].e = entries[entryCount].e;
                     if (consoleList)
-                        entries[entryCount].Category = "-|-LastConsole-|-";
+                        entries[entryCount].r = "-|-LastConsole-|-";
                     entryCount += 1;
                 }
             }

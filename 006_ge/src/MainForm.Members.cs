@@ -752,6 +752,8 @@ public partial class MainForm
             {
                 games[i].DisplayName = games[i].Description;
                 games[i].Title = games[i].Description;
+                games[i].e = games[i].Description;
+                games[i].d = games[i].RomName;
             }
         }
         GameList.MameGames = games;

@@ -82,12 +82,13 @@ internal static partial class PublishState
 
 internal static partial class RuntimeFlags
 {
-	public static bool Headless;
 	public static string a;
 	public static int c;
 	public static bool d;
-	// -launchgame sets these under RuntimeFlags; the list code reads them as RuntimeFlags2.e and GameList.f.
+	// -launchgame sets these under RuntimeFlags; the list code reads them as RuntimeFlags2.e and GameList.f,
+	// the application launcher as Headless.
 	public static bool e { get => RuntimeFlags2.e; set => RuntimeFlags2.e = value; }
+	public static bool Headless { get => e; set => e = value; }
 	public static ref GameList.GameEntry f => ref GameList.f;
 }
 
