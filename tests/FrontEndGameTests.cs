@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Diagnostics;
+using System.Windows.Forms;
 using Xunit;
 
 // The front end's game jobs (006): MAME lists from DATA\gamelist.txt, emulator systems and their rom
@@ -121,27 +122,40 @@ public class FrontEndGameTests
         }
     }
 
+    // The arrow keys down to the named row of the shown list, then Enter.
+    private static void Choose(FrontEndFixture fe, string row, int frames = 40)
+    {
+        for (int press = 0; press < fe.Rows.Length && fe.SelectedRow != row; press++)
+            fe.Key(Keys.Down);
+        Assert.Equal(row, fe.SelectedRow);
+        fe.Key(Keys.Enter, frames);
+    }
+
     [Fact]
-    public void EmulatorGameLaunchesTheFakeEmulatorAndComesBack()
+    public void KeysLaunchAnEmulatorGameAndTheMenuComesBackWithItUnderLastPlayed()
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
             Assert.Equal("Fake System", EmulatorConfig.Emulators[1].Name);
-            EmulatorConfig.bl = 1;
-            Open(fe, 20, "EMU");
+            Assert.DoesNotContain(Resources.AppSettings.MenuLastPlayed, fe.Rows);
+            Choose(fe, Resources.AppSettings.MenuEmulators);
+            Choose(fe, "Fake System");
             Assert.Equal(new[] { "Maze Runner", "Space Rocks" }, fe.Rows);
-            Select(fe, "Space Rocks");
             EmulatorConfig.bf[1].ch = "echo [virtualdrive] [rom]";
-            Launch(fe, false);
+            Choose(fe, "Space Rocks", 0);
+            fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out")) && fe.MenuShown, 30);
 
             string bat = File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat"));
             Assert.Contains("CD \"" + fe.AppFolder + "\\EMULATORS\\FakeEmu\"", bat);
             Assert.Contains("echo Install ISO Support Space Rocks", bat);
             Assert.Equal(fe.AppFolder + "\\ROMS\\FakeSystem\\Space Rocks.rom -game Space Rocks", Output(fe, "FakeEmu"));
+            Assert.Equal(new[] { "Maze Runner", "Space Rocks" }, fe.Rows);
             Assert.Equal(1, FavoriteStore.cgv(1, "Space Rocks.rom"));
-            Assert.Equal("Space Rocks.rom", FavoriteStore.LoadRecentGames().Rows[0]["RomFile"]);
-            fe.Frames(10);
-            Assert.True(fe.MenuShown);
+            // The main menu, opened as the start opens it, now offers the game under Last Played.
+            Open(fe, 8);
+            fe.WaitFor(() => fe.MenuShown, 10);
+            Choose(fe, Resources.AppSettings.MenuLastPlayed);
+            Assert.StartsWith("Space Rocks", fe.Rows[0]);
         }
     }
 
@@ -160,11 +174,14 @@ public class FrontEndGameTests
     }
 
     [Fact]
-    public void ExternalApplicationIsLaunched()
+    public void ExternalApplicationIsLaunchedFromItsMenuRow()
     {
-        using (FrontEndFixture fe = FrontEndFixture.Start())
+        // The applications are rows of the single menu.
+        string ini = Path.Combine("CONFIG", "RalveRix.ini");
+        using (FrontEndFixture fe = FrontEndFixture.Start(app => File.WriteAllText(Path.Combine(app, ini), File.ReadAllText(Path.Combine(app, ini)).Replace("[General]\r\n", "[General]\r\nSingleMenu=True\r\n"))))
         {
-            Launch(fe, true, 1);
+            Choose(fe, "Fake Application", 0);
+            fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out")) && fe.MenuShown, 30);
             Assert.Contains("fakeemu --app fake", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
             Assert.Equal("--app fake", Output(fe, "FakeEmu"));
         }
@@ -181,11 +198,18 @@ public class FrontEndGameTests
         while (!Directory.Exists(Path.Combine(root, "data", "CONFIG")))
             root = Path.GetDirectoryName(root);
         Process.Start("sh", "-c \"cp -a '" + bin + "'/*.* '" + root + "/data/.' '" + app + "/'\"").WaitForExit();
-        var start = new ProcessStartInfo("mono", "RalveRix.exe -launchgame \"info:|EMU|Maze Runner|Maze Runner|Maze Runner.rom|1\"") { WorkingDirectory = app, UseShellExecute = false };
-        start.EnvironmentVariables["MONO_IOMAP"] = "all";
-        using (Process frontEnd = Process.Start(start))
-            Assert.True(frontEnd.WaitForExit(60000));
-        Assert.EndsWith("Maze Runner.rom -game Maze Runner", File.ReadAllText(Path.Combine(app, "EMULATORS", "FakeEmu", "fakeemu.out")).Trim());
+        // A system's rom, then an external application that runs on past the launcher's first look.
+        foreach (string info in new[] { "EMU|Maze Runner|Maze Runner|Maze Runner.rom|1", "APP|gameextext|Fake Application|1" })
+        {
+            var start = new ProcessStartInfo("mono", "RalveRix.exe -launchgame \"info:|" + info + "\"") { WorkingDirectory = app, UseShellExecute = false };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["FAKEEMU_SECONDS"] = "2";
+            using (Process frontEnd = Process.Start(start))
+                Assert.True(frontEnd.WaitForExit(60000));
+        }
+        string[] runs = File.ReadAllLines(Path.Combine(app, "EMULATORS", "FakeEmu", "fakeemu.out"));
+        Assert.EndsWith("Maze Runner.rom -game Maze Runner", runs[0]);
+        Assert.Equal("--app fake", runs[1]);
         Directory.Delete(app, true);
     }
 }

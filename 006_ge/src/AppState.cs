@@ -98,7 +98,8 @@ internal static partial class AppState
 	// The count of the menu that BuildMenu fills: the shown list's count (one storage with oj).
 	public static int MenuItemCount { get => oj; set => oj = value; }
 	public static bool MenuLoaded;
-	public static bool MenuShown;
+	// The application launcher's name for mm (a confirmed row still to be acted on), cleared before its launch.
+	public static bool MenuShown { get => mm; set => mm = value; }
 	public static int MenuStage;
 	public static int MenuTimer;
 	public static bool MinimizeOnFocusLoss;

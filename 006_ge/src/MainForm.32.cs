@@ -77,43 +77,43 @@ public partial class MainForm : Form {
 
 			if(emulator == 0) {
 				GameList.Items[index] = mameGame;
-				GameList.Items[index].Type = "[MAME]";
+				GameList.Items[index].s = "[MAME]";
 				GameList.Items[index].TimesPlayed = Convert.ToInt32(row["TimesPlayed"]);
 				if(AppState.CleanMameNames)
-					CleanGameName(ref GameList.Items[index].DisplayName);
+					CleanGameName(ref GameList.Items[index].e);
 				index++;
 			} else if(emulator == 1000) {
 				if(EmulatorConfig.DaphneEnabled && !EmulatorConfig.DaphneHidden) {
-					GameList.Items[index].Type = "[DAPHNE]";
-					GameList.Items[index].RomName = ConfigReader.Read("daphne", "RomName_" + romFile, "");
-					GameList.Items[index].DisplayName = ConfigReader.Read("daphne", "GameName_" + romFile, "");
-					GameList.Items[index].Options = ConfigReader.Read("daphne", "GameOptions_" + romFile, "");
-					GameList.Items[index].RomFile = romFile;
+					GameList.Items[index].s = "[DAPHNE]";
+					GameList.Items[index].d = ConfigReader.Read("daphne", "RomName_" + romFile, "");
+					GameList.Items[index].e = ConfigReader.Read("daphne", "GameName_" + romFile, "");
+					GameList.Items[index].i = ConfigReader.Read("daphne", "GameOptions_" + romFile, "");
+					GameList.Items[index].p = romFile;
 					GameList.Items[index].TimesPlayed = Convert.ToInt32(row["TimesPlayed"]);
-					GameList.Items[index].Number = emulator;
-					GameList.Items[index].EmulatorNumber = emulator;
+					GameList.Items[index].u = emulator;
+					GameList.Items[index].ac = emulator;
 					if(AppState.CleanEmuNames)
-						CleanGameName(ref GameList.Items[index].DisplayName);
+						CleanGameName(ref GameList.Items[index].e);
 					index++;
 				}
 			} else {
-				GameList.Items[index].DisplayName = GetGameTitle(emulator, romFile, false);
-				GameList.Items[index].Type = "[EMU]";
-				GameList.Items[index].RomFile = romFile;
+				GameList.Items[index].e = GetGameTitle(emulator, romFile, false);
+				GameList.Items[index].s = "[EMU]";
+				GameList.Items[index].p = romFile;
 				// The last extension is dropped only when the dot is past the first character.
 				// "pac.zip" gives "pac", while ".zip" is kept whole.
 				if(StringUtil.InStrRev(romFile, ".") > 1)
-					GameList.Items[index].RomName = StringUtil.Mid(romFile, 1, StringUtil.InStrRev(romFile, ".") - 1);
+					GameList.Items[index].d = StringUtil.Mid(romFile, 1, StringUtil.InStrRev(romFile, ".") - 1);
 				else
-					GameList.Items[index].RomName = romFile;
+					GameList.Items[index].d = romFile;
 				GameList.Items[index].TimesPlayed = Convert.ToInt32(row["TimesPlayed"]);
-				GameList.Items[index].Number = emulator;
-				GameList.Items[index].EmulatorNumber = emulator;
-				AppState.SelectedIndex = index;
+				GameList.Items[index].u = emulator;
+				GameList.Items[index].ac = emulator;
+				AppState.ListCount = index;
 				// Names are cleaned only when no name file supplies them.
 				if(!EmulatorConfig.Emulators[emulator].UseNameFile || StringCompare.Compare(EmulatorConfig.Emulators[emulator].NameFile, "", false) == 0) {
 					if(AppState.CleanEmuNames)
-						CleanGameName(ref GameList.Items[index].DisplayName);
+						CleanGameName(ref GameList.Items[index].e);
 				}
 				index++;
 			}
@@ -124,11 +124,11 @@ public partial class MainForm : Form {
 		StopWorker();
 
 		//Nothing found, show a single placeholder entry
-		if(StringCompare.Compare(GameList.Items[1].DisplayName, "", false) == 0) {
+		if(StringCompare.Compare(GameList.Items[1].e, "", false) == 0) {
 			GameList.ClearGameList();
-			GameList.Items[1].DisplayName = Resources.AppSettings.NoGamesText;
-			GameList.Items[1].RomName = "";
-			AppState.SelectedIndex = 1;
+			GameList.Items[1].e = Resources.AppSettings.NoGamesText;
+			GameList.Items[1].d = "";
+			AppState.ListCount = 1;
 			return;
 		}
 
@@ -142,10 +142,10 @@ public partial class MainForm : Form {
 			// At most 199 entries are kept. The buffer holds 201 because indexing starts at 1.
 			if(count > 199)
 				break;
-			if(StringCompare.Compare(GameList.Items[index].DisplayName, "", false) == 0)
+			if(StringCompare.Compare(GameList.Items[index].e, "", false) == 0)
 				continue;
 
-			if(StringCompare.Compare(GameList.Items[index].Type, "[MAME]", false) == 0) {
+			if(StringCompare.Compare(GameList.Items[index].s, "[MAME]", false) == 0) {
 				//Take the full entry from the MAME list
 				int mameLast = StringUtil.UBound(GameList.MameGames);
 				for(int mameIndex = 1; mameIndex <= mameLast; mameIndex++) {
@@ -156,7 +156,7 @@ public partial class MainForm : Form {
 					// the stored one. A favourite with no match is dropped.
 					if(StringCompare.Compare(StringUtil.ToLower(GameList.MameGames[mameIndex].RomName), StringUtil.ToLower(GameList.Items[index].RomName), false) == 0) {
 						entries[count] = GameList.MameGames[mameIndex];
-						entries[count].Type = "[MAME]";
+						entries[count].s = "[MAME]";
 						count++;
 						break;
 					}
@@ -168,10 +168,10 @@ public partial class MainForm : Form {
 		}
 
 		// The list is cleared and refilled from the compacted copy, so the entries become
-		// contiguous from 1. SelectedIndex ends on the last one.
+		// contiguous from 1. ListCount ends as the number copied.
 		GameList.ClearGameList();
 		for(index = 1; index <= count - 1; index++) {
-			AppState.SelectedIndex = index;
+			AppState.ListCount = index;
 			GameList.Items[index] = entries[index];
 		}
 		RuntimeFlags2.GameListReady = true;

@@ -27,10 +27,14 @@ internal static partial class AppState
 
 internal static partial class GameList
 {
-	/// <summary>Empties the entries of the current lists, keeping their sizes: rebuilds write from slot 1 up.</summary>
+	/// <summary>
+	/// Empties the entries of the current lists: rebuilds write from slot 1 up, into at least the
+	/// start's 1001 slots (a game list before may have left a shorter one).
+	/// </summary>
 	public static void ClearGameList()
 	{
-		if (i != null) Array.Clear(i, 0, i.Length);
+		if (i == null || i.Length < 1001) i = new GameEntry[1001];
+		Array.Clear(i, 0, i.Length);
 		if (MenuItems != null) Array.Clear(MenuItems, 0, MenuItems.Length);
 		if (Items != null) Array.Clear(Items, 0, Items.Length);
 	}
