@@ -72,8 +72,10 @@ public class FrontEndGameTests
             double fade = RuntimeFlags2.t;
             int state = AppState.na;
             RuntimeFlags2.t = -2;
-            Call(fe, "RunMameListUpdate");
-            Assert.Equal(16, AppState.na);
+            int after = 0;
+            // Read on the window's thread: the loop's next pass takes state 16 on to 5.
+            fe.Form.Invoke((Action)(() => { Call(fe, "RunMameListUpdate"); after = AppState.na; }));
+            Assert.Equal(16, after);
             // The front end's state is static: put back what the next start in this process reads.
             RuntimeFlags2.t = fade;
             AppState.na = state;
@@ -170,6 +172,20 @@ public class FrontEndGameTests
             Launch(fe, "");
             Assert.StartsWith("galaga -rompath " + fe.AppFolder + "\\EMULATORS\\MAME\\roms", Output(fe, "MAME"));
             Assert.Equal(1, FavoriteStore.cgv(0, "galaga"));
+        }
+    }
+
+    [Fact]
+    public void DaphneGameLaunchesFromItsSlot()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            Open(fe, 9);
+            Assert.Equal(new[] { "Dragon's Lair" }, fe.Rows);
+            RuntimeFlags2.t = -2;
+            Call(fe, "RunGame");
+            Assert.Equal("lair vldp", Output(fe, "FakeEmu"));
+            Assert.Equal(1, FavoriteStore.cgv(1000, "1"));
         }
     }
 

@@ -10,7 +10,7 @@ internal static partial class EmulatorConfig
 	/// Enabled, StartPageName (the system's name), Logo, RomPath (folders separated by ";"),
 	/// RomFilter (masks separated by ";"), ExcludedFilesWithNames, Command (the launch line with
 	/// [rom], [romfile], [rompath] ...), WorkingPath, LaunchBefore, LaunchAfter, AlsoLaunch,
-	/// SnapPath and VideoPath; [apppath] in paths is the front end's folder. Then MAME's settings.
+	/// SnapPath and VideoPath; [apppath] in paths is the front end's folder. Then MAME's and Daphne's settings.
 	/// </summary>
 	public static void Load()
 	{
@@ -47,6 +47,12 @@ internal static partial class EmulatorConfig
 		if (!System.IO.File.Exists(AppOptions2.o + "\\" + AppOptions2.p))
 			AppOptions2.p = "demo.exe";
 		AppOptions2.s = Expand(ini.a("MAME", "RomPath", AppOptions2.o + "\\roms"));
+		// Daphne (slot 1000) from [Daphne]: Enabled, Path (its folder, where its ready test looks), Exe and
+		// Options (after the game's rom name); its games are the same section's Enabled_N, RomName_N ...
+		DaphneEnabled = ProcessLauncher.cgb(ini.a("Daphne", "Enabled", "False"));
+		al = bf[1000].RomPath = Expand(ini.a("Daphne", "Path", ""));
+		ak = ini.a("Daphne", "Exe", "");
+		aj = ini.a("Daphne", "Options", "");
 	}
 
 	private static string Expand(string path) => ProcessLauncher.a(path, "[apppath]", AppState.AppPath);

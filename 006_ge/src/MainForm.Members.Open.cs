@@ -40,7 +40,6 @@ public partial class MainForm
     private void hm(int emulator) { }
     private void nd(int emulator) { }
     private void x(int emulator) { }
-    private int nb(int game) => 0;
     private string na(int game) => "";
     private void bv(GameList.GameEntry game) { }
     private void BuildCategoryMenu() { }
@@ -85,7 +84,6 @@ public partial class MainForm
     private void hc() { }
     private void cl() { }
     private void pw() { }
-    private void qh() { }
     private void qi() { }
 
     // Media, input and launching.

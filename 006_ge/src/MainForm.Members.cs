@@ -1210,6 +1210,7 @@ public partial class MainForm
                 GameList.i[AppState.oj].d = rom;
                 GameList.i[AppState.oj].e = ConfigReader.a("daphne", "GameName_" + slot, rom);
                 GameList.i[AppState.oj].i = ConfigReader.a("daphne", "GameOptions_" + slot, "");
+                GameList.i[AppState.oj].p = slot.ToString();
             }
         }
     }
