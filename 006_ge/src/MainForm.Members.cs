@@ -411,6 +411,8 @@ public partial class MainForm
         DisplayInfo.j = null;
         iw(a, true, b);
         CreateSurfaces();
+        // No backdrop is drawn on the new display yet (after a game the launcher redraws it).
+        AppState.je = BackupEnums.BakSelected.notselected;
         DisplayInfo.d = false;
         Visible = true;
     }
