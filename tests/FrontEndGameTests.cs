@@ -176,6 +176,19 @@ public class FrontEndGameTests
     }
 
     [Fact]
+    public void MameGameMappedToAnEmulatorRunsThroughIt()
+    {
+        string list = Path.Combine("DATA", "gamelist.txt");
+        using (FrontEndFixture fe = FrontEndFixture.Start(app => File.WriteAllText(Path.Combine(app, list), File.ReadAllText(Path.Combine(app, list)).Replace("|1980|0|Maze|True|H|2|1||||0.250|0|", "|1980|True|Maze|True|H|2|1||||0.250|1|"))))
+        {
+            Open(fe, 0);
+            Select(fe, "Pac-Man (Midway)");
+            Launch(fe, "");
+            Assert.Equal(fe.AppFolder + "\\ROMS\\FakeSystem\\pacman -game pacman", Output(fe, "FakeEmu"));
+        }
+    }
+
+    [Fact]
     public void DaphneGameLaunchesFromItsSlot()
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
