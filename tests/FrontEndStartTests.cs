@@ -72,13 +72,15 @@ public class FrontEndStartTests
         {
             frontEnd.Wheel(-120);
             Assert.Equal(2, frontEnd.Selected);
+            frontEnd.Wheel(-120);
+            Assert.Equal("Emulators", frontEnd.SelectedRow);
             string[] mainMenu = frontEnd.Rows;
             frontEnd.Click(MouseButtons.Middle, 40);
             Assert.Equal(2, AppState.MenuStage);
             frontEnd.Click(MouseButtons.Right, 40);
             Assert.Equal(mainMenu, frontEnd.Rows);
             frontEnd.Wheel(120);
-            Assert.Equal(1, frontEnd.Selected);
+            Assert.Equal(2, frontEnd.Selected);
         }
     }
 
