@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using Xunit;
 
 // The front end's list jobs (006): the MAME genres and the games of a genre, the list of all games
-// (MAME and every system), and the MAME list rebuild from the emulator's own -listxml.
+// (MAME and every system), the MAME list rebuild from the emulator's own -listxml, a game's page and
+// the favourites deleted from their list.
 [Collection("FrontEnd")]
 public class FrontEndListTests
 {
@@ -86,6 +87,62 @@ public class FrontEndListTests
             Assert.Equal(new[] { "bubbles", "dkong", "FFFF" }, games.Select(line => line.Split('|')[0]));
             Assert.Equal("V", games[1].Split('|')[7]);
             Assert.Equal("True", games[1].Split('|')[15]);
+        }
+    }
+
+    // Opens a MAME list (its type as the menu's list commands set it) as the screen change of a menu row does.
+    private static void OpenMameList(FrontEndFixture fe, string list)
+    {
+        string[] before = fe.Rows;
+        AppState.ow = list;
+        fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true })));
+        fe.WaitFor(() => AppState.sy == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
+    }
+
+    private static void Press(FrontEndFixture fe, string row, Keys key)
+    {
+        AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
+        fe.Key(key);
+    }
+
+    [Fact]
+    public void GamePageOffersItsCommandsAndTogglesTheFavourite()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            OpenMameList(fe, "");
+            // MENU (Alt+Enter) on a game opens its page instead of starting it.
+            Press(fe, "Pac-Man (Midway)", Keys.Enter | Keys.Alt);
+            fe.WaitFor(() => AppState.sy == 7 && AppState.na == 5, 20);
+            Assert.Equal(new[] { "Pac-Man (Midway)", "fav", "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi" }, fe.Rows);
+            Press(fe, "fav", Keys.Enter);
+            fe.WaitFor(() => FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
+            Assert.Equal(Resources.AppSettings.CheckedText, GameList.i[AppState.ol].Tag);
+            Press(fe, "fav", Keys.Enter);
+            fe.WaitFor(() => !FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
+            Assert.Equal(7, AppState.sy);
+        }
+    }
+
+    [Fact]
+    public void FavouriteDeletedFromItsListStaysDeleted()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(app =>
+        {
+            string list = Path.Combine(app, "DATA", "gamelist.txt");
+            File.WriteAllText(list, File.ReadAllText(list).Replace("|False|False|", "|True|False|"));
+        }))
+        {
+            FavoriteStore.Set(0, "galaga", true);
+            OpenMameList(fe, "FAV");
+            Assert.Equal(new[] { "Pac-Man (Midway)", "Galaga", "Metal Slug", "Street Fighter II" }, fe.Rows);
+            // Delete arms the confirm box, Enter confirms it.
+            // Delete arms the confirm box, Enter confirms it; the list read anew lacks the game.
+            Press(fe, "Galaga", Keys.Delete);
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => !AppState.gq.a, 20);
+            OpenMameList(fe, "FAV");
+            Assert.Equal(new[] { "Pac-Man (Midway)", "Metal Slug", "Street Fighter II" }, fe.Rows);
         }
     }
 }

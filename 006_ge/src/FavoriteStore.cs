@@ -93,14 +93,8 @@ public static class FavoriteStore
             Execute("UPDATE PLAYED SET LastPlayed = @p2 WHERE EmuNumber = @p0 AND RomFile = @p1", emulator, romFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
     }
 
-    /// <summary>Keeps a game in the play history, or (played false) takes it out.</summary>
-    public static void a(int emulator, string romFile, bool played)
-    {
-        if (played)
-            a(emulator, romFile, false, false);
-        else
-            Execute("DELETE FROM PLAYED WHERE EmuNumber = @p0 AND RomFile = @p1", emulator, romFile);
-    }
+    /// <summary>The favourites list's delete: the mark taken off (or set), the game's plays kept.</summary>
+    public static void a(int emulator, string romFile, bool favorite) => Set(emulator, romFile, favorite);
 
     /// <summary>Lets go of the database before the front end exits.</summary>
     public static void a()

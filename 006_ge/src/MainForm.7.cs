@@ -1381,6 +1381,7 @@ public partial class MainForm : Form
 									if (StringCompare.a(StringUtil.aj(GameList.k[index].d), StringUtil.aj(GameList.i[global::AppState.ol].d), false) == 0)
 									{
 										GameList.k[index].v = false;
+										RemoveMameFavorite(GameList.k[index].d);
 										break;
 									}
 									index++;

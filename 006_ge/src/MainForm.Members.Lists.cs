@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// MainForm members of the game lists: the lists of the emulator systems and of all games (MAME
-/// and every system) by tag, and the names of a system's games.
+/// and every system) by tag, the names of a system's games, and the game pages.
 /// </summary>
 public partial class MainForm
 {
@@ -73,4 +75,83 @@ public partial class MainForm
 
     /// <summary>The title of a system's rom file, as its list shows it (cm): the file name without its last extension.</summary>
     private string GetGameTitle(int emulator, string romFile, bool a) => StringUtil.InStrRev(romFile, ".") > 1 ? StringUtil.Mid(romFile, 1, StringUtil.InStrRev(romFile, ".") - 1) : romFile;
+
+    // RunLaunchCommand's name for awd: a game confirmed with MENU opens its page (and the page's
+    // rows their commands) instead of starting; ActivateSelectedItem sets it and keeps it on the pages.
+    private bool extendedMode { get => awd; set => awd = value; }
+
+    /// <summary>
+    /// The game page of a MAME game (gm, LoadGameView: screen 7, the in-game menu) or of a Daphne
+    /// game (screen 1002): the game named rom, its favourite row and the rows of its art and
+    /// hi-score table, by their commands (on Daphne's page the art its dispatcher shows).
+    /// </summary>
+    private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e)
+    {
+        GameList.GameEntry game = new[] { GameList.q, GameList.i[AppState.ol] }.Concat(GameList.k ?? new GameList.GameEntry[0])
+            .FirstOrDefault(entry => !IsEmpty(rom) && (SameText(entry.d, rom) || SameText(entry.p, rom)));
+        ShowGamePage(IsEmpty(game.d) ? new GameList.GameEntry { d = rom, e = rom } : game, AppState.sy == 1002 ? 1000 : 0, rom,
+            AppState.sy == 1002 ? new[] { "cabinet", "panel", "title", "marquee", "flyer" } : new[] { "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi" });
+    }
+
+    /// <summary>The game page of a system's game (screens 1001, 1003, 1004): the rom file and title, its favourite row and its title and marquee.</summary>
+    private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g)
+    {
+        GameList.GameEntry game = SameText(GameList.i[AppState.ol].p, a) ? GameList.i[AppState.ol] : SameText(GameList.q.p, a) ? GameList.q
+            : new GameList.GameEntry { p = a, d = StringUtil.InStrRev(a, ".") > 1 ? StringUtil.Mid(a, 1, StringUtil.InStrRev(a, ".") - 1) : a, e = b, u = EmulatorConfig.bl, s = "[EMU]" };
+        ShowGamePage(game, EmulatorConfig.bl, a, "title", "marquee");
+    }
+
+    /// <summary>
+    /// Shows a game's page as the list (each row's text its command's name): the game to play, or
+    /// in the game the rows that resume, end or record it (RESUME, EXITGAME, RECORDVIDEO); the
+    /// favourite row (fav, checked when it is one: the game's mark or the store's under key); a row
+    /// for each command. The game is the current one (GameList.q, Current; its MAME table entry
+    /// Entries[EntryIndex]), which the page's rows act on.
+    /// </summary>
+    private void ShowGamePage(GameList.GameEntry game, int emulator, string key, params string[] commands)
+    {
+        bool favorite = game.v || FavoriteStore.GetFavorites(emulator).Contains(key);
+        GameList.q = game;
+        GameList.Current = game;
+        GameList.Current.Data = game.d;
+        GameList.Current.Name = key;
+        AppState.EntryIndex = Math.Max(0, Array.FindIndex(GameList.Entries, entry => SameText(entry.RomName, game.d)));
+        GameList.Entries[AppState.EntryIndex].Data = game.d;
+        GameList.Entries[AppState.EntryIndex].IsFavorite = favorite;
+        var rows = new List<GameList.GameEntry>();
+        foreach (string tag in AppState.dv ? new[] { "RESUME", "EXITGAME", "RECORDVIDEO" } : new string[0])
+        {
+            rows.Add(new GameList.GameEntry { d = game.d, e = tag, r = "-|-" + tag + "-|-", Name = tag, Data = game.d });
+        }
+        if (!AppState.dv)
+        {
+            game.Name = key;
+            game.Data = key;
+            rows.Add(game);
+        }
+        rows.Add(new GameList.GameEntry { d = game.d, e = "fav", p = "fav", Name = "fav", Data = "fav", Tag = favorite ? Resources.AppSettings.CheckedText : Resources.AppSettings.UncheckedText });
+        foreach (string command in commands)
+        {
+            rows.Add(new GameList.GameEntry { d = game.d, e = command, p = command, Name = command, Data = game.d, ItemType = StringUtil.ak(command) });
+        }
+        GameList.i = new GameList.GameEntry[rows.Count + 2];
+        rows.CopyTo(GameList.i, 1);
+        AppState.oj = rows.Count;
+    }
+
+    /// <summary>
+    /// A MAME game deleted from the favourites list (its mark GameList.k.v cleared) stays deleted
+    /// where the list reads favourites back: the store's mark and gamelist.txt's favourite field.
+    /// </summary>
+    private static void RemoveMameFavorite(string rom)
+    {
+        FavoriteStore.Set(0, rom, false);
+        string listFile = AppState.bpz + "\\DATA\\gamelist.txt";
+        System.IO.File.WriteAllLines(listFile, Array.ConvertAll(System.IO.File.ReadAllLines(listFile), line =>
+        {
+            string[] fields = line.Split('|');
+            if (fields.Length >= 22 && SameText(fields[0], rom)) fields[15] = "False";
+            return string.Join("|", fields);
+        }));
+    }
 }

@@ -29,8 +29,6 @@ public partial class MainForm
     private void RestoreWindowPosition() => py();
 
     // Lists and menus.
-    private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) { }
-    private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
     private void bh(int emulator) { }
     private void bj(int emulator) { }
     private void hm(int emulator) { }
