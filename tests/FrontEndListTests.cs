@@ -121,6 +121,16 @@ public class FrontEndListTests
             Press(fe, "fav", Keys.Enter);
             fe.WaitFor(() => !FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
             Assert.Equal(7, AppState.sy);
+            // A system's game: its page, whose fav row marks it under its system.
+            EmulatorConfig.bl = 1;
+            AppState.ow = "EMU";
+            fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
+            fe.WaitFor(() => AppState.sy == 20 && fe.Rows.Contains("Space Rocks"), 20);
+            Press(fe, "Space Rocks", Keys.Enter | Keys.Alt);
+            fe.WaitFor(() => AppState.sy == 1001 && fe.Rows.Contains("fav"), 20);
+            Assert.Equal(new[] { "Space Rocks", "fav", "title", "marquee" }, fe.Rows);
+            Press(fe, "fav", Keys.Enter);
+            fe.WaitFor(() => FavoriteStore.GetFavorites(1).Contains("Space Rocks.rom"), 20);
         }
     }
 

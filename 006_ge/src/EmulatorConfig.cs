@@ -3,7 +3,8 @@
 
 internal static partial class EmulatorConfig
 {
-	public static int CurrentIndex;
+	// The list commands' name for the selected system, bl.
+	public static int CurrentIndex { get => bl; set => bl = value; }
 	public static bool DaphneDisabled;
 	public static bool DaphneEnabled;
 	public static bool DaphneHidden;
