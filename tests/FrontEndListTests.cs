@@ -99,25 +99,28 @@ public class FrontEndListTests
         fe.WaitFor(() => AppState.sy == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
     }
 
+    // A row selected and a key pressed on it, once the list takes input (its fade-in over).
     private static void Press(FrontEndFixture fe, string row, Keys key)
     {
+        fe.WaitFor(() => fe.MenuShown, 20);
         AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
         fe.Key(key);
     }
 
     [Fact]
-    public void GamePageOffersItsCommandsAndTogglesTheFavourite()
+    public void GamePagesOfferTheirCommandsAndToggleTheFavourite()
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
             OpenMameList(fe, "");
             // MENU (Alt+Enter) on a game opens its page instead of starting it.
             Press(fe, "Pac-Man (Midway)", Keys.Enter | Keys.Alt);
-            fe.WaitFor(() => AppState.sy == 7 && AppState.na == 5, 20);
+            fe.WaitFor(() => AppState.sy == 7 && fe.Rows.Contains("fav"), 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "fav", "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi" }, fe.Rows);
             Press(fe, "fav", Keys.Enter);
-            fe.WaitFor(() => FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
-            Assert.Equal(Resources.AppSettings.CheckedText, GameList.i[AppState.ol].Tag);
+            // The page shown again marks the row.
+            fe.WaitFor(() => GameList.i[AppState.ol].Tag == Resources.AppSettings.CheckedText, 20);
+            Assert.Contains("pacman", FavoriteStore.GetFavorites(0));
             Press(fe, "fav", Keys.Enter);
             fe.WaitFor(() => !FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
             Assert.Equal(7, AppState.sy);
@@ -131,6 +134,13 @@ public class FrontEndListTests
             Assert.Equal(new[] { "Space Rocks", "fav", "title", "marquee" }, fe.Rows);
             Press(fe, "fav", Keys.Enter);
             fe.WaitFor(() => FavoriteStore.GetFavorites(1).Contains("Space Rocks.rom"), 20);
+            // Its game row plays it (the fake emulator writes its arguments), and the page comes back.
+            Environment.SetEnvironmentVariable("FAKEEMU_SECONDS", "1");
+            Press(fe, "Space Rocks", Keys.Enter);
+            string played = Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out");
+            fe.WaitFor(() => File.Exists(played) && fe.Log.Contains("Returning to RalveRix"), 30);
+            Assert.Contains("Space Rocks.rom", File.ReadAllText(played));
+            fe.WaitFor(() => AppState.sy == 1001 && fe.Rows.SequenceEqual(new[] { "Space Rocks", "fav", "title", "marquee" }), 20);
         }
     }
 
