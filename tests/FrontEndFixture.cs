@@ -76,8 +76,9 @@ public sealed class FrontEndFixture : IDisposable
         thread.SetApartmentState(ApartmentState.STA);
         thread.IsBackground = true;
         thread.Start();
-        WaitFor(() => MenuShown, 60);
-        Form = Application.OpenForms.Cast<Form>().First(form => MainForm.IsInstanceOfType(form));
+        // A start that ends by itself (-artworkdownload) may end before any menu.
+        WaitFor(() => MenuShown || !thread.IsAlive, 60);
+        Form = Application.OpenForms.Cast<Form>().FirstOrDefault(form => MainForm.IsInstanceOfType(form));
     }
 
     /// <summary>

@@ -35,6 +35,14 @@ public class FrontEndServiceTests
             fe.Frames(5);
     }
 
+    // A method of the main form, run on its window's thread.
+    private static void Run(FrontEndFixture fe, string name, params object[] args)
+    {
+        MethodInfo method = fe.Form.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+            .First(m => m.Name == name && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(args.Select(a => a.GetType())));
+        fe.Form.Invoke((Action)(() => method.Invoke(fe.Form, args)));
+    }
+
     // The main menu made of these custom menu items, as 001 writes them (CONFIG\CustomMenu.ini, type,name,para).
     private static Action<string> Menu(params string[] items) => folder =>
     {
@@ -68,8 +76,9 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 14: the YouTube entry lists the videos the search service finds for the selected game; Enter
-    // on a row and again opens its player page in the browser screen.
+    // Job 14: the YouTube entry lists the videos the search service finds for the game last played
+    // (Galaga from the MAME list, in demo mode); Enter on a row and again opens its player page in the
+    // browser screen.
     [Fact]
     public void YouTubePageListsTheFoundVideos()
     {
@@ -78,7 +87,13 @@ public class FrontEndServiceTests
         {
             using (var fe = FrontEndFixture.Start(Menu("34,YouTube,0"), "-glaunch"))
             {
-                AppState.SelectedGameName = "Galaga";
+                Run(fe, "hu", 0, true, false, true);
+                fe.Frames(2);
+                AppState.ol = Array.IndexOf(fe.Rows, "Galaga") + 1;
+                RuntimeFlags2.t = -2;
+                Run(fe, "LaunchGame", "");
+                fe.Key(Keys.Back);
+                fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
                 fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 503 && fe.Rows.Length == 3, 10);
                 Assert.Equal(new[] { "Galaga high score ", "Stage 255", "[YouTube]" }, fe.Rows);
@@ -198,6 +213,30 @@ public class FrontEndServiceTests
             fe.WaitFor(() => File.Exists(output), 20);
             Assert.Contains("Attract mode: ", fe.Log);
             Assert.Matches("ROMS.FakeSystem.(Maze Runner|Space Rocks).rom -game (Maze Runner|Space Rocks)", File.ReadAllText(output));
+        }
+    }
+
+    // Job 20: -artworkdownload runs the download pass alone: it asks the media catalog for its systems,
+    // a system's media kinds and files, downloads a game's missing snap through the catalog and ends.
+    [Fact]
+    public void ArtworkDownloadFetchesAMissingSnapFromTheCatalog()
+    {
+        const string catalog = "http://assets.media-catalog.example/Media_Search_RalveRix.aspx";
+        Web.Answers[catalog + "getsystems=1"] = "MAME\r\nFake System";
+        Web.Answers[catalog + "gettypes=1&system=mame"] = "snap";
+        Web.Answers[catalog + "getfiles=1&system=mame&folder=snap"] = "galaga.png";
+        Web.Answers["http://assets2.media-catalog.example/Media_Search_RalveRix___download_eq_1___file_eq_galaga.png"] = "snap picture";
+        try
+        {
+            using (var fe = FrontEndFixture.Start("-artworkdownload"))
+            {
+                Assert.Equal(0, fe.WaitForExit(60));
+                Assert.Equal("snap picture", File.ReadAllText(Path.Combine(fe.AppFolder, "MEDIA", "MAME", "SNAP", "galaga.png")));
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
         }
     }
 
@@ -327,28 +366,66 @@ public class FrontEndServiceTests
 
         static Web()
         {
-            foreach (string prefix in new[] { "https://updates.example/", "https://online.arcadeportal.example/", "https://online.arcade-portal.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/" })
+            foreach (string prefix in new[] { "https://updates.example/", "https://online.arcadeportal.example/", "https://online.arcade-portal.example/", "https://api.openweathermap.org/data/2.5/weather?q=Tromso", "https://youtube.googleapis.com/", "http://assets.media-catalog.example/", "http://assets2.media-catalog.example/" })
                 WebRequest.RegisterPrefix(prefix, new Web());
         }
+
+        // Plain http requests (the media catalog's web client needs a real HTTP request) go to a
+        // listener on this machine, which answers as Answer does.
+        private static readonly HttpListener Loopback = new HttpListener();
+        private static int port;
 
         public WebRequest Create(Uri uri)
         {
             lock (Asked)
                 Asked.Add(uri.ToString());
-            string answer = Answers.Where(entry => uri.ToString().StartsWith(entry.Key)).Select(entry => entry.Value).FirstOrDefault();
-            return new Request(uri, answer);
+            if (uri.Scheme != "http")
+                return new Request(uri);
+            lock (Loopback)
+                if (!Loopback.IsListening)
+                {
+                    var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+                    free.Start();
+                    port = ((IPEndPoint)free.LocalEndpoint).Port;
+                    free.Stop();
+                    Loopback.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                    Loopback.Start();
+                    new System.Threading.Thread(Serve) { IsBackground = true }.Start();
+                }
+            HttpWebRequest request = WebRequest.CreateHttp("http://127.0.0.1:" + port + "/" + uri.Host + uri.PathAndQuery);
+            request.Proxy = null;
+            return request;
         }
+
+        private static void Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext context = Loopback.GetContext();
+                string answer = Answer("http:/" + context.Request.RawUrl + new StreamReader(context.Request.InputStream).ReadToEnd());
+                byte[] body = Encoding.UTF8.GetBytes(answer ?? "");
+                context.Response.StatusCode = answer == null ? 404 : 200;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }
+
+        // The answer whose key begins the address followed by the posted form, if any.
+        private static string Answer(string asked) => Answers.Where(entry => asked.StartsWith(entry.Key)).Select(entry => entry.Value).FirstOrDefault();
 
         private sealed class Request : WebRequest
         {
             private readonly Uri uri;
-            private readonly string answer;
+            private readonly MemoryStream posted = new MemoryStream();
 
-            public Request(Uri uri, string answer)
+            public Request(Uri uri)
             {
                 this.uri = uri;
-                this.answer = answer;
             }
+
+            public override long ContentLength { get; set; }
+            public override string ContentType { get; set; }
+            public override Stream GetRequestStream() => posted;
 
             public override Uri RequestUri => uri;
             public override string Method { get; set; }
@@ -359,6 +436,7 @@ public class FrontEndServiceTests
 
             public override WebResponse GetResponse()
             {
+                string answer = Answer(uri + Encoding.UTF8.GetString(posted.ToArray()));
                 if (answer == null)
                     throw new WebException("no answer from " + uri.Host);
                 return new TextResponse(answer);

@@ -136,7 +136,8 @@ internal static partial class AppState
 	public static int ScrollOffset;
 	public static double ScrollPosition;
 	public static string SearchText;
-	public static string SelectedGameName;
+	// The game last launched (its title, set by every launch as en): the YouTube screen's search words.
+	public static string SelectedGameName { get => en; set => en = value; }
 	public static int SelectedIndex { get => ol; set => ol = value; }
 	public static int SelectedList;
 	public static int SelectedVideo;

@@ -884,8 +884,9 @@ public partial class MainForm
     }
     /// <summary>
     /// The two download threads: each takes the entries of its queue ("url|||file|||...") in order
-    /// and saves each url to its file, keeping the count of what is left (ath, ati). A thread ends
-    /// at shutdown or once its queue has stayed empty for two seconds.
+    /// and saves each url to its file, keeping the count of what is left (ath, ati). An entry of the
+    /// media catalog (QueueMediaItem: system|||file|||kind|||name|||) is fetched through the thread's
+    /// catalog (ats, att). A thread ends at shutdown or once its queue has stayed empty for two seconds.
     /// </summary>
     private void cg() => RunDownloads(atn, ref ath);
     private void ch() => RunDownloads(ato, ref ati);
@@ -916,6 +917,11 @@ public partial class MainForm
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(parts[1]));
+                if (parts.Length > 3)
+                {
+                    (queue == atn ? ats : att).a(parts[0], parts[2], parts[3], parts[1]);
+                    continue;
+                }
                 using (var client = new WebClient())
                 {
                     client.DownloadFile(parts[0], parts[1]);
