@@ -201,7 +201,8 @@ public class FrontEndServiceTests
     }
 
     // Job 17: the Screen Saver entry runs attract mode: a random game of the system last opened, started
-    // through the launcher's attract path (the fake emulator writes its arguments and ends by itself).
+    // through the launcher's attract path (the fake emulator writes its arguments and ends by itself);
+    // then the front end is back with its display.
     [Fact]
     public void ScreenSaverPlaysAGameOfTheLastOpenedSystem()
     {
@@ -213,6 +214,9 @@ public class FrontEndServiceTests
             fe.WaitFor(() => File.Exists(output), 20);
             Assert.Contains("Attract mode: ", fe.Log);
             Assert.Matches("ROMS.FakeSystem.(Maze Runner|Space Rocks).rom -game (Maze Runner|Space Rocks)", File.ReadAllText(output));
+            fe.WaitFor(() => fe.MenuShown, 20);
+            fe.Frames(30);
+            Assert.DoesNotContain("Consecutive Exceptions", fe.Log);
         }
     }
 

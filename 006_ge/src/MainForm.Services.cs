@@ -98,7 +98,7 @@ public partial class MainForm
     /// The screen saver (screen 341, the menu's Screen Saver entry): attract mode plays random games of
     /// the emulator system last opened (EmulatorConfig.bl), each through LaunchGame(true) for [GENERAL]
     /// AtractModeNewGameTimer minutes, the next when one has run its time, until a player takes over or
-    /// leaves. The display tick calls it unforced; only the menu entry starts it.
+    /// leaves, then brings the front end back. The display tick calls it unforced; only the menu entry starts it.
     /// </summary>
     private void al(bool force)
     {
@@ -114,6 +114,16 @@ public partial class MainForm
             Logger.h("Attract mode: " + GameList.i[AppState.ol].e);
             next = LaunchGame(true);
         }
+        // Attract mode over: the front end comes back as LaunchGame brings it back after a game that
+        // is not in attract mode (its window, display and timers).
+        WindowState = amf;
+        jh(true, false);
+        e.Enabled = DisplayCount.b > 0;
+        d.Enabled = true;
+        b.Enabled = true;
+        f.Enabled = true;
+        AppState.eg = true;
+        RuntimeFlags2.t = 0.05;
     }
 
     /// <summary>
