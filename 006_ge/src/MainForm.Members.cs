@@ -426,6 +426,8 @@ public partial class MainForm
         iw(a, true, b);
         CreateSurfaces();
         LoadThemeTextures();
+        // No backdrop is drawn on the new display yet (after a game the launcher redraws it).
+        AppState.je = BackupEnums.BakSelected.notselected;
         DisplayInfo.d = false;
         Visible = true;
     }
@@ -789,6 +791,8 @@ public partial class MainForm
             {
                 games[i].DisplayName = games[i].Description;
                 games[i].Title = games[i].Description;
+                games[i].e = games[i].Description;
+                games[i].d = games[i].RomName;
             }
         }
         GameList.MameGames = games;
@@ -1251,6 +1255,7 @@ public partial class MainForm
                 GameList.i[AppState.oj].d = rom;
                 GameList.i[AppState.oj].e = ConfigReader.a("daphne", "GameName_" + slot, rom);
                 GameList.i[AppState.oj].i = ConfigReader.a("daphne", "GameOptions_" + slot, "");
+                GameList.i[AppState.oj].p = slot.ToString();
             }
         }
     }
