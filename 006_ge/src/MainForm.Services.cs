@@ -115,9 +115,12 @@ public partial class MainForm
             next = LaunchGame(true);
         }
         // Attract mode over: the front end comes back as LaunchGame brings it back after a game that
-        // is not in attract mode (its window, display and timers).
+        // is not in attract mode (its window, display with the list's backdrop, and timers).
         WindowState = amf;
         jh(true, false);
+        AppState.jd = BackupEnums.BakSelected.notselectedCur;
+        sj();
+        AppState.jd = BackupEnums.BakSelected.emu;
         e.Enabled = DisplayCount.b > 0;
         d.Enabled = true;
         b.Enabled = true;
