@@ -145,6 +145,32 @@ public class FrontEndServiceTests
         }
     }
 
+    // Job 23's crash report after a failed reload: a theme whose picture is no picture is picked, the
+    // reload fails and the front end ends with that failure as the report's first exception.
+    [Fact]
+    public void FailedThemeReloadIsTheCrashReportsFirstException()
+    {
+        using (var fe = FrontEndFixture.Start(folder =>
+        {
+            Menu("4,Themes,0")(folder);
+            string broken = Path.Combine(folder, "themes", "Broken");
+            using (var copy = Process.Start("cp", "-a '" + Path.Combine(folder, "themes", "Default - Media Center") + "' '" + broken + "'"))
+                copy.WaitForExit();
+            File.Delete(Path.Combine(broken, "MEDIA", "MenuBak.png"));
+            File.WriteAllText(Path.Combine(broken, "MEDIA", "MenuBak.png"), "no picture");
+        }, "-glaunch"))
+        {
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => AppState.sy == 550, 10);
+            while (fe.Selected != 1)
+                fe.Key(Keys.Up);
+            fe.Key(Keys.Enter);
+            fe.WaitForExit(30);
+            Assert.Contains("First Exception:", fe.Log);
+            Assert.Contains("at MainForm.LoadThemeTextures", fe.Log);
+        }
+    }
+
     // Job 14: the weather view of [Weather] Code is made at the start; the weather page asks the weather
     // service for that city.
     [Fact]

@@ -588,7 +588,8 @@ public partial class MainForm
     /// <summary>
     /// Reloads the front end after its settings changed (a new theme is already saved): the display
     /// is built again with the settings and theme pictures read anew, the backdrop redrawn and the
-    /// main menu shown. False when that fails.
+    /// main menu shown. False when that fails, with the failure kept as the first exception that the
+    /// crash report the loop then makes (AppState.hh) writes.
     /// </summary>
     private bool c(bool a, string theme, bool b)
     {
@@ -601,8 +602,9 @@ public partial class MainForm
             hu(8, true, false, true);
             return true;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            AppState.ej = ex;
             return false;
         }
     }
