@@ -588,7 +588,8 @@ public partial class MainForm
     /// <summary>
     /// Reloads the front end after its settings changed (a new theme is already saved): the display
     /// is built again with the settings and theme pictures read anew, the backdrop redrawn and the
-    /// main menu shown. False when that fails.
+    /// main menu shown. False when that fails, with the failure kept as the first exception that the
+    /// crash report the loop then makes (AppState.hh) writes.
     /// </summary>
     private bool c(bool a, string theme, bool b)
     {
@@ -601,8 +602,9 @@ public partial class MainForm
             hu(8, true, false, true);
             return true;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            AppState.ej = ex;
             return false;
         }
     }
@@ -888,8 +890,9 @@ public partial class MainForm
     }
     /// <summary>
     /// The two download threads: each takes the entries of its queue ("url|||file|||...") in order
-    /// and saves each url to its file, keeping the count of what is left (ath, ati). A thread ends
-    /// at shutdown or once its queue has stayed empty for two seconds.
+    /// and saves each url to its file, keeping the count of what is left (ath, ati). An entry of the
+    /// media catalog (QueueMediaItem: system|||file|||kind|||name|||) is fetched through the thread's
+    /// catalog (ats, att). A thread ends at shutdown or once its queue has stayed empty for two seconds.
     /// </summary>
     private void cg() => RunDownloads(atn, ref ath);
     private void ch() => RunDownloads(ato, ref ati);
@@ -920,6 +923,11 @@ public partial class MainForm
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(parts[1]));
+                if (parts.Length > 3)
+                {
+                    (queue == atn ? ats : att).a(parts[0], parts[2], parts[3], parts[1]);
+                    continue;
+                }
                 using (var client = new WebClient())
                 {
                     client.DownloadFile(parts[0], parts[1]);
