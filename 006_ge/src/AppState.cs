@@ -19,7 +19,8 @@ internal static partial class AppState
 	public static bool CleanEmulatorTitles;
 	public static bool CleanMameNames;
 	public static bool CleanMameTitles;
-	public static bool ClickPending;
+	// A click on the window in background mode (p, set by HandleMouseClick), taken by the mouse pass.
+	public static bool ClickPending { get => p; set => p = value; }
 	public static bool CloseRequested;
 	public static bool ControllerConnected;
 	public static bool ControllerDisconnected;

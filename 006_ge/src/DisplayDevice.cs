@@ -38,6 +38,10 @@ public class DisplayDevice
     public DisplayDevice(Control owner, int width, int height, bool windowed, bool vsync, bool wide, bool software)
     {
         this.owner = owner;
+        // A full-screen display takes the screen from its top-left corner, as Direct3D's full-screen mode
+        // does: the front end maps the pointer to the display's pixels so.
+        if (!windowed && owner is Form form)
+            form.Location = Point.Empty;
         backBuffer = new Bitmap(Math.Max(width, 1), Math.Max(height, 1), PixelFormat.Format32bppArgb);
         backSurface = new TargetSurface(backBuffer);
         target = backBuffer;

@@ -112,7 +112,8 @@ internal static partial class InputState
 	public static InputState.MouseButtonState MouseButtons = new InputState.MouseButtonState();
 	public static bool MouseDragging;
 	public static bool MouseEnabled;
-	public static bool MouseHeld;
+	// The left button's press (ba, set by HandleMouseDown), which the mouse pass lets go of a frame later.
+	public static bool MouseHeld { get => ba; set => ba = value; }
 	public static int MouseX;
 	public static int MouseY;
 	public static string PendingCommand { get => cc; set => cc = value; }

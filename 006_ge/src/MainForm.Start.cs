@@ -59,6 +59,7 @@ public partial class MainForm
         form.gq("", "", "", false, true);
         form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
+        form.MouseClick += form.HandleMouseClick;
         form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
         form.Show();
         // -createvideos: the video creation dialog, whose choices the launches read (CreateVideosForm).
@@ -104,14 +105,14 @@ public partial class MainForm
     }
 
     /// <summary>
-    /// Runs on every frame of the menus: the mouse pass (fe-mainform's), BACK's return to the screen
-    /// before (ReturnToPreviousScreen), and a screen that has just
-    /// been built (state 16, set by the start and by screen changes) becomes the menu that takes
-    /// input (state 5), where it fades in by RuntimeFlags2.w a frame.
+    /// Runs on every frame of the menus: BACK's return to the screen before (ReturnToPreviousScreen),
+    /// and a screen that has just been built (state 16, set by the start and by screen changes) becomes
+    /// the menu that takes input (state 5), where it fades in by RuntimeFlags2.w a frame. The menus'
+    /// mouse pass is the loop's own RefreshPointer(false), without the ENTER bar: the bar's command
+    /// would come after the pass's dispatch, which clears it; the page viewer draws the bar.
     /// </summary>
     private void hp()
     {
-        RefreshPointer(true);
         ReturnToPreviousScreen();
         if (AppState.na == 16)
         {

@@ -1,8 +1,10 @@
 // Stand-in for the front end's Win32 imports (user32 GetAsyncKeyState/GetKeyState polling, winmm joystick
 // reads, mouse_event, raw input registration, window lookup and placement, wallpaper and volume calls).
 // There is no Win32 here: no key is pressed and no device is there (the keyboard comes through WinForms
-// events); window calls act on the front end's own WinForms windows, others are not found.
+// events); the mouse buttons are those of the front end's own windows; window calls act on the front end's
+// own WinForms windows, others are not found.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -41,8 +43,23 @@ public static class KeyboardInput
 
     public static int GetAsyncKeyState(int key) => 0;
 
-    /// <summary>Mouse button state: no button is down.</summary>
-    public static int ButtonState(int button) => 0;
+    private static readonly HashSet<Form> watched = new HashSet<Form>();
+    private static MouseButtons pressed;
+
+    /// <summary>
+    /// Mouse button state (1 left, 2 right, 4 middle) over this process's windows, as GetAsyncKeyState
+    /// answers it: 0x8000 while the button is down, 1 when it was pressed since the last ask.
+    /// </summary>
+    public static int ButtonState(int button)
+    {
+        foreach (Form form in Application.OpenForms)
+            if (watched.Add(form))
+                form.MouseDown += (sender, e) => pressed |= e.Button;
+        MouseButtons which = button == 1 ? MouseButtons.Left : button == 2 ? MouseButtons.Right : button == 4 ? MouseButtons.Middle : MouseButtons.None;
+        int state = ((Control.MouseButtons & which) != 0 ? 0x8000 : 0) | ((pressed & which) != 0 ? 1 : 0);
+        pressed &= ~which;
+        return state;
+    }
 
     /// <summary>Joystick read: no joystick.</summary>
     public static int ReadJoystick(int item) => 0;
