@@ -27,11 +27,12 @@ public class FrontEndGameTests
     {
         AppState.ow = list;
         Call(fe, "hu", screen, true, false, true);
-        fe.Frames(2);
+        fe.WaitFor(() => !fe.Building, 10);
     }
 
     // A menu row with the given command, confirmed as Enter confirms it. The key is set on the
-    // window's thread with the confirm: the loop clears a pass's key (InputState.bb) at its end.
+    // window's thread for the confirm only, and let go as the loop's pass lets go of it (else the
+    // pass would confirm again on the screen the command opens); then the screen is built.
     private static void Command(FrontEndFixture fe, string command)
     {
         fe.Form.Invoke((Action)(() =>
@@ -41,8 +42,10 @@ public class FrontEndGameTests
             AppState.ps = 2;
             AppState.oa = 0;
             Call(fe, "ActivateSelectedItem", true, true);
+            InputState.bb = "";
         }));
         fe.Frames(2);
+        fe.WaitFor(() => !fe.Building, 10);
     }
 
     private static void Select(FrontEndFixture fe, string row) => AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
@@ -71,8 +74,8 @@ public class FrontEndGameTests
             double fade = RuntimeFlags2.t;
             int state = AppState.na;
             RuntimeFlags2.t = -2;
-            Call(fe, "RunMameListUpdate");
-            Assert.Equal(16, AppState.na);
+            // The state is read on the window's thread, before the loop's next pass moves it on (to 5).
+            Assert.Equal(16, fe.Form.Invoke((Func<int>)(() => { Call(fe, "RunMameListUpdate"); return AppState.na; })));
             // The front end's state is static: put back what the next start in this process reads.
             RuntimeFlags2.t = fade;
             AppState.na = state;

@@ -52,8 +52,10 @@ public class FrontEndListTests
                 AppState.ps = 2;
                 AppState.oa = 0;
                 fe.Form.GetType().GetMethod("ActivateSelectedItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { true, true });
+                // The key is let go as the loop's pass lets go of it: else the pass confirms again, on the list.
+                InputState.bb = "";
             }));
-            fe.WaitFor(() => AppState.sy == 2220 && fe.Rows.Contains("Space Rocks"), 20);
+            fe.WaitFor(() => AppState.sy == 2220 && !fe.Building, 20);
             Assert.Equal(new[] { "Galaga", "Maze Runner", "Metal Slug", "Pac-Man (Midway)", "Space Rocks", "Street Fighter II" }, fe.Rows);
             Assert.Equal("[EMU]", GameList.i[2].s);
             Assert.Equal("[MAME]", GameList.i[1].s);

@@ -1,5 +1,8 @@
+using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -79,6 +82,52 @@ public class FrontEndStartTests
             Assert.Equal(mainMenu, frontEnd.Rows);
             frontEnd.Wheel(120);
             Assert.Equal(1, frontEnd.Selected);
+        }
+    }
+
+    // A left click answers the confirm box: Delete on a MAME game asks, the click excludes the game.
+    [Fact]
+    public void LeftClickConfirmsTheBox()
+    {
+        using (var frontEnd = FrontEndFixture.Start())
+        {
+            frontEnd.Key(Keys.Enter);
+            frontEnd.Key(Keys.Enter);
+            frontEnd.WaitFor(() => AppState.sy == 0 && frontEnd.MenuShown, 20);
+            Assert.Equal("pacman", GameList.i[AppState.ol].d);
+            // Clicks are taken 380 ms after the box is armed (ResetInputState).
+            frontEnd.Key(Keys.Delete, 30);
+            Assert.True(AppState.gq.a);
+            frontEnd.Click(MouseButtons.Left);
+            Assert.False(AppState.gq.a);
+            Assert.Equal(";pacman;", AppOptions2.ad);
+        }
+    }
+
+    // The page viewer's ENTER bar (bottom right) shows after a click, and a click on it is ENTER there:
+    // the view mode steps on and is kept (Internal eBookView). A click elsewhere, or before the bar shows, is not.
+    [Fact]
+    public void ViewerBarShowsAfterAClickAndAClickOnItIsEnter()
+    {
+        using (var frontEnd = FrontEndFixture.Start())
+        {
+            new Bitmap(80, 60).Save(Path.Combine(frontEnd.AppFolder, "DATA", "tmppdf-1.png"));
+            frontEnd.Form.Invoke((Action)(() =>
+            {
+                // The viewer's display textures, which nothing creates yet (README), as the Pictures test makes them.
+                DisplayInfo.ao = new ImageFrame(new Bitmap(100, 40), AppHost.c);
+                DisplayInfo.al = new ImageFrame(new Bitmap(100, 100), AppHost.c);
+                DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
+                frontEnd.Form.GetType().GetMethod("ViewEbook", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frontEnd.Form, new object[] { AppState.bpz + "\\DATA" });
+                // The bar of the 800 x 600 display: x 711 to 768 at y 503 (MainForm.19.cs).
+                Cursor.Position = new Point(740, 503);
+            }));
+            // The bar fades in by 5 a frame.
+            frontEnd.Click(MouseButtons.Left, 60);
+            Assert.Equal(0, AppState.ConfigStore.ReadInt("Internal", "eBookView", 0));
+            Assert.Equal(Color.FromArgb(215, 215, 215), Color.FromArgb(frontEnd.Screen().GetPixel(740, 503).ToArgb() | unchecked((int)0xFF000000)));
+            frontEnd.Click(MouseButtons.Left);
+            Assert.Equal(1, AppState.ConfigStore.ReadInt("Internal", "eBookView", 0));
         }
     }
 
