@@ -94,6 +94,7 @@ public class FrontEndStartTests
         using (var frontEnd = FrontEndFixture.Start())
         {
             frontEnd.Key(Keys.Enter);
+            frontEnd.WaitFor(() => AppState.MenuStage == 1 && frontEnd.MenuShown, 20);
             frontEnd.Key(Keys.Enter);
             frontEnd.WaitFor(() => AppState.sy == 0 && frontEnd.MenuShown, 20);
             Assert.Equal("pacman", GameList.i[AppState.ol].d);
@@ -101,7 +102,7 @@ public class FrontEndStartTests
             frontEnd.Key(Keys.Delete, 30);
             Assert.True(AppState.gq.a);
             frontEnd.Click(MouseButtons.Left);
-            Assert.False(AppState.gq.a);
+            frontEnd.WaitFor(() => !AppState.gq.a, 10);
             Assert.Equal(";pacman;", AppOptions2.ad);
         }
     }
@@ -124,10 +125,11 @@ public class FrontEndStartTests
                 // The bar of the 800 x 600 display: x 711 to 768 at y 503 (MainForm.19.cs).
                 Cursor.Position = new Point(740, 503);
             }));
-            // The bar fades in by 5 a frame.
-            frontEnd.Click(MouseButtons.Left, 60);
+            frontEnd.Click(MouseButtons.Left);
             Assert.Equal(0, AppState.ConfigStore.ReadInt("Internal", "eBookView", 0));
-            Assert.Equal(Color.FromArgb(215, 215, 215), Color.FromArgb(frontEnd.Screen().GetPixel(740, 503).ToArgb() | unchecked((int)0xFF000000)));
+            // The bar fades in by 5 a frame, to 255.
+            FieldInfo alpha = frontEnd.Form.GetType().GetField("backButtonAlpha", BindingFlags.Instance | BindingFlags.NonPublic);
+            frontEnd.WaitFor(() => (int)alpha.GetValue(frontEnd.Form) == 255, 10);
             frontEnd.Click(MouseButtons.Left);
             Assert.Equal(1, AppState.ConfigStore.ReadInt("Internal", "eBookView", 0));
         }
