@@ -48,7 +48,7 @@ internal static partial class AppState
 	public static int FeedStatus;
 	public static bool FocusEnterKey;
 	public static bool ForceEmulatorMenu;
-	public static bool ForceLaunch;
+	public static bool ForceLaunch { get => hp; set => hp = value; }
 	public static int FrameRate;
 	public static bool FrameReady;
 	public static bool FrontEndDisabled;
@@ -82,7 +82,7 @@ internal static partial class AppState
 	public static bool IsWindowed;
 	public static string LastGameName;
 	public static string LastInput;
-	public static string LastMediaType;
+	public static string LastMediaType { get => ku; set => ku = value; }
 	public static int LaunchMode;
 	public static System.DateTime LaunchTime;
 	// The count of the shown list (LoadGameList's name for oj).
@@ -94,7 +94,7 @@ internal static partial class AppState
 	public static string MameInfoPath;
 	public static int MaxPlayMinutes;
 	public static int MediaStream;
-	public static string MediaType;
+	public static string MediaType { get => ow; set => ow = value; }
 	// The count of the menu that BuildMenu fills: the shown list's count (one storage with oj).
 	public static int MenuItemCount { get => oj; set => oj = value; }
 	public static bool MenuLoaded;
@@ -137,7 +137,7 @@ internal static partial class AppState
 	public static int ScrollDelay;
 	public static int ScrollOffset;
 	public static double ScrollPosition;
-	public static string SearchText;
+	public static string SearchText { get => dm; set => dm = value; }
 	public static string SelectedGameName;
 	public static int SelectedIndex { get => ol; set => ol = value; }
 	public static int SelectedList;

@@ -3,7 +3,7 @@
 
 internal static partial class EmulatorConfig
 {
-	public static int CurrentIndex;
+	public static int CurrentIndex { get => bl; set => bl = value; }
 	public static bool DaphneDisabled;
 	public static bool DaphneEnabled;
 	public static bool DaphneHidden;
@@ -107,7 +107,7 @@ internal static partial class EmulatorConfig
 		public bool RequireRomFile;
 		public string RomPath;
 		public bool Scanned;
-		public bool SkipGameList;
+		public bool SkipGameList { get => cy; set => cy = value; }
 		public string TitleListFile;
 		public bool UseNameFile;
 		public bool UseTitleList;

@@ -38,25 +38,25 @@ internal static partial class GameList
 		public string AttachedFile;
 		public int Buttons;
 		public string Caption;
-		public string Category;
+		public string Category { get => s; set => s = value; }
 		public int CategoryId;
 		public string CloneOf;
 		public string Command;
 		public string Controls;
 		public bool CustomEmulator;
-		public string Data;
+		public string Data { get => d; set => d = value; }
 		public string Description;
 		public string DisplayName;
 		public string Driver;
 		public int EmulatorId;
 		public int EmulatorNumber;
-		public int EmulatorOverride;
+		public int EmulatorOverride { get => ac; set => ac = value; }
 		public string Extra;
 		public bool Favorite;
 		public string Genre;
 		public bool Hidden;
 		public int IconId;
-		public int Index;
+		public int Index { get => u; set => u = value; }
 		public string Info;
 		public string InfoText;
 		public bool IsFavorite;
@@ -69,12 +69,12 @@ internal static partial class GameList
 		public string Manufacturer;
 		public string MapKeys;
 		public int MediaSize;
-		public string Name;
+		public string Name { get => p; set => p = value; }
 		public int Number;
 		public string Options;
 		public string Orientation;
 		public int OriginalEmulator;
-		public string Parameters;
+		public string Parameters { get => aa; set => aa = value; }
 		public string Parent;
 		public string Path;
 		public int Players;

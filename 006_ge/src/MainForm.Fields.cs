@@ -17,7 +17,7 @@ public partial class MainForm
     private bool akz, alg, ali, alj, als, alv, alz, amg, amh, amu, anf, anh, anv, aof, aoi, aop, aoq, aor, aou, aov, aow, aph,
         aqd, asi, asj, asl, asm, asn, asq, atb, atg, atj, atp, atq, aue, auf, aui, auj, aur, awd, awe, awf, awg, awt, ayj, ayk,
         ayl, ayy, azb, aze, azg, azh, azi, azj, azl, azm, azo, azq, azr, azs, backgroundVideoDisabled, bau, baw, bbu, bbv,
-        bdp, bea, ebookOpen, extendedMode, ffmpegChecked, ffmpegFound, lastGameEnabled, mediaRefreshBlocked, mouseDown,
+        bdp, bea, ebookOpen, ffmpegChecked, ffmpegFound, lastGameEnabled, mediaRefreshBlocked, mouseDown,
         rebuildingList, showAllEmulators, startRequested, suppressFocusExit, videoSuppressed, windowHidden;
     private int alb, alh, alq, alr, alt, ama, amc, amd, amz, ana, anb, anc, ane, ang, ank, anp, anu, anw, aok, apd, ape, aqs, ase,
         asp, ast, asu, asv, asw, asx, asy, asz, ata, ate, atf, ath, ati, atr, atw, auu, auv, axf, axh, axj, axk, axl, axn, axo,

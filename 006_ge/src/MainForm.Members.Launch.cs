@@ -10,4 +10,7 @@ public partial class MainForm
     /// another number that emulator), or 0, MAME itself.
     /// </summary>
     private int nb(int game) => GameList.i[game].CustomEmulator && GameList.i[game].EmulatorId > 0 ? GameList.i[game].EmulatorId : 0;
+
+    /// <summary>The list's extended mode (a MENU press: a game opens its page first), as RunLaunchCommand names awd.</summary>
+    private bool extendedMode { get => awd; set => awd = value; }
 }

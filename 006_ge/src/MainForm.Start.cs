@@ -149,6 +149,8 @@ public partial class MainForm
         ip(ref DisplayInfo.cu, media + "MenuBak", 0);
         // The box of the confirm and update offers (DrawOverlayBox).
         ip(ref DisplayInfo.x, media + "MessageBak", 0);
+        // The strip behind a launched game's name (RunGame, DrawOverlayLabels).
+        ip(ref DisplayInfo.DisplayInfo, media + "FooterBak", 0);
     }
 
     private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));

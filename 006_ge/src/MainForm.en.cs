@@ -906,6 +906,8 @@ public partial class MainForm : Form {
             }
 
             global::AppState.sy = oldSy;
+            // The new display has no backdrop yet: the shown screen's one is drawn again, as the emulator launcher does.
+            RenderBackdrop();
             if (global::SoundPlayer.bpe)
                 global::AppState.oe = 1;
             Visible = true;
