@@ -161,17 +161,38 @@ public class FrontEndGameTests
         }
     }
 
+    private static bool Ran(FrontEndFixture fe, string folder) => File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", folder, "fakeemu.out")) && fe.MenuShown;
+
     [Fact]
-    public void MameGameLaunchesInDemoMode()
+    public void KeysLaunchAMameGameAndTheListComesBackWithItsBackdrop()
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
             Assert.Equal("demo.exe", AppOptions2.p);
-            Open(fe, 0);
-            Select(fe, "Galaga");
-            Launch(fe, "");
+            Choose(fe, Resources.AppSettings.MenuMame);
+            Choose(fe, fe.Rows[0]);
+            var backdrop = AppState.je;
+            Choose(fe, "Galaga", 0);
+            fe.WaitFor(() => Ran(fe, "MAME"), 30);
             Assert.StartsWith("galaga -rompath " + fe.AppFolder + "\\EMULATORS\\MAME\\roms", Output(fe, "MAME"));
             Assert.Equal(1, FavoriteStore.cgv(0, "galaga"));
+            Assert.Equal(backdrop, AppState.je);
+        }
+    }
+
+    [Fact]
+    public void AllGamesListLaunchesEachRowThroughItsOwnEmulator()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            Command(fe, "-|-AllEmu-|-");
+            fe.WaitFor(() => fe.MenuShown, 10);
+            Choose(fe, "Galaga", 0);
+            fe.WaitFor(() => Ran(fe, "MAME"), 30);
+            Assert.StartsWith("galaga", Output(fe, "MAME"));
+            Choose(fe, "Maze Runner", 0);
+            fe.WaitFor(() => Ran(fe, "FakeEmu"), 30);
+            Assert.Equal(fe.AppFolder + "\\ROMS\\FakeSystem\\Maze Runner.rom -game Maze Runner", Output(fe, "FakeEmu"));
         }
     }
 
@@ -189,14 +210,16 @@ public class FrontEndGameTests
     }
 
     [Fact]
-    public void DaphneGameLaunchesFromItsSlot()
+    public void KeysLaunchADaphneGameFromItsList()
     {
         using (FrontEndFixture fe = FrontEndFixture.Start())
         {
-            Open(fe, 9);
+            Choose(fe, Resources.AppSettings.MenuEmulators);
+            Choose(fe, "Daphne");
             Assert.Equal(new[] { "Dragon's Lair" }, fe.Rows);
-            RuntimeFlags2.t = -2;
-            Call(fe, "RunGame");
+            // The launch fade goes on while the footer strip of the theme is shown.
+            Choose(fe, "Dragon's Lair", 0);
+            fe.WaitFor(() => Ran(fe, "FakeEmu"), 30);
             Assert.Equal("lair vldp", Output(fe, "FakeEmu"));
             Assert.Equal(1, FavoriteStore.cgv(1000, "1"));
         }
