@@ -76,8 +76,9 @@ public sealed class FrontEndFixture : IDisposable
         thread.SetApartmentState(ApartmentState.STA);
         thread.IsBackground = true;
         thread.Start();
-        WaitFor(() => MenuShown, 60);
-        Form = Application.OpenForms.Cast<Form>().First(form => MainForm.IsInstanceOfType(form));
+        // A start that ends by itself (-artworkdownload) may end before any menu.
+        WaitFor(() => MenuShown || !thread.IsAlive, 60);
+        Form = Application.OpenForms.Cast<Form>().FirstOrDefault(form => MainForm.IsInstanceOfType(form));
     }
 
     /// <summary>
@@ -85,6 +86,9 @@ public sealed class FrontEndFixture : IDisposable
     /// jumps to 4900 and on), the menu state is 5 and its fade-in (RuntimeFlags2.t) is complete.
     /// </summary>
     public bool MenuShown => AppState.oj > 0 && AppState.oc >= 4900 && AppState.na == 5 && RuntimeFlags2.t == 1.0 && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
+
+    /// <summary>True while a screen is being built (azi: from hu until DispatchState, which pumps messages meanwhile, has filled it).</summary>
+    public bool Building => (bool)MainForm.GetField("azi", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
 
     /// <summary>True while the front end's Main has not returned.</summary>
     public bool Running => thread.IsAlive;

@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using Xunit;
 
 // The front end's list jobs (006): the MAME genres and the games of a genre, the list of all games
-// (MAME and every system), and the MAME list rebuild from the emulator's own -listxml.
+// (MAME and every system), the MAME list rebuild from the emulator's own -listxml, a game's page and
+// the favourites deleted from their list.
 [Collection("FrontEnd")]
 public class FrontEndListTests
 {
@@ -52,8 +53,10 @@ public class FrontEndListTests
                 AppState.ps = 2;
                 AppState.oa = 0;
                 fe.Form.GetType().GetMethod("ActivateSelectedItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { true, true });
+                // The key is let go as the loop's pass lets go of it: else the pass confirms again, on the list.
+                InputState.bb = "";
             }));
-            fe.WaitFor(() => AppState.sy == 2220 && fe.Rows.Contains("Space Rocks"), 20);
+            fe.WaitFor(() => AppState.sy == 2220 && !fe.Building, 20);
             Assert.Equal(new[] { "Galaga", "Maze Runner", "Metal Slug", "Pac-Man (Midway)", "Space Rocks", "Street Fighter II" }, fe.Rows);
             Assert.Equal("[EMU]", GameList.i[2].s);
             Assert.Equal("[MAME]", GameList.i[1].s);
@@ -86,6 +89,82 @@ public class FrontEndListTests
             Assert.Equal(new[] { "bubbles", "dkong", "FFFF" }, games.Select(line => line.Split('|')[0]));
             Assert.Equal("V", games[1].Split('|')[7]);
             Assert.Equal("True", games[1].Split('|')[15]);
+        }
+    }
+
+    // Opens a MAME list (its type as the menu's list commands set it) as the screen change of a menu row does.
+    private static void OpenMameList(FrontEndFixture fe, string list)
+    {
+        string[] before = fe.Rows;
+        AppState.ow = list;
+        fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true })));
+        fe.WaitFor(() => AppState.sy == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
+    }
+
+    // A row selected and a key pressed on it, once the list takes input (its fade-in over).
+    private static void Press(FrontEndFixture fe, string row, Keys key)
+    {
+        fe.WaitFor(() => fe.MenuShown, 20);
+        AppState.ol = Array.IndexOf(fe.Rows, row) + 1;
+        fe.Key(key);
+    }
+
+    [Fact]
+    public void GamePagesOfferTheirCommandsAndToggleTheFavourite()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            OpenMameList(fe, "");
+            // MENU (Alt+Enter) on a game opens its page instead of starting it.
+            Press(fe, "Pac-Man (Midway)", Keys.Enter | Keys.Alt);
+            fe.WaitFor(() => AppState.sy == 7 && fe.Rows.Contains("fav"), 20);
+            Assert.Equal(new[] { "Pac-Man (Midway)", "fav", "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi" }, fe.Rows);
+            Press(fe, "fav", Keys.Enter);
+            // The page shown again marks the row.
+            fe.WaitFor(() => GameList.i[AppState.ol].Tag == Resources.AppSettings.CheckedText, 20);
+            Assert.Contains("pacman", FavoriteStore.GetFavorites(0));
+            Press(fe, "fav", Keys.Enter);
+            fe.WaitFor(() => !FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
+            Assert.Equal(7, AppState.sy);
+            // A system's game: its page, whose fav row marks it under its system.
+            EmulatorConfig.bl = 1;
+            AppState.ow = "EMU";
+            fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
+            fe.WaitFor(() => AppState.sy == 20 && fe.Rows.Contains("Space Rocks"), 20);
+            Press(fe, "Space Rocks", Keys.Enter | Keys.Alt);
+            fe.WaitFor(() => AppState.sy == 1001 && fe.Rows.Contains("fav"), 20);
+            Assert.Equal(new[] { "Space Rocks", "fav", "title", "marquee" }, fe.Rows);
+            Press(fe, "fav", Keys.Enter);
+            fe.WaitFor(() => FavoriteStore.GetFavorites(1).Contains("Space Rocks.rom"), 20);
+            // Its game row plays it (the fake emulator writes its arguments), and the page comes back.
+            Environment.SetEnvironmentVariable("FAKEEMU_SECONDS", "1");
+            Press(fe, "Space Rocks", Keys.Enter);
+            string played = Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out");
+            fe.WaitFor(() => File.Exists(played) && fe.Log.Contains("Returning to RalveRix"), 30);
+            Assert.Contains("Space Rocks.rom", File.ReadAllText(played));
+            fe.WaitFor(() => AppState.sy == 1001 && fe.Rows.SequenceEqual(new[] { "Space Rocks", "fav", "title", "marquee" }), 20);
+        }
+    }
+
+    [Fact]
+    public void FavouriteDeletedFromItsListStaysDeleted()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(app =>
+        {
+            string list = Path.Combine(app, "DATA", "gamelist.txt");
+            File.WriteAllText(list, File.ReadAllText(list).Replace("|False|False|", "|True|False|"));
+        }))
+        {
+            FavoriteStore.Set(0, "galaga", true);
+            OpenMameList(fe, "FAV");
+            Assert.Equal(new[] { "Pac-Man (Midway)", "Galaga", "Metal Slug", "Street Fighter II" }, fe.Rows);
+            // Delete arms the confirm box, Enter confirms it.
+            // Delete arms the confirm box, Enter confirms it; the list read anew lacks the game.
+            Press(fe, "Galaga", Keys.Delete);
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => !AppState.gq.a, 20);
+            OpenMameList(fe, "FAV");
+            Assert.Equal(new[] { "Pac-Man (Midway)", "Metal Slug", "Street Fighter II" }, fe.Rows);
         }
     }
 }

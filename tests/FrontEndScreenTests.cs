@@ -69,14 +69,7 @@ public class FrontEndScreenTests
 		{
 			Assert.Equal(new[] { "Beach", "Sunset" }, fe.Rows.OrderBy(row => row));
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
-			// Enter shows a picture in the image viewer, not as a game, until Back. The viewer draws with three
-			// display textures that nothing creates yet (README): the test makes them.
-			fe.Form.Invoke((Action)(() =>
-			{
-				DisplayInfo.ao = new ImageFrame(new Bitmap(100, 40), AppHost.c);
-				DisplayInfo.al = new ImageFrame(new Bitmap(100, 100), AppHost.c);
-				DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
-			}));
+			// Enter shows a picture in the image viewer, not as a game, until Back.
 			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
 			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-1.png");
 			fe.Key(Keys.Enter);
@@ -91,6 +84,29 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 10: the selected game of a list shows its art beside the list (ae, DrawVideoPreview): its snap, or
+	// its video playing; a game without art shows none.
+	[Fact]
+	public void SelectedGamePreviewShowsBesideTheList()
+	{
+		using (var fe = FrontEndFixture.Start(app => File.WriteAllText(Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "VIDEO")).FullName + "/galaga.mp4", new string('v', 20000000))))
+		{
+			fe.Key(Keys.Enter);
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => fe.SelectedRow == "Pac-Man (Midway)" && DisplayInfo.el != null, 10);
+			Assert.EndsWith("SNAP\\pacman.png", MediaPaths.ck);
+			Color snap = new Bitmap(Path.Combine(fe.AppFolder, "MEDIA", "MAME", "SNAP", "pacman.png")).GetPixel(4, 4);
+			Assert.Equal(snap, DisplayInfo.el.Image.GetPixel(4, 4));
+			fe.Key(Keys.Down);
+			fe.WaitFor(() => BackgroundSlots.o != null, 10);
+			Assert.True(BackgroundSlots.o.ba());
+			Assert.EndsWith("galaga.mp4", MediaPaths.ck);
+			fe.Key(Keys.Down);
+			fe.WaitFor(() => MediaPaths.ck == "", 10);
+			Assert.Null(DisplayInfo.el);
+		}
+	}
+
 	// Job 11: Movie Database (screen 40) lists the visible movies of the MOVIES table (DATA\RalveRix.db).
 	[Fact]
 	public void MovieDatabaseListsTheMovieLibrary()
@@ -98,6 +114,12 @@ public class FrontEndScreenTests
 		using (var fe = Open(40))
 		{
 			Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, fe.Rows);
+			// Enter goes to the playback screen (400) with the selected movie; Back there returns to the menus.
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => AppState.sy == 400 && BackgroundSlots.j == "VIDEO", 10);
+			fe.Key(Keys.Back);
+			fe.WaitFor(() => AppState.sy != 400 && fe.MenuShown, 10);
+			Assert.True(fe.Running);
 		}
 	}
 
@@ -113,16 +135,19 @@ public class FrontEndScreenTests
 	}
 
 	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
-	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder, in the message banner.
+	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder (shipped for pacman; the games
+	// with a description in DATA\hiscoredb), in the message banner. The reader asks for .NET 4.5.1 or
+	// later in the machine's registry, which Windows holds and Mono's registry does not: the test
+	// writes it there.
 	[Fact]
 	public void HiScoreRowShowsTheGamesTable()
 	{
+		using (Microsoft.Win32.RegistryKey framework = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full"))
+			framework.SetValue("Release", 528040);
 		using (var fe = FrontEndFixture.Start())
 		{
 			AppState.ow = "";
 			Show(fe, 0);
-			File.WriteAllText(Directory.CreateDirectory(AppOptions2.o + "\\hi").FullName + "\\pacman.hi", "");
-			HiScoreCache.a = new[] { "dkong ", "galaga ", "pacman ", "zaxxon " };
 			fe.Form.Invoke((Action)(() =>
 			{
 				AppState.ol = 1;

@@ -19,7 +19,8 @@ internal static partial class AppState
 	public static bool CleanEmulatorTitles;
 	public static bool CleanMameNames;
 	public static bool CleanMameTitles;
-	public static bool ClickPending;
+	// A click on the window in background mode (p, set by HandleMouseClick), taken by the mouse pass.
+	public static bool ClickPending { get => p; set => p = value; }
 	public static bool CloseRequested;
 	public static bool ControllerConnected;
 	public static bool ControllerDisconnected;
@@ -138,7 +139,8 @@ internal static partial class AppState
 	public static int ScrollOffset;
 	public static double ScrollPosition;
 	public static string SearchText { get => dm; set => dm = value; }
-	public static string SelectedGameName;
+	// The game last launched (its title, set by every launch as en): the YouTube screen's search words.
+	public static string SelectedGameName { get => en; set => en = value; }
 	public static int SelectedIndex { get => ol; set => ol = value; }
 	public static int SelectedList;
 	public static int SelectedVideo;

@@ -3,6 +3,7 @@
 
 internal static partial class EmulatorConfig
 {
+	// The list commands' name for the selected system, bl.
 	public static int CurrentIndex { get => bl; set => bl = value; }
 	public static bool DaphneDisabled;
 	public static bool DaphneEnabled;

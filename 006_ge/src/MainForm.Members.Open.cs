@@ -29,8 +29,6 @@ public partial class MainForm
     private void RestoreWindowPosition() => py();
 
     // Lists and menus.
-    private void go(string rom, bool a, bool b, bool c, ref string result, bool d, bool e) { }
-    private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g) { }
     private void bh(int emulator) { }
     private void bj(int emulator) { }
     private void hm(int emulator) { }
@@ -56,12 +54,10 @@ public partial class MainForm
     private void pn(string path) { }
     private void HideMenu(bool a) { }
     private void SetLoadingState(bool a) { }
-    private void ah(bool a) { }
     private void ng(bool a) { }
     private void hn(bool a) { }
     private void fn() { }
     private void ti() { }
-    private void ae() { }
     private void jf() { }
     private void ji() { }
     private void jo() { }

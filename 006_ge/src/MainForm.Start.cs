@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -59,6 +60,7 @@ public partial class MainForm
         form.gq("", "", "", false, true);
         form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
+        form.MouseClick += form.HandleMouseClick;
         form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
         form.Show();
         // -createvideos: the video creation dialog, whose choices the launches read (CreateVideosForm).
@@ -104,14 +106,14 @@ public partial class MainForm
     }
 
     /// <summary>
-    /// Runs on every frame of the menus: the mouse pass (fe-mainform's), BACK's return to the screen
-    /// before (ReturnToPreviousScreen), and a screen that has just
-    /// been built (state 16, set by the start and by screen changes) becomes the menu that takes
-    /// input (state 5), where it fades in by RuntimeFlags2.w a frame.
+    /// Runs on every frame of the menus: BACK's return to the screen before (ReturnToPreviousScreen),
+    /// and a screen that has just been built (state 16, set by the start and by screen changes) becomes
+    /// the menu that takes input (state 5), where it fades in by RuntimeFlags2.w a frame. The menus'
+    /// mouse pass is the loop's own RefreshPointer(false), without the ENTER bar: the bar's command
+    /// would come after the pass's dispatch, which clears it; the page viewer draws the bar.
     /// </summary>
     private void hp()
     {
-        RefreshPointer(true);
         ReturnToPreviousScreen();
         if (AppState.na == 16)
         {
@@ -151,6 +153,17 @@ public partial class MainForm
         ip(ref DisplayInfo.x, media + "MessageBak", 0);
         // The strip behind a launched game's name (RunGame, DrawOverlayLabels).
         ip(ref DisplayInfo.DisplayInfo, media + "FooterBak", 0);
+        // The page viewer's textures: the sprite it draws through (es, screen sized), the plain black
+        // it clears the screen with (al, 100 x 100, DrawBackdrop) and its backdrop (ao, whose height
+        // bounds the pointer fade).
+        DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
+        using (var black = new Bitmap(100, 100))
+        using (var graphics = Graphics.FromImage(black))
+        {
+            graphics.Clear(Color.Black);
+            DisplayInfo.al = new fd(black, AppHost.c);
+            DisplayInfo.ao = new ImageFrame(black, AppHost.c);
+        }
     }
 
     private static bool Setting(string key) => ProcessLauncher.ParseBool(ConfigReader.a(key, "False"));
