@@ -108,7 +108,7 @@ internal static partial class EmulatorConfig
 		public bool RequireRomFile;
 		public string RomPath;
 		public bool Scanned;
-		public bool SkipGameList;
+		public bool SkipGameList { get => cy; set => cy = value; }
 		public string TitleListFile;
 		public bool UseNameFile;
 		public bool UseTitleList;

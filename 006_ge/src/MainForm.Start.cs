@@ -151,6 +151,8 @@ public partial class MainForm
         ip(ref DisplayInfo.cu, media + "MenuBak", 0);
         // The box of the confirm and update offers (DrawOverlayBox).
         ip(ref DisplayInfo.x, media + "MessageBak", 0);
+        // The strip behind a launched game's name (RunGame, DrawOverlayLabels).
+        ip(ref DisplayInfo.DisplayInfo, media + "FooterBak", 0);
         // The page viewer's textures: the sprite it draws through (es, screen sized), the plain black
         // it clears the screen with (al, 100 x 100, DrawBackdrop) and its backdrop (ao, whose height
         // bounds the pointer fade).
