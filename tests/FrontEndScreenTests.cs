@@ -97,6 +97,12 @@ public class FrontEndScreenTests
 			Assert.EndsWith("SNAP\\pacman.png", MediaPaths.ck);
 			Color snap = new Bitmap(Path.Combine(fe.AppFolder, "MEDIA", "MAME", "SNAP", "pacman.png")).GetPixel(4, 4);
 			Assert.Equal(snap, DisplayInfo.el.Image.GetPixel(4, 4));
+			// On screen, left of the list, over the theme's background, once faded in.
+			fe.WaitFor(() => AppState.at == 255, 10);
+			fe.Frames(2);
+			Color shown = Color.Empty;
+			fe.Form.Invoke((Action)(() => shown = fe.Screen().GetPixel(AppState.rs.X / 2, AppState.rs.Y + AppState.rs.X / 2)));
+			Assert.Equal(snap, shown);
 			fe.Key(Keys.Down);
 			fe.WaitFor(() => BackgroundSlots.o != null, 10);
 			Assert.True(BackgroundSlots.o.ba());
