@@ -158,13 +158,13 @@ public class FrontEndListTests
             FavoriteStore.Set(0, "galaga", true);
             OpenMameList(fe, "FAV");
             Assert.Equal(new[] { "Pac-Man (Midway)", "Galaga", "Metal Slug", "Street Fighter II" }, fe.Rows);
-            // Delete arms the confirm box, Enter confirms it.
-            // Delete arms the confirm box, Enter confirms it; the list read anew lacks the game.
+            // Delete arms the confirm box, Enter confirms it: the list is read again from gamelist.txt
+            // and the store, without the game, the next row selected.
             Press(fe, "Galaga", Keys.Delete);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => !AppState.gq.a, 20);
-            OpenMameList(fe, "FAV");
+            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.oj == 3, 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "Metal Slug", "Street Fighter II" }, fe.Rows);
+            Assert.Equal("Metal Slug", fe.SelectedRow);
         }
     }
 }

@@ -1955,6 +1955,11 @@ public partial class MainForm : Form
 				InputState.cg = false;
 				InputState.bx = false;
 			}
+			// The refresh state (69: a row deleted or excluded) builds its list (screen h) again.
+			if (global::AppState.sy == 69)
+			{
+				this.RefreshList();
+			}
 			if (global::AppState.sy == 69)
 			{
 				GameList.g = true;
