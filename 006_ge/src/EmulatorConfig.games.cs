@@ -47,6 +47,8 @@ internal static partial class EmulatorConfig
 		if (!System.IO.File.Exists(AppOptions2.o + "\\" + AppOptions2.p))
 			AppOptions2.p = "demo.exe";
 		AppOptions2.s = Expand(ini.a("MAME", "RomPath", AppOptions2.o + "\\roms"));
+		// The MAME games deleted from their lists (the confirm box appends ;rom; and saves it here).
+		AppOptions2.ad = ini.a("General", "ExcludedMAMERoms", "");
 		// Daphne (slot 1000) from [Daphne]: Enabled, Path (its folder, where its ready test looks), Exe and
 		// Options (after the game's rom name); its games are the same section's Enabled_N, RomName_N ...
 		DaphneEnabled = ProcessLauncher.cgb(ini.a("Daphne", "Enabled", "False"));

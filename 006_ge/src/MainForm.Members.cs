@@ -747,7 +747,7 @@ public partial class MainForm
                 table.Add(entry);
             }
             if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3)
-                || (!withHidden && AppState.sy == 0 && !IsInOpenList(entry)))
+                || (!withHidden && AppState.sy == 0 && !IsInOpenList(entry)) || (!withHidden && StringUtil.af(AppOptions2.ad, ";" + StringUtil.aj(entry.RomName) + ";") > 0))
             {
                 continue;
             }
