@@ -173,32 +173,8 @@ public class AsfTests
 		public WebRequest Create(Uri uri)
 		{
 			requests.Add(uri);
-			return new FakeRequest(uri);
-		}
-	}
-
-	private sealed class FakeRequest : WebRequest
-	{
-		private readonly Uri uri;
-
-		public FakeRequest(Uri uri)
-		{
-			this.uri = uri;
-		}
-
-		public override Uri RequestUri => uri;
-		public override string Method { get; set; }
-		public override WebHeaderCollection Headers { get; set; } = new WebHeaderCollection();
-		public override ICredentials Credentials { get; set; }
-		public override IWebProxy Proxy { get; set; }
-		public override long ContentLength { get; set; }
-		public override string ContentType { get; set; }
-
-		public override WebResponse GetResponse()
-		{
-			if (uri.Query.Contains("q=Nowhere"))
-				throw new WebException("city not found");
-			return new TextResponse("{\"weather\":[{\"main\":\"Clouds\",\"icon\":\"04d\"}],\"main\":{\"temp\":12.7,\"feels_like\":11.2,\"humidity\":81},\"wind\":{\"speed\":4.1,\"deg\":230},\"name\":\"Paris\",\"cod\":200}");
+			// A city the service doesn't know gets no answer.
+			return new TextRequest(uri, (asked, posted) => asked.Query.Contains("q=Nowhere") ? null : "{\"weather\":[{\"main\":\"Clouds\",\"icon\":\"04d\"}],\"main\":{\"temp\":12.7,\"feels_like\":11.2,\"humidity\":81},\"wind\":{\"speed\":4.1,\"deg\":230},\"name\":\"Paris\",\"cod\":200}");
 		}
 	}
 }

@@ -410,7 +410,7 @@ public class FrontEndServiceTests
             lock (Asked)
                 Asked.Add(uri.ToString());
             if (uri.Scheme != "http")
-                return new Request(uri);
+                return new TextRequest(uri, (asked, posted) => Answer(asked + posted));
             lock (Loopback)
                 if (!Loopback.IsListening)
                 {
@@ -442,35 +442,5 @@ public class FrontEndServiceTests
 
         // The answer whose key begins the address followed by the posted form, if any.
         private static string Answer(string asked) => Answers.Where(entry => asked.StartsWith(entry.Key)).Select(entry => entry.Value).FirstOrDefault();
-
-        private sealed class Request : WebRequest
-        {
-            private readonly Uri uri;
-            private readonly MemoryStream posted = new MemoryStream();
-
-            public Request(Uri uri)
-            {
-                this.uri = uri;
-            }
-
-            public override long ContentLength { get; set; }
-            public override string ContentType { get; set; }
-            public override Stream GetRequestStream() => posted;
-
-            public override Uri RequestUri => uri;
-            public override string Method { get; set; }
-            public override WebHeaderCollection Headers { get; set; } = new WebHeaderCollection();
-            public override ICredentials Credentials { get; set; }
-            public override IWebProxy Proxy { get; set; }
-            public override int Timeout { get; set; }
-
-            public override WebResponse GetResponse()
-            {
-                string answer = Answer(uri + Encoding.UTF8.GetString(posted.ToArray()));
-                if (answer == null)
-                    throw new WebException("no answer from " + uri.Host);
-                return new TextResponse(answer);
-            }
-        }
     }
 }
