@@ -595,10 +595,8 @@ public partial class MainForm
     {
         try
         {
-            jh(false, false);
             ReadSettings();
-            LoadThemeTextures();
-            AppState.je = BackupEnums.BakSelected.notselected;
+            jh(false, false);
             hu(8, true, false, true);
             return true;
         }
