@@ -168,18 +168,19 @@ static class Host {
 		Assert.Equal("user=bob", Read("started.txt"));
 	}
 
-	// Job 3: the admin password is set (confirm must match), then the admin menu opens only with it.
+	// Job 3: the admin password is set (confirm must match), then the admin menu opens only with it: the password
+	// typed before is not kept when the menu is left.
 	[Fact]
 	public void AdminPasswordIsSetAndThenRequired()
 	{
 		Users(null, "", "Default");
 		string[] s = Run("Left", "Return", "A", "D", "Down", "A", "X", "Down", "Return", "Return", "Up", "Back", "D", "Down", "Return",
-			"Escape", "Left", "Right", "Return", "A", "D", "Return");
+			"Escape", "Return", "A", "D", "Return");
 		Assert.Equal("SetAdminPassword - 1", s[2]);
 		Assert.Equal("SetAdminPassword PasswordsDontMatch 1", s[9]);
 		Assert.Equal("AdminMenu - 0", s[15]);
-		Assert.Equal("UserMenu - 1", s[19]);
-		Assert.Equal("AdminMenu - 0", s[22]);
+		Assert.Equal("UserMenu - 1", s[17]);
+		Assert.Equal("AdminMenu - 0", s[20]);
 		Assert.Contains("Password=" + LoginConvert.StrToMD5("ad") + "\r\n", Read(@"CONFIG\Users.ini"));
 	}
 

@@ -1585,6 +1585,7 @@ namespace Login
                 {
                 #region UserMenu
                 case DisplayType.UserMenu:
+                    m_password = m_confirmPassword = string.Empty;
                     Global.Icons.Clear();
                     Global.Icons.Add(Global.IconHash["Shutdown"]);
                     Global.Icons.Add(Global.IconHash["Admin"]);
@@ -1600,6 +1601,7 @@ namespace Login
                 #endregion
                 #region AdminMenu
                 case DisplayType.AdminMenu:
+                    m_password = m_confirmPassword = string.Empty;
                     if (string.IsNullOrEmpty(Settings.Admin.Password))
                     {
                         ShowDisplay(DisplayType.SetAdminPassword, 0);
