@@ -113,7 +113,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 11: Movie Database (screen 40) lists the visible movies of the MOVIES table (DATA\RalveRix.db).
+	// Job 11: Movie Database (screen 40) lists the visible movies of the MOVIES table (DATA\MoviesV2.db3).
 	[Fact]
 	public void MovieDatabaseListsTheMovieLibrary()
 	{

@@ -136,13 +136,13 @@ static class Host {
 	public void StartBacksUpTheLastUserAndShowsTheCarouselOnIt()
 	{
 		Users(null, "LastUser=bob\r\n", "Default", "bob");
-		Write(@"CONFIG\MameEmuMap.ini", "live");
-		Write(@"CONFIG\USERS\bob\MameEmuMap.ini", "old");
+		Write(@"CONFIG\mameemumap.ini", "live");
+		Write(@"CONFIG\USERS\bob\mameemumap.ini", "old");
 		Write(@"DATA\a.searchcache", "cache");
 		Assert.Equal("UserMenu - 3", Run()[0]);
-		Assert.Equal("live", Read(@"CONFIG\USERS\bob\MameEmuMap.ini"));
+		Assert.Equal("live", Read(@"CONFIG\USERS\bob\mameemumap.ini"));
 		Assert.Equal("cache", Read(@"CONFIG\USERS\bob\a.searchcache"));
-		Assert.Equal("live", Read(@"CONFIG\USERS\Default\MameEmuMap.ini"));
+		Assert.Equal("live", Read(@"CONFIG\USERS\Default\mameemumap.ini"));
 		Assert.Contains("RalveRix Login Version", Read(@"LOG\Login.txt"));
 	}
 
@@ -152,14 +152,14 @@ static class Host {
 	public void LogInChecksThePasswordRestoresFilesAndStartsTheFrontEnd()
 	{
 		Users(null, "", "Default", "bob=pw");
-		Write(@"CONFIG\USERS\bob\MameEmuMap.ini", "bob's");
+		Write(@"CONFIG\USERS\bob\mameemumap.ini", "bob's");
 		Write(@"CONFIG\USERS\bob\b.searchcache", "bob's cache");
 		Write(@"DATA\a.searchcache", "other cache");
 		string[] s = Run("Right", "Return", "P", "X", "Return", "Back", "Back", "P", "W", "Return");
 		Assert.Equal(new[] { "UserMenu - 3", "UserMenu - 3", "UserMenu - 3" }, new[] { s[1], s[2], s[5] });
 		Assert.Equal("Closed", s[10]);
 		Assert.Contains("bob Logged In.", Read(@"LOG\Login.txt"));
-		Assert.Equal("bob's", Read(@"CONFIG\MameEmuMap.ini"));
+		Assert.Equal("bob's", Read(@"CONFIG\mameemumap.ini"));
 		Assert.Equal("bob's cache", Read(@"DATA\b.searchcache"));
 		Assert.False(File.Exists(P(@"DATA\a.searchcache")));
 		Assert.Contains("LastUser=bob\r\n", Read(@"CONFIG\Users.ini"));
@@ -182,6 +182,30 @@ static class Host {
 		Assert.Equal("UserMenu - 1", s[17]);
 		Assert.Equal("AdminMenu - 0", s[20]);
 		Assert.Contains("Password=" + LoginConvert.StrToMD5("ad") + "\r\n", Read(@"CONFIG\Users.ini"));
+	}
+
+	// Job 2 with the front end: the plays, favourites and game list a user leaves in the files the front end keeps
+	// them in (its play history database, DATA\gamelist.txt) are theirs again after another user played.
+	[Fact]
+	public void EachUserGetsBackTheirOwnPlaysFavouritesAndGameList()
+	{
+		Users(null, "", "Default", "bob", "al");
+		AppState.AppPath = App;
+		Write(@"DATA\gamelist.txt", "shipped");
+		FavoriteStore.cgv(0, "");
+		foreach (string user in new[] { "bob", "al" })
+		{
+			Run("Right", "Return");
+			FavoriteStore.a(0, user, true, true);
+			FavoriteStore.Set(0, user, true);
+			Write(@"DATA\gamelist.txt", user + "'s list");
+		}
+		Run("Left", "Return");
+		Assert.Equal(new[] { "bob" }, FavoriteStore.GetFavorites(0));
+		Assert.Equal(1, FavoriteStore.cgv(0, "bob"));
+		Assert.Equal(0, FavoriteStore.cgv(0, "al"));
+		Assert.Equal("bob's list", Read(@"DATA\gamelist.txt"));
+		Assert.Equal("al's list", Read(@"CONFIG\USERS\al\gamelist.txt"));
 	}
 
 	// Job 4: add a user with an avatar, name and password; its dialogs: empty name, existing user, mismatch.
@@ -224,12 +248,12 @@ static class Host {
 	public void EditUserRenamesItsFolder()
 	{
 		Users("ad", "", "Default", "bob");
-		Write(@"CONFIG\USERS\bob\MameEmuMap.ini", "bob's");
+		Write(@"CONFIG\USERS\bob\mameemumap.ini", "bob's");
 		string[] s = Run("Left", "A", "D", "Return", "Right", "Right", "Right", "Return", "Down", "Return", "Down", "Back", "Back", "Back",
 			"A", "L", "Down", "P", "W", "Down", "P", "W", "Down", "Return");
 		Assert.Equal("EditUser - 0", s[10]);
 		Assert.Equal("AdminMenu - 3", s[24]);
-		Assert.Equal("bob's", Read(@"CONFIG\USERS\al\MameEmuMap.ini"));
+		Assert.Equal("bob's", Read(@"CONFIG\USERS\al\mameemumap.ini"));
 		Assert.False(Directory.Exists(P(@"CONFIG\USERS\bob")));
 		Assert.Contains("Name=al\r\nAvatar=Default.png\r\nPassword=" + LoginConvert.StrToMD5("pw") + "\r\n", Read(@"CONFIG\Users.ini"));
 	}

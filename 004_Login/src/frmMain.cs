@@ -65,17 +65,17 @@ namespace Login
             Settings.Files.RalveRix.RalveRixExe       = Path.Combine(Settings.Folders.App, "RalveRix.exe");
             Settings.Files.RalveRix.RalveRixIni       = Path.Combine(Settings.Folders.Config, "RalveRix.ini");
             Settings.Files.RalveRix.CustomMenuIni   = Path.Combine(Settings.Folders.Config, "CustomMenu.ini");
-            Settings.Files.RalveRix.MameEmuMapIni   = Path.Combine(Settings.Folders.Config, "MameEmuMap.ini");
-            Settings.Files.RalveRix.GameListTxt     = Path.Combine(Settings.Folders.Data, "GameList.txt");
+            Settings.Files.RalveRix.MameEmuMapIni   = Path.Combine(Settings.Folders.Config, "mameemumap.ini");
+            Settings.Files.RalveRix.GameListTxt     = Path.Combine(Settings.Folders.Data, "gamelist.txt");
             Settings.Files.RalveRix.DataMdb         = Path.Combine(Settings.Folders.Data, "Data.db3");
             Settings.Files.RalveRix.MoviesMdb       = Path.Combine(Settings.Folders.Data, "MoviesV2.db3");
             Settings.Files.RalveRix.JukeboxDataDat  = Path.Combine(Settings.Folders.Data, "JukeboxData.dat");
             Settings.Files.RalveRix.JukeboxFilesDat = Path.Combine(Settings.Folders.Data, "JukeboxFiles.dat");
             Settings.Files.RalveRix.KaraokeDataDat  = Path.Combine(Settings.Folders.Data, "KaraokeData.dat");
             Settings.Files.RalveRix.KaraokeFilesDat = Path.Combine(Settings.Folders.Data, "KaraokeFiles.dat");
-            Settings.Files.RalveRix.CatListTxt      = Path.Combine(Settings.Folders.Data, "CatList.txt");
-            Settings.Files.RalveRix.YearListTxt     = Path.Combine(Settings.Folders.Data, "YearList.txt");
-            Settings.Files.RalveRix.ManuListTxt     = Path.Combine(Settings.Folders.Data, "ManuList.txt");
+            Settings.Files.RalveRix.CatListTxt      = Path.Combine(Settings.Folders.Data, "catlist.txt");
+            Settings.Files.RalveRix.YearListTxt     = Path.Combine(Settings.Folders.Data, "yearlist.txt");
+            Settings.Files.RalveRix.ManuListTxt     = Path.Combine(Settings.Folders.Data, "manulist.txt");
             #endregion
 
             #region Load Graphics

@@ -12,7 +12,7 @@ public static class FavoriteStore
 {
     private static SQLiteConnection Open()
     {
-        var connection = new SQLiteConnection(ConnectionStrings.Database);
+        var connection = new SQLiteConnection(ConnectionStrings.Data);
         connection.Open();
         return connection;
     }

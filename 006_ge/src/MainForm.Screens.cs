@@ -32,7 +32,7 @@ public partial class MainForm : Form
 
     /// <summary>
     /// The video library (screen 40, opened by Videos and Movie Database): the visible movies of the
-    /// MOVIES table in DATA\RalveRix.db, by name; each row carries the name in e and the file in d,
+    /// MOVIES table in DATA\MoviesV2.db3, by name; each row carries the name in e and the file in d,
     /// the movie's key in the table for its details (GetMovieDetails).
     /// </summary>
     private void LoadMovieLibrary()

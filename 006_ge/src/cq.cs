@@ -13,7 +13,7 @@ partial class cq
     /// <summary>When the game was last played, or "" if never.</summary>
     public static string cgw(int listType, string romName, string title)
     {
-        using (var connection = new SQLiteConnection(ConnectionStrings.Database))
+        using (var connection = new SQLiteConnection(ConnectionStrings.Data))
         using (var command = new SQLiteCommand("SELECT LastPlayed FROM PLAYED WHERE EmuNumber = @p0 AND RomFile = @p1", connection))
         {
             connection.Open();
