@@ -100,17 +100,26 @@ public class FrontEndGameTests
         }
     }
 
+    // Search (job 7) by keys: the Search row opens the on-screen keyboard (screen 2010), letters type
+    // on it and Backspace deletes, Enter presses ENT (the highlight goes there after typing) and lists
+    // the games found (2011); Enter plays the one found.
     [Fact]
-    public void SearchFindsTheTypedText()
+    public void SearchKeysTypeOnTheKeyboardAndTheGameFoundPlays()
     {
-        using (FrontEndFixture fe = FrontEndFixture.Start())
+        string ini = Path.Combine("CONFIG", "RalveRix.ini");
+        using (FrontEndFixture fe = FrontEndFixture.Start(app => File.WriteAllText(Path.Combine(app, ini), File.ReadAllText(Path.Combine(app, ini)).Replace("[General]\r\n", "[General]\r\nSingleMenu=True\r\nShowSearch=True\r\n"))))
         {
-            Open(fe, 2010, "SEARCH");
-            AppState.rl = "metal_sl ";
-            Call(fe, "pq");
-            fe.Frames(2);
-            Assert.Equal(2011, AppState.sy);
+            Choose(fe, Resources.AppSettings.MenuSearch);
+            Assert.Equal(2010, AppState.sy);
+            foreach (Keys key in new[] { Keys.M, Keys.E, Keys.T, Keys.X, Keys.Back })
+                fe.Key(key);
+            Assert.Equal("MET ", AppState.rl);
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => !fe.Building && AppState.sy == 2011, 10);
             Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
+            fe.Key(Keys.Enter, 0);
+            fe.WaitFor(() => Ran(fe, "MAME"), 30);
+            Assert.StartsWith("mslug", Output(fe, "MAME"));
         }
     }
 

@@ -97,87 +97,96 @@ public partial class MainForm : System.Windows.Forms.Form
                     // click rather than a hover.
                     if (InputState.ba & InputState.cb)
                     {
-                        axj = 0;
-                        string character = "";
-                        // "SPC" becomes a literal space, and "ENT" and "DEL" produce no character.
-                        // Anything else is inserted as its own text.
-                        if (StringCompare.a(global::AppState.be, "SPC", false) == 0)
-                        {
-                            character = " ";
-                        }
-                        else
-                        {
-                            character = global::AppState.be;
-                        }
-                        if (StringCompare.a(global::AppState.be, "ENT", false) == 0)
-                        {
-                            character = "";
-                        }
-                        // rl always ends with a single trailing space, which works as a cursor
-                        // cell. DEL trims that space, drops the last real character and adds the
-                        // space back. Fewer than 2 characters resets rl to just the space, for
-                        // example "A " becomes " ".
-                        if (StringCompare.a(global::AppState.be, "DEL", false) == 0)
-                        {
-                            if (StringUtil.ai(global::AppState.rl) < 2)
-                            {
-                                global::AppState.rl = " ";
-                            }
-                            else
-                            {
-                                global::AppState.rl = StringUtil.ay(global::AppState.rl);
-                                global::AppState.rl = StringUtil.ap(global::AppState.rl, 1, StringUtil.ai(global::AppState.rl) - 1) + " ";
-                            }
-                            character = "";
-                        }
-                        if (StringCompare.a(character, "", false) != 0)
-                        {
-                            // A typed space is stored as "_ " so it shows up visibly and is not
-                            // lost when trailing blanks are trimmed.
-                            if (StringCompare.a(character, " ", false) == 0)
-                            {
-                                global::AppState.rl = StringUtil.ay(global::AppState.rl);
-                                global::AppState.rl = global::AppState.rl + "_ ";
-                            }
-                            else
-                            {
-                                // The trailing cursor space is removed and the new character goes
-                                // in just before a fresh one. For example, "AB " plus "C" gives
-                                // "ABC ".
-                                global::AppState.rl = StringUtil.ay(global::AppState.rl) + " ";
-                                if (StringCompare.a(character, "", false) != 0)
-                                {
-                                    global::AppState.rl = StringUtil.ap(global::AppState.rl, 1, StringUtil.ai(global::AppState.rl) - 1) + character + " ";
-                                }
-                            }
-                        }
-                        SoundPlayer.a(ref SoundPlayer.l);
-                        // ENT in mode ps == 2 either submits the entry (when bf is set and the
-                        // text isn't blank), switching na to 16 and sy to 2011, or steps back to
-                        // mode 1.
-                        if (global::AppState.ps == 2 && StringCompare.a(global::AppState.be, "ENT", false) == 0)
-                        {
-                            if (global::AppState.bf)
-                            {
-                                if (StringCompare.a(pr(global::AppState.rl), "", false) != 0)
-                                {
-                                    global::AppState.na = 16;
-                                    global::AppState.tg = false;
-                                    global::AppState.th = false;
-                                    global::AppState.sy = 2011;
-                                    global::AppState.te = false;
-                                }
-                            }
-                            else
-                            {
-                                global::AppState.ps = 1;
-                            }
-                        }
+                        PressKey();
                     }
                 }
                 DrawMenuItem(itemBounds,items[index].ToString(),highlighted);
                 // Keys sit size + 2 pixels apart, which leaves a 2-pixel gap between them.
                 itemBounds.X = itemBounds.X + (size + 2);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Presses the on-screen keyboard's key AppState.be: a click on it, or the search screen's keys
+    /// (pq). It types its character into the search text, deletes with DEL, or takes ENT.
+    /// </summary>
+    private void PressKey()
+    {
+        axj = 0;
+        string character = "";
+        // "SPC" becomes a literal space, and "ENT" and "DEL" produce no character.
+        // Anything else is inserted as its own text.
+        if (StringCompare.a(global::AppState.be, "SPC", false) == 0)
+        {
+            character = " ";
+        }
+        else
+        {
+            character = global::AppState.be;
+        }
+        if (StringCompare.a(global::AppState.be, "ENT", false) == 0)
+        {
+            character = "";
+        }
+        // rl always ends with a single trailing space, which works as a cursor
+        // cell. DEL trims that space, drops the last real character and adds the
+        // space back. Fewer than 2 characters resets rl to just the space, for
+        // example "A " becomes " ".
+        if (StringCompare.a(global::AppState.be, "DEL", false) == 0)
+        {
+            if (StringUtil.ai(global::AppState.rl) < 2)
+            {
+                global::AppState.rl = " ";
+            }
+            else
+            {
+                global::AppState.rl = StringUtil.ay(global::AppState.rl);
+                global::AppState.rl = StringUtil.ap(global::AppState.rl, 1, StringUtil.ai(global::AppState.rl) - 1) + " ";
+            }
+            character = "";
+        }
+        if (StringCompare.a(character, "", false) != 0)
+        {
+            // A typed space is stored as "_ " so it shows up visibly and is not
+            // lost when trailing blanks are trimmed.
+            if (StringCompare.a(character, " ", false) == 0)
+            {
+                global::AppState.rl = StringUtil.ay(global::AppState.rl);
+                global::AppState.rl = global::AppState.rl + "_ ";
+            }
+            else
+            {
+                // The trailing cursor space is removed and the new character goes
+                // in just before a fresh one. For example, "AB " plus "C" gives
+                // "ABC ".
+                global::AppState.rl = StringUtil.ay(global::AppState.rl) + " ";
+                if (StringCompare.a(character, "", false) != 0)
+                {
+                    global::AppState.rl = StringUtil.ap(global::AppState.rl, 1, StringUtil.ai(global::AppState.rl) - 1) + character + " ";
+                }
+            }
+        }
+        SoundPlayer.a(ref SoundPlayer.l);
+        // ENT in mode ps == 2 either submits the entry (when bf is set and the
+        // text isn't blank), switching na to 16 and sy to 2011, or steps back to
+        // mode 1.
+        if (global::AppState.ps == 2 && StringCompare.a(global::AppState.be, "ENT", false) == 0)
+        {
+            if (global::AppState.bf)
+            {
+                if (StringCompare.a(pr(global::AppState.rl), "", false) != 0)
+                {
+                    global::AppState.na = 16;
+                    global::AppState.tg = false;
+                    global::AppState.th = false;
+                    global::AppState.sy = 2011;
+                    global::AppState.te = false;
+                }
+            }
+            else
+            {
+                global::AppState.ps = 1;
             }
         }
     }

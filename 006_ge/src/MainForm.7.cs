@@ -2829,6 +2829,11 @@ public partial class MainForm : Form
 			{
 				this.DrawProgressMarkers();
 			}
+			// The search screen's on-screen keyboard, under the list.
+			if (global::AppState.sy == 2010)
+			{
+				this.DrawVirtualKeyboard();
+			}
 			lock (global::AppState.l)
 			{
 				if (StringUtil.bj(GameList.i) < global::AppState.ol || StringUtil.bj(GameList.i) < global::AppState.nk || StringCompare.a(GameList.i[1].d, "", false) == 0 || (StringCompare.a(GameList.i[global::AppState.ol].d, "", false) == 0 & global::AppState.ol > 0) || (global::AppState.ol < global::AppState.nk & global::AppState.ol > 0) || global::AppState.ol > global::AppState.oj || global::AppState.nk > global::AppState.oj)

@@ -55,6 +55,9 @@ public partial class MainForm
         if (MediaPaths.ar > 1)
         {
             MediaPaths.ar--;
+            // The list takes the input again (ps 2), unless the screen's dispatch says otherwise (the
+            // search screen's, returned to from its results, leaves its keyboard: 1).
+            AppState.ps = 2;
             hu(MediaPaths.aq[MediaPaths.ar].b, true, false, true);
         }
         BeginInvoke((Action)(() => MediaPaths.ap = false));

@@ -38,6 +38,8 @@ public partial class MainForm
         RuntimeFlags2.w = 0.1;
         AppState.nk = 1;
         GameList.t = new GameList.TEntry[10002];
+        // The screens' settings, by screen as GameList.t (the keyboard reads 2010's; none is set).
+        GameList.Settings = new GameList.SettingEntry[10002];
         // The emulator groups 1 to 30 (none set up).
         EmulatorConfig.Groups = new EmulatorConfig.EmulatorGroup[31];
         // No add-ins registered until the plug-ins load.
@@ -163,6 +165,11 @@ public partial class MainForm
             graphics.Clear(Color.Black);
             DisplayInfo.al = new fd(black, AppHost.c);
             DisplayInfo.ao = new ImageFrame(black, AppHost.c);
+            // The on-screen keyboard's keys (DrawMenuItem): ay a key, ax the highlighted one.
+            graphics.Clear(Color.FromArgb(48, 48, 48));
+            DisplayInfo.ay = new fd(black, AppHost.c);
+            graphics.Clear(Color.FromArgb(70, 110, 170));
+            DisplayInfo.ax = new fd(black, AppHost.c);
         }
     }
 

@@ -104,11 +104,33 @@ public partial class MainForm
     /// <summary>The search text typed on the on-screen keyboard: without its cursor blank, typed blanks ("_") as blanks.</summary>
     private string pr(string text) => StringUtil.ay(StringUtil.ar(text, "_", " "));
 
-    /// <summary>Enter on the search screen: searches for the typed text, as the keyboard's ENT key does.</summary>
+    /// <summary>
+    /// The search screen's keys (2010), on every pass of the loop. With the keyboard focused (ps 2) a
+    /// letter, digit, DEL or SPACE command presses that key of the on-screen keyboard, after which the
+    /// highlight goes to ENT; Enter presses the highlighted key. ENT (AppState.bf, which would submit at
+    /// once, is never set) moves the input off the keyboard (ps 1), where Enter searches for the text and
+    /// the list of games found takes the input (ps 2). The search row shows the text typed.
+    /// </summary>
     private void pq()
     {
-        if (StringCompare.a(pr(AppState.rl), "", false) != 0)
+        string command = InputState.bb;
+        if (AppState.ps == 2 && StringCompare.a(command, "", false) != 0)
         {
+            if (StringCompare.a(command, "DEL", false) == 0 || StringCompare.a(command, "SPACE", false) == 0 || StringUtil.ai(command) == 1)
+            {
+                AppState.be = StringCompare.a(command, "SPACE", false) == 0 ? "SPC" : command;
+                AppState.FocusEnterKey = true;
+                PressKey();
+            }
+            else if (StringCompare.a(command, "ENTER", false) == 0)
+            {
+                PressKey();
+            }
+        }
+        GameList.i[1].e = Resources.AppSettings.ca + " " + AppState.rl;
+        if (AppState.ps == 1 && StringCompare.a(command, "ENTER", false) == 0 && StringCompare.a(pr(AppState.rl), "", false) != 0)
+        {
+            AppState.ps = 2;
             hu(2011, true, false, true);
         }
     }
