@@ -395,6 +395,7 @@ public partial class MainForm : Form {
 							AudioPlayer.PlugInVersions = (double[])ArrayHelper.CopyArray(AudioPlayer.PlugInVersions, new double[StringUtil.UBound(AudioPlayer.PlugInVersions) + 2]);
 							AudioPlayer.PlugInVersions[StringUtil.UBound(AudioPlayer.PlugInVersions)] = ProcessLauncher.ToDouble(AudioPlayer.GetProperty(plugin, "PluginVersion"));
 							Logger.Log("Using Plugin System Version: " + AudioPlayer.PlugInVersions[StringUtil.UBound(AudioPlayer.PlugInVersions)].ToString());
+							AddinRegistry.Add(plugin, AudioPlayer.GetProperty(plugin, "Name").ToString());
 						} catch(Exception) {
 							Logger.Log("Exception. PlugIn Did not initialize. Invalid plugin Version. Disabling PlugIn");
 							// Both arrays are shrunk here, because the version array may already

@@ -43,6 +43,8 @@ public partial class MainForm
         // No add-ins registered until the plug-ins load.
         AddinRegistry.Addins = new object[0];
         AddinRegistry.Kinds = new int[0];
+        AddinRegistry.ImagePaths = new string[0];
+        AddinRegistry.zn = new string[0];
         // The last keys pressed (slots 1 to 5), as BACK resets them.
         AppState.hq = new string[6];
         AppState.hr = 1;

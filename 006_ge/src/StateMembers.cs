@@ -50,10 +50,27 @@ internal static partial class GameList
 internal static partial class AddinRegistry
 {
 	/// <summary>The name an add-in shows in the menu.</summary>
-	public static string GetName(int index) => Convert.ToString(Addins[index]);
+	public static string GetName(int index) => b(index);
 
 	/// <summary>The text kept for add-in index (zn).</summary>
 	public static string b(int index) => zn[index];
+
+	/// <summary>
+	/// Registers a plug-in that has initialised as a general add-in: its name (zn) is its menu row's
+	/// text and picture, and the add-in screen's title shows the add-in m (the first).
+	/// </summary>
+	public static void Add(object plugin, string name)
+	{
+		int index = Addins.Length;
+		Array.Resize(ref Addins, index + 1);
+		Array.Resize(ref Kinds, index + 1);
+		Array.Resize(ref ImagePaths, index + 1);
+		Array.Resize(ref zn, index + 1);
+		Addins[index] = plugin;
+		Kinds[index] = (int)AddinKind.General;
+		ImagePaths[index] = name;
+		zn[index] = name;
+	}
 }
 
 internal static partial class ScrollState
