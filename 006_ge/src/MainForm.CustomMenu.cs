@@ -65,11 +65,12 @@ public partial class MainForm : Form
                 GameList.i[count].p = CustomMenuCommands[type];
                 GameList.i[count].u = EmulatorConfig.Groups[para].EmulatorNumbers[0];
             }
-            else if (type == 37 || type == 41)
+            else if (type == 37 || type == 41 || type >= 44 && type <= 46)
             {
-                // Steam and Uplay are the front end's emulator slots 1002 and 1004.
+                // Steam and Uplay are the front end's emulator slots 1002 and 1004; Live - Most Played,
+                // Live - Favorites and Highest Rated the built menu's lists 1201, 1202 and 1203.
                 GameList.i[count].p = "-|-Emu-|-";
-                GameList.i[count].u = type == 37 ? 1002 : 1004;
+                GameList.i[count].u = type == 37 ? 1002 : type == 41 ? 1004 : 1157 + type;
             }
             else if (type == 33)
             {
@@ -81,7 +82,9 @@ public partial class MainForm : Form
                 string slot = (type == 6 ? 99 : para).ToString();
                 GameList.i[count].Info = ConfigReader.ReadValue("ExternalApplications", "cmd_" + slot, "");
                 GameList.i[count].Path = StringUtil.LCase(ConfigReader.ReadValue("ExternalApplications", "Path_" + slot, "")).Replace("[apppath]", AppState.AppPath);
-                GameList.i[count].s = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + slot, "");
+                // The launch reads ShowDesktop as a boolean: a slot without the key (the configuration
+                // application, 99, that no setting names) shows no desktop, where "" would throw.
+                GameList.i[count].s = ConfigReader.ReadValue("ExternalApplications", "ShowDesktop_" + slot, "False");
                 GameList.i[count].MapKeys = ConfigReader.ReadValue("ExternalApplications", "MapKeys_" + slot, "");
                 GameList.i[count].u = int.Parse(slot);
                 GameList.i[count].p = CustomMenuCommands[type];
