@@ -80,7 +80,10 @@ public partial class MainForm
         DisplayInfo.a(ref DisplayInfo.el);
         BackgroundSlots.o?.Dispose();
         BackgroundSlots.o = null;
+        // A new lookup: the last row's stored result goes, its video flag (bk) with it, which else
+        // keeps the lookup from the row's pictures (ArtworkResolver reads both when it starts).
         MediaPaths.ch = "";
+        MediaPaths.bk = false;
         MediaPaths.cm = 0;
         bool entryPath = false, imagesOnly = false, noPreview = false, noThumbnail = false, filePreview = false;
         MediaPaths.ck = AppState.sy == 8 || AppState.sy >= 3200 && AppState.sy <= 3500 ? GetVideoPath()
