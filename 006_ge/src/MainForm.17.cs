@@ -672,10 +672,11 @@ public partial class MainForm : Form
                 AppState.jh = BackupEnums.BakSelected.notselected;
             }
 
-            // When the configured launcher is sleep.exe or demo.exe, the list rebuild is skipped
-            // and the state goes straight to 16.
+            // When the configured launcher is sleep.exe or demo.exe, the list rebuild is skipped,
+            // its request ends as after a rebuild, and the state goes straight to 16.
             if (StringCompare.a(StringUtil.aj(AppOptions2.p), "sleep.exe", false) == 0 || StringCompare.a(StringUtil.aj(AppOptions2.p), "demo.exe", false) == 0)
             {
+                AppState.ib = false;
                 AppState.mm = false;
                 AppState.na = 16;
                 return;
