@@ -242,6 +242,26 @@ public class FrontEndGameTests
         }
     }
 
+    // The custom menu's Configuration Application row (slot 99) runs the setup wizard, which is not here:
+    // the front end comes back to its menu as after a finished launch, without errors.
+    [Fact]
+    public void ConfigurationApplicationRowComesBackWithoutErrors()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(app =>
+        {
+            var ini = new IniReader(Path.Combine(app, "CONFIG", "CustomMenu.ini"));
+            ini.Write("GENERAL", "Enabled", "True");
+            ini.Write("ROOT", "ITEM_1", "6,Configuration,0");
+        }, "-glaunch"))
+        {
+            string bat = Path.Combine(fe.AppFolder, "DATA", "runitgame.bat");
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => File.Exists(bat) && !AppState.GameRunning && fe.MenuShown, 30);
+            Assert.Contains("setupwizard.exe -arcademode", File.ReadAllText(bat));
+            Assert.DoesNotContain("Exception", fe.Log);
+        }
+    }
+
     [Fact]
     public void LaunchGameSwitchPlaysTheNamedRomAndEnds()
     {

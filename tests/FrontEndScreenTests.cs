@@ -61,6 +61,21 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 9: the Live - Most Played, Live - Favorites and Highest Rated items carry the built menu's lists
+	// (emulator numbers 1201-1203), and open the list screen as its Highest Rated row does.
+	[Fact]
+	public void RatedAndLiveItemsOpenTheBuiltMenusLists()
+	{
+		using (var fe = FrontEndFixture.Start(CustomMenu("44,Live Most,0", "45,Live Fav,0", "46,Highest,0"), "-glaunch"))
+		{
+			Assert.Equal(new[] { 1201, 1202, 1203 }, Enumerable.Range(1, 3).Select(row => GameList.i[row].p == "-|-Emu-|-" ? GameList.i[row].u : 0));
+			fe.Key(Keys.Down);
+			fe.Key(Keys.Down);
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => AppState.sy == 20, 10);
+		}
+	}
+
 	// Job 13: Pictures (screen 120, the custom menu's Pictures item) lists the picture files of the [Pictures] folders.
 	[Fact]
 	public void PicturesListThePictureFolders()
@@ -110,6 +125,10 @@ public class FrontEndScreenTests
 			fe.Key(Keys.Down);
 			fe.WaitFor(() => MediaPaths.ck == "", 10);
 			Assert.Null(DisplayInfo.el);
+			// Back past the video row, the preview follows the selection to Pac-Man's snap again.
+			fe.Key(Keys.Up);
+			fe.Key(Keys.Up);
+			fe.WaitFor(() => MediaPaths.ck.EndsWith("SNAP\\pacman.png"), 10);
 		}
 	}
 

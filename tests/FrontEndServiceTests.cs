@@ -361,6 +361,28 @@ public class FrontEndServiceTests
         }
     }
 
+    // Job 21: a loaded plug-in is a registered add-in: the custom menu's AddIn row opens the add-in
+    // screen (4000), which shows its name, and the front end runs on.
+    [Fact]
+    public void AddInRowShowsTheLoadedPlugIn()
+    {
+        using (var fe = FrontEndFixture.Start(folder =>
+        {
+            Menu("47,AddIn,1")(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "PlugIns"));
+            Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { OutputAssembly = Path.Combine(folder, "PlugIns", "Board.dll") },
+                "public class Board { public string Name = \"Board\"; public string PluginVersion = \"2\"; public bool Initialize(string version) { return true; } }").Errors);
+            File.AppendAllText(Path.Combine(folder, "CONFIG", "RalveRix.ini"), "\r\n[PlugIn_1]\r\nEnabled=True\r\nname=board.dll\r\n");
+        }, "-glaunch"))
+        {
+            fe.Key(Keys.Enter);
+            fe.WaitFor(() => AppState.sy == 4000, 10);
+            fe.Frames(20);
+            Assert.True(fe.Running);
+            Assert.Equal("Board", AppState.CurrentGameInfo.blr);
+        }
+    }
+
     // Job 14's feed rule: the YouTube search answer becomes a feed, and the feed list one row a wrapped
     // title or description line, then a link row carrying the video's player page.
     [Fact]

@@ -135,6 +135,19 @@ public class FrontEndStartTests
         }
     }
 
+    // -listupdate with the shipped demo MAME: the rebuild is skipped and its request ended, so the menu
+    // shows and Esc ends the front end.
+    [Fact]
+    public void ListUpdateWithTheDemoMameReachesTheMenu()
+    {
+        using (var frontEnd = FrontEndFixture.Start("-listupdate"))
+        {
+            Assert.False(AppState.ib);
+            frontEnd.Key(Keys.Escape, 0);
+            Assert.Equal(0, frontEnd.WaitForExit());
+        }
+    }
+
     [Fact]
     public void EscapeExitsWithCodeZero()
     {
