@@ -719,7 +719,8 @@ public partial class MainForm : Form
 			if (!MediaPaths.ap)
 			{
 				gq("", "", "", false, false);
-				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0)
+				// ja: the command that opened the screen changed the list (ku is set with ow before this runs).
+				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0 && !global::AppState.ja)
 				{
 					global::AppState.ol = global::AppState.nt;
 					global::AppState.nk = global::AppState.nu;
@@ -728,6 +729,7 @@ public partial class MainForm : Form
 				{
 					SaveListSelection();
 				}
+				global::AppState.ja = false;
 			}
 			else
 			{

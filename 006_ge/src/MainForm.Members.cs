@@ -699,6 +699,7 @@ public partial class MainForm
         GameList.SourceFiles = new string[lines.Length + 2];
         int count = 0;
         favoriteGames = null;
+        playedGames = null;
         var table = new List<GameList.GameEntry> { default };
         foreach (string line in lines)
         {

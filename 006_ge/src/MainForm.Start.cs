@@ -138,6 +138,25 @@ public partial class MainForm
         AppState.HideHibernate = Setting("HideHibernate");
         AppState.ShowThemePicker = Setting("ShowThemePicker");
         AppState.ShowScreenSaver = Setting("ShowScreenSaver");
+        // The MAME list rows of the menu.
+        AppOptions2.ShowOriginal = Setting("ShowOriginal");
+        AppOptions2.ShowAdult = Setting("ShowAdult");
+        AppState.ShowTwoPlayer = Setting("ShowTwoPlayer");
+        AppState.ShowFourPlayer = Setting("ShowFourPlayer");
+        AppState.ShowLastGame = Setting("ShowLastGame");
+        AppState.ShowVector = Setting("ShowVector");
+        AppState.ShowNotPlayed = Setting("ShowNotPlayed");
+        AppState.ShowHorizontal = Setting("ShowHorizontal");
+        AppState.ShowVertical = Setting("ShowVertical");
+        AppState.ShowLive = Setting("ShowLive");
+        AppState.ShowPlayed = Setting("ShowPlayed");
+        AppState.ShowNeoGeo = Setting("ShowNeoGeo");
+        AppState.ShowCps = Setting("ShowCps");
+        AppState.ShowAtari = Setting("ShowAtari");
+        AppState.ShowLightGun = Setting("ShowLightGun");
+        AppState.ShowTrackball = Setting("ShowTrackball");
+        AppState.ShowSpinner = Setting("ShowSpinner");
+        AppState.ShowGolden = Setting("ShowGolden");
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// The game lists of the main form that read files: an emulator system's games from its rom folders
@@ -67,6 +68,8 @@ public partial class MainForm
 
     /// <summary>The favourite MAME games, read once for a list that is being loaded.</summary>
     private HashSet<string> favoriteGames;
+    /// <summary>The MAME games played, read once for a list that is being loaded.</summary>
+    private HashSet<string> playedGames;
 
     /// <summary>True when a MAME game belongs to the list the menu opened (AppState.ow); other lists hold all games.</summary>
     private bool IsInOpenList(GameList.GameEntry entry)
@@ -82,6 +85,9 @@ public partial class MainForm
                 return SameText(entry.Orientation, "H");
             case "ORIGINAL":
                 return IsEmpty(entry.CloneOf);
+            case "NOTPLAYED":
+                playedGames = playedGames ?? new HashSet<string>(FavoriteStore.LoadTable().Select("EmuNumber = 0").Select(row => (string)row["RomFile"]), StringComparer.OrdinalIgnoreCase);
+                return !playedGames.Contains(entry.RomName);
             case "4PLAYER":
                 return entry.Players >= 4;
             case "NEOGEO":
