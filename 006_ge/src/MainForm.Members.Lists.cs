@@ -58,6 +58,26 @@ public partial class MainForm
     }
 
     /// <summary>
+    /// The Random screen (700): a game picked at random from the games the row is offered for (MAME
+    /// and every enabled system, as co lists them) becomes GameList.q, where the launchers read the
+    /// game on this screen, and is the one row, named RandomGameText, that Enter plays.
+    /// </summary>
+    private void ne()
+    {
+        co(true, 1, "", "", "", "", false, false, true, false, true, true);
+        if (AppState.oj > 0)
+        {
+            GameList.q = GameList.i[new Random().Next(1, AppState.oj + 1)];
+            GameList.i = new GameList.GameEntry[3];
+            GameList.i[1] = GameList.q;
+            GameList.i[1].e = Resources.AppSettings.RandomGameText;
+            AppState.oj = 1;
+        }
+        AppState.ol = 1;
+        AppState.nk = 1;
+    }
+
+    /// <summary>
     /// The games of system n as its list screen shows them (cm: its rom files), with their names
     /// for the artwork pass: [row, 0] the rom name the media files are named by, [row, 1] the title.
     /// </summary>

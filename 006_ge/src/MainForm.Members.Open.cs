@@ -66,7 +66,6 @@ public partial class MainForm
     private void nf() { }
     private void ni() { }
     private void nj() { }
-    private void ne() { }
     private void hc() { }
     private void cl() { }
     private void pw() { }
