@@ -523,6 +523,8 @@ public partial class MainForm : Form {
             ProcessEvents();
             Thread.Sleep(100);
             InitializeDisplay(false, false);
+            // The new display has no backdrop yet: the shown screen's one is drawn again, as the other launchers do.
+            RenderBackdrop();
             ProcessEvents();
             Thread.Sleep(100);
             ProcessEvents();
@@ -545,6 +547,7 @@ public partial class MainForm : Form {
             RefreshView((false), false, false, false);
             AppState.GameRunning = false;
             timer5.Enabled = true;
+            Logger.Write("Returning to RalveRix");
         }
     }
 
