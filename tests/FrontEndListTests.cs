@@ -63,20 +63,23 @@ public class FrontEndListTests
         }
     }
 
+    // A MAME that answers -listxml with two games and a BIOS, which the rebuild leaves out; a game
+    // it is started with is written to mame.out.
+    private static void FakeMame(string app)
+    {
+        string mame = Path.Combine(app, "EMULATORS", "MAME", "mame");
+        File.WriteAllText(mame, "#!/bin/sh\ncase \"$1\" in -*) ;; *) echo \"$@\" >> mame.out; exit 0;; esac\ncat <<'XML'\n<mame><machine name=\"dkong\" sourcefile=\"dkong.cpp\"><description>Donkey Kong</description>" +
+            "<year>1981</year><manufacturer>Nintendo</manufacturer><display rotate=\"90\" refresh=\"60.6\"/><input players=\"2\" buttons=\"1\"/></machine>" +
+            "<machine name=\"neogeo\" isbios=\"yes\"><description>Neo-Geo</description></machine>" +
+            "<machine name=\"bubbles\" sourcefile=\"williams.cpp\"><description>Bubbles</description><year>1982</year><manufacturer>Williams</manufacturer></machine></mame>\nXML\n");
+        Process.Start("chmod", "+x '" + mame + "'").WaitForExit();
+        File.AppendAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"), "[MAME]\r\nExe=mame\r\n");
+    }
+
     [Fact]
     public void ListRebuildWritesTheGamesMameLists()
     {
-        // A MAME that answers -listxml with two games and a BIOS, which the rebuild leaves out.
-        using (FrontEndFixture fe = FrontEndFixture.Start(app =>
-        {
-            string mame = Path.Combine(app, "EMULATORS", "MAME", "mame");
-            File.WriteAllText(mame, "#!/bin/sh\ncat <<'XML'\n<mame><machine name=\"dkong\" sourcefile=\"dkong.cpp\"><description>Donkey Kong</description>" +
-                "<year>1981</year><manufacturer>Nintendo</manufacturer><display rotate=\"90\" refresh=\"60.6\"/><input players=\"2\" buttons=\"1\"/></machine>" +
-                "<machine name=\"neogeo\" isbios=\"yes\"><description>Neo-Geo</description></machine>" +
-                "<machine name=\"bubbles\" sourcefile=\"williams.cpp\"><description>Bubbles</description><year>1982</year><manufacturer>Williams</manufacturer></machine></mame>\nXML\n");
-            Process.Start("chmod", "+x '" + mame + "'").WaitForExit();
-            File.AppendAllText(Path.Combine(app, "CONFIG", "RalveRix.ini"), "[MAME]\r\nExe=mame\r\n");
-        }))
+        using (FrontEndFixture fe = FrontEndFixture.Start(FakeMame))
         {
             FavoriteStore.Set(0, "dkong", true);
             double fade = RuntimeFlags2.t;
@@ -89,6 +92,21 @@ public class FrontEndListTests
             Assert.Equal(new[] { "bubbles", "dkong", "FFFF" }, games.Select(line => line.Split('|')[0]));
             Assert.Equal("V", games[1].Split('|')[7]);
             Assert.Equal("True", games[1].Split('|')[15]);
+        }
+    }
+
+    [Fact]
+    public void EnterPlaysAGameOfTheListRebuiltAtTheStart()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(FakeMame, "-listupdate"))
+        {
+            fe.WaitFor(() => fe.Log.Contains("MAME list update took") && AppState.sy == 0 && fe.MenuShown, 30);
+            Assert.Equal(new[] { "Bubbles", "Donkey Kong" }, fe.Rows);
+            fe.Key(Keys.Down);
+            fe.Key(Keys.Enter);
+            string played = Path.Combine(fe.AppFolder, "EMULATORS", "MAME", "mame.out");
+            fe.WaitFor(() => File.Exists(played), 30);
+            Assert.StartsWith("dkong -rompath", File.ReadAllText(played));
         }
     }
 

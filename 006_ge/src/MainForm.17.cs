@@ -880,6 +880,9 @@ public partial class MainForm : Form
             AppState.ku = "";
             AppState.ib = false;
             hu(0, true, false, false);
+            // A rebuild at the start (-listupdate) ends before the splash: its end shows this list, not the main menu.
+            AppState.og = AppState.sy;
+            AppState.oh = true;
             AppHost.j.aa = true;
             ShowMessage(Resources.AppSettings.aq);
             ControlProfiles.d = new string[2];
