@@ -2009,6 +2009,12 @@ public partial class MainForm : Form
 			else
 			{
 				global::AppState.te = false;
+				// No list code for this screen: it offers no rows, not those of the screen before (the
+				// browser, 30, shows the page of the row that opened it).
+				if (global::AppState.sy != 30)
+				{
+					ClearList();
+				}
 			}
 			break;
 		}

@@ -1237,6 +1237,7 @@ public partial class MainForm : Form
 					global::AppState.th = false;
 					global::AppState.mm = false;
 					EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+					ClearList();
 					BackgroundSlots.j = "DVD";
 					global::AppState.ow = "DVD";
 					global::AppState.ku = global::AppState.ow;

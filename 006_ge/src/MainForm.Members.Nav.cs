@@ -60,6 +60,15 @@ public partial class MainForm
         BeginInvoke((Action)(() => MediaPaths.ap = false));
     }
 
+    /// <summary>A screen whose rows nothing fills shows none (Enter there finds no row to run), not the rows of the screen before.</summary>
+    private static void ClearList()
+    {
+        GameList.i = new GameList.GameEntry[2];
+        AppState.oj = 0;
+        AppState.ol = 1;
+        AppState.nk = 1;
+    }
+
     /// <summary>Lets go of the theme's textures when the display is torn down (ShutdownDisplay, the update).</summary>
     private void js(bool a, bool b, bool c)
     {
