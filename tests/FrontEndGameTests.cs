@@ -100,6 +100,68 @@ public class FrontEndGameTests
         }
     }
 
+    // [General] keys a user sets, added to the shipped ones.
+    private static Action<string> General(string keys) => app =>
+    {
+        string ini = Path.Combine(app, "CONFIG", "RalveRix.ini");
+        File.WriteAllText(ini, File.ReadAllText(ini).Replace("[General]\r\n", "[General]\r\n" + keys));
+    };
+
+    [Fact]
+    public void FavoritesOpenOnTheirFirstRowAfterALowerRowOfAnotherList()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(General("SingleMenu=True\r\nShowFavorites=True\r\n")))
+        {
+            FavoriteStore.Set(0, "galaga", true);
+            Choose(fe, Resources.AppSettings.MenuMameAll);
+            fe.WaitFor(() => fe.MenuShown && fe.Rows.Contains("Street Fighter II"), 10);
+            while (fe.SelectedRow != "Street Fighter II")
+                fe.Key(Keys.Down);
+            fe.Key(Keys.Back);
+            fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+            Choose(fe, Resources.AppSettings.MenuFavorites);
+            fe.WaitFor(() => AppState.sy == 0 && fe.Rows.SequenceEqual(new[] { "Galaga" }), 10);
+            fe.Frames(20);
+            Assert.True(fe.Running);
+            Assert.Equal(1, fe.Selected);
+            // The list's header reads as a word.
+            Assert.Equal("Favorites", AppState.CurrentGameInfo.blr);
+        }
+    }
+
+    [Fact]
+    public void MameListRowsOfTheShippedSettingsListTheirGames()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start())
+        {
+            FavoriteStore.a(0, "pacman", true, true);
+            Choose(fe, Resources.AppSettings.MenuMame);
+            fe.WaitFor(() => fe.MenuShown && fe.Rows.Contains(Resources.AppSettings.MenuNeoGeo), 10);
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(fe.Rows), new System.Collections.Generic.HashSet<string> { Resources.AppSettings.MenuOriginal,
+                Resources.AppSettings.MenuNotPlayed, Resources.AppSettings.MenuHorizontal, Resources.AppSettings.MenuVertical, Resources.AppSettings.MenuCps });
+            Choose(fe, Resources.AppSettings.MenuNotPlayed);
+            fe.WaitFor(() => AppState.sy == 0 && fe.MenuShown && fe.Rows.SequenceEqual(new[] { "Galaga", "Metal Slug", "Street Fighter II" }), 10);
+            fe.Key(Keys.Back);
+            fe.WaitFor(() => AppState.sy != 0 && fe.MenuShown, 10);
+            Choose(fe, Resources.AppSettings.MenuNeoGeo);
+            fe.WaitFor(() => AppState.sy == 0 && fe.Rows.SequenceEqual(new[] { "Metal Slug" }), 10);
+        }
+    }
+
+    [Fact]
+    public void RandomRowPlaysAGameOfTheLists()
+    {
+        using (FrontEndFixture fe = FrontEndFixture.Start(General("SingleMenu=True\r\nShowRandomGame=True\r\n")))
+        {
+            Choose(fe, Resources.AppSettings.MenuRandom);
+            fe.WaitFor(() => AppState.sy == 700 && fe.MenuShown && fe.Rows.SequenceEqual(new[] { Resources.AppSettings.RandomGameText }), 10);
+            string rom = GameList.q.d;
+            Choose(fe, Resources.AppSettings.RandomGameText, 0);
+            fe.WaitFor(() => Ran(fe, "MAME") || Ran(fe, "FakeEmu"), 30);
+            Assert.Contains(rom, Output(fe, Ran(fe, "MAME") ? "MAME" : "FakeEmu"));
+        }
+    }
+
     [Fact]
     public void SearchFindsTheTypedText()
     {
@@ -235,10 +297,14 @@ public class FrontEndGameTests
         string ini = Path.Combine("CONFIG", "RalveRix.ini");
         using (FrontEndFixture fe = FrontEndFixture.Start(app => File.WriteAllText(Path.Combine(app, ini), File.ReadAllText(Path.Combine(app, ini)).Replace("[General]\r\n", "[General]\r\nSingleMenu=True\r\n"))))
         {
+            var backdrop = AppState.je;
             Choose(fe, "Fake Application", 0);
             fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out")) && fe.MenuShown, 30);
             Assert.Contains("fakeemu --app fake", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
             Assert.Equal("--app fake", Output(fe, "FakeEmu"));
+            // The menu comes back with its backdrop, as after a game.
+            fe.WaitFor(() => fe.Log.Contains("Returning to RalveRix"), 10);
+            Assert.Equal(backdrop, AppState.je);
         }
     }
 

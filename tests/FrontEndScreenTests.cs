@@ -61,6 +61,23 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// A screen with no list code (the media library, 121) offers no rows of the menu before, and Enter there runs nothing.
+	[Fact]
+	public void ScreenWithoutAListShowsNoRowsOfTheMenuBefore()
+	{
+		using (var fe = FrontEndFixture.Start(CustomMenu("0,MAME,0", "27,Media Library,0"), "-glaunch"))
+		{
+			fe.WaitFor(() => fe.MenuShown && fe.Rows.Take(2).SequenceEqual(new[] { "MAME", "Media Library" }), 10);
+			fe.Key(Keys.Down);
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => AppState.sy == 121 && !fe.Building && AppState.na == 5 && RuntimeFlags2.t == 1.0, 10);
+			Assert.Empty(fe.Rows);
+			fe.Key(Keys.Enter, 40);
+			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "MAME", "fakeemu.out")));
+			Assert.Equal(121, AppState.sy);
+		}
+	}
+
 	// Job 13: Pictures (screen 120, the custom menu's Pictures item) lists the picture files of the [Pictures] folders.
 	[Fact]
 	public void PicturesListThePictureFolders()
