@@ -86,7 +86,7 @@ public partial class MainForm
             case "ORIGINAL":
                 return IsEmpty(entry.CloneOf);
             case "NOTPLAYED":
-                playedGames = playedGames ?? new HashSet<string>(FavoriteStore.LoadTable().Select("EmuNumber = 0 AND Plays > 0").Select(row => (string)row["RomFile"]), StringComparer.OrdinalIgnoreCase);
+                playedGames = playedGames ?? new HashSet<string>(FavoriteStore.LoadTable().Select("EmuNumber = 0").Select(row => (string)row["RomFile"]), StringComparer.OrdinalIgnoreCase);
                 return !playedGames.Contains(entry.RomName);
             case "4PLAYER":
                 return entry.Players >= 4;
