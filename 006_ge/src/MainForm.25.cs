@@ -2010,8 +2010,8 @@ public partial class MainForm : Form
 			{
 				global::AppState.te = false;
 				// No list code for this screen: it offers no rows, not those of the screen before (the
-				// browser, 30, shows the page of the row that opened it).
-				if (global::AppState.sy != 30)
+				// browser, 30, and the news and video pages, 501 and 504, show the page of the row that opened them).
+				if (global::AppState.sy != 30 && global::AppState.sy != 501 && global::AppState.sy != 504)
 				{
 					ClearList();
 				}
