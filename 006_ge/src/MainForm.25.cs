@@ -199,6 +199,8 @@ public partial class MainForm : Form
 		case 2020:
 			global::AppState.jd = BackupEnums.BakSelected.ebooks;
 			RenderBackdrop();
+			// The book opens once, here: no held confirm repeats ci while the fade its guard waits for runs down.
+			RuntimeFlags2.t = -0.5;
 			if (MediaPaths.ap)
 			{
 				GameList.q.d = MediaPaths.aq[MediaPaths.ar].q;

@@ -177,6 +177,8 @@ using System.Drawing.Drawing2D;
 			int l;
 			Rectangle rctImage = default(Rectangle);
 			
+			// The pages are loaded and saved by GDI+, which takes the platform's separator only.
+			b = StringUtil.ar(b, "\\", Logger.bqg);
 			// Ghostscript is needed only for PDFs; text pages are drawn with System.Drawing.
 			if (false == Convert.ToBoolean(bTXT) && false == Logger.cgn(GetProgramFilesX86Path() + "\\gs\\gs\\bin\\gswin32c.exe")) {
 				Logger.h("PDF Viewer exe not found at: " + GetProgramFilesX86Path() + "\\gs\\gs\\bin\\gswin32c.exe");
@@ -322,7 +324,7 @@ using System.Drawing.Drawing2D;
 								// value on entry decides the first page number.
 								global::AppState.ki += 1;
 							}
-							img.Save(b + "\\" + "tmppdf" + "-" + Convert.ToString(global::AppState.ki) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+							img.Save(b + Logger.bqg + "tmppdf" + "-" + Convert.ToString(global::AppState.ki) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 							// A chunk that never overflowed held the rest of the text, so it is
 							// the last page.
 							if (true ^ Convert.ToBoolean(bTextToBig)) {
@@ -360,7 +362,7 @@ using System.Drawing.Drawing2D;
 									break;
 								}
 								this.Reset();
-								System.Drawing.Bitmap Img = new System.Drawing.Bitmap(Convert.ToString(b + "\\" + "tmppdf" + "-" + I + ".png"));
+								System.Drawing.Bitmap Img = new System.Drawing.Bitmap(Convert.ToString(b + Logger.bqg + "tmppdf" + "-" + I + ".png"));
 								// Target width is fb capped at NotifierCore.e(); the factor
 								// shrinks again if the height would pass NotifierCore.f(). With fb
 								// 1200, e() 1920, f() 1080 and a 1360 × 1760 page, 1200/1360 gives
@@ -397,7 +399,7 @@ using System.Drawing.Drawing2D;
 									// locked, so the source is let go before the scaled page is
 									// saved under the same name.
 									GraphicsUtil.a(ref Img);
-									ImgNew.Save(b + "\\" + "tmppdf" + "-" + Convert.ToString(I) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+									ImgNew.Save(b + Logger.bqg + "tmppdf" + "-" + Convert.ToString(I) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 									GraphicsUtil.a(ref ImgNew);
 									GraphicsUtil.a(ref graphicsImage);
 								}
@@ -491,7 +493,7 @@ using System.Drawing.Drawing2D;
 							bExit = true;
 							break;
 						}
-						System.Drawing.Bitmap Img = new System.Drawing.Bitmap(Convert.ToString(SearchFlags.b + "\\" + "tmppdftmp-" + StringUtil.dh((1 + I)) + ".png"));
+						System.Drawing.Bitmap Img = new System.Drawing.Bitmap(Convert.ToString(SearchFlags.b + Logger.bqg + "tmppdftmp-" + StringUtil.dh((1 + I)) + ".png"));
 						int iScale = (int)(global::AppState.fb);
 						if (iScale > w) {
 							iScale = (int)(w);
@@ -522,7 +524,7 @@ using System.Drawing.Drawing2D;
 							Logger.cgm(Convert.ToString(SearchFlags.b + "\\" + "tmppdftmp-" + (I + 1) + ".png"));
 							// Numbering continues after the first eight pages: with d at 8 the
 							// first image of the batch becomes tmppdf-9.png.
-							ImgNew.Save(SearchFlags.b + "\\" + "tmppdf" + "-" + Convert.ToString(SearchFlags.d + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+							ImgNew.Save(SearchFlags.b + Logger.bqg + "tmppdf" + "-" + Convert.ToString(SearchFlags.d + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 							GraphicsUtil.a(ref ImgNew);
 						}
 						else {
@@ -710,7 +712,7 @@ using System.Drawing.Drawing2D;
 
 						GraphicsUtil.a(ref Img);
 						// Output names start at tmppdf-1, matching the manual pages.
-						ImgNew.Save(global::AppState.bpz + "\\DATA\\" + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+						ImgNew.Save(StringUtil.ar(global::AppState.bpz + "\\DATA\\", "\\", Logger.bqg) + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 						GraphicsUtil.a(ref ImgNew);
 					}
 					else
@@ -727,7 +729,7 @@ using System.Drawing.Drawing2D;
 						fg.DrawImage(iMg, 0, 0, Convert.ToInt32(iMg.Width * rMulti), Convert.ToInt32(iMg.Height * rMulti));
 						
 						GraphicsUtil.a(ref iMg);
-						ImgA.Save(global::AppState.bpz + "\\DATA\\" + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+						ImgA.Save(StringUtil.ar(global::AppState.bpz + "\\DATA\\", "\\", Logger.bqg) + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 						GraphicsUtil.a(ref fg);
 						GraphicsUtil.a(ref ImgA);
 					}
