@@ -58,8 +58,8 @@ public partial class MainForm : Form
 
     /// <summary>
     /// The MAME media folders below the program's MEDIA folder (MEDIA\MAME\SNAP, VIDEO, TITLE,
-    /// MARQUEE), named as the artwork download pass names them, where ArtworkResolver looks up the
-    /// selected game's snap, video, title and marquee.
+    /// MARQUEE, MANUAL), named as the artwork download pass names them, where ArtworkResolver looks up the
+    /// selected game's snap, video, title and marquee, and a game page's manual row its PDF.
     /// </summary>
     private static void SetMediaFolders()
     {
@@ -68,5 +68,6 @@ public partial class MainForm : Form
         MediaPaths.bx = AppState.bqa + "\\MAME\\VIDEO";
         AppState.po = AppState.bqa + "\\MAME\\TITLE";
         MediaPaths.cu = AppState.bqa + "\\MAME\\MARQUEE";
+        AppState.qb = AppState.bqa + "\\MAME\\MANUAL";
     }
 }
