@@ -140,6 +140,40 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 12: Jukebox and Karaoke (custom menu types 24, 29) list the songs of DATA\JukeboxFiles.dat and
+	// KaraokeFiles.dat after the rows that play or add the entire list; with the music on (0), Enter on a
+	// song has the player play it, Enter on the entire-list row plays the list's songs in turn.
+	[Fact]
+	public void JukeboxAndKaraokePlayTheirLists()
+	{
+		// The audio stand-in writes each stream it plays to the standard error.
+		var played = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(TextWriter.Synchronized(played));
+		using (var fe = FrontEndFixture.Start(CustomMenu("24,Jukebox,0", "29,Karaoke,0"), "-glaunch"))
+		{
+			fe.Key(Keys.Enter);
+			Built(fe);
+			fe.WaitFor(() => AppState.sy == 10 && fe.Rows.Length == 4, 10);
+			Assert.Equal(new[] { "ENTIRELIST", "ADDENTIRELIST", "Quiet Morning", "Still Night" }, fe.Rows);
+			fe.Form.Invoke((Action)(() => AppState.ol = 4));
+			fe.Key(Keys.D0);
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => played.ToString().Contains("plays " + GameList.i[4].d), 10);
+			fe.Key(Keys.Back);
+			fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+			fe.Key(Keys.Down);
+			fe.Key(Keys.Enter);
+			Built(fe);
+			fe.WaitFor(() => AppState.sy == 110 && fe.Rows.Length == 4, 10);
+			Assert.Equal(new[] { "Empty Stage", "Silent Chorus" }, fe.Rows.Skip(2));
+			fe.Form.Invoke((Action)(() => AppState.ol = 1));
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => played.ToString().Contains("plays " + GameList.i[3].d + "\n") && played.ToString().Contains("plays " + GameList.i[4].d), 10);
+		}
+		Console.SetError(error);
+	}
+
 	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
 	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder (shipped for pacman; the games
 	// with a description in DATA\hiscoredb), in the message banner. The reader asks for .NET 4.5.1 or

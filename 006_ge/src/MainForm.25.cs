@@ -196,6 +196,10 @@ public partial class MainForm : Form
 				SaveListSelection();
 			}
 			break;
+		case 10:
+		case 110:
+			LoadSongList(global::AppState.sy == 10 ? "Jukebox" : "Karaoke");
+			break;
 		case 2020:
 			global::AppState.jd = BackupEnums.BakSelected.ebooks;
 			RenderBackdrop();

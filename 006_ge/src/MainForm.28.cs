@@ -973,10 +973,10 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Jukebox-|-", false) == 0)
 			{
-				// Jukebox and Karaoke set the mode directly instead of calling hu. When
+				// Jukebox and Karaoke open their song lists (hu builds them). When
 				// ContextSelection.e is non-empty, hf runs before the state flags are cleared.
 				global::AppState.te = false;
-				global::AppState.sy = 10;
+				hu(10, true, false, true);
 				JukeboxState.g = true;
 				global::AppState.na = 16;
 				if (StringCompare.a(ContextSelection.e, "", false) != 0)
@@ -1000,7 +1000,7 @@ public partial class MainForm : Form
 			else if (StringCompare.a(command, "-|-Karaoke-|-", false) == 0)
 			{
 				global::AppState.te = false;
-				global::AppState.sy = 110;
+				hu(110, true, false, true);
 				global::AppState.na = 16;
 				if (StringCompare.a(ContextSelection.e, "", false) != 0)
 				{

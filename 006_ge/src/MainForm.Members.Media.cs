@@ -96,4 +96,42 @@ public partial class MainForm
         }
         AppState.at = 0;
     }
+
+    /// <summary>
+    /// The jukebox (screen 10) and karaoke (110) lists, from DATA\JukeboxFiles.dat or KaraokeFiles.dat (the
+    /// files Login switches per user): one media file a line, rooted or below the program folder. Row 1 plays
+    /// the entire list and row 2 adds it to the playlist (ENTIRELIST, ADDENTIRELIST, their commands' own
+    /// names), each song follows from row 3, its title the file's name (nothing reads the Data.dat files).
+    /// The list is the player's source (Playlist.i; AppState.rq, which nothing else sets, lets it play): with
+    /// the music on, AdvancePlayback plays the playlist that Enter builds from the rows.
+    /// </summary>
+    private void LoadSongList(string list)
+    {
+        string source = AppState.bpz + "\\DATA\\" + list + "Files.dat";
+        GameList.ClearGameList();
+        GameList.i[1].e = GameList.i[1].d = "ENTIRELIST";
+        GameList.i[2].e = GameList.i[2].d = "ADDENTIRELIST";
+        int count = 2;
+        foreach (string line in Logger.cgn(source) ? File.ReadAllLines(source) : new string[0])
+        {
+            string file = line.Trim();
+            if (file != "" && count < StringUtil.bj(GameList.i))
+            {
+                count += 1;
+                GameList.i[count].d = Path.IsPathRooted(file) || file.Contains(":") ? file : AppState.bpz + "\\" + file;
+                GameList.i[count].e = Path.GetFileNameWithoutExtension(file.Replace('\\', '/'));
+            }
+        }
+        AppState.oj = count;
+        // The songs are also the player's library (Playlist.f: file f, title bpd), which it reads for
+        // each track and reshuffles a finished jukebox list from.
+        Playlist.f = new Playlist.PlaylistEntry[count - 1];
+        for (int song = 1; song <= count - 2; song++)
+        {
+            Playlist.f[song].f = GameList.i[song + 2].d;
+            Playlist.f[song].bpd = GameList.i[song + 2].e;
+        }
+        Playlist.i = source;
+        AppState.rq = true;
+    }
 }

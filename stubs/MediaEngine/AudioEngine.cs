@@ -1,6 +1,7 @@
 // Stand-in for the native audio engine (a BASS-like library: streams from files and URLs, samples,
 // channels with state, position and attributes). There is no sound device: a stream opens when its file
 // exists (or its URL is given), plays silently for as long as its data would last at CD rate, then ends.
+// Each stream that starts playing is written to the standard error ("MediaEngine: plays <file>").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +18,7 @@ namespace MediaEngine
         private sealed class Channel
         {
             public long Length;
+            public string Source;
             public long Position;
             public DateTime StartedAt;
             public ChannelState State;
@@ -32,17 +34,17 @@ namespace MediaEngine
         {
             if (string.IsNullOrEmpty(path) || !File.Exists(path))
                 return 0;
-            return Add(new FileInfo(path).Length);
+            return Add(new FileInfo(path).Length, path);
         }
 
         /// <summary>Opens an internet stream; 0 for an empty URL. Its length is unknown: it plays on.</summary>
-        public static int CreateFromUrl(string url) => string.IsNullOrEmpty(url) ? 0 : Add(long.MaxValue);
+        public static int CreateFromUrl(string url) => string.IsNullOrEmpty(url) ? 0 : Add(long.MaxValue, url);
 
-        private static int Add(long length)
+        private static int Add(long length, string source)
         {
             lock (channels)
             {
-                channels[nextHandle] = new Channel { Length = length };
+                channels[nextHandle] = new Channel { Length = length, Source = source };
                 return nextHandle++;
             }
         }
@@ -79,6 +81,7 @@ namespace MediaEngine
                 channel.Position = 0;
             channel.StartedAt = DateTime.UtcNow;
             channel.State = ChannelState.Playing;
+            Console.Error.WriteLine("MediaEngine: plays " + channel.Source);
             return true;
         }
 
