@@ -118,7 +118,7 @@ public class FrontEndListTests
             // MENU (Alt+Enter) on a game opens its page instead of starting it.
             Press(fe, "Pac-Man (Midway)", Keys.Enter | Keys.Alt);
             fe.WaitFor(() => AppState.sy == 7 && fe.Rows.Contains("fav"), 20);
-            Assert.Equal(new[] { "Pac-Man (Midway)", "fav", "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi" }, fe.Rows);
+            Assert.Equal(new[] { "Pac-Man (Midway)", "fav", "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi", "manual" }, fe.Rows);
             Press(fe, "fav", Keys.Enter);
             // The page shown again marks the row.
             fe.WaitFor(() => GameList.i[AppState.ol].Tag == Resources.AppSettings.CheckedText, 20);

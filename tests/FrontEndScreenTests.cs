@@ -84,6 +84,67 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 13: the eBooks rows (custom menu type 28, the book in the item's fourth field) open a PDF, through
+	// the Ghostscript stand-in, a text and a comic (.cbz, through the 7-Zip stand-in) as pages of the page
+	// viewer (DATA\tmppdf-N.png); a MAME game page's manual row its MEDIA\MAME\MANUAL\<rom>.pdf. Back closes each.
+	[Fact]
+	public void EbooksComicsAndManualsOpenInThePageViewer()
+	{
+		// Ghostscript is looked for in %ProgramFiles(x86)%\gs\gs\bin, where the build puts its stand-in.
+		Environment.SetEnvironmentVariable("ProgramFiles(x86)", Path.GetDirectoryName(new Uri(typeof(AppState).Assembly.CodeBase).LocalPath));
+		string books = null;
+		Action<string> prepare = app =>
+		{
+			books = Directory.CreateDirectory(Path.Combine(app, "BOOKS")).FullName;
+			Run("gs", "-q -sDEVICE=pdfwrite -o book.pdf -c \"/Helvetica findfont 40 scalefont setfont 72 600 moveto (One) show showpage showpage\"", books);
+			Run("gs", "-q -sDEVICE=pdfwrite -o pacman.pdf -c showpage", Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "MANUAL")).FullName);
+			File.WriteAllText(Path.Combine(books, "story.txt"), "A text e-book.");
+			using (var page = new Bitmap(300, 400))
+			{
+				Graphics.FromImage(page).Clear(Color.Yellow);
+				page.Save(Path.Combine(books, "p1.png"));
+			}
+			Run("7za", "a -tzip comic.cbz p1.png", books);
+			CustomMenu("28,PDF,0," + books + "/book.pdf", "28,Text,0," + books + "/story.txt", "28,Comic,0," + books + "/comic.cbz")(app);
+		};
+		using (var fe = FrontEndFixture.Start(prepare, "-glaunch"))
+		{
+			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
+			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-{0}.png");
+			Func<int, Bitmap> Page = number => new Bitmap(new MemoryStream(File.ReadAllBytes(string.Format(page, number))));
+			for (int row = 1; row <= 3; row++)
+			{
+				fe.WaitFor(() => fe.MenuShown, 10);
+				fe.Form.Invoke((Action)(() => AppState.ol = row));
+				fe.Key(Keys.Enter);
+				fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
+				if (row == 1)
+					Assert.True(File.Exists(string.Format(page, 2)));
+				else if (row == 3)
+					Assert.Equal(Color.Yellow.ToArgb(), Page(1).GetPixel(10, 10).ToArgb());
+				fe.Key(Keys.Back);
+				Assert.False((bool)viewer.GetValue(fe.Form));
+				Assert.False(File.Exists(string.Format(page, 1)));
+				fe.Key(Keys.Back);
+			}
+			fe.Form.Invoke((Action)(() => { AppState.ow = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
+			fe.WaitFor(() => AppState.sy == 0 && fe.MenuShown && fe.Rows.Contains("Pac-Man (Midway)"), 20);
+			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "Pac-Man (Midway)") + 1));
+			fe.Key(Keys.Enter | Keys.Alt);
+			fe.WaitFor(() => AppState.sy == 7 && fe.MenuShown && fe.Rows.Contains("manual"), 20);
+			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "manual") + 1));
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
+			Assert.Equal(Color.White.ToArgb(), Page(1).GetPixel(10, 10).ToArgb());
+		}
+	}
+
+	static void Run(string program, string arguments, string folder)
+	{
+		using (var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(program, arguments) { WorkingDirectory = folder, UseShellExecute = false }))
+			process.WaitForExit();
+	}
+
 	// Job 10: the selected game of a list shows its art beside the list (ae, DrawVideoPreview): its snap, or
 	// its video playing; a game without art shows none.
 	[Fact]
