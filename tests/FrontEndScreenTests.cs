@@ -96,7 +96,7 @@ public class FrontEndScreenTests
 		Action<string> prepare = app =>
 		{
 			books = Directory.CreateDirectory(Path.Combine(app, "BOOKS")).FullName;
-			Run("gs", "-q -sDEVICE=pdfwrite -o book.pdf -c \"/Helvetica findfont 40 scalefont setfont 72 600 moveto (One) show showpage showpage\"", books);
+			Run("gs", "-q -sDEVICE=pdfwrite -o book.pdf -c \"/Helvetica findfont 40 scalefont setfont 72 600 moveto (One) show showpage 1 1 8 { showpage } for\"", books);
 			Run("gs", "-q -sDEVICE=pdfwrite -o pacman.pdf -c showpage", Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "MANUAL")).FullName);
 			File.WriteAllText(Path.Combine(books, "story.txt"), "A text e-book.");
 			using (var page = new Bitmap(300, 400))
@@ -118,8 +118,9 @@ public class FrontEndScreenTests
 				fe.Form.Invoke((Action)(() => AppState.ol = row));
 				fe.Key(Keys.Enter);
 				fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
+				// Pages after the eighth are drawn in the background.
 				if (row == 1)
-					Assert.True(File.Exists(string.Format(page, 2)));
+					fe.WaitFor(() => File.Exists(string.Format(page, 9)), 20);
 				else if (row == 3)
 					Assert.Equal(Color.Yellow.ToArgb(), Page(1).GetPixel(10, 10).ToArgb());
 				fe.Key(Keys.Back);

@@ -139,7 +139,8 @@ internal class StringUtil
 
     public static string j(int count) => new string(' ', count);
 
-    public static string dh(int value) => Conversion.Str(value);
+    // The page viewer's file names (tmppdf-1.png, as Ghostscript numbers them) are built with it: no leading blank.
+    public static string dh(int value) => value.ToString();
 
     public static bool IsTrue(object value) => Conversions.ToBoolean(value);
 
