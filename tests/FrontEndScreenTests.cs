@@ -116,6 +116,68 @@ public class FrontEndScreenTests
 		}
 	}
 
+	// Job 13: the eBooks rows (custom menu type 28, the book in the item's fourth field) open a PDF, through
+	// the Ghostscript stand-in, a text and a comic (.cbz, through the 7-Zip stand-in) as pages of the page
+	// viewer (DATA\tmppdf-N.png); a MAME game page's manual row its MEDIA\MAME\MANUAL\<rom>.pdf. Back closes each.
+	[Fact]
+	public void EbooksComicsAndManualsOpenInThePageViewer()
+	{
+		// Ghostscript is looked for in %ProgramFiles(x86)%\gs\gs\bin, where the build puts its stand-in.
+		Environment.SetEnvironmentVariable("ProgramFiles(x86)", Path.GetDirectoryName(new Uri(typeof(AppState).Assembly.CodeBase).LocalPath));
+		string books = null;
+		Action<string> prepare = app =>
+		{
+			books = Directory.CreateDirectory(Path.Combine(app, "BOOKS")).FullName;
+			Run("gs", "-q -sDEVICE=pdfwrite -o book.pdf -c \"/Helvetica findfont 40 scalefont setfont 72 600 moveto (One) show showpage 1 1 8 { showpage } for\"", books);
+			Run("gs", "-q -sDEVICE=pdfwrite -o pacman.pdf -c showpage", Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "MANUAL")).FullName);
+			File.WriteAllText(Path.Combine(books, "story.txt"), "A text e-book.");
+			using (var page = new Bitmap(300, 400))
+			{
+				Graphics.FromImage(page).Clear(Color.Yellow);
+				page.Save(Path.Combine(books, "p1.png"));
+			}
+			Run("7za", "a -tzip comic.cbz p1.png", books);
+			CustomMenu("28,PDF,0," + books + "/book.pdf", "28,Text,0," + books + "/story.txt", "28,Comic,0," + books + "/comic.cbz")(app);
+		};
+		using (var fe = FrontEndFixture.Start(prepare, "-glaunch"))
+		{
+			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
+			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-{0}.png");
+			Func<int, Bitmap> Page = number => new Bitmap(new MemoryStream(File.ReadAllBytes(string.Format(page, number))));
+			for (int row = 1; row <= 3; row++)
+			{
+				fe.WaitFor(() => fe.MenuShown, 10);
+				fe.Form.Invoke((Action)(() => AppState.ol = row));
+				fe.Key(Keys.Enter);
+				fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
+				// Pages after the eighth are drawn in the background.
+				if (row == 1)
+					fe.WaitFor(() => File.Exists(string.Format(page, 9)), 20);
+				else if (row == 3)
+					Assert.Equal(Color.Yellow.ToArgb(), Page(1).GetPixel(10, 10).ToArgb());
+				fe.Key(Keys.Back);
+				Assert.False((bool)viewer.GetValue(fe.Form));
+				Assert.False(File.Exists(string.Format(page, 1)));
+				fe.Key(Keys.Back);
+			}
+			fe.Form.Invoke((Action)(() => { AppState.ow = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
+			fe.WaitFor(() => AppState.sy == 0 && fe.MenuShown && fe.Rows.Contains("Pac-Man (Midway)"), 20);
+			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "Pac-Man (Midway)") + 1));
+			fe.Key(Keys.Enter | Keys.Alt);
+			fe.WaitFor(() => AppState.sy == 7 && fe.MenuShown && fe.Rows.Contains("manual"), 20);
+			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "manual") + 1));
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
+			Assert.Equal(Color.White.ToArgb(), Page(1).GetPixel(10, 10).ToArgb());
+		}
+	}
+
+	static void Run(string program, string arguments, string folder)
+	{
+		using (var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(program, arguments) { WorkingDirectory = folder, UseShellExecute = false }))
+			process.WaitForExit();
+	}
+
 	// Job 10: the selected game of a list shows its art beside the list (ae, DrawVideoPreview): its snap, or
 	// its video playing; a game without art shows none.
 	[Fact]
@@ -174,6 +236,40 @@ public class FrontEndScreenTests
 			Assert.Equal(new[] { "Local Radio", "Night Radio" }, fe.Rows);
 			Assert.Equal("http://127.0.0.1:8000/radio.mp3", GameList.i[1].d);
 		}
+	}
+
+	// Job 12: Jukebox and Karaoke (custom menu types 24, 29) list the songs of DATA\JukeboxFiles.dat and
+	// KaraokeFiles.dat after the rows that play or add the entire list; with the music on (0), Enter on a
+	// song has the player play it, Enter on the entire-list row plays the list's songs in turn.
+	[Fact]
+	public void JukeboxAndKaraokePlayTheirLists()
+	{
+		// The audio stand-in writes each stream it plays to the standard error.
+		var played = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(TextWriter.Synchronized(played));
+		using (var fe = FrontEndFixture.Start(CustomMenu("24,Jukebox,0", "29,Karaoke,0"), "-glaunch"))
+		{
+			fe.Key(Keys.Enter);
+			Built(fe);
+			fe.WaitFor(() => AppState.sy == 10 && fe.Rows.Length == 4, 10);
+			Assert.Equal(new[] { "ENTIRELIST", "ADDENTIRELIST", "Quiet Morning", "Still Night" }, fe.Rows);
+			fe.Form.Invoke((Action)(() => AppState.ol = 4));
+			fe.Key(Keys.D0);
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => played.ToString().Contains("plays " + GameList.i[4].d), 10);
+			fe.Key(Keys.Back);
+			fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+			fe.Key(Keys.Down);
+			fe.Key(Keys.Enter);
+			Built(fe);
+			fe.WaitFor(() => AppState.sy == 110 && fe.Rows.Length == 4, 10);
+			Assert.Equal(new[] { "Empty Stage", "Silent Chorus" }, fe.Rows.Skip(2));
+			fe.Form.Invoke((Action)(() => AppState.ol = 1));
+			fe.Key(Keys.Enter);
+			fe.WaitFor(() => played.ToString().Contains("plays " + GameList.i[3].d + "\n") && played.ToString().Contains("plays " + GameList.i[4].d), 10);
+		}
+		Console.SetError(error);
 	}
 
 	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in

@@ -196,9 +196,15 @@ public partial class MainForm : Form
 				SaveListSelection();
 			}
 			break;
+		case 10:
+		case 110:
+			LoadSongList(global::AppState.sy == 10 ? "Jukebox" : "Karaoke");
+			break;
 		case 2020:
 			global::AppState.jd = BackupEnums.BakSelected.ebooks;
 			RenderBackdrop();
+			// The book opens once, here: no held confirm repeats ci while the fade its guard waits for runs down.
+			RuntimeFlags2.t = -0.5;
 			if (MediaPaths.ap)
 			{
 				GameList.q.d = MediaPaths.aq[MediaPaths.ar].q;
