@@ -23,8 +23,10 @@ public partial class MainForm
     // After its launch request passed, a game starts as the mode-21 rows start theirs.
     private void mz() => LaunchGame(false);
     private void LaunchMameGame() => mz();
-    // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's.
-    private void ob(bool a, bool b, bool c) => ApplyLayout(a, b, c);
+    // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's. A forced
+    // call presents at once; the frame loop's own (not forced) presents at the end of its pass, after
+    // the boxes, banners and pages drawn late in RunMainLoop.
+    private void ob(bool a, bool b, bool c) { if (a) ApplyLayout(a, b, c); }
     private void nz(bool force) => RefreshView(force);
     private void RestoreWindowPosition() => py();
 

@@ -163,6 +163,11 @@ public partial class MainForm
             graphics.Clear(Color.Black);
             DisplayInfo.al = new fd(black, AppHost.c);
             DisplayInfo.ao = new ImageFrame(black, AppHost.c);
+            // The plain box behind the message banner and the keys (ay), and the highlighted key and
+            // level bars (ax): no theme file names them.
+            DisplayInfo.ay = new fd(black, AppHost.c);
+            graphics.Clear(Color.Gray);
+            DisplayInfo.ax = new fd(black, AppHost.c);
         }
     }
 
