@@ -43,7 +43,6 @@ internal static partial class AppState
 	public static int EntryIndex;
 	public static string ExcludeWords;
 	public static bool ExitOnFocusLoss;
-	public static bool ExitRequested;
 	public static bool ExitWhenMaximized;
 	public static string[] Favorites;
 	public static int FeedStatus;
@@ -479,6 +478,8 @@ internal static partial class AppState
 	public static int CurrentWidth { get => fb; set => fb = value; }
 	public static int CurrentHeight { get => fa; set => fa = value; }
 	public static int CurrentGameIndex { get => ol; set => ol = value; }
+	// The exit asked for (the frame loop ends on lq).
+	public static bool ExitRequested { get => lq; set => lq = value; }
 	public partial class GameInfo
 	{
 		public string Album;

@@ -53,6 +53,12 @@ internal class ProcessLauncher
             file = space < 0 ? command : command.Substring(0, space);
             if (space >= 0) arguments = command.Substring(space + 1).Trim();
         }
+        // As on Windows, a batch file is run by the command shell.
+        if (file.EndsWith(".bat", StringComparison.OrdinalIgnoreCase) || file.EndsWith(".cmd", StringComparison.OrdinalIgnoreCase))
+        {
+            arguments = ("/c \"" + file + "\" " + arguments).Trim();
+            file = "cmd.exe";
+        }
         // As on Windows, a program named without a folder is looked for first where the front end was started from.
         string besideProgram = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
         if (!System.IO.Path.IsPathRooted(file) && System.IO.File.Exists(besideProgram)) file = besideProgram;
