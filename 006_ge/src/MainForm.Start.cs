@@ -38,6 +38,9 @@ public partial class MainForm
         RuntimeFlags2.w = 0.1;
         AppState.nk = 1;
         GameList.t = new GameList.TEntry[10002];
+        // The browser screen's (30) flags of the page it shows, by EmulatorConfig.bl as the emulators are
+        // (an HTML application, or 500 to 505 for the built-in pages); no setting sets them.
+        AppState.ll = new AppState.ListFlags[1101];
         // The emulator groups 1 to 30 (none set up).
         EmulatorConfig.Groups = new EmulatorConfig.EmulatorGroup[31];
         // No add-ins registered until the plug-ins load.
