@@ -143,6 +143,27 @@ public sealed class FrontEndFixture : IDisposable
     /// <summary>A copy of the display's back buffer: what the window shows.</summary>
     public Bitmap Screen() => (Bitmap)AppHost.c.aq(true);
 
+    /// <summary>
+    /// True when the window shows something light (text, a picture) in the area: a pixel brighter than
+    /// level, in the picture the display presented, taken from the X screen.
+    /// </summary>
+    public bool Shows(Rectangle area, int level = 150)
+    {
+        bool found = false;
+        Form.Invoke((Action)(() =>
+        {
+            using (var screen = new Bitmap(Form.ClientSize.Width, Form.ClientSize.Height))
+            {
+                using (Graphics graphics = Graphics.FromImage(screen))
+                    graphics.CopyFromScreen(Form.PointToScreen(Point.Empty), Point.Empty, Form.ClientSize);
+                for (int x = Math.Max(area.Left, 0); x < Math.Min(area.Right, screen.Width) && !found; x++)
+                    for (int y = Math.Max(area.Top, 0); y < Math.Min(area.Bottom, screen.Height) && !found; y++)
+                        found = screen.GetPixel(x, y).GetBrightness() * 255 > level;
+            }
+        }));
+        return found;
+    }
+
     /// <summary>Waits for Main to return; the exit code the process would end with.</summary>
     public int WaitForExit(int seconds = 30)
     {

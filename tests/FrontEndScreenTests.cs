@@ -160,8 +160,12 @@ public class FrontEndScreenTests
 				GameList.q = GameList.i[1];
 				GameList.i[1].p = "hi";
 			}));
+			// On screen: the banner along the bottom (DrawMessage, over its box ay).
+			var banner = new Rectangle(0, AppState.fa - AppState.fa / 11 - 7, AppState.fb, AppState.fa / 11);
+			Assert.False(fe.Shows(banner));
 			fe.Key(Keys.Enter);
 			Assert.Equal("Pac-Man (Midway): RANK SCORE NAME   1 12,345 AAA", MainForm.GetField("axp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fe.Form));
+			fe.WaitFor(() => fe.Shows(banner), 10);
 		}
 	}
 

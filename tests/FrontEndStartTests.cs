@@ -99,8 +99,12 @@ public class FrontEndStartTests
             frontEnd.WaitFor(() => AppState.sy == 0 && frontEnd.MenuShown, 20);
             Assert.Equal("pacman", GameList.i[AppState.ol].d);
             // Clicks are taken 380 ms after the box is armed (ResetInputState).
+            // The box's text shows in the bottom right corner before it is answered.
+            var box = new Rectangle(AppState.fb - DisplayInfo.x.cbn.a() - 20, AppState.fa - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b());
+            Assert.False(frontEnd.Shows(box));
             frontEnd.Key(Keys.Delete, 30);
             Assert.True(AppState.gq.a);
+            Assert.True(frontEnd.Shows(box));
             frontEnd.Click(MouseButtons.Left);
             frontEnd.WaitFor(() => !AppState.gq.a, 10);
             Assert.Equal(";pacman;", AppOptions2.ad);
