@@ -189,6 +189,8 @@ public class FrontEndServiceTests
                 fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 1170, 10);
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
+                // The answer's weather is drawn in the middle of the screen, below the menu's one row.
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 4, AppState.fb, AppState.fa / 2)), 10);
             }
         }
         finally

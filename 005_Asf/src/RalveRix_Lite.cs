@@ -52,10 +52,10 @@ internal sealed partial class WeatherWidget
 		{
 			return false;
 		}
-		// Mid is 1-based. A path is accepted only if it starts with "\\" (a UNC share) or has ":"
-		// as its second character (a drive letter). Relative paths are rejected without touching
-		// the disk.
-		if (0 != Operators.CompareString(BasicHelpers.Mid(path, 1, 2), "\\\\", TextCompare: false) && 0 != Operators.CompareString(BasicHelpers.Mid(path, 2, 1), ":", TextCompare: false))
+		// Mid is 1-based. A path is accepted only if it starts with "\\" (a UNC share), has ":"
+		// as its second character (a drive letter) or starts at this platform's root ("/").
+		// Relative paths are rejected without touching the disk.
+		if (0 != Operators.CompareString(BasicHelpers.Mid(path, 1, 2), "\\\\", TextCompare: false) && 0 != Operators.CompareString(BasicHelpers.Mid(path, 2, 1), ":", TextCompare: false) && 0 != Operators.CompareString(BasicHelpers.Mid(path, 1, 1), "/", TextCompare: false))
 		{
 			return false;
 		}

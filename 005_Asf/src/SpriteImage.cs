@@ -1748,7 +1748,10 @@ public sealed partial class SpriteImage
 		}
 		// Existing surface, texture and bitmap are released first so that reloading does not leak
 		// the previous image.
-		bzc = new System.Drawing.Bitmap(file, false);
+		// Read through a stream, so that the paths' backslashes work under Mono as well.
+		using (var stream = System.IO.File.OpenRead(file))
+		using (var loaded = new System.Drawing.Bitmap(stream, false))
+			bzc = new System.Drawing.Bitmap(loaded);
 		imageWidth = bzc.Width;
 		imageHeight = bzc.Height;
 		RenderOptions.a(bzc.Width);

@@ -1982,7 +1982,10 @@ public partial class MainForm : Form
 			}
 			break;
 		case 8788:
+			break;
 		case 1170:
+			// The weather page is up: the loop draws the weather view (AppHost.k) while th holds.
+			global::AppState.th = true;
 			break;
 		case 503:
 			// The YouTube screen lists the videos found for the selected game.

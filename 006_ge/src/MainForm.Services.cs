@@ -45,7 +45,8 @@ public partial class MainForm
     }
 
     /// <summary>
-    /// The weather view (AppHost.k) of the [Weather] Code city, drawn on the weather screen; the main
+    /// The weather view (AppHost.k) of the [Weather] Code city, drawn on the weather screen with the icons
+    /// of MEDIA\ICONS\WEATHERv2 (one per answer code); the main
     /// menu offers the weather page only once it exists.
     /// </summary>
     private void CreateWeatherView()
@@ -53,7 +54,7 @@ public partial class MainForm
         string city = AppState.ConfigStore.ReadValue("Weather", "Code", "London");
         if (AppHost.c != null && city != "")
         {
-            AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, "");
+            AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, AppState.bpz + "\\MEDIA\\ICONS\\WEATHERv2\\");
         }
     }
 
