@@ -208,7 +208,6 @@ public class FrontEndServiceTests
     {
         Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\RalveRixOnline", false);
         Web.Answers["https://online.arcadeportal.example/utility.aspx?u=&p="] = "x||-||x||-||K7Q2||-||||-||";
-        Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
         try
         {
             using (var fe = FrontEndFixture.Start())
@@ -216,7 +215,11 @@ public class FrontEndServiceTests
                 Choose(fe, "-|-SETUP-|-");
                 fe.WaitFor(() => AppState.na == 89, 10);
                 Assert.Equal(new[] { "Change Emulator", "Edit ROM folder" }, fe.Rows);
+                // The code shows below "Enter code:", 9.1 lines under the screen's first line, while the poll goes unanswered.
+                int line = RuntimeFlags2.r[StringUtil.s("W")].Height;
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 5 + line * 9, AppState.fb / 4, line)), 10);
                 fe.WaitFor(() => Web.Asked.Any(uri => uri.Contains("?c=K7Q2")), 10);
+                Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
                 fe.WaitFor(() => fe.Log.Contains("Online login of player1: refused"), 15);
                 Assert.Equal("player1", AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString());
                 Assert.Equal(0, EmulatorConfig.u);
