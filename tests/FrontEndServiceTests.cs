@@ -303,6 +303,32 @@ public class FrontEndServiceTests
         return app;
     }
 
+    // Job 22: a newer version found at the start is offered in the confirm box; Enter there sends the
+    // download request, and when it fails the front end writes its restart batch (DATA\runit.bat), runs
+    // it and ends.
+    [Fact]
+    public void UpdateOfferSendsTheDownloadRequest()
+    {
+        Web.Answers["https://updates.example/infoae.php"] = "<info><version>20.01</version></info>";
+        try
+        {
+            using (var fe = FrontEndFixture.Start())
+            {
+                fe.WaitFor(() => AppState.gq.a && AppState.gq.b == 6 && AppState.gq.e == 1.0, 20);
+                fe.Frames(2);
+                Assert.True(fe.Shows(new System.Drawing.Rectangle(AppState.fb - DisplayInfo.x.cbn.a() - 20, AppState.fa - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b())));
+                fe.Key(Keys.Enter, 0);
+                fe.WaitForExit(60);
+                Assert.Contains(Web.Asked, uri => uri.StartsWith("https://updates.example/download.php?ultrannewrand="));
+                Assert.Contains(".exe -quick", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runit.bat")));
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
+    }
+
     // Job 22's rule: a newer version on the update server is written to DATA\AutoUpdate\Config.ini for
     // the loop to offer (the version the prompt expects, 19.98); an older one writes nothing.
     [Fact]

@@ -34,8 +34,6 @@ internal static partial class AppState
 	public static string CurrentVideoFile;
 	public static string CurrentVideoTitle;
 	public static int CursorOffset;
-	public static int DesktopHeight;
-	public static int DesktopWidth;
 	public static bool DisableMouseEmulation;
 	public static int DisplayMode;
 	public static int EmulatorCount;
@@ -79,7 +77,6 @@ internal static partial class AppState
 	public static bool IsLaunching;
 	public static bool IsScrolling;
 	public static bool IsUpdating;
-	public static bool IsWindowed;
 	public static string LastGameName;
 	public static string LastInput;
 	public static string LastMediaType { get => ku; set => ku = value; }
@@ -478,6 +475,10 @@ internal static partial class AppState
 	public static int CurrentWidth { get => fb; set => fb = value; }
 	public static int CurrentHeight { get => fa; set => fa = value; }
 	public static int CurrentGameIndex { get => ol; set => ol = value; }
+	// The window mode (ix: windowed) and the size of the screen the front end runs on.
+	public static bool IsWindowed { get => ix; set => ix = value; }
+	public static int DesktopWidth => System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+	public static int DesktopHeight => System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 	// The exit asked for (the frame loop ends on lq).
 	public static bool ExitRequested { get => lq; set => lq = value; }
 	public partial class GameInfo

@@ -224,11 +224,12 @@ public partial class MainForm : Form
 				mediaFile = global::AppState.AppPath + BackupEnums.ThemeMediaPath + "AutoUpdate1.png";
 				if (FileHelper.Exists(ref mediaFile))
 				{
-					background = Image.FromFile(global::AppState.AppPath + BackupEnums.ThemeMediaPath + "AutoUpdate1.png");
+					background = Image.FromStream(File.OpenRead(global::AppState.AppPath + BackupEnums.ThemeMediaPath + "AutoUpdate1.png"));
 				}
 				else
 				{
-					background = Image.FromFile(global::AppState.AppPath + "\\MEDIA\\AutoUpdate1.png");
+					// Read through a stream, so that the path's backslashes work under Mono as well.
+					background = Image.FromStream(File.OpenRead(global::AppState.AppPath + "\\MEDIA\\AutoUpdate1.png"));
 				}
 				if (!global::AppState.IsWindowed)
 				{
