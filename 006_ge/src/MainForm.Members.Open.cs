@@ -25,8 +25,19 @@ public partial class MainForm
     private void LaunchMameGame() => mz();
     // The three-flag frame call is ApplyLayout's, and the one-flag activation is RefreshView's. A forced
     // call presents at once; the frame loop's own (not forced) presents at the end of its pass, after
-    // the boxes, banners and pages drawn late in RunMainLoop.
-    private void ob(bool a, bool b, bool c) { if (a) ApplyLayout(a, b, c); }
+    // the boxes, banners and pages drawn late in RunMainLoop. On the pages without a list, which the
+    // loop's hp passes over (the browser's 30, the weather's 1170), the loop's call takes BACK back.
+    private void ob(bool a, bool b, bool c)
+    {
+        if (a)
+        {
+            ApplyLayout(a, b, c);
+        }
+        else if (AppState.sy == 30 || AppState.sy == 1170)
+        {
+            ReturnToPreviousScreen();
+        }
+    }
     private void nz(bool force) => RefreshView(force);
     private void RestoreWindowPosition() => py();
 
