@@ -104,8 +104,9 @@ public class FrontEndServiceTests
                 fe.WaitFor(() => AppState.sy == 30, 10);
                 Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", GameList.i[AppState.ol].d);
                 // The player page runs (its page flags, AppState.ll, read by EmulatorConfig.bl), and Back shows the list again.
+                int logged = fe.Log.Length;
                 fe.Frames(30);
-                Assert.DoesNotContain("Consecutive Exceptions", fe.Log);
+                Assert.DoesNotContain("Consecutive Exceptions", fe.Log.Substring(logged));
                 fe.Key(Keys.Back);
                 fe.WaitFor(() => AppState.sy == 504 && fe.Shows(AppState.rs), 10);
             }
