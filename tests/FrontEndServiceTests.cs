@@ -103,6 +103,12 @@ public class FrontEndServiceTests
                 fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 30, 10);
                 Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", GameList.i[AppState.ol].d);
+                // The player page runs (its page flags, AppState.ll, read by EmulatorConfig.bl), and Back shows the list again.
+                int logged = fe.Log.Length;
+                fe.Frames(30);
+                Assert.DoesNotContain("Consecutive Exceptions", fe.Log.Substring(logged));
+                fe.Key(Keys.Back);
+                fe.WaitFor(() => AppState.sy == 504 && fe.Shows(AppState.rs), 10);
             }
         }
         finally
@@ -189,6 +195,8 @@ public class FrontEndServiceTests
                 fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 1170, 10);
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
+                // The answer's weather is drawn in the middle of the screen, below the menu's one row.
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 4, AppState.fb, AppState.fa / 2)), 10);
             }
         }
         finally
@@ -206,7 +214,6 @@ public class FrontEndServiceTests
     {
         Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\RalveRixOnline", false);
         Web.Answers["https://online.arcadeportal.example/utility.aspx?u=&p="] = "x||-||x||-||K7Q2||-||||-||";
-        Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
         try
         {
             using (var fe = FrontEndFixture.Start())
@@ -214,7 +221,11 @@ public class FrontEndServiceTests
                 Choose(fe, "-|-SETUP-|-");
                 fe.WaitFor(() => AppState.na == 89, 10);
                 Assert.Equal(new[] { "Change Emulator", "Edit ROM folder" }, fe.Rows);
+                // The code shows below "Enter code:", 9.1 lines under the screen's first line, while the poll goes unanswered.
+                int line = RuntimeFlags2.r[StringUtil.s("W")].Height;
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 5 + line * 9, AppState.fb / 4, line)), 10);
                 fe.WaitFor(() => Web.Asked.Any(uri => uri.Contains("?c=K7Q2")), 10);
+                Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
                 fe.WaitFor(() => fe.Log.Contains("Online login of player1: refused"), 15);
                 Assert.Equal("player1", AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRixOnline", "U", "").ToString());
                 Assert.Equal(0, EmulatorConfig.u);
@@ -296,6 +307,32 @@ public class FrontEndServiceTests
         GameList.i = new GameList.GameEntry[101];
         GameList.Items = new GameList.GameEntry[201];
         return app;
+    }
+
+    // Job 22: a newer version found at the start is offered in the confirm box; Enter there sends the
+    // download request, and when it fails the front end writes its restart batch (DATA\runit.bat), runs
+    // it and ends.
+    [Fact]
+    public void UpdateOfferSendsTheDownloadRequest()
+    {
+        Web.Answers["https://updates.example/infoae.php"] = "<info><version>20.01</version></info>";
+        try
+        {
+            using (var fe = FrontEndFixture.Start())
+            {
+                fe.WaitFor(() => AppState.gq.a && AppState.gq.b == 6 && AppState.gq.e == 1.0, 20);
+                fe.Frames(2);
+                Assert.True(fe.Shows(new System.Drawing.Rectangle(AppState.fb - DisplayInfo.x.cbn.a() - 20, AppState.fa - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b())));
+                fe.Key(Keys.Enter, 0);
+                fe.WaitForExit(60);
+                Assert.Contains(Web.Asked, uri => uri.StartsWith("https://updates.example/download.php?ultrannewrand="));
+                Assert.Contains(".exe -quick", File.ReadAllText(Path.Combine(fe.AppFolder, "DATA", "runit.bat")));
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+        }
     }
 
     // Job 22's rule: a newer version on the update server is written to DATA\AutoUpdate\Config.ini for

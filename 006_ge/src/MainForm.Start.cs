@@ -40,6 +40,9 @@ public partial class MainForm
         GameList.t = new GameList.TEntry[10002];
         // The screens' settings, by screen as GameList.t (the keyboard reads 2010's; none is set).
         GameList.Settings = new GameList.SettingEntry[10002];
+        // The browser screen's (30) flags of the page it shows, by EmulatorConfig.bl as the emulators are
+        // (an HTML application, or 500 to 505 for the built-in pages); no setting sets them.
+        AppState.ll = new AppState.ListFlags[1101];
         // The emulator groups 1 to 30 (none set up).
         EmulatorConfig.Groups = new EmulatorConfig.EmulatorGroup[31];
         // No add-ins registered until the plug-ins load.
@@ -186,7 +189,8 @@ public partial class MainForm
             graphics.Clear(Color.Black);
             DisplayInfo.al = new fd(black, AppHost.c);
             DisplayInfo.ao = new ImageFrame(black, AppHost.c);
-            // The on-screen keyboard's keys (DrawMenuItem): ay a key, ax the highlighted one.
+            // The on-screen keyboard's keys and the box behind the message banner (ay), the highlighted key and
+            // the level bars (ax): no theme file names them.
             graphics.Clear(Color.FromArgb(48, 48, 48));
             DisplayInfo.ay = new fd(black, AppHost.c);
             graphics.Clear(Color.FromArgb(70, 110, 170));
