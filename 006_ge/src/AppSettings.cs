@@ -136,8 +136,8 @@ internal static partial class Resources
 		public static string fi => "Vertical";
 		public static string fj => "Zinc";
 		public static string fm => "Videos";
-		public static string fn => "fn";
-		public static string fo => "fo";
+		public static string fn => "A new version is available.";
+		public static string fo => "Update now?";
 		public static string fq => "Jukebox";
 		public static string fs => "Karaoke";
 		public static string fu => "Daphne";
@@ -168,9 +168,9 @@ internal static partial class Resources
 		public static string ks => "ks";
 		public static string kx => "Last Played";
 		public static string kz => "Most Played";
-		public static string lb => "lb";
-		public static string lc => "lc";
-		public static string ld => "ld";
+		public static string lb => "Enter: Yes";
+		public static string lc => "Back: No";
+		public static string ld => "Delete from this list?";
 		public static string li => "li";
 		public static string lm => "lm";
 		public static string q => "q";
