@@ -68,7 +68,7 @@ public partial class MainForm
         if (AppState.oj > 0)
         {
             GameList.q = GameList.i[new Random().Next(1, AppState.oj + 1)];
-            GameList.i = new GameList.GameEntry[3];
+            GameList.ClearGameList();
             GameList.i[1] = GameList.q;
             GameList.i[1].e = Resources.AppSettings.RandomGameText;
             AppState.oj = 1;

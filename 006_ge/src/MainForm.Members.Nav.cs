@@ -66,7 +66,7 @@ public partial class MainForm
     /// <summary>A screen whose rows nothing fills shows none (Enter there finds no row to run), not the rows of the screen before.</summary>
     private static void ClearList()
     {
-        GameList.i = new GameList.GameEntry[2];
+        GameList.ClearGameList();
         AppState.oj = 0;
         AppState.ol = 1;
         AppState.nk = 1;

@@ -10,11 +10,11 @@ internal static partial class ActionState
 
 internal static partial class AddinRegistry
 {
-	public static object[] Addins = new object[0];
-	public static string[] ImagePaths = new string[0];
-	public static int[] Kinds = new int[0];
+	public static object[] Addins;
+	public static string[] ImagePaths;
+	public static int[] Kinds;
 	public static int m;
-	public static string[] zn = new string[0];
+	public static string[] zn;
 }
 
 internal static partial class AmazonState
