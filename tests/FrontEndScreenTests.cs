@@ -103,6 +103,8 @@ public class FrontEndScreenTests
 			Assert.EndsWith("Sunset.png", GameList.i.First(row => row.e == "Sunset").d);
 			// Enter shows a picture in the image viewer, not as a game, until Back.
 			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo pages = MainForm.GetField("ebookPageCount", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo maker = MainForm.GetField("ami", BindingFlags.Instance | BindingFlags.NonPublic);
 			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-1.png");
 			fe.Key(Keys.Enter);
 			Assert.True((bool)viewer.GetValue(fe.Form));
@@ -128,7 +130,7 @@ public class FrontEndScreenTests
 		Action<string> prepare = app =>
 		{
 			books = Directory.CreateDirectory(Path.Combine(app, "BOOKS")).FullName;
-			Run("gs", "-q -sDEVICE=pdfwrite -o book.pdf -c \"/Helvetica findfont 40 scalefont setfont 72 600 moveto (One) show showpage 1 1 8 { showpage } for\"", books);
+			Run("gs", "-q -sDEVICE=pdfwrite -o book.pdf -c \"/Helvetica findfont 40 scalefont setfont 72 600 moveto (One) show showpage 1 1 59 { showpage } for\"", books);
 			Run("gs", "-q -sDEVICE=pdfwrite -o pacman.pdf -c showpage", Directory.CreateDirectory(Path.Combine(app, "MEDIA", "MAME", "MANUAL")).FullName);
 			File.WriteAllText(Path.Combine(books, "story.txt"), "A text e-book.");
 			using (var page = new Bitmap(300, 400))
@@ -142,6 +144,8 @@ public class FrontEndScreenTests
 		using (var fe = FrontEndFixture.Start(prepare, "-glaunch"))
 		{
 			FieldInfo viewer = MainForm.GetField("ebookOpen", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo pages = MainForm.GetField("ebookPageCount", BindingFlags.Instance | BindingFlags.NonPublic);
+			FieldInfo maker = MainForm.GetField("ami", BindingFlags.Instance | BindingFlags.NonPublic);
 			string page = Path.Combine(fe.AppFolder, "DATA", "tmppdf-{0}.png");
 			Func<int, Bitmap> Page = number => new Bitmap(new MemoryStream(File.ReadAllBytes(string.Format(page, number))));
 			for (int row = 1; row <= 3; row++)
@@ -150,14 +154,20 @@ public class FrontEndScreenTests
 				fe.Form.Invoke((Action)(() => AppState.ol = row));
 				fe.Key(Keys.Enter);
 				fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
-				// Pages after the eighth are drawn in the background.
+				// Pages after the eighth are drawn in the background, and the viewer turns to them as they come;
+				// Back stops the page maker before the pages are deleted.
 				if (row == 1)
+				{
 					fe.WaitFor(() => File.Exists(string.Format(page, 9)), 20);
+					fe.Key(Keys.PageDown);
+					Assert.True((int)pages.GetValue(fe.Form) >= 8);
+				}
 				else if (row == 3)
 					Assert.Equal(Color.Yellow.ToArgb(), Page(1).GetPixel(10, 10).ToArgb());
 				fe.Key(Keys.Back);
 				Assert.False((bool)viewer.GetValue(fe.Form));
-				Assert.False(File.Exists(string.Format(page, 1)));
+				fe.WaitFor(() => !(maker.GetValue(fe.Form) is System.Threading.Thread thread && thread.IsAlive), 60);
+				Assert.Empty(Directory.GetFiles(Path.Combine(fe.AppFolder, "DATA"), "tmppdf-*.png"));
 				fe.Key(Keys.Back);
 			}
 			fe.Form.Invoke((Action)(() => { AppState.ow = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));

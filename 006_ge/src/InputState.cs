@@ -220,8 +220,9 @@ internal static partial class ScrollState
 
 internal static partial class SearchFlags
 {
-	public static bool CancelRequested;
-	public static int PagesExtracted;
+	// The viewer's names for the page maker's cancel flag and page count (one storage with a and d).
+	public static bool CancelRequested { get => a; set => a = value; }
+	public static int PagesExtracted { get => d; set => d = value; }
 	public static bool a;
 	public static string b;
 	public static string c;

@@ -56,8 +56,10 @@ public partial class MainForm
     private ResourceIndex ats, att, atu;
     private ShortcutFile aos;
     private StreamReader listReader;
-    private Thread ami, amj, amv, amy, ani, ans, atk, atl, atm, aul, axg, azn, extractThread, launchThread, mediaLoaderThread,
+    private Thread ami, amj, amv, amy, ani, ans, atk, atl, atm, aul, axg, azn, launchThread, mediaLoaderThread,
         workerThread;
+    // The viewer's name for the page maker thread.
+    private Thread extractThread { get => ami; set => ami = value; }
     private static UIntPtr bdb, bdc;
     private fb avk;
     private fd aws;
