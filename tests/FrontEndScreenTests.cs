@@ -274,15 +274,17 @@ public class FrontEndScreenTests
 
 	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
 	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder (shipped for pacman; the games
-	// with a description in DATA\hiscoredb), in the message banner. The reader asks for .NET 4.5.1 or
-	// later in the machine's registry, which Windows holds and Mono's registry does not: the test
-	// writes it there.
+	// with a description in DATA\hiscoredb), as a text page in the page viewer: the title, then the table
+	// one row a line. The reader asks for .NET 4.5.1 or later in the machine's registry, which Windows
+	// holds and Mono's registry does not: the test writes it there.
 	[Fact]
 	public void HiScoreRowShowsTheGamesTable()
 	{
 		using (Microsoft.Win32.RegistryKey framework = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full"))
 			framework.SetValue("Release", 528040);
-		using (var fe = FrontEndFixture.Start())
+		Action<string> threeRows = app => File.WriteAllText(Path.Combine(app, "DATA", "MAMEHiScores.ini"),
+			File.ReadAllText(Path.Combine(app, "DATA", "MAMEHiScores.ini")).Replace("|n|1|12,345|AAA", "|n|1|12,345|AAA|n|2|9,990|BBB|n|3|800|CCC"));
+		using (var fe = FrontEndFixture.Start(threeRows))
 		{
 			AppState.ow = "";
 			Show(fe, 0);
@@ -292,12 +294,26 @@ public class FrontEndScreenTests
 				GameList.q = GameList.i[1];
 				GameList.i[1].p = "hi";
 			}));
-			// On screen: the banner along the bottom (DrawMessage, over its box ay).
-			var banner = new Rectangle(0, AppState.fa - AppState.fa / 11 - 7, AppState.fb, AppState.fa / 11);
-			Assert.False(fe.Shows(banner));
 			fe.Key(Keys.Enter);
-			Assert.Equal("Pac-Man (Midway): RANK SCORE NAME   1 12,345 AAA", MainForm.GetField("axp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fe.Form));
-			fe.WaitFor(() => fe.Shows(banner), 10);
+			// On screen: lines of dark text on the white page, five of them.
+			Func<int> lines = () =>
+			{
+				int count = 0;
+				fe.Form.Invoke((Action)(() =>
+				{
+					using (Bitmap screen = fe.Screen())
+						for (int y = 0, before = 0; y < screen.Height; y++)
+						{
+							float[] row = Enumerable.Range(0, screen.Width).Select(x => screen.GetPixel(x, y).GetBrightness()).ToArray();
+							int left = Array.FindIndex(row, light => light > 0.9f), right = Array.FindLastIndex(row, light => light > 0.9f);
+							int text = left >= 0 && row.Skip(left).Take(right - left).Any(light => light < 0.5f) ? 1 : 0;
+							count += text > before ? 1 : 0;
+							before = text;
+						}
+				}));
+				return count;
+			};
+			fe.WaitFor(() => lines() == 5, 10);
 		}
 	}
 

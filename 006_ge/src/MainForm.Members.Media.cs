@@ -14,7 +14,8 @@ public partial class MainForm
 
     /// <summary>
     /// The game page's "hi" row: the game's hi-score table (GetHiScoreText: the DATA\MAMEHiScores.ini
-    /// cache, else Hi2Txt), shown in the message banner; a game without one shows nothing.
+    /// cache, else Hi2Txt), under the game's title one row a line, drawn as a text page (as a .txt
+    /// manual is) and shown in the page viewer until Back; a game without one shows nothing.
     /// </summary>
     private void qo(string rom, string title)
     {
@@ -22,7 +23,11 @@ public partial class MainForm
         string table = GetHiScoreText(rom, true, ref changed);
         if (StringCompare.a(table, "", false) != 0)
         {
-            ShowMessage(title + ": " + StringUtil.ar(StringUtil.ar(table, StringUtil.bsz, "   "), "|", " "));
+            File.WriteAllText(AppState.bpz + "\\DATA\\tmppdf.txt", title + StringUtil.bsz + StringUtil.ar(table, "|", " "));
+            if (ConvertManualToImages(AppState.bpz + "\\DATA\\tmppdf.txt", AppState.bpz + "\\DATA", "tmppdf", true))
+            {
+                ViewEbook(AppState.bpz + "\\DATA");
+            }
         }
     }
 
