@@ -177,12 +177,14 @@ public class FrontEndServiceTests
         }
     }
 
+    private const string TromsoWeather = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
+
     // Job 14: the weather view of [Weather] Code is made at the start; the weather page asks the weather
     // service for that city.
     [Fact]
     public void WeatherPageAsksForTheConfiguredCity()
     {
-        Web.Answers["https://api.openweathermap.org/"] = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
+        Web.Answers["https://api.openweathermap.org/"] = TromsoWeather;
         try
         {
             using (var fe = FrontEndFixture.Start(folder =>
@@ -197,6 +199,39 @@ public class FrontEndServiceTests
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
                 // The answer's weather is drawn in the middle of the screen, below the menu's one row.
                 fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 4, AppState.fb, AppState.fa / 2)), 10);
+            }
+        }
+        finally
+        {
+            Web.Answers.Clear();
+            AppHost.k = null;
+        }
+    }
+
+    // Job 14 after a game: the game's return makes a new display, and the weather page draws the
+    // answer on it (its wind and humidity rows, below the middle of the screen).
+    [Fact]
+    public void WeatherPageShowsTheAnswerAfterAGame()
+    {
+        Web.Answers["https://api.openweathermap.org/"] = TromsoWeather;
+        try
+        {
+            using (var fe = FrontEndFixture.Start(folder =>
+            {
+                Menu("1,Fake System,1", "43,Weather,0")(folder);
+                File.AppendAllText(Path.Combine(folder, "CONFIG", "RalveRix.ini"), "\r\n[Weather]\r\nCode=Tromso\r\n");
+            }, "-glaunch"))
+            {
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => fe.MenuShown && fe.SelectedRow == "Maze Runner", 10);
+                fe.Key(Keys.Enter, 0);
+                fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out")) && fe.MenuShown, 30);
+                fe.Key(Keys.Back);
+                fe.WaitFor(() => fe.MenuShown && fe.SelectedRow == "Fake System", 10);
+                fe.Key(Keys.Down);
+                fe.Key(Keys.Enter);
+                fe.WaitFor(() => AppState.sy == 1170, 10);
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 2, AppState.fb, AppState.fa / 4)), 10);
             }
         }
         finally

@@ -171,7 +171,7 @@ internal static partial class Resources
 		public static string lb => "Enter: Yes";
 		public static string lc => "Back: No";
 		public static string ld => "Delete from this list?";
-		public static string li => "li";
+		public static string li => "Weather not available";
 		public static string lm => "lm";
 		public static string q => "q";
 		public static string r => "r";

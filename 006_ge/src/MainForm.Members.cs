@@ -404,6 +404,8 @@ public partial class MainForm
         DisplayInfo.Device = DisplayInfo.Canvas;
         Font font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel);
         DisplayInfo.bqq = new fb(font, AppHost.c);
+        // The weather view, made once at the start, draws on this display (after a game, a new one).
+        AppHost.k?.SetDisplay(new RenderHost(AppHost.c), DisplayInfo.bqq);
         // The on-screen keyboard's key labels (avk, DrawMenuItem), in a smaller font that fits "ENT" on a key.
         avk = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(10, AppState.fa / 36), GraphicsUnit.Pixel), AppHost.c);
         // The size of each character of the text font, by its code, that text positions are measured with.
