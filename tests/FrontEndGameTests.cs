@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 
@@ -163,8 +164,8 @@ public class FrontEndGameTests
     }
 
     // Search (job 7) by keys: the Search row opens the on-screen keyboard (screen 2010), letters type
-    // on it and Backspace deletes, Enter presses ENT (the highlight goes there after typing) and lists
-    // the games found (2011); Enter plays the one found.
+    // on it, a click on a key types it once, and Backspace deletes; Enter presses ENT (the highlight
+    // goes there after typing) and lists the games found (2011); Enter plays the one found.
     [Fact]
     public void SearchKeysTypeOnTheKeyboardAndTheGameFoundPlays()
     {
@@ -173,7 +174,15 @@ public class FrontEndGameTests
         {
             Choose(fe, Resources.AppSettings.MenuSearch);
             Assert.Equal(2010, AppState.sy);
-            foreach (Keys key in new[] { Keys.M, Keys.E, Keys.T, Keys.X, Keys.Back })
+            fe.Key(Keys.M);
+            fe.Key(Keys.E);
+            // T (row 2, column 5 of the 800 x 600 keyboard: x 346 to 397, y 381 to 432, MainForm.19.cs),
+            // clicked through the X pointer; then the pointer leaves the keys (the key under it is the highlighted one).
+            Point t = (Point)fe.Form.Invoke((Func<Point>)(() => fe.Form.PointToScreen(new Point(371, 406))));
+            Process.Start("xdotool", "mousemove " + t.X + " " + t.Y + " click 1").WaitForExit();
+            fe.Frames(20);
+            Process.Start("xdotool", "mousemove 0 0").WaitForExit();
+            foreach (Keys key in new[] { Keys.X, Keys.Back })
                 fe.Key(key);
             Assert.Equal("MET ", AppState.rl);
             fe.Key(Keys.Enter);

@@ -25,7 +25,7 @@ public partial class MainForm
     // The handlers the constructor hooks, each on the handler written for that event.
     private void dr(object sender, KeyEventArgs e) => HandleKeyDownPending(sender, e);
     private void ds(object sender, KeyEventArgs e) => HandleKeyDown(sender, e);
-    private void du(object sender, MouseEventArgs e) => HandleMouseDown(e);
+    private void du(object sender, MouseEventArgs e) => HandleMouseClick(sender, e);
     private void dv(object sender, MouseEventArgs e) => HandleMouseUpEmpty(sender, e);
     private void dw(object sender, EventArgs e) { }
     private void dx(object sender, EventArgs e) => HandleActivated(sender, e);

@@ -67,7 +67,6 @@ public partial class MainForm
         form.gq("", "", "", false, true);
         form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
-        form.MouseClick += form.HandleMouseClick;
         form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
         form.Show();
         // -createvideos: the video creation dialog, whose choices the launches read (CreateVideosForm).
