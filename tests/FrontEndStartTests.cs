@@ -69,7 +69,7 @@ public class FrontEndStartTests
     }
 
     [Fact]
-    public void MouseWheelMovesAndTheRightButtonGoesBack()
+    public void MouseWheelMovesAndButtonsOpenAndGoBack()
     {
         using (var frontEnd = FrontEndFixture.Start())
         {
@@ -78,7 +78,7 @@ public class FrontEndStartTests
             frontEnd.Wheel(-120);
             Assert.Equal("Emulators", frontEnd.SelectedRow);
             string[] mainMenu = frontEnd.Rows;
-            frontEnd.Key(Keys.Enter, 40);
+            frontEnd.Click(MouseButtons.Middle, 40);
             Assert.Equal(2, AppState.MenuStage);
             frontEnd.Click(MouseButtons.Right, 40);
             Assert.Equal(mainMenu, frontEnd.Rows);

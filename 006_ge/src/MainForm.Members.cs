@@ -25,7 +25,14 @@ public partial class MainForm
     // The handlers the constructor hooks, each on the handler written for that event.
     private void dr(object sender, KeyEventArgs e) => HandleKeyDownPending(sender, e);
     private void ds(object sender, KeyEventArgs e) => HandleKeyDown(sender, e);
-    private void du(object sender, MouseEventArgs e) => HandleMouseClick(sender, e);
+    // The window's press: the pending click of background mode (HandleMouseClick); the pointer pass presses the left
+    // and right buttons, which it polls, so only the middle button's press (Enter) goes to HandleMouseDown from here.
+    private void du(object sender, MouseEventArgs e)
+    {
+        HandleMouseClick(sender, e);
+        if (e.Button == MouseButtons.Middle)
+            HandleMouseDown(e);
+    }
     private void dv(object sender, MouseEventArgs e) => HandleMouseUpEmpty(sender, e);
     private void dw(object sender, EventArgs e) { }
     private void dx(object sender, EventArgs e) => HandleActivated(sender, e);
