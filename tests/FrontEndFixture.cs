@@ -94,7 +94,15 @@ public sealed class FrontEndFixture : IDisposable
     public bool Running => thread.IsAlive;
 
     /// <summary>The rows of the shown list (GameList.i[1..oj]), as the list draws them.</summary>
-    public string[] Rows => Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e ?? "").ToArray();
+    public string[] Rows
+    {
+        get
+        {
+            // Read off the window's thread: the list may be made anew meanwhile, so one array is read, within its bounds.
+            GameList.GameEntry[] list = GameList.i;
+            return Enumerable.Range(1, Math.Max(0, Math.Min(AppState.oj, list.Length - 1))).Select(row => list[row].e ?? "").ToArray();
+        }
+    }
 
     /// <summary>The selected row's number and text.</summary>
     public int Selected => AppState.ol;
