@@ -914,7 +914,7 @@ namespace RalveRixMenuEditor
                     if (i == 0)
                         taf = ta[i];
                     else if (i == 1)
-                        taf = taf + "," + Strings.Trim(txtName.Text);
+                        taf = taf + "," + Strings.Replace(Strings.Trim(txtName.Text), ",", "");
                     else
                         taf = taf + "," + ta[i];
                 }
@@ -1033,6 +1033,8 @@ namespace RalveRixMenuEditor
                 // Pads the entry to four fields so a logo can be added to an entry stored without
                 // one. "1,Games,3" becomes "1,Games,3," followed by the logo.
                 ta = (string[])Utils.CopyArray(ta, new string[4]);
+                if (ta[2] == null)
+                    ta[2] = "0";
                 string taf = "";
                 int upper = Information.UBound(ta, 1);
                 for (int i = 0; i <= upper; i++)
@@ -1062,6 +1064,8 @@ namespace RalveRixMenuEditor
             {
                 string[] ta = Strings.Split(Ini.ReadString(SelectedItem_NameInfo.PrevSection, "ITEM_" + SelectedItem_NameInfo.PrevItem, ""), ",");
                 ta = (string[])Utils.CopyArray(ta, new string[4]);
+                if (ta[2] == null)
+                    ta[2] = "0";
                 string taf = "";
                 int upper = Information.UBound(ta, 1);
                 for (int i = 0; i <= upper; i++)
