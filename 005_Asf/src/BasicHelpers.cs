@@ -98,7 +98,7 @@ internal sealed class BasicHelpers
 		{
 			result = 0;
 		}
-		else if (text.Length == 0 || start <= 0)
+		else if (text.Length == 0 || start <= 0 || start > text.Length + 1)
 		{
 			result = 0;
 		}
@@ -277,9 +277,9 @@ internal sealed class BasicHelpers
 			result = CurrentCalendar().GetYear(endDate) - CurrentCalendar().GetYear(startDate);
 			break;
 		case 1:
-			// Example: February to May of the same year is 3/3 - 1/3, about 0.67, which rounds to
-			// 1.
-			result = (long)Math.Round((CurrentCalendar().GetYear(endDate) - CurrentCalendar().GetYear(startDate)) * 4 + (CurrentCalendar().GetMonth(endDate) - 1) / 3.0 - (CurrentCalendar().GetMonth(startDate) - 1) / 3.0);
+			// Example: February to May of the same year is quarter index 1 minus quarter index 0,
+			// which is 1.
+			result = (CurrentCalendar().GetYear(endDate) - CurrentCalendar().GetYear(startDate)) * 4 + (CurrentCalendar().GetMonth(endDate) - 1) / 3 - (CurrentCalendar().GetMonth(startDate) - 1) / 3;
 			break;
 		case 2:
 			// Example: January 2020 to March 2021 is 12 + 3 - 1 = 14.
