@@ -544,9 +544,9 @@ internal sealed class FileNameMatcher
 			}
 			indexKey = StringHelpers.LowerText(cacheName + "__" + cacheVariant);
 			// The first dimension is the code of the first character. Column 256 holds every file
-			// with that first character, and columns 0–255 hold files by second character. A code
-			// above 256 throws, and the empty catch below drops that file from the
-			// second-character buckets.
+			// with that first character, and columns 0–255 hold files by second character. A file
+			// whose first code is above 256 is left out, and the empty catch below drops one whose
+			// second code is above 256 from the second-character buckets.
 			index = new IndexBucket[257, 257];
 			System.Array.Sort(files);
 			for (int first = 0; first <= 256; first = checked(first + 1))
@@ -562,6 +562,10 @@ internal sealed class FileNameMatcher
 			for (int i = 0; i <= StringHelpers.UpperBound(files); i = checked(i + 1))
 			{
 				int first = StringHelpers.FirstCharCode(StringHelpers.Mid(files[i], 1, 1));
+				if (first > 256)
+				{
+					continue;
+				}
 				index[first, 256].KeyList.Add(StringHelpers.ReplaceSafe(files[i], StringHelpers.CodeToString(0), ""));
 				// Values mirror Keys by position but without apostrophes, spaces, dashes or "!".
 				// The second attempt matches against these and returns the Key at the same index.
@@ -615,6 +619,10 @@ internal sealed class FileNameMatcher
 			if (StringHelpers.Length(exactName) > 1)
 			{
 				column = StringHelpers.FirstCharCode(StringHelpers.LowerText(StringHelpers.Mid(exactName, 2, 1)));
+			}
+			if (column > 256 || StringHelpers.FirstCharCode(StringHelpers.Mid(exactName, 1, 1)) > 256)
+			{
+				return "";
 			}
 			IndexBucket exactBucket = index[StringHelpers.FirstCharCode(StringHelpers.Mid(exactName, 1, 1)), column];
 			for (int i = 0; i <= StringHelpers.UpperBound(exactBucket.Keys); i = checked(i + 1))
@@ -874,7 +882,7 @@ internal sealed class FileNameMatcher
 				directoryFiles = new string[0];
 				return false;
 			}
-			if (StringEquality.CompareStrings(StringHelpers.LowerText(StringHelpers.ReplaceSafe(System.IO.Path.GetExtension(path), ".", "")), "notf", false) == 0 && StringHelpers.InStr(directory, separator + "NOT FOUND") > 0)
+			if (StringEquality.CompareStrings(StringHelpers.LowerText(StringHelpers.ReplaceSafe(System.IO.Path.GetExtension(path), ".", "")), "notf", false) == 0 && StringHelpers.InStr(directory, separator + "not found") > 0)
 			{
 				try
 				{
