@@ -1357,7 +1357,7 @@ if (buttonStates[1] && buttonStates[0] && buttonStates[2])
 {
 s = "INFO";
 }
-if (buttonStates[4])
+if (ArrayUtil.UpperBound(buttonStates) >= 4 && buttonStates[4])
 {
 if (AppState.ClockMillisecond != 400)
 {
@@ -1372,7 +1372,7 @@ else
 s = "LEFT";
 }
 }
-if (buttonStates[5])
+if (ArrayUtil.UpperBound(buttonStates) >= 5 && buttonStates[5])
 {
 if (AppState.ClockMillisecond != 400)
 {
@@ -1731,6 +1731,7 @@ if (TextComparer.CompareStrings(InputSettings.LastCommand, "", false) != 0)
 InputSettings.RepeatCount = 0;
 InputSettings.IsRepeating = false;
 }
+return flag3;
 }
 return default(bool);
 }
