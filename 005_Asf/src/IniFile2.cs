@@ -219,7 +219,7 @@ public class IniFile2
                 // SectionIndexes[sectionIndex + 1] is always readable, even for the last real
                 // section, because Load and SetValue append a "ZZZZZZZZZ" sentinel whose index
                 // marks the final line.
-                for (int sectionEnd = Convert.ToInt32(SectionIndexes[sectionIndex + 1]), lineIndex = start; lineIndex <= sectionEnd; lineIndex++)
+                for (int sectionEnd = Convert.ToInt32(SectionIndexes[sectionIndex + 1]) - (sectionIndex + 1 < lastSection ? 2 : 0), lineIndex = start; lineIndex <= sectionEnd; lineIndex++)
                 {
                     if (LineKeys[lineIndex].Equals(keyPrefix))
                     {
@@ -515,6 +515,7 @@ public class IniFile2
                     writer.Write(String.Join(ArrayUtil.v(13) + ArrayUtil.v(10), this.Lines) + ArrayUtil.v(13) + ArrayUtil.v(10));
                     writer.Flush();
                     writer.Close();
+                    result = true;
                     try
                     {
                         writer.Dispose();
@@ -584,6 +585,7 @@ public class IniFile2
                     writer.Write(String.Join(ArrayUtil.v(13) + ArrayUtil.v(10), this.Lines) + System.Environment.NewLine);
                     writer.Flush();
                     writer.Close();
+                    result = true;
                     try
                     {
                         writer.Dispose();
@@ -743,7 +745,7 @@ public class IniFile2
                     {
                         // Add throws on a key already seen in the same section, so the first
                         // occurrence wins.
-                        this.ValueCache.Add(currentSection + ArrayUtil.ap(Lines[index], 1, ArrayUtil.af(Lines[index], "=") - 1).ToLower(), ArrayUtil.an(Lines[index], ArrayUtil.ae(Lines[index], "=") + 1));
+                        this.ValueCache.Add(currentSection + ArrayUtil.ap(Lines[index], 1, ArrayUtil.af(Lines[index], "=") - 1).Trim().ToLower(), ArrayUtil.an(Lines[index], ArrayUtil.ae(Lines[index], "=") + 1));
                     }
                     catch (Exception)
                     {
