@@ -246,10 +246,25 @@ public partial class MainForm : Form
         {
             // The four paths are taken from slots 1 to 4; slot 0 is never used. The caller fills
             // slots 1 to 4 before calling.
-            Image ImageA = Image.FromFile(imagePaths[1]);
-            Image ImageB = Image.FromFile(imagePaths[2]);
-            Image ImageC = Image.FromFile(imagePaths[3]);
-            Image ImageD = Image.FromFile(imagePaths[4]);
+            Image ImageA = null;
+            Image ImageB = null;
+            Image ImageC = null;
+            Image ImageD = null;
+            try
+            {
+                ImageA = Image.FromFile(imagePaths[1]);
+                ImageB = Image.FromFile(imagePaths[2]);
+                ImageC = Image.FromFile(imagePaths[3]);
+                ImageD = Image.FromFile(imagePaths[4]);
+            }
+            catch (Exception)
+            {
+                ImageA?.Dispose();
+                ImageB?.Dispose();
+                ImageC?.Dispose();
+                ImageD?.Dispose();
+                return;
+            }
             int CommonHeight = 0;
             if (ImageA.Height > CommonHeight)
             {
