@@ -19,7 +19,7 @@ public partial class MainForm : System.Windows.Forms.Form
             if (AppState.pi)
             {
                 AppState.pi = false;
-                if (OptionStore.a(InputKeys.bf, "DOWN", false) != 0)
+                if (OptionStore.a(InputKeys.bf, "DOWN", false) == 0)
                 {
                     return;
                 }
