@@ -107,7 +107,16 @@ internal sealed class MediaCatalog
             else
             {
                 this.systems[systemIndex].Folders = new MediaCatalog.FolderEntry[0];
-                MediaCatalog.ServerResponse response = this.PostQuery("gettypes=1&system=" + StringHelpers.UrlEncodeChunked(lower));
+                MediaCatalog.ServerResponse response;
+                try
+                {
+                    response = this.PostQuery("gettypes=1&system=" + StringHelpers.UrlEncodeChunked(lower));
+                }
+                catch (Exception)
+                {
+                    this.systems[systemIndex].Folders = (MediaCatalog.FolderEntry[])null;
+                    throw;
+                }
                 if (response.StatusCode == 200)
                 {
                     string[] lines = StringHelpers.Split(response.Body, StringHelpers.CrLfText);
@@ -177,7 +186,16 @@ internal sealed class MediaCatalog
       return files;
     }
     this.systems[systemIndex].Folders[folderIndex].Files = new string[0];
-    MediaCatalog.ServerResponse response = this.PostQuery("getfiles=1&system=" + StringHelpers.UrlEncodeChunked(lower) + "&folder=" + StringHelpers.UrlEncodeChunked(folderName));
+    MediaCatalog.ServerResponse response;
+    try
+    {
+      response = this.PostQuery("getfiles=1&system=" + StringHelpers.UrlEncodeChunked(lower) + "&folder=" + StringHelpers.UrlEncodeChunked(folderName));
+    }
+    catch (Exception)
+    {
+      this.systems[systemIndex].Folders[folderIndex].Files = (string[]) null;
+      throw;
+    }
     if (response.StatusCode == 200)
     {
       string[] lines = StringHelpers.Split(response.Body, StringHelpers.CrLfText);
@@ -205,7 +223,16 @@ internal sealed class MediaCatalog
       return names;
     }
     this.systems = new MediaCatalog.SystemEntry[0];
-    MediaCatalog.ServerResponse response = this.PostQuery("getsystems=1");
+    MediaCatalog.ServerResponse response;
+    try
+    {
+      response = this.PostQuery("getsystems=1");
+    }
+    catch (Exception)
+    {
+      this.systems = (MediaCatalog.SystemEntry[]) null;
+      throw;
+    }
     if (response.StatusCode == 200)
     {
       string[] lines = StringHelpers.Split(response.Body, StringHelpers.CrLfText);
