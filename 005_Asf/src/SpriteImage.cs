@@ -1369,13 +1369,13 @@ public sealed partial class SpriteImage
 			int textureHeight = imageHeight;
 			if (!Renderer.bvu)
 			{
-				// With j set, a 24-bit R8G8B8 texture is requested. Otherwise the software path
+				// With j set, an X8R8G8B8 texture is requested. Otherwise the software path
 				// uses A8R8G8B8.
 				if (RenderOptions.j | Renderer.bvn)
 				{
 					if (RenderOptions.j)
 					{
-						RenderTexture = new Texture(Renderer.ad(), textureWidth, textureHeight, 1, Usage.SoftwareProcessing, Format.R8G8B8, Pool.Default);
+						RenderTexture = new Texture(Renderer.ad(), textureWidth, textureHeight, 1, Usage.SoftwareProcessing, Format.X8R8G8B8, Pool.Default);
 					}
 					else
 					{
