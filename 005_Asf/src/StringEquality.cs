@@ -10,6 +10,6 @@ internal sealed class StringEquality
       return right.Length == 0 ? 0 : -1;
     if (object.ReferenceEquals((object) right, (object) null))
       return left.Length == 0 ? 0 : 1;
-    return string.Equals(left, right) ? 0 : -1;
+    return Math.Sign(textCompare ? string.Compare(left, right, StringComparison.CurrentCultureIgnoreCase) : string.CompareOrdinal(left, right));
   }
 }
