@@ -135,7 +135,7 @@ internal sealed class StringHelpers
   {
     if (text == null)
       return 0;
-    return text.Length == 0 | start <= 0 ? 0 : checked (StringHelpers.CompareInfo.IndexOf(text, find, start - 1, CompareOptions.Ordinal) + 1);
+    return text.Length == 0 | start <= 0 | start > checked (text.Length + 1) ? 0 : checked (StringHelpers.CompareInfo.IndexOf(text, find, start - 1, CompareOptions.Ordinal) + 1);
   }
 
   public static int InStr(string text, string find)
@@ -233,8 +233,8 @@ internal sealed class StringHelpers
         return checked (calendar1.GetYear(endDate) - calendar1.GetYear(startDate));
       case 1:
         Calendar calendar2 = StringHelpers.GetCalendar();
-        double endQuarters = (double) checked (calendar2.GetYear(endDate) - calendar2.GetYear(startDate)) * 4.0 + (double) checked (calendar2.GetMonth(endDate) - 1) / 3.0;
-        double startQuarters = (double) checked (calendar2.GetMonth(startDate) - 1) / 3.0;
+        double endQuarters = (double) checked (calendar2.GetYear(endDate) - calendar2.GetYear(startDate)) * 4.0 + (double) checked ((calendar2.GetMonth(endDate) - 1) / 3);
+        double startQuarters = (double) checked ((calendar2.GetMonth(startDate) - 1) / 3);
 
         return checked ((long) System.Math.Round(endQuarters - startQuarters));
       case 2:
@@ -382,7 +382,7 @@ internal sealed class StringHelpers
                 throw new Exception("&H5D");
               if (negated && bracketMatched || !negated && !bracketMatched)
               {
-                bracketMatched = current > rangeStart && !(current > rangeEnd);
+                bracketMatched = current >= rangeStart && !(current > rangeEnd);
                 if (negated)
                   bracketMatched = !bracketMatched;
               }
