@@ -583,10 +583,11 @@ internal sealed partial class ArtworkResolver
 							(v as global::System.IDisposable).Dispose();
 						}
 					}
-					// The unknown-drive return leaves IsBusy unchanged. The next call with the
-					// same path then returns whatever IsBusy held before.
+					// The unknown-drive return clears IsBusy, so the next call with the same
+					// path also returns false.
 					if (IsKnownDrive(aDrive) == false)
 					{
+						IsBusy = false;
 						CheckUncPathAccessible = false;
 						return CheckUncPathAccessible;
 					}
@@ -714,6 +715,7 @@ internal sealed partial class ArtworkResolver
 				}
 				if (IsKnownDrive(aDrive) == false)
 				{
+					UseCache = false;
 					CheckNetPathAccessible = false;
 					return CheckNetPathAccessible;
 				}
@@ -1400,6 +1402,7 @@ internal sealed partial class ArtworkResolver
 			{
 				entries.AddRange(folder.GetFiles(patterns[patternIndex]));
 			}
+			int ownFileCount = entries.Count;
 			DirectoryInfo[] matches = folder.GetDirectories(folderPattern);
 			for (int matchIndex = 0; matchIndex < matches.Length; matchIndex++)
 			{
@@ -1419,10 +1422,10 @@ internal sealed partial class ArtworkResolver
 				entries.AddRange(global::ArtworkResolver.CollectSizeLimitedEntries(subFolder, folderPattern, filePattern, ref totalSize));
 			}
 			FileSystemInfo[] found = (FileSystemInfo[])entries.ToArray(typeof(FileSystemInfo));
-			// Only files add to the total; folders are listed but cost nothing. Entries from
-			// subfolders are counted again here after they have already been counted in the
-			// recursive call, so sizes in deep trees add up more than once.
-			for (int entryIndex = 0; entryIndex < found.Length; entryIndex++)
+			// Only files add to the total; folders are listed but cost nothing. Only this
+			// folder's own files are counted here, since entries from subfolders were already
+			// counted in the recursive call.
+			for (int entryIndex = 0; entryIndex < ownFileCount; entryIndex++)
 			{
 				if (found[entryIndex] is FileInfo)
 				{
