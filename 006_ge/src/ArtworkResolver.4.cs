@@ -135,10 +135,13 @@ internal sealed partial class ArtworkResolver
             Array.Sort<string>(ArtworkResolver.RecentPaths);
             Array.Sort<string>(ArtworkResolver.RecentFiles);
             ArtworkResolver.ItemOrder = new int[StringHelper.bj(ArtworkResolver.RecentPaths) + 1];
-            // Resizes CacheEntries to the new key count. Only the newest slot is filled here, so
-            // after an eviction the older slots keep the listings they already had.
+            // Resizes CacheEntries to the new key count. Every slot is refilled here, so after an
+            // eviction each slot holds the listing of the key at the same position.
             ArtworkResolver.CacheEntries = (CacheEntry[])gg.a(ArtworkResolver.CacheEntries, new CacheEntry[ArtworkResolver.PathKeys.Count - 1 + 1]);
-            ArtworkResolver.CacheEntries[ArtworkResolver.PathKeys.Count - 1].Files = (string[])ArtworkResolver.DirectoryListings[ArtworkResolver.PathKeys.Count - 1];
+            for (int slot = 0; slot < ArtworkResolver.PathKeys.Count; slot++)
+            {
+                ArtworkResolver.CacheEntries[slot].Files = (string[])ArtworkResolver.DirectoryListings[slot];
+            }
             int lastOrderIndex = StringHelper.bj(ArtworkResolver.RecentPaths);
             for (int m = 0; m <= lastOrderIndex; m++)
             {
@@ -265,7 +268,10 @@ internal sealed partial class ArtworkResolver
             Array.Sort<string>(ArtworkResolver.AltSortedKeys);
             ArtworkResolver.AltIndexes = new int[StringHelper.bj(ArtworkResolver.AltPathKeys) + 1];
             ArtworkResolver.AltCacheEntries = (CacheEntry[])gg.a(ArtworkResolver.AltCacheEntries, new CacheEntry[ArtworkResolver.AltKeyList.Count - 1 + 1]);
-            ArtworkResolver.AltCacheEntries[ArtworkResolver.AltKeyList.Count - 1].Files = (string[])ArtworkResolver.AltDirectoryListings[ArtworkResolver.AltKeyList.Count - 1];
+            for (int slot = 0; slot < ArtworkResolver.AltKeyList.Count; slot++)
+            {
+                ArtworkResolver.AltCacheEntries[slot].Files = (string[])ArtworkResolver.AltDirectoryListings[slot];
+            }
             int lastOrderIndex = StringHelper.bj(ArtworkResolver.AltPathKeys);
             for (int m = 0; m <= lastOrderIndex; m++)
             {
@@ -341,8 +347,8 @@ internal sealed partial class ArtworkResolver
             string[] listing;
             if (ArtworkResolver.CheckUncPathAccessible(ref text))
             {
-                // This path lists the parent of the UNC-checked path.
-                listing = FileCache.a(Path.GetDirectoryName(text), "*.*");
+                // This path lists the UNC-checked path.
+                listing = FileCache.a(text, "*.*");
                 int lastListingIndex = StringHelper.bj(listing);
                 for (int j = 0; j <= lastListingIndex; j++)
                 {
@@ -386,7 +392,10 @@ internal sealed partial class ArtworkResolver
             Array.Sort<string>(ArtworkResolver.RecentFiles);
             ArtworkResolver.ItemOrder = new int[StringHelper.bj(ArtworkResolver.RecentPaths) + 1];
             ArtworkResolver.CacheEntries = (CacheEntry[])gg.a(ArtworkResolver.CacheEntries, new CacheEntry[ArtworkResolver.PathKeys.Count - 1 + 1]);
-            ArtworkResolver.CacheEntries[ArtworkResolver.PathKeys.Count - 1].Files = (string[])ArtworkResolver.DirectoryListings[ArtworkResolver.PathKeys.Count - 1];
+            for (int slot = 0; slot < ArtworkResolver.PathKeys.Count; slot++)
+            {
+                ArtworkResolver.CacheEntries[slot].Files = (string[])ArtworkResolver.DirectoryListings[slot];
+            }
             int lastOrderIndex = StringHelper.bj(ArtworkResolver.RecentPaths);
             for (int m = 0; m <= lastOrderIndex; m++)
             {
