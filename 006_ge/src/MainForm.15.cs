@@ -1093,6 +1093,7 @@ public partial class MainForm : Form
                         ControlProfiles.BadRomNotes = new string[36001];
                         int keptCount = 0;
                         GameList.GameEntry[] kept = new GameList.GameEntry[StringUtil.UBound(GameList.Entries) + 1];
+                        string[] keptSources = new string[StringUtil.UBound(GameList.Entries) + 1];
                         // Rom names alternate between two batches. For example a,b,c,d gives even
                         // "a c" and odd "b d". The two batches are verified by two emulator
                         // processes running at the same time.
@@ -1298,6 +1299,7 @@ public partial class MainForm : Form
                                 {
                                     keptCount++;
                                     kept[keptCount] = CopyEntry(GameList.Entries[i], keptCount);
+                                    keptSources[keptCount] = GameList.SourceFiles[i];
                                 }
                             }
                             if (keptCount == 0)
@@ -1337,6 +1339,7 @@ public partial class MainForm : Form
                                     {
                                         keptCount++;
                                         kept[keptCount] = CopyEntry(candidate, keptCount);
+                                        keptSources[keptCount] = GameList.SourceFiles[index];
                                     }
                                 }
                             }
@@ -1344,6 +1347,7 @@ public partial class MainForm : Form
                             // keptCount + 1 elements are copied so that the unused slot 0 comes
                             // along too.
                             Array.Copy(kept, GameList.Entries, keptCount + 1);
+                            Array.Copy(keptSources, GameList.SourceFiles, keptCount + 1);
                         }
                         DateTime verifyFinished = StringUtil.Now();
                         // The time is split into whole minutes and remaining seconds. For example
