@@ -125,12 +125,12 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                             if (global::StringCompare.a(global::GameList.q.i, "", false) != 0 && global::AppState.sy != 1002) {
                                 this.rz(detailX, detailY, global::GameList.q.i + ". " + global::GameList.q.f + " " + currentDetail, false, true, true, false, false);
                                 number = global::GameList.q.i;
-                                name = global::GameList.q.i;
+                                name = global::GameList.q.f;
                                 detail = currentDetail;
                             } else if (global::AppState.sy != 1002) {
                                 this.rz(detailX, detailY, global::GameList.q.f + " " + currentDetail, false, true, true, false, false);
                                 number = global::GameList.q.i;
-                                name = global::GameList.q.i;
+                                name = global::GameList.q.f;
                                 detail = currentDetail;
                             }
                         }
@@ -239,7 +239,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
             // The reply is split on "||-||". Field 2 replaces the code shown on screen, field 3 is
             // the user name, and field 4 is the login that gets encrypted.
             string[] parts = global::StringUtil.av(response, "||-||");
-            if (global::StringUtil.bj(parts) > 0) {
+            if (global::StringUtil.bj(parts) > 0 && parts.Length > 4) {
                 this.azp = parts[2];
                 // An empty user-name field means the account is not linked yet. In that case only
                 // the displayed code is refreshed and polling continues.
