@@ -524,6 +524,7 @@ public partial class MainForm : Form
 
 						Array.Copy(savedList, GameList.i, savedCount + 1);
 
+						AppState.ps = savedPs;
 						AppState.oj = savedCount;
 						AppState.ol = savedIndex;
 						AppState.nk = savedNk;
@@ -687,7 +688,7 @@ public partial class MainForm : Form
 			}
 			else
 			{
-				if (EmulatorConfig.bl >= 0 & EmulatorConfig.bl <= StringUtil.bj(EmulatorConfig.bf) && StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].ak, "", false) != 0 && StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].ak.ToLower(), Path.GetDirectoryName(MediaPaths.ch).ToLower(), false) == 0)
+				if (EmulatorConfig.bl >= 0 & EmulatorConfig.bl <= StringUtil.bj(EmulatorConfig.bf) && StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].ak, "", false) != 0 && StringCompare.a(MediaPaths.ch, "", false) != 0 && StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].ak.ToLower(), Path.GetDirectoryName(MediaPaths.ch).ToLower(), false) == 0)
 				{
 					if (BackgroundSlots.o != null)
 					{
