@@ -255,8 +255,7 @@ public partial class MainForm : System.Windows.Forms.Form
     }
     /// <summary>
     /// Renders only when a device exists and is usable, and not in sy state 30, or state 400 with t
-    /// == 1. AppHost.c is dereferenced right after its null check, so that check alone does not
-    /// stop the later calls.
+    /// == 1. A null AppHost.c returns at once, before any later call dereferences it.
     /// </summary>
     private void RenderScene(bool clear, bool alternate)
     {
@@ -264,6 +263,7 @@ public partial class MainForm : System.Windows.Forms.Form
         if (AppHost.c == null)
         {
             canDraw = false;
+            return;
         }
         if (AppHost.c.ad() == null & AppHost.a == null)
         {
