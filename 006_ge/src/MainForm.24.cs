@@ -399,8 +399,8 @@ public partial class MainForm : Form
             if (StringCompare.a(mappedRom, "", false) == 0)
             {
                 mappedRom = GameList.i[global::AppState.ol].d.Trim().ToLower();
-                // RuntimeFlags.c is already 0 at this point, so the text searched for is ";0;".
-                if (StringUtil.af(AppOptions2.RomSetList.k, string.Concat(";", RuntimeFlags.c.ToString(), ";")) > 0)
+                // RuntimeFlags.c is already 0 at this point, so the route code 1000 is searched for directly.
+                if (StringUtil.af(AppOptions2.RomSetList.k, string.Concat(";", "1000", ";")) > 0)
                 {
                     mappedRom = string.Concat(mappedRom, ".zip");
                 }
