@@ -136,7 +136,7 @@ public partial class MainForm : System.Windows.Forms.Form
         }
         else if (AppState.sy == 113)
         {
-            hu(113, true, false, true);
+            hu(116, true, false, true);
             handled = true;
         }
         else if (AppState.sy == 601)
@@ -436,13 +436,13 @@ public partial class MainForm : System.Windows.Forms.Form
                 // developer. For other emulators h is the developer and g is the publisher.
                 if (emulatorIndex == 1000 | emulatorIndex == 0)
                 {
-                    s += "&publisher=" + GameList.q.h;
-                    s += "&developer=" + GameList.q.h;
+                    s += "&publisher=" + AppState.c(GameList.q.h);
+                    s += "&developer=" + AppState.c(GameList.q.h);
                 }
                 else
                 {
-                    s += "&developer=" + GameList.q.h;
-                    s += "&publisher=" + GameList.q.g;
+                    s += "&developer=" + AppState.c(GameList.q.h);
+                    s += "&publisher=" + AppState.c(GameList.q.g);
                 }
 
                 string systemName = "";
@@ -475,7 +475,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         }
                 }
 
-                s += "&systemname=" + systemName;
+                s += "&systemname=" + AppState.c(systemName);
                 s += "&rating=" + Conversions.ToString(rating);
                 wc.Headers["Content-Type"] = "application/x-www-form-urlencoded";
                 string response = "";
