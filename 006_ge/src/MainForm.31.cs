@@ -793,6 +793,7 @@ public partial class MainForm : Form
                     }
                     else if (emulatorNumber == 1003 | emulatorNumber == 1004 | emulatorNumber == 1005)
                     {
+                        available = true;
                         if (emulatorNumber == 1005 & !IsStoreLauncherAvailable())
                             available = false;
                     }
