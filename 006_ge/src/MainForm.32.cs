@@ -558,15 +558,15 @@ public partial class MainForm : Form {
 			}
 		}
 
-		// An enabled station gets FAVADD with its number. Otherwise FAVREMOVE is used, carrying
+		// An enabled station gets FAVREMOVE with its number. Otherwise FAVADD is used, carrying
 		// the number only when the URL was found.
 		if(stationEnabled) {
-			GameList.Items[2].DisplayName = Resources.AppSettings.AddToFavoritesText;
-			GameList.Items[2].RomName = "FAVADD";
-			GameList.Items[2].Number = station;
-		} else {
 			GameList.Items[2].DisplayName = Resources.AppSettings.RemoveFromFavoritesText;
 			GameList.Items[2].RomName = "FAVREMOVE";
+			GameList.Items[2].Number = station;
+		} else {
+			GameList.Items[2].DisplayName = Resources.AppSettings.AddToFavoritesText;
+			GameList.Items[2].RomName = "FAVADD";
 			if(stationFound)
 				GameList.Items[2].Number = station;
 		}
@@ -639,7 +639,7 @@ public partial class MainForm : Form {
 					int length = 1;
 					string character;
 					while(true) {
-						if(position + length >= StringUtil.Len(page)) {
+						if(position + length > StringUtil.Len(page)) {
 							Logger.Log("REACHEDEND");
 							break;
 						}
