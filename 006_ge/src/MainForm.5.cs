@@ -603,11 +603,19 @@ public partial class MainForm : Form
             if ((this.awd == false))
             {
                 global::AmazonState.a = 2;
+                if (booDatLocalConnect == true)
+                {
+                    connection.Close();
+                }
                 return "";
             }
 
             if ((global::AmazonState.b == 10))
             {
+                if (booDatLocalConnect == true)
+                {
+                    connection.Close();
+                }
                 return "";
             }
         }
@@ -637,6 +645,10 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
+            if (booDatLocalConnect == true)
+            {
+                connection.Close();
+            }
             global::Logger.h(ex.Message);
         }
 
@@ -919,7 +931,7 @@ public partial class MainForm : Form
                         {
                             text8 = text8 + global::StringUtil.ay(array3[num39]) + " ";
                         }
-                        if ((global::StringUtil.af(global::StringUtil.ay(text), " ") > 0))
+                        if ((global::StringUtil.af(global::StringUtil.ay(text8), " ") > 0))
                         {
                             text = this.LookupMovieInfo(global::StringUtil.ay(text8), ref rating, ref year, ref genre, ref actors, ref director, ref collection, ref status);
                             if ((global::StringCompare.a(text, "", false) != 0))
