@@ -32,8 +32,6 @@ public partial class MainForm : global::System.Windows.Forms.Form
                     catch (global::System.Exception)
                     {
                     }
-
-                    break;
                 }
 
                 checked { index += 1; }
