@@ -1,7 +1,8 @@
 public class TextComparer
 {
 	/// <summary>
-	/// Null and "" compare equal. Unequal non-null strings always give -1, whatever their order.
+	/// Null and "" compare equal. Unequal non-null strings give -1 or 1 by their order; with textCompare,
+	/// case is ignored.
 	/// </summary>
 	public static int CompareStrings(string left, string right, bool textCompare)
 	{
@@ -38,7 +39,7 @@ public class TextComparer
 		}
 		else
 		{
-			result = -1;
+			result = System.Math.Sign(textCompare ? string.Compare(left, right, System.StringComparison.CurrentCultureIgnoreCase) : string.CompareOrdinal(left, right));
 		}
 		return result;
 	}
