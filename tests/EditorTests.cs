@@ -179,4 +179,21 @@ public class EditorTests : IDisposable
 		Assert.Equal("False", Read("GENERAL", "Enabled"));
 		Assert.Equal("Root(MAME,Sub(Editor))", Reopened());
 	}
+
+	// Job 7 on an entry stored with two fields: a logo pads it with Para 0, and a comma typed in a
+	// name is left out, so the entry still reads back.
+	[Fact]
+	public void LogoAndCommaInANameKeepAShortEntry()
+	{
+		File.WriteAllText(MenuFile, Menu.Replace("ITEM_1=0,MAME,0", "ITEM_1=0,MAME"));
+		using (var f = Open())
+		{
+			var tree = (TreeView)Field("t").GetValue(f);
+			tree.SelectedNode = tree.Nodes[0].Nodes[0];
+			((ComboBox)Field("TxtLogo").GetValue(f)).Text = "mame";
+			((TextBox)Field("txtName").GetValue(f)).Text = "MAME, Arcade";
+		}
+		Assert.Equal("0,MAME Arcade,0,mame", Read("ROOT", "ITEM_1"));
+		Assert.Equal("Root(MAME Arcade,Sub(Notepad))", Reopened());
+	}
 }

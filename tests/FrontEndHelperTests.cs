@@ -14,6 +14,7 @@ public class FrontEndHelperTests
         Assert.Equal(0, StringUtil.af("", "c"));
         Assert.Equal(0, StringHelper.af(null, "c"));
         Assert.Equal(3, StringUtil.InStrFrom(2, "abcb", "c"));
+        Assert.Equal(0, StringUtil.InStrFrom(9, "abcb", "c"));
         Assert.Equal(4, StringUtil.ac("abcb", "b"));
         Assert.Equal("ell", StringUtil.ap("hello", 2, 3));
         Assert.Equal("lo", StringHelper.ao("hello", 4));
@@ -39,6 +40,7 @@ public class FrontEndHelperTests
         Assert.Equal(0, TextCompare.a("", null, false));
         Assert.Equal(0, StringCompare.Compare("fav", "fav", false));
         Assert.NotEqual(0, StringCompare.a("fav", "FAV", false));
+        Assert.Equal(0, StringCompare.a("fav", "FAV", true));
         Assert.NotEqual(0, TextCompare.a("x", "", false));
     }
 
@@ -48,22 +50,26 @@ public class FrontEndHelperTests
         string folder = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         string path = Path.Combine(folder, "test.ini");
-        File.WriteAllText(path, "[General]\r\nTheme=Arcade\r\n\r\n[VideoCapture]\r\nSeconds=30\r\n", Encoding.UTF8);
+        File.WriteAllText(path, "[General]\r\nTheme=Arcade\r\nVolume = 80\r\n\r\n[VideoCapture]\r\nSeconds=30\r\n", Encoding.UTF8);
 
         IniFile ini = new IniFile(path);
         Assert.Equal("Arcade", ini.a("general", "THEME", "x"));
         Assert.Equal("Arcade", ini.cfl("Theme", "x"));
         Assert.Equal(30, ini.GetInt("VideoCapture", "Seconds", 45));
+        Assert.Equal(80, ini.GetInt("General", "Volume", 0));
         Assert.Equal("none", ini.a("VideoCapture", "Missing", "none"));
         Assert.Equal(7, ini.a("NoSection", "Count", 7));
         Assert.True(ini.a("NoSection", "Flag", true));
 
         ini.b("VideoCapture", "Seconds", 60);
+        // A key new to [General] goes there, not over the next section's first line.
+        ini.b("General", "Seconds", 5);
         ini.b("INTERNAL", "SelectedGame", "12");
         ini.cff();
 
         IniFile again = new IniFile(path);
         Assert.Equal(60, again.a("videocapture", "seconds", 0));
+        Assert.Equal(5, again.a("General", "Seconds", 0));
         Assert.Equal("12", again.ReadValue("Internal", "SelectedGame", ""));
         Assert.Equal("Arcade", again.a("General", "Theme", ""));
         Assert.Equal("test", again.GetProfileName());
