@@ -176,7 +176,7 @@ public class FrontEndGameTests
             Assert.Equal(2010, AppState.sy);
             fe.Key(Keys.M);
             fe.Key(Keys.E);
-            // T (row 2, column 5 of the 800 x 600 keyboard: x 346 to 397, y 381 to 432, MainForm.19.cs),
+            // T (row 2, column 5 of the 800 x 600 keyboard: x 346 to 397, y 381 to 432, MainForm.Pointer.cs),
             // clicked through the X pointer; then the pointer leaves the keys (the key under it is the highlighted one).
             Point t = (Point)fe.Form.Invoke((Func<Point>)(() => fe.Form.PointToScreen(new Point(371, 406))));
             Process.Start("xdotool", "mousemove " + t.X + " " + t.Y + " click 1").WaitForExit();

@@ -126,7 +126,7 @@ public class FrontEndStartTests
                 DisplayInfo.al = new ImageFrame(new Bitmap(100, 100), AppHost.c);
                 DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
                 frontEnd.Form.GetType().GetMethod("ViewEbook", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frontEnd.Form, new object[] { AppState.bpz + "\\DATA" });
-                // The bar of the 800 x 600 display: x 711 to 768 at y 503 (MainForm.19.cs).
+                // The bar of the 800 x 600 display: x 711 to 768 at y 503 (MainForm.Pointer.cs).
                 Cursor.Position = new Point(740, 503);
             }));
             frontEnd.Click(MouseButtons.Left);

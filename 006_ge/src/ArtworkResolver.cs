@@ -88,7 +88,7 @@ internal sealed partial class ArtworkResolver
     private static string ExportHeader = "";
     private static string ExportFooter = "";
 
-    // The five listing caches of the lookups in ge/ArtworkResolver.cs: folder keys (ArrayList),
+    // The five listing caches of the lookups in ArtworkResolver.ExistingFiles.cs: folder keys (ArrayList),
     // listings, sorted keys with their list positions, and the CacheEntry copies.
     private static ArrayList blz = new ArrayList(), blx = new ArrayList(), bnp = new ArrayList();
     private static string be = "";

@@ -11,7 +11,7 @@ internal static partial class GameList
 	public static int[] ExtraIndexes;
 	public static string[] ExtraNames;
 	public static GameList.GameEntry[] Games;
-	// The list the launch and radio commands of MainForm.27/31/32 read: the shown list (one storage with i).
+	// The list the launch and radio commands of MainForm.LaunchCommands, .EbookViewer and .Playlists read: the shown list (one storage with i).
 	public static GameList.GameEntry[] Items { get => i; set => i = value; }
 	public static GameList.GameEntry[] MameGames;
 	// The menu that BuildMenu fills is the shown list (one storage with i).

@@ -234,8 +234,8 @@ internal static partial class MediaPaths
 
 internal static partial class Playlist
 {
-	// The music playlist under the names MainForm.32 builds it with, one storage with the short
-	// names the player reads (MainForm.13): the files k, their source i, the index n, the tags f and
+	// The music playlist under the names MainForm.Playlists builds it with, one storage with the short
+	// names the player reads (MainForm.Timers): the files k, their source i, the index n, the tags f and
 	// their display copies b.
 	public static int CurrentIndex { get => n; set => n = value; }
 	public static Playlist.PlaylistEntry[] DisplayTags { get => b; set => b = value; }

@@ -97,7 +97,7 @@ internal static partial class RuntimeFlags2
 	public static bool ArcadeOnly;
 	public static bool CategoryMode;
 	public static bool CompactMenu;
-	// The launch fade under the name MainForm.22 and .27 use (t elsewhere).
+	// The launch fade under the name MainForm.AppLaunch and .LaunchCommands use (t elsewhere).
 	public static double FadeLevel { get => t; set => t = value; }
 	public static double FadeStep { get => w; set => w = value; }
 	public static bool FavoritesView;

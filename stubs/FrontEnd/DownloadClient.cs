@@ -1,6 +1,6 @@
 // Stand-in for the client of the online artwork download service (a sign-in service that can't be
 // had here): it never signs in, so the front end's download pass finds no catalog and downloads
-// nothing. Members are those the front end calls (MainForm.9).
+// nothing. Members are those the front end calls (MainForm.MediaDownload).
 #pragma warning disable 162, 164, 219, 414
 
 internal sealed class DownloadClient

@@ -1,6 +1,6 @@
 // Stand-in for the built-in virtual drive that serves a disc image (ISO) as a drive letter, a
 // device driver that can't be had here: mounting fails, so the front end falls back to the
-// external mount tools or reports that no drive appeared. Members are those MainForm.4 calls.
+// external mount tools or reports that no drive appeared. Members are those MainForm.Discs calls.
 using System;
 
 #pragma warning disable 162, 164, 219, 414
