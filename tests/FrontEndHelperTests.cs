@@ -47,7 +47,7 @@ public class FrontEndHelperTests
     [Fact]
     public void IniFileRoundTripKeepsSectionsAndGivesDefaults()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        string folder = Path.Combine(Path.GetTempPath(), "frontend-helpers-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         string path = Path.Combine(folder, "test.ini");
         File.WriteAllText(path, "[General]\r\nTheme=Arcade\r\nVolume = 80\r\n\r\n[VideoCapture]\r\nSeconds=30\r\n", Encoding.UTF8);
@@ -96,7 +96,7 @@ public class FrontEndHelperTests
     [Fact]
     public void ShellRunsACommandLineAndReturnsItsProcessId()
     {
-        string marker = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        string marker = Path.Combine(Path.GetTempPath(), "frontend-helpers-" + Guid.NewGuid().ToString("N"));
         int id = ProcessLauncher.a("/bin/sh -c \"sleep 1\"", 0, false);
         Assert.True(id > 0);
         Assert.Equal(id, System.Diagnostics.Process.GetProcessById(id).Id);
@@ -123,7 +123,7 @@ public class FrontEndHelperTests
     [Fact]
     public void ArtworkLookupFindsTheFileUnderTheTitleOrItsShortForm()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "fe-helpers-" + Guid.NewGuid().ToString("N"));
+        string folder = Path.Combine(Path.GetTempPath(), "frontend-helpers-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "Galaga.png"), "x");
         Assert.True(FileHelper.al(folder + "\\Galaga.png"));

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-/// <summary>A media file on disk, for the time it was last written (cge).</summary>
+/// <summary>A media file on disk, for the time it was last written (cge) and its size (a).</summary>
 public partial class MediaFile
 {
     private readonly string path;
@@ -12,4 +12,7 @@ public partial class MediaFile
     }
 
     public DateTime cge() => File.GetLastWriteTime(path);
+
+    /// <summary>The file's length in bytes, which the artwork lookup weighs.</summary>
+    public long a() => new FileInfo(path).Length;
 }

@@ -1,4 +1,4 @@
-/// <summary>fe-devices' piece of AppOptions: the pad states that the input pass reads.</summary>
+/// <summary>The pad states that the input pass reads.</summary>
 internal sealed partial class AppOptions
 {
     /// <summary>The DirectInput pad read last (ControllerHelper.a): its buttons and stick, and its buttons

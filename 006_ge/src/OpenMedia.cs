@@ -1,7 +1,7 @@
 /// <summary>
 /// The media items that the front end keeps open for a screen (its sound effects and the recording):
-/// chw() closes one, Stop() halts it. (fe-mainform's piece for MainForm.ActivateItem and MainForm.ReleaseResources.cs; the item type is
-/// on no owner's list. Nothing in this build opens one yet, so the lists stay empty.)
+/// chw() closes one, Stop() halts it (MainForm.ActivateItem and MainForm.ReleaseResources). Nothing in this
+/// build opens one yet, so the lists stay empty.
 /// </summary>
 internal sealed class OpenMedia
 {

@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 
-// fe-helpers' piece of fe-state's AppState2: the registry writer (the same object as
-// AppState.RegistryUtil) and the file-name and message-pump calls the artwork files make.
+// AppState2: the registry writer (the same object as AppState.RegistryUtil) and the file-name and
+// message-pump calls the artwork files make.
 partial class AppState2
 {
     public static CRegistry RegistryWriter { get => AppState.RegistryUtil; set => AppState.RegistryUtil = value; }

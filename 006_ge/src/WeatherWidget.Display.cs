@@ -14,4 +14,7 @@ internal sealed partial class WeatherWidget
         ReleaseIcon();
         loadedIconCode = "";
     }
+
+    /// <summary>Draws the weather view where the weather screen puts it (AppHost.k.a).</summary>
+    public void a(int x, int y, int fontSize, string fallbackText) => DrawWeather(x, y, fontSize, fallbackText);
 }

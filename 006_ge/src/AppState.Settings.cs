@@ -1,7 +1,6 @@
 using System;
 
-// fe-helpers' piece of fe-state's AppState: the settings store (fe-state's bg under its other name)
-// and the registry object, of fe-helpers' types.
+// AppState's settings store (bg under its other name) and registry object.
 partial class AppState
 {
     /// <summary>

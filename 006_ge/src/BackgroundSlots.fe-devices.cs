@@ -1,5 +1,0 @@
-/// <summary>fe-devices' piece of BackgroundSlots: the selected game's video.</summary>
-internal static partial class BackgroundSlots
-{
-    public static VideoClip o;
-}

@@ -1,0 +1,7 @@
+// bf: the slot style type MarqueeState.Slot holds.
+partial class bf
+{
+    public struct a
+    {
+    }
+}

@@ -1,7 +1,0 @@
-// fe-helpers' piece of bf: the slot style type MarqueeState.Slot holds.
-partial class bf
-{
-    public struct a
-    {
-    }
-}

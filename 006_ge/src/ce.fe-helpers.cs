@@ -1,7 +1,0 @@
-// fe-helpers' piece of ce: the slot size type MarqueeState.Slot holds.
-partial class ce
-{
-    public struct a
-    {
-    }
-}
