@@ -90,7 +90,7 @@ public class EditorTests : IDisposable
 		timer.Start();
 	}
 
-	// Job 1: the tree from [ROOT] and [MENU_n]; [ROOT] has no TITLE, and MENU_1's is not taken for it.
+	// The tree from [ROOT] and [MENU_n]; [ROOT] has no TITLE, and MENU_1's is not taken for it.
 	[Fact]
 	public void OpenShowsTheTreeAndTheEnabledFlag()
 	{
@@ -98,7 +98,7 @@ public class EditorTests : IDisposable
 		Assert.True(Get<CheckBox>("chkEnable").Checked);
 	}
 
-	// Job 2: an entry's name, type, target (from RalveRix.ini) and its menu's title.
+	// An entry's name, type, target (from RalveRix.ini) and its menu's title.
 	[Fact]
 	public void SelectingAnEntryShowsItsFields()
 	{
@@ -109,7 +109,6 @@ public class EditorTests : IDisposable
 		Assert.Equal("Sub menu", Get<TextBox>("txtTitle").Text);
 	}
 
-	// Job 3.
 	[Fact]
 	public void NewItemReachesTheFile()
 	{
@@ -119,7 +118,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("Root(MAME,Sub(Notepad),New Item)", Reopened());
 	}
 
-	// Job 4: inside the selected submenu, with the lowest free menu number (MENU_7 is not linked).
+	// Inside the selected submenu, with the lowest free menu number (MENU_7 is not linked).
 	[Fact]
 	public void NewSubmenuReachesTheFile()
 	{
@@ -129,7 +128,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("Root(MAME,Sub(Notepad,New Menu))", Reopened());
 	}
 
-	// Job 5: an item goes at once; a non-empty submenu only after its question, and then the dead
+	// An item goes at once; a non-empty submenu only after its question, and then the dead
 	// MENU_n sections go from the file.
 	[Fact]
 	public void DeleteRemovesItemsAndSubmenus()
@@ -148,7 +147,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("Root", Reopened());
 	}
 
-	// Job 6: the two slots swap their entries, and the moved entry stays selected.
+	// The two slots swap their entries, and the moved entry stays selected.
 	[Fact]
 	public void MoveUpAndDownSwapEntries()
 	{
@@ -161,7 +160,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("Root(MAME,Sub(Notepad))", Reopened());
 	}
 
-	// Job 7: name, target, logo, type, menu title and the Enabled check box.
+	// Name, target, logo, type, menu title and the Enabled check box.
 	[Fact]
 	public void EditsReachTheFile()
 	{
@@ -180,7 +179,7 @@ public class EditorTests : IDisposable
 		Assert.Equal("Root(MAME,Sub(Editor))", Reopened());
 	}
 
-	// Job 7 on an entry stored with two fields: a logo pads it with Para 0, and a comma typed in a
+	// On an entry stored with two fields: a logo pads it with Para 0, and a comma typed in a
 	// name is left out, so the entry still reads back.
 	[Fact]
 	public void LogoAndCommaInANameKeepAShortEntry()

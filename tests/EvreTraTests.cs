@@ -5,7 +5,7 @@ using Xunit;
 
 public class EvreTraTests
 {
-	// Job 002/1: the media-center entry points Run at the front end, or at the lite one with "lite".
+	// The media-center entry points Run at the front end, or at the lite one with "lite".
 	[Fact]
 	public void RegistersTheFrontEndAndLiteSwitchesRun()
 	{

@@ -163,7 +163,7 @@ public class FrontEndGameTests
         }
     }
 
-    // Search (job 7) by keys: the Search row opens the on-screen keyboard (screen 2010), letters type
+    // Search: the Search row opens the on-screen keyboard (screen 2010), letters type
     // on it, a click on a key types it once, and Backspace deletes; Enter presses ENT (the highlight
     // goes there after typing) and lists the games found (2011); Enter plays the one found.
     [Fact]

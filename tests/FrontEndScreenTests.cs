@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Xunit;
 
 /// <summary>
-/// The front end's media and menu screens (006 jobs 9-13, 15), each started from the program's start
+/// The front end's media and menu screens (006), each started from the program's start
 /// on a copy of the shipped data and reached through the custom menu that 001 edits, as a user would.
 /// </summary>
 [Collection("FrontEnd")]
@@ -48,7 +48,7 @@ public class FrontEndScreenTests
 		return fe;
 	}
 
-	// Job 9: an item added in 001 shows in the front end's main menu, and a submenu item opens its MENU_n.
+	// An item added in 001 shows in the front end's main menu, and a submenu item opens its MENU_n.
 	[Fact]
 	public void CustomMenuEditedIn001ShowsInTheFrontEnd()
 	{
@@ -61,7 +61,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 9: the Live - Most Played, Live - Favorites and Highest Rated items carry the built menu's lists
+	// The Live - Most Played, Live - Favorites and Highest Rated items carry the built menu's lists
 	// (emulator numbers 1201-1203), and open the list screen as its Highest Rated row does.
 	[Fact]
 	public void RatedAndLiveItemsOpenTheBuiltMenusLists()
@@ -93,7 +93,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 13: Pictures (screen 120, the custom menu's Pictures item) lists the picture files of the [Pictures] folders.
+	// Pictures (screen 120, the custom menu's Pictures item) lists the picture files of the [Pictures] folders.
 	[Fact]
 	public void PicturesListThePictureFolders()
 	{
@@ -118,7 +118,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 13: the eBooks rows (custom menu type 28, the book in the item's fourth field) open a PDF, through
+	// The eBooks rows (custom menu type 28, the book in the item's fourth field) open a PDF, through
 	// the Ghostscript stand-in, a text and a comic (.cbz, through the 7-Zip stand-in) as pages of the page
 	// viewer (DATA\tmppdf-N.png); a MAME game page's manual row its MEDIA\MAME\MANUAL\<rom>.pdf. Back closes each.
 	[Fact]
@@ -188,7 +188,7 @@ public class FrontEndScreenTests
 			process.WaitForExit();
 	}
 
-	// Job 10: the selected game of a list shows its art beside the list (ae, DrawVideoPreview): its snap, or
+	// The selected game of a list shows its art beside the list (ae, DrawVideoPreview): its snap, or
 	// its video playing; a game without art shows none.
 	[Fact]
 	public void SelectedGamePreviewShowsBesideTheList()
@@ -221,7 +221,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 11: Movie Database (screen 40) lists the visible movies of the MOVIES table (DATA\MoviesV2.db3).
+	// Movie Database (screen 40) lists the visible movies of the MOVIES table (DATA\MoviesV2.db3).
 	[Fact]
 	public void MovieDatabaseListsTheMovieLibrary()
 	{
@@ -237,7 +237,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 12: Radio (screen 134) lists the stations of [Radio].
+	// Radio (screen 134) lists the stations of [Radio].
 	[Fact]
 	public void RadioListsTheStations()
 	{
@@ -248,7 +248,7 @@ public class FrontEndScreenTests
 		}
 	}
 
-	// Job 12: Jukebox and Karaoke (custom menu types 24, 29) list the songs of DATA\JukeboxFiles.dat and
+	// Jukebox and Karaoke (custom menu types 24, 29) list the songs of DATA\JukeboxFiles.dat and
 	// KaraokeFiles.dat after the rows that play or add the entire list; with the music on (0), Enter on a
 	// song has the player play it, Enter on the entire-list row plays the list's songs in turn.
 	[Fact]
@@ -282,7 +282,7 @@ public class FrontEndScreenTests
 		Console.SetError(error);
 	}
 
-	// Job 15: a game page's hi row (command "hi") shows the page's game's hi-score table, kept in
+	// A game page's hi row (command "hi") shows the page's game's hi-score table, kept in
 	// DATA\MAMEHiScores.ini for the game's .hi file in MAME's hi folder (shipped for pacman; the games
 	// with a description in DATA\hiscoredb), as a text page in the page viewer: the title, then the table
 	// one row a line. The reader asks for .NET 4.5.1 or later in the machine's registry, which Windows
@@ -387,7 +387,7 @@ public class FrontEndScreenTests
 		Assert.False((bool)Call("IsCustomMenuEnabled"));
 	}
 
-	// Job 12's playlist: the audio files below a folder, written one a line to DATA\Playlist.txt, are
+	// The music playlist: the audio files below a folder, written one a line to DATA\Playlist.txt, are
 	// the list the player plays (Playlist.k from 1).
 	[Fact]
 	public void MusicPlaylistIsWrittenAndPlayed()
@@ -403,7 +403,7 @@ public class FrontEndScreenTests
 		Assert.Equal("Emu", Playlist.i);
 	}
 
-	// Job 15's cache (DATA\MAMEHiScores.ini): a game's table kept there is given without running Hi2Txt;
+	// The hi-score cache (DATA\MAMEHiScores.ini): a game's table kept there is given without running Hi2Txt;
 	// a game without a hiscore description or without its .hi file has none.
 	[Fact]
 	public void HiScoresComeFromTheCache()
@@ -419,7 +419,7 @@ public class FrontEndScreenTests
 		Assert.Equal("", (string)Call("GetHiScoreText", "mspacman", true, changed));
 	}
 
-	// Job 11: a movie's details come from its MOVIES row, without a lookup; an unknown one has none.
+	// A movie's details come from its MOVIES row, without a lookup; an unknown one has none.
 	[Fact]
 	public void MovieDetailsComeFromTheDatabase()
 	{
@@ -430,7 +430,7 @@ public class FrontEndScreenTests
 		Assert.Equal(("A summer on the coast.", "1962", "Drama", "NOTCHECKED"), (description, details[8], details[9], details[13]));
 	}
 
-	// Job 10: the selected game's artwork is looked up by ArtworkResolver in the MEDIA folders that
+	// The selected game's artwork is looked up by ArtworkResolver in the MEDIA folders that
 	// the start sets (MEDIA\MAME\SNAP, MARQUEE ...); a game without one has none.
 	[Fact]
 	public void SelectedGameArtworkComesFromTheMediaFolders()

@@ -52,7 +52,7 @@ public class FrontEndServiceTests
             ini.Write("ROOT", "ITEM_" + (item + 1), items[item]);
     };
 
-    // Job 16: the menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME,
+    // The menu's Themes entry lists the THEMES folders; Enter on one writes it as [General] THEME,
     // and the loop saves the settings to disk and reloads the front end in that theme.
     [Fact]
     public void ThemePickerWritesTheChosenTheme()
@@ -76,7 +76,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 14: the YouTube entry lists the videos the search service finds for the game last played
+    // The YouTube entry lists the videos the search service finds for the game last played
     // (Galaga from the MAME list, in demo mode); Enter on a row and again opens its player page in the
     // browser screen.
     [Fact]
@@ -117,7 +117,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 23: Log Off User ends the front end, which then starts the login screen (004) from its folder.
+    // Log Off User ends the front end, which then starts the login screen (004) from its folder.
     [Fact]
     public void LogOffUserStartsTheLoginScreen()
     {
@@ -136,7 +136,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 23's crash report: a frame loop that keeps failing ends the front end, with the first and
+    // The crash report: a frame loop that keeps failing ends the front end, with the first and
     // the last exception in the log.
     [Fact]
     public void FailingFrameLoopEndsWithTheCrashReport()
@@ -151,7 +151,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 23's crash report after a failed reload: a theme whose picture is no picture is picked, the
+    // The crash report after a failed reload: a theme whose picture is no picture is picked, the
     // reload fails and the front end ends with that failure as the report's first exception.
     [Fact]
     public void FailedThemeReloadIsTheCrashReportsFirstException()
@@ -179,7 +179,7 @@ public class FrontEndServiceTests
 
     private const string TromsoWeather = "{\"weather\":[{\"main\":\"Snow\",\"icon\":\"13d\"}],\"main\":{\"temp\":-3.5,\"feels_like\":-8,\"humidity\":90},\"wind\":{\"speed\":6,\"deg\":10},\"name\":\"Tromso\",\"cod\":200}";
 
-    // Job 14: the weather view of [Weather] Code is made at the start; the weather page asks the weather
+    // The weather view of [Weather] Code is made at the start; the weather page asks the weather
     // service for that city.
     [Fact]
     public void WeatherPageAsksForTheConfiguredCity()
@@ -208,7 +208,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 14 after a game: the game's return makes a new display, and the weather page draws the
+    // After a game: the game's return makes a new display, and the weather page draws the
     // answer on it (its wind and humidity rows, below the middle of the screen).
     [Fact]
     public void WeatherPageShowsTheAnswerAfterAGame()
@@ -241,7 +241,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 19: Setup asks the online service for this front end's link; not linked yet, the connection
+    // Setup asks the online service for this front end's link; not linked yet, the connection
     // screen shows the code and polls until the account is linked, then stores the user and starts the
     // online login with the hardware report (the sign-in stand-in refuses).
     [Fact]
@@ -272,7 +272,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 17: the Screen Saver entry runs attract mode: a random game of the system last opened, started
+    // The Screen Saver entry runs attract mode: a random game of the system last opened, started
     // through the launcher's attract path (the fake emulator writes its arguments and ends by itself);
     // then the front end is back with its display.
     [Fact]
@@ -292,7 +292,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 20: -artworkdownload runs the download pass alone: it asks the media catalog for its systems,
+    // -artworkdownload runs the download pass alone: it asks the media catalog for its systems,
     // a system's media kinds and files, downloads a game's missing snap through the catalog and ends.
     [Fact]
     public void ArtworkDownloadFetchesAMissingSnapFromTheCatalog()
@@ -344,7 +344,7 @@ public class FrontEndServiceTests
         return app;
     }
 
-    // Job 22: a newer version found at the start is offered in the confirm box; Enter there sends the
+    // A newer version found at the start is offered in the confirm box; Enter there sends the
     // download request, and when it fails the front end writes its restart batch (DATA\runit.bat), runs
     // it and ends.
     [Fact]
@@ -370,7 +370,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 22's rule: a newer version on the update server is written to DATA\AutoUpdate\Config.ini for
+    // A newer version on the update server is written to DATA\AutoUpdate\Config.ini for
     // the loop to offer (the version the prompt expects, 19.98); an older one writes nothing.
     [Fact]
     public void UpdateCheckWritesTheOfferOnlyForANewerVersion()
@@ -394,7 +394,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 23's rule: after the loop, a shut down (or restart, log off) of this machine goes only to the log.
+    // After the loop, a shut down (or restart, log off) of this machine goes only to the log.
     [Fact]
     public void ShutdownIsOnlyLogged()
     {
@@ -405,7 +405,7 @@ public class FrontEndServiceTests
         Assert.Equal(0, AppState.bj);
     }
 
-    // Job 21's rule: an enabled [PlugIn_n] whose name is a DLL in PlugIns is loaded and initialised with
+    // An enabled [PlugIn_n] whose name is a DLL in PlugIns is loaded and initialised with
     // the front end's version; with none the list hooks let lists open.
     [Fact]
     public void EnabledPlugInIsLoadedAndInitialised()
@@ -433,7 +433,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 21: a loaded plug-in is a registered add-in: the custom menu's AddIn row opens the add-in
+    // A loaded plug-in is a registered add-in: the custom menu's AddIn row opens the add-in
     // screen (4000), which shows its name, and the front end runs on.
     [Fact]
     public void AddInRowShowsTheLoadedPlugIn()
@@ -455,7 +455,7 @@ public class FrontEndServiceTests
         }
     }
 
-    // Job 14's feed rule: the YouTube search answer becomes a feed, and the feed list one row a wrapped
+    // The YouTube search answer becomes a feed, and the feed list one row a wrapped
     // title or description line, then a link row carrying the video's player page.
     [Fact]
     public void VideoSearchAnswerBecomesFeedRows()

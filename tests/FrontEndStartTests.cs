@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The front end's start, its menu navigation and its exit (006 jobs 1, 2 and 23).</summary>
+/// <summary>The front end's start, its menu navigation and its exit (006).</summary>
 [Collection("FrontEnd")]
 public class FrontEndStartTests
 {

@@ -130,7 +130,7 @@ static class Host {
 
 	string Read(string path) => File.ReadAllText(P(path));
 
-	// Job 1: start. The last user's live files and caches are backed up, Default gets its copies, the carousel
+	// Start. The last user's live files and caches are backed up, Default gets its copies, the carousel
 	// (Shutdown, Admin, users) opens on the last user, and the log begins.
 	[Fact]
 	public void StartBacksUpTheLastUserAndShowsTheCarouselOnIt()
@@ -146,7 +146,7 @@ static class Host {
 		Assert.Contains("RalveRix Login Version", Read(@"LOG\Login.txt"));
 	}
 
-	// Job 2: log in. No or a wrong password does nothing; the right one restores the user's files and caches and
+	// Log in. No or a wrong password does nothing; the right one restores the user's files and caches and
 	// starts RalveRix.exe from Login's folder with user="NAME".
 	[Fact]
 	public void LogInChecksThePasswordRestoresFilesAndStartsTheFrontEnd()
@@ -168,7 +168,7 @@ static class Host {
 		Assert.Equal("user=bob", Read("started.txt"));
 	}
 
-	// Job 3: the admin password is set (confirm must match), then the admin menu opens only with it: the password
+	// The admin password is set (confirm must match), then the admin menu opens only with it: the password
 	// typed before is not kept when the menu is left.
 	[Fact]
 	public void AdminPasswordIsSetAndThenRequired()
@@ -184,7 +184,7 @@ static class Host {
 		Assert.Contains("Password=" + LoginConvert.StrToMD5("ad") + "\r\n", Read(@"CONFIG\Users.ini"));
 	}
 
-	// Job 2 with the front end: the plays, favourites and game list a user leaves in the files the front end keeps
+	// With the front end: the plays, favourites and game list a user leaves in the files the front end keeps
 	// them in (its play history database, DATA\gamelist.txt) are theirs again after another user played.
 	[Fact]
 	public void EachUserGetsBackTheirOwnPlaysFavouritesAndGameList()
@@ -208,7 +208,7 @@ static class Host {
 		Assert.Equal("al's list", Read(@"CONFIG\USERS\al\gamelist.txt"));
 	}
 
-	// Job 4: add a user with an avatar, name and password; its dialogs: empty name, existing user, mismatch.
+	// Add a user with an avatar, name and password; its dialogs: empty name, existing user, mismatch.
 	[Fact]
 	public void AddUserChecksTheFieldsAndSavesTheUser()
 	{
@@ -226,7 +226,7 @@ static class Host {
 			Read(@"CONFIG\Users.ini"));
 	}
 
-	// Jobs 4 and 5: a full list refuses another user; Default can't be deleted; another user is, after a confirm.
+	// A full list refuses another user; Default can't be deleted; another user is, after a confirm.
 	[Fact]
 	public void DeleteUserKeepsDefaultAndRemovesAnother()
 	{
@@ -243,7 +243,7 @@ static class Host {
 		Assert.Contains("Name=Default\r\n", ini);
 	}
 
-	// Job 6: editing a user renames its folder and sets the new name and password.
+	// Editing a user renames its folder and sets the new name and password.
 	[Fact]
 	public void EditUserRenamesItsFolder()
 	{
@@ -258,7 +258,7 @@ static class Host {
 		Assert.Contains("Name=al\r\nAvatar=Default.png\r\nPassword=" + LoginConvert.StrToMD5("pw") + "\r\n", Read(@"CONFIG\Users.ini"));
 	}
 
-	// Job 7: a key is remapped at once and saved.
+	// A key is remapped at once and saved.
 	[Fact]
 	public void RemappedKeyTakesEffectAndIsSaved()
 	{
@@ -271,7 +271,7 @@ static class Host {
 		Assert.Contains("Exit=F1\r\n", Read(@"CONFIG\Users.ini"));
 	}
 
-	// Job 8: joystick hat and buttons drive the screen as keys (button n is the letter n).
+	// Joystick hat and buttons drive the screen as keys (button n is the letter n).
 	[Fact]
 	public void JoystickMovesAndTypes()
 	{
@@ -281,7 +281,7 @@ static class Host {
 		Assert.Equal("AdminMenu - 0", s[4]);
 	}
 
-	// Job 9: shut down (the stand-in only logs), exit only when allowed, and the settings are saved on close.
+	// Shut down (the stand-in only logs), exit only when allowed, and the settings are saved on close.
 	[Fact]
 	public void ShutdownAndExit()
 	{

@@ -82,7 +82,7 @@ public class ViewerTests : IDisposable
 		Assert.InRange(actual.B, expected.B * 240 / 255 - 3, expected.B + 3);
 	}
 
-	// Job 003/1: with no settings the window is borderless, on top, over the whole first screen; the first tick comes after 2 s.
+	// With no settings the window is borderless, on top, over the whole first screen; the first tick comes after 2 s.
 	[Fact]
 	public void StartsFullScreenOnTheFirstScreen()
 	{
@@ -95,7 +95,7 @@ public class ViewerTests : IDisposable
 		Assert.Equal(2000, timer.Interval);
 	}
 
-	// Job 003/2: each tick shows the server's next picture, sized to the window, whole even when it takes many reads.
+	// Each tick shows the server's next picture, sized to the window, whole even when it takes many reads.
 	[Fact]
 	public void ShowsTheServersPicturesInTurn()
 	{
@@ -108,7 +108,7 @@ public class ViewerTests : IDisposable
 		AssertNear(Color.Blue, new Bitmap(Pic.Image).GetPixel(Pic.Width / 2, Pic.Height / 2));
 	}
 
-	// Job 003/3: hide101 hides the window, show101 shows it again.
+	// hide101 hides the window, show101 shows it again.
 	[Fact]
 	public void HidesAndShowsOnCommand()
 	{
@@ -120,7 +120,7 @@ public class ViewerTests : IDisposable
 		Assert.True(viewer.Visible);
 	}
 
-	// Job 003/4: with no server the error screen fills the picture box; the timer goes on, and the next tick after the server is back shows a picture.
+	// With no server the error screen fills the picture box; the timer goes on, and the next tick after the server is back shows a picture.
 	[Fact]
 	public void ShowsTheErrorScreenAndRetries()
 	{

@@ -1,4 +1,4 @@
-/// <summary>MainForm members of the game launchers (issue 10): written from their callers.</summary>
+/// <summary>MainForm members of the game launchers: written from their callers.</summary>
 public partial class MainForm
 {
     /// <summary>The start of a launch's fade, as the other launchers begin theirs: the launch sound.</summary>
