@@ -132,7 +132,7 @@ public class FrontEndStartTests
             frontEnd.Click(MouseButtons.Left);
             Assert.Equal(0, AppState.ConfigStore.ReadInt("Internal", "eBookView", 0));
             // The bar fades in by 5 a frame, to 255.
-            FieldInfo alpha = frontEnd.Form.GetType().GetField("backButtonAlpha", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo alpha = frontEnd.Form.GetType().GetField("barAlpha", BindingFlags.Instance | BindingFlags.NonPublic);
             frontEnd.WaitFor(() => (int)alpha.GetValue(frontEnd.Form) == 255, 10);
             frontEnd.Click(MouseButtons.Left);
             Assert.Equal(1, AppState.ConfigStore.ReadInt("Internal", "eBookView", 0));

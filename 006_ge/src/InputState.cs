@@ -93,7 +93,7 @@ internal static partial class InputState
 	public static bool ArcadeHidden;
 	public static bool ArrowScrollEnabled;
 	// The pass's command (bb), the command waiting for the next tick (cc) and its flag (cf), under the
-	// names the back arrow, the on-screen keyboard and the viewers use.
+	// names the page viewer's bar, the on-screen keyboard and the viewers use.
 	public static string Command { get => bb; set => bb = value; }
 	public static bool CommandReady { get => cf; set => cf = value; }
 	public static InputState.ControlType[] ControlTypes;

@@ -21,7 +21,7 @@ public partial class MainForm
         rebuildingList, showAllEmulators, startRequested, suppressFocusExit, videoSuppressed, windowHidden;
     private int alb, alh, alq, alr, alt, ama, amc, amd, amz, ana, anb, anc, ane, ang, ank, anp, anu, anw, aok, apd, ape, aqs, ase,
         asp, ast, asu, asv, asw, asx, asy, asz, ata, ate, atf, ath, ati, atr, atw, auu, auv, axf, axh, axj, axk, axl, axn, axo,
-        axq, azd, azf, azk, azt, azu, azy, azz, baa, bab, bac, backButtonAlpha, bad, bae, baf, bas, bat, bbb, bbc, bbf, bbl,
+        axq, azd, azf, azk, azt, azu, azy, azz, baa, bab, bac, barAlpha, bad, bae, baf, bas, bat, bbb, bbc, bbf, bbl,
         clickEffectState, cornerTapCount, ebookPageCount, ebookViewMode, firstLoadedPage, firstVisiblePage, keyboardColumn,
         keyboardRow, lastClickTick, lastOverlayTick, lastVisiblePage, pageIndex, previousFirstPage;
     private byte axx;

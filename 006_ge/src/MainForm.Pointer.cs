@@ -289,21 +289,21 @@ public partial class MainForm : Form
         }
     }
 
-    private void RefreshPointer(bool drawBackButton)
+    private void RefreshPointer(bool drawBar)
     {
-        HandleMouseInput(drawBackButton, true, true);
+        HandleMouseInput(drawBar, true, true);
     }
 
     /// <summary>
     /// Runs once per frame. It draws the click ripple, maps the OS cursor into screen coordinates,
-    /// draws and hit-tests the back button, and turns button state into clicks. Input is read only
+    /// draws and hit-tests the page viewer's bar, and turns button state into clicks. Input is read only
     /// on screen 30 while windowed, visible and not minimized, in full-screen mode, or while
     /// windowed with focus.
     /// </summary>
-    private void HandleMouseInput(bool drawBackButton, bool handleEffects, bool handleClicks)
+    private void HandleMouseInput(bool drawBar, bool handleEffects, bool handleClicks)
     {
-        bool showBackButton = true;
-        bool backPressed = false;
+        bool showBar = true;
+        bool barPressed = false;
         MouseEventArgs leftClick;
         MouseEventArgs rightClick;
         if (AppState.CurrentScreen == 30 & AppState.Windowed & Visible & !(WindowState == FormWindowState.Minimized) || !AppState.Windowed ||
@@ -420,27 +420,27 @@ public partial class MainForm : Form
                 InputState.MouseY -= Screen.AllScreens[1].Bounds.Top;
             }
 
-            if (handleEffects & showBackButton)
+            if (handleEffects & showBar)
             {
-                // The back arrow appears for 15 seconds after the last click. It fades in by 5 per
+                // The bar appears for 15 seconds after the last click. It fades in by 5 per
                 // frame and fades out by 9 per frame during the last 900 ms. It is never shown on
                 // screens 30 or 400.
-                if (drawBackButton && AppState.CurrentScreen != 30 && AppState.CurrentScreen != 400 && this.ReadTickCount() - lastClickTick < 15000)
+                if (drawBar && AppState.CurrentScreen != 30 && AppState.CurrentScreen != 400 && this.ReadTickCount() - lastClickTick < 15000)
                 {
                     if (this.ReadTickCount() - lastClickTick > 14100)
                     {
-                        backButtonAlpha -= 9;
-                        if (backButtonAlpha < 0)
+                        barAlpha -= 9;
+                        if (barAlpha < 0)
                         {
-                            backButtonAlpha = 0;
+                            barAlpha = 0;
                         }
                     }
                     else
                     {
-                        backButtonAlpha += 5;
-                        if (backButtonAlpha > 255)
+                        barAlpha += 5;
+                        if (barAlpha > 255)
                         {
-                            backButtonAlpha = 255;
+                            barAlpha = 255;
                         }
                     }
 
@@ -452,7 +452,7 @@ public partial class MainForm : Form
                     int halfWidth = Convert.ToInt32(arrowWidth / 2d);
                     int edge = Convert.ToInt32(AppState.ScreenWidth / 25d);
                     DisplayInfo.Canvas.SetLineWidth(Convert.ToInt32(AppState.ScreenWidth / 40d));
-                    DisplayInfo.Canvas.LineColor = Color.FromArgb(backButtonAlpha, 0, 0, 0);
+                    DisplayInfo.Canvas.LineColor = Color.FromArgb(barAlpha, 0, 0, 0);
                     int arrowHeight = halfWidth + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d);
                     // IsPointInRect both draws the segment and tests it. Here it is called only to
                     // draw the dark outline under the light stroke, and the hit result is
@@ -462,17 +462,17 @@ public partial class MainForm : Form
                     IsPointInRect(Convert.ToInt32(AppState.ScreenWidth - (arrowWidth / 2d + edge)) - Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d), AppState.ScreenHeight - edge, AppState.ScreenWidth - edge,
                         AppState.ScreenHeight - (arrowHeight + edge));
                     DisplayInfo.Canvas.SetLineWidth(Convert.ToInt32(AppState.ScreenWidth / 57d));
-                    DisplayInfo.Canvas.LineColor = Color.FromArgb(backButtonAlpha, 215, 215, 215);
+                    DisplayInfo.Canvas.LineColor = Color.FromArgb(barAlpha, 215, 215, 215);
                     arrowHeight = halfWidth + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d);
                     DisplayInfo.Canvas.DrawLine(AppState.ScreenWidth - (arrowWidth + edge), AppState.ScreenHeight - (arrowHeight + edge),
                         Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d) + Convert.ToInt32(AppState.ScreenWidth - (arrowWidth / 2d + edge)), AppState.ScreenHeight - edge);
                     DisplayInfo.Canvas.DrawLine(Convert.ToInt32(AppState.ScreenWidth - (arrowWidth / 2d + edge)) - Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d), AppState.ScreenHeight - edge,
                         AppState.ScreenWidth - edge, AppState.ScreenHeight - (arrowHeight + edge));
                     DisplayInfo.Canvas.SetLineWidth(Convert.ToInt32(AppState.ScreenWidth / 40d));
-                    DisplayInfo.Canvas.LineColor = Color.FromArgb(backButtonAlpha, 0, 0, 0);
+                    DisplayInfo.Canvas.LineColor = Color.FromArgb(barAlpha, 0, 0, 0);
                     arrowHeight = halfWidth + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d);
                     int offsetY = arrowHeight + edge + edge;
-                    // The back press is tested against the horizontal bar between the two chevrons
+                    // A press is tested against the horizontal bar between the two chevrons
                     // and a copy of it half a line width higher. The test is done once at the
                     // outline width and once at the stroke width, so the hit area is widened by
                     // the thicker outline.
@@ -480,19 +480,19 @@ public partial class MainForm : Form
                         IsPointInRect(AppState.ScreenWidth - (arrowWidth + edge), AppState.ScreenHeight - (offsetY + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 2d)), AppState.ScreenWidth - edge,
                             AppState.ScreenHeight - (offsetY + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 2d))))
                     {
-                        backPressed = true;
+                        barPressed = true;
                     }
 
                     DisplayInfo.Canvas.SetLineWidth(Convert.ToInt32(AppState.ScreenWidth / 57d));
-                    DisplayInfo.Canvas.LineColor = Color.FromArgb(backButtonAlpha, 215, 215, 215);
+                    DisplayInfo.Canvas.LineColor = Color.FromArgb(barAlpha, 215, 215, 215);
                     if (IsPointInRect(AppState.ScreenWidth - (arrowWidth + edge), AppState.ScreenHeight - offsetY, AppState.ScreenWidth - edge, AppState.ScreenHeight - offsetY) |
                         IsPointInRect(AppState.ScreenWidth - (arrowWidth + edge), AppState.ScreenHeight - (offsetY + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 2d)), AppState.ScreenWidth - edge,
                             AppState.ScreenHeight - (offsetY + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 2d))))
                     {
-                        backPressed = true;
+                        barPressed = true;
                     }
 
-                    DisplayInfo.Canvas.LineColor = Color.FromArgb(backButtonAlpha, 0, 0, 0);
+                    DisplayInfo.Canvas.LineColor = Color.FromArgb(barAlpha, 0, 0, 0);
                     DisplayInfo.Canvas.SetLineWidth(Convert.ToInt32(AppState.ScreenWidth / 40d));
                     offsetY += DisplayInfo.Canvas.GetLineWidth() * 2;
                     offsetY -= edge;
@@ -503,7 +503,7 @@ public partial class MainForm : Form
                     IsPointInRect(Convert.ToInt32(AppState.ScreenWidth - (arrowWidth / 2d + edge)) - Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d),
                         AppState.ScreenHeight - (edge + arrowHeight + offsetY), AppState.ScreenWidth - edge, AppState.ScreenHeight - (edge + offsetY));
                     DisplayInfo.Canvas.SetLineWidth(Convert.ToInt32(AppState.ScreenWidth / 57d));
-                    DisplayInfo.Canvas.LineColor = Color.FromArgb(backButtonAlpha, 215, 215, 215);
+                    DisplayInfo.Canvas.LineColor = Color.FromArgb(barAlpha, 215, 215, 215);
                     arrowHeight = halfWidth + Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d);
                     DisplayInfo.Canvas.DrawLine(AppState.ScreenWidth - (arrowWidth + edge), AppState.ScreenHeight - (edge + offsetY),
                         Convert.ToInt32(DisplayInfo.Canvas.GetLineWidth() / 4d) + Convert.ToInt32(AppState.ScreenWidth - (arrowWidth / 2d + edge)),
@@ -540,8 +540,8 @@ public partial class MainForm : Form
                         lastClickTick = this.ReadTickCount();
                         clickPoint.X = InputState.MouseX;
                         clickPoint.Y = InputState.MouseY;
-                        // Pressing the back arrow sends ENTER, not BACK.
-                        if (backPressed)
+                        // Pressing the bar sends ENTER, which steps the page viewer's view mode.
+                        if (barPressed)
                         {
                             InputState.Command = "ENTER";
                         }
