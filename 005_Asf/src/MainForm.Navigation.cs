@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
-using SlimDX4;
-using SlimDX4.Direct3D9;
+using SlimDX;
+using SlimDX.Direct3D9;
 
 public partial class MainForm : System.Windows.Forms.Form
 {

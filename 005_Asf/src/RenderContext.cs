@@ -10,7 +10,7 @@ internal sealed class RenderContext
     /// <summary>
     /// Device and both effects start null, so check them before use.
     /// </summary>
-    public static SlimDX4.Direct3D9.Device Device = null;
+    public static SlimDX.Direct3D9.Device Device = null;
 
     public static SharpDX.Direct3D9.Effect DefaultEffect = null, OverlayEffect = null;
 

@@ -16,11 +16,11 @@ public sealed class SceneLoader
 
 	public static SpriteImage Background;
 
-	public static SlimDX4.Direct3D9.Mesh Model;
+	public static SlimDX.Direct3D9.Mesh Model;
 
-	public static SlimDX4.Direct3D9.Material[] Materials;
+	public static SlimDX.Direct3D9.Material[] Materials;
 
-	public static SlimDX4.Direct3D9.Texture[] Textures;
+	public static SlimDX.Direct3D9.Texture[] Textures;
 
 	public static global::SharpDX.Direct3D9.Surface BackBuffer;
 
@@ -609,7 +609,7 @@ public sealed class SceneLoader
 	/// Loads a mesh and rescales it about its bounding-sphere centre so the radius equals size. It
 	/// also loads one texture per material and tags each one Bezel, Snapshot or Other.
 	/// </summary>
-	public static void LoadMesh(ref SlimDX4.Direct3D9.Mesh mesh, ref SlimDX4.Direct3D9.Texture[] textures, ref SlimDX4.Direct3D9.Material[] materials, string fileName, float size)
+	public static void LoadMesh(ref SlimDX.Direct3D9.Mesh mesh, ref SlimDX.Direct3D9.Texture[] textures, ref SlimDX.Direct3D9.Material[] materials, string fileName, float size)
 	{
 		try
 		{
@@ -642,7 +642,7 @@ public sealed class SceneLoader
 				int lastMaterial = ArrayUtil.UpperBound(materials);
 				for (int index = 0; index <= lastMaterial; index++)
 				{
-					materials[index] = default(SlimDX4.Direct3D9.Material);
+					materials[index] = default(SlimDX.Direct3D9.Material);
 				}
 			}
 			if (mesh != null)
@@ -655,22 +655,22 @@ public sealed class SceneLoader
 				DisposeTextures(ref textures);
 			}
 			// Leaves an empty array rather than null in case loading throws below.
-			textures = new SlimDX4.Direct3D9.Texture[0];
+			textures = new SlimDX.Direct3D9.Texture[0];
 			// The SlimDX device wraps the native pointer of the current SharpDX device and is
 			// created only once.
 			if (RenderContext.Device == null)
 			{
-				RenderContext.Device = SlimDX4.Direct3D9.Device.FromPointer(RenderContext.Current.GetDevice().NativePointer);
+				RenderContext.Device = SlimDX.Direct3D9.Device.FromPointer(RenderContext.Current.GetDevice().NativePointer);
 			}
-			mesh = SlimDX4.Direct3D9.Mesh.FromFile(RenderContext.Device, fileName, SlimDX4.Direct3D9.MeshFlags.SystemMemory);
-			SlimDX4.Vector3 center = default(SlimDX4.Vector3);
+			mesh = SlimDX.Direct3D9.Mesh.FromFile(RenderContext.Device, fileName, SlimDX.Direct3D9.MeshFlags.SystemMemory);
+			SlimDX.Vector3 center = default(SlimDX.Vector3);
 			float radius = 0f;
 			// Meshes without normals are cloned with position, normal and one texture coordinate
 			// added, then normals are computed. The clone replaces the original, which is
 			// disposed.
-			if ((mesh.VertexFormat & SlimDX4.Direct3D9.VertexFormat.Normal) != SlimDX4.Direct3D9.VertexFormat.Normal)
+			if ((mesh.VertexFormat & SlimDX.Direct3D9.VertexFormat.Normal) != SlimDX.Direct3D9.VertexFormat.Normal)
 			{
-				SlimDX4.Direct3D9.Mesh withNormals = mesh.Clone(RenderContext.Device, SlimDX4.Direct3D9.MeshFlags.SystemMemory, mesh.VertexFormat | SlimDX4.Direct3D9.VertexFormat.Position | SlimDX4.Direct3D9.VertexFormat.Normal | SlimDX4.Direct3D9.VertexFormat.Texture1);
+				SlimDX.Direct3D9.Mesh withNormals = mesh.Clone(RenderContext.Device, SlimDX.Direct3D9.MeshFlags.SystemMemory, mesh.VertexFormat | SlimDX.Direct3D9.VertexFormat.Position | SlimDX.Direct3D9.VertexFormat.Normal | SlimDX.Direct3D9.VertexFormat.Texture1);
 				withNormals.ComputeNormals();
 				mesh.Dispose();
 				mesh = withNormals;
@@ -678,15 +678,15 @@ public sealed class SceneLoader
 			mesh.GenerateAdjacency(0.001f);
 			// Attribute sort groups faces by material, so subsets line up with the material
 			// indices used below.
-			mesh.OptimizeInPlace(SlimDX4.Direct3D9.MeshOptimizeFlags.AttributeSort);
+			mesh.OptimizeInPlace(SlimDX.Direct3D9.MeshOptimizeFlags.AttributeSort);
 			ComputeBoundingSphere(mesh, ref center, ref radius);
-			SlimDX4.Direct3D9.VertexBuffer vertexBuffer = mesh.VertexBuffer;
+			SlimDX.Direct3D9.VertexBuffer vertexBuffer = mesh.VertexBuffer;
 			try
 			{
 				// Example: bounds (0,0,0)-(2,4,4) give centre (1,2,2) and radius 3. With size 1.5
 				// every position becomes (p - centre) * 0.5. The vertex layout must match
 				// MeshVertexTypes.Vertex.Size or the read and write ranges are wrong.
-				MeshVertexTypes.Vertex[] vertices = vertexBuffer.Lock(0, MeshVertexTypes.Vertex.Size * mesh.VertexCount, SlimDX4.Direct3D9.LockFlags.None).ReadRange<MeshVertexTypes.Vertex>(mesh.VertexCount);
+				MeshVertexTypes.Vertex[] vertices = vertexBuffer.Lock(0, MeshVertexTypes.Vertex.Size * mesh.VertexCount, SlimDX.Direct3D9.LockFlags.None).ReadRange<MeshVertexTypes.Vertex>(mesh.VertexCount);
 				for (int index = 0; index < vertices.Length; index++)
 				{
 					vertices[index].Position((vertices[index].Position() - center) * (size / radius));
@@ -694,7 +694,7 @@ public sealed class SceneLoader
 				vertexBuffer.Unlock();
 				// The buffer is read, unlocked, then locked again to write the scaled vertices
 				// back.
-				vertexBuffer.Lock(0, MeshVertexTypes.Vertex.Size * mesh.VertexCount, SlimDX4.Direct3D9.LockFlags.None).WriteRange<MeshVertexTypes.Vertex>(vertices);
+				vertexBuffer.Lock(0, MeshVertexTypes.Vertex.Size * mesh.VertexCount, SlimDX.Direct3D9.LockFlags.None).WriteRange<MeshVertexTypes.Vertex>(vertices);
 				vertexBuffer.Unlock();
 			}
 			finally
@@ -704,9 +704,9 @@ public sealed class SceneLoader
 					vertexBuffer.Dispose();
 				}
 			}
-			SlimDX4.Direct3D9.ExtendedMaterial[] extended = mesh.GetMaterials();
-			textures = new SlimDX4.Direct3D9.Texture[extended.Length];
-			materials = new SlimDX4.Direct3D9.Material[extended.Length];
+			SlimDX.Direct3D9.ExtendedMaterial[] extended = mesh.GetMaterials();
+			textures = new SlimDX.Direct3D9.Texture[extended.Length];
+			materials = new SlimDX.Direct3D9.Material[extended.Length];
 			TextureKinds = new SceneLoader.TextureKind[extended.Length];
 			for (int index = 0; index < extended.Length; index++)
 			{
@@ -719,7 +719,7 @@ public sealed class SceneLoader
 					// The texture wraps the native texture of a temporary SpriteImage, which then
 					// releases its own resources.
 					SpriteImage image = new SpriteImage(texturePath, RenderContext.Current);
-					textures[index] = SlimDX4.Direct3D9.Texture.FromPointer(image.RenderTexture.NativePointer);
+					textures[index] = SlimDX.Direct3D9.Texture.FromPointer(image.RenderTexture.NativePointer);
 					image.ReleaseResources(true);
 					// Classification is by case-sensitive substring of the file name. "bezel" is
 					// checked before "sshot" or "snap".
@@ -753,16 +753,16 @@ public sealed class SceneLoader
 	/// its diagonal. Example: min (0,0,0), max (2,4,4) give centre (1,2,2) and radius sqrt(1+4+4) =
 	/// 3. A flat or single-point mesh gives radius 0.
 	/// </summary>
-	private static void ComputeBoundingSphere(SlimDX4.Direct3D9.Mesh mesh, ref SlimDX4.Vector3 center, ref float radius)
+	private static void ComputeBoundingSphere(SlimDX.Direct3D9.Mesh mesh, ref SlimDX.Vector3 center, ref float radius)
 	{
-		SlimDX4.DataStream stream = mesh.VertexBuffer.Lock(0, 0, SlimDX4.Direct3D9.LockFlags.ReadOnly);
-		SlimDX4.Vector3[] positions = SlimDX4.Direct3D9.D3DX.GetVectors(stream, mesh.VertexCount, mesh.BytesPerVertex);
-		SlimDX4.Vector3 min = new SlimDX4.Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-		SlimDX4.Vector3 max = new SlimDX4.Vector3(float.MinValue, float.MinValue, float.MinValue);
+		SlimDX.DataStream stream = mesh.VertexBuffer.Lock(0, 0, SlimDX.Direct3D9.LockFlags.ReadOnly);
+		SlimDX.Vector3[] positions = SlimDX.Direct3D9.D3DX.GetVectors(stream, mesh.VertexCount, mesh.BytesPerVertex);
+		SlimDX.Vector3 min = new SlimDX.Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+		SlimDX.Vector3 max = new SlimDX.Vector3(float.MinValue, float.MinValue, float.MinValue);
 		int lastPosition = ArrayUtil.UpperBound(positions);
 		for (int index = 0; index <= lastPosition; index++)
 		{
-			SlimDX4.Vector3 position = positions[index];
+			SlimDX.Vector3 position = positions[index];
 			if (position.X < min.X)
 			{
 				min.X = position.X;
@@ -790,7 +790,7 @@ public sealed class SceneLoader
 		}
 		mesh.VertexBuffer.Unlock();
 		stream.Dispose();
-		center = new SlimDX4.Vector3((max.X - min.X) / 2f + min.X, (max.Y - min.Y) / 2f + min.Y, (max.Z - min.Z) / 2f + min.Z);
+		center = new SlimDX.Vector3((max.X - min.X) / 2f + min.X, (max.Y - min.Y) / 2f + min.Y, (max.Z - min.Z) / 2f + min.Z);
 		double dx = Convert.ToDouble(max.X - center.X);
 		double dy = Convert.ToDouble(max.Y - center.Y);
 		double dz = Convert.ToDouble(max.Z - center.Z);
@@ -800,13 +800,13 @@ public sealed class SceneLoader
 	/// <summary>
 	/// Disposal errors per texture are ignored. The array reference is always nulled afterwards.
 	/// </summary>
-	public static void DisposeTextures(ref SlimDX4.Direct3D9.Texture[] textures)
+	public static void DisposeTextures(ref SlimDX.Direct3D9.Texture[] textures)
 	{
 		if (textures == null)
 		{
 			return;
 		}
-		foreach (SlimDX4.Direct3D9.Texture texture in textures)
+		foreach (SlimDX.Direct3D9.Texture texture in textures)
 		{
 			if (texture != null)
 			{

@@ -1,4 +1,4 @@
-// Stand-in for SlimDX (Direct3D 9 / D3DX through SlimDX, also imported as SlimDX4): no renderer here.
+// Stand-in for SlimDX (Direct3D 9 / D3DX through SlimDX): no renderer here.
 // Only the members the front end calls. Meshes and textures load nothing, a device draws nothing.
 using System;
 using System.Drawing;
