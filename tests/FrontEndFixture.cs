@@ -212,7 +212,7 @@ public sealed class FrontEndFixture : IDisposable
         {
             if (thread.IsAlive)
             {
-                AppState.lq = true;
+                AppState.ExitRequested = true;
                 thread.Join(30000);
             }
             AppState.bpz = null;

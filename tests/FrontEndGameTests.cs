@@ -24,10 +24,10 @@ public class FrontEndGameTests
         return fe.Form.Invoke((Func<object>)(() => method.Invoke(fe.Form, args)));
     }
 
-    // Opens a screen with the list type a menu command sets (AppState.ow), as the list commands do.
+    // Opens a screen with the list type a menu command sets (AppState.MediaType), as the list commands do.
     private static void Open(FrontEndFixture fe, int screen, string list = "")
     {
-        AppState.ow = list;
+        AppState.MediaType = list;
         Call(fe, "hu", screen, true, false, true);
         fe.WaitFor(() => !fe.Building, 10);
     }

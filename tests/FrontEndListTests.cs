@@ -114,7 +114,7 @@ public class FrontEndListTests
     private static void OpenMameList(FrontEndFixture fe, string list)
     {
         string[] before = fe.Rows;
-        AppState.ow = list;
+        AppState.MediaType = list;
         fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true })));
         fe.WaitFor(() => AppState.sy == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
     }
@@ -146,7 +146,7 @@ public class FrontEndListTests
             Assert.Equal(7, AppState.sy);
             // A system's game: its page, whose fav row marks it under its system.
             EmulatorConfig.bl = 1;
-            AppState.ow = "EMU";
+            AppState.MediaType = "EMU";
             fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
             fe.WaitFor(() => AppState.sy == 20 && fe.Rows.Contains("Space Rocks"), 20);
             Press(fe, "Space Rocks", Keys.Enter | Keys.Alt);

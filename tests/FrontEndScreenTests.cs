@@ -170,7 +170,7 @@ public class FrontEndScreenTests
 				Assert.Empty(Directory.GetFiles(Path.Combine(fe.AppFolder, "DATA"), "tmppdf-*.png"));
 				fe.Key(Keys.Back);
 			}
-			fe.Form.Invoke((Action)(() => { AppState.ow = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
+			fe.Form.Invoke((Action)(() => { AppState.MediaType = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
 			fe.WaitFor(() => AppState.sy == 0 && fe.MenuShown && fe.Rows.Contains("Pac-Man (Midway)"), 20);
 			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "Pac-Man (Midway)") + 1));
 			fe.Key(Keys.Enter | Keys.Alt);
@@ -296,7 +296,7 @@ public class FrontEndScreenTests
 			File.ReadAllText(Path.Combine(app, "DATA", "MAMEHiScores.ini")).Replace("|n|1|12,345|AAA", "|n|1|12,345|AAA|n|2|9,990|BBB|n|3|800|CCC"));
 		using (var fe = FrontEndFixture.Start(threeRows))
 		{
-			AppState.ow = "";
+			AppState.MediaType = "";
 			Show(fe, 0);
 			fe.Form.Invoke((Action)(() =>
 			{

@@ -31,7 +31,7 @@ public class FrontEndServiceTests
             activate.Invoke(fe.Form, new object[] { true, false });
             InputState.bb = "";
         }));
-        if (!AppState.lq)
+        if (!AppState.ExitRequested)
             fe.Frames(5);
     }
 
@@ -337,7 +337,7 @@ public class FrontEndServiceTests
             copy.WaitForExit();
         AppState.bpz = app;
         AppState.bg = null;
-        AppState.lq = false;
+        AppState.ExitRequested = false;
         Logger.LogPath = Path.Combine(app, "LOG", "RalveRix.log");
         GameList.i = new GameList.GameEntry[101];
         GameList.Items = new GameList.GameEntry[201];

@@ -11,7 +11,7 @@ internal static partial class AppState
 	public static bool AvailableRomsOnly;
 	public static bool BackRequested;
 	public static bool BackgroundHidden;
-	public static BackupEnums.BakSelected BackgroundSource { get => jd; set => jd = value; }
+	public static BackupEnums.BakSelected BackgroundSource;
 	public static BackupEnums.BakSelected BakSelection;
 	public static string BaseDirectory;
 	public static double BorderWidth;
@@ -19,8 +19,8 @@ internal static partial class AppState
 	public static bool CleanEmulatorTitles;
 	public static bool CleanMameNames;
 	public static bool CleanMameTitles;
-	// A click on the window in background mode (p, set by HandleMouseClick), taken by the mouse pass.
-	public static bool ClickPending { get => p; set => p = value; }
+	// A click on the window in background mode (set by HandleMouseClick), taken by the mouse pass.
+	public static bool ClickPending;
 	public static bool CloseRequested;
 	public static bool ControllerConnected;
 	public static bool ControllerDisconnected;
@@ -46,7 +46,7 @@ internal static partial class AppState
 	public static int FeedStatus;
 	public static bool FocusEnterKey;
 	public static bool ForceEmulatorMenu;
-	public static bool ForceLaunch { get => hp; set => hp = value; }
+	public static bool ForceLaunch;
 	public static int FrameRate;
 	public static bool FrameReady;
 	public static bool FrontEndDisabled;
@@ -79,7 +79,7 @@ internal static partial class AppState
 	public static bool IsUpdating;
 	public static string LastGameName;
 	public static string LastInput;
-	public static string LastMediaType { get => ku; set => ku = value; }
+	public static string LastMediaType;
 	public static int LaunchMode;
 	public static System.DateTime LaunchTime;
 	// The count of the shown list (LoadGameList's name for oj).
@@ -91,7 +91,7 @@ internal static partial class AppState
 	public static string MameInfoPath;
 	public static int MaxPlayMinutes;
 	public static int MediaStream;
-	public static string MediaType { get => ow; set => ow = value; }
+	public static string MediaType;
 	// The count of the menu that BuildMenu fills: the shown list's count (one storage with oj).
 	public static int MenuItemCount { get => oj; set => oj = value; }
 	public static bool MenuLoaded;
@@ -117,7 +117,7 @@ internal static partial class AppState
 	public static bool PlaybackActive;
 	public static bool PlaylistReady;
 	public static AppState.PlugInMessageInfo PlugInMessage = new AppState.PlugInMessageInfo();
-	public static int PointerFade { get => ec; set => ec = value; }
+	public static int PointerFade;
 	public static bool RedrawRequested;
 	public static bool RefreshPending;
 	public static bool ReloadRequired;
@@ -134,9 +134,9 @@ internal static partial class AppState
 	public static int ScrollDelay;
 	public static int ScrollOffset;
 	public static double ScrollPosition;
-	public static string SearchText { get => dm; set => dm = value; }
-	// The game last launched (its title, set by every launch as en): the YouTube screen's search words.
-	public static string SelectedGameName { get => en; set => en = value; }
+	public static string SearchText;
+	// The game last launched (its title, set by every launch): the YouTube screen's search words.
+	public static string SelectedGameName;
 	public static int SelectedIndex { get => ol; set => ol = value; }
 	public static int SelectedList;
 	public static int SelectedVideo;
@@ -224,7 +224,6 @@ internal static partial class AppState
 	public static int de;
 	public static bool di;
 	public static bool dk;
-	public static string dm;
 	public static int dp;
 	public static long dq;
 	public static string ds;
@@ -234,7 +233,6 @@ internal static partial class AppState
 	public static bool dy;
 	public static bool dz;
 	public static bool ea;
-	public static int ec;
 	public static bool ee;
 	public static bool ef;
 	public static bool eg;
@@ -243,7 +241,6 @@ internal static partial class AppState
 	public static System.Exception ej;
 	public static System.DateTime ek;
 	public static double em;
-	public static string en;
 	public static string eo;
 	public static GameList.GameEntry ep;
 	public static string eq;
@@ -287,7 +284,6 @@ internal static partial class AppState
 	public static bool hl;
 	public static System.Drawing.Rectangle hm;
 	public static bool ho;
-	public static bool hp;
 	public static string[] hq;
 	public static int hr;
 	public static int hs;
@@ -313,7 +309,6 @@ internal static partial class AppState
 	public static bool iz;
 	public static bool ja;
 	public static bool jb;
-	public static BackupEnums.BakSelected jd;
 	public static BackupEnums.BakSelected je;
 	public static BackupEnums.BakSelected jh;
 	public static int jk;
@@ -330,7 +325,6 @@ internal static partial class AppState
 	public static bool kr;
 	public static bool ks;
 	public static bool kt;
-	public static string ku;
 	public static int kx;
 	public static object l = new object();
 	public static bool lc;
@@ -342,7 +336,6 @@ internal static partial class AppState
 	public static int ln;
 	public static int lo;
 	public static int lp;
-	public static bool lq;
 	public static bool lr;
 	public static bool lt;
 	public static bool lv;
@@ -402,8 +395,6 @@ internal static partial class AppState
 	public static System.Drawing.Rectangle ot;
 	public static int ou;
 	public static int ov;
-	public static string ow;
-	public static bool p;
 	public static int pg;
 	public static double ph;
 	public static int pl;
@@ -479,8 +470,8 @@ internal static partial class AppState
 	public static bool IsWindowed { get => ix; set => ix = value; }
 	public static int DesktopWidth => System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
 	public static int DesktopHeight => System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
-	// The exit asked for (the frame loop ends on lq).
-	public static bool ExitRequested { get => lq; set => lq = value; }
+	// The exit asked for (the frame loop ends on it).
+	public static bool ExitRequested;
 	public partial class GameInfo
 	{
 		public string Album;
@@ -545,13 +536,13 @@ internal static partial class AppState2
 	public static string subst_path;
 	public static string x;
 	public static string bpv { get => AppState.bpz; set => AppState.bpz = value; }
-	public static string dl { get => AppState.dm; set => AppState.dm = value; }
+	public static string dl { get => AppState.SearchText; set => AppState.SearchText = value; }
 	public static int ez { get => AppState.fa; set => AppState.fa = value; }
 	public static int fa { get => AppState.fb; set => AppState.fb = value; }
 	public static bool fs { get => AppState.ft; set => AppState.ft = value; }
 	public static bool ft { get => AppState.fu; set => AppState.fu = value; }
 	public static bool fu { get => AppState.fv; set => AppState.fv = value; }
-	public static bool lp { get => AppState.lq; set => AppState.lq = value; }
+	public static bool lp { get => AppState.ExitRequested; set => AppState.ExitRequested = value; }
 	public static int mi { get => AppState.mj; set => AppState.mj = value; }
 	public static int nj { get => AppState.nk; set => AppState.nk = value; }
 	public static int ok { get => AppState.ol; set => AppState.ol = value; }

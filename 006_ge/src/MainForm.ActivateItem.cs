@@ -207,8 +207,8 @@ public partial class MainForm : Form
 					hu(4001, true, false, true);
 				}
 
-				global::AppState.ow = "ADDIN";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "ADDIN";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				return;
 			}
 
@@ -250,8 +250,8 @@ public partial class MainForm : Form
 					hu(670, true, false, true);
 				}
 
-				global::AppState.ow = "TV";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "TV";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				return;
 			}
 
@@ -259,8 +259,8 @@ public partial class MainForm : Form
 			{
 				hu(400, true, false, true);
 				BackgroundSlots.j = "VIDEO";
-				global::AppState.ow = "TV";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "TV";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				return;
 			}
 
@@ -270,11 +270,11 @@ public partial class MainForm : Form
 			{
 				if (StringCompare.a(GameList.i[global::AppState.ol].s, "[DAPHNE]", false) == 0)
 				{
-					if (awd || global::AppState.hp)
+					if (awd || global::AppState.ForceLaunch)
 					{
 						EmulatorConfig.bl = 1000;
 						hu(1002, true, false, true);
-						global::AppState.dm = "";
+						global::AppState.SearchText = "";
 						return;
 					}
 				}
@@ -284,14 +284,14 @@ public partial class MainForm : Form
 					// When it holds, the emulator's options screen (1001) opens instead of a
 					// launch, and only if chi accepts the emulator name. Mode 20 can never equal
 					// 29 here, so the ow/ku update inside never runs.
-					if (awd && !EmulatorConfig.bf[EmulatorConfig.bl].cy || global::AppState.hp)
+					if (awd && !EmulatorConfig.bf[EmulatorConfig.bl].cy || global::AppState.ForceLaunch)
 					{
 						if (AudioPlayer.chi(EmulatorConfig.bf[EmulatorConfig.bl].aj))
 						{
 							if (global::AppState.sy == 29)
 							{
-								global::AppState.ow = "EMU";
-								global::AppState.ku = global::AppState.ow;
+								global::AppState.MediaType = "EMU";
+								global::AppState.LastMediaType = global::AppState.MediaType;
 							}
 
 							hu(1001, true, false, true);
@@ -392,101 +392,101 @@ public partial class MainForm : Form
 				hu(GameList.i[global::AppState.ol].u, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
 				// For a MENU row, u is both the mode to open and part of the saved section name.
 				// For example, u = 12 gives "LIST__" plus the cme text of 12.
-				global::AppState.ow = "LIST__" + ObjectConverter.cme(GameList.i[global::AppState.ol].u);
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LIST__" + ObjectConverter.cme(GameList.i[global::AppState.ol].u);
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-STARTMAME-|-", false) == 0)
 			{
 				hu(81, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "LIST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LIST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-STARTEMU-|-", false) == 0)
 			{
 				hu(82, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "LIST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LIST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-STARTMEDIA-|-", false) == 0)
 			{
 				hu(83, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "LIST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LIST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-STARTSEARCH-|-", false) == 0)
 			{
 				hu(2010, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "SEARCH";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "SEARCH";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-STARTAPPS-|-", false) == 0)
 			{
 				hu(84, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "LIST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LIST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-STARTCONTROL-|-", false) == 0)
 			{
 				hu(85, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "LIST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LIST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-MAMENET-|-", false) == 0)
 			{
 				hu(257, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-MAMEALL-|-", false) == 0)
 			{
@@ -494,13 +494,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-TOGGLE-|-", false) == 0)
@@ -561,58 +561,58 @@ public partial class MainForm : Form
 			{
 				hu(550, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "THEMES";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "THEMES";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Addin-|-", false) == 0)
 			{
 				hu(4000, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "ADDIN";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "ADDIN";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-NEWS-|-", false) == 0)
 			{
 				hu(500, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "NEWS";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "NEWS";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Random-|-", false) == 0)
 			{
 				hu(700, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				global::AppState.ow = "RANDOM";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "RANDOM";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Most-|-", false) == 0)
 			{
 				hu(800, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				global::AppState.ow = "MOST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "MOST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Last-|-", false) == 0 || StringCompare.a(tag, "-|-Last-|-", false) == 0)
 			{
 				hu(801, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				global::AppState.ow = "LAST";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "LAST";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-LastConsole-|-", false) == 0 || StringCompare.a(tag, "-|-LastConsole-|-", false) == 0)
 			{
@@ -654,13 +654,13 @@ public partial class MainForm : Form
 					GameList.i[global::AppState.ol].aa = "";
 					// These branches set ja only when ku differs from the list being opened.
 					// Re-opening the current list therefore does not raise it.
-					if (StringCompare.a(global::AppState.ku, "FAV", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "FAV", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "FAV";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "FAV";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-NeoGeo-|-", false) == 0)
@@ -669,13 +669,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "NEOGEO", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "NEOGEO", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "NEOGEO";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "NEOGEO";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-ORIGINAL-|-", false) == 0)
@@ -684,13 +684,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "ORIGINAL", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "ORIGINAL", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "ORIGINAL";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "ORIGINAL";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-GENRES-|-", false) == 0)
@@ -699,13 +699,13 @@ public partial class MainForm : Form
 				{
 					hu(2221, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "GENRES", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "GENRES", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "GENRES";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "GENRES";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-ADULT-|-", false) == 0)
@@ -714,13 +714,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "ADULT", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "ADULT", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "ADULT";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "ADULT";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-CHD-|-", false) == 0)
@@ -729,13 +729,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "CHD", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CHD", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "CHD";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "CHD";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-HORIZONTAL-|-", false) == 0)
@@ -744,13 +744,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "HORIZONTAL", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "HORIZONTAL", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "HORIZONTAL";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "HORIZONTAL";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-MAWS-|-", false) == 0)
@@ -759,13 +759,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.bpz + "\\DATA\\Maws.ini=mawsonline", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.bpz + "\\DATA\\Maws.ini=mawsonline", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.bpz + "\\DATA\\Maws.ini=mawsonline";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.bpz + "\\DATA\\Maws.ini=mawsonline";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-GAMEEXPLAYED-|-", false) == 0)
@@ -774,13 +774,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.bpz + "\\DATA\\RalveRixPlayed.ini=gameexonline", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.bpz + "\\DATA\\RalveRixPlayed.ini=gameexonline", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.bpz + "\\DATA\\RalveRixPlayed.ini=gameexonline";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.bpz + "\\DATA\\RalveRixPlayed.ini=gameexonline";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-NOTPLAYED-|-", false) == 0)
@@ -789,13 +789,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "NOTPLAYED", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "NOTPLAYED", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "NOTPLAYED";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "NOTPLAYED";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-VERTICAL-|-", false) == 0)
@@ -804,13 +804,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "VERTICAL", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "VERTICAL", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "VERTICAL";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "VERTICAL";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-ATARI-|-", false) == 0)
@@ -819,13 +819,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "ATARI", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "ATARI", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "ATARI";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "ATARI";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-GUN-|-", false) == 0)
@@ -834,13 +834,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "GUN", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "GUN", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "GUN";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "GUN";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-SPINNER-|-", false) == 0)
@@ -849,13 +849,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "SPINNER", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "SPINNER", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "SPINNER";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "SPINNER";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-TRACKBALL-|-", false) == 0)
@@ -864,13 +864,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "TRACKBALL", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "TRACKBALL", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "TRACKBALL";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "TRACKBALL";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-GOLDEN-|-", false) == 0)
@@ -879,13 +879,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "GOLDEN", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "GOLDEN", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "GOLDEN";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "GOLDEN";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-CPS-|-", false) == 0)
@@ -894,25 +894,25 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "CPS", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CPS", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "CPS";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "CPS";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-LASTGAME-|-", false) == 0)
 			{
 				hu(60, true, false, true);
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Vector-|-", false) == 0)
 			{
@@ -920,26 +920,26 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "VECTOR", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "VECTOR", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "VECTOR";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "VECTOR";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-Daphne-|-", false) == 0)
 			{
 				hu(9, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "DAPHNE", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "DAPHNE", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "DAPHNE";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "DAPHNE";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-4player-|-", false) == 0)
 			{
@@ -947,13 +947,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "4PLAYER", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "4PLAYER", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "4PLAYER";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "4PLAYER";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-MAMEMulti-|-", false) == 0)
@@ -962,13 +962,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "MULTI", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "MULTI", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "MULTI";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "MULTI";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-Jukebox-|-", false) == 0)
@@ -989,13 +989,13 @@ public partial class MainForm : Form
 				global::AppState.mm = false;
 				SoundPlayer.a(ref SoundPlayer.l);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "JUKEBOX", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "JUKEBOX", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "JUKEBOX";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "JUKEBOX";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Karaoke-|-", false) == 0)
 			{
@@ -1012,20 +1012,20 @@ public partial class MainForm : Form
 				global::AppState.mm = false;
 				SoundPlayer.a(ref SoundPlayer.l);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "KARAOKE", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "KARAOKE", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "KARAOKE";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "KARAOKE";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-RandomEXNOTHING-|-", false) == 0)
 			{
 				hu(300, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				global::AppState.ow = "RANDOM";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "RANDOM";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-AllEmu-|-", false) == 0)
 			{
@@ -1034,13 +1034,13 @@ public partial class MainForm : Form
 					hu(2220, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					EmulatorConfig.bl = 1;
-					if (StringCompare.a(global::AppState.ku, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
+					if (StringCompare.a(global::AppState.LastMediaType, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "EMU";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "EMU";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-EmuErr-|-", false) == 0)
@@ -1055,13 +1055,13 @@ public partial class MainForm : Form
 					EmulatorConfig.bl = 0;
 				}
 
-				if (StringCompare.a(global::AppState.ku, "EMUERR", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
+				if (StringCompare.a(global::AppState.LastMediaType, "EMUERR", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "EMUERR";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "EMUERR";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Emu-|-", false) == 0)
 			{
@@ -1075,7 +1075,7 @@ public partial class MainForm : Form
 						EmulatorConfig.bl = 0;
 					}
 
-					if (StringCompare.a(global::AppState.ku, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
+					if (StringCompare.a(global::AppState.LastMediaType, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
 					{
 						global::AppState.ja = true;
 					}
@@ -1084,8 +1084,8 @@ public partial class MainForm : Form
 					// that call.
 					if (global::AppState.sy == 29)
 					{
-						global::AppState.ow = "EMU";
-						global::AppState.ku = global::AppState.ow;
+						global::AppState.MediaType = "EMU";
+						global::AppState.LastMediaType = global::AppState.MediaType;
 					}
 				}
 			}
@@ -1098,30 +1098,30 @@ public partial class MainForm : Form
 			{
 				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
 				hu(30, true, false, true);
-				global::AppState.ow = "HTML";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "HTML";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
 			}
 			else if (StringCompare.a(command, "-|-MCEEXPORT-|-", false) == 0)
 			{
 				hu(2000, true, false, true);
-				global::AppState.ow = "MCEEXPORT";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "MCEEXPORT";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
 			}
 			else if (StringCompare.a(command, "-|-WEATHER-|-", false) == 0)
 			{
 				AppHost.k?.Refresh();
 				hu(1170, true, false, true);
-				global::AppState.ow = "WEATHER";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "WEATHER";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
 			}
 			else if (StringCompare.a(command, "-|-SCREENIE-|-", false) == 0)
 			{
 				hu(341, true, false, true);
-				global::AppState.ow = "SCREENIE";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "SCREENIE";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
 			}
 			else if (StringCompare.a(command, "-|-VIDEO-|-", false) == 0)
@@ -1133,8 +1133,8 @@ public partial class MainForm : Form
 				}
 
 				hu(40, true, false, true);
-				global::AppState.ow = "VIDEO";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "VIDEO";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-MOVIES-|-", false) == 0)
 			{
@@ -1145,8 +1145,8 @@ public partial class MainForm : Form
 				}
 
 				hu(40, true, false, true);
-				global::AppState.ow = "VIDEO";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "VIDEO";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-DVDDISK-|-", false) == 0)
 			{
@@ -1157,42 +1157,42 @@ public partial class MainForm : Form
 					EmulatorConfig.bl = 0;
 				}
 
-				global::AppState.ow = "DVDDISK";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "DVDDISK";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Pictures-|-", false) == 0)
 			{
 				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
 				hu(120, true, false, true);
-				global::AppState.ow = "PICTURES";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "PICTURES";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Mediaplayer-|-", false) == 0)
 			{
 				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
 				hu(121, true, false, true);
-				global::AppState.ow = "MEDIAPLAYER";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "MEDIAPLAYER";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-YOUTUBE-|-", false) == 0)
 			{
 				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
 				hu(503, true, false, true);
-				global::AppState.ow = "YOUTUBE";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "YOUTUBE";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-TV-|-", false) == 0)
 			{
 				hu(670, true, false, true);
-				global::AppState.ow = "TV";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "TV";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-EBOOK-|-", false) == 0)
 			{
 				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
 				hu(2020, true, false, true);
-				global::AppState.ow = "EBOOK";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "EBOOK";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-DVD-|-", false) == 0)
 			{
@@ -1230,8 +1230,8 @@ public partial class MainForm : Form
 				}
 
 				BackgroundSlots.j = "DVD";
-				global::AppState.ow = "DVD";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "DVD";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Radio-|-", false) == 0)
 			{
@@ -1245,8 +1245,8 @@ public partial class MainForm : Form
 					hu(134, true, false, true);
 				}
 
-				global::AppState.ow = "RADIO";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "RADIO";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Update-|-", false) == 0)
 			{
@@ -1265,13 +1265,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "ZINC", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "ZINC", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "ZINC";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "ZINC";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-CUSTOMMAMELIST-|-", false) == 0)
@@ -1280,13 +1280,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "CUSTOMMAMELIST=" + GameList.i[global::AppState.ol].d, false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + GameList.i[global::AppState.ol].d, false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "CUSTOMMAMELIST=" + GameList.i[global::AppState.ol].d;
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "CUSTOMMAMELIST=" + GameList.i[global::AppState.ol].d;
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-MODEL2-|-", false) == 0)
@@ -1295,13 +1295,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "MODEL2", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "MODEL2", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "MODEL2";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "MODEL2";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-MODEL3-|-", false) == 0)
@@ -1310,13 +1310,13 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.ku, "MODEL3", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "MODEL3", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.ow = "MODEL3";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "MODEL3";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
 			else if (StringCompare.a(command, "-|-Exit-|-", false) == 0)
@@ -1331,7 +1331,7 @@ public partial class MainForm : Form
 
 				if (canExit)
 				{
-					global::AppState.lq = true;
+					global::AppState.ExitRequested = true;
 					global::AppState.mm = false;
 					global::AppState.th = false;
 					global::AppState.tg = true;
@@ -1348,9 +1348,9 @@ public partial class MainForm : Form
 
 				if (canShutdown)
 				{
-					global::AppState.ow = "";
+					global::AppState.MediaType = "";
 					pw();
-					global::AppState.lq = true;
+					global::AppState.ExitRequested = true;
 					global::AppState.th = false;
 					global::AppState.tg = true;
 					global::AppState.mm = false;
@@ -1368,9 +1368,9 @@ public partial class MainForm : Form
 
 				if (canRestart)
 				{
-					global::AppState.ow = "";
+					global::AppState.MediaType = "";
 					pw();
-					global::AppState.lq = true;
+					global::AppState.ExitRequested = true;
 					global::AppState.th = false;
 					global::AppState.tg = true;
 					global::AppState.mm = false;
@@ -1385,7 +1385,7 @@ public partial class MainForm : Form
 				global::AppState.tg = false;
 				global::AppState.th = false;
 				global::AppState.mm = false;
-				global::AppState.ow = "";
+				global::AppState.MediaType = "";
 				FavoriteStore.cgz();
 				SoundPlayer.a(ref SoundPlayer.l);
 			}
@@ -1396,8 +1396,8 @@ public partial class MainForm : Form
 				if (StringCompare.a(command, "-|-LogOffUser-|-", false) == 0)
 				{
 					pw();
-					global::AppState.lq = true;
-					global::AppState.ow = "";
+					global::AppState.ExitRequested = true;
+					global::AppState.MediaType = "";
 					global::AppState.th = false;
 					global::AppState.tg = true;
 					global::AppState.mm = false;
@@ -1415,9 +1415,9 @@ public partial class MainForm : Form
 
 					if (canLogOff)
 					{
-						global::AppState.ow = "";
+						global::AppState.MediaType = "";
 						pw();
-						global::AppState.lq = true;
+						global::AppState.ExitRequested = true;
 						global::AppState.th = false;
 						global::AppState.tg = true;
 						global::AppState.mm = false;
@@ -1472,16 +1472,16 @@ public partial class MainForm : Form
 			// the current ow.
 			if (global::AppState.sy == 9)
 			{
-				if (awd || global::AppState.hp)
+				if (awd || global::AppState.ForceLaunch)
 				{
 					if (AudioPlayer.chi("DAPHNE"))
 					{
 						if (global::AppState.sy == 29)
 						{
-							global::AppState.ow = "DAPHNE";
+							global::AppState.MediaType = "DAPHNE";
 						}
 
-						global::AppState.ku = global::AppState.ow;
+						global::AppState.LastMediaType = global::AppState.MediaType;
 						hu(1002, true, false, true);
 					}
 
@@ -1526,13 +1526,13 @@ public partial class MainForm : Form
 			{
 				hu(258, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				if (StringCompare.a(global::AppState.ku, "", false) != 0 && !MediaPaths.ap)
+				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
 				}
 
-				global::AppState.ow = "";
-				global::AppState.ku = global::AppState.ow;
+				global::AppState.MediaType = "";
+				global::AppState.LastMediaType = global::AppState.MediaType;
 				return;
 			}
 

@@ -73,7 +73,7 @@ public partial class MainForm : Form
 			return;
 		case 50:
 			global::AppState.jh = BackupEnums.BakSelected.notselected;
-			global::AppState.jd = BackupEnums.BakSelected.bak;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 			RenderBackdrop();
 			bc();
 			break;
@@ -99,7 +99,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 573:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -113,7 +113,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 575:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -127,7 +127,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 574:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -141,7 +141,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 571:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -155,7 +155,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 572:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -169,7 +169,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 570:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -183,7 +183,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 576:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -201,7 +201,7 @@ public partial class MainForm : Form
 			LoadSongList(global::AppState.sy == 10 ? "Jukebox" : "Karaoke");
 			break;
 		case 2020:
-			global::AppState.jd = BackupEnums.BakSelected.ebooks;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.ebooks;
 			RenderBackdrop();
 			// The book opens once, here: no held confirm repeats ci while the fade its guard waits for runs down.
 			RuntimeFlags2.t = -0.5;
@@ -219,17 +219,17 @@ public partial class MainForm : Form
 			}
 			break;
 		case 40:
-			global::AppState.jd = BackupEnums.BakSelected.video;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.video;
 			RenderBackdrop();
 			LoadMovieLibrary();
 			break;
 		case 120:
-			global::AppState.jd = BackupEnums.BakSelected.pictures;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.pictures;
 			RenderBackdrop();
 			LoadPictures();
 			break;
 		case 131:
-			global::AppState.jd = BackupEnums.BakSelected.radio;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.radio;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -244,12 +244,12 @@ public partial class MainForm : Form
 			}
 			break;
 		case 134:
-			global::AppState.jd = BackupEnums.BakSelected.radio;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.radio;
 			RenderBackdrop();
 			ListRadioStations(false);
 			break;
 		case 130:
-			global::AppState.jd = BackupEnums.BakSelected.radio;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.radio;
 			RenderBackdrop();
 			if (MediaPaths.ap)
 			{
@@ -267,7 +267,7 @@ public partial class MainForm : Form
 		case 2011:
 			if (MediaPaths.ap)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.search;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.search;
 				global::AppState.qd = true;
 				RenderBackdrop();
 				TryStartWorker();
@@ -315,7 +315,7 @@ public partial class MainForm : Form
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.search;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.search;
 				global::AppState.qd = true;
 				RenderBackdrop();
 				TryStartWorker();
@@ -362,7 +362,7 @@ public partial class MainForm : Form
 			}
 			break;
 		case 2010:
-			global::AppState.jd = BackupEnums.BakSelected.search;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.search;
 			global::AppState.qd = true;
 			RenderBackdrop();
 			GameList.ClearGameList();
@@ -395,7 +395,7 @@ public partial class MainForm : Form
 			global::AppState.tg = false;
 			break;
 		case 300:
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
 			gp(0);
 			global::AppState.sy = 8;
@@ -418,13 +418,13 @@ public partial class MainForm : Form
 			if (global::AppState.sy != 304)
 			{
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Start;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Start;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			}
 			if (!MediaPaths.ap)
 			{
@@ -451,9 +451,9 @@ public partial class MainForm : Form
 			{
 				if (global::AppState.sy == 304)
 				{
-					if (StringCompare.a(global::AppState.ow, "EMUERR", false) != 0)
+					if (StringCompare.a(global::AppState.MediaType, "EMUERR", false) != 0)
 					{
-						global::AppState.ow = "EMUERR";
+						global::AppState.MediaType = "EMUERR";
 					}
 					nd(MediaPaths.aq[MediaPaths.ar].z);
 				}
@@ -494,14 +494,14 @@ public partial class MainForm : Form
 			EmulatorConfig.bl = 1;
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			if (!MediaPaths.ap)
 			{
@@ -520,9 +520,9 @@ public partial class MainForm : Form
 			break;
 		}
 		case 800:
-			global::AppState.jd = BackupEnums.BakSelected.MostPlayed;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.MostPlayed;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.MostPlayed;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.MostPlayed;
 			if (!MediaPaths.ap)
 			{
 				BuildGameList();
@@ -540,9 +540,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 801:
-			global::AppState.jd = BackupEnums.BakSelected.LastPlayed;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.LastPlayed;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.LastPlayed;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.LastPlayed;
 			if (!MediaPaths.ap)
 			{
 				LoadGameList(false);
@@ -565,15 +565,15 @@ public partial class MainForm : Form
 			bool num3 = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			if (!MediaPaths.ap)
 			{
@@ -593,15 +593,15 @@ public partial class MainForm : Form
 			bool num5 = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			if (!MediaPaths.ap)
 			{
@@ -621,15 +621,15 @@ public partial class MainForm : Form
 			bool num4 = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			if (!MediaPaths.ap)
 			{
@@ -644,9 +644,9 @@ public partial class MainForm : Form
 			break;
 		}
 		case 229:
-			global::AppState.jd = BackupEnums.BakSelected.emu;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			sj();
-			global::AppState.jd = BackupEnums.BakSelected.emu;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool flag3 = false;
@@ -687,15 +687,15 @@ public partial class MainForm : Form
 			bool num = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			if (!MediaPaths.ap)
 			{
@@ -710,23 +710,23 @@ public partial class MainForm : Form
 			break;
 		}
 		case 0:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
-				global::AppState.jd = BackupEnums.BakSelected.MameCab;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.MameCab;
 				RenderBackdrop();
 			}
 			if (!MediaPaths.ap)
 			{
 				gq("", "", "", false, false);
 				// ja: the command that opened the screen changed the list (ku is set with ow before this runs).
-				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0 && !global::AppState.ja)
+				if (StringCompare.a(global::AppState.MediaType, global::AppState.LastMediaType, false) == 0 && !global::AppState.ja)
 				{
 					global::AppState.ol = global::AppState.nt;
 					global::AppState.nk = global::AppState.nu;
@@ -747,7 +747,7 @@ public partial class MainForm : Form
 				global::AppState.ol = global::AppState.ConfigStore.a("INTERNAL", "GLaunchListSelected_" + RuntimeFlags2.n, 1);
 				global::AppState.nk = global::AppState.ConfigStore.a("INTERNAL", "GLaunchListTop_" + RuntimeFlags2.n, 1);
 			}
-			if ((!Logger.cgn(global::AppState.bpz + "\\DATA\\gamelist.txt") || ProcessLauncher.cgb(global::AppState.ConfigStore.a("INTERNAL", "MAMEPromptUpdate", "False"))) & !global::AppState.jm & StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) != 0 & !ProcessLauncher.g())
+			if ((!Logger.cgn(global::AppState.bpz + "\\DATA\\gamelist.txt") || ProcessLauncher.cgb(global::AppState.ConfigStore.a("INTERNAL", "MAMEPromptUpdate", "False"))) & !global::AppState.jm & StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) != 0 & !ProcessLauncher.g())
 			{
 				bool flag2 = true;
 				string text2 = AppOptions2.o + "\\" + AppOptions2.p;
@@ -767,22 +767,22 @@ public partial class MainForm : Form
 			}
 			break;
 		case 1:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 			}
 			gt();
 			if (!MediaPaths.ap)
 			{
-				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0)
+				if (StringCompare.a(global::AppState.MediaType, global::AppState.LastMediaType, false) == 0)
 				{
 					global::AppState.ol = global::AppState.op;
 					global::AppState.nk = global::AppState.np;
@@ -798,9 +798,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 10001:
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -813,9 +813,9 @@ public partial class MainForm : Form
 			break;
 		case 10000:
 		{
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -909,16 +909,16 @@ public partial class MainForm : Form
 			break;
 		}
 		case 2:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
-				global::AppState.jd = BackupEnums.BakSelected.MameCab;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.MameCab;
 				RenderBackdrop();
 			}
 			if (!MediaPaths.ap)
@@ -940,22 +940,22 @@ public partial class MainForm : Form
 			}
 			break;
 		case 3:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 			}
 			gu();
 			if (!MediaPaths.ap)
 			{
-				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0)
+				if (StringCompare.a(global::AppState.MediaType, global::AppState.LastMediaType, false) == 0)
 				{
 					global::AppState.ol = global::AppState.oo;
 					global::AppState.nk = global::AppState.nq;
@@ -971,16 +971,16 @@ public partial class MainForm : Form
 			}
 			break;
 		case 4:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
-				global::AppState.jd = BackupEnums.BakSelected.MameCab;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.MameCab;
 				RenderBackdrop();
 			}
 			if (!MediaPaths.ap)
@@ -1002,22 +1002,22 @@ public partial class MainForm : Form
 			}
 			break;
 		case 5:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
 			}
 			ha();
 			if (!MediaPaths.ap)
 			{
-				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0)
+				if (StringCompare.a(global::AppState.MediaType, global::AppState.LastMediaType, false) == 0)
 				{
 					global::AppState.ol = global::AppState.on;
 					global::AppState.nk = global::AppState.nr;
@@ -1033,12 +1033,12 @@ public partial class MainForm : Form
 			}
 			break;
 		case 9:
-			global::AppState.jd = BackupEnums.BakSelected.daphne;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.daphne;
 			RenderBackdrop();
 			gv();
 			if (!MediaPaths.ap)
 			{
-				if (StringCompare.a(global::AppState.ow, global::AppState.ku, false) == 0)
+				if (StringCompare.a(global::AppState.MediaType, global::AppState.LastMediaType, false) == 0)
 				{
 					SaveListSelection();
 				}
@@ -1053,16 +1053,16 @@ public partial class MainForm : Form
 			}
 			break;
 		case 6:
-			if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0)
+			if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Favorites;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Favorites;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.bak;
-				global::AppState.jd = BackupEnums.BakSelected.MameCab;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.MameCab;
 				RenderBackdrop();
 			}
 			if (!MediaPaths.ap)
@@ -1087,9 +1087,9 @@ public partial class MainForm : Form
 			TryStartWorker();
 			if (!MediaPaths.ap)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Start;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Start;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 				ne();
 			}
 			StopWorker();
@@ -1099,9 +1099,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 550:
-			global::AppState.jd = BackupEnums.BakSelected.ThemePicker;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.ThemePicker;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.ThemePicker;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.ThemePicker;
 			TryStartWorker();
 			if (!MediaPaths.ap)
 			{
@@ -1116,9 +1116,9 @@ public partial class MainForm : Form
 			StopWorker();
 			break;
 		case 551:
-			global::AppState.jd = BackupEnums.BakSelected.ThemePicker;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.ThemePicker;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.ThemePicker;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.ThemePicker;
 			if (StringUtil.af(StringUtil.aj(GameList.i[global::AppState.ol].p), "https://") == 1)
 			{
 				global::AppState.gq.a = true;
@@ -1142,9 +1142,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 25:
-			global::AppState.jd = BackupEnums.BakSelected.emu;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			sj();
-			global::AppState.jd = BackupEnums.BakSelected.emu;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			if (!MediaPaths.ap)
 			{
 				cl();
@@ -1158,8 +1158,8 @@ public partial class MainForm : Form
 			break;
 		case 60:
 		{
-			global::AppState.jd = BackupEnums.BakSelected.bak;
-			global::AppState.jd = BackupEnums.BakSelected.MameCab;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.MameCab;
 			RenderBackdrop();
 			if (!MediaPaths.ap)
 			{
@@ -1192,8 +1192,8 @@ public partial class MainForm : Form
 		}
 		case 7:
 		{
-			global::AppState.jd = BackupEnums.BakSelected.bak;
-			global::AppState.jd = BackupEnums.BakSelected.MameCab;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.bak;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.MameCab;
 			RenderBackdrop();
 			if (!MediaPaths.ap)
 			{
@@ -1228,7 +1228,7 @@ public partial class MainForm : Form
 		case 1004:
 		{
 			sj();
-			global::AppState.jd = BackupEnums.BakSelected.emu;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool flag7 = false;
@@ -1297,15 +1297,15 @@ public partial class MainForm : Form
 			hn(false);
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			GameList.ClearGameList();
 			bh(EmulatorConfig.bl);
@@ -1457,15 +1457,15 @@ public partial class MainForm : Form
 			hn(false);
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			global::AppState.qy = "";
 			global::AppState.qw = "";
@@ -1569,15 +1569,15 @@ public partial class MainForm : Form
 			hn(false);
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			global::AppState.qy = "";
 			global::AppState.qw = "";
@@ -1681,15 +1681,15 @@ public partial class MainForm : Form
 			hn(false);
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.AllGames;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 			}
 			else
 			{
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 				sj();
-				global::AppState.jd = BackupEnums.BakSelected.emu;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			GameList.ClearGameList();
 			global::AppState.qy = "";
@@ -1805,7 +1805,7 @@ public partial class MainForm : Form
 		case 1001:
 		{
 			sj();
-			global::AppState.jd = BackupEnums.BakSelected.emu;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			GameList.GameEntry entry = GameList.i[global::AppState.ol];
 			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
@@ -1874,7 +1874,7 @@ public partial class MainForm : Form
 			break;
 		}
 		case 1002:
-			global::AppState.jd = BackupEnums.BakSelected.daphne;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.daphne;
 			RenderBackdrop();
 			if (!MediaPaths.ap)
 			{
@@ -1896,9 +1896,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 8:
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(0);
 			if (!MediaPaths.ap)
 			{
@@ -1910,9 +1910,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 81:
-			global::AppState.jd = BackupEnums.BakSelected.MAMESelect;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.MAMESelect;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.MAMESelect;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.MAMESelect;
 			gp(1);
 			global::AppState.sy = 8;
 			if (!MediaPaths.ap)
@@ -1925,9 +1925,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 82:
-			global::AppState.jd = BackupEnums.BakSelected.EmulatorSelect;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.EmulatorSelect;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.EmulatorSelect;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.EmulatorSelect;
 			gp(2);
 			global::AppState.sy = 8;
 			if (!MediaPaths.ap)
@@ -1940,9 +1940,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 83:
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(3);
 			global::AppState.sy = 8;
 			if (!MediaPaths.ap)
@@ -1955,9 +1955,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 84:
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(4);
 			global::AppState.sy = 8;
 			if (!MediaPaths.ap)
@@ -1970,9 +1970,9 @@ public partial class MainForm : Form
 			}
 			break;
 		case 85:
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
-			global::AppState.jd = BackupEnums.BakSelected.Start;
+			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(5);
 			global::AppState.sy = 8;
 			if (!MediaPaths.ap)
@@ -2002,9 +2002,9 @@ public partial class MainForm : Form
 		default:
 			if (global::AppState.sy >= 3200 && global::AppState.sy <= 3500)
 			{
-				global::AppState.jd = BackupEnums.BakSelected.Start;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 				RenderBackdrop();
-				global::AppState.jd = BackupEnums.BakSelected.Start;
+				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 				gp(0);
 				if (!MediaPaths.ap)
 				{

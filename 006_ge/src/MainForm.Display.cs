@@ -297,7 +297,7 @@ public partial class MainForm : Form
 
                         if (!AppState.mk || AppState.mw)
                         {
-                            if (!AppState.lg || AppState.hp)
+                            if (!AppState.lg || AppState.ForceLaunch)
                             {
                                 if (AppState.fn)
                                 {
@@ -426,7 +426,7 @@ public partial class MainForm : Form
             ReleaseResources(true, false);
 
             AppState.mj = -20;
-            AppState.dm = "";
+            AppState.SearchText = "";
             MediaPaths.ch = "";
             RuntimeFlags2.x = RuntimeFlags2.boy;
             // The current size is recorded only the first time (fe == 0), so later restarts keep
@@ -617,7 +617,7 @@ public partial class MainForm : Form
             }
 
             AppState.mj = -20;
-            AppState.dm = "";
+            AppState.SearchText = "";
             MediaPaths.ch = "";
 
             // The input reset and message pump run twice, probably to drain input queued while the
@@ -825,7 +825,7 @@ public partial class MainForm : Form
 
             Logger.h("MAME list update took " + minutes.ToString() + " minutes, " + seconds.ToString() + " seconds.");
 
-            AppState.ow = "";
+            AppState.MediaType = "";
             AppState.te = false;
             AppState.sy = 0;
             AppState.na = 16;
@@ -877,8 +877,8 @@ public partial class MainForm : Form
             AppState.nv = 0;
             AppState.ks = false;
             gr("", "", "", false, false);
-            AppState.ow = "";
-            AppState.ku = "";
+            AppState.MediaType = "";
+            AppState.LastMediaType = "";
             AppState.ib = false;
             hu(0, true, false, false);
             // A rebuild at the start (-listupdate) ends before the splash: its end shows this list, not the main menu.

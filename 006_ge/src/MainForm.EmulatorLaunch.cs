@@ -488,7 +488,7 @@ partial class MainForm : System.Windows.Forms.Form
             {
                 AppState.bw = false;
                 AppState.CurrentGameInfo.c = "";
-                if ((awd || AppState.hp || AppState.sy == 700) & !(AppState.sy == 8))
+                if ((awd || AppState.ForceLaunch || AppState.sy == 700) & !(AppState.sy == 8))
                 {
                     AppState.CurrentGameInfo.b = GameList.q.e;
                     AppState.ep = GameList.q;
@@ -505,14 +505,14 @@ partial class MainForm : System.Windows.Forms.Form
                 {
                     try
                     {
-                        AppState.en = AppState.CurrentGameInfo.b;
+                        AppState.SelectedGameName = AppState.CurrentGameInfo.b;
                         AppState.eq = EmulatorConfig.bf[EmulatorConfig.bl].ai;
                         AppState.eo = AppState.CurrentGameInfo.b;
                     }
                     catch (Exception)
                     {
                         this.sk(24);
-                        AppState.en = AppState.CurrentGameInfo.b;
+                        AppState.SelectedGameName = AppState.CurrentGameInfo.b;
                         AppState.eq = EmulatorConfig.bf[EmulatorConfig.bl].ai;
                         AppState.eo = AppState.CurrentGameInfo.b;
                     }
@@ -1771,7 +1771,7 @@ partial class MainForm : System.Windows.Forms.Form
 
                     if (!RuntimeFlags.e && !AppState.a() & !ProcessLauncher.bpn)
                     {
-                        AppState.lq = true;
+                        AppState.ExitRequested = true;
                         try
                         {
                             Process.GetCurrentProcess().PriorityClass = apg;
@@ -3053,9 +3053,9 @@ partial class MainForm : System.Windows.Forms.Form
 
                     Logger.h(@"Reinitializing Graphics System");
                     this.jh(true, false);
-                    AppState.jd = BackupEnums.BakSelected.notselectedCur;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.notselectedCur;
                     this.sj();
-                    AppState.jd = BackupEnums.BakSelected.emu;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.emu;
                     AppState.jh = BackupEnums.BakSelected.notselected;
                     InputState.bk = this.GetCursorX();
                     InputState.bl = this.GetCursorY();
@@ -3073,10 +3073,10 @@ partial class MainForm : System.Windows.Forms.Form
                     AppState.mj = -20;
                     GameList.i[AppState.ol].aa = "";
                     this.f.Enabled = true;
-                    AppState.dm = "";
+                    AppState.SearchText = "";
                     if (!RuntimeFlags2.d && !RuntimeFlags2.e)
                     {
-                        if (awd || AppState.hp)
+                        if (awd || AppState.ForceLaunch)
                         {
                             if (!EmulatorConfig.bf[EmulatorConfig.bl].cy && RuntimeFlags.c == 0)
                             {

@@ -61,7 +61,7 @@ public partial class MainForm : Form
             Logger.h(ex.StackTrace);
             // Setting lq and lr after a failed frame update ends the main loop instead of letting
             // the exception escape.
-            AppState.lq = true;
+            AppState.ExitRequested = true;
             AppState.lr = true;
         }
     }
@@ -102,7 +102,7 @@ public partial class MainForm : Form
             Logger.h(ex.Message);
             Logger.h(ex.StackTrace);
         }
-        AppState.lq = true;
+        AppState.ExitRequested = true;
         // With the registry value cabpatch1 set to "1", a batch file is written that changes to
         // the program folder, pauses three times and starts ralverix.exe again. Otherwise the log
         // viewer opens.
@@ -182,8 +182,8 @@ public partial class MainForm : Form
                     {
                         AppState.qn = "Downloading media: " + (ath - 350).ToString();
                     }
-                    // Shutdown (lq) abandons the wait, and the entry is not queued.
-                    if (AppState.lq)
+                    // Shutdown (ExitRequested) abandons the wait, and the entry is not queued.
+                    if (AppState.ExitRequested)
                     {
                         return;
                     }
@@ -206,7 +206,7 @@ public partial class MainForm : Form
                     {
                         AppState.qn = "Downloading media: " + (ati - 350).ToString();
                     }
-                    if (AppState.lq)
+                    if (AppState.ExitRequested)
                     {
                         return;
                     }
@@ -264,7 +264,7 @@ public partial class MainForm : Form
                     {
                         AppState.qn = "Waiting for downloads: " + (ati + ath - 450).ToString();
                     }
-                    if (AppState.lq)
+                    if (AppState.ExitRequested)
                     {
                         // The method returns true even when shutdown abandons the wait and the
                         // item is not queued.
@@ -290,7 +290,7 @@ public partial class MainForm : Form
                     {
                         AppState.qn = "Waiting for downloads: " + (ati + ath - 450).ToString();
                     }
-                    if (AppState.lq)
+                    if (AppState.ExitRequested)
                     {
                         return true;
                     }

@@ -5,7 +5,7 @@ using System.Linq;
 
 /// <summary>
 /// The game lists of the main form that read files: an emulator system's games from its rom folders
-/// (cm), and which MAME games belong to the list picked in the menu (AppState.ow, set by the list
+/// (cm), and which MAME games belong to the list picked in the menu (AppState.MediaType, set by the list
 /// commands: FAV, VERTICAL ...).
 /// </summary>
 public partial class MainForm
@@ -71,10 +71,10 @@ public partial class MainForm
     /// <summary>The MAME games played, read once for a list that is being loaded.</summary>
     private HashSet<string> playedGames;
 
-    /// <summary>True when a MAME game belongs to the list the menu opened (AppState.ow); other lists hold all games.</summary>
+    /// <summary>True when a MAME game belongs to the list the menu opened (AppState.MediaType); other lists hold all games.</summary>
     private bool IsInOpenList(GameList.GameEntry entry)
     {
-        switch (StringUtil.ak(AppState.ow ?? ""))
+        switch (StringUtil.ak(AppState.MediaType ?? ""))
         {
             case "FAV":
                 favoriteGames = favoriteGames ?? FavoriteStore.GetFavorites(0);

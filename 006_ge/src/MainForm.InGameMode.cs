@@ -221,7 +221,7 @@ public partial class MainForm : Form
                 global::AppState.ol = 1;
                 global::AppState.nk = 1;
                 global::MediaPaths.ch = "";
-                global::AppState.dm = "";
+                global::AppState.SearchText = "";
                 global::AppState.oa = 0.0;
                 global::AppState.ps = 2;
                 dblViewTime = global::RuntimeFlags2.t;
@@ -232,7 +232,7 @@ public partial class MainForm : Form
                 global::AppState.mj = -20;
                 global::AppState.ks = false;
                 global::GameList.i[global::AppState.ol].aa = "";
-                global::AppState.dm = "";
+                global::AppState.SearchText = "";
                 this.dp();
                 sk(30);
                 base.Visible = true;
@@ -292,7 +292,7 @@ public partial class MainForm : Form
                 global::RuntimeFlags2.x = global::RuntimeFlags2.boy;
                 global::GameList.i[global::AppState.ol].aa = "";
                 global::MediaPaths.ch = "";
-                global::AppState.dm = "";
+                global::AppState.SearchText = "";
                 global::AppState.oa = 0.0;
                 global::RuntimeFlags2.t = 0.05;
                 global::AppState.ps = 2;
@@ -340,7 +340,7 @@ public partial class MainForm : Form
                 {
                     this.af(false, false, false, false);
                     global::AppState.gn = true;
-                    // Menu loop. It exits on an UpdateFrame failure, on AppState.lq, or once
+                    // Menu loop. It exits on an UpdateFrame failure, on AppState.ExitRequested, or once
                     // RuntimeFlags2.t has been stepped down to 0.006 or less.
                     while (global::AppState.a())
                     {
@@ -389,7 +389,7 @@ public partial class MainForm : Form
                             }
                             global::RuntimeFlags2.t = global::RuntimeFlags2.t - 0.002;
                         }
-                        if (global::AppState.lq)
+                        if (global::AppState.ExitRequested)
                         {
                             break;
                         }
@@ -556,7 +556,7 @@ public partial class MainForm : Form
                 global::GameList.i[global::AppState.ol].aa = "";
                 global::MediaPaths.ck = "";
                 global::MediaPaths.ch = "";
-                global::AppState.dm = "";
+                global::AppState.SearchText = "";
 
                 global::Logger.h("Exiting In Game Mode");
 

@@ -216,12 +216,12 @@ public partial class MainForm : global::System.Windows.Forms.Form {
     public void PollConnectionCode() {
         global::System.Net.WebClient client = new global::System.Net.WebClient();
         string response = "";
-        while (global::AppState.na == 89 & !global::AppState.lq) {
+        while (global::AppState.na == 89 & !global::AppState.ExitRequested) {
             response = "";
             global::System.Threading.Thread.Sleep(1000);
             // The state is checked again after the one-second sleep, so leaving the screen during
             // the wait stops polling before another request is made.
-            if (!(global::AppState.na == 89 & !global::AppState.lq)) {
+            if (!(global::AppState.na == 89 & !global::AppState.ExitRequested)) {
                 break;
             }
             // A failed request leaves the response empty, and the loop simply tries again on the
@@ -233,7 +233,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
             // This check runs again after the download, because the request can take time. If the
             // user has left the screen by then, the reply is dropped and nothing is written to the
             // registry.
-            if (!(global::AppState.na == 89 & !global::AppState.lq)) {
+            if (!(global::AppState.na == 89 & !global::AppState.ExitRequested)) {
                 break;
             }
             // The reply is split on "||-||". Field 2 replaces the code shown on screen, field 3 is

@@ -69,8 +69,8 @@ public partial class MainForm : System.Windows.Forms.Form
                     if (AppState.sy == 2014 | AppState.sy == 504 | StringUtil.af(GameList.i[AppState.ol].d, "http://www.hulu.com") > 0)
                         EmulatorConfig.bl = 501;
                     hu(30, true, false, true);
-                    AppState.ow = "HTML";
-                    AppState.ku = AppState.ow;
+                    AppState.MediaType = "HTML";
+                    AppState.LastMediaType = AppState.MediaType;
                     GameList.i[AppState.ol].aa = "";
                     GameList.i[AppState.ol].aa = "";
                     handled = true;
@@ -82,10 +82,10 @@ public partial class MainForm : System.Windows.Forms.Form
                 {
                     hu(2010, true, false, true);
                     GameList.i[AppState.ol].aa = "";
-                    if (StringCompare.a(AppState.ku, "", false) != 0 & !MediaPaths.ap)
+                    if (StringCompare.a(AppState.LastMediaType, "", false) != 0 & !MediaPaths.ap)
                         AppState.ja = true;
-                    AppState.ow = "SEARCH";
-                    AppState.ku = AppState.ow;
+                    AppState.MediaType = "SEARCH";
+                    AppState.LastMediaType = AppState.MediaType;
                     handled = true;
                 }
                 else
@@ -107,8 +107,8 @@ public partial class MainForm : System.Windows.Forms.Form
             else if (StringCompare.a(GameList.i[AppState.ol].t, "||Rate||", false) == 0)
             {
                 hu(29, true, false, true);
-                AppState.ow = "||Rate||";
-                AppState.ku = AppState.ow;
+                AppState.MediaType = "||Rate||";
+                AppState.LastMediaType = AppState.MediaType;
                 handled = true;
             }
         }
@@ -363,7 +363,7 @@ public partial class MainForm : System.Windows.Forms.Form
         {
             case 0:
                 {
-                    AppState.jd = BackupEnums.BakSelected.bak;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                     RenderBackdrop();
                     string launchPath = gamePath;
                     bool optionA = false;
@@ -376,7 +376,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             case 1000:
                 {
-                    AppState.jd = BackupEnums.BakSelected.daphne;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.daphne;
                     RenderBackdrop();
                     string launchPath = gamePath;
                     bool optionA = false;
@@ -385,7 +385,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     bak = "";
                     go(launchPath, optionA, optionB, optionC, ref bak, false, false);
                     if (AppState.sy == 29)
-                        AppState.ow = "DAPHNE";
+                        AppState.MediaType = "DAPHNE";
                     break;
                 }
 
@@ -393,7 +393,7 @@ public partial class MainForm : System.Windows.Forms.Form
                 {
                     EmulatorConfig.bl = emulatorIndex;
                     sj();
-                    AppState.jd = BackupEnums.BakSelected.emu;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.emu;
                     string launchPath = gamePath;
                     string extra = "";
                     bool optionA = false;

@@ -132,7 +132,7 @@ public partial class MainForm : Form
                     GameList.i[AppState.ol].d = "||catlist||";
                     GameList.i[AppState.ol].p = "0" + "||||=" + RuntimeFlags2.boz[RuntimeFlags2.n].i;
                     GameList.i[AppState.ol].s = "90349";
-                    AppState.ow = "";
+                    AppState.MediaType = "";
                 }
                 // internal application (or web link)
                 else if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].bpb, "", false) != 0)

@@ -279,11 +279,11 @@ public partial class MainForm : Form
 					GameList.i[global::AppState.ol].aa = "";
 					if (!MediaPaths.bk)
 					{
-						global::AppState.dm = "";
+						global::AppState.SearchText = "";
 					}
 					if (global::AppState.sy == 800 || global::AppState.sy == 2011 || global::AppState.sy == 801 || global::AppState.sb)
 					{
-						global::AppState.dm = "";
+						global::AppState.SearchText = "";
 					}
 					// nn is true only for the duration of the hq call, marking it as the list draw
 					// done from the main loop.
@@ -477,7 +477,7 @@ public partial class MainForm : Form
 				while (RuntimeFlags2.k)
 				{
 					this.sk(13);
-					if (global::AppState.lq || global::AppState.o)
+					if (global::AppState.ExitRequested || global::AppState.o)
 					{
 						RuntimeFlags2.k = false;
 					}
@@ -519,7 +519,7 @@ public partial class MainForm : Form
 					{
 						downloadsDone = false;
 					}
-					if (global::AppState.lq || global::AppState.o)
+					if (global::AppState.ExitRequested || global::AppState.o)
 					{
 						downloadsDone = true;
 					}
@@ -556,7 +556,7 @@ public partial class MainForm : Form
 				RuntimeFlags2.k = false;
 				this.StopWorker();
 				this.sk(2000);
-				global::AppState.lq = true;
+				global::AppState.ExitRequested = true;
 				return;
 			}
 			// This block starts the worker once, guarded by asl, when the fade t passes 0.09, when
@@ -602,7 +602,7 @@ public partial class MainForm : Form
 							GameList.i[global::AppState.ol].p = 0.ToString() + "||||=" + RuntimeFlags2.boz[RuntimeFlags2.n].i;
 							GameList.i[global::AppState.ol].s = "90349";
 							global::AppState.mm = true;
-							global::AppState.ow = "";
+							global::AppState.MediaType = "";
 						}
 						else if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].bpb, "", false) != 0)
 						{
@@ -744,7 +744,7 @@ public partial class MainForm : Form
 			}
 			if (EmulatorConfig.q || EmulatorConfig.p)
 			{
-				global::AppState.lq = true;
+				global::AppState.ExitRequested = true;
 				try
 				{
 					base.Close();
@@ -989,18 +989,18 @@ public partial class MainForm : Form
 			global::AppState.gn = false;
 			if (InputState.bs == 1)
 			{
-				if (global::AppState.ec > 0)
+				if (global::AppState.PointerFade > 0)
 				{
-					global::AppState.ec -= 3;
+					global::AppState.PointerFade -= 3;
 				}
-				if (global::AppState.ec < 0)
+				if (global::AppState.PointerFade < 0)
 				{
-					global::AppState.ec = 0;
+					global::AppState.PointerFade = 0;
 				}
 			}
-			else if (DisplayInfo.ao != null && global::AppState.ec < amc - 1)
+			else if (DisplayInfo.ao != null && global::AppState.PointerFade < amc - 1)
 			{
-				global::AppState.ec += 3;
+				global::AppState.PointerFade += 3;
 			}
 			if (!global::AppState.mm)
 			{
@@ -1239,8 +1239,8 @@ public partial class MainForm : Form
 					EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
 					ClearList();
 					BackgroundSlots.j = "DVD";
-					global::AppState.ow = "DVD";
-					global::AppState.ku = global::AppState.ow;
+					global::AppState.MediaType = "DVD";
+					global::AppState.LastMediaType = global::AppState.MediaType;
 					this.sk(50);
 					this.dp();
 					this.sk(50);
@@ -1358,7 +1358,7 @@ public partial class MainForm : Form
 						global::AppState.na = 16;
 						this.ShowMessage(Resources.AppSettings.at);
 					}
-					if (global::AppState.gq.b == 3 && (global::AppState.sy == 0 || global::AppState.sy == 2 || global::AppState.sy == 4 || global::AppState.sy == 6) && StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) == 0 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
+					if (global::AppState.gq.b == 3 && (global::AppState.sy == 0 || global::AppState.sy == 2 || global::AppState.sy == 4 || global::AppState.sy == 6) && StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
 					{
 						this.ShowMessage(Resources.AppSettings.ar);
 						ProcessLauncher.c(GameList.i[global::AppState.ol].d);
@@ -1444,7 +1444,7 @@ public partial class MainForm : Form
 					{
 						global::AppState.gq.a = true;
 						global::AppState.gq.e = 0.05;
-						if (StringCompare.a(StringUtil.aj(global::AppState.ow), "fav", false) != 0)
+						if (StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) != 0)
 						{
 							global::AppState.gq.b = 1;
 						}
@@ -1532,7 +1532,7 @@ public partial class MainForm : Form
 			}
 			// When windowed and too small (under 300×200) or minimised, the pass ends after a 200
 			// ms sleep.
-			if (global::AppState.ix && !global::AppState.lq)
+			if (global::AppState.ix && !global::AppState.ExitRequested)
 			{
 				if (base.Width < 300 || base.Height < 200 || base.WindowState == FormWindowState.Minimized)
 				{
@@ -1577,13 +1577,13 @@ public partial class MainForm : Form
 					}
 					if (comboEntered)
 					{
-						if (global::AppState.hp)
+						if (global::AppState.ForceLaunch)
 						{
-							global::AppState.hp = false;
+							global::AppState.ForceLaunch = false;
 						}
 						else
 						{
-							global::AppState.hp = true;
+							global::AppState.ForceLaunch = true;
 						}
 						this.gp(0);
 					}
@@ -1720,7 +1720,7 @@ public partial class MainForm : Form
 				}
 				if (exitAfterKill)
 				{
-					global::AppState.lq = true;
+					global::AppState.ExitRequested = true;
 				}
 				foreach (Process process in Process.GetProcessesByName("ehshell"))
 				{
@@ -2115,9 +2115,9 @@ public partial class MainForm : Form
 						}
 						else if (global::AppState.sy != 8)
 						{
-							if (global::AppState.sy != 20 && global::AppState.sy != 21 && global::AppState.sy != 121 && !GameList.t[global::AppState.sy].a && global::AppState.sy != 1003 && global::AppState.sy != 1004 && (global::AppState.sy != 1001 || (global::AppState.sy == 1001 && StringCompare.a(global::AppState.ow, "FAV", false) == 0)) && global::AppState.sy != 25 && global::AppState.sy != 257 && global::AppState.sy != 258)
+							if (global::AppState.sy != 20 && global::AppState.sy != 21 && global::AppState.sy != 121 && !GameList.t[global::AppState.sy].a && global::AppState.sy != 1003 && global::AppState.sy != 1004 && (global::AppState.sy != 1001 || (global::AppState.sy == 1001 && StringCompare.a(global::AppState.MediaType, "FAV", false) == 0)) && global::AppState.sy != 25 && global::AppState.sy != 257 && global::AppState.sy != 258)
 							{
-								string listName = StringUtil.aj(global::AppState.ow);
+								string listName = StringUtil.aj(global::AppState.MediaType);
 								if (StringCompare.a(listName, "", false) == 0)
 								{
 									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.dt);
@@ -2300,9 +2300,9 @@ public partial class MainForm : Form
 										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.fu);
 										global::AppState.CurrentGameInfo.blr = Resources.AppSettings.fu;
 									}
-									if (StringUtil.af(global::AppState.ow.ToLower(), "custommamelist") > 0)
+									if (StringUtil.af(global::AppState.MediaType.ToLower(), "custommamelist") > 0)
 									{
-										string[] parts = StringUtil.av(global::AppState.ow, "=");
+										string[] parts = StringUtil.av(global::AppState.MediaType, "=");
 										parts[1] = StringUtil.ar(StringUtil.ar(parts[1], "]", ""), "[", "");
 										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, parts[1]);
 										global::AppState.CurrentGameInfo.blr = parts[1];
@@ -2358,17 +2358,17 @@ public partial class MainForm : Form
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.bl);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.bl;
 							}
-							else if (StringCompare.a(global::AppState.ow, "ONLINEMOSTPLAYED", false) == 0)
+							else if (StringCompare.a(global::AppState.MediaType, "ONLINEMOSTPLAYED", false) == 0)
 							{
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.kz);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.kz;
 							}
-							else if (StringCompare.a(global::AppState.ow, "ONLINEFAVORITES", false) == 0)
+							else if (StringCompare.a(global::AppState.MediaType, "ONLINEFAVORITES", false) == 0)
 							{
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.dw);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.dw;
 							}
-							else if (StringCompare.a(global::AppState.ow, "HIGHESTRATED", false) == 0)
+							else if (StringCompare.a(global::AppState.MediaType, "HIGHESTRATED", false) == 0)
 							{
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.bpg);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.bpg;
@@ -2882,7 +2882,7 @@ public partial class MainForm : Form
 				if (StringCompare.a(InputState.bb, "HOME", false) == 0)
 				{
 					global::AppState.hs = 0;
-					global::AppState.ow = "";
+					global::AppState.MediaType = "";
 					global::AppState.te = false;
 					global::AppState.sy = 8;
 					global::AppState.na = 16;
@@ -2944,7 +2944,7 @@ public partial class MainForm : Form
 					global::AppState.rf = false;
 					this.RunMameListUpdate();
 				}
-				if (global::AppState.lq)
+				if (global::AppState.ExitRequested)
 				{
 					global::AppState.oe = 0;
 					this.jf();
@@ -2987,7 +2987,7 @@ public partial class MainForm : Form
 					global::AppState.rf = false;
 					this.RunMameListUpdate();
 				}
-				if (global::AppState.lq)
+				if (global::AppState.ExitRequested)
 				{
 					global::AppState.oe = 0;
 					this.jf();
@@ -3465,7 +3465,7 @@ public partial class MainForm : Form
 				}
 				this.dp();
 				this.SetTaskbarButtonVisible(true);
-				global::AppState.lq = true;
+				global::AppState.ExitRequested = true;
 				this.dp();
 				this.dp();
 				this.sk(100);

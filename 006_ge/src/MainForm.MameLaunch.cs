@@ -61,7 +61,7 @@ public partial class MainForm : Form
         // The game is taken from GameList.q when the launch comes from outside the normal list
         // position (awd, hp or mode 700). Otherwise GameList.q is set from the list entry at index
         // ol, so the code after this point can read either source.
-        if (awd || global::AppState.hp || global::AppState.sy == 700)
+        if (awd || global::AppState.ForceLaunch || global::AppState.sy == 700)
         {
             global::AppState.CurrentGameInfo.b = GameList.q.e;
             romName = GameList.q.d;
@@ -80,7 +80,7 @@ public partial class MainForm : Form
         // retrying.
         try
         {
-            global::AppState.en = global::AppState.CurrentGameInfo.b;
+            global::AppState.SelectedGameName = global::AppState.CurrentGameInfo.b;
             global::AppState.er = global::AppState.CurrentGameInfo.b;
             global::AppState.es = romName;
             global::AppState.eq = "MAME";
@@ -89,7 +89,7 @@ public partial class MainForm : Form
         catch (Exception)
         {
             this.sk(24);
-            global::AppState.en = global::AppState.CurrentGameInfo.b;
+            global::AppState.SelectedGameName = global::AppState.CurrentGameInfo.b;
             global::AppState.er = global::AppState.CurrentGameInfo.b;
             global::AppState.es = romName;
             global::AppState.eq = "MAME";
@@ -1365,7 +1365,7 @@ public partial class MainForm : Form
                                                 // are skipped.
                                                 if (!global::AppState.a() && !RuntimeFlags.e && !ProcessLauncher.bpn)
                                                 {
-                                                    global::AppState.lq = true;
+                                                    global::AppState.ExitRequested = true;
                                                     try
                                                     {
                                                         Process.GetCurrentProcess().PriorityClass = apg;

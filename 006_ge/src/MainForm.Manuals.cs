@@ -44,7 +44,7 @@ using System.Drawing.Drawing2D;
 			TryStartWorker();
 			// the little thumb scroller
 			SearchFlags.d = 0;
-			global::AppState.dm = "";
+			global::AppState.SearchText = "";
 			global::AppState.mm = false;
 			// Each failed lookup tries the next extension in the order cbr, cbz, txt, nfo; the
 			// name is passed by ref, so it can come back changed.
@@ -579,7 +579,7 @@ using System.Drawing.Drawing2D;
 					a = StringUtil.ar(a, ".pdf", ".cbz");
 				}
 				SearchFlags.d = 0;
-				global::AppState.dm = "";
+				global::AppState.SearchText = "";
 				global::AppState.mm = false;
 				// Moves out of TMPEXTRACT first; Windows will not remove a folder that is a
 				// process's current directory.

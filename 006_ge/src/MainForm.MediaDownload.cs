@@ -39,7 +39,7 @@ public partial class MainForm : Form
 			{
 				while (EmulatorConfig.blf.IsAlive)
 				{
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -159,7 +159,7 @@ public partial class MainForm : Form
 				catch (Exception)
 				{
 				}
-				if (AppState.lq || AppState.o)
+				if (AppState.ExitRequested || AppState.o)
 				{
 					return;
 				}
@@ -169,7 +169,7 @@ public partial class MainForm : Form
 				{
 					for (int i = 1; i <= 1005; i++)
 					{
-						if (AppState.lq || AppState.o)
+						if (AppState.ExitRequested || AppState.o)
 						{
 							return;
 						}
@@ -227,7 +227,7 @@ public partial class MainForm : Form
 				for (int i = 1; i <= 1005; i++)
 				{
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -264,7 +264,7 @@ public partial class MainForm : Form
 				for (int i = 1; i <= 1005; i++)
 				{
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -331,7 +331,7 @@ public partial class MainForm : Form
 				for (int i = 1; i <= 1005; i++)
 				{
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -373,7 +373,7 @@ public partial class MainForm : Form
 						continue;
 					}
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -430,7 +430,7 @@ public partial class MainForm : Form
 				for (int i = 1; i <= 1005; i++)
 				{
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -533,7 +533,7 @@ public partial class MainForm : Form
 								{
 									Logger.cgr("Not Enough Free Disk Space. Skipping");
 								}
-								else if (StringUtil.bj(games) >= 1 && !(AppState.lq || AppState.o) && StringCompare.a(games[1].e, "", false) != 0)
+								else if (StringUtil.bj(games) >= 1 && !(AppState.ExitRequested || AppState.o) && StringCompare.a(games[1].e, "", false) != 0)
 								{
 									if (!es(MediaPaths.cd + "\\4x3.mp4") && !et(MediaPaths.cd + "\\NOT FOUND\\4x3.ntf"))
 									{
@@ -550,7 +550,7 @@ public partial class MainForm : Form
 											ez(MediaPaths.cd + "\\NOT FOUND\\4x3");
 										}
 									}
-									if (!(AppState.lq || AppState.o) && StringCompare.a(games[1].e, "", false) != 0 && !es(MediaPaths.cd + "\\16x9.mp4") && !et(MediaPaths.cd + "\\NOT FOUND\\16x9.ntf"))
+									if (!(AppState.ExitRequested || AppState.o) && StringCompare.a(games[1].e, "", false) != 0 && !es(MediaPaths.cd + "\\16x9.mp4") && !et(MediaPaths.cd + "\\NOT FOUND\\16x9.ntf"))
 									{
 										sk(1);
 										ShowMameMessage(Resources.AppSettings.fm, ref messageShown);
@@ -582,7 +582,7 @@ public partial class MainForm : Form
 					for (int i = 1; i <= 1005; i++)
 					{
 						messageShown = false;
-						if (AppState.lq || AppState.o)
+						if (AppState.ExitRequested || AppState.o)
 						{
 							return;
 						}
@@ -645,7 +645,7 @@ public partial class MainForm : Form
 					for (int i = 1; i <= 1005; i++)
 					{
 						messageShown = false;
-						if (AppState.lq || AppState.o)
+						if (AppState.ExitRequested || AppState.o)
 						{
 							return;
 						}
@@ -692,7 +692,7 @@ public partial class MainForm : Form
 											bool useFallback = !emulators[i].v | i == 1004;
 											if (!es(themeFolder + "\\4x3.mp4") && !es(themeFolder + "\\4x3.m4v") && !et(themeFolder + "\\NOT FOUND\\4x3.ntf"))
 											{
-												if (AppState.lq || AppState.o)
+												if (AppState.ExitRequested || AppState.o)
 												{
 													return;
 												}
@@ -715,7 +715,7 @@ public partial class MainForm : Form
 											}
 											if (!es(themeFolder + "\\16x9.mp4") && !es(themeFolder + "\\16x9.m4v") && !et(themeFolder + "\\NOT FOUND\\16x9.ntf"))
 											{
-												if (AppState.lq || AppState.o)
+												if (AppState.ExitRequested || AppState.o)
 												{
 													return;
 												}
@@ -754,7 +754,7 @@ public partial class MainForm : Form
 				for (int i = 1; i <= 1005; i++)
 				{
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -806,7 +806,7 @@ public partial class MainForm : Form
 				for (int i = 1; i <= 1005; i++)
 				{
 					messageShown = false;
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						return;
 					}
@@ -935,13 +935,13 @@ public partial class MainForm : Form
 				foreach (object item in mediaKinds)
 				{
 					string entry = ObjectConverter.a(item);
-					if (AppState.lq || AppState.o)
+					if (AppState.ExitRequested || AppState.o)
 					{
 						break;
 					}
 					for (int i = 0, last = StringUtil.bj(EmulatorConfig.bf); i <= last; i++)
 					{
-						if (AppState.lq || AppState.o)
+						if (AppState.ExitRequested || AppState.o)
 						{
 							break;
 						}
@@ -1127,7 +1127,7 @@ public partial class MainForm : Form
 							}
 						}
 						system = StringUtil.ar(system, "mame", "MAME");
-						if (AppState.lq || AppState.o)
+						if (AppState.ExitRequested || AppState.o)
 						{
 							break;
 						}
@@ -1144,7 +1144,7 @@ public partial class MainForm : Form
 						Logger.cgr("Scanning " + system + " " + kind);
 						for (int row = 0, lastRow = StringUtil.bj(entries); row <= lastRow; row++)
 						{
-							if (AppState.lq || AppState.o)
+							if (AppState.ExitRequested || AppState.o)
 							{
 								break;
 							}
@@ -1243,7 +1243,7 @@ public partial class MainForm : Form
 				FileHelper.bnk = true;
 				FileHelper.bnd = true;
 			}
-			if (AppState.lq || AppState.o)
+			if (AppState.ExitRequested || AppState.o)
 			{
 				return;
 			}
@@ -1275,7 +1275,7 @@ public partial class MainForm : Form
 					catch (Exception)
 					{
 					}
-					if (AppState.lq | AppState.lr)
+					if (AppState.ExitRequested | AppState.lr)
 					{
 						return;
 					}
@@ -1398,7 +1398,7 @@ public partial class MainForm : Form
 		}
 		for (int i = 1, last = StringUtil.bj(games); i <= last; i++)
 		{
-			if (AppState.lq || AppState.o || StringCompare.a(games[i].e, "", false) == 0)
+			if (AppState.ExitRequested || AppState.o || StringCompare.a(games[i].e, "", false) == 0)
 			{
 				break;
 			}
@@ -1477,7 +1477,7 @@ public partial class MainForm : Form
 			{
 				sk(1);
 			}
-			if (AppState.lq || AppState.o)
+			if (AppState.ExitRequested || AppState.o)
 			{
 				return true;
 			}

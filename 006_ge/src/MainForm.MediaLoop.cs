@@ -34,17 +34,17 @@ public partial class MainForm : Form
             // The emu, daphne and MameCab sections all collapse to emu after setting
             // EmulatorConfig.bl (daphne 1000, MameCab 0). The bl value must be set before sj()
             // runs and before the module-layout check below indexes EmulatorConfig.bf with it.
-            if (AppState.jd == BackupEnums.BakSelected.emu | AppState.jd == BackupEnums.BakSelected.daphne | AppState.jd == BackupEnums.BakSelected.MameCab)
+            if (AppState.BackgroundSource == BackupEnums.BakSelected.emu | AppState.BackgroundSource == BackupEnums.BakSelected.daphne | AppState.BackgroundSource == BackupEnums.BakSelected.MameCab)
             {
-                if (AppState.jd == BackupEnums.BakSelected.daphne)
+                if (AppState.BackgroundSource == BackupEnums.BakSelected.daphne)
                 {
                     EmulatorConfig.bl = 1000;
                 }
-                if (AppState.jd == BackupEnums.BakSelected.MameCab)
+                if (AppState.BackgroundSource == BackupEnums.BakSelected.MameCab)
                 {
                     EmulatorConfig.bl = 0;
                 }
-                AppState.jd = BackupEnums.BakSelected.emu;
+                AppState.BackgroundSource = BackupEnums.BakSelected.emu;
                 try
                 {
                     // When sj() reports it handled the emulator screen, nothing else is drawn
@@ -55,25 +55,25 @@ public partial class MainForm : Form
                     {
                         return;
                     }
-                    AppState.jd = BackupEnums.BakSelected.bak;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                 }
                 catch (Exception)
                 {
-                    AppState.jd = BackupEnums.BakSelected.bak;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                 }
             }
             else
             {
-                AppState.jd = BackupEnums.BakSelected.bak;
+                AppState.BackgroundSource = BackupEnums.BakSelected.bak;
             }
             // AppState.je holds the last drawn section. An unchanged selection skips all drawing
             // and file loading.
-            if (AppState.je != AppState.jd)
+            if (AppState.je != AppState.BackgroundSource)
             {
                 // This flag forces the plain background even when a themed section was requested.
                 if (RuntimeFlags2.d)
                 {
-                    AppState.jd = BackupEnums.BakSelected.bak;
+                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                 }
                 var bitmap = new Bitmap(AppState.fb, AppState.fa);
                 var graphics = Graphics.FromImage(bitmap);
@@ -87,11 +87,11 @@ public partial class MainForm : Form
                 var backgroundName = "";
                 var sectionName  = "";
                 var videoLoaded = false;
-                // Captured before any fallback remaps AppState.jd, so je (set below) records the
+                // Captured before any fallback remaps AppState.BackgroundSource, so je (set below) records the
                 // requested section. A later call for the same section then skips the redraw even
                 // though a fallback image was shown.
-                var selectedBackground = AppState.jd;
-                var nameSelection = AppState.jd;
+                var selectedBackground = AppState.BackgroundSource;
+                var nameSelection = AppState.BackgroundSource;
                 switch (nameSelection)
                 {
                     case BackupEnums.BakSelected.bak:
@@ -174,7 +174,7 @@ public partial class MainForm : Form
                 // fallback picked below, so a section with no image of its own can still have its
                 // own scroller text.
                 sectionName = backgroundName;
-                switch (AppState.jd)
+                switch (AppState.BackgroundSource)
                 {
                     case BackupEnums.BakSelected.dvds:
                     case BackupEnums.BakSelected.ebooks:
@@ -194,10 +194,10 @@ public partial class MainForm : Form
                         // tried first, then a .png or .bmp under AppState.bpz with the section
                         // name. If neither exists, the section is remapped to a related base
                         // section whose image is used instead.
-                        if (!LoadBackgroundVideo(unchecked((int)AppState.jd), backgroundName))
+                        if (!LoadBackgroundVideo(unchecked((int)AppState.BackgroundSource), backgroundName))
                         {
                             // A .png or .bmp named after the section keeps its own name, and
-                            // AppState.jd stays unchanged.
+                            // AppState.BackgroundSource stays unchanged.
                             if (Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".png") || Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".bmp"))
                             {
                                 break;
@@ -205,52 +205,52 @@ public partial class MainForm : Form
                             // Fallback targets. Sections with no art use video, Start, juke,
                             // pictures or the plain bak background. Only these base sections have
                             // names in the switch that follows; any other falls to "BAK".
-                            switch (AppState.jd)
+                            switch (AppState.BackgroundSource)
                             {
                                 case BackupEnums.BakSelected.dvds:
-                                    AppState.jd = BackupEnums.BakSelected.video;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.video;
                                     break;
                                 case BackupEnums.BakSelected.ebooks:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.karaoke:
-                                    AppState.jd = BackupEnums.BakSelected.juke;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.juke;
                                     break;
                                 case BackupEnums.BakSelected.news:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.YouTube:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.search:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.library:
-                                    AppState.jd = BackupEnums.BakSelected.pictures;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.pictures;
                                     break;
                                 case BackupEnums.BakSelected.AllGames:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.EmulatorSelect:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.Favorites:
-                                    AppState.jd = BackupEnums.BakSelected.bak;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                                     break;
                                 case BackupEnums.BakSelected.LastPlayed:
-                                    AppState.jd = BackupEnums.BakSelected.bak;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                                     break;
                                 case BackupEnums.BakSelected.MAMESelect:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                                 case BackupEnums.BakSelected.MostPlayed:
-                                    AppState.jd = BackupEnums.BakSelected.bak;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                                     break;
                                 case BackupEnums.BakSelected.ThemePicker:
-                                    AppState.jd = BackupEnums.BakSelected.Start;
+                                    AppState.BackgroundSource = BackupEnums.BakSelected.Start;
                                     break;
                             }
-                            var fallbackSelection = AppState.jd;
+                            var fallbackSelection = AppState.BackgroundSource;
                             switch (fallbackSelection)
                             {
                                 case BackupEnums.BakSelected.bak:
@@ -285,12 +285,12 @@ public partial class MainForm : Form
                         else
                         {
                             // A video was found, so the video is not loaded again after fallback.
-                            // AppState.jd stays on the section; only the still-image name changes
+                            // AppState.BackgroundSource stays on the section; only the still-image name changes
                             // when no image exists.
                             videoLoaded = true;
                             if (!Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".png") && !Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".bmp"))
                             {
-                                switch (AppState.jd)
+                                switch (AppState.BackgroundSource)
                                 {
                                     case BackupEnums.BakSelected.dvds:
                                         backgroundName = "VideoBak";
@@ -344,17 +344,17 @@ public partial class MainForm : Form
                 pn("");
                 // With BackupEnums.h off, each section simply gets its own "<name>_scroller.txt"
                 // from the theme's MEDIA folder. The start-page image list never loads a scroller.
-                if (BackupEnums.h == false & AppState.jd != BackupEnums.BakSelected.StartPageImageList)
+                if (BackupEnums.h == false & AppState.BackgroundSource != BackupEnums.BakSelected.StartPageImageList)
                 {
                     var scrollerFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "") + "_scroller.txt";
                     pn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + scrollerFile);
                 }
-                if (BackupEnums.h && AppState.jd != BackupEnums.BakSelected.StartPageImageList)
+                if (BackupEnums.h && AppState.BackgroundSource != BackupEnums.BakSelected.StartPageImageList)
                 {
                     // Module layouts apply only when CustomModuleLayouts is enabled and the layout
                     // is not already the emulator's own theme ini (or there is no emulator name,
                     // or the section is not emu).
-                    if (ProcessLauncher.cgb(ConfigReader.a("CustomModuleLayouts", "False")) & (StringCompare.a(StringUtil.aj(BackupEnums.d.a()), StringUtil.aj(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + EmulatorConfig.bf[EmulatorConfig.bl].aj + ".ini"), false) != 0 || StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].aj, "", false) == 0 || AppState.jd != BackupEnums.BakSelected.emu))
+                    if (ProcessLauncher.cgb(ConfigReader.a("CustomModuleLayouts", "False")) & (StringCompare.a(StringUtil.aj(BackupEnums.d.a()), StringUtil.aj(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + EmulatorConfig.bf[EmulatorConfig.bl].aj + ".ini"), false) != 0 || StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].aj, "", false) == 0 || AppState.BackgroundSource != BackupEnums.BakSelected.emu))
                     {
                         var moduleLayoutFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "_module") + ".ini";
                         if (Logger.cgn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + moduleLayoutFile))
@@ -380,7 +380,7 @@ public partial class MainForm : Form
                 // and awt is not set.
                 if (!videoLoaded && !awt)
                 {
-                    LoadBackgroundVideo(unchecked((int)AppState.jd), backgroundName);
+                    LoadBackgroundVideo(unchecked((int)AppState.BackgroundSource), backgroundName);
                 }
                 // The background is drawn first and the "<name>_Foreground" image is layered on
                 // top. The foreground image is shared by both calls.

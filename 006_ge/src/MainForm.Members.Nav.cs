@@ -35,7 +35,7 @@ public partial class MainForm
         entry.v = GameList.i[1].r;
         entry.w = GameList.i[1].e;
         entry.n = AppState.rl;
-        entry.x = AppState.ku;
+        entry.x = AppState.LastMediaType;
         // The emulator whose list is shown (the constructor's copy reads EmulatorConfig.bk, which nothing sets).
         entry.z = EmulatorConfig.bl;
         MediaPaths.ar++;

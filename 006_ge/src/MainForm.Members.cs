@@ -102,7 +102,7 @@ public partial class MainForm
         AppState.sy = screen;
         azf = ReadTickCount();
         azi = true;
-        // The screen is built once the caller has set what it asks for (ow, bl ...), as by the
+        // The screen is built once the caller has set what it asks for (MediaType, bl ...), as by the
         // dispatch thread the loop waits for: on the window's next message pass.
         if (IsHandleCreated)
         {
@@ -340,7 +340,7 @@ public partial class MainForm
         }
         if (!Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.png") && !Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.bmp"))
         {
-            AppState.jd = BackupEnums.BakSelected.bak;
+            AppState.BackgroundSource = BackupEnums.BakSelected.bak;
             RenderBackdrop();
             return true;
         }
@@ -910,7 +910,7 @@ public partial class MainForm
     private void RunDownloads(ArrayList queue, ref int pending)
     {
         int idle = 0;
-        while (!AppState.lq && idle < 20)
+        while (!AppState.ExitRequested && idle < 20)
         {
             string entry = null;
             lock (queue)

@@ -935,7 +935,7 @@ public partial class MainForm : Form {
         // Clears this field only on the entry at index ol. ol must be a valid index into
         // GameList.i.
         global::GameList.i[global::AppState.ol].aa = "";
-        global::AppState.dm = "";
+        global::AppState.SearchText = "";
         global::AppState.ks = false;
         HideCursorIfIdle();
         Logger.h("Returning to RalveRix");

@@ -74,7 +74,7 @@ public partial class MainForm : Form
                 // This displays the game name and manufacturer.
                 if (AppState.bk)
                 {
-                    if (!awd | AppState.hp)
+                    if (!awd | AppState.ForceLaunch)
                     {
                         menusys = StringUtil.al(GameList.i[AppState.ol].e, 70);
                     }
@@ -93,7 +93,7 @@ public partial class MainForm : Form
 
                 // Under awd, hp or sy == 700 the game comes from GameList.q rather than the list
                 // entry at ol, and GameList.q is left unchanged.
-                if (awd | AppState.hp | AppState.sy == 700)
+                if (awd | AppState.ForceLaunch | AppState.sy == 700)
                 {
                     AppState.CurrentGameInfo.b = GameList.q.e;
                     AppState.ep = GameList.q;
@@ -109,14 +109,14 @@ public partial class MainForm : Form
 
                 try
                 {
-                    AppState.en = AppState.CurrentGameInfo.b;
+                    AppState.SelectedGameName = AppState.CurrentGameInfo.b;
                     AppState.eo = AppState.CurrentGameInfo.b;
                     AppState.eq = "Daphne";
                 }
                 catch (Exception ex)
                 {
                     sk(24);
-                    AppState.en = AppState.CurrentGameInfo.b;
+                    AppState.SelectedGameName = AppState.CurrentGameInfo.b;
                     AppState.eq = "Daphne";
                     AppState.eo = AppState.CurrentGameInfo.b;
                 }
@@ -379,7 +379,7 @@ public partial class MainForm : Form
                 // and the method returns without the cleanup below.
                 if (!AppState.a() & !ProcessLauncher.bpn)
                 {
-                    AppState.lq = true;
+                    AppState.ExitRequested = true;
                     try
                     {
                         Process.GetCurrentProcess().PriorityClass = apg;
@@ -661,7 +661,7 @@ public partial class MainForm : Form
             {
                 // Under awd or hp, go is called again with GameList.q's command and append set to
                 // false.
-                if (awd || AppState.hp)
+                if (awd || AppState.ForceLaunch)
                 {
                     string command = GameList.q.p; var isClone = false; var append = false; var fullRam = false;
                     messagname = "";

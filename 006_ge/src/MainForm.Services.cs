@@ -109,7 +109,7 @@ public partial class MainForm
         var random = new Random();
         int games = StringUtil.bj(GameList.i) - 1;
         bool next = games > 0;
-        while (next && !AppState.lq)
+        while (next && !AppState.ExitRequested)
         {
             AppState.ol = random.Next(1, games + 1);
             Logger.h("Attract mode: " + GameList.i[AppState.ol].e);
@@ -119,9 +119,9 @@ public partial class MainForm
         // is not in attract mode (its window, display with the list's backdrop, and timers).
         WindowState = amf;
         jh(true, false);
-        AppState.jd = BackupEnums.BakSelected.notselectedCur;
+        AppState.BackgroundSource = BackupEnums.BakSelected.notselectedCur;
         sj();
-        AppState.jd = BackupEnums.BakSelected.emu;
+        AppState.BackgroundSource = BackupEnums.BakSelected.emu;
         e.Enabled = DisplayCount.b > 0;
         d.Enabled = true;
         b.Enabled = true;

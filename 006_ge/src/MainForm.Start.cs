@@ -12,7 +12,7 @@ public partial class MainForm
 {
     /// <summary>
     /// Starts the front end in the given program folder (Main passes the exe's folder) and runs it
-    /// until AppState.lq is set.
+    /// until AppState.ExitRequested is set.
     /// </summary>
     internal static void Start(string appFolder)
     {
@@ -21,7 +21,7 @@ public partial class MainForm
         AppState.bpz = appFolder.TrimEnd('\\', '/');
         AppState.bg = null;
         Logger.LogPath = AppState.bpz + "\\LOG\\RalveRix.log";
-        AppState.lq = false;
+        AppState.ExitRequested = false;
         AppState.lr = false;
         ReadSettings();
         SetMediaFolders();
@@ -97,10 +97,10 @@ public partial class MainForm
             form.BeginInvoke((Action)(() =>
             {
                 form.LaunchCommandLineGame();
-                AppState.lq = true;
+                AppState.ExitRequested = true;
             }));
         }
-        while (!AppState.lq && !form.IsDisposed)
+        while (!AppState.ExitRequested && !form.IsDisposed)
         {
             form.SetScreenSize(AppState.fb, AppState.fa);
             Application.DoEvents();

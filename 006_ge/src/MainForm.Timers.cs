@@ -732,7 +732,7 @@ public partial class MainForm : Form
 						Cursor.Show();
 					}
 					InputState.bs = 1;
-					AppState.ec = amc - 1;
+					AppState.PointerFade = amc - 1;
 					if (AppState.sy == 30 || (AppState.sy == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0))
 					{
 						AppState.rt = 255;
@@ -772,7 +772,7 @@ public partial class MainForm : Form
 							Cursor.Show();
 						}
 						InputState.bs = 1;
-						AppState.ec = amc - 1;
+						AppState.PointerFade = amc - 1;
 					}
 				}
 				else

@@ -164,10 +164,10 @@ public partial class MainForm : Form
 						string savedVideo = MediaPaths.ch;
 						int savedHs = AppState.hs, savedNk = AppState.nk, savedCount = AppState.oj, savedIndex = AppState.ol, savedSystem = AppState.sy;
 						bool savedSound = SoundPlayer.c;
-						string savedOw = AppState.ow;
+						string savedOw = AppState.MediaType;
 						int savedPs = AppState.ps;
 						AppState.ps = 2;
-						BackupEnums.BakSelected savedJd = AppState.jd, savedJh = AppState.jh;
+						BackupEnums.BakSelected savedJd = AppState.BackgroundSource, savedJh = AppState.jh;
 
 						SoundPlayer.c = false;
 
@@ -212,8 +212,8 @@ public partial class MainForm : Form
 							AppState.nk = savedNk;
 							AppState.sy = savedSystem;
 							SoundPlayer.c = savedSound;
-							AppState.ow = savedOw;
-							AppState.jd = savedJd; AppState.jh = savedJh;
+							AppState.MediaType = savedOw;
+							AppState.BackgroundSource = savedJd; AppState.jh = savedJh;
 							AppState.qd = savedQd;
 							MediaPaths.ch = savedVideo;
 							AppState.lt = savedLt;
@@ -249,8 +249,8 @@ public partial class MainForm : Form
 							AppState.nk = savedNk;
 							AppState.sy = savedSystem;
 							SoundPlayer.c = savedSound;
-							AppState.ow = savedOw;
-							AppState.jd = savedJd;
+							AppState.MediaType = savedOw;
+							AppState.BackgroundSource = savedJd;
 							AppState.jh = savedJh;
 							AppState.qd = savedQd;
 							AppState.hs = savedHs;
@@ -530,8 +530,8 @@ public partial class MainForm : Form
 						AppState.nk = savedNk;
 						AppState.sy = savedSystem;
 						SoundPlayer.c = savedSound;
-						AppState.ow = savedOw;
-						AppState.jd = savedJd;
+						AppState.MediaType = savedOw;
+						AppState.BackgroundSource = savedJd;
 						AppState.jh = savedJh;
 						AppState.qd = savedQd;
 						AppState.hs = savedHs;

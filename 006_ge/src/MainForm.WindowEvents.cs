@@ -237,13 +237,13 @@ public partial class MainForm : System.Windows.Forms.Form
 			AppState.ld = true;
 			AppState.nv = 0;
 			// Once lq is set, every later key is dropped after ld and nv have been updated.
-			if (AppState.lq)
+			if (AppState.ExitRequested)
 			{
 				return;
 			}
 			if (RuntimeFlags2.k && (Keys.Escape == e.KeyCode || Keys.BrowserBack == e.KeyCode || Keys.Back == e.KeyCode))
 			{
-				AppState.lq = true;
+				AppState.ExitRequested = true;
 				return;
 			}
 			if (InputState.ci)
@@ -252,12 +252,12 @@ public partial class MainForm : System.Windows.Forms.Form
 			}
 			atf = Environment.TickCount;
 			string command = "";
-			if (Keys.Escape == e.KeyCode && !AppState.lq && (!AppState.lg || AppState.hp) && (AppState.na == 5 || AppState.sy == 400 || AppState.sy == 1170) && !InputState.ae)
+			if (Keys.Escape == e.KeyCode && !AppState.ExitRequested && (!AppState.lg || AppState.ForceLaunch) && (AppState.na == 5 || AppState.sy == 400 || AppState.sy == 1170) && !InputState.ae)
 			{
 				// Escape is ignored while AppState.ks is set or the amv thread is still running.
 				if (!AppState.ks && (amv == null || !amv.IsAlive))
 				{
-					AppState.lq = true;
+					AppState.ExitRequested = true;
 					AppState.th = false;
 					AppState.tg = true;
 					SoundPlayer.a(ref SoundPlayer.l);
@@ -707,7 +707,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	{
 		if (!azj && ProcessLauncher.g())
 		{
-			AppState.p = true;
+			AppState.ClickPending = true;
 		}
 	}
 
@@ -742,7 +742,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		}
 		AppState.ld = true;
 		// With lq already set, the sound and the sk(550) call are skipped.
-		if (AppState.lq)
+		if (AppState.ExitRequested)
 		{
 			return;
 		}
@@ -754,7 +754,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		catch (Exception)
 		{
 		}
-		AppState.lq = true;
+		AppState.ExitRequested = true;
 	}
 
 	private void HandleMouseWheel(object sender, MouseEventArgs e)
@@ -887,7 +887,7 @@ public partial class MainForm : System.Windows.Forms.Form
 				AppState.sx = AppState.fb - Math.Abs(256 + AppState.pg - AppState.fb) * 1;
 				AppState.mj = -20;
 				GameList.i[AppState.ol].aa = "";
-				AppState.dm = "";
+				AppState.SearchText = "";
 				px();
 			}
 		}

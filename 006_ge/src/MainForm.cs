@@ -210,7 +210,7 @@ public partial class MainForm : Form
         bao = GameList.i[1].r;
         bap = GameList.i[1].e;
         baq = global::AppState.rl;
-        bar = global::AppState.ku;
+        bar = global::AppState.LastMediaType;
         bas = EmulatorConfig.bk;
         bat = global::AppState.tc;
         bau = false;
