@@ -40,11 +40,11 @@ public class FrontEndGameTests
         fe.Form.Invoke((Action)(() =>
         {
             GameList.i[AppState.ol].p = command;
-            InputState.bb = "ENTER";
+            InputState.Command = "ENTER";
             AppState.ps = 2;
             AppState.oa = 0;
             Call(fe, "ActivateSelectedItem", true, true);
-            InputState.bb = "";
+            InputState.Command = "";
         }));
         fe.Frames(2);
         fe.WaitFor(() => !fe.Building, 10);
@@ -226,7 +226,7 @@ public class FrontEndGameTests
             Choose(fe, Resources.AppSettings.MenuEmulators);
             Choose(fe, "Fake System");
             Assert.Equal(new[] { "Maze Runner", "Space Rocks" }, fe.Rows);
-            EmulatorConfig.bf[1].ch = "echo [virtualdrive] [rom]";
+            EmulatorConfig.Emulators[1].ch = "echo [virtualdrive] [rom]";
             Choose(fe, "Space Rocks", 0);
             fe.WaitFor(() => File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out")) && fe.MenuShown, 30);
 

@@ -49,12 +49,12 @@ public class FrontEndListTests
             fe.Form.Invoke((Action)(() =>
             {
                 GameList.i[AppState.ol].p = "-|-AllEmu-|-";
-                InputState.bb = "ENTER";
+                InputState.Command = "ENTER";
                 AppState.ps = 2;
                 AppState.oa = 0;
                 fe.Form.GetType().GetMethod("ActivateSelectedItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { true, true });
                 // The key is let go as the loop's pass lets go of it: else the pass confirms again, on the list.
-                InputState.bb = "";
+                InputState.Command = "";
             }));
             fe.WaitFor(() => AppState.sy == 2220 && !fe.Building, 20);
             Assert.Equal(new[] { "Galaga", "Maze Runner", "Metal Slug", "Pac-Man (Midway)", "Space Rocks", "Street Fighter II" }, fe.Rows);
@@ -145,7 +145,7 @@ public class FrontEndListTests
             fe.WaitFor(() => !FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
             Assert.Equal(7, AppState.sy);
             // A system's game: its page, whose fav row marks it under its system.
-            EmulatorConfig.bl = 1;
+            EmulatorConfig.CurrentIndex = 1;
             AppState.MediaType = "EMU";
             fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
             fe.WaitFor(() => AppState.sy == 20 && fe.Rows.Contains("Space Rocks"), 20);

@@ -27,9 +27,9 @@ public class FrontEndServiceTests
             if (command != null)
                 GameList.i[AppState.ol].p = command;
             AppState.ps = 2;
-            InputState.bb = "ENTER";
+            InputState.Command = "ENTER";
             activate.Invoke(fe.Form, new object[] { true, false });
-            InputState.bb = "";
+            InputState.Command = "";
         }));
         if (!AppState.ExitRequested)
             fe.Frames(5);
@@ -103,7 +103,7 @@ public class FrontEndServiceTests
                 fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 30, 10);
                 Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", GameList.i[AppState.ol].d);
-                // The player page runs (its page flags, AppState.ll, read by EmulatorConfig.bl), and Back shows the list again.
+                // The player page runs (its page flags, AppState.ll, read by EmulatorConfig.CurrentIndex), and Back shows the list again.
                 int logged = fe.Log.Length;
                 fe.Frames(30);
                 Assert.DoesNotContain("Consecutive Exceptions", fe.Log.Substring(logged));
@@ -281,7 +281,7 @@ public class FrontEndServiceTests
         using (var fe = FrontEndFixture.Start())
         {
             string output = Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out");
-            EmulatorConfig.bl = 1;
+            EmulatorConfig.CurrentIndex = 1;
             Choose(fe, "-|-SCREENIE-|-");
             fe.WaitFor(() => File.Exists(output), 20);
             Assert.Contains("Attract mode: ", fe.Log);

@@ -1,12 +1,12 @@
-// The emulator systems, read from the [Emulator_N] sections of the settings into bf[N]. The readable
-// names the menu and list files use (Emulators[], Enabled, Name ...) are the same storage.
+// The emulator systems, read from the [Emulator_N] sections of the settings into Emulators[N]. The
+// readable names the menu and list files use for a system's fields (Enabled, Name ...) are the same
+// storage as its short ones.
 
 internal static partial class EmulatorConfig
 {
-	public static EmulatorConfig.EmulatorInfo[] Emulators { get => bf; set => bf = value; }
-
+	public static EmulatorConfig.EmulatorInfo[] Emulators;
 	/// <summary>
-	/// Fills bf[1..] from [Emulator_N] (N up to 999; 1000 and above are the built-in launchers):
+	/// Fills Emulators[1..] from [Emulator_N] (N up to 999; 1000 and above are the built-in launchers):
 	/// Enabled, StartPageName (the system's name), Logo, RomPath (folders separated by ";"),
 	/// RomFilter (masks separated by ";"), ExcludedFilesWithNames, Command (the launch line with
 	/// [rom], [romfile], [rompath] ...), WorkingPath, LaunchBefore, LaunchAfter, AlsoLaunch,
@@ -14,7 +14,7 @@ internal static partial class EmulatorConfig
 	/// </summary>
 	public static void Load()
 	{
-		bf = new EmulatorConfig.EmulatorInfo[1101];
+		Emulators = new EmulatorConfig.EmulatorInfo[1101];
 		AppState.EmulatorCount = 0;
 		IniFile ini = AppState.ConfigStore;
 		for (int n = 1; n < 1000; n++)
@@ -23,7 +23,7 @@ internal static partial class EmulatorConfig
 			string name = ini.a(section, "StartPageName", "");
 			if (name == "")
 				continue;
-			ref EmulatorConfig.EmulatorInfo emulator = ref bf[n];
+			ref EmulatorConfig.EmulatorInfo emulator = ref Emulators[n];
 			emulator.aj = name;
 			emulator.af = ProcessLauncher.cgb(ini.a(section, "Enabled", "True"));
 			emulator.ay = Expand(ini.a(section, "Logo", ""));
@@ -52,8 +52,8 @@ internal static partial class EmulatorConfig
 		// Daphne (slot 1000) from [Daphne]: Enabled, Path (its folder, where its ready test looks), Exe and
 		// Options (after the game's rom name); its games are the same section's Enabled_N, RomName_N ...
 		DaphneEnabled = ProcessLauncher.cgb(ini.a("Daphne", "Enabled", "False"));
-		al = bf[1000].RomPath = Expand(ini.a("Daphne", "Path", ""));
-		ak = ini.a("Daphne", "Exe", "");
+		DaphnePath = Emulators[1000].RomPath = Expand(ini.a("Daphne", "Path", ""));
+		DaphneExe = ini.a("Daphne", "Exe", "");
 		aj = ini.a("Daphne", "Options", "");
 	}
 

@@ -3,8 +3,8 @@
 
 internal static partial class EmulatorConfig
 {
-	// The list commands' name for the selected system, bl.
-	public static int CurrentIndex { get => bl; set => bl = value; }
+	// The selected system.
+	public static int CurrentIndex;
 	public static bool DaphneDisabled;
 	public static bool DaphneEnabled;
 	public static bool DaphneHidden;
@@ -34,8 +34,6 @@ internal static partial class EmulatorConfig
 	public static string ag;
 	public static bool ai;
 	public static string aj;
-	public static string ak;
-	public static string al;
 	public static string ao;
 	public static string ap;
 	public static string aq;
@@ -50,12 +48,10 @@ internal static partial class EmulatorConfig
 	public static string bb;
 	public static bool bc;
 	public static string bd;
-	public static EmulatorConfig.EmulatorInfo[] bf;
 	public static EmulatorConfig.BgEntry[] bg;
 	public static int bi;
 	public static string bj;
 	public static int bk;
-	public static int bl;
 	public static string bld;
 	public static string ble;
 	public static System.Threading.Thread blf;
@@ -75,10 +71,9 @@ internal static partial class EmulatorConfig
 	public static bool y;
 	public static string z;
 
-	// The Daphne folder and program under the names the menu uses (al and ak where the launch writes its batch).
-	public static string DaphnePath { get => al; set => al = value; }
-	public static string DaphneExe { get => ak; set => ak = value; }
-
+	// The Daphne folder and program.
+	public static string DaphnePath;
+	public static string DaphneExe;
 	public partial struct AsEntry
 	{
 		public string a;

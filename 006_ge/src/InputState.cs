@@ -92,10 +92,9 @@ internal static partial class InputState
 	public static bool AnimationsEnabled;
 	public static bool ArcadeHidden;
 	public static bool ArrowScrollEnabled;
-	// The pass's command (bb), the command waiting for the next tick (cc) and its flag (cf), under the
-	// names the page viewer's bar, the on-screen keyboard and the viewers use.
-	public static string Command { get => bb; set => bb = value; }
-	public static bool CommandReady { get => cf; set => cf = value; }
+	// The pass's command, the command waiting for the next tick (PendingCommand) and its flag.
+	public static string Command;
+	public static bool CommandReady;
 	public static InputState.ControlType[] ControlTypes;
 	public static string ControllerCommand;
 	public static bool ControllerMode;
@@ -104,7 +103,7 @@ internal static partial class InputState
 	public static int CursorY;
 	public static bool DevicesChanged;
 	public static string HeldCommand;
-	public static int InputMode { get => bs; set => bs = value; }
+	public static int InputMode;
 	public static bool JoystickEnabled;
 	public static string LastAction;
 	public static string LastCommand;
@@ -113,10 +112,10 @@ internal static partial class InputState
 	public static bool MouseDragging;
 	public static bool MouseEnabled;
 	// The left button's press (ba, set by HandleMouseDown), which the mouse pass lets go of a frame later.
-	public static bool MouseHeld { get => ba; set => ba = value; }
+	public static bool MouseHeld;
 	public static int MouseX;
 	public static int MouseY;
-	public static string PendingCommand { get => cc; set => cc = value; }
+	public static string PendingCommand;
 	public static string Rotation;
 	public static int Sample;
 	public static bool ShowClickEffect;
@@ -137,8 +136,6 @@ internal static partial class InputState
 	public static bool ax;
 	public static int ay;
 	public static bool az;
-	public static bool ba;
-	public static string bb;
 	public static string bc;
 	public static string bd;
 	public static int be;
@@ -153,17 +150,14 @@ internal static partial class InputState
 	public static int bo;
 	public static bool bop;
 	public static bool bq;
-	public static int bs;
 	public static int bt;
 	public static bool bu;
 	public static bool bv;
 	public static bool bw;
 	public static bool bx;
 	public static bool cb;
-	public static string cc;
 	public static int cd;
 	public static int ce;
-	public static bool cf;
 	public static bool cg;
 	public static bool ch;
 	public static bool ci;

@@ -12,7 +12,7 @@ public partial class MainForm : Form
 		// 2010. In addition gq.a must be clear, the mode must not be 50 and na must equal 5.
 		// Otherwise blocked stays true, and only force or the 2010 exception can get past the
 		// guard below.
-		if ((StringCompare.a(InputState.bb, "", false) != 0 || global::AppState.mm || global::AppState.sy == 2010)
+		if ((StringCompare.a(InputState.Command, "", false) != 0 || global::AppState.mm || global::AppState.sy == 2010)
 			&& !global::AppState.gq.a && global::AppState.sy != 50 && global::AppState.na == 5)
 		{
 			// Within that window the item is blocked only when ps is 1 and dy is set, unless sg
@@ -75,7 +75,7 @@ public partial class MainForm : Form
 
 			// RECORDX in any of these list modes switches to mode 25 and does not launch. Mode 228
 			// appears twice in the list, which has no effect on the result.
-			if (StringCompare.a(InputState.bb, "RECORDX", false) == 0 && (global::AppState.sy == 20 | global::AppState.sy == 222 | global::AppState.sy == 223 | global::AppState.sy == 224
+			if (StringCompare.a(InputState.Command, "RECORDX", false) == 0 && (global::AppState.sy == 20 | global::AppState.sy == 222 | global::AppState.sy == 223 | global::AppState.sy == 224
 				| global::AppState.sy == 225 | global::AppState.sy == 226 | global::AppState.sy == 227 | global::AppState.sy == 2227 | global::AppState.sy == 2220 | global::AppState.sy == 2221
 				| global::AppState.sy == 2222 | global::AppState.sy == 2223 | global::AppState.sy == 2228 | global::AppState.sy == 228 | global::AppState.sy == 2224 | global::AppState.sy == 2225
 				| global::AppState.sy == 2226 | global::AppState.sy == 220 | global::AppState.sy == 228 | global::AppState.sy == 21))
@@ -86,7 +86,7 @@ public partial class MainForm : Form
 			}
 
 			// RECORD only acts in mode 40, where it switches to mode 45.
-			if (StringCompare.a(InputState.bb, "RECORD", false) == 0 && global::AppState.sy == 40)
+			if (StringCompare.a(InputState.Command, "RECORD", false) == 0 && global::AppState.sy == 40)
 			{
 				ResetInputState();
 				hu(45, true, false, true);
@@ -95,7 +95,7 @@ public partial class MainForm : Form
 
 			// Only ENTER or MENU confirm an item. Any other pending input returns here unless mm
 			// is already set.
-			if (StringCompare.a(InputState.bb, "ENTER", false) != 0 && StringCompare.a(InputState.bb, "MENU", false) != 0 && !global::AppState.mm)
+			if (StringCompare.a(InputState.Command, "ENTER", false) != 0 && StringCompare.a(InputState.Command, "MENU", false) != 0 && !global::AppState.mm)
 			{
 				return;
 			}
@@ -180,7 +180,7 @@ public partial class MainForm : Form
 				awd = awe;
 			}
 
-			if (StringCompare.a(InputState.bb, "MENU", false) == 0)
+			if (StringCompare.a(InputState.Command, "MENU", false) == 0)
 			{
 				awd = true;
 			}
@@ -272,7 +272,7 @@ public partial class MainForm : Form
 				{
 					if (awd || global::AppState.ForceLaunch)
 					{
-						EmulatorConfig.bl = 1000;
+						EmulatorConfig.CurrentIndex = 1000;
 						hu(1002, true, false, true);
 						global::AppState.SearchText = "";
 						return;
@@ -284,9 +284,9 @@ public partial class MainForm : Form
 					// When it holds, the emulator's options screen (1001) opens instead of a
 					// launch, and only if chi accepts the emulator name. Mode 20 can never equal
 					// 29 here, so the ow/ku update inside never runs.
-					if (awd && !EmulatorConfig.bf[EmulatorConfig.bl].cy || global::AppState.ForceLaunch)
+					if (awd && !EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cy || global::AppState.ForceLaunch)
 					{
-						if (AudioPlayer.chi(EmulatorConfig.bf[EmulatorConfig.bl].aj))
+						if (AudioPlayer.chi(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj))
 						{
 							if (global::AppState.sy == 29)
 							{
@@ -305,16 +305,16 @@ public partial class MainForm : Form
 					// no check at all.
 					var request = default(AudioPlayer.LaunchRequest);
 					global::AppState.mm = true;
-					request.b = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+					request.b = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 					request.c = GameList.i[global::AppState.ol].e;
-					request.d = EmulatorConfig.bf[EmulatorConfig.bl].ao;
+					request.d = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ao;
 					request.e = GameList.i[global::AppState.ol].d;
 					request.f.a = GameList.i[global::AppState.ol].i;
 					request.f.c = GameList.i[global::AppState.ol].h;
 					request.f.d = GameList.i[global::AppState.ol].g;
 					request.f.b = GameList.i[global::AppState.ol].f;
 					request.f.e = command;
-					AudioPlayer.bqx = EmulatorConfig.bl;
+					AudioPlayer.bqx = EmulatorConfig.CurrentIndex;
 					if (RuntimeFlags2.t == 1.0)
 					{
 						if (AudioPlayer.a(request, ""))
@@ -341,21 +341,21 @@ public partial class MainForm : Form
 				// is positive. A value of 0 keeps the current bl.
 				if (GameList.i[global::AppState.ol].ac > 0)
 				{
-					EmulatorConfig.bl = GameList.i[global::AppState.ol].ac;
+					EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].ac;
 				}
 
 				global::AppState.mm = true;
 				var listRequest = default(AudioPlayer.LaunchRequest);
-				listRequest.b = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+				listRequest.b = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 				listRequest.c = GameList.i[global::AppState.ol].e;
-				listRequest.d = EmulatorConfig.bf[EmulatorConfig.bl].ao;
+				listRequest.d = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ao;
 				listRequest.e = GameList.i[global::AppState.ol].d;
 				listRequest.f.a = GameList.i[global::AppState.ol].i;
 				listRequest.f.c = GameList.i[global::AppState.ol].h;
 				listRequest.f.d = GameList.i[global::AppState.ol].g;
 				listRequest.f.b = GameList.i[global::AppState.ol].f;
 				listRequest.f.e = command;
-				AudioPlayer.bqx = EmulatorConfig.bl;
+				AudioPlayer.bqx = EmulatorConfig.CurrentIndex;
 				if (RuntimeFlags2.t == 1.0)
 				{
 					if (AudioPlayer.a(listRequest, ""))
@@ -619,7 +619,7 @@ public partial class MainForm : Form
 				// LastConsole selects emulator slot u and switches to mode 2220. The loop then
 				// runs again so that the mode 2220 handling decides what happens next.
 				global::AppState.mm = true;
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				global::AppState.sy = 2220;
 				continue;
 			}
@@ -1033,7 +1033,7 @@ public partial class MainForm : Form
 				{
 					hu(2220, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					EmulatorConfig.bl = 1;
+					EmulatorConfig.CurrentIndex = 1;
 					if (StringCompare.a(global::AppState.LastMediaType, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
 					{
 						global::AppState.ja = true;
@@ -1047,12 +1047,12 @@ public partial class MainForm : Form
 			{
 				hu(304, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				// A slot index u beyond the last emulator entry falls back to 0, which prevents an
 				// out-of-range index into bf.
-				if (EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+				if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
-					EmulatorConfig.bl = 0;
+					EmulatorConfig.CurrentIndex = 0;
 				}
 
 				if (StringCompare.a(global::AppState.LastMediaType, "EMUERR", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
@@ -1069,10 +1069,10 @@ public partial class MainForm : Form
 				{
 					hu(20, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
-					if (EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+					EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
+					if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 					{
-						EmulatorConfig.bl = 0;
+						EmulatorConfig.CurrentIndex = 0;
 					}
 
 					if (StringCompare.a(global::AppState.LastMediaType, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
@@ -1096,7 +1096,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-HTML-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				hu(30, true, false, true);
 				global::AppState.MediaType = "HTML";
 				global::AppState.LastMediaType = global::AppState.MediaType;
@@ -1126,10 +1126,10 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-VIDEO-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
-				if (EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
+				if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
-					EmulatorConfig.bl = 0;
+					EmulatorConfig.CurrentIndex = 0;
 				}
 
 				hu(40, true, false, true);
@@ -1138,10 +1138,10 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-MOVIES-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
-				if (EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
+				if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
-					EmulatorConfig.bl = 0;
+					EmulatorConfig.CurrentIndex = 0;
 				}
 
 				hu(40, true, false, true);
@@ -1151,10 +1151,10 @@ public partial class MainForm : Form
 			else if (StringCompare.a(command, "-|-DVDDISK-|-", false) == 0)
 			{
 				hu(410, true, false, true);
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
-				if (EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
+				if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
-					EmulatorConfig.bl = 0;
+					EmulatorConfig.CurrentIndex = 0;
 				}
 
 				global::AppState.MediaType = "DVDDISK";
@@ -1162,21 +1162,21 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Pictures-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				hu(120, true, false, true);
 				global::AppState.MediaType = "PICTURES";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Mediaplayer-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				hu(121, true, false, true);
 				global::AppState.MediaType = "MEDIAPLAYER";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-YOUTUBE-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				hu(503, true, false, true);
 				global::AppState.MediaType = "YOUTUBE";
 				global::AppState.LastMediaType = global::AppState.MediaType;
@@ -1189,14 +1189,14 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-EBOOK-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				hu(2020, true, false, true);
 				global::AppState.MediaType = "EBOOK";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-DVD-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				var discTitle = "";
 				// The disc title is only read when awd is set. With no title and a rip folder that
 				// is not ready, playback (400) starts straight away. Otherwise an existing
@@ -1235,7 +1235,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Radio-|-", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				if (global::AppState.tp)
 				{
 					hu(130, true, false, true);
@@ -1438,7 +1438,7 @@ public partial class MainForm : Form
 						// Suspend and hibernate clear the pending input first, so the same key
 						// press can't trigger them a second time. gw selects 1 for suspend and 11
 						// for hibernate.
-						InputState.bb = "";
+						InputState.Command = "";
 						global::AppState.gw = 1;
 						global::AppState.mm = false;
 						SoundPlayer.a(ref SoundPlayer.l);
@@ -1454,7 +1454,7 @@ public partial class MainForm : Form
 
 					if (canHibernate)
 					{
-						InputState.bb = "";
+						InputState.Command = "";
 						global::AppState.gw = 11;
 						global::AppState.mm = false;
 						SoundPlayer.a(ref SoundPlayer.l);
@@ -1491,7 +1491,7 @@ public partial class MainForm : Form
 				var daphneRequest = default(AudioPlayer.LaunchRequest);
 				daphneRequest.b = "DAPHNE";
 				daphneRequest.c = "";
-				daphneRequest.d = EmulatorConfig.al;
+				daphneRequest.d = EmulatorConfig.DaphnePath;
 				daphneRequest.e = GameList.i[global::AppState.ol].d;
 				daphneRequest.f.a = GameList.i[global::AppState.ol].i;
 				// Daphne requests fill both f.c and f.d from g, whereas emulator requests take f.c
@@ -1540,19 +1540,19 @@ public partial class MainForm : Form
 			// against bf first.
 			if (StringCompare.a(GameList.i[global::AppState.ol].s, "[EMU]", false) == 0)
 			{
-				EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				global::AppState.mm = true;
 				var emuRequest = default(AudioPlayer.LaunchRequest);
-				emuRequest.b = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+				emuRequest.b = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 				emuRequest.c = GameList.i[global::AppState.ol].e;
-				emuRequest.d = EmulatorConfig.bf[EmulatorConfig.bl].ao;
+				emuRequest.d = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ao;
 				emuRequest.e = GameList.i[global::AppState.ol].d;
 				emuRequest.f.a = GameList.i[global::AppState.ol].i;
 				emuRequest.f.c = GameList.i[global::AppState.ol].h;
 				emuRequest.f.d = GameList.i[global::AppState.ol].g;
 				emuRequest.f.b = GameList.i[global::AppState.ol].f;
 				emuRequest.f.e = command;
-				AudioPlayer.bqx = EmulatorConfig.bl;
+				AudioPlayer.bqx = EmulatorConfig.CurrentIndex;
 				if (RuntimeFlags2.t == 1.0)
 				{
 					if (AudioPlayer.a(emuRequest, ""))
@@ -1577,7 +1577,7 @@ public partial class MainForm : Form
 				var daphneItemRequest = default(AudioPlayer.LaunchRequest);
 				daphneItemRequest.b = "DAPHNE";
 				daphneItemRequest.c = "";
-				daphneItemRequest.d = EmulatorConfig.al;
+				daphneItemRequest.d = EmulatorConfig.DaphnePath;
 				daphneItemRequest.e = GameList.i[global::AppState.ol].d;
 				daphneItemRequest.f.a = GameList.i[global::AppState.ol].i;
 				daphneItemRequest.f.c = GameList.i[global::AppState.ol].g;

@@ -26,7 +26,7 @@ public partial class MainForm : Form
 			if (RuntimeFlags2.boz[RuntimeFlags2.n].a > 0)
 			{
 				GameList.i[global::AppState.ol].u = RuntimeFlags2.boz[RuntimeFlags2.n].a;
-				EmulatorConfig.bl = RuntimeFlags2.boz[RuntimeFlags2.n].a;
+				EmulatorConfig.CurrentIndex = RuntimeFlags2.boz[RuntimeFlags2.n].a;
 			}
 			if (StringCompare.a(GameList.f.e, "", false) != 0)
 			{
@@ -35,7 +35,7 @@ public partial class MainForm : Form
 		}
 		else if (RuntimeFlags2.e && RuntimeFlags2.boz[RuntimeFlags2.n].a > 0)
 		{
-			EmulatorConfig.bl = RuntimeFlags2.boz[RuntimeFlags2.n].a;
+			EmulatorConfig.CurrentIndex = RuntimeFlags2.boz[RuntimeFlags2.n].a;
 		}
 		GameList.i[0].e = "";
 		global::AppState.te = true;
@@ -411,7 +411,7 @@ public partial class MainForm : Form
 				TryStart(false);
 				flag = true;
 			}
-			else if (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].bx, "", false) == 0)
+			else if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].bx, "", false) == 0)
 			{
 				flag = true;
 			}
@@ -430,14 +430,14 @@ public partial class MainForm : Form
 			{
 				if (global::AppState.sy == 304)
 				{
-					nd(EmulatorConfig.bl);
+					nd(EmulatorConfig.CurrentIndex);
 				}
 				else
 				{
-					cm(true, EmulatorConfig.bl);
+					cm(true, EmulatorConfig.CurrentIndex);
 				}
 				SaveListSelection();
-				if (global::AppState.sy != 304 && EmulatorConfig.bf[EmulatorConfig.bl].cx && cr(EmulatorConfig.bl))
+				if (global::AppState.sy != 304 && EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cx && cr(EmulatorConfig.CurrentIndex))
 				{
 					global::AppState.te = false;
 					SaveListSelection();
@@ -462,7 +462,7 @@ public partial class MainForm : Form
 					cm(true, MediaPaths.aq[MediaPaths.ar].z);
 				}
 				LoadSelectedListEntry();
-				if (global::AppState.sy != 304 && EmulatorConfig.bf[MediaPaths.aq[MediaPaths.ar].z].cx && cr(EmulatorConfig.bl))
+				if (global::AppState.sy != 304 && EmulatorConfig.Emulators[MediaPaths.aq[MediaPaths.ar].z].cx && cr(EmulatorConfig.CurrentIndex))
 				{
 					global::AppState.te = false;
 					SaveListSelection();
@@ -476,7 +476,7 @@ public partial class MainForm : Form
 			{
 				StopWorker();
 			}
-			if (global::AppState.sy != 304 && (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].cz, "", false) != 0 & !EmulatorConfig.bf[EmulatorConfig.bl].cd))
+			if (global::AppState.sy != 304 && (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cz, "", false) != 0 & !EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cd))
 			{
 				global::AppState.sy = 220;
 				aze = true;
@@ -491,7 +491,7 @@ public partial class MainForm : Form
 			{
 				TryStart(false);
 			}
-			EmulatorConfig.bl = 1;
+			EmulatorConfig.CurrentIndex = 1;
 			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
@@ -505,12 +505,12 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				co(true, EmulatorConfig.bl, "", "", "", "", false, false, true, false, true, true);
+				co(true, EmulatorConfig.CurrentIndex, "", "", "", "", false, false, true, false, true, true);
 				SaveListSelection();
 			}
 			else
 			{
-				co(true, EmulatorConfig.bl, "", "", "", "", false, false, true, false, true, true);
+				co(true, EmulatorConfig.CurrentIndex, "", "", "", "", false, false, true, false, true, true);
 				LoadSelectedListEntry();
 			}
 			if (num2 != 0)
@@ -577,12 +577,12 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				co(true, EmulatorConfig.bl, "", GameList.i[global::AppState.ol].d, "", "", true, false, false, false, true, num3);
+				co(true, EmulatorConfig.CurrentIndex, "", GameList.i[global::AppState.ol].d, "", "", true, false, false, false, true, num3);
 				SaveListSelection();
 			}
 			else
 			{
-				co(true, EmulatorConfig.bl, "", MediaPaths.aq[MediaPaths.ar].o, "", "", true, false, false, false, true, num3);
+				co(true, EmulatorConfig.CurrentIndex, "", MediaPaths.aq[MediaPaths.ar].o, "", "", true, false, false, false, true, num3);
 				LoadSelectedListEntry();
 			}
 			break;
@@ -605,12 +605,12 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				co(true, EmulatorConfig.bl, "", "", "", GameList.i[global::AppState.ol].d, true, false, false, false, true, num5);
+				co(true, EmulatorConfig.CurrentIndex, "", "", "", GameList.i[global::AppState.ol].d, true, false, false, false, true, num5);
 				SaveListSelection();
 			}
 			else
 			{
-				co(true, EmulatorConfig.bl, "", "", "", MediaPaths.aq[MediaPaths.ar].o, true, false, false, false, true, num5);
+				co(true, EmulatorConfig.CurrentIndex, "", "", "", MediaPaths.aq[MediaPaths.ar].o, true, false, false, false, true, num5);
 				LoadSelectedListEntry();
 			}
 			break;
@@ -633,12 +633,12 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				co(true, EmulatorConfig.bl, "", "", GameList.i[global::AppState.ol].d, "", true, false, false, false, true, num4);
+				co(true, EmulatorConfig.CurrentIndex, "", "", GameList.i[global::AppState.ol].d, "", true, false, false, false, true, num4);
 				SaveListSelection();
 			}
 			else
 			{
-				co(true, EmulatorConfig.bl, "", "", MediaPaths.aq[MediaPaths.ar].m, "", true, false, false, false, true, num4);
+				co(true, EmulatorConfig.CurrentIndex, "", "", MediaPaths.aq[MediaPaths.ar].m, "", true, false, false, false, true, num4);
 				LoadSelectedListEntry();
 			}
 			break;
@@ -647,10 +647,10 @@ public partial class MainForm : Form
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			sj();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool flag3 = false;
-				string text = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string text = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(text, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref text))
@@ -672,12 +672,12 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				hm(EmulatorConfig.bl);
+				hm(EmulatorConfig.CurrentIndex);
 				SaveListSelection();
 			}
 			else
 			{
-				hm(EmulatorConfig.bl);
+				hm(EmulatorConfig.CurrentIndex);
 				LoadSelectedListEntry();
 			}
 			break;
@@ -699,12 +699,12 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				co(true, EmulatorConfig.bl, GameList.i[global::AppState.ol].d, "", "", "", true, false, false, false, true, num);
+				co(true, EmulatorConfig.CurrentIndex, GameList.i[global::AppState.ol].d, "", "", "", true, false, false, false, true, num);
 				SaveListSelection();
 			}
 			else
 			{
-				co(true, EmulatorConfig.bl, MediaPaths.aq[MediaPaths.ar].p, "", "", "", true, false, false, false, true, num);
+				co(true, EmulatorConfig.CurrentIndex, MediaPaths.aq[MediaPaths.ar].p, "", "", "", true, false, false, false, true, num);
 				LoadSelectedListEntry();
 			}
 			break;
@@ -1229,10 +1229,10 @@ public partial class MainForm : Form
 		{
 			sj();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool flag7 = false;
-				string text9 = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string text9 = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(text9, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref text9))
@@ -1308,15 +1308,15 @@ public partial class MainForm : Form
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			}
 			GameList.ClearGameList();
-			bh(EmulatorConfig.bl);
+			bh(EmulatorConfig.CurrentIndex);
 			global::AppState.qy = "";
 			global::AppState.qw = "";
 			global::AppState.qx = "";
 			int row = 1;
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool musicFound = false;
-				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(musicFolder, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref musicFolder))
@@ -1339,27 +1339,27 @@ public partial class MainForm : Form
 			int[] emulators = new int[0];
 			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
 			{
-				int lastEmulator = StringUtil.bj(EmulatorConfig.bf);
+				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
 				{
-					if (EmulatorConfig.bf[i].af && EmulatorConfig.bf[i].z != null)
+					if (EmulatorConfig.Emulators[i].af && EmulatorConfig.Emulators[i].z != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = i;
 					}
 				}
 			}
-			else if (cr(EmulatorConfig.bl))
+			else if (cr(EmulatorConfig.CurrentIndex))
 			{
 				emulators = new int[1];
-				emulators[0] = EmulatorConfig.bl;
+				emulators[0] = EmulatorConfig.CurrentIndex;
 			}
 			else
 			{
-				int group = cs(EmulatorConfig.bl);
+				int group = cs(EmulatorConfig.CurrentIndex);
 				foreach (int member in EmulatorConfig.bg[group].i)
 				{
-					if (EmulatorConfig.bf[member].z != null)
+					if (EmulatorConfig.Emulators[member].z != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = member;
@@ -1369,16 +1369,16 @@ public partial class MainForm : Form
 			int count = 0;
 			foreach (int emulator in emulators)
 			{
-				int lastTag = StringUtil.bj(EmulatorConfig.bf[emulator].ae);
+				int lastTag = StringUtil.bj(EmulatorConfig.Emulators[emulator].ae);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastTag; global::AppState.gx++)
 				{
-					string tag = EmulatorConfig.bf[emulator].ae[global::AppState.gx];
+					string tag = EmulatorConfig.Emulators[emulator].ae[global::AppState.gx];
 					if (StringCompare.a(tag, "", false) != 0)
 					{
 						count++;
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.bf[emulator].k))
+						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
@@ -1390,16 +1390,16 @@ public partial class MainForm : Form
 			}
 			foreach (int emulator in emulators)
 			{
-				int lastTag = StringUtil.bj(EmulatorConfig.bf[emulator].z);
+				int lastTag = StringUtil.bj(EmulatorConfig.Emulators[emulator].z);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastTag; global::AppState.gx++)
 				{
-					string tag = EmulatorConfig.bf[emulator].z[global::AppState.gx];
+					string tag = EmulatorConfig.Emulators[emulator].z[global::AppState.gx];
 					if (StringCompare.a(tag, "", false) != 0)
 					{
 						count++;
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.bf[emulator].k))
+						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
@@ -1472,10 +1472,10 @@ public partial class MainForm : Form
 			global::AppState.qx = "";
 			GameList.ClearGameList();
 			int row = 1;
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool musicFound = false;
-				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(musicFolder, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref musicFolder))
@@ -1498,28 +1498,28 @@ public partial class MainForm : Form
 			int[] emulators = new int[0];
 			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
 			{
-				int lastEmulator = StringUtil.bj(EmulatorConfig.bf);
+				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
 				{
-					if (EmulatorConfig.bf[i].af && EmulatorConfig.bf[i].z != null)
+					if (EmulatorConfig.Emulators[i].af && EmulatorConfig.Emulators[i].z != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = i;
 					}
 				}
 			}
-			else if (cr(EmulatorConfig.bl))
+			else if (cr(EmulatorConfig.CurrentIndex))
 			{
 				emulators = new int[1];
-				emulators[0] = EmulatorConfig.bl;
+				emulators[0] = EmulatorConfig.CurrentIndex;
 			}
 			else
 			{
-				int group = cs(EmulatorConfig.bl);
+				int group = cs(EmulatorConfig.CurrentIndex);
 				foreach (int member in EmulatorConfig.bg[group].i)
 				{
 					bh(member);
-					if (EmulatorConfig.bf[member].z != null)
+					if (EmulatorConfig.Emulators[member].z != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = member;
@@ -1529,15 +1529,15 @@ public partial class MainForm : Form
 			foreach (int emulator in emulators)
 			{
 				bh(emulator);
-				int lastTag = StringUtil.bj(EmulatorConfig.bf[emulator].ac);
+				int lastTag = StringUtil.bj(EmulatorConfig.Emulators[emulator].ac);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastTag; global::AppState.gx++)
 				{
-					string tag = EmulatorConfig.bf[emulator].ac[global::AppState.gx];
+					string tag = EmulatorConfig.Emulators[emulator].ac[global::AppState.gx];
 					if (StringCompare.a(tag, "", false) != 0)
 					{
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.bf[emulator].k))
+						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
@@ -1584,10 +1584,10 @@ public partial class MainForm : Form
 			global::AppState.qx = "";
 			GameList.ClearGameList();
 			int row = 1;
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool musicFound = false;
-				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(musicFolder, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref musicFolder))
@@ -1610,28 +1610,28 @@ public partial class MainForm : Form
 			int[] emulators = new int[0];
 			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
 			{
-				int lastEmulator = StringUtil.bj(EmulatorConfig.bf);
+				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
 				{
-					if (EmulatorConfig.bf[i].af && EmulatorConfig.bf[i].z != null)
+					if (EmulatorConfig.Emulators[i].af && EmulatorConfig.Emulators[i].z != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = i;
 					}
 				}
 			}
-			else if (cr(EmulatorConfig.bl))
+			else if (cr(EmulatorConfig.CurrentIndex))
 			{
 				emulators = new int[1];
-				emulators[0] = EmulatorConfig.bl;
+				emulators[0] = EmulatorConfig.CurrentIndex;
 			}
 			else
 			{
-				int group = cs(EmulatorConfig.bl);
+				int group = cs(EmulatorConfig.CurrentIndex);
 				foreach (int member in EmulatorConfig.bg[group].i)
 				{
 					bh(member);
-					if (EmulatorConfig.bf[member].z != null)
+					if (EmulatorConfig.Emulators[member].z != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = member;
@@ -1641,15 +1641,15 @@ public partial class MainForm : Form
 			foreach (int emulator in emulators)
 			{
 				bh(emulator);
-				int lastTag = StringUtil.bj(EmulatorConfig.bf[emulator].ab);
+				int lastTag = StringUtil.bj(EmulatorConfig.Emulators[emulator].ab);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastTag; global::AppState.gx++)
 				{
-					string tag = EmulatorConfig.bf[emulator].ab[global::AppState.gx];
+					string tag = EmulatorConfig.Emulators[emulator].ab[global::AppState.gx];
 					if (StringCompare.a(tag, "", false) != 0)
 					{
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.bf[emulator].k))
+						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
@@ -1696,10 +1696,10 @@ public partial class MainForm : Form
 			global::AppState.qw = "";
 			global::AppState.qx = "";
 			int row = 1;
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool musicFound = false;
-				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string musicFolder = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(musicFolder, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref musicFolder))
@@ -1719,31 +1719,31 @@ public partial class MainForm : Form
 					}
 				}
 			}
-			bh(EmulatorConfig.bl);
+			bh(EmulatorConfig.CurrentIndex);
 			int[] emulators = new int[0];
 			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
 			{
-				int lastEmulator = StringUtil.bj(EmulatorConfig.bf);
+				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
 				{
-					if (EmulatorConfig.bf[i].af && EmulatorConfig.bf[i].ad != null)
+					if (EmulatorConfig.Emulators[i].af && EmulatorConfig.Emulators[i].ad != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = i;
 					}
 				}
 			}
-			else if (cr(EmulatorConfig.bl))
+			else if (cr(EmulatorConfig.CurrentIndex))
 			{
 				emulators = new int[1];
-				emulators[0] = EmulatorConfig.bl;
+				emulators[0] = EmulatorConfig.CurrentIndex;
 			}
 			else
 			{
-				int group = cs(EmulatorConfig.bl);
+				int group = cs(EmulatorConfig.CurrentIndex);
 				foreach (int member in EmulatorConfig.bg[group].i)
 				{
-					if (EmulatorConfig.bf[member].ad != null)
+					if (EmulatorConfig.Emulators[member].ad != null)
 					{
 						emulators = (int[])ArrayHelper.a(emulators, new int[StringUtil.bj(emulators) + 2]);
 						emulators[StringUtil.bj(emulators)] = member;
@@ -1752,15 +1752,15 @@ public partial class MainForm : Form
 			}
 			foreach (int emulator in emulators)
 			{
-				int lastTag = StringUtil.bj(EmulatorConfig.bf[emulator].ad);
+				int lastTag = StringUtil.bj(EmulatorConfig.Emulators[emulator].ad);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastTag; global::AppState.gx++)
 				{
-					string tag = EmulatorConfig.bf[emulator].ad[global::AppState.gx];
+					string tag = EmulatorConfig.Emulators[emulator].ad[global::AppState.gx];
 					if (StringCompare.a(tag, "", false) != 0)
 					{
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.bf[emulator].k))
+						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
@@ -1807,10 +1807,10 @@ public partial class MainForm : Form
 			sj();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
 			GameList.GameEntry entry = GameList.i[global::AppState.ol];
-			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "PlaySelectionMusic", "False")) && !global::AppState.tp)
+			if (ProcessLauncher.cgb(global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "PlaySelectionMusic", "False")) && !global::AppState.tp)
 			{
 				bool flag6 = false;
-				string text8 = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.bl, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
+				string text8 = global::AppState.ConfigStore.a("emulator_" + EmulatorConfig.CurrentIndex, "SelectionMusicFolder", "C\\sdhwsduiwhdiuwhdiuw\\swhiushwiuehwiu");
 				if (StringCompare.a(text8, EmulatorConfig.bj, false) != 0)
 				{
 					if (FileHelper.t(ref text8))
@@ -1867,7 +1867,7 @@ public partial class MainForm : Form
 				}
 				LoadSelectedListEntry();
 			}
-			if (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].cz, "", false) != 0 && EmulatorConfig.bf[EmulatorConfig.bl].br)
+			if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cz, "", false) != 0 && EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].br)
 			{
 				global::AppState.sy = 1003;
 			}

@@ -329,7 +329,7 @@ public partial class MainForm : Form
                         var showStatusIcon = alg;
                         if (showStatusIcon)
                         {
-                            showStatusIcon = !AppState.ll[EmulatorConfig.bl].c;
+                            showStatusIcon = !AppState.ll[EmulatorConfig.CurrentIndex].c;
                         }
                         if (showStatusIcon)
                         {
@@ -365,7 +365,7 @@ public partial class MainForm : Form
 
                         AppState.lm = AppState.lm + 1;
 
-                        if (!AppState.ix & !AppState.ll[EmulatorConfig.bl].c && AppState.lm == 1)
+                        if (!AppState.ix & !AppState.ll[EmulatorConfig.CurrentIndex].c && AppState.lm == 1)
                         {
                             AppHost.c.ba();
                         }

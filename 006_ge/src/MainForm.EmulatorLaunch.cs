@@ -14,7 +14,7 @@ partial class MainForm : System.Windows.Forms.Form
     {
         bool result = false;
 
-        if (EmulatorConfig.bl >= 1002 & EmulatorConfig.bl <= 1009 & AppState.tp)
+        if (EmulatorConfig.CurrentIndex >= 1002 & EmulatorConfig.CurrentIndex <= 1009 & AppState.tp)
         {
             if (RuntimeFlags2.t > -0.5 & !attractMode & RuntimeFlags.c == 0)
             {
@@ -62,7 +62,7 @@ partial class MainForm : System.Windows.Forms.Form
         DateTime attractStart = default(DateTime);
         int attractMinutes = 0;
 
-        if (EmulatorConfig.bf[EmulatorConfig.bl].l)
+        if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].l)
         {
             if (ProcessLauncher.g())
             {
@@ -78,9 +78,9 @@ partial class MainForm : System.Windows.Forms.Form
                     return false;
                 }
 
-                int flashPlayCount = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].p);
+                int flashPlayCount = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].p);
                 AppState.CurrentGameInfo.n = flashPlayCount.ToString();
-                FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].p, true, true);
+                FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].p, true, true);
                 AppState.mm = false;
                 this.WindowState = FormWindowState.Minimized;
                 try
@@ -128,48 +128,48 @@ partial class MainForm : System.Windows.Forms.Form
                 bool showLoadingNotice = true;
                 if (!attractMode)
                 {
-                    if (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].t, "", false) != 0)
+                    if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t, "", false) != 0)
                     {
-                        if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t))
+                        if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t))
                         {
                             showLoadingNotice = false;
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t + "/" + GameList.i[AppState.ol].d + ".png"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + "/" + GameList.i[AppState.ol].d + ".png"))
                         {
                             showLoadingNotice = false;
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t + "/" + GameList.i[AppState.ol].d + ".jpg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + "/" + GameList.i[AppState.ol].d + ".jpg"))
                         {
                             showLoadingNotice = false;
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t + "/" + GameList.i[AppState.ol].d + ".jpeg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + "/" + GameList.i[AppState.ol].d + ".jpeg"))
                         {
                             showLoadingNotice = false;
                         }
                     }
 
-                    if (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].u, "", false) != 0)
+                    if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u, "", false) != 0)
                     {
-                        if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u))
+                        if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u))
                         {
                             showLoadingNotice = false;
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u + "/" + GameList.i[AppState.ol].d + ".png"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + "/" + GameList.i[AppState.ol].d + ".png"))
                         {
                             showLoadingNotice = false;
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u + "/" + GameList.i[AppState.ol].d + ".jpg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + "/" + GameList.i[AppState.ol].d + ".jpg"))
                         {
                             showLoadingNotice = false;
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u + "/" + GameList.i[AppState.ol].d + ".jpeg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + "/" + GameList.i[AppState.ol].d + ".jpeg"))
                         {
                             showLoadingNotice = false;
                         }
                     }
                 }
 
-                if ((InputState.ao || StringCompare.a(AppState.ConfigStore.a("Emulator_" + EmulatorConfig.bl.ToString(), "HelpText", ""), "", false) != 0) & !attractMode & RuntimeFlags.c == 0)
+                if ((InputState.ao || StringCompare.a(AppState.ConfigStore.a("Emulator_" + EmulatorConfig.CurrentIndex.ToString(), "HelpText", ""), "", false) != 0) & !attractMode & RuntimeFlags.c == 0)
                 {
                     showLoadingNotice = false;
                 }
@@ -182,7 +182,7 @@ partial class MainForm : System.Windows.Forms.Form
                 RuntimeFlags2.t = 0.89;
             }
 
-            if (EmulatorConfig.bl == 0)
+            if (EmulatorConfig.CurrentIndex == 0)
             {
                 try
                 {
@@ -198,7 +198,7 @@ partial class MainForm : System.Windows.Forms.Form
             this.e.Enabled = false;
             this.d.Enabled = false;
             AppState.nv = 0;
-            if (!EmulatorConfig.bf[EmulatorConfig.bl].ah)
+            if (!EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ah)
             {
                 stopAudio = true;
             }
@@ -235,7 +235,7 @@ partial class MainForm : System.Windows.Forms.Form
                 return false;
             }
 
-            if (EmulatorConfig.bf[EmulatorConfig.bl].l)
+            if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].l)
             {
                 try
                 {
@@ -272,7 +272,7 @@ partial class MainForm : System.Windows.Forms.Form
             }
 
             RuntimeFlags.d = true;
-            if ((InputState.ao || StringCompare.a(AppState.ConfigStore.a("Emulator_" + EmulatorConfig.bl.ToString(), "HelpText", ""), "", false) != 0) & !attractMode & RuntimeFlags.c == 0)
+            if ((InputState.ao || StringCompare.a(AppState.ConfigStore.a("Emulator_" + EmulatorConfig.CurrentIndex.ToString(), "HelpText", ""), "", false) != 0) & !attractMode & RuntimeFlags.c == 0)
             {
                 string helpText = "";
                 if (InputState.@as)
@@ -280,7 +280,7 @@ partial class MainForm : System.Windows.Forms.Form
                     helpText += Resources.AppSettings.q;
                 }
 
-                if (EmulatorConfig.bf[EmulatorConfig.bl].i.k)
+                if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.k)
                 {
                     if (StringCompare.a(helpText, "", false) != 0)
                     {
@@ -290,14 +290,14 @@ partial class MainForm : System.Windows.Forms.Form
                     helpText += Resources.AppSettings.r;
                 }
 
-                if (EmulatorConfig.bf[EmulatorConfig.bl].i.a || EmulatorConfig.bf[EmulatorConfig.bl].i.blm)
+                if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.a || EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.blm)
                 {
                     if (StringCompare.a(helpText, "", false) != 0)
                     {
                         helpText = helpText + StringUtil.bsz + StringUtil.bsz;
                     }
 
-                    if (EmulatorConfig.bf[EmulatorConfig.bl].i.c)
+                    if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.c)
                     {
                         helpText += Resources.AppSettings.s;
                     }
@@ -307,14 +307,14 @@ partial class MainForm : System.Windows.Forms.Form
                     }
                 }
 
-                if (StringCompare.a(AppState.ConfigStore.a("Emulator_" + EmulatorConfig.bl.ToString(), "HelpText", ""), "", false) != 0)
+                if (StringCompare.a(AppState.ConfigStore.a("Emulator_" + EmulatorConfig.CurrentIndex.ToString(), "HelpText", ""), "", false) != 0)
                 {
                     if (StringCompare.a(helpText, "", false) != 0)
                     {
                         helpText = helpText + StringUtil.bsz + StringUtil.bsz;
                     }
 
-                    helpText += AppState.ConfigStore.a("Emulator_" + EmulatorConfig.bl.ToString(), "HelpText", "");
+                    helpText += AppState.ConfigStore.a("Emulator_" + EmulatorConfig.CurrentIndex.ToString(), "HelpText", "");
                 }
 
                 if (StringCompare.a(helpText, "", false) != 0)
@@ -323,24 +323,24 @@ partial class MainForm : System.Windows.Forms.Form
                 }
             }
 
-            if (EmulatorConfig.bl == 1005)
+            if (EmulatorConfig.CurrentIndex == 1005)
             {
-                EmulatorConfig.bf[EmulatorConfig.bl].cf = "teknoparrotui.exe --profile=" + GameList.i[AppState.ol].d + ".xml";
+                EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cf = "teknoparrotui.exe --profile=" + GameList.i[AppState.ol].d + ".xml";
             }
 
-            if (EmulatorConfig.bl == 1006)
+            if (EmulatorConfig.CurrentIndex == 1006)
             {
                 foreach (object item in bda)
                 {
                     EpicLaunchEntry epicEntry = item == null ? default(EpicLaunchEntry) : (EpicLaunchEntry)item;
                     if (StringCompare.a(GameList.i[AppState.ol].d, epicEntry.a, false) == 0)
                     {
-                        EmulatorConfig.bf[EmulatorConfig.bl].cf = "start \"\" \"com.epicgames.launcher://apps/" + epicEntry.c + "%%3A" + epicEntry.d + "%%3A" + epicEntry.e + "?action=launch&silent=true\"";
+                        EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cf = "start \"\" \"com.epicgames.launcher://apps/" + epicEntry.c + "%%3A" + epicEntry.d + "%%3A" + epicEntry.e + "?action=launch&silent=true\"";
                     }
                 }
             }
 
-            if (EmulatorConfig.bl == 1004)
+            if (EmulatorConfig.CurrentIndex == 1004)
             {
                 IniFile uplayData = new IniFile(AppState.bpz + "\\DATA\\uplaydata.ini");
                 string uplayExe = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.b, "Software\\UBISOFT\\Launcher", "InstallDir", "").ToString() + "uplay.exe";
@@ -349,8 +349,8 @@ partial class MainForm : System.Windows.Forms.Form
                     uplayExe = "C:\\Program Files (x86)\\Ubisoft\\Ubisoft Game Launcher\\upc.exe";
                 }
 
-                EmulatorConfig.bf[EmulatorConfig.bl].bk = uplayData.c(GameList.i[AppState.ol].d, "path");
-                EmulatorConfig.bf[EmulatorConfig.bl].cf = uplayData.c(GameList.i[AppState.ol].d, "exe");
+                EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].bk = uplayData.c(GameList.i[AppState.ol].d, "path");
+                EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cf = uplayData.c(GameList.i[AppState.ol].d, "exe");
                 if (StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.b, "Software\\UBISOFT\\Launcher", "InstallDir", "").ToString(), "", false) != 0)
                 {
                     if (StringUtil.bj(Process.GetProcessesByName("Uplay")) < 0)
@@ -380,42 +380,42 @@ partial class MainForm : System.Windows.Forms.Form
                 WrapperEntry wrapper = item == null ? default(WrapperEntry) : (WrapperEntry)item;
                 if (StringCompare.a(wrapper.b, GameList.i[AppState.ol].p, false) == 0)
                 {
-                    EmulatorConfig.bf[1003].cf = wrapper.e;
-                    EmulatorConfig.bf[1003].cf = StringUtil.ay(EmulatorConfig.bf[1003].cf);
-                    if (!EmulatorConfig.bf[1003].cf.Contains("\""))
+                    EmulatorConfig.Emulators[1003].cf = wrapper.e;
+                    EmulatorConfig.Emulators[1003].cf = StringUtil.ay(EmulatorConfig.Emulators[1003].cf);
+                    if (!EmulatorConfig.Emulators[1003].cf.Contains("\""))
                     {
-                        EmulatorConfig.bf[1003].cf = "\"" + EmulatorConfig.bf[1003].cf + "\"";
+                        EmulatorConfig.Emulators[1003].cf = "\"" + EmulatorConfig.Emulators[1003].cf + "\"";
                     }
 
-                    EmulatorConfig.bf[1003].bk = wrapper.c;
-                    EmulatorConfig.bf[1003].bk = StringUtil.ay(StringUtil.ar(EmulatorConfig.bf[1003].bk, "\"", ""));
+                    EmulatorConfig.Emulators[1003].bk = wrapper.c;
+                    EmulatorConfig.Emulators[1003].bk = StringUtil.ay(StringUtil.ar(EmulatorConfig.Emulators[1003].bk, "\"", ""));
                 }
             }
 
-            if (EmulatorConfig.bl == 1002)
+            if (EmulatorConfig.CurrentIndex == 1002)
             {
-                EmulatorConfig.bf[1002].af = true;
-                EmulatorConfig.bf[1002].co = AppState.bpz + @"\MEDIA\STEAM\BOX";
-                EmulatorConfig.bf[1002].cp = AppState.bpz + @"\MEDIA\STEAM\BOX";
-                EmulatorConfig.bf[1002].aw = AppState.bpz + @"\MEDIA\STEAM\SNAP";
-                EmulatorConfig.bf[1002].ax = AppState.bpz + @"\MEDIA\STEAM\Video";
-                EmulatorConfig.bf[1002].an = "steam";
-                EmulatorConfig.bf[1002].ai = Resources.AppSettings.x;
-                EmulatorConfig.bf[1002].aj = Resources.AppSettings.w;
-                EmulatorConfig.bf[1002].cz = "steam";
-                EmulatorConfig.bf[1002].ay = AppState.bpz + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
-                EmulatorConfig.bf[1002].bm = 35000;
-                EmulatorConfig.bf[1002].bv = true;
-                EmulatorConfig.bf[1002].bu = AppState.ConfigStore.a("steam", "launchbefore", "");
-                EmulatorConfig.bf[1002].ci = AppState.ConfigStore.a("steam", "launchafter", "");
-                EmulatorConfig.bf[1002].de = true;
-                EmulatorConfig.bf[1002].ap = "*.mop";
-                EmulatorConfig.bf[1002].bk = StringUtil.ar(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\Valve\Steam", "SteamPath", "").ToString(), "/", Logger.bqg);
-                EmulatorConfig.bf[1002].cf = "steam.exe -applaunch [ROM]";
-                EmulatorConfig.bf[1002].cf = "steam.exe -applaunch [ROM]";
+                EmulatorConfig.Emulators[1002].af = true;
+                EmulatorConfig.Emulators[1002].co = AppState.bpz + @"\MEDIA\STEAM\BOX";
+                EmulatorConfig.Emulators[1002].cp = AppState.bpz + @"\MEDIA\STEAM\BOX";
+                EmulatorConfig.Emulators[1002].aw = AppState.bpz + @"\MEDIA\STEAM\SNAP";
+                EmulatorConfig.Emulators[1002].ax = AppState.bpz + @"\MEDIA\STEAM\Video";
+                EmulatorConfig.Emulators[1002].an = "steam";
+                EmulatorConfig.Emulators[1002].ai = Resources.AppSettings.x;
+                EmulatorConfig.Emulators[1002].aj = Resources.AppSettings.w;
+                EmulatorConfig.Emulators[1002].cz = "steam";
+                EmulatorConfig.Emulators[1002].ay = AppState.bpz + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
+                EmulatorConfig.Emulators[1002].bm = 35000;
+                EmulatorConfig.Emulators[1002].bv = true;
+                EmulatorConfig.Emulators[1002].bu = AppState.ConfigStore.a("steam", "launchbefore", "");
+                EmulatorConfig.Emulators[1002].ci = AppState.ConfigStore.a("steam", "launchafter", "");
+                EmulatorConfig.Emulators[1002].de = true;
+                EmulatorConfig.Emulators[1002].ap = "*.mop";
+                EmulatorConfig.Emulators[1002].bk = StringUtil.ar(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\Valve\Steam", "SteamPath", "").ToString(), "/", Logger.bqg);
+                EmulatorConfig.Emulators[1002].cf = "steam.exe -applaunch [ROM]";
+                EmulatorConfig.Emulators[1002].cf = "steam.exe -applaunch [ROM]";
                 if (StringUtil.ai(GameList.i[AppState.ol].d) > 12)
                 {
-                    EmulatorConfig.bf[1002].cf = "start \"\" steam://rungameid/" + GameList.i[AppState.ol].d;
+                    EmulatorConfig.Emulators[1002].cf = "start \"\" steam://rungameid/" + GameList.i[AppState.ol].d;
                 }
 
                 if (ProcessLauncher.cgb(AppState.ConfigStore.a("Internal", "LoginToSteam", "false")) && StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString(), "", false) != 0 & StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "pass", "").ToString(), "", false) != 0)
@@ -449,14 +449,14 @@ partial class MainForm : System.Windows.Forms.Form
 
                     if (StringUtil.ai(GameList.i[AppState.ol].d) < 12)
                     {
-                        EmulatorConfig.bf[1002].cf = "steam.exe -login \"" + AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString() + "\" \"" + steamPassword + "\" -silent -applaunch [ROM]";
+                        EmulatorConfig.Emulators[1002].cf = "steam.exe -login \"" + AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString() + "\" \"" + steamPassword + "\" -silent -applaunch [ROM]";
                     }
 
                     else
                     {
                         try
                         {
-                            EmulatorConfig.bf[1002].cf = "start \"\" steam://rungameid/" + GameList.i[AppState.ol].d;
+                            EmulatorConfig.Emulators[1002].cf = "start \"\" steam://rungameid/" + GameList.i[AppState.ol].d;
                             StringUtil.bi(StringUtil.ar(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\Valve\Steam", "SteamExe", "").ToString(), "/", Logger.bqg) + " -login \"" + AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString() + "\" \"" + steamPassword + "\"", 2, false, -1);
                             this.sk(4200);
                         }
@@ -467,7 +467,7 @@ partial class MainForm : System.Windows.Forms.Form
                 }
             }
 
-            if (EmulatorConfig.bf[EmulatorConfig.bl].w && !this.WaitForFileWithProgress(EmulatorConfig.bf[EmulatorConfig.bl].x, EmulatorConfig.bf[EmulatorConfig.bl].aj))
+            if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].w && !this.WaitForFileWithProgress(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].x, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj))
             {
                 if (DisplayCount.b > 0)
                 {
@@ -506,14 +506,14 @@ partial class MainForm : System.Windows.Forms.Form
                     try
                     {
                         AppState.SelectedGameName = AppState.CurrentGameInfo.b;
-                        AppState.eq = EmulatorConfig.bf[EmulatorConfig.bl].ai;
+                        AppState.eq = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ai;
                         AppState.eo = AppState.CurrentGameInfo.b;
                     }
                     catch (Exception)
                     {
                         this.sk(24);
                         AppState.SelectedGameName = AppState.CurrentGameInfo.b;
-                        AppState.eq = EmulatorConfig.bf[EmulatorConfig.bl].ai;
+                        AppState.eq = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ai;
                         AppState.eo = AppState.CurrentGameInfo.b;
                     }
                 }
@@ -529,50 +529,50 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (!attractMode)
                 {
-                    if (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].t, "", false) != 0)
+                    if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t, "", false) != 0)
                     {
-                        if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t))
+                        if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].t);
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t);
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t + @"/" + GameList.i[AppState.ol].d + ".png"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + @"/" + GameList.i[AppState.ol].d + ".png"))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].t + @"/" + GameList.i[AppState.ol].d + ".png");
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + @"/" + GameList.i[AppState.ol].d + ".png");
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t + @"/" + GameList.i[AppState.ol].d + ".jpg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + @"/" + GameList.i[AppState.ol].d + ".jpg"))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].t + @"/" + GameList.i[AppState.ol].d + ".jpg");
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + @"/" + GameList.i[AppState.ol].d + ".jpg");
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].t + @"/" + GameList.i[AppState.ol].d + ".jpeg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + @"/" + GameList.i[AppState.ol].d + ".jpeg"))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].t + @"/" + GameList.i[AppState.ol].d + ".jpeg");
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].t + @"/" + GameList.i[AppState.ol].d + ".jpeg");
                         }
                     }
 
-                    if (StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].u, "", false) != 0)
+                    if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u, "", false) != 0)
                     {
-                        if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u))
+                        if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].u);
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u);
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u + @"/" + GameList.i[AppState.ol].d + ".png"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + @"/" + GameList.i[AppState.ol].d + ".png"))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].u + @"/" + GameList.i[AppState.ol].d + ".png");
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + @"/" + GameList.i[AppState.ol].d + ".png");
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u + @"/" + GameList.i[AppState.ol].d + ".jpg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + @"/" + GameList.i[AppState.ol].d + ".jpg"))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].u + @"/" + GameList.i[AppState.ol].d + ".jpg");
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + @"/" + GameList.i[AppState.ol].d + ".jpg");
                         }
-                        else if (Logger.cgn(EmulatorConfig.bf[EmulatorConfig.bl].u + @"/" + GameList.i[AppState.ol].d + ".jpeg"))
+                        else if (Logger.cgn(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + @"/" + GameList.i[AppState.ol].d + ".jpeg"))
                         {
-                            this.ot(false, true, EmulatorConfig.bf[EmulatorConfig.bl].u + @"/" + GameList.i[AppState.ol].d + ".jpeg");
+                            this.ot(false, true, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].u + @"/" + GameList.i[AppState.ol].d + ".jpeg");
                         }
                     }
                 }
             }
         }
 
-        int emulatorId = EmulatorConfig.bl;
+        int emulatorId = EmulatorConfig.CurrentIndex;
         this.x(emulatorId);
         if (emulatorId == 1003 || emulatorId == 1002 || emulatorId == 1004 || emulatorId == 1004 || emulatorId == 1005 || emulatorId == 1006)
         {
@@ -661,103 +661,103 @@ partial class MainForm : System.Windows.Forms.Form
         {
             if (StringCompare.a(GameList.i[AppState.ol].r, "", false) != 0)
             {
-                if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".7z"))
+                if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".7z"))
                 {
-                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".7z");
+                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".7z");
                 }
 
-                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".rar"))
+                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".rar"))
                 {
-                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".rar");
+                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".rar");
                 }
 
-                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".gz"))
+                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".gz"))
                 {
-                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".gz");
+                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".gz");
                 }
 
-                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r))
+                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r))
                 {
-                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].r);
+                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r);
                 }
 
-                else if (EmulatorConfig.bl == 1002 | EmulatorConfig.bl == 1003 | EmulatorConfig.bl == 1004 | EmulatorConfig.bl == 1005 | EmulatorConfig.bl == 1006 | EmulatorConfig.bf[EmulatorConfig.bl].k | EmulatorConfig.bf[EmulatorConfig.bl].l)
+                else if (EmulatorConfig.CurrentIndex == 1002 | EmulatorConfig.CurrentIndex == 1003 | EmulatorConfig.CurrentIndex == 1004 | EmulatorConfig.CurrentIndex == 1005 | EmulatorConfig.CurrentIndex == 1006 | EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].k | EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].l)
                 {
-                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].r);
+                    timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r);
                 }
 
                 else
                 {
-                    bool noZip = !Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".zip");
-                    checkPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].p;
+                    bool noZip = !Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".zip");
+                    checkPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].p;
                     if (noZip & FileHelper.az(ref checkPath))
                     {
-                        timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].p);
+                        timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].p);
                     }
 
                     else
                     {
-                        timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".zip");
+                        timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".zip");
                     }
                 }
             }
 
             else
             {
-                timesPlayed = FavoriteStore.cgv(EmulatorConfig.bl, GameList.i[AppState.ol].p);
+                timesPlayed = FavoriteStore.cgv(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].p);
             }
 
             AppState.CurrentGameInfo.n = timesPlayed.ToString();
             if (StringCompare.a(GameList.i[AppState.ol].r, "", false) != 0)
             {
-                if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".7z"))
+                if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".7z"))
                 {
-                    FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".7z", true, true);
+                    FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".7z", true, true);
                 }
 
-                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".rar"))
+                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".rar"))
                 {
-                    FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".rar", true, true);
+                    FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".rar", true, true);
                 }
 
-                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".gz"))
+                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".gz"))
                 {
-                    FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".gz", true, true);
+                    FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".gz", true, true);
                 }
 
-                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r))
+                else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r))
                 {
-                    FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].r, true, true);
+                    FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r, true, true);
                 }
 
-                else if (EmulatorConfig.bl == 1002 | EmulatorConfig.bl == 1003 | EmulatorConfig.bl == 1004 | EmulatorConfig.bl == 1005 | EmulatorConfig.bl == 1006 | EmulatorConfig.bf[EmulatorConfig.bl].k | EmulatorConfig.bf[EmulatorConfig.bl].l)
+                else if (EmulatorConfig.CurrentIndex == 1002 | EmulatorConfig.CurrentIndex == 1003 | EmulatorConfig.CurrentIndex == 1004 | EmulatorConfig.CurrentIndex == 1005 | EmulatorConfig.CurrentIndex == 1006 | EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].k | EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].l)
                 {
-                    FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].r, true, true);
+                    FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r, true, true);
                 }
 
                 else
                 {
-                    bool zipExists = Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".zip");
+                    bool zipExists = Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".zip");
                     if (!zipExists)
                     {
-                        checkPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].p;
+                        checkPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].p;
                     }
 
                     if (!zipExists && FileHelper.az(ref checkPath))
                     {
-                        FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].p, true, true);
+                        FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].p, true, true);
                     }
 
                     else
                     {
-                        FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].r + ".zip", true, true);
+                        FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].r + ".zip", true, true);
                     }
                 }
             }
 
             else
             {
-                FavoriteStore.a(EmulatorConfig.bl, GameList.i[AppState.ol].p, true, true);
+                FavoriteStore.a(EmulatorConfig.CurrentIndex, GameList.i[AppState.ol].p, true, true);
             }
         }
 
@@ -773,27 +773,27 @@ partial class MainForm : System.Windows.Forms.Form
             writer.WriteLine("chcp 65001");
         }
 
-        if (!EmulatorConfig.bf[EmulatorConfig.bl].k)
+        if (!EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].k)
         {
-            romPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.bl);
+            romPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.CurrentIndex);
         }
 
         string archiveName = GameList.i[AppState.ol].r + ".7z";
-        if (EmulatorConfig.bf[EmulatorConfig.bl].db)
+        if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].db)
         {
-            romPath = this.cz(GameList.i[AppState.ol].r + ".7z", EmulatorConfig.bl);
+            romPath = this.cz(GameList.i[AppState.ol].r + ".7z", EmulatorConfig.CurrentIndex);
             if (!Logger.cgn(romPath + @"\" + archiveName))
             {
                 archiveName = GameList.i[AppState.ol].r + ".zip";
-                romPath = this.cz(GameList.i[AppState.ol].r + ".zip", EmulatorConfig.bl);
+                romPath = this.cz(GameList.i[AppState.ol].r + ".zip", EmulatorConfig.CurrentIndex);
                 if (!Logger.cgn(romPath + @"\" + archiveName))
                 {
                     archiveName = GameList.i[AppState.ol].r + ".rar";
-                    romPath = this.cz(GameList.i[AppState.ol].r + ".rar", EmulatorConfig.bl);
+                    romPath = this.cz(GameList.i[AppState.ol].r + ".rar", EmulatorConfig.CurrentIndex);
                     if (!Logger.cgn(romPath + @"\" + archiveName))
                     {
                         archiveName = GameList.i[AppState.ol].r + ".gz";
-                        romPath = this.cz(GameList.i[AppState.ol].r + ".gz", EmulatorConfig.bl);
+                        romPath = this.cz(GameList.i[AppState.ol].r + ".gz", EmulatorConfig.CurrentIndex);
                     }
                 }
             }
@@ -815,11 +815,11 @@ partial class MainForm : System.Windows.Forms.Form
 
             Directory.SetCurrentDirectory(FileHelper.ab() + "Unzipped7-Zip");
 
-            if (EmulatorConfig.bf[emulatorId].aq && StringCompare.a(StringUtil.ar(StringUtil.ar(EmulatorConfig.bf[emulatorId].ap, " ", ""), StringUtil.btb, ""), "", false) != 0 && StringUtil.af(StringUtil.ar(StringUtil.ar(EmulatorConfig.bf[emulatorId].ap, " ", ""), StringUtil.btb, ""), "*") > 0)
+            if (EmulatorConfig.Emulators[emulatorId].aq && StringCompare.a(StringUtil.ar(StringUtil.ar(EmulatorConfig.Emulators[emulatorId].ap, " ", ""), StringUtil.btb, ""), "", false) != 0 && StringUtil.af(StringUtil.ar(StringUtil.ar(EmulatorConfig.Emulators[emulatorId].ap, " ", ""), StringUtil.btb, ""), "*") > 0)
             {
                 Logger.h(@"Extracting with sub folders: " + archivePath);
                 ProcessLauncher.a("\"" + AppState.bpz + "\\7za.exe\" x -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
-                string[] patterns = StringUtil.av(EmulatorConfig.bf[emulatorId].ap, ";");
+                string[] patterns = StringUtil.av(EmulatorConfig.Emulators[emulatorId].ap, ";");
                 bool found = false;
                 for (int j = 0; j < patterns.Length; j++)
                 {
@@ -880,18 +880,18 @@ partial class MainForm : System.Windows.Forms.Form
         }
 
         string command;
-        if (EmulatorConfig.bf[emulatorId].k)
+        if (EmulatorConfig.Emulators[emulatorId].k)
         {
-            command = "GBLAUNCHER.exe db=\"" + EmulatorConfig.bf[emulatorId].ai + "\" id=" + StringUtil.av(GameList.i[AppState.ol].d, "--_S_--")[0] + " wait=1";
+            command = "GBLAUNCHER.exe db=\"" + EmulatorConfig.Emulators[emulatorId].ai + "\" id=" + StringUtil.av(GameList.i[AppState.ol].d, "--_S_--")[0] + " wait=1";
             if (StringCompare.a(GameList.i[AppState.ol].t, "gamebaseextra", false) == 0)
             {
-                command = "GBLAUNCHER.exe db=\"" + EmulatorConfig.bf[emulatorId].ai + "\" id=" + StringUtil.av(GameList.i[AppState.ol].d, "--_S_--")[0] + " Extras=\"" + GameList.i[AppState.ol].e + "\" wait=1";
+                command = "GBLAUNCHER.exe db=\"" + EmulatorConfig.Emulators[emulatorId].ai + "\" id=" + StringUtil.av(GameList.i[AppState.ol].d, "--_S_--")[0] + " Extras=\"" + GameList.i[AppState.ol].e + "\" wait=1";
             }
         }
 
         else
         {
-            command = StringUtil.ay(EmulatorConfig.bf[emulatorId].cf);
+            command = StringUtil.ay(EmulatorConfig.Emulators[emulatorId].cf);
         }
 
         bool mountFailed = false;
@@ -969,9 +969,9 @@ partial class MainForm : System.Windows.Forms.Form
             command = ProcessLauncher.a(command, "[-virtualdrive-]", "");
             command = ProcessLauncher.a(command, "[romfile]", GameList.i[AppState.ol].p);
             command = ProcessLauncher.a(command, "[rom]", GameList.i[AppState.ol].d);
-            command = ProcessLauncher.a(command, "[workingpath]", EmulatorConfig.bf[emulatorId].bk);
-            command = ProcessLauncher.a(command, "[snappath]", EmulatorConfig.bf[emulatorId].aw);
-            command = ProcessLauncher.a(command, "[videosnappath]", EmulatorConfig.bf[emulatorId].ax);
+            command = ProcessLauncher.a(command, "[workingpath]", EmulatorConfig.Emulators[emulatorId].bk);
+            command = ProcessLauncher.a(command, "[snappath]", EmulatorConfig.Emulators[emulatorId].aw);
+            command = ProcessLauncher.a(command, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             command = ProcessLauncher.a(command, "[rompath]", romPath);
             command = ProcessLauncher.a(command, "[app]", AppState.bpz);
 
@@ -1005,53 +1005,53 @@ partial class MainForm : System.Windows.Forms.Form
 
             else
             {
-                writer.WriteLine(StringUtil.al(EmulatorConfig.bf[emulatorId].bk, 2));
-                driveCommand = StringUtil.al(EmulatorConfig.bf[emulatorId].bk, 2);
-                if (EmulatorConfig.bf[emulatorId].k)
+                writer.WriteLine(StringUtil.al(EmulatorConfig.Emulators[emulatorId].bk, 2));
+                driveCommand = StringUtil.al(EmulatorConfig.Emulators[emulatorId].bk, 2);
+                if (EmulatorConfig.Emulators[emulatorId].k)
                 {
                     writer.WriteLine("CD \"" + global::bi.c + "\"");
                 }
 
                 else
                 {
-                    writer.WriteLine("CD \"" + EmulatorConfig.bf[emulatorId].bk + "\"");
+                    writer.WriteLine("CD \"" + EmulatorConfig.Emulators[emulatorId].bk + "\"");
                 }
             }
 
-            string preCommand = StringUtil.ay(EmulatorConfig.bf[emulatorId].ch);
+            string preCommand = StringUtil.ay(EmulatorConfig.Emulators[emulatorId].ch);
             preCommand = ProcessLauncher.a(preCommand, "[virtualdrive]", virtualDrive);
             preCommand = ProcessLauncher.a(preCommand, "[-virtualdrive-]", "");
             preCommand = ProcessLauncher.a(preCommand, "[romfile]", GameList.i[AppState.ol].p);
             preCommand = ProcessLauncher.a(preCommand, "[rom]", GameList.i[AppState.ol].d);
-            preCommand = ProcessLauncher.a(preCommand, "[workingpath]", EmulatorConfig.bf[emulatorId].bk);
-            preCommand = ProcessLauncher.a(preCommand, "[snappath]", EmulatorConfig.bf[emulatorId].aw);
-            preCommand = ProcessLauncher.a(preCommand, "[videosnappath]", EmulatorConfig.bf[emulatorId].ax);
+            preCommand = ProcessLauncher.a(preCommand, "[workingpath]", EmulatorConfig.Emulators[emulatorId].bk);
+            preCommand = ProcessLauncher.a(preCommand, "[snappath]", EmulatorConfig.Emulators[emulatorId].aw);
+            preCommand = ProcessLauncher.a(preCommand, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             preCommand = ProcessLauncher.a(preCommand, "[rompath]", romPath);
             preCommand = ProcessLauncher.a(preCommand, "[emu]", StringUtil.ay(ObjectConverter.cme(emulatorId)));
             preCommand = ProcessLauncher.a(preCommand, "[app]", AppState.bpz);
 
             preCommand = StringUtil.ay(preCommand);
 
-            string alsoLaunchCommand = StringUtil.ay(EmulatorConfig.bf[emulatorId].bu);
+            string alsoLaunchCommand = StringUtil.ay(EmulatorConfig.Emulators[emulatorId].bu);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[virtualdrive]", virtualDrive);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[-virtualdrive-]", "");
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[romfile]", GameList.i[AppState.ol].p);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[rom]", GameList.i[AppState.ol].d);
-            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[workingpath]", EmulatorConfig.bf[emulatorId].bk);
-            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[snappath]", EmulatorConfig.bf[emulatorId].aw);
-            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[videosnappath]", EmulatorConfig.bf[emulatorId].ax);
+            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[workingpath]", EmulatorConfig.Emulators[emulatorId].bk);
+            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[snappath]", EmulatorConfig.Emulators[emulatorId].aw);
+            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[rompath]", romPath);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[emu]", StringUtil.ay(ObjectConverter.cme(emulatorId)));
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[app]", AppState.bpz);
 
             alsoLaunchCommand = StringUtil.ay(alsoLaunchCommand);
 
-            postCommand = StringUtil.ay(EmulatorConfig.bf[emulatorId].ci);
+            postCommand = StringUtil.ay(EmulatorConfig.Emulators[emulatorId].ci);
             postCommand = ProcessLauncher.a(postCommand, "[romfile]", GameList.i[AppState.ol].p);
             postCommand = ProcessLauncher.a(postCommand, "[rom]", GameList.i[AppState.ol].d);
-            postCommand = ProcessLauncher.a(postCommand, "[workingpath]", EmulatorConfig.bf[emulatorId].bk);
-            postCommand = ProcessLauncher.a(postCommand, "[snappath]", EmulatorConfig.bf[emulatorId].aw);
-            postCommand = ProcessLauncher.a(postCommand, "[videosnappath]", EmulatorConfig.bf[emulatorId].ax);
+            postCommand = ProcessLauncher.a(postCommand, "[workingpath]", EmulatorConfig.Emulators[emulatorId].bk);
+            postCommand = ProcessLauncher.a(postCommand, "[snappath]", EmulatorConfig.Emulators[emulatorId].aw);
+            postCommand = ProcessLauncher.a(postCommand, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             postCommand = ProcessLauncher.a(postCommand, "[rompath]", romPath);
             postCommand = ProcessLauncher.a(postCommand, "[emu]", StringUtil.ay(ObjectConverter.cme(emulatorId)));
             postCommand = ProcessLauncher.a(postCommand, "[app]", AppState.bpz);
@@ -1059,13 +1059,13 @@ partial class MainForm : System.Windows.Forms.Form
 
             command = AudioPlayer.a(command, RuntimeFlags.c != 0);
 
-            if (EmulatorConfig.bf[emulatorId].bw)
+            if (EmulatorConfig.Emulators[emulatorId].bw)
             {
                 writer.WriteLine("@echo.");
                 writer.WriteLine("@echo " + preCommand);
                 writer.WriteLine("@echo.");
 
-                if (StringCompare.a(EmulatorConfig.bf[emulatorId].bu, "", false) != 0)
+                if (StringCompare.a(EmulatorConfig.Emulators[emulatorId].bu, "", false) != 0)
                 {
                     writer.WriteLine("@echo.");
                     writer.WriteLine("@echo " + alsoLaunchCommand);
@@ -1079,7 +1079,7 @@ partial class MainForm : System.Windows.Forms.Form
                 writer.WriteLine("@echo.");
             }
 
-            if (EmulatorConfig.bf[emulatorId].bw)
+            if (EmulatorConfig.Emulators[emulatorId].bw)
             {
                 writer.WriteLine("PAUSE");
             }
@@ -1207,12 +1207,12 @@ partial class MainForm : System.Windows.Forms.Form
             }
 
             command = StringUtil.aj(command);
-            if (StringUtil.af(command, ".exe") > 0 | EmulatorConfig.bf[emulatorId].k)
+            if (StringUtil.af(command, ".exe") > 0 | EmulatorConfig.Emulators[emulatorId].k)
             {
                 processName = command;
-                if (EmulatorConfig.bf[emulatorId].k)
+                if (EmulatorConfig.Emulators[emulatorId].k)
                 {
-                    EmulatorIniFile emulatorsIni = new EmulatorIniFile(EmulatorConfig.bf[emulatorId].bk + "\\emulators.ini");
+                    EmulatorIniFile emulatorsIni = new EmulatorIniFile(EmulatorConfig.Emulators[emulatorId].bk + "\\emulators.ini");
                     string firstEmulator = emulatorsIni.a("Emulators", "1", "");
                     string emulatorPath = emulatorsIni.a(firstEmulator, "EmulatorPathFile", "");
                     if (StringCompare.a(emulatorPath, "", false) != 0)
@@ -1277,7 +1277,7 @@ partial class MainForm : System.Windows.Forms.Form
             try
             {
                 int batchProcessId;
-                if (EmulatorConfig.bf[emulatorId].bw)
+                if (EmulatorConfig.Emulators[emulatorId].bw)
                 {
                     batchProcessId = ProcessLauncher.a("cmd.exe /c " + batchPath, 1, false);
                 }
@@ -1306,9 +1306,9 @@ partial class MainForm : System.Windows.Forms.Form
 
                 AppState.ek = StringUtil.bq();
                 StringUtil.bj(Process.GetProcessesByName(Process.GetProcessById(batchProcessId).ProcessName));
-                if (StringCompare.a(EmulatorConfig.bf[emulatorId].bu, "", false) != 0)
+                if (StringCompare.a(EmulatorConfig.Emulators[emulatorId].bu, "", false) != 0)
                 {
-                    if (StringCompare.a(StringUtil.ay(StringUtil.aj(alsoLaunchCommand)), StringUtil.ay(StringUtil.aj(EmulatorConfig.bf[emulatorId].bu)), false) != 0)
+                    if (StringCompare.a(StringUtil.ay(StringUtil.aj(alsoLaunchCommand)), StringUtil.ay(StringUtil.aj(EmulatorConfig.Emulators[emulatorId].bu)), false) != 0)
                     {
                         Logger.h("Also Launching: " + ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.bpz));
                         try
@@ -1549,7 +1549,7 @@ partial class MainForm : System.Windows.Forms.Form
                     }
                 }
 
-                if ((EmulatorConfig.bf[emulatorId].bm > 0 & StringCompare.a(EmulatorConfig.bf[emulatorId].bn, "", false) == 0 && !EmulatorConfig.bf[emulatorId].bw) || emulatorId == 1002)
+                if ((EmulatorConfig.Emulators[emulatorId].bm > 0 & StringCompare.a(EmulatorConfig.Emulators[emulatorId].bn, "", false) == 0 && !EmulatorConfig.Emulators[emulatorId].bw) || emulatorId == 1002)
                 {
                     if (emulatorId == 1002)
                     {
@@ -1676,21 +1676,21 @@ partial class MainForm : System.Windows.Forms.Form
                     }
                     else
                     {
-                        this.sk(EmulatorConfig.bf[emulatorId].bm);
+                        this.sk(EmulatorConfig.Emulators[emulatorId].bm);
                     }
 
                     this.dp();
                     this.PumpMessages2();
                 }
 
-                if (StringCompare.a(EmulatorConfig.bf[emulatorId].bn, "", false) != 0 && !EmulatorConfig.bf[emulatorId].bw)
+                if (StringCompare.a(EmulatorConfig.Emulators[emulatorId].bn, "", false) != 0 && !EmulatorConfig.Emulators[emulatorId].bw)
                 {
                     this.dp();
                     try
                     {
-                        this.sk(EmulatorConfig.bf[emulatorId].bm);
+                        this.sk(EmulatorConfig.Emulators[emulatorId].bm);
                         this.dp();
-                        this.pu(EmulatorConfig.bf[emulatorId].bn, true);
+                        this.pu(EmulatorConfig.Emulators[emulatorId].bn, true);
                         this.dp();
                         this.sk(100);
                         this.dp();
@@ -1704,7 +1704,7 @@ partial class MainForm : System.Windows.Forms.Form
                 AppState.CurrentGameInfo.c = "";
                 this.sk(600);
                 int hideOsTick = 0;
-                if (EmulatorConfig.bf[emulatorId].bw || EmulatorConfig.bf[emulatorId].bv)
+                if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                 {
                     try
                     {
@@ -1715,7 +1715,7 @@ partial class MainForm : System.Windows.Forms.Form
                     }
                 }
 
-                if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.bl.ToString(), "HideGameExtenderViewer", "False")))
+                if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.CurrentIndex.ToString(), "HideGameExtenderViewer", "False")))
                 {
                     PendingInput.x = 1;
                 }
@@ -1730,7 +1730,7 @@ partial class MainForm : System.Windows.Forms.Form
                     if (BackgroundSlots.e)
                     {
                         this.sk(10000);
-                        VideoPlayer.a(EmulatorConfig.bf[EmulatorConfig.bl].ax + "\\" + romName + ".mp4", true);
+                        VideoPlayer.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ax + "\\" + romName + ".mp4", true);
                         closeGame = true;
                         break;
                     }
@@ -1743,13 +1743,13 @@ partial class MainForm : System.Windows.Forms.Form
 
                     if (StringCompare.a(PendingInput.s, "", false) != 0)
                     {
-                        InputState.bb = PendingInput.s;
+                        InputState.Command = PendingInput.s;
                         PendingInput.s = "";
                     }
 
-                    if (this.AllEntriesSet() || StringCompare.a(StringUtil.aj(InputState.bb), "i", false) == 0 || ControllerHelper.c())
+                    if (this.AllEntriesSet() || StringCompare.a(StringUtil.aj(InputState.Command), "i", false) == 0 || ControllerHelper.c())
                     {
-                        switch (EmulatorConfig.bf[EmulatorConfig.bl].dk)
+                        switch (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].dk)
                         {
                             case 0:
                                 this.RunInGameMode(processName, false, false, false, "");
@@ -1938,14 +1938,14 @@ partial class MainForm : System.Windows.Forms.Form
                             this.ReadPlayerInput();
                         }
 
-                        if (InputState.am && this.pv(EmulatorConfig.bl))
+                        if (InputState.am && this.pv(EmulatorConfig.CurrentIndex))
                         {
                             exitRequested = true;
                         }
                     }
                     else if (InputState.am)
                     {
-                        if (this.pv(EmulatorConfig.bl))
+                        if (this.pv(EmulatorConfig.CurrentIndex))
                         {
                             exitRequested = true;
                         }
@@ -2056,7 +2056,7 @@ partial class MainForm : System.Windows.Forms.Form
                             exitMonitored = true;
                         }
 
-                        if (StringCompare.a(InputState.bb, "BACK", false) == 0 || KeyboardInput.ax(166) != 0)
+                        if (StringCompare.a(InputState.Command, "BACK", false) == 0 || KeyboardInput.ax(166) != 0)
                         {
                             if (global::au.bhv.c)
                             {
@@ -2121,7 +2121,7 @@ partial class MainForm : System.Windows.Forms.Form
                         break;
                     }
 
-                    if (!exitRequested && ((!EmulatorConfig.bf[emulatorId].bl || StringCompare.a(processName, "", false) == 0) && ((!AppState.hl || StringCompare.a(processName, "", false) == 0) && (!attractExit && !AppState.ct && !EmulatorConfig.s))))
+                    if (!exitRequested && ((!EmulatorConfig.Emulators[emulatorId].bl || StringCompare.a(processName, "", false) == 0) && ((!AppState.hl || StringCompare.a(processName, "", false) == 0) && (!attractExit && !AppState.ct && !EmulatorConfig.s))))
                     {
                         continue;
                     }
@@ -2137,22 +2137,22 @@ partial class MainForm : System.Windows.Forms.Form
                         exitEmulator = true;
                     }
 
-                    if (StringCompare.a(InputState.bb, "BACK", false) == 0 || KeyboardInput.blb(166) != 0)
+                    if (StringCompare.a(InputState.Command, "BACK", false) == 0 || KeyboardInput.blb(166) != 0)
                     {
-                        if (EmulatorConfig.bf[emulatorId].bl)
+                        if (EmulatorConfig.Emulators[emulatorId].bl)
                         {
                             exitEmulator = true;
                             Logger.h("Back Pressed, exiting emulator");
                         }
                     }
 
-                    if ((KeyboardInput.blb(50) & -268435456) != 0 && (KeyboardInput.blb(52) & -268435456) != 0 && EmulatorConfig.bf[emulatorId].bl && InputState.ag)
+                    if ((KeyboardInput.blb(50) & -268435456) != 0 && (KeyboardInput.blb(52) & -268435456) != 0 && EmulatorConfig.Emulators[emulatorId].bl && InputState.ag)
                     {
                         exitEmulator = true;
                         Logger.h("2 & 4 Pressed, exiting emulator");
                     }
 
-                    if (InputState.ch && EmulatorConfig.bf[emulatorId].bl && (KeyboardInput.blb(50) & -268435456) != 0 && (KeyboardInput.blb(54) & -268435456) != 0 && InputState.ag)
+                    if (InputState.ch && EmulatorConfig.Emulators[emulatorId].bl && (KeyboardInput.blb(50) & -268435456) != 0 && (KeyboardInput.blb(54) & -268435456) != 0 && InputState.ag)
                     {
                         exitEmulator = true;
                         Logger.h("2 & 6 Pressed, exiting emulator");
@@ -2173,13 +2173,13 @@ partial class MainForm : System.Windows.Forms.Form
                         Logger.h("MCE Launched, exiting emulator");
                     }
 
-                    if (InputState.ag & KeyboardInput.ax(27) != 0 && EmulatorConfig.bf[emulatorId].bl)
+                    if (InputState.ag & KeyboardInput.ax(27) != 0 && EmulatorConfig.Emulators[emulatorId].bl)
                     {
                         exitEmulator = true;
                         Logger.h("Escape Pressed, exiting emulator");
                     }
 
-                    if (this.TryParseKeyBindings() && EmulatorConfig.bf[emulatorId].bl)
+                    if (this.TryParseKeyBindings() && EmulatorConfig.Emulators[emulatorId].bl)
                     {
                         exitEmulator = true;
                         Logger.h("Escape Key Combo Pressed, exiting emulator");
@@ -2201,7 +2201,7 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (closeMonitored)
                 {
-                    if (EmulatorConfig.bf[emulatorId].bw || EmulatorConfig.bf[emulatorId].bv)
+                    if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                     {
                         if (!AppState.ix)
                         {
@@ -2249,7 +2249,7 @@ partial class MainForm : System.Windows.Forms.Form
                         this.KillProcessesByName("DUMPREP", true);
                         this.KillProcessesByName("DWWIN", true);
                         bool killself = false;
-                        if (EmulatorConfig.bl == 1005 | EmulatorConfig.bl == 1002)
+                        if (EmulatorConfig.CurrentIndex == 1005 | EmulatorConfig.CurrentIndex == 1002)
                         {
                             killself = true;
                         }
@@ -2295,7 +2295,7 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (closeGame)
                 {
-                    if (EmulatorConfig.bf[emulatorId].bw || EmulatorConfig.bf[emulatorId].bv)
+                    if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                     {
                         if (!AppState.ix && !BackgroundSlots.e)
                         {
@@ -2443,7 +2443,7 @@ partial class MainForm : System.Windows.Forms.Form
                 {
                     if (!global::au.bhv.bhw || attractExit)
                     {
-                        if (exitRequested || (EmulatorConfig.bf[emulatorId].bl && StringCompare.a(processName, "", false) != 0) || (AppState.hl && StringCompare.a(processName, "", false) != 0) || attractExit || EmulatorConfig.s)
+                        if (exitRequested || (EmulatorConfig.Emulators[emulatorId].bl && StringCompare.a(processName, "", false) != 0) || (AppState.hl && StringCompare.a(processName, "", false) != 0) || attractExit || EmulatorConfig.s)
                         {
                             foreach (Process running in Process.GetProcesses())
                             {
@@ -2627,25 +2627,25 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (!resumeAfterError)
                 {
-                    if (EmulatorConfig.bf[EmulatorConfig.bl].i.g)
+                    if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.g)
                     {
-                        KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.bf[EmulatorConfig.bl].i.d));
-                        EmulatorConfig.bf[EmulatorConfig.bl].i.g = false;
+                        KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.d));
+                        EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.g = false;
                     }
 
-                    if (EmulatorConfig.bf[EmulatorConfig.bl].i.h)
+                    if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.h)
                     {
-                        KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.bf[EmulatorConfig.bl].i.e));
-                        EmulatorConfig.bf[EmulatorConfig.bl].i.h = false;
+                        KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.e));
+                        EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.h = false;
                     }
 
-                    if (EmulatorConfig.bf[EmulatorConfig.bl].i.i)
+                    if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.i)
                     {
-                        KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.bf[EmulatorConfig.bl].i.f));
-                        EmulatorConfig.bf[EmulatorConfig.bl].i.i = false;
+                        KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.f));
+                        EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.i = false;
                     }
 
-                    if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.bl.ToString(), "HideGameExtenderViewer", "False")))
+                    if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.CurrentIndex.ToString(), "HideGameExtenderViewer", "False")))
                     {
                         PendingInput.x = 2;
                     }
@@ -2671,7 +2671,7 @@ partial class MainForm : System.Windows.Forms.Form
             }
         }
 
-        if (EmulatorConfig.bl == 1002 || EmulatorConfig.bl == 1003 || EmulatorConfig.bl == 1004 || EmulatorConfig.bl == 1005 || EmulatorConfig.bl == 1006)
+        if (EmulatorConfig.CurrentIndex == 1002 || EmulatorConfig.CurrentIndex == 1003 || EmulatorConfig.CurrentIndex == 1004 || EmulatorConfig.CurrentIndex == 1005 || EmulatorConfig.CurrentIndex == 1006)
         {
             if (StringCompare.a(postCommand, "", false) != 0)
             {
@@ -2696,56 +2696,56 @@ partial class MainForm : System.Windows.Forms.Form
                 }
             }
 
-            EmulatorConfig.bf[1002].af = true;
-            EmulatorConfig.bf[1002].co = AppState.bpz + @"\MEDIA\STEAM\BOX";
-            EmulatorConfig.bf[1002].cp = AppState.bpz + @"\MEDIA\STEAM\BOX";
-            EmulatorConfig.bf[1002].aw = AppState.bpz + @"\MEDIA\STEAM\SNAP";
-            EmulatorConfig.bf[1002].ax = AppState.bpz + @"\MEDIA\STEAM\Video";
-            EmulatorConfig.bf[1002].an = "steam";
-            EmulatorConfig.bf[1002].ai = Resources.AppSettings.x;
-            EmulatorConfig.bf[1002].aj = Resources.AppSettings.w;
-            EmulatorConfig.bf[1002].cz = "steam";
-            EmulatorConfig.bf[1002].ay = AppState.bpz + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
-            EmulatorConfig.bf[1002].bm = 35000;
-            EmulatorConfig.bf[1002].bv = true;
-            EmulatorConfig.bf[1002].bu = AppState.ConfigStore.a("steam", "launchbefore", "");
-            EmulatorConfig.bf[1002].ci = AppState.ConfigStore.a("steam", "launchafter", "");
-            EmulatorConfig.bf[1002].de = true;
-            EmulatorConfig.bf[1002].ap = "*.mop";
-            EmulatorConfig.bf[1002].bk = StringUtil.ar(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\Valve\Steam", "SteamPath", "").ToString(), "/", Logger.bqg);
-            EmulatorConfig.bf[1002].cf = "steam.exe -applaunch [ROM]";
-            EmulatorConfig.bf[1002].cf = "steam.exe -applaunch [ROM]";
+            EmulatorConfig.Emulators[1002].af = true;
+            EmulatorConfig.Emulators[1002].co = AppState.bpz + @"\MEDIA\STEAM\BOX";
+            EmulatorConfig.Emulators[1002].cp = AppState.bpz + @"\MEDIA\STEAM\BOX";
+            EmulatorConfig.Emulators[1002].aw = AppState.bpz + @"\MEDIA\STEAM\SNAP";
+            EmulatorConfig.Emulators[1002].ax = AppState.bpz + @"\MEDIA\STEAM\Video";
+            EmulatorConfig.Emulators[1002].an = "steam";
+            EmulatorConfig.Emulators[1002].ai = Resources.AppSettings.x;
+            EmulatorConfig.Emulators[1002].aj = Resources.AppSettings.w;
+            EmulatorConfig.Emulators[1002].cz = "steam";
+            EmulatorConfig.Emulators[1002].ay = AppState.bpz + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
+            EmulatorConfig.Emulators[1002].bm = 35000;
+            EmulatorConfig.Emulators[1002].bv = true;
+            EmulatorConfig.Emulators[1002].bu = AppState.ConfigStore.a("steam", "launchbefore", "");
+            EmulatorConfig.Emulators[1002].ci = AppState.ConfigStore.a("steam", "launchafter", "");
+            EmulatorConfig.Emulators[1002].de = true;
+            EmulatorConfig.Emulators[1002].ap = "*.mop";
+            EmulatorConfig.Emulators[1002].bk = StringUtil.ar(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\Valve\Steam", "SteamPath", "").ToString(), "/", Logger.bqg);
+            EmulatorConfig.Emulators[1002].cf = "steam.exe -applaunch [ROM]";
+            EmulatorConfig.Emulators[1002].cf = "steam.exe -applaunch [ROM]";
 
             if (ProcessLauncher.cgb(AppState.ConfigStore.a("Internal", "LoginToSteam", "false")) && StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString(), "", false) != 0 & StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "pass", "").ToString(), "", false) != 0)
             {
                 string savedPassword = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "pass", "").ToString();
                 savedPassword = StringUtil.av(savedPassword, "")[0];
                 savedPassword = stringtools.b(savedPassword, "<cipher-key>");
-                EmulatorConfig.bf[1002].cf = "steam.exe  -login \"" + AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString() + "\" \"" + savedPassword + "\" -silent -applaunch [ROM]";
+                EmulatorConfig.Emulators[1002].cf = "steam.exe  -login \"" + AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, @"Software\RalveRix", "SteamUser", "").ToString() + "\" \"" + savedPassword + "\" -silent -applaunch [ROM]";
             }
         }
 
-        if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.bl.ToString(), "HideGameExtenderViewer", "False")))
+        if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.CurrentIndex.ToString(), "HideGameExtenderViewer", "False")))
         {
             PendingInput.x = 2;
         }
 
-        if (EmulatorConfig.bf[EmulatorConfig.bl].i.g)
+        if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.g)
         {
-            KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.bf[EmulatorConfig.bl].i.d));
-            EmulatorConfig.bf[EmulatorConfig.bl].i.g = false;
+            KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.d));
+            EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.g = false;
         }
 
-        if (EmulatorConfig.bf[EmulatorConfig.bl].i.h)
+        if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.h)
         {
-            KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.bf[EmulatorConfig.bl].i.e));
-            EmulatorConfig.bf[EmulatorConfig.bl].i.h = false;
+            KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.e));
+            EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.h = false;
         }
 
-        if (EmulatorConfig.bf[EmulatorConfig.bl].i.i)
+        if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.i)
         {
-            KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.bf[EmulatorConfig.bl].i.f));
-            EmulatorConfig.bf[EmulatorConfig.bl].i.i = false;
+            KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.f));
+            EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.i = false;
         }
 
         if (BackgroundSlots.e)
@@ -2777,54 +2777,54 @@ partial class MainForm : System.Windows.Forms.Form
             {
                 if (StringCompare.a(GameList.i[AppState.ol].r, "", false) != 0)
                 {
-                    if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".7z"))
+                    if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".7z"))
                     {
-                        this.qn(launchTime, GameList.i[AppState.ol].r + ".7z", "", EmulatorConfig.bl, false, false);
+                        this.qn(launchTime, GameList.i[AppState.ol].r + ".7z", "", EmulatorConfig.CurrentIndex, false, false);
                     }
 
-                    else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".rar"))
+                    else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".rar"))
                     {
-                        this.qn(launchTime, GameList.i[AppState.ol].r + ".rar", "", EmulatorConfig.bl, false, false);
+                        this.qn(launchTime, GameList.i[AppState.ol].r + ".rar", "", EmulatorConfig.CurrentIndex, false, false);
                     }
 
-                    else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".gz"))
+                    else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".gz"))
                     {
-                        this.qn(launchTime, GameList.i[AppState.ol].r + ".gz", "", EmulatorConfig.bl, false, false);
+                        this.qn(launchTime, GameList.i[AppState.ol].r + ".gz", "", EmulatorConfig.CurrentIndex, false, false);
                     }
 
-                    else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r))
+                    else if (Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r))
                     {
-                        this.qn(launchTime, GameList.i[AppState.ol].r, "", EmulatorConfig.bl, false, false);
+                        this.qn(launchTime, GameList.i[AppState.ol].r, "", EmulatorConfig.CurrentIndex, false, false);
                     }
 
-                    else if (EmulatorConfig.bl == 1002 | EmulatorConfig.bl == 1003 | EmulatorConfig.bl == 1004 | EmulatorConfig.bl == 1005 | EmulatorConfig.bl == 1006 | EmulatorConfig.bf[EmulatorConfig.bl].k | EmulatorConfig.bf[EmulatorConfig.bl].l)
+                    else if (EmulatorConfig.CurrentIndex == 1002 | EmulatorConfig.CurrentIndex == 1003 | EmulatorConfig.CurrentIndex == 1004 | EmulatorConfig.CurrentIndex == 1005 | EmulatorConfig.CurrentIndex == 1006 | EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].k | EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].l)
                     {
-                        this.qn(launchTime, GameList.i[AppState.ol].r, "", EmulatorConfig.bl, false, false);
+                        this.qn(launchTime, GameList.i[AppState.ol].r, "", EmulatorConfig.CurrentIndex, false, false);
                     }
 
                     else
                     {
-                        bool zipExists = Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].r + ".zip");
+                        bool zipExists = Logger.cgn(this.cz(GameList.i[AppState.ol].r, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].r + ".zip");
                         if (!zipExists)
                         {
-                            checkPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.bl) + @"\" + GameList.i[AppState.ol].p;
+                            checkPath = this.cz(GameList.i[AppState.ol].p, EmulatorConfig.CurrentIndex) + @"\" + GameList.i[AppState.ol].p;
                         }
 
                         if (!zipExists && FileHelper.az(ref checkPath))
                         {
-                            this.qn(launchTime, GameList.i[AppState.ol].p, "", EmulatorConfig.bl, false, false);
+                            this.qn(launchTime, GameList.i[AppState.ol].p, "", EmulatorConfig.CurrentIndex, false, false);
                         }
 
                         else
                         {
-                            this.qn(launchTime, GameList.i[AppState.ol].r + ".zip", "", EmulatorConfig.bl, false, false);
+                            this.qn(launchTime, GameList.i[AppState.ol].r + ".zip", "", EmulatorConfig.CurrentIndex, false, false);
                         }
                     }
                 }
 
                 else
                 {
-                    this.qn(launchTime, GameList.i[AppState.ol].p, "", EmulatorConfig.bl, false, false);
+                    this.qn(launchTime, GameList.i[AppState.ol].p, "", EmulatorConfig.CurrentIndex, false, false);
                 }
             }
 
@@ -2874,9 +2874,9 @@ partial class MainForm : System.Windows.Forms.Form
                 }
 
                 AudioPlayer.LaunchRequest h = default(AudioPlayer.LaunchRequest);
-                h.b = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+                h.b = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
                 h.c = GameList.q.e;
-                h.d = EmulatorConfig.bf[EmulatorConfig.bl].ao;
+                h.d = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ao;
                 h.e = GameList.i[AppState.ol].d;
                 h.f.a = GameList.i[AppState.ol].i;
                 h.f.c = GameList.i[AppState.ol].h;
@@ -2927,7 +2927,7 @@ partial class MainForm : System.Windows.Forms.Form
                     }
                 }
 
-                if (EmulatorConfig.bf[emulatorId].bw || EmulatorConfig.bf[emulatorId].bv)
+                if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                 {
                     if (!AppState.ix)
                     {
@@ -2936,12 +2936,12 @@ partial class MainForm : System.Windows.Forms.Form
                 }
                 else
                 {
-                    if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.bl.ToString(), "HideGameExtenderViewer", "False")))
+                    if (ProcessLauncher.cgb(AppState.ConfigStore.a("EMULATOR_" + EmulatorConfig.CurrentIndex.ToString(), "HideGameExtenderViewer", "False")))
                     {
                         this.fs();
                     }
 
-                    if (EmulatorConfig.bl == 1002)
+                    if (EmulatorConfig.CurrentIndex == 1002)
                     {
                         if (AppState.bu > 0 & !attractMode)
                         {
@@ -2953,22 +2953,22 @@ partial class MainForm : System.Windows.Forms.Form
                         }
                     }
 
-                    if (EmulatorConfig.bl == 1003)
+                    if (EmulatorConfig.CurrentIndex == 1003)
                     {
                         this.sk(3500);
                     }
 
-                    if (EmulatorConfig.bl == 1006)
+                    if (EmulatorConfig.CurrentIndex == 1006)
                     {
                         this.sk(4500);
                     }
 
-                    if (EmulatorConfig.bl == 1004)
+                    if (EmulatorConfig.CurrentIndex == 1004)
                     {
                         this.sk(3500);
                     }
 
-                    if (EmulatorConfig.bl == 1005)
+                    if (EmulatorConfig.CurrentIndex == 1005)
                     {
                         this.sk(3500);
                     }
@@ -3078,7 +3078,7 @@ partial class MainForm : System.Windows.Forms.Form
                     {
                         if (awd || AppState.ForceLaunch)
                         {
-                            if (!EmulatorConfig.bf[EmulatorConfig.bl].cy && RuntimeFlags.c == 0)
+                            if (!EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cy && RuntimeFlags.c == 0)
                             {
                                 Logger.h(@"Reloading Game Info Page");
                                 string pageText = "";
@@ -3094,7 +3094,7 @@ partial class MainForm : System.Windows.Forms.Form
                     InputState.bk = this.GetCursorX();
                     InputState.bl = this.GetCursorY();
                     Logger.h(@"Returning to RalveRix");
-                    if (MediaPaths.ar > 1 & EmulatorConfig.bf[EmulatorConfig.bl].cx & (!awd || EmulatorConfig.bf[EmulatorConfig.bl].cy) && MediaPaths.aq[MediaPaths.ar - 1].b != -1 && MediaPaths.ar - 1 > 0)
+                    if (MediaPaths.ar > 1 & EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cx & (!awd || EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cy) && MediaPaths.aq[MediaPaths.ar - 1].b != -1 && MediaPaths.ar - 1 > 0)
                     {
                         MediaPaths.ap = true;
                         AppState.na = 16;

@@ -18,7 +18,7 @@ public partial class MainForm
     /// </summary>
     private void cm(bool a, int emulator)
     {
-        ref EmulatorConfig.EmulatorInfo system = ref EmulatorConfig.bf[emulator];
+        ref EmulatorConfig.EmulatorInfo system = ref EmulatorConfig.Emulators[emulator];
         if (system.cs == null)
         {
             system.cs = "";
@@ -119,7 +119,7 @@ public partial class MainForm
     /// </summary>
     private void pq()
     {
-        string command = InputState.bb;
+        string command = InputState.Command;
         if (AppState.ps == 2 && StringCompare.a(command, "", false) != 0)
         {
             if (StringCompare.a(command, "DEL", false) == 0 || StringCompare.a(command, "SPACE", false) == 0 || StringUtil.ai(command) == 1)
@@ -160,7 +160,7 @@ public partial class MainForm
         }
         else
         {
-            EmulatorConfig.bl = GameList.f.u;
+            EmulatorConfig.CurrentIndex = GameList.f.u;
             LaunchGame(false);
         }
     }

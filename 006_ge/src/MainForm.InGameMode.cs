@@ -345,21 +345,21 @@ public partial class MainForm : Form
                     while (global::AppState.a())
                     {
 
-                        if (global::StringCompare.a(global::InputState.bb, "BACK", false) == 0 | global::StringCompare.a(global::InputState.cc, "BACK", false) == 0)
+                        if (global::StringCompare.a(global::InputState.Command, "BACK", false) == 0 | global::StringCompare.a(global::InputState.PendingCommand, "BACK", false) == 0)
                         {
                             // BACK input is consumed unless menu position 50 is active, so BACK
                             // only reaches the menu there.
                             if ((global::AppState.sy != 50))
                             {
-                                global::InputState.bb = "";
-                                global::InputState.cc = "";
+                                global::InputState.Command = "";
+                                global::InputState.PendingCommand = "";
                             }
                         }
 
-                        if (global::StringCompare.a(global::InputState.bb, "HOME", false) == 0 | global::StringCompare.a(global::InputState.cc, "HOME", false) == 0)
+                        if (global::StringCompare.a(global::InputState.Command, "HOME", false) == 0 | global::StringCompare.a(global::InputState.PendingCommand, "HOME", false) == 0)
                         {
-                            global::InputState.bb = "";
-                            global::InputState.cc = "";
+                            global::InputState.Command = "";
+                            global::InputState.PendingCommand = "";
                         }
 
                         try
@@ -378,8 +378,8 @@ public partial class MainForm : Form
                             global::AppState.th = true;
                             global::AppState.te = true;
                             global::AppState.mm = true;
-                            global::InputState.bb = "";
-                            global::InputState.cc = "";
+                            global::InputState.Command = "";
+                            global::InputState.PendingCommand = "";
                             // While the overlay is closing, t falls by 0.002 each frame. From the
                             // starting value of 0.05 that takes about 22 frames before the loop
                             // breaks.

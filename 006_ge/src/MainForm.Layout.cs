@@ -268,7 +268,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
     private void DrawConnectionScreen() {
         // BACK leaves this screen. It resets the animation value to 0 and returns before anything
         // is drawn.
-        if (global::StringCompare.a(global::InputState.bb, "BACK", false) == 0 | global::StringCompare.a(global::InputState.cc, "BACK", false) == 0) {
+        if (global::StringCompare.a(global::InputState.Command, "BACK", false) == 0 | global::StringCompare.a(global::InputState.PendingCommand, "BACK", false) == 0) {
             global::AppState.na = 5;
             global::RuntimeFlags2.t = 0d;
             global::MediaPaths.ap = true;

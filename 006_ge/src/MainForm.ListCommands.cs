@@ -63,11 +63,11 @@ public partial class MainForm : System.Windows.Forms.Form
                 }
                 else
                 {
-                    EmulatorConfig.bl = 500;
+                    EmulatorConfig.CurrentIndex = 500;
                     // Screens 2014 and 504, and any entry containing the hulu address, use mode
                     // 501. Everything else uses 500.
                     if (AppState.sy == 2014 | AppState.sy == 504 | StringUtil.af(GameList.i[AppState.ol].d, "http://www.hulu.com") > 0)
-                        EmulatorConfig.bl = 501;
+                        EmulatorConfig.CurrentIndex = 501;
                     hu(30, true, false, true);
                     AppState.MediaType = "HTML";
                     AppState.LastMediaType = AppState.MediaType;
@@ -358,7 +358,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
         string bak;
         // The game is launched first with the matching backdrop: 0 is MAME, 1000 is laserdisc, and
-        // any other value indexes EmulatorConfig.bf.
+        // any other value indexes EmulatorConfig.Emulators.
         switch (emulatorIndex)
         {
             case 0:
@@ -391,7 +391,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             default:
                 {
-                    EmulatorConfig.bl = emulatorIndex;
+                    EmulatorConfig.CurrentIndex = emulatorIndex;
                     sj();
                     AppState.BackgroundSource = BackupEnums.BakSelected.emu;
                     string launchPath = gamePath;
@@ -462,13 +462,13 @@ public partial class MainForm : System.Windows.Forms.Form
 
                     default:
                         {
-                            if (StringCompare.a(EmulatorConfig.bf[emulatorIndex].g, "", false) != 0)
+                            if (StringCompare.a(EmulatorConfig.Emulators[emulatorIndex].g, "", false) != 0)
                             {
-                                systemName = EmulatorConfig.bf[emulatorIndex].g;
+                                systemName = EmulatorConfig.Emulators[emulatorIndex].g;
                             }
                             else
                             {
-                                systemName = EmulatorConfig.bf[emulatorIndex].ai;
+                                systemName = EmulatorConfig.Emulators[emulatorIndex].ai;
                             }
 
                             break;
@@ -549,7 +549,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         return;
                     }
 
-                    string emuListPath = EmulatorConfig.bf[emulatorIndex].bx;
+                    string emuListPath = EmulatorConfig.Emulators[emulatorIndex].bx;
                     int emuNumber = emulatorIndex;
                     string text1 = "";
                     string text2 = "";

@@ -21,7 +21,7 @@ public partial class MainForm : Form
     private void ProcessLaunchListInput()
     {
         // set selection values to last selection (for back function) so thats when we "go back" we return to this index and not the highest index
-        if (StringCompare.a(InputState.bb, "ENTER", false) == 0 & (RuntimeFlags2.d || RuntimeFlags2.e) & (AppState.sy != 50 & AppState.sy != 60 & AppState.sy != 7 & AppState.sy != 29 & AppState.sy != 1001 & AppState.sy != 1002 & AppState.sy != 1003 & AppState.sy != 1004))
+        if (StringCompare.a(InputState.Command, "ENTER", false) == 0 & (RuntimeFlags2.d || RuntimeFlags2.e) & (AppState.sy != 50 & AppState.sy != 60 & AppState.sy != 7 & AppState.sy != 29 & AppState.sy != 1001 & AppState.sy != 1002 & AppState.sy != 1003 & AppState.sy != 1004))
         {
             // Saves the selected row and the top row for list n under INTERNAL, so a later back
             // step comes back to this row and not to the end of the list.
@@ -44,7 +44,7 @@ public partial class MainForm : Form
             }
         }
 
-        if (StringCompare.a(InputState.bb, "NEXTLIST", false) == 0 | StringCompare.a(InputState.bb, "PREVLIST", false) == 0 | StringCompare.a(InputState.bb, "GLAUNCHGOBACK", false) == 0 | StringCompare.a(InputState.bb, "GLAUNCHBACK", false) == 0)
+        if (StringCompare.a(InputState.Command, "NEXTLIST", false) == 0 | StringCompare.a(InputState.Command, "PREVLIST", false) == 0 | StringCompare.a(InputState.Command, "GLAUNCHGOBACK", false) == 0 | StringCompare.a(InputState.Command, "GLAUNCHBACK", false) == 0)
         {
             // List switching only runs while EmulatorConfig.bi is zero or less. Any positive value
             // ignores all four keys.
@@ -57,7 +57,7 @@ public partial class MainForm : Form
                 // to make it a launch target.
                 var savedEntry = GameList.i[AppState.ol];
 
-                if (StringCompare.a(InputState.bb, "GLAUNCHGOBACK", false) == 0)
+                if (StringCompare.a(InputState.Command, "GLAUNCHGOBACK", false) == 0)
                 {
                     // GLAUNCHGOBACK pops the history stack. At the bottom (o would drop below 1)
                     // the input is cleared and nothing launches.
@@ -65,14 +65,14 @@ public partial class MainForm : Form
                     if (RuntimeFlags2.o < 1)
                     {
                         RuntimeFlags2.o = 1;
-                        InputState.cc = "";
-                        InputState.bb = "";
+                        InputState.PendingCommand = "";
+                        InputState.Command = "";
                         return;
                     }
 
                     RuntimeFlags2.n = AppState.ConfigStore.a("INTERNAL", "GLaunchListArraySelected_" + RuntimeFlags2.o, 0);
                 }
-                else if (StringCompare.a(InputState.bb, "GLAUNCHBACK", false) != 0)
+                else if (StringCompare.a(InputState.Command, "GLAUNCHBACK", false) != 0)
                 {
                     AppState.ConfigStore.b("INTERNAL", "GLaunchListArraySelected_" + RuntimeFlags2.o, RuntimeFlags2.n.ToString());
                     RuntimeFlags2.o += 1;
@@ -87,14 +87,14 @@ public partial class MainForm : Form
 
                 // The saved selection and top row are written only for forward moves. A back step
                 // must keep the values already stored for the list it returns to.
-                if (StringCompare.a(InputState.bb, "GLAUNCHBACK", false) != 0 & StringCompare.a(InputState.bb, "GLAUNCHGOBACK", false) != 0)
+                if (StringCompare.a(InputState.Command, "GLAUNCHBACK", false) != 0 & StringCompare.a(InputState.Command, "GLAUNCHGOBACK", false) != 0)
                 {
                     AppState.ConfigStore.b("INTERNAL", "GLaunchListSelected_" + RuntimeFlags2.n, AppState.ol.ToString());
                     AppState.ConfigStore.b("INTERNAL", "GLaunchListTop_" + RuntimeFlags2.n, AppState.nk.ToString());
                 }
 
                 // resume function - move on to parsing of options
-                if (StringCompare.a(InputState.bb, "NEXTLIST", false) == 0)
+                if (StringCompare.a(InputState.Command, "NEXTLIST", false) == 0)
                 {
                     RuntimeFlags2.n += 1;
                     // Wraps past the last index of boz back to 0. PREVLIST below wraps from 0 to
@@ -105,7 +105,7 @@ public partial class MainForm : Form
                     }
                 }
 
-                if (StringCompare.a(InputState.bb, "PREVLIST", false) == 0)
+                if (StringCompare.a(InputState.Command, "PREVLIST", false) == 0)
                 {
                     RuntimeFlags2.n -= 1;
                     if (RuntimeFlags2.n < 0)
@@ -201,8 +201,8 @@ public partial class MainForm : Form
                     GameList.i[AppState.ol].d = GameList.i[AppState.ol].p;
                     if (RuntimeFlags2.e)
                     {
-                        GameList.i[AppState.ol].e = EmulatorConfig.bf[Convert.ToInt32(RuntimeFlags2.boz[RuntimeFlags2.n].a)].aj;
-                        GameList.d = EmulatorConfig.bf[Convert.ToInt32(RuntimeFlags2.boz[RuntimeFlags2.n].a)].aj;
+                        GameList.i[AppState.ol].e = EmulatorConfig.Emulators[Convert.ToInt32(RuntimeFlags2.boz[RuntimeFlags2.n].a)].aj;
+                        GameList.d = EmulatorConfig.Emulators[Convert.ToInt32(RuntimeFlags2.boz[RuntimeFlags2.n].a)].aj;
                     }
 
                     AppState.mm = true;
@@ -229,8 +229,8 @@ public partial class MainForm : Form
 
                 // Clears the pending input so the same key is not handled again next frame.
                 MediaPaths.ap = false;
-                InputState.cc = "";
-                InputState.bb = "";
+                InputState.PendingCommand = "";
+                InputState.Command = "";
                 ResetInputState();
 
             }
@@ -245,7 +245,7 @@ public partial class MainForm : Form
     private void HandleNavigationInput()
     {
         // UP KEY
-        if (StringCompare.a(InputState.bb, "UP", false) == 0)
+        if (StringCompare.a(InputState.Command, "UP", false) == 0)
         {
             if (AppState.ol > 1)
             {
@@ -311,7 +311,7 @@ public partial class MainForm : Form
         }
 
         // HANDLE MOUSE CLICKS ///////////////////
-        if (StringCompare.a(InputState.bb, "MOUSEUP", false) == 0 && AppState.ol > 1 && AppState.nk > 1)
+        if (StringCompare.a(InputState.Command, "MOUSEUP", false) == 0 && AppState.ol > 1 && AppState.nk > 1)
         {
             HideCursorIfIdle();
             if (AppState.ol > 1 && AppState.nk > 1)
@@ -329,7 +329,7 @@ public partial class MainForm : Form
         }
 
         // DOWN KEY
-        if (StringCompare.a(InputState.bb, "DOWN", false) == 0)
+        if (StringCompare.a(InputState.Command, "DOWN", false) == 0)
         {
             if (AppState.ol < AppState.oj)
             {
@@ -382,7 +382,7 @@ public partial class MainForm : Form
         }
 
         // HANDLE MOUSE CLICKS ///////////////////
-        if (StringCompare.a(InputState.bb, "MOUSEDOWN", false) == 0 && AppState.nk < AppState.oj && AppState.ol < AppState.oj)
+        if (StringCompare.a(InputState.Command, "MOUSEDOWN", false) == 0 && AppState.nk < AppState.oj && AppState.ol < AppState.oj)
         {
             HideCursorIfIdle();
             if (AppState.ol < AppState.oj)
@@ -402,7 +402,7 @@ public partial class MainForm : Form
         ///////////////////////////////////
         if (AppState.na != 10 & AppState.sy != 30 & AppState.sy != 1170 & AppState.sy != 45 & AppState.sy != 8 & AppState.sy != 7 & AppState.sy != 29 & AppState.sy != 60 & StringCompare.a(GameList.i[1].d, "", false) != 0)
         {
-            if (StringCompare.a(InputState.bb, "ALPHAPAGEDOWN", false) == 0)
+            if (StringCompare.a(InputState.Command, "ALPHAPAGEDOWN", false) == 0)
             {
                 AppHost.j.e = true;
                 // Rows are assumed to be sorted by the first letter of field e, compared in lower
@@ -451,7 +451,7 @@ public partial class MainForm : Form
                 }
             }
 
-            if (StringCompare.a(InputState.bb, "ALPHAPAGEUP", false) == 0)
+            if (StringCompare.a(InputState.Command, "ALPHAPAGEUP", false) == 0)
             {
                 AppHost.j.e = true;
                 AppHost.j.d = true;
@@ -510,7 +510,7 @@ public partial class MainForm : Form
         }
 
         // Page DOWN
-        if (StringCompare.a(InputState.bb, "PAGEDOWN", false) == 0 | StringCompare.a(InputState.bb, "PAGEDOWNARROW", false) == 0)
+        if (StringCompare.a(InputState.Command, "PAGEDOWN", false) == 0 | StringCompare.a(InputState.Command, "PAGEDOWNARROW", false) == 0)
         {
             AppHost.j.e = true;
             AppHost.j.d = true;
@@ -525,7 +525,7 @@ public partial class MainForm : Form
                     // plain keys always do.
                     if (AppState.ol == AppState.nk + (AppState.ny - 3) | RuntimeFlags2.d | RuntimeFlags2.e)
                     {
-                        if (StringCompare.a(InputState.bb, "PAGEDOWNARROW", false) != 0)
+                        if (StringCompare.a(InputState.Command, "PAGEDOWNARROW", false) != 0)
                         {
                             HideCursorIfIdle();
                         }
@@ -546,7 +546,7 @@ public partial class MainForm : Form
                     }
                     else
                     {
-                        if (StringCompare.a(InputState.bb, "PAGEDOWNARROW", false) != 0)
+                        if (StringCompare.a(InputState.Command, "PAGEDOWNARROW", false) != 0)
                         {
                             HideCursorIfIdle();
                         }
@@ -557,7 +557,7 @@ public partial class MainForm : Form
                 }
                 else
                 {
-                    if (StringCompare.a(InputState.bb, "PAGEDOWNARROW", false) != 0)
+                    if (StringCompare.a(InputState.Command, "PAGEDOWNARROW", false) != 0)
                     {
                         HideCursorIfIdle();
                     }
@@ -576,7 +576,7 @@ public partial class MainForm : Form
             }
         }
 
-        if (StringCompare.a(InputState.bb, "END", false) == 0)
+        if (StringCompare.a(InputState.Command, "END", false) == 0)
         {
             AppHost.j.e = true;
             AppHost.j.d = true;
@@ -590,7 +590,7 @@ public partial class MainForm : Form
         }
 
         // Page UP
-        if (StringCompare.a(InputState.bb, "PAGEUP", false) == 0 || StringCompare.a(InputState.bb, "PAGEUPARROW", false) == 0)
+        if (StringCompare.a(InputState.Command, "PAGEUP", false) == 0 || StringCompare.a(InputState.Command, "PAGEUPARROW", false) == 0)
         {
             AppHost.j.e = true;
             AppHost.j.d = true;
@@ -605,7 +605,7 @@ public partial class MainForm : Form
                     // if item isnt already at the top of the page (add or plus.ini user) then select top of page
                     if (AppState.ol != AppState.nk & !RuntimeFlags2.d & !RuntimeFlags2.e)
                     {
-                        if (StringCompare.a(InputState.bb, "PAGEUPARROW", false) != 0)
+                        if (StringCompare.a(InputState.Command, "PAGEUPARROW", false) != 0)
                         {
                             HideCursorIfIdle();
                         }
@@ -615,7 +615,7 @@ public partial class MainForm : Form
                         return;
                     }
 
-                    if (StringCompare.a(InputState.bb, "PAGEUPARROW", false) != 0)
+                    if (StringCompare.a(InputState.Command, "PAGEUPARROW", false) != 0)
                     {
                         HideCursorIfIdle();
                     }
@@ -637,7 +637,7 @@ public partial class MainForm : Form
                 else
                 {
                     // Load top page
-                    if (StringCompare.a(InputState.bb, "PAGEUPARROW", false) != 0)
+                    if (StringCompare.a(InputState.Command, "PAGEUPARROW", false) != 0)
                     {
                         HideCursorIfIdle();
                     }

@@ -860,7 +860,7 @@ public partial class MainForm : Form
 			}
 			if (StringCompare.a(PendingInput.s, "", false) != 0 && !global::AppState.rf)
 			{
-				InputState.bb = PendingInput.s;
+				InputState.Command = PendingInput.s;
 				PendingInput.s = "";
 			}
 			global::AppState.bl = false;
@@ -894,7 +894,7 @@ public partial class MainForm : Form
 			// When the current emulator (cn) has af set, or cn is 1000, or cn is 0 without jm, the
 			// matching list is opened with ps 2. The long list of excluded sy values keeps this
 			// from firing while such a list is already showing.
-			if (global::AppState.cn >= 0 && (EmulatorConfig.bf[global::AppState.cn].af || global::AppState.cn == 1000 || (global::AppState.cn == 0 && !global::AppState.jm)) && !RuntimeFlags2.d && !RuntimeFlags2.e && asl && aop)
+			if (global::AppState.cn >= 0 && (EmulatorConfig.Emulators[global::AppState.cn].af || global::AppState.cn == 1000 || (global::AppState.cn == 0 && !global::AppState.jm)) && !RuntimeFlags2.d && !RuntimeFlags2.e && asl && aop)
 			{
 				global::AppState.ps = 2;
 				if (global::AppState.sy != 20 && global::AppState.sy != 220 && global::AppState.sy != 1003 && global::AppState.sy != 1004 && global::AppState.sy != 225 && global::AppState.sy != 223 && global::AppState.sy != 222 && global::AppState.sy != 221 && global::AppState.sy != 228 && global::AppState.sy != 227 && global::AppState.sy != 224 && global::AppState.sy != 226 && global::AppState.sy != 1001 && global::AppState.sy != 1002 && global::AppState.sy != 9 && global::AppState.sy != 0 && global::AppState.sy != 7 && global::AppState.sy != 50 && global::AppState.sy != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
@@ -902,22 +902,22 @@ public partial class MainForm : Form
 					if (global::AppState.cn == 0)
 					{
 						this.hu(0, true, false, false);
-						EmulatorConfig.bl = global::AppState.cn;
+						EmulatorConfig.CurrentIndex = global::AppState.cn;
 						this.gq("", "", "", false, false);
 						MediaPaths.ce = true;
 					}
 					else if (global::AppState.cn == 1000)
 					{
 						this.hu(9, true, false, false);
-						EmulatorConfig.bl = global::AppState.cn;
+						EmulatorConfig.CurrentIndex = global::AppState.cn;
 						this.gv();
 						MediaPaths.ce = true;
 					}
 					else
 					{
 						this.hu(20, true, false, false);
-						EmulatorConfig.bl = global::AppState.cn;
-						this.cm(true, EmulatorConfig.bl);
+						EmulatorConfig.CurrentIndex = global::AppState.cn;
+						this.cm(true, EmulatorConfig.CurrentIndex);
 						MediaPaths.ce = true;
 					}
 				}
@@ -936,7 +936,7 @@ public partial class MainForm : Form
 				if (global::AppState.sy != 0 && global::AppState.sy != 1 && global::AppState.sy != 2 && global::AppState.sy != 3 && global::AppState.sy != 4 && global::AppState.sy != 5 && global::AppState.sy != 6 && global::AppState.sy != 7 && global::AppState.sy != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
 				{
 					this.hu(0, true, false, false);
-					EmulatorConfig.bl = 0;
+					EmulatorConfig.CurrentIndex = 0;
 					MediaPaths.ce = true;
 				}
 			}
@@ -960,7 +960,7 @@ public partial class MainForm : Form
 			}
 			if (EmulatorConfig.bi > 0 && StringUtil.bj(EmulatorConfig.bg) >= EmulatorConfig.bi && EmulatorConfig.bg[EmulatorConfig.bi].a)
 			{
-				EmulatorConfig.bl = EmulatorConfig.bg[EmulatorConfig.bi].i[0];
+				EmulatorConfig.CurrentIndex = EmulatorConfig.bg[EmulatorConfig.bi].i[0];
 				global::AppState.sy = 20;
 				awd = false;
 				awe = false;
@@ -987,7 +987,7 @@ public partial class MainForm : Form
 				alp += 0.5;
 			}
 			global::AppState.gn = false;
-			if (InputState.bs == 1)
+			if (InputState.InputMode == 1)
 			{
 				if (global::AppState.PointerFade > 0)
 				{
@@ -1041,7 +1041,7 @@ public partial class MainForm : Form
 			{
 				global::AppState.em = 0.0;
 			}
-			if (StringCompare.a(InputState.bb, "", false) != 0 | StringCompare.a(InputState.cc, "", false) != 0)
+			if (StringCompare.a(InputState.Command, "", false) != 0 | StringCompare.a(InputState.PendingCommand, "", false) != 0)
 			{
 				PendingInput.t = true;
 			}
@@ -1054,7 +1054,7 @@ public partial class MainForm : Form
 			// Rotation command. FLIP steps RotatePlus90 through False → True → 1 → 2 → 3 → false.
 			// An explicit 90, 270 or 0 maps to True, 1 or False, and is dropped when the stored
 			// value already matches.
-			if (StringCompare.a(InputState.bb, "FLIP", false) == 0 || StringCompare.a(InputState.bc, "90", false) == 0 || StringCompare.a(InputState.bc, "270", false) == 0 || StringCompare.a(InputState.bc, "0", false) == 0)
+			if (StringCompare.a(InputState.Command, "FLIP", false) == 0 || StringCompare.a(InputState.bc, "90", false) == 0 || StringCompare.a(InputState.bc, "270", false) == 0 || StringCompare.a(InputState.bc, "0", false) == 0)
 			{
 				bool alreadyRotated = false;
 				if (StringCompare.a(InputState.bc, "90", false) == 0 || StringCompare.a(InputState.bc, "270", false) == 0 || StringCompare.a(InputState.bc, "0", false) == 0)
@@ -1093,9 +1093,9 @@ public partial class MainForm : Form
 				{
 					if (StringCompare.a(InputState.bc, "90", false) == 0 || StringCompare.a(InputState.bc, "270", false) == 0 || StringCompare.a(InputState.bc, "0", false) == 0)
 					{
-						InputState.bb = InputState.bc;
+						InputState.Command = InputState.bc;
 					}
-					string command = InputState.bb;
+					string command = InputState.Command;
 					if (StringCompare.a(command, "FLIP", false) == 0)
 					{
 						string rotation = StringUtil.aj(global::AppState.bg.cfl("RotatePlus90", "False"));
@@ -1205,7 +1205,7 @@ public partial class MainForm : Form
 				do
 				{
 					PendingInput.i[global::AppState.gx].a = global::AppState.sy;
-					PendingInput.i[global::AppState.gx].bof = EmulatorConfig.bl;
+					PendingInput.i[global::AppState.gx].bof = EmulatorConfig.CurrentIndex;
 					PendingInput.i[global::AppState.gx].n = false;
 					PendingInput.i[global::AppState.gx].p = global::AppState.eh;
 					global::AppState.gx++;
@@ -1220,7 +1220,7 @@ public partial class MainForm : Form
 					do
 					{
 						PendingInput.i[global::AppState.gx].a = global::AppState.sy;
-						PendingInput.i[global::AppState.gx].bof = EmulatorConfig.bl;
+						PendingInput.i[global::AppState.gx].bof = EmulatorConfig.CurrentIndex;
 						PendingInput.i[global::AppState.gx].n = false;
 						PendingInput.i[global::AppState.gx].p = global::AppState.eh;
 						global::AppState.gx++;
@@ -1236,7 +1236,7 @@ public partial class MainForm : Form
 					global::AppState.tg = false;
 					global::AppState.th = false;
 					global::AppState.mm = false;
-					EmulatorConfig.bl = GameList.i[global::AppState.ol].u;
+					EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 					ClearList();
 					BackgroundSlots.j = "DVD";
 					global::AppState.MediaType = "DVD";
@@ -1304,11 +1304,11 @@ public partial class MainForm : Form
 				{
 					global::AppState.gq.e = 1.0;
 				}
-				if (StringCompare.a(InputState.cc, "", false) != 0 & !(StringCompare.a(InputState.cc, "BACK", false) == 0 | StringCompare.a(InputState.cc, "ENTER", false) == 0) & (!(RuntimeFlags2.d || RuntimeFlags2.e) || StringCompare.a(InputState.bb, "GLAUNCHBACK", false) != 0))
+				if (StringCompare.a(InputState.PendingCommand, "", false) != 0 & !(StringCompare.a(InputState.PendingCommand, "BACK", false) == 0 | StringCompare.a(InputState.PendingCommand, "ENTER", false) == 0) & (!(RuntimeFlags2.d || RuntimeFlags2.e) || StringCompare.a(InputState.Command, "GLAUNCHBACK", false) != 0))
 				{
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "BACK", false) == 0 || ((RuntimeFlags2.d || RuntimeFlags2.e) && StringCompare.a(InputState.bb, "GLAUNCHBACK", false) == 0))
+				if (StringCompare.a(InputState.Command, "BACK", false) == 0 || ((RuntimeFlags2.d || RuntimeFlags2.e) && StringCompare.a(InputState.Command, "GLAUNCHBACK", false) == 0))
 				{
 					global::AppState.gq.a = false;
 					if (global::AppState.gq.b == 30)
@@ -1317,11 +1317,11 @@ public partial class MainForm : Form
 					}
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "ENTER", false) == 0 || (!InputState.ba && InputState.bu))
+				if (StringCompare.a(InputState.Command, "ENTER", false) == 0 || (!InputState.MouseHeld && InputState.bu))
 				{
 					InputState.bu = false;
 					this.ResetInputState();
-					InputState.ba = false;
+					InputState.MouseHeld = false;
 					global::AppState.gq.a = false;
 					if (global::AppState.gq.b == 6)
 					{
@@ -1406,19 +1406,19 @@ public partial class MainForm : Form
 						this.ShowMessage(Resources.AppSettings.at);
 						// The exclusion is appended in the form ;name; to cs and ;name|-|e; to ct,
 						// and ct is saved as ExcludedFilesWithNames for that emulator.
-						EmulatorConfig.bf[EmulatorConfig.bl].cs = EmulatorConfig.bf[EmulatorConfig.bl].cs + ";" + GameList.i[global::AppState.ol].p + ";";
-						EmulatorConfig.bf[EmulatorConfig.bl].ct = string.Concat(new string[]
+						EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cs = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cs + ";" + GameList.i[global::AppState.ol].p + ";";
+						EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ct = string.Concat(new string[]
 						{
-							EmulatorConfig.bf[EmulatorConfig.bl].ct,
+							EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ct,
 							";",
 							GameList.i[global::AppState.ol].p,
 							"|-|",
 							GameList.i[global::AppState.ol].e,
 							";"
 						});
-						EmulatorConfig.a("Removing Game", GameList.i[global::AppState.ol].d, GameList.i[global::AppState.ol].p, EmulatorConfig.bl, false);
+						EmulatorConfig.a("Removing Game", GameList.i[global::AppState.ol].d, GameList.i[global::AppState.ol].p, EmulatorConfig.CurrentIndex, false);
 						EmulatorConfig.a("Ready");
-						global::AppState.bg.b("EMULATOR_" + EmulatorConfig.bl.ToString(), "ExcludedFilesWithNames", EmulatorConfig.bf[EmulatorConfig.bl].ct);
+						global::AppState.bg.b("EMULATOR_" + EmulatorConfig.CurrentIndex.ToString(), "ExcludedFilesWithNames", EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ct);
 						global::AppState.bg.cff();
 						if (global::AppState.ol == global::AppState.oj)
 						{
@@ -1434,11 +1434,11 @@ public partial class MainForm : Form
 					}
 				}
 			}
-			if (StringCompare.a(InputState.bb, "", false) != 0)
+			if (StringCompare.a(InputState.Command, "", false) != 0)
 			{
 				// DELETE only arms the confirm box, with type 1 or 3 in the MAME views and type 2
 				// in the emulator views. The removal itself happens on ENTER.
-				if (StringCompare.a(InputState.bb, "DELETE", false) == 0 && global::AppState.ps == 2 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
+				if (StringCompare.a(InputState.Command, "DELETE", false) == 0 && global::AppState.ps == 2 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
 				{
 					if (global::AppState.sy == 0 || global::AppState.sy == 2 || global::AppState.sy == 4 || global::AppState.sy == 6)
 					{
@@ -1463,7 +1463,7 @@ public partial class MainForm : Form
 					}
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "FORWARD", false) == 0)
+				if (StringCompare.a(InputState.Command, "FORWARD", false) == 0)
 				{
 					if (DialogHelper.hf(global::AppState.dp) != 0 && global::AppState.oe != 0 && global::AppState.oe != 6 && StringCompare.a(ContextSelection.e, "", false) == 0)
 					{
@@ -1473,7 +1473,7 @@ public partial class MainForm : Form
 					}
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "REWIND", false) == 0)
+				if (StringCompare.a(InputState.Command, "REWIND", false) == 0)
 				{
 					if (DialogHelper.hf(global::AppState.dp) != 0 && global::AppState.oe != 0 && global::AppState.oe != 6 && StringCompare.a(ContextSelection.e, "", false) == 0)
 					{
@@ -1481,7 +1481,7 @@ public partial class MainForm : Form
 					}
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "PAUSE", false) == 0)
+				if (StringCompare.a(InputState.Command, "PAUSE", false) == 0)
 				{
 					if (DialogHelper.hf(global::AppState.dp) != 0 && global::AppState.oe != 0 && global::AppState.oe != 6)
 					{
@@ -1503,7 +1503,7 @@ public partial class MainForm : Form
 					}
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "PLAY", false) == 0)
+				if (StringCompare.a(InputState.Command, "PLAY", false) == 0)
 				{
 					if (DialogHelper.hf(global::AppState.dp) == 0 || global::AppState.oe == 0 || global::AppState.oe == 6)
 					{
@@ -1516,7 +1516,7 @@ public partial class MainForm : Form
 					}
 					this.ResetInputState();
 				}
-				if (StringCompare.a(InputState.bb, "STOP", false) == 0)
+				if (StringCompare.a(InputState.Command, "STOP", false) == 0)
 				{
 					if (DialogHelper.hf(global::AppState.dp) != 0 && global::AppState.oe != 0 && global::AppState.oe != 6)
 					{
@@ -1545,22 +1545,22 @@ public partial class MainForm : Form
 					global::AppState.eh = true;
 				}
 			}
-			if (StringCompare.a(InputState.cc, "BACK", false) == 0)
+			if (StringCompare.a(InputState.PendingCommand, "BACK", false) == 0)
 			{
 				global::AppState.hq = new string[6];
 				global::AppState.hr = 1;
 			}
 			// hq records the last five distinct keys, using slots 1 to 5. Repeating a key resets
 			// it. PAGEUP, PAGEDOWN, LEFT, UP, VOLUP entered in menu state 8 toggles hp.
-			if (StringCompare.a(InputState.bb, "", false) != 0 && StringCompare.a(InputState.bb, "1", false) != 0)
+			if (StringCompare.a(InputState.Command, "", false) != 0 && StringCompare.a(InputState.Command, "1", false) != 0)
 			{
 				if (global::AppState.hr < 1)
 				{
 					global::AppState.hr = 1;
 				}
-				if (StringCompare.a(global::AppState.hq[global::AppState.hr - 1], InputState.bb, false) != 0)
+				if (StringCompare.a(global::AppState.hq[global::AppState.hr - 1], InputState.Command, false) != 0)
 				{
-					global::AppState.hq[global::AppState.hr] = InputState.bb;
+					global::AppState.hq[global::AppState.hr] = InputState.Command;
 					global::AppState.hr++;
 				}
 				else
@@ -1607,7 +1607,7 @@ public partial class MainForm : Form
 			{
 				RuntimeFlags2.t = 1.0;
 			}
-			if (aok == 3 && (!InputState.w | EmulatorConfig.bl == 600) && global::AppState.sy == 30 && StringCompare.a(InputState.cc, "", false) == 0 && global::AppState.te && !InputState.cm)
+			if (aok == 3 && (!InputState.w | EmulatorConfig.CurrentIndex == 600) && global::AppState.sy == 30 && StringCompare.a(InputState.PendingCommand, "", false) == 0 && global::AppState.te && !InputState.cm)
 			{
 				if (KeyboardInput.ax(166) != 0)
 				{
@@ -1631,7 +1631,7 @@ public partial class MainForm : Form
 					{
 						SendKeys.SendWait("{ENTER}");
 					}
-					if (StringCompare.a(InputState.cc, "BACK", false) == 0)
+					if (StringCompare.a(InputState.PendingCommand, "BACK", false) == 0)
 					{
 						aoe.X = 0;
 						aoe.Y = 0;
@@ -1674,7 +1674,7 @@ public partial class MainForm : Form
 				}
 				else if (global::AppState.sy == 1001 || global::AppState.sy == 1003 || global::AppState.sy == 1004 || global::AppState.sy == 22 || global::AppState.sy == 220 || global::AppState.sy == 2220 || global::AppState.sy == 21 || global::AppState.sy == 227)
 				{
-					global::AppState.CurrentGameInfo.l = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+					global::AppState.CurrentGameInfo.l = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 				}
 				else if (global::AppState.sy == 9 || global::AppState.sy == 1002)
 				{
@@ -1740,7 +1740,7 @@ public partial class MainForm : Form
 			{
 				aza.c();
 			}
-			else if (global::AppState.sy == 30 && global::AppState.ll[EmulatorConfig.bl].b && global::AppState.te)
+			else if (global::AppState.sy == 30 && global::AppState.ll[EmulatorConfig.CurrentIndex].b && global::AppState.te)
 			{
 				aza.c();
 			}
@@ -1951,8 +1951,8 @@ public partial class MainForm : Form
 			}
 			if (InputState.bx && InputState.cg)
 			{
-				InputState.cc = "";
-				InputState.cf = false;
+				InputState.PendingCommand = "";
+				InputState.CommandReady = false;
 				InputState.cg = false;
 				InputState.bx = false;
 			}
@@ -2378,27 +2378,27 @@ public partial class MainForm : Form
 								int viewState = global::AppState.sy;
 								if (viewState == 1001 || viewState == 1003 || viewState == 1004)
 								{
-									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bf[GameList.i[1].u].aj);
-									global::AppState.CurrentGameInfo.blr = EmulatorConfig.bf[GameList.i[1].u].aj;
+									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[GameList.i[1].u].aj);
+									global::AppState.CurrentGameInfo.blr = EmulatorConfig.Emulators[GameList.i[1].u].aj;
 								}
 								else
 								{
-									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bf[EmulatorConfig.bl].aj);
-									global::AppState.CurrentGameInfo.blr = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj);
+									global::AppState.CurrentGameInfo.blr = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 								}
 							}
-							else if (this.cr(EmulatorConfig.bl))
+							else if (this.cr(EmulatorConfig.CurrentIndex))
 							{
 								int viewState = global::AppState.sy;
 								if (viewState == 1001 || viewState == 1003 || viewState == 1004)
 								{
-									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bf[GameList.i[1].u].aj);
-									global::AppState.CurrentGameInfo.blr = EmulatorConfig.bf[GameList.i[1].u].aj;
+									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[GameList.i[1].u].aj);
+									global::AppState.CurrentGameInfo.blr = EmulatorConfig.Emulators[GameList.i[1].u].aj;
 								}
 								else
 								{
-									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bf[EmulatorConfig.bl].aj);
-									global::AppState.CurrentGameInfo.blr = EmulatorConfig.bf[EmulatorConfig.bl].aj;
+									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj);
+									global::AppState.CurrentGameInfo.blr = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 								}
 							}
 							else
@@ -2408,8 +2408,8 @@ public partial class MainForm : Form
 								{
 									if (this.cr(GameList.i[1].u))
 									{
-										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bf[GameList.i[1].u].aj);
-										global::AppState.CurrentGameInfo.blr = EmulatorConfig.bf[GameList.i[1].u].aj;
+										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[GameList.i[1].u].aj);
+										global::AppState.CurrentGameInfo.blr = EmulatorConfig.Emulators[GameList.i[1].u].aj;
 									}
 									else
 									{
@@ -2419,8 +2419,8 @@ public partial class MainForm : Form
 								}
 								else
 								{
-									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bg[this.cs(EmulatorConfig.bl)].f);
-									global::AppState.CurrentGameInfo.blr = EmulatorConfig.bg[this.cs(EmulatorConfig.bl)].f;
+									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.bg[this.cs(EmulatorConfig.CurrentIndex)].f);
+									global::AppState.CurrentGameInfo.blr = EmulatorConfig.bg[this.cs(EmulatorConfig.CurrentIndex)].f;
 								}
 							}
 						}
@@ -2624,15 +2624,15 @@ public partial class MainForm : Form
 				global::AppState.em = 0.0;
 				global::AppState.om = 0;
 			}
-			if (global::AppState.om != global::AppState.ol & StringCompare.a(InputState.bb, "", false) != 0)
+			if (global::AppState.om != global::AppState.ol & StringCompare.a(InputState.Command, "", false) != 0)
 			{
 				InputState.cl++;
-				if (StringUtil.af(InputState.cc, "PAGE") > 0)
+				if (StringUtil.af(InputState.PendingCommand, "PAGE") > 0)
 				{
 					global::AppState.ki++;
 				}
 			}
-			if (StringCompare.a(InputState.cc, "", false) == 0)
+			if (StringCompare.a(InputState.PendingCommand, "", false) == 0)
 			{
 				InputState.cl = 0;
 				global::AppState.ki = 0;
@@ -2879,7 +2879,7 @@ public partial class MainForm : Form
 			}
 			if (global::AppState.sy != 8 || global::AppState.hs > 0)
 			{
-				if (StringCompare.a(InputState.bb, "HOME", false) == 0)
+				if (StringCompare.a(InputState.Command, "HOME", false) == 0)
 				{
 					global::AppState.hs = 0;
 					global::AppState.MediaType = "";
@@ -2894,7 +2894,7 @@ public partial class MainForm : Form
 					SoundPlayer.a(ref SoundPlayer.p);
 				}
 			}
-			if (StringCompare.a(InputState.bb, "BACK", false) == 0 || InputState.cm)
+			if (StringCompare.a(InputState.Command, "BACK", false) == 0 || InputState.cm)
 			{
 				if (!global::AppState.gq.a)
 				{
@@ -2915,7 +2915,7 @@ public partial class MainForm : Form
 			InputState.cm = false;
 			if (!global::AppState.@as)
 			{
-				bool inputIdle = (StringCompare.a(InputState.bb, "", false) == 0 && !global::AppState.mm && global::AppState.sy != 2010) || global::AppState.gq.a || global::AppState.sy == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
+				bool inputIdle = (StringCompare.a(InputState.Command, "", false) == 0 && !global::AppState.mm && global::AppState.sy != 2010) || global::AppState.gq.a || global::AppState.sy == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
 				if (!inputIdle || (GameList.t[2010].b & global::AppState.sy == 2010))
 				{
 					if (!EmulatorConfig.y)
@@ -2964,7 +2964,7 @@ public partial class MainForm : Form
 			}
 			if (global::AppState.@as)
 			{
-				bool inputIdle = (StringCompare.a(InputState.bb, "", false) == 0 && !global::AppState.mm && global::AppState.sy != 2010) || global::AppState.gq.a || global::AppState.sy == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
+				bool inputIdle = (StringCompare.a(InputState.Command, "", false) == 0 && !global::AppState.mm && global::AppState.sy != 2010) || global::AppState.gq.a || global::AppState.sy == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
 				if ((!inputIdle || (GameList.t[2010].b & global::AppState.sy == 2010)) && !EmulatorConfig.y)
 				{
 					this.RefreshViewDefault();
@@ -3429,7 +3429,7 @@ public partial class MainForm : Form
 			}
 			global::AppState.ks = false;
 			global::AppState.kt = false;
-			InputState.bb = "";
+			InputState.Command = "";
 			if (!global::AppState.rf)
 			{
 				global::AppState.mn = 0;
@@ -3476,9 +3476,9 @@ public partial class MainForm : Form
 				// The emulator index and view state are clamped before the counters run, so an
 				// out-of-range bl or sy that caused the exception is not repeated on the next
 				// pass.
-				if (EmulatorConfig.bl < 0 || EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+				if (EmulatorConfig.CurrentIndex < 0 || EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
-					EmulatorConfig.bl = 0;
+					EmulatorConfig.CurrentIndex = 0;
 				}
 				if (global::AppState.sy < 0 | global::AppState.sy > StringUtil.bj(GameList.t))
 				{

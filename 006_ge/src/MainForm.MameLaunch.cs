@@ -356,10 +356,10 @@ public partial class MainForm : Form
                             }
                             ControllerHelper.h();
                             this.RefreshPointer(false);
-                            if (StringCompare.a(InputState.bb, "", false) != 0 || InputState.ba)
+                            if (StringCompare.a(InputState.Command, "", false) != 0 || InputState.MouseHeld)
                             {
                                 done = true;
-                                InputState.ba = false;
+                                InputState.MouseHeld = false;
                                 break;
                             }
                         }
@@ -1083,7 +1083,7 @@ public partial class MainForm : Form
         if (RuntimeFlags.c != 0)
         {
             GameList.GameEntry savedEntry = GameList.i[global::AppState.ol];
-            int savedEmulator = EmulatorConfig.bl;
+            int savedEmulator = EmulatorConfig.CurrentIndex;
             string mappedRom = emulatorMap.a("RENAME", GameList.i[global::AppState.ol].d, "").Trim().ToLower();
             if (StringCompare.a(mappedRom, "", false) == 0)
             {
@@ -1105,7 +1105,7 @@ public partial class MainForm : Form
             GameList.i[global::AppState.ol].d = baseRom;
             if (RuntimeFlags.c != 1000)
             {
-                EmulatorConfig.bl = RuntimeFlags.c;
+                EmulatorConfig.CurrentIndex = RuntimeFlags.c;
                 try
                 {
                     this.LaunchGame(false);
@@ -1145,7 +1145,7 @@ public partial class MainForm : Form
                 }
             }
             GameList.i[global::AppState.ol] = savedEntry;
-            EmulatorConfig.bl = savedEmulator;
+            EmulatorConfig.CurrentIndex = savedEmulator;
         }
         else
         {
@@ -1345,7 +1345,7 @@ public partial class MainForm : Form
                                             {
                                                 if (StringCompare.a(PendingInput.s, "", false) != 0)
                                                 {
-                                                    InputState.bb = PendingInput.s;
+                                                    InputState.Command = PendingInput.s;
                                                     PendingInput.s = "";
                                                 }
                                                 // tick cycles 0, 1, 2, so the timeout checks run on
@@ -1410,7 +1410,7 @@ public partial class MainForm : Form
                                                 {
                                                     if (!global::AppState.dt)
                                                     {
-                                                        if (this.AllEntriesSet() || StringCompare.a(StringUtil.aj(InputState.bb), "i", false) == 0 || ControllerHelper.c())
+                                                        if (this.AllEntriesSet() || StringCompare.a(StringUtil.aj(InputState.Command), "i", false) == 0 || ControllerHelper.c())
                                                         {
                                                             this.RunInGameMode(mameExe, true, false, false, GameList.i[global::AppState.ol].d);
                                                         }
@@ -1491,7 +1491,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                if (StringCompare.a(InputState.bb, "BACK", false) == 0 || StringCompare.a(InputState.cc, "BACK", false) == 0 || this.IsOverlayActive() || EmulatorConfig.s)
+                                                if (StringCompare.a(InputState.Command, "BACK", false) == 0 || StringCompare.a(InputState.PendingCommand, "BACK", false) == 0 || this.IsOverlayActive() || EmulatorConfig.s)
                                                 {
                                                     break;
                                                 }

@@ -63,8 +63,8 @@ public partial class MainForm : Form
 			{
 				loggedIn = true;
 			}
-			EmulatorConfig.EmulatorInfo[] emulators = new EmulatorConfig.EmulatorInfo[StringUtil.bj(EmulatorConfig.bf) + 1];
-			EmulatorConfig.bf.CopyTo(emulators, 0);
+			EmulatorConfig.EmulatorInfo[] emulators = new EmulatorConfig.EmulatorInfo[StringUtil.bj(EmulatorConfig.Emulators) + 1];
+			EmulatorConfig.Emulators.CopyTo(emulators, 0);
 			for (int i = 0; i <= 1000; i++)
 			{
 				if (!emulators[i].af || StringCompare.a(emulators[i].cg, "", false) != 0)
@@ -657,7 +657,7 @@ public partial class MainForm : Form
 								if (index > -1)
 								{
 									string system = emulators[i].aj;
-									string themeFolder = EmulatorConfig.bf[i].am;
+									string themeFolder = EmulatorConfig.Emulators[i].am;
 									if (StringCompare.a(themeFolder, "", false) == 0)
 									{
 										themeFolder = AppState.bqa;
@@ -675,7 +675,7 @@ public partial class MainForm : Form
 										{
 											StringUtil.h(themeFolder);
 										}
-										EmulatorConfig.bf[i].am = themeFolder;
+										EmulatorConfig.Emulators[i].am = themeFolder;
 									}
 									bool hasIntro = CatalogHasKind(catalog[index], "Video_System_Intro_MP4");
 									bool changed = false;
@@ -939,7 +939,7 @@ public partial class MainForm : Form
 					{
 						break;
 					}
-					for (int i = 0, last = StringUtil.bj(EmulatorConfig.bf); i <= last; i++)
+					for (int i = 0, last = StringUtil.bj(EmulatorConfig.Emulators); i <= last; i++)
 					{
 						if (AppState.ExitRequested || AppState.o)
 						{
@@ -1010,7 +1010,7 @@ public partial class MainForm : Form
 							extension = ".mp4";
 							altExtension = ".mp4";
 							folder = i == 0 ? MediaPaths.bx : (i == 1000 ? EmulatorConfig.z : emulators[i].ax);
-							if (EmulatorConfig.bf[i].a)
+							if (EmulatorConfig.Emulators[i].a)
 							{
 								folder = "";
 							}
@@ -1026,7 +1026,7 @@ public partial class MainForm : Form
 							folder = i == 0 ? MediaPaths.bx : (i == 1000 ? EmulatorConfig.z : emulators[i].ax);
 							break;
 						case "video_upscaled":
-							EmulatorConfig.bf[i].a = true;
+							EmulatorConfig.Emulators[i].a = true;
 							extension = ".mp4";
 							altExtension = ".mp4";
 							folder = i == 0 ? MediaPaths.bx : (i == 1000 ? EmulatorConfig.z : emulators[i].ax);

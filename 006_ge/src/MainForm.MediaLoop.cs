@@ -32,17 +32,17 @@ public partial class MainForm : Form
             }
             AppState.lc = true;
             // The emu, daphne and MameCab sections all collapse to emu after setting
-            // EmulatorConfig.bl (daphne 1000, MameCab 0). The bl value must be set before sj()
-            // runs and before the module-layout check below indexes EmulatorConfig.bf with it.
+            // EmulatorConfig.CurrentIndex (daphne 1000, MameCab 0). The bl value must be set before sj()
+            // runs and before the module-layout check below indexes EmulatorConfig.Emulators with it.
             if (AppState.BackgroundSource == BackupEnums.BakSelected.emu | AppState.BackgroundSource == BackupEnums.BakSelected.daphne | AppState.BackgroundSource == BackupEnums.BakSelected.MameCab)
             {
                 if (AppState.BackgroundSource == BackupEnums.BakSelected.daphne)
                 {
-                    EmulatorConfig.bl = 1000;
+                    EmulatorConfig.CurrentIndex = 1000;
                 }
                 if (AppState.BackgroundSource == BackupEnums.BakSelected.MameCab)
                 {
-                    EmulatorConfig.bl = 0;
+                    EmulatorConfig.CurrentIndex = 0;
                 }
                 AppState.BackgroundSource = BackupEnums.BakSelected.emu;
                 try
@@ -354,7 +354,7 @@ public partial class MainForm : Form
                     // Module layouts apply only when CustomModuleLayouts is enabled and the layout
                     // is not already the emulator's own theme ini (or there is no emulator name,
                     // or the section is not emu).
-                    if (ProcessLauncher.cgb(ConfigReader.a("CustomModuleLayouts", "False")) & (StringCompare.a(StringUtil.aj(BackupEnums.d.a()), StringUtil.aj(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + EmulatorConfig.bf[EmulatorConfig.bl].aj + ".ini"), false) != 0 || StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].aj, "", false) == 0 || AppState.BackgroundSource != BackupEnums.BakSelected.emu))
+                    if (ProcessLauncher.cgb(ConfigReader.a("CustomModuleLayouts", "False")) & (StringCompare.a(StringUtil.aj(BackupEnums.d.a()), StringUtil.aj(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj + ".ini"), false) != 0 || StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj, "", false) == 0 || AppState.BackgroundSource != BackupEnums.BakSelected.emu))
                     {
                         var moduleLayoutFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "_module") + ".ini";
                         if (Logger.cgn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + moduleLayoutFile))

@@ -20,9 +20,9 @@ public partial class MainForm
         var systems = new List<int>();
         if (allSystems)
         {
-            for (int n = 1; n < 1000 && n <= StringUtil.bj(EmulatorConfig.bf); n++)
+            for (int n = 1; n < 1000 && n <= StringUtil.bj(EmulatorConfig.Emulators); n++)
             {
-                if (EmulatorConfig.bf[n].af && !IsEmpty(EmulatorConfig.bf[n].aj))
+                if (EmulatorConfig.Emulators[n].af && !IsEmpty(EmulatorConfig.Emulators[n].aj))
                 {
                     systems.Add(n);
                 }
@@ -117,8 +117,8 @@ public partial class MainForm
     private void gn(string a, string b, bool c, bool d, bool e, ref string result, bool f, bool g)
     {
         GameList.GameEntry game = SameText(GameList.i[AppState.ol].p, a) ? GameList.i[AppState.ol] : SameText(GameList.q.p, a) ? GameList.q
-            : new GameList.GameEntry { p = a, d = StringUtil.InStrRev(a, ".") > 1 ? StringUtil.Mid(a, 1, StringUtil.InStrRev(a, ".") - 1) : a, e = b, u = EmulatorConfig.bl, s = "[EMU]" };
-        ShowGamePage(game, EmulatorConfig.bl, a, "title", "marquee");
+            : new GameList.GameEntry { p = a, d = StringUtil.InStrRev(a, ".") > 1 ? StringUtil.Mid(a, 1, StringUtil.InStrRev(a, ".") - 1) : a, e = b, u = EmulatorConfig.CurrentIndex, s = "[EMU]" };
+        ShowGamePage(game, EmulatorConfig.CurrentIndex, a, "title", "marquee");
     }
 
     /// <summary>

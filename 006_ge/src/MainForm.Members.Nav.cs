@@ -37,7 +37,7 @@ public partial class MainForm
         entry.n = AppState.rl;
         entry.x = AppState.LastMediaType;
         // The emulator whose list is shown (the constructor's copy reads EmulatorConfig.bk, which nothing sets).
-        entry.z = EmulatorConfig.bl;
+        entry.z = EmulatorConfig.CurrentIndex;
         MediaPaths.ar++;
     }
 
@@ -89,7 +89,7 @@ public partial class MainForm
 
     /// <summary>
     /// Reads input while a viewer or a started program holds the loop: the window's key and mouse
-    /// events and timer ticks (InputState.cc, then Command), and the pads.
+    /// events and timer ticks (InputState.PendingCommand, then Command), and the pads.
     /// </summary>
     private void PollInput(bool a, bool b, bool c, bool d)
     {

@@ -594,7 +594,7 @@ public partial class MainForm
     private bool CheckSpecialRom(int emulator, string appId) => IsSpecialGameAvailable(emulator, appId);
 
     // TeknoParrot (1005) is there when its program is in the emulator's folder.
-    private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.bf[1005].bk + "\\teknoparrotui.exe");
+    private bool IsStoreLauncherAvailable() => File.Exists(EmulatorConfig.Emulators[1005].bk + "\\teknoparrotui.exe");
     private bool IsOptionalEmulatorAvailable() => IsStoreLauncherAvailable();
     /// <summary>
     /// Reloads the front end after its settings changed (a new theme is already saved): the display

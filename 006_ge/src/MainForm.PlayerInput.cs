@@ -664,8 +664,8 @@ public partial class MainForm : Form {
     /// ReadTickCount().
     /// </summary>
     public void ResetInputState() {
-        global::InputState.bb = "";
-        global::InputState.cc = "";
+        global::InputState.Command = "";
+        global::InputState.PendingCommand = "";
         global::InputState.cm = false;
 
         dp();
@@ -703,7 +703,7 @@ public partial class MainForm : Form {
     private void RecenterMouseLook() {
         if (global::AppState.@in && !global::AppState.ml && global::AppHost.c is not null && global::AppHost.c.ad() is not null && global::InputState.ax) {
             // In this mode, drift changes RuntimeFlags2.AppState.b, which stays within 1..bpa.
-            // Otherwise it queues "DOWN" or "UP" list commands in InputState.bb.
+            // Otherwise it queues "DOWN" or "UP" list commands in InputState.Command.
             if ((global::AppState.sg & global::AppState.so & global::RuntimeFlags2.AppState.n is not null & global::RuntimeFlags2.AppState.m is not null)) {
                 if ((GetCursorX() - global::InputState.ay > Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() - global::InputState.ay > Convert.ToInt32(global::AppState.fa / 2d))) {
                     if (global::RuntimeFlags2.AppState.b < global::RuntimeFlags2.AppState.bpa)
@@ -717,7 +717,7 @@ public partial class MainForm : Form {
                     global::InputState.cd = 0;
                     global::InputState.cj = false;
                     global::InputState.cg = false;
-                    global::InputState.cf = false;
+                    global::InputState.CommandReady = false;
                 }
                 else if ((GetCursorX() + global::InputState.ay < Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() + global::InputState.ay < Convert.ToInt32(global::AppState.fa / 2d))) {
                     if (global::RuntimeFlags2.AppState.b > 1)
@@ -729,7 +729,7 @@ public partial class MainForm : Form {
                     global::InputState.cd = 0;
                     global::InputState.cj = false;
                     global::InputState.cg = false;
-                    global::InputState.cf = false;
+                    global::InputState.CommandReady = false;
                     global::AppState.nv = 0;
                 }
                 else
@@ -740,7 +740,7 @@ public partial class MainForm : Form {
                 // the last entry. ps is set to 2 on every forward drift either way.
                 if ((global::AppState.ol < global::AppState.oj) ||
                     (((global::AppState.sn || global::AppState.sf) & global::AppState.oj == global::AppState.ol))) {
-                    global::InputState.bb = "DOWN";
+                    global::InputState.Command = "DOWN";
                     if (global::AppState.ol < global::AppState.oj)
                         global::AppState.ps = 2;
                 }
@@ -752,14 +752,14 @@ public partial class MainForm : Form {
                 global::InputState.cd = 0;
                 global::InputState.cj = false;
                 global::InputState.cg = false;
-                global::InputState.cf = false;
+                global::InputState.CommandReady = false;
             }
             else if ((GetCursorX() + global::InputState.ay < Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() + global::InputState.ay < Convert.ToInt32(global::AppState.fa / 2d))) {
                 // "UP" is queued only above entry 1, or if sn or sf allow it while oj is above 1.
                 if ((global::AppState.ol > 1) ||
                     (((global::AppState.sn || global::AppState.sf) & global::AppState.oj > 1))) {
 
-                    global::InputState.bb = "UP";
+                    global::InputState.Command = "UP";
                     if (global::AppState.ol > 1)
                         global::AppState.ps = 2;
                 }
@@ -771,7 +771,7 @@ public partial class MainForm : Form {
                 global::InputState.cd = 0;
                 global::InputState.cj = false;
                 global::InputState.cg = false;
-                global::InputState.cf = false;
+                global::InputState.CommandReady = false;
                 global::AppState.nv = 0;
             }
             else

@@ -15,10 +15,10 @@ public partial class MainForm : System.Windows.Forms.Form
         System.Drawing.Rectangle itemBounds = new System.Drawing.Rectangle(x,y,size,size);
         int index = 0;
 
-        // The cursor position is recomputed only while the cursor is shown (bs == 1) and no other
+        // The cursor position is recomputed only while the cursor is shown (InputMode == 1) and no other
         // input mode holds it. Otherwise the last stored InputState.bi/bj are reused for hit
         // testing.
-        if (InputState.bs == 1 && global::AppState.oa == 0d && global::AppState.na != 15 && !InputState.bop)
+        if (InputState.InputMode == 1 && global::AppState.oa == 0d && global::AppState.na != 15 && !InputState.bop)
         {
             // With ft set, the X and Y axes are swapped and one axis is mirrored against fa or fb,
             // so screen coordinates map onto the rotated layout.
@@ -81,7 +81,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     highlighted = true;
                     global::AppState.be = items[index].ToString();
                 }
-                if (InputState.bi >= itemBounds.X & InputState.bi <= itemBounds.X + itemBounds.Width & InputState.bj >= itemBounds.Y & InputState.bj <= itemBounds.Y + itemBounds.Height & InputState.bs == 1 & !InputState.bop)
+                if (InputState.bi >= itemBounds.X & InputState.bi <= itemBounds.X + itemBounds.Width & InputState.bj >= itemBounds.Y & InputState.bj <= itemBounds.Y + itemBounds.Height & InputState.InputMode == 1 & !InputState.bop)
                 {
                     // The hover sound plays only when the key under the cursor changes, not on
                     // every frame while the cursor rests on it.
@@ -95,7 +95,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     selectedRow = rowIndex;
                     // A key press is applied only when both ba and cb are set, which covers a
                     // click rather than a hover.
-                    if (InputState.ba & InputState.cb)
+                    if (InputState.MouseHeld & InputState.cb)
                     {
                         PressKey();
                     }
@@ -608,7 +608,7 @@ public partial class MainForm : System.Windows.Forms.Form
     /// </summary>
     private void HideCursorIfIdle()
      {
-        if (InputState.bs == 1)
+        if (InputState.InputMode == 1)
         {
             int cursorY = GetCursorY();
             if (global::AppState.ft)
@@ -640,7 +640,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         System.Windows.Forms.Cursor.Hide();
                     }
 
-                    InputState.bs = 0;
+                    InputState.InputMode = 0;
                 }
             }
         }
@@ -654,17 +654,17 @@ public partial class MainForm : System.Windows.Forms.Form
      {
         if (InputState.ax)
         {
-            InputState.bs = 0;
+            InputState.InputMode = 0;
             return;
         }
-        if (InputState.bs == 0)
+        if (InputState.InputMode == 0)
         {
             if (ProcessLauncher.g() == false)
             {
                 System.Windows.Forms.Cursor.Show();
             }
 
-            InputState.bs = 1;
+            InputState.InputMode = 1;
         }
     }
 

@@ -245,24 +245,24 @@ public partial class MainForm : Form
         }
         // Writes the first two characters of the emulator folder, such as "C:", so the batch
         // changes drive before it runs CD.
-        batchWriter.WriteLine(StringUtil.al(EmulatorConfig.al, 2)); // drive
-        string runitgamename = StringUtil.al(EmulatorConfig.al, 2);
-        batchWriter.WriteLine("CD \"" + EmulatorConfig.al + "\"");
+        batchWriter.WriteLine(StringUtil.al(EmulatorConfig.DaphnePath, 2)); // drive
+        string runitgamename = StringUtil.al(EmulatorConfig.DaphnePath, 2);
+        batchWriter.WriteLine("CD \"" + EmulatorConfig.DaphnePath + "\"");
         // The executable is quoted only when its name contains a space.
-        if (StringUtil.af(EmulatorConfig.ak, " ") > 0)
+        if (StringUtil.af(EmulatorConfig.DaphneExe, " ") > 0)
         {
-            batchWriter.WriteLine(ExpandRomTemplate("\"" + EmulatorConfig.ak + "\" " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i, GameList.i[AppState.ol].d, RuntimeFlags.c != 0)); // add quotes if folder has a space
+            batchWriter.WriteLine(ExpandRomTemplate("\"" + EmulatorConfig.DaphneExe + "\" " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i, GameList.i[AppState.ol].d, RuntimeFlags.c != 0)); // add quotes if folder has a space
         }
         else
         {
-            batchWriter.WriteLine(ExpandRomTemplate(EmulatorConfig.ak + " " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i, GameList.i[AppState.ol].d, RuntimeFlags.c != 0));
+            batchWriter.WriteLine(ExpandRomTemplate(EmulatorConfig.DaphneExe + " " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i, GameList.i[AppState.ol].d, RuntimeFlags.c != 0));
         }
 
         batchWriter.Flush();
         batchWriter.Close();
         batchWriter.Dispose();
         // This string is used only for the log line; what actually runs is the batch file in prog.
-        string bat = "cmd.exe /c " + runitgamename + " " + EmulatorConfig.al + "\\\"" + EmulatorConfig.ak + "\" " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i;
+        string bat = "cmd.exe /c " + runitgamename + " " + EmulatorConfig.DaphnePath + "\\\"" + EmulatorConfig.DaphneExe + "\" " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i;
         var prog = "\"" + AppState.bpz + @"\DATA\runitgame.bat" + "\"";
         Logger.h("Running: " + bat);
         e.Enabled = false;
@@ -362,7 +362,7 @@ public partial class MainForm : Form
 
                 if (StringCompare.a(PendingInput.s, "", false) != 0)
                 {
-                    InputState.bb = PendingInput.s;
+                    InputState.Command = PendingInput.s;
                     PendingInput.s = "";
                 }
 
@@ -493,7 +493,7 @@ public partial class MainForm : Form
                 // set.
                 if (AppFlags.c || ControllerHelper.b() || KeyboardInput.ax(166) != 0 || InputState.ag && (KeyboardInput.blb(50) & -268435456) != 0 && ((KeyboardInput.blb(52) & -268435456) != 0 || (KeyboardInput.blb(54) & -268435456) != 0 && InputState.ch))
                     break;
-            } while (StringCompare.a(InputState.cc, "BACK", false) != 0 && StringCompare.a(InputState.bb, "BACK", false) != 0 && !IsOverlayActive() && !TryParseKeyBindings() && !(AllEntriesSet() & keepRunning));
+            } while (StringCompare.a(InputState.PendingCommand, "BACK", false) != 0 && StringCompare.a(InputState.Command, "BACK", false) != 0 && !IsOverlayActive() && !TryParseKeyBindings() && !(AllEntriesSet() & keepRunning));
         }
 
         // Reached on timeout, idle, an exit key or BACK. The emulator may still be running, so
@@ -644,7 +644,7 @@ public partial class MainForm : Form
             var launchRequest = default(AudioPlayer.LaunchRequest);
             launchRequest.b = "DAPHNE";
             launchRequest.c = "";
-            launchRequest.d = EmulatorConfig.al;
+            launchRequest.d = EmulatorConfig.DaphnePath;
             launchRequest.e = GameList.i[AppState.ol].d;
             launchRequest.f.d = GameList.i[AppState.ol].g;
             launchRequest.f.c = GameList.i[AppState.ol].g;

@@ -97,15 +97,15 @@ public partial class MainForm
 
     /// <summary>
     /// The screen saver (screen 341, the menu's Screen Saver entry): attract mode plays random games of
-    /// the emulator system last opened (EmulatorConfig.bl), each through LaunchGame(true) for [GENERAL]
+    /// the emulator system last opened (EmulatorConfig.CurrentIndex), each through LaunchGame(true) for [GENERAL]
     /// AtractModeNewGameTimer minutes, the next when one has run its time, until a player takes over or
     /// leaves, then brings the front end back. The display tick calls it unforced; only the menu entry starts it.
     /// </summary>
     private void al(bool force)
     {
-        if (!force || EmulatorConfig.bl < 1 || EmulatorConfig.bl > StringUtil.bj(EmulatorConfig.bf))
+        if (!force || EmulatorConfig.CurrentIndex < 1 || EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
             return;
-        cm(true, EmulatorConfig.bl);
+        cm(true, EmulatorConfig.CurrentIndex);
         var random = new Random();
         int games = StringUtil.bj(GameList.i) - 1;
         bool next = games > 0;

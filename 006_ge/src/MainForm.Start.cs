@@ -40,7 +40,7 @@ public partial class MainForm
         GameList.t = new GameList.TEntry[10002];
         // The screens' settings, by screen as GameList.t (the keyboard reads 2010's; none is set).
         GameList.Settings = new GameList.SettingEntry[10002];
-        // The browser screen's (30) flags of the page it shows, by EmulatorConfig.bl as the emulators are
+        // The browser screen's (30) flags of the page it shows, by EmulatorConfig.CurrentIndex as the emulators are
         // (an HTML application, or 500 to 505 for the built-in pages); no setting sets them.
         AppState.ll = new AppState.ListFlags[1101];
         // The emulator groups 1 to 30 (none set up).

@@ -644,7 +644,7 @@ public partial class MainForm : Form
 		{
 			auu = auu + 1;
 		}
-		if (!InputState.ba)
+		if (!InputState.MouseHeld)
 		{
 			InputState.cb = true;
 		}
@@ -655,11 +655,11 @@ public partial class MainForm : Form
 			// set, repeats count only after cd reaches 15; cd rises by 2 per tick.
 			if (InputState.cd == 0 || InputState.cd >= 15)
 			{
-				InputState.bb = InputState.cc;
-				if (StringCompare.a(InputState.bb, "", false) != 0)
+				InputState.Command = InputState.PendingCommand;
+				if (StringCompare.a(InputState.Command, "", false) != 0)
 				{
 					InputState.cg = true;
-					if (StringCompare.a(InputState.bd, InputState.bb, false) == 0)
+					if (StringCompare.a(InputState.bd, InputState.Command, false) == 0)
 					{
 						if (InputState.bw || InputState.ci || InputState.bv)
 						{
@@ -683,7 +683,7 @@ public partial class MainForm : Form
 					InputState.ck = false;
 				}
 			}
-			InputState.bd = InputState.cc;
+			InputState.bd = InputState.PendingCommand;
 			if (InputState.cd == 0 || InputState.cd < 15)
 			{
 				InputState.cd += 2;
@@ -699,13 +699,13 @@ public partial class MainForm : Form
 		}
 		else
 		{
-			InputState.bb = "";
+			InputState.Command = "";
 			AppState.tj = AppState.tj + 1;
 		}
-		if (InputState.cf && InputState.cg)
+		if (InputState.CommandReady && InputState.cg)
 		{
-			InputState.cc = "";
-			InputState.cf = false;
+			InputState.PendingCommand = "";
+			InputState.CommandReady = false;
 			InputState.cg = false;
 		}
 		if (!InputState.ax && !AppState.mk && !InputState.bop && (auu == 0 || auu == 2) && AppState.eg)
@@ -725,13 +725,13 @@ public partial class MainForm : Form
 				}
 				AppState.nv = 0;
 				CursorIdleState.e = 0;
-				if (InputState.bs == 0)
+				if (InputState.InputMode == 0)
 				{
 					if (!ProcessLauncher.g())
 					{
 						Cursor.Show();
 					}
-					InputState.bs = 1;
+					InputState.InputMode = 1;
 					AppState.PointerFade = amc - 1;
 					if (AppState.sy == 30 || (AppState.sy == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0))
 					{
@@ -765,30 +765,30 @@ public partial class MainForm : Form
 				if (AppState.il > 0 && !overlayActive && AppState.jk == 3 && (double)offset < (double)AppState.il + 18.0 * AppState.hw && offset >= 0 && !InputState.am)
 				{
 					CursorIdleState.e = 0;
-					if (InputState.bs == 0)
+					if (InputState.InputMode == 0)
 					{
 						if (!ProcessLauncher.g())
 						{
 							Cursor.Show();
 						}
-						InputState.bs = 1;
+						InputState.InputMode = 1;
 						AppState.PointerFade = amc - 1;
 					}
 				}
 				else
 				{
 					CursorIdleState.e = CursorIdleState.e + 1;
-					if (InputState.bs == 1)
+					if (InputState.InputMode == 1)
 					{
 						// The cursor hides after exactly 40 idle ticks, or 80 when am is set. The
 						// equality tests make this fire once per idle period.
-						if (((CursorIdleState.e == 40 && !InputState.am) || (CursorIdleState.e == 80 && InputState.am)) && (AppState.sy != 30 || EmulatorConfig.bl != 600) && (!InputState.am || (AppState.sy == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0) || AppState.ao))
+						if (((CursorIdleState.e == 40 && !InputState.am) || (CursorIdleState.e == 80 && InputState.am)) && (AppState.sy != 30 || EmulatorConfig.CurrentIndex != 600) && (!InputState.am || (AppState.sy == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0) || AppState.ao))
 						{
 							if (!ProcessLauncher.g())
 							{
 								Cursor.Hide();
 							}
-							InputState.bs = 0;
+							InputState.InputMode = 0;
 						}
 					}
 					if (!InputState.am)
@@ -839,7 +839,7 @@ public partial class MainForm : Form
 			}
 			if (AppState.sy != 700 && AppState.sy != 2000)
 			{
-				if (AppState.sy != 30 || (StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "https://online.ralverix.com/youtubefullscreen_4.aspx") <= 0 && StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "hulu.com") <= 0 && !((EmulatorConfig.bl == 501) | (EmulatorConfig.bl == 503) | (EmulatorConfig.bl == 505)) && !(EmulatorConfig.bl < 0 | EmulatorConfig.bl > StringUtil.bj(AppState.ll)) && !AppState.ll[EmulatorConfig.bl].c))
+				if (AppState.sy != 30 || (StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "https://online.ralverix.com/youtubefullscreen_4.aspx") <= 0 && StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "hulu.com") <= 0 && !((EmulatorConfig.CurrentIndex == 501) | (EmulatorConfig.CurrentIndex == 503) | (EmulatorConfig.CurrentIndex == 505)) && !(EmulatorConfig.CurrentIndex < 0 | EmulatorConfig.CurrentIndex > StringUtil.bj(AppState.ll)) && !AppState.ll[EmulatorConfig.CurrentIndex].c))
 				{
 					if (!azj)
 					{

@@ -301,9 +301,9 @@ public partial class MainForm : Form
 									{
 										// An out-of-range emulator index ends the scan instead of
 										// skipping that game.
-										if (GameList.i[position].u < 0 || GameList.i[position].u > StringUtil.bj(EmulatorConfig.bf)) break;
+										if (GameList.i[position].u < 0 || GameList.i[position].u > StringUtil.bj(EmulatorConfig.Emulators)) break;
 
-										if (EmulatorConfig.bf[GameList.i[position].u].k == false)
+										if (EmulatorConfig.Emulators[GameList.i[position].u].k == false)
 										{
 											// The lookup may change MediaPaths.ch and bk, so both
 											// are saved and restored around each call.
@@ -398,9 +398,9 @@ public partial class MainForm : Form
 									{
 										try
 										{
-											if (GameList.i[imagePosition].u >= 0 && GameList.i[imagePosition].u <= StringUtil.bj(EmulatorConfig.bf))
+											if (GameList.i[imagePosition].u >= 0 && GameList.i[imagePosition].u <= StringUtil.bj(EmulatorConfig.Emulators))
 											{
-												if (EmulatorConfig.bf[GameList.i[imagePosition].u].k == false)
+												if (EmulatorConfig.Emulators[GameList.i[imagePosition].u].k == false)
 												{
 													string previousVideo = MediaPaths.ch;
 													bool previousBk = MediaPaths.bk;
@@ -688,7 +688,7 @@ public partial class MainForm : Form
 			}
 			else
 			{
-				if (EmulatorConfig.bl >= 0 & EmulatorConfig.bl <= StringUtil.bj(EmulatorConfig.bf) && StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].ak, "", false) != 0 && StringCompare.a(MediaPaths.ch, "", false) != 0 && StringCompare.a(EmulatorConfig.bf[EmulatorConfig.bl].ak.ToLower(), Path.GetDirectoryName(MediaPaths.ch).ToLower(), false) == 0)
+				if (EmulatorConfig.CurrentIndex >= 0 & EmulatorConfig.CurrentIndex <= StringUtil.bj(EmulatorConfig.Emulators) && StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ak, "", false) != 0 && StringCompare.a(MediaPaths.ch, "", false) != 0 && StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ak.ToLower(), Path.GetDirectoryName(MediaPaths.ch).ToLower(), false) == 0)
 				{
 					if (BackgroundSlots.o != null)
 					{

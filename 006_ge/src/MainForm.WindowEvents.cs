@@ -162,7 +162,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			if (!InputState.ci)
 			{
 				AppState.qv = 0;
-				InputState.cf = true;
+				InputState.CommandReady = true;
 				InputState.bd = "";
 			}
 		}
@@ -569,7 +569,7 @@ public partial class MainForm : System.Windows.Forms.Form
 				return;
 			}
 			// Only the listed commands survive this mode. Any other is blanked, and the blank is
-			// still stored below, clearing InputState.cc.
+			// still stored below, clearing InputState.PendingCommand.
 			if (RuntimeFlags2.d | RuntimeFlags2.e)
 			{
 				switch (command)
@@ -626,11 +626,11 @@ public partial class MainForm : System.Windows.Forms.Form
 				}
 			}
 			// Storing the command resets cd, cj, cg and cf together, as the wheel handler does.
-			InputState.cc = command;
+			InputState.PendingCommand = command;
 			InputState.cd = 0;
 			InputState.cj = false;
 			InputState.cg = false;
-			InputState.cf = false;
+			InputState.CommandReady = false;
 		}
 	}
 
@@ -646,8 +646,8 @@ public partial class MainForm : System.Windows.Forms.Form
 		// must lie between 270 and 810. This path returns before the cursor is shown.
 		if (InputState.am & AppState.sy == 400 && e.Button == MouseButtons.Left && e.Y > AppState.fa / 4.0 && e.Y < AppState.fa - AppState.fa / 4.0)
 		{
-			InputState.bb = "ENTER";
-			InputState.cc = "ENTER";
+			InputState.Command = "ENTER";
+			InputState.PendingCommand = "ENTER";
 			return;
 		}
 		if (AppState.mk && !InputState.ax)
@@ -656,22 +656,22 @@ public partial class MainForm : System.Windows.Forms.Form
 		}
 		if (e.Button == MouseButtons.Middle)
 		{
-			InputState.cc = "ENTER";
-			InputState.cf = true;
+			InputState.PendingCommand = "ENTER";
+			InputState.CommandReady = true;
 			return;
 		}
 		if (InputState.ax)
 		{
 			if (e.Button == MouseButtons.Left)
 			{
-				InputState.cc = "ENTER";
-				InputState.cf = true;
+				InputState.PendingCommand = "ENTER";
+				InputState.CommandReady = true;
 				return;
 			}
 			if (e.Button == MouseButtons.Right)
 			{
-				InputState.cc = "BACK";
-				InputState.cf = true;
+				InputState.PendingCommand = "BACK";
+				InputState.CommandReady = true;
 				return;
 			}
 			if (AppState.mk)
@@ -683,20 +683,20 @@ public partial class MainForm : System.Windows.Forms.Form
 		{
 			if (AppState.gq.a)
 			{
-				InputState.ba = true;
+				InputState.MouseHeld = true;
 				InputState.bu = true;
 			}
 			else
 			{
 				InputState.bu = false;
-				InputState.ba = true;
+				InputState.MouseHeld = true;
 			}
 		}
 		else
 		{
 			// Any other button reaching here, such as right or the X buttons, is BACK.
-			InputState.cc = "BACK";
-			InputState.cf = true;
+			InputState.PendingCommand = "BACK";
+			InputState.CommandReady = true;
 		}
 		AppState.nv = 0;
 		CursorIdleState.e = 0;
@@ -770,20 +770,20 @@ public partial class MainForm : System.Windows.Forms.Form
 			InputState.cd = 0;
 			InputState.cj = false;
 			InputState.cg = false;
-			InputState.cf = false;
+			InputState.CommandReady = false;
 			AppState.nv = 0;
-			InputState.cc = "MOUSEDOWN";
-			InputState.cf = true;
+			InputState.PendingCommand = "MOUSEDOWN";
+			InputState.CommandReady = true;
 		}
 		if (e.Delta >= 1)
 		{
 			InputState.cd = 0;
 			InputState.cj = false;
 			InputState.cg = false;
-			InputState.cf = false;
+			InputState.CommandReady = false;
 			AppState.nv = 0;
-			InputState.cc = "MOUSEUP";
-			InputState.cf = true;
+			InputState.PendingCommand = "MOUSEUP";
+			InputState.CommandReady = true;
 		}
 	}
 
