@@ -20,7 +20,7 @@ public sealed class FrontEndFixture : IDisposable
     private readonly Thread thread;
     private Exception failure;
 
-    /// <summary>The temp program folder (AppState.bpz).</summary>
+    /// <summary>The temp program folder (AppState.AppPath).</summary>
     public string AppFolder { get; }
     public Form Form { get; private set; }
 
@@ -59,7 +59,7 @@ public sealed class FrontEndFixture : IDisposable
         prepare?.Invoke(AppFolder);
 
         ResetState();
-        AppState.bpz = AppFolder;
+        AppState.AppPath = AppFolder;
         // As RalveRix.exe.config does for the program: the front end's web requests go to this machine.
         System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:8399/", false);
         thread = new Thread(() =>
@@ -85,7 +85,7 @@ public sealed class FrontEndFixture : IDisposable
     /// True once the window shows a list of rows that takes input: the start's splash is over (oc
     /// jumps to 4900 and on), the menu state is 5 and its fade-in (RuntimeFlags2.t) is complete.
     /// </summary>
-    public bool MenuShown => AppState.oj > 0 && AppState.oc >= 4900 && AppState.na == 5 && RuntimeFlags2.t == 1.0 && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
+    public bool MenuShown => AppState.ListCount > 0 && AppState.oc >= 4900 && AppState.na == 5 && RuntimeFlags2.t == 1.0 && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
 
     /// <summary>True while a screen is being built (azi: from hu until DispatchState, which pumps messages meanwhile, has filled it).</summary>
     public bool Building => (bool)MainForm.GetField("azi", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
@@ -100,7 +100,7 @@ public sealed class FrontEndFixture : IDisposable
         {
             // Read off the window's thread: the list may be made anew meanwhile, so one array is read, within its bounds.
             GameList.GameEntry[] list = GameList.i;
-            return Enumerable.Range(1, Math.Max(0, Math.Min(AppState.oj, list.Length - 1))).Select(row => list[row].e ?? "").ToArray();
+            return Enumerable.Range(1, Math.Max(0, Math.Min(AppState.ListCount, list.Length - 1))).Select(row => list[row].e ?? "").ToArray();
         }
     }
 
@@ -215,7 +215,7 @@ public sealed class FrontEndFixture : IDisposable
                 AppState.ExitRequested = true;
                 thread.Join(30000);
             }
-            AppState.bpz = null;
+            AppState.AppPath = null;
             // rm -rf: Directory.Delete follows the case links and stops half-way.
             Run("rm", "-rf '" + AppFolder + "'");
         }

@@ -180,14 +180,14 @@ public class FrontEndListTests
             // and the store, without the game, the next row selected.
             Press(fe, "Galaga", Keys.Delete);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.oj == 3, 20);
+            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.ListCount == 3, 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "Metal Slug", "Street Fighter II" }, fe.Rows);
             Assert.Equal("Metal Slug", fe.SelectedRow);
             // A game deleted from another MAME list is left out of the MAME lists from then on.
             OpenMameList(fe, "");
             Press(fe, "Metal Slug", Keys.Delete);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.oj == 3, 20);
+            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.ListCount == 3, 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "Galaga", "Street Fighter II" }, fe.Rows);
         }
     }

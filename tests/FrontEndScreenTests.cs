@@ -352,7 +352,7 @@ public class FrontEndScreenTests
 				Directory.CreateDirectory(Path.GetDirectoryName(copy));
 				File.Copy(file, copy);
 			}
-		AppState.bpz = app;
+		AppState.AppPath = app;
 		AppState.bg = null;
 		GameList.i = new GameList.GameEntry[101];
 		return app;
@@ -374,7 +374,7 @@ public class FrontEndScreenTests
 		CustomMenuState.a = false;
 		AppState.sy = 8;
 		Call("gp", 0);
-		Assert.Equal(new[] { "MAME", "Games", "Line", "Notepad" }, Enumerable.Range(1, AppState.oj).Select(row => GameList.i[row].e));
+		Assert.Equal(new[] { "MAME", "Games", "Line", "Notepad" }, Enumerable.Range(1, AppState.ListCount).Select(row => GameList.i[row].e));
 		Assert.Equal(new[] { "-|-STARTMAME-|-", "-|-MENU-|-", null, "-|-App-|-" }, Enumerable.Range(1, 4).Select(row => GameList.i[row].p));
 		Assert.Equal(3203, GameList.i[2].u);
 		Assert.Equal("---TEXT---", GameList.i[3].d);

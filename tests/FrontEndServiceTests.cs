@@ -198,7 +198,7 @@ public class FrontEndServiceTests
                 fe.WaitFor(() => AppState.sy == 1170, 10);
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
                 // The answer's weather is drawn in the middle of the screen, below the menu's one row.
-                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 4, AppState.fb, AppState.fa / 2)), 10);
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.ScreenHeight / 4, AppState.ScreenWidth, AppState.ScreenHeight / 2)), 10);
             }
         }
         finally
@@ -231,7 +231,7 @@ public class FrontEndServiceTests
                 fe.Key(Keys.Down);
                 fe.Key(Keys.Enter);
                 fe.WaitFor(() => AppState.sy == 1170, 10);
-                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 2, AppState.fb, AppState.fa / 4)), 10);
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.ScreenHeight / 2, AppState.ScreenWidth, AppState.ScreenHeight / 4)), 10);
             }
         }
         finally
@@ -258,7 +258,7 @@ public class FrontEndServiceTests
                 Assert.Equal(new[] { "Change Emulator", "Edit ROM folder" }, fe.Rows);
                 // The code shows below "Enter code:", 9.1 lines under the screen's first line, while the poll goes unanswered.
                 int line = RuntimeFlags2.r[StringUtil.s("W")].Height;
-                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.fa / 5 + line * 9, AppState.fb / 4, line)), 10);
+                fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.ScreenHeight / 5 + line * 9, AppState.ScreenWidth / 4, line)), 10);
                 fe.WaitFor(() => Web.Asked.Any(uri => uri.Contains("?c=K7Q2")), 10);
                 Web.Answers["https://online.arcade-portal.example/utility.aspx?c=K7Q2"] = "x||-||x||-||K7Q2||-||player1||-||secret";
                 fe.WaitFor(() => fe.Log.Contains("Online login of player1: refused"), 15);
@@ -335,7 +335,7 @@ public class FrontEndServiceTests
         string app = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
         using (var copy = Process.Start("cp", "-a '" + Path.Combine(root, "data") + "/.' '" + app + "'"))
             copy.WaitForExit();
-        AppState.bpz = app;
+        AppState.AppPath = app;
         AppState.bg = null;
         AppState.ExitRequested = false;
         Logger.LogPath = Path.Combine(app, "LOG", "RalveRix.log");
@@ -357,7 +357,7 @@ public class FrontEndServiceTests
             {
                 fe.WaitFor(() => AppState.gq.a && AppState.gq.b == 6 && AppState.gq.e == 1.0, 20);
                 fe.Frames(2);
-                Assert.True(fe.Shows(new System.Drawing.Rectangle(AppState.fb - DisplayInfo.x.cbn.a() - 20, AppState.fa - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b())));
+                Assert.True(fe.Shows(new System.Drawing.Rectangle(AppState.ScreenWidth - DisplayInfo.x.cbn.a() - 20, AppState.ScreenHeight - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b())));
                 fe.Key(Keys.Enter, 0);
                 fe.WaitForExit(60);
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://updates.example/download.php?ultrannewrand="));
@@ -476,7 +476,7 @@ public class FrontEndServiceTests
             AppState.sx = width;
         }
         Assert.Contains(Web.Asked, uri => uri.StartsWith("https://youtube.googleapis.com/youtube/v3/search?") && uri.Contains("q=pac-man"));
-        var rows = Enumerable.Range(1, AppState.oj).Select(row => (GameList.i[row].e.Trim(), GameList.i[row].d)).ToArray();
+        var rows = Enumerable.Range(1, AppState.ListCount).Select(row => (GameList.i[row].e.Trim(), GameList.i[row].d)).ToArray();
         Assert.Equal(new[] { "Pac-Man world record", "A perfect game", "[YouTube]", "", "Pac-Man ghosts", "How they move", "[YouTube]" }, rows.Select(row => row.Item1));
         Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", rows[2].Item2);
     }

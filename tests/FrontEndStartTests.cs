@@ -100,7 +100,7 @@ public class FrontEndStartTests
             Assert.Equal("pacman", GameList.i[AppState.ol].d);
             // Clicks are taken 380 ms after the box is armed (ResetInputState).
             // The box's text shows in the bottom right corner before it is answered.
-            var box = new Rectangle(AppState.fb - DisplayInfo.x.cbn.a() - 20, AppState.fa - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b());
+            var box = new Rectangle(AppState.ScreenWidth - DisplayInfo.x.cbn.a() - 20, AppState.ScreenHeight - DisplayInfo.x.cbn.b() - 20, DisplayInfo.x.cbn.a(), DisplayInfo.x.cbn.b());
             Assert.False(frontEnd.Shows(box));
             frontEnd.Key(Keys.Delete, 30);
             Assert.True(AppState.gq.a);
@@ -124,8 +124,8 @@ public class FrontEndStartTests
                 // The viewer's display textures, which nothing creates yet (README), as the Pictures test makes them.
                 DisplayInfo.ao = new ImageFrame(new Bitmap(100, 40), AppHost.c);
                 DisplayInfo.al = new ImageFrame(new Bitmap(100, 100), AppHost.c);
-                DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
-                frontEnd.Form.GetType().GetMethod("ViewEbook", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frontEnd.Form, new object[] { AppState.bpz + "\\DATA" });
+                DisplayInfo.es = new fd(AppState.ScreenWidth, AppState.ScreenHeight, AppHost.c);
+                frontEnd.Form.GetType().GetMethod("ViewEbook", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frontEnd.Form, new object[] { AppState.AppPath + "\\DATA" });
                 // The bar of the 800 x 600 display: x 711 to 768 at y 503 (MainForm.Pointer.cs).
                 Cursor.Position = new Point(740, 503);
             }));

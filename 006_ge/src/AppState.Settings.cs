@@ -9,7 +9,7 @@ partial class AppState
     /// </summary>
     public static IniFile ConfigStore
     {
-        get => bg ?? (bg = new IniFile((bpz ?? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/')) + "\\CONFIG\\" + (string.IsNullOrEmpty(jn) ? "RalveRix.ini" : jn)));
+        get => bg ?? (bg = new IniFile((AppPath ?? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/')) + "\\CONFIG\\" + (string.IsNullOrEmpty(jn) ? "RalveRix.ini" : jn)));
         set => bg = value;
     }
 

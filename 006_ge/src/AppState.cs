@@ -82,8 +82,8 @@ internal static partial class AppState
 	public static string LastMediaType;
 	public static int LaunchMode;
 	public static System.DateTime LaunchTime;
-	// The count of the shown list (LoadGameList's name for oj).
-	public static int ListCount { get => oj; set => oj = value; }
+	// The count of the shown list.
+	public static int ListCount;
 	public static int ListPosition;
 	public static int ListScrollOffset;
 	public static string[] Lists;
@@ -92,8 +92,6 @@ internal static partial class AppState
 	public static int MaxPlayMinutes;
 	public static int MediaStream;
 	public static string MediaType;
-	// The count of the menu that BuildMenu fills: the shown list's count (one storage with oj).
-	public static int MenuItemCount { get => oj; set => oj = value; }
 	public static bool MenuLoaded;
 	// The application launcher's name for mm (a confirmed row still to be acted on), cleared before its launch.
 	public static bool MenuShown { get => mm; set => mm = value; }
@@ -177,7 +175,7 @@ internal static partial class AppState
 	public static bool VerifyRoms;
 	public static bool VideoPlaying;
 	public static int ViewMode;
-	public static bool Windowed { get => ix; set => ix = value; }
+	public static bool Windowed;
 	public static bool WindowedMode;
 	public static System.Threading.Thread WorkerThread;
 	public static int WorkerTick;
@@ -197,7 +195,6 @@ internal static partial class AppState
 	public static int bj;
 	public static bool bk;
 	public static bool bl;
-	public static string bpz;
 	public static bool bq;
 	public static string bqa;
 	public static string bqb;
@@ -247,8 +244,6 @@ internal static partial class AppState
 	public static string er;
 	public static string es;
 	public static int et;
-	public static int fa;
-	public static int fb;
 	public static int fd;
 	public static int fe;
 	public static bool ff;
@@ -304,7 +299,6 @@ internal static partial class AppState
 	public static bool it;
 	public static double iu;
 	public static int iv;
-	public static bool ix;
 	public static bool iy;
 	public static bool iz;
 	public static bool ja;
@@ -383,7 +377,6 @@ internal static partial class AppState
 	public static int og;
 	public static bool oh;
 	public static bool oi;
-	public static int oj;
 	public static int ol;
 	public static int om;
 	public static int on;
@@ -458,16 +451,12 @@ internal static partial class AppState
 	public static int to;
 	public static bool tp;
 	public static bool u;
-	public static string AppPath { get => bpz; set => bpz = value; }
-	public static string AppFolder { get => bpz; set => bpz = value; }
+	public static string AppPath;
 	public static string UserName { get => jo; set => jo = value; }
-	public static int ScreenWidth { get => fb; set => fb = value; }
-	public static int ScreenHeight { get => fa; set => fa = value; }
-	public static int CurrentWidth { get => fb; set => fb = value; }
-	public static int CurrentHeight { get => fa; set => fa = value; }
+	public static int ScreenWidth;
+	public static int ScreenHeight;
 	public static int CurrentGameIndex { get => ol; set => ol = value; }
-	// The window mode (ix: windowed) and the size of the screen the front end runs on.
-	public static bool IsWindowed { get => ix; set => ix = value; }
+	// The size of the screen the front end runs on.
 	public static int DesktopWidth => System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
 	public static int DesktopHeight => System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 	// The exit asked for (the frame loop ends on it).
@@ -535,10 +524,10 @@ internal static partial class AppState2
 	public static bool sj;
 	public static string subst_path;
 	public static string x;
-	public static string bpv { get => AppState.bpz; set => AppState.bpz = value; }
+	public static string bpv { get => AppState.AppPath; set => AppState.AppPath = value; }
 	public static string dl { get => AppState.SearchText; set => AppState.SearchText = value; }
-	public static int ez { get => AppState.fa; set => AppState.fa = value; }
-	public static int fa { get => AppState.fb; set => AppState.fb = value; }
+	public static int ez { get => AppState.ScreenHeight; set => AppState.ScreenHeight = value; }
+	public static int fa { get => AppState.ScreenWidth; set => AppState.ScreenWidth = value; }
 	public static bool fs { get => AppState.ft; set => AppState.ft = value; }
 	public static bool ft { get => AppState.fu; set => AppState.fu = value; }
 	public static bool fu { get => AppState.fv; set => AppState.fv = value; }

@@ -759,12 +759,12 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.bpz + "\\DATA\\Maws.ini=mawsonline", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.AppPath + "\\DATA\\Maws.ini=mawsonline", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.MediaType = "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.bpz + "\\DATA\\Maws.ini=mawsonline";
+					global::AppState.MediaType = "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.AppPath + "\\DATA\\Maws.ini=mawsonline";
 					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
@@ -774,12 +774,12 @@ public partial class MainForm : Form
 				{
 					hu(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
-					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.bpz + "\\DATA\\RalveRixPlayed.ini=gameexonline", false) != 0 && !MediaPaths.ap)
+					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.AppPath + "\\DATA\\RalveRixPlayed.ini=gameexonline", false) != 0 && !MediaPaths.ap)
 					{
 						global::AppState.ja = true;
 					}
 
-					global::AppState.MediaType = "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.bpz + "\\DATA\\RalveRixPlayed.ini=gameexonline";
+					global::AppState.MediaType = "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.AppPath + "\\DATA\\RalveRixPlayed.ini=gameexonline";
 					global::AppState.LastMediaType = global::AppState.MediaType;
 				}
 			}
@@ -1214,7 +1214,7 @@ public partial class MainForm : Form
 				}
 				else if (!(awd & InitializeDvdRipFolder()))
 				{
-					var bookmarkPath = global::AppState.bpz + "\\DATA\\DVDBOOKMARKS\\" + discTitle;
+					var bookmarkPath = global::AppState.AppPath + "\\DATA\\DVDBOOKMARKS\\" + discTitle;
 					if (FileHelper.az(ref bookmarkPath))
 					{
 						hu(1005, true, false, true);
@@ -1402,7 +1402,7 @@ public partial class MainForm : Form
 					global::AppState.tg = true;
 					global::AppState.mm = false;
 					SoundPlayer.a(ref SoundPlayer.l);
-					RuntimeFlags.a = global::AppState.bpz + "\\login.exe";
+					RuntimeFlags.a = global::AppState.AppPath + "\\login.exe";
 				}
 
 				if (StringCompare.a(command, "-|-LogOff-|-", false) == 0)

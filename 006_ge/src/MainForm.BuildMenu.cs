@@ -6,7 +6,7 @@ public partial class MainForm : Form
 {
     /// <summary>
     /// Fills GameList.MenuItems for the given stage and publishes the total in
-    /// AppState.MenuItemCount. Stage 0 is the top menu, 1 the arcade menu, 2 the emulator menu, 4
+    /// AppState.ListCount. Stage 0 is the top menu, 1 the arcade menu, 2 the emulator menu, 4
     /// the system pages and 5 the power options. With AppState.SingleMenu set, most stage tests
     /// pass, so several of these sections go into one list. Entries are 1-based: every add
     /// increments count first and then writes MenuItems[count], so MenuItems must have room for the
@@ -756,7 +756,7 @@ public partial class MainForm : Form
                     }
                 }
 
-                AppState.MenuItemCount = count;
+                AppState.ListCount = count;
                 // Before the menu has finished its first load, PendingAction is set to 2 and the
                 // method returns right away. The shared code at the end does the same thing for
                 // the staged menu.
@@ -769,7 +769,7 @@ public partial class MainForm : Form
             // The collapsed arcade stage 1 ends here. It holds only what the arcade section added,
             // and none of the top-level or emulator entries.
             if (requestedStage == 1 & arcadeCount > 2) {
-                AppState.MenuItemCount = count;
+                AppState.ListCount = count;
                 return;
             }
 
@@ -1318,7 +1318,7 @@ public partial class MainForm : Form
 
             // The final count is published only once the list is complete. The first-load check
             // then hands off through PendingAction 2.
-            AppState.MenuItemCount = count;
+            AppState.ListCount = count;
             if (!AppState.MenuLoaded) {
                 AppState.PendingAction = 2;
             }

@@ -38,7 +38,7 @@ public partial class MainForm : Form
     /// </summary>
     private void BuildCustomMenu(string section)
     {
-        var ini = new IniFile(AppState.bpz + @"\CONFIG\CustomMenu.ini");
+        var ini = new IniFile(AppState.AppPath + @"\CONFIG\CustomMenu.ini");
         GameList.ClearGameList();
         int count = 0;
         for (int item = 1; item <= 300; item++)
@@ -94,6 +94,6 @@ public partial class MainForm : Form
                 GameList.i[count].p = CustomMenuCommands[type];
             }
         }
-        AppState.oj = count;
+        AppState.ListCount = count;
     }
 }

@@ -781,7 +781,7 @@ public partial class MainForm : Form
 		else
 		{
 			this.asi = true;
-			if (Logger.cgn(global::AppState.bpz + "\\handbrakecli.exe"))
+			if (Logger.cgn(global::AppState.AppPath + "\\handbrakecli.exe"))
 			{
 				this.asj = true;
 				string NIN = StringUtil.ay(global::AppState.ConfigStore.a("DVDRIP", "DVDRIPFOLDER", ""));
@@ -801,22 +801,22 @@ public partial class MainForm : Form
 					{
 						// A configured value of one character or less falls back to MEDIA\DVD
 						// Rips, which is created if missing.
-						NIN = global::AppState.bpz + "\\MEDIA\\DVD Rips";
+						NIN = global::AppState.AppPath + "\\MEDIA\\DVD Rips";
 						if (!FileHelper.t(ref NIN))
 						{
-							StringUtil.h(global::AppState.bpz + "\\MEDIA\\DVD Rips");
+							StringUtil.h(global::AppState.AppPath + "\\MEDIA\\DVD Rips");
 						}
-						MediaOptions.r = global::AppState.bpz + "\\MEDIA\\DVD Rips";
+						MediaOptions.r = global::AppState.AppPath + "\\MEDIA\\DVD Rips";
 					}
 				}
 				else
 				{
-					NIN = global::AppState.bpz + "\\MEDIA\\DVD Rips";
+					NIN = global::AppState.AppPath + "\\MEDIA\\DVD Rips";
 					if (!FileHelper.t(ref NIN))
 					{
-						StringUtil.h(global::AppState.bpz + "\\MEDIA\\DVD Rips");
+						StringUtil.h(global::AppState.AppPath + "\\MEDIA\\DVD Rips");
 					}
-					MediaOptions.r = global::AppState.bpz + "\\MEDIA\\DVD Rips";
+					MediaOptions.r = global::AppState.AppPath + "\\MEDIA\\DVD Rips";
 				}
 			}
 			result = this.asj;

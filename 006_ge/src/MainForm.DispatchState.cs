@@ -276,14 +276,14 @@ public partial class MainForm : Form
 				global::AppState.rn = StringUtil.ai(global::AppState.rl);
 				try
 				{
-					if (Logger.cgn(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache"))
+					if (Logger.cgn(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache"))
 					{
-						hv(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
+						hv(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
 					}
 					else
 					{
 						ps();
-						hy(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
+						hy(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
 					}
 				}
 				catch (Exception ex)
@@ -300,7 +300,7 @@ public partial class MainForm : Form
 					}
 					try
 					{
-						hy(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
+						hy(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
 					}
 					catch (Exception ex3)
 					{
@@ -323,14 +323,14 @@ public partial class MainForm : Form
 				global::AppState.rn = StringUtil.ai(global::AppState.rl);
 				try
 				{
-					if (Logger.cgn(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache"))
+					if (Logger.cgn(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache"))
 					{
-						hv(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
+						hv(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
 					}
 					else
 					{
 						ps();
-						hy(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
+						hy(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
 					}
 				}
 				catch (Exception ex4)
@@ -347,7 +347,7 @@ public partial class MainForm : Form
 					}
 					try
 					{
-						hy(global::AppState.bpz + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
+						hy(global::AppState.AppPath + "\\DATA\\Search_Games_Cache_" + ProcessLauncher.c(global::AppState.rl) + "_.searchcache");
 					}
 					catch (Exception ex6)
 					{
@@ -747,11 +747,11 @@ public partial class MainForm : Form
 				global::AppState.ol = global::AppState.ConfigStore.a("INTERNAL", "GLaunchListSelected_" + RuntimeFlags2.n, 1);
 				global::AppState.nk = global::AppState.ConfigStore.a("INTERNAL", "GLaunchListTop_" + RuntimeFlags2.n, 1);
 			}
-			if ((!Logger.cgn(global::AppState.bpz + "\\DATA\\gamelist.txt") || ProcessLauncher.cgb(global::AppState.ConfigStore.a("INTERNAL", "MAMEPromptUpdate", "False"))) & !global::AppState.jm & StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) != 0 & !ProcessLauncher.g())
+			if ((!Logger.cgn(global::AppState.AppPath + "\\DATA\\gamelist.txt") || ProcessLauncher.cgb(global::AppState.ConfigStore.a("INTERNAL", "MAMEPromptUpdate", "False"))) & !global::AppState.jm & StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) != 0 & !ProcessLauncher.g())
 			{
 				bool flag2 = true;
 				string text2 = AppOptions2.o + "\\" + AppOptions2.p;
-				if (!FileHelper.az(ref text2) && Logger.cgn(global::AppState.bpz + "\\DATA\\gamelist.txt"))
+				if (!FileHelper.az(ref text2) && Logger.cgn(global::AppState.AppPath + "\\DATA\\gamelist.txt"))
 				{
 					flag2 = false;
 				}
@@ -892,12 +892,12 @@ public partial class MainForm : Form
 				GameList.i[num7].e = "Change Emulator";
 				GameList.i[num7].d = "-|-CHANGEEMU-|-";
 				GameList.i[num7].p = "-|-CHANGEEMU-|-";
-				global::AppState.oj = num7;
+				global::AppState.ListCount = num7;
 				num7++;
 				GameList.i[num7].e = "Edit ROM folder";
 				GameList.i[num7].d = "-|-EDITROMPATH-|-";
 				GameList.i[num7].p = "-|-EDITROMPATH-|-";
-				global::AppState.oj = num7;
+				global::AppState.ListCount = num7;
 			}
 			// A reply with a code and no user: this front end is not linked yet, and the connection
 			// screen shows the code until the account is linked (PollConnectionCode).
@@ -1383,7 +1383,7 @@ public partial class MainForm : Form
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
@@ -1404,7 +1404,7 @@ public partial class MainForm : Form
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
@@ -1420,14 +1420,14 @@ public partial class MainForm : Form
 						GameList.i[row].d = GameList.k[global::AppState.gx].i;
 						GameList.i[row].p = global::AppState.sy + "--0||||=" + GameList.k[global::AppState.gx].i;
 						GameList.i[row].s = "90348";
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
 			}
 			if ((global::AppState.sy >= 2221 && !(global::AppState.sy > 2229)) & global::AppState.ht > 0 & count > 1)
 			{
-				int lastRow = global::AppState.oj;
+				int lastRow = global::AppState.ListCount;
 				for (global::AppState.gx = 1; global::AppState.gx <= lastRow; global::AppState.gx++)
 				{
 					GameList.i[global::AppState.gx].e = StringUtil.ay(StringUtil.av(StringUtil.av(GameList.i[global::AppState.gx].e, "/")[0], Logger.bqg)[0]);
@@ -1438,7 +1438,7 @@ public partial class MainForm : Form
 			ik();
 			if (StringCompare.a(GameList.i[1].e, "", false) == 0)
 			{
-				global::AppState.oj = 1;
+				global::AppState.ListCount = 1;
 				GameList.i[1].e = Resources.AppSettings.hs;
 			}
 			if (MediaPaths.ap)
@@ -1542,7 +1542,7 @@ public partial class MainForm : Form
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
@@ -1550,7 +1550,7 @@ public partial class MainForm : Form
 			ik();
 			if (StringCompare.a(GameList.i[1].e, "", false) == 0)
 			{
-				global::AppState.oj = 1;
+				global::AppState.ListCount = 1;
 				GameList.i[1].e = Resources.AppSettings.hs;
 			}
 			if (MediaPaths.ap)
@@ -1654,7 +1654,7 @@ public partial class MainForm : Form
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
@@ -1662,7 +1662,7 @@ public partial class MainForm : Form
 			ik();
 			if (StringCompare.a(GameList.i[1].e, "", false) == 0)
 			{
-				global::AppState.oj = 1;
+				global::AppState.ListCount = 1;
 				GameList.i[1].e = Resources.AppSettings.hs;
 			}
 			if (MediaPaths.ap)
@@ -1765,7 +1765,7 @@ public partial class MainForm : Form
 							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
@@ -1781,7 +1781,7 @@ public partial class MainForm : Form
 						GameList.i[row].d = GameList.k[global::AppState.gx].f;
 						GameList.i[row].p = global::AppState.sy + "--0||||=" + GameList.k[global::AppState.gx].f;
 						GameList.i[row].s = "90349";
-						global::AppState.oj = row;
+						global::AppState.ListCount = row;
 						row++;
 					}
 				}
@@ -1789,7 +1789,7 @@ public partial class MainForm : Form
 			ik();
 			if (StringCompare.a(GameList.i[1].e, "", false) == 0)
 			{
-				global::AppState.oj = 1;
+				global::AppState.ListCount = 1;
 				GameList.i[1].e = Resources.AppSettings.hs;
 			}
 			if (MediaPaths.ap)
@@ -2028,7 +2028,7 @@ public partial class MainForm : Form
 			break;
 		}
 		global::AppState.sz = global::AppState.sy;
-		global::AppState.ta = global::AppState.sy.ToString() + global::AppState.oj + GameList.i[1].p + GameList.i[1].r + GameList.i[1].ac + GameList.i[1].e + GameList.i[1].d;
+		global::AppState.ta = global::AppState.sy.ToString() + global::AppState.ListCount + GameList.i[1].p + GameList.i[1].r + GameList.i[1].ac + GameList.i[1].e + GameList.i[1].d;
 		if (global::AppState.rd)
 		{
 			global::AppState.te = false;

@@ -55,7 +55,7 @@ public partial class MainForm : Form
         }
         else
         {
-            if (AppState.ix)
+            if (AppState.Windowed)
             {
                 skipVsync = true;
             }
@@ -136,7 +136,7 @@ public partial class MainForm : Form
                                 case -1:
                                     {
                                         aws.cbn.e = true;
-                                        aws.q(new Rectangle(0, 0, AppState.fb, AppState.fa), 255);
+                                        aws.q(new Rectangle(0, 0, AppState.ScreenWidth, AppState.ScreenHeight), 255);
                                         aws.cbn.e = false;
                                         break;
                                     }
@@ -144,7 +144,7 @@ public partial class MainForm : Form
                                 case 90:
                                 case 270:
                                     {
-                                        aws.q(new Rectangle(0, 0, AppState.fa, AppState.fb), 255);
+                                        aws.q(new Rectangle(0, 0, AppState.ScreenHeight, AppState.ScreenWidth), 255);
                                         break;
                                     }
 
@@ -152,12 +152,12 @@ public partial class MainForm : Form
                                     {
                                         if (AppState.ff)
                                         {
-                                            aws.q(new Rectangle(0, 0, Convert.ToInt32(AppState.fb * 1.6d), Convert.ToInt32(AppState.fa * 1.6d)), 255);
+                                            aws.q(new Rectangle(0, 0, Convert.ToInt32(AppState.ScreenWidth * 1.6d), Convert.ToInt32(AppState.ScreenHeight * 1.6d)), 255);
                                         }
                                         else
                                         {
-                                            int targetWidth = AppState.fb, targetHeight = AppState.fa;
-                                            aws.m(new Rectangle(0, 0, targetWidth, targetHeight), new Rectangle(0, 0, AppState.fb, AppState.fa), 255);
+                                            int targetWidth = AppState.ScreenWidth, targetHeight = AppState.ScreenHeight;
+                                            aws.m(new Rectangle(0, 0, targetWidth, targetHeight), new Rectangle(0, 0, AppState.ScreenWidth, AppState.ScreenHeight), 255);
                                         }
 
                                         break;
@@ -203,14 +203,14 @@ public partial class MainForm : Form
                             }
                             PendingInput.n = false;
                             PendingInput.l = true;
-                            if (!IsFormFocused() && AppState.ix)
+                            if (!IsFormFocused() && AppState.Windowed)
                             {
                                 Focus();
                                 BringToFront();
                             }
                         }
                     }
-                    if (!AppState.ix)
+                    if (!AppState.Windowed)
                     {
                         if ((IsFormFocused() || FeatureFlags.g || forcePresent) && AppState.sy != 30)
                         {
@@ -310,13 +310,13 @@ public partial class MainForm : Form
                                             // The icon at g is placed left of the bqs image, 50
                                             // and then 5 scaled units in from the right edge. It
                                             // matches the x position used for eq below.
-                                            g.Left = offsetX + AppState.fb - Convert.ToInt32(50.0d * AppState.hw) - (DisplayInfo.bqs.cbn.a() + Convert.ToInt32(5.0d * AppState.hw));
+                                            g.Left = offsetX + AppState.ScreenWidth - Convert.ToInt32(50.0d * AppState.hw) - (DisplayInfo.bqs.cbn.a() + Convert.ToInt32(5.0d * AppState.hw));
                                             g.Top = offsetY + Convert.ToInt32(42.0d * AppState.hw) - menuOffset;
                                             g.Height = DisplayInfo.eq.cbn.b() + 1 + offsetY;
-                                            g.Width = AppState.fb - g.Left;
+                                            g.Width = AppState.ScreenWidth - g.Left;
                                             g.BringToFront();
                                         }
-                                        DisplayInfo.es.ag(offsetX + AppState.fb - Convert.ToInt32(50.0d * AppState.hw), offsetY + Convert.ToInt32(42.0d * AppState.hw) - menuOffset, DisplayInfo.bqs, DisplayInfo.ew | 32768);
+                                        DisplayInfo.es.ag(offsetX + AppState.ScreenWidth - Convert.ToInt32(50.0d * AppState.hw), offsetY + Convert.ToInt32(42.0d * AppState.hw) - menuOffset, DisplayInfo.bqs, DisplayInfo.ew | 32768);
                                     }
                                     else if (g.Visible)
                                     {
@@ -337,7 +337,7 @@ public partial class MainForm : Form
                             {
                                 if (AppState.fn)
                                 {
-                                    DisplayInfo.es.ag(offsetX + AppState.fb - Convert.ToInt32(50.0d * AppState.hw) - (DisplayInfo.bqs.cbn.a() + Convert.ToInt32(5.0d * AppState.hw)), offsetY + Convert.ToInt32(42.0d * AppState.hw) - menuOffset, DisplayInfo.eq, DisplayInfo.ew | 32768);
+                                    DisplayInfo.es.ag(offsetX + AppState.ScreenWidth - Convert.ToInt32(50.0d * AppState.hw) - (DisplayInfo.bqs.cbn.a() + Convert.ToInt32(5.0d * AppState.hw)), offsetY + Convert.ToInt32(42.0d * AppState.hw) - menuOffset, DisplayInfo.eq, DisplayInfo.ew | 32768);
                                 }
                             }
                         }
@@ -352,7 +352,7 @@ public partial class MainForm : Form
                                     i.Left = offsetX;
                                     i.Top = offsetY;
                                     i.Height = DisplayInfo.bm.cbn.b() + 5 + offsetY;
-                                    i.Width = AppState.fb;
+                                    i.Width = AppState.ScreenWidth;
                                     i.Visible = true;
                                     i.BringToFront();
                                 }
@@ -365,7 +365,7 @@ public partial class MainForm : Form
 
                         AppState.lm = AppState.lm + 1;
 
-                        if (!AppState.ix & !AppState.ll[EmulatorConfig.CurrentIndex].c && AppState.lm == 1)
+                        if (!AppState.Windowed & !AppState.ll[EmulatorConfig.CurrentIndex].c && AppState.lm == 1)
                         {
                             AppHost.c.ba();
                         }
@@ -433,14 +433,14 @@ public partial class MainForm : Form
             // the first recorded size.
             if (AppState.fe == 0)
             {
-                AppState.fe = AppState.fb;
-                AppState.fd = AppState.fa;
+                AppState.fe = AppState.ScreenWidth;
+                AppState.fd = AppState.ScreenHeight;
             }
             AppHost.j.aa = true;
 
             if (!restart && WindowState != FormWindowState.Minimized)
             {
-                if (AppState.ix)
+                if (AppState.Windowed)
                 {
                     px();
                 }
@@ -611,7 +611,7 @@ public partial class MainForm : Form
                     Visible = false;
                 }
             }
-            else if (!AppState.ix & !(AppState.iy | AppState.iz) && !ProcessLauncher.g())
+            else if (!AppState.Windowed & !(AppState.iy | AppState.iz) && !ProcessLauncher.g())
             {
                 Visible = false;
             }
@@ -901,7 +901,7 @@ public partial class MainForm : Form
             var keepPosition = ProcessLauncher.bpq;
             try
             {
-                if (AppState.ix && AppState.@in && WindowState != FormWindowState.Maximized && WindowState != FormWindowState.Minimized)
+                if (AppState.Windowed && AppState.@in && WindowState != FormWindowState.Maximized && WindowState != FormWindowState.Minimized)
                 {
                     anf = true;
                     // Mode 400 repositions through px() and returns early, so the check for 400
@@ -980,28 +980,28 @@ public partial class MainForm : Form
                     // The render width is the form width minus AppState.iv, while the height comes
                     // from the client rectangle of l, which was just resized to the full client
                     // height.
-                    AppState.fb = Width - AppState.iv;
+                    AppState.ScreenWidth = Width - AppState.iv;
                     l.Left = 0;
                     l.Top = 0;
                     l.Height = ClientSize.Height;
                     var clientHandle = l.Handle;
                     KeyboardInput.bj(clientHandle, ref windowRect);
-                    AppState.fa = windowRect.d - windowRect.b;
+                    AppState.ScreenHeight = windowRect.d - windowRect.b;
                     // The loops force the render width and height to even numbers and grow the
                     // form by the same amount. For example, fb=801 becomes 802 and Width grows by
                     // 1. This keeps the halved values used elsewhere as whole numbers.
-                    while (AppState.fb / 2.0d != Convert.ToInt32(AppState.fb / 2.0d))
+                    while (AppState.ScreenWidth / 2.0d != Convert.ToInt32(AppState.ScreenWidth / 2.0d))
                     {
-                        AppState.fb++;
+                        AppState.ScreenWidth++;
                         Width += 1;
                     }
-                    while (AppState.fa / 2.0d != Convert.ToInt32(AppState.fa / 2.0d))
+                    while (AppState.ScreenHeight / 2.0d != Convert.ToInt32(AppState.ScreenHeight / 2.0d))
                     {
-                        AppState.fa++;
+                        AppState.ScreenHeight++;
                         Height += 1;
                     }
                     fn();
-                    AppState.sx = AppState.fb - Math.Abs(256 + AppState.pg - AppState.fb) * 1;
+                    AppState.sx = AppState.ScreenWidth - Math.Abs(256 + AppState.pg - AppState.ScreenWidth) * 1;
                     try
                     {
                         px();
@@ -1099,7 +1099,7 @@ public partial class MainForm : Form
                     }
                     axn = 1;
                     axp = message;
-                    axq = AppState.fb - 100;
+                    axq = AppState.ScreenWidth - 100;
                 }
                 else if (axn == 0)
                 {
@@ -1132,8 +1132,8 @@ public partial class MainForm : Form
                 // The text scrolls left by about width/130 pixels per frame. Below 480 pixels
                 // wide, width/320 rounds to 0, so one extra pixel keeps the scroll from stalling.
                 // For example, at fb=1920 it moves 15 pixels per frame.
-                axq -= Convert.ToInt32(AppState.fb / 130.0d);
-                if (Convert.ToInt32(AppState.fb / 320.0d) < 1)
+                axq -= Convert.ToInt32(AppState.ScreenWidth / 130.0d);
+                if (Convert.ToInt32(AppState.ScreenWidth / 320.0d) < 1)
                 {
                     axq -= 1;
                 }
@@ -1158,14 +1158,14 @@ public partial class MainForm : Form
                 // The backdrop is 80 pixels wider on each side than the screen so its edges stay
                 // off screen. Its alpha is 25 above the text alpha, so it peaks at 195 when the
                 // text is at 170.
-                DisplayInfo.ay.m(new Rectangle(-80, AppState.fa - Convert.ToInt32(AppState.fa / 11.0d * 1.02) - 7, AppState.fb + 160, Convert.ToInt32(AppState.fa / 4.2d)), new Rectangle(0, 0, DisplayInfo.ay.cbn.a(), DisplayInfo.ay.cbn.b()), (byte)(axo + 25));
+                DisplayInfo.ay.m(new Rectangle(-80, AppState.ScreenHeight - Convert.ToInt32(AppState.ScreenHeight / 11.0d * 1.02) - 7, AppState.ScreenWidth + 160, Convert.ToInt32(AppState.ScreenHeight / 4.2d)), new Rectangle(0, 0, DisplayInfo.ay.cbn.a(), DisplayInfo.ay.cbn.b()), (byte)(axo + 25));
                 if (ProcessLauncher.b())
                 {
-                    rw(11, AppState.fa - Convert.ToInt32(AppState.fa / 11.0d) - 7 + 4, axp, axo);
+                    rw(11, AppState.ScreenHeight - Convert.ToInt32(AppState.ScreenHeight / 11.0d) - 7 + 4, axp, axo);
                 }
                 else
                 {
-                    DisplayInfo.bqq.a(axp, 7f, AppState.fa - Convert.ToInt32(AppState.fa / 11.0d) - 7, Convert.ToInt32(AppState.fa / 10.8d), false, Color.FromArgb(axo, 255, 255, 255));
+                    DisplayInfo.bqq.a(axp, 7f, AppState.ScreenHeight - Convert.ToInt32(AppState.ScreenHeight / 11.0d) - 7, Convert.ToInt32(AppState.ScreenHeight / 10.8d), false, Color.FromArgb(axo, 255, 255, 255));
                 }
             }
         }

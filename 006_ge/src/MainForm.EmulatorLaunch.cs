@@ -342,7 +342,7 @@ partial class MainForm : System.Windows.Forms.Form
 
             if (EmulatorConfig.CurrentIndex == 1004)
             {
-                IniFile uplayData = new IniFile(AppState.bpz + "\\DATA\\uplaydata.ini");
+                IniFile uplayData = new IniFile(AppState.AppPath + "\\DATA\\uplaydata.ini");
                 string uplayExe = AppState.RegistryUtil.a(RegistryRoots.RegistryHive.b, "Software\\UBISOFT\\Launcher", "InstallDir", "").ToString() + "uplay.exe";
                 if (StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.b, "Software\\UBISOFT\\Launcher", "InstallDir", "").ToString(), "", false) == 0)
                 {
@@ -395,15 +395,15 @@ partial class MainForm : System.Windows.Forms.Form
             if (EmulatorConfig.CurrentIndex == 1002)
             {
                 EmulatorConfig.Emulators[1002].af = true;
-                EmulatorConfig.Emulators[1002].co = AppState.bpz + @"\MEDIA\STEAM\BOX";
-                EmulatorConfig.Emulators[1002].cp = AppState.bpz + @"\MEDIA\STEAM\BOX";
-                EmulatorConfig.Emulators[1002].aw = AppState.bpz + @"\MEDIA\STEAM\SNAP";
-                EmulatorConfig.Emulators[1002].ax = AppState.bpz + @"\MEDIA\STEAM\Video";
+                EmulatorConfig.Emulators[1002].co = AppState.AppPath + @"\MEDIA\STEAM\BOX";
+                EmulatorConfig.Emulators[1002].cp = AppState.AppPath + @"\MEDIA\STEAM\BOX";
+                EmulatorConfig.Emulators[1002].aw = AppState.AppPath + @"\MEDIA\STEAM\SNAP";
+                EmulatorConfig.Emulators[1002].ax = AppState.AppPath + @"\MEDIA\STEAM\Video";
                 EmulatorConfig.Emulators[1002].an = "steam";
                 EmulatorConfig.Emulators[1002].ai = Resources.AppSettings.x;
                 EmulatorConfig.Emulators[1002].aj = Resources.AppSettings.w;
                 EmulatorConfig.Emulators[1002].cz = "steam";
-                EmulatorConfig.Emulators[1002].ay = AppState.bpz + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
+                EmulatorConfig.Emulators[1002].ay = AppState.AppPath + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
                 EmulatorConfig.Emulators[1002].bm = 35000;
                 EmulatorConfig.Emulators[1002].bv = true;
                 EmulatorConfig.Emulators[1002].bu = AppState.ConfigStore.a("steam", "launchbefore", "");
@@ -764,7 +764,7 @@ partial class MainForm : System.Windows.Forms.Form
         this.dp();
         AppState.mm = false;
 
-        TextWriter writer = new StreamWriter(File.Create(AppState.bpz + @"\DATA\runitgame.bat"), all);
+        TextWriter writer = new StreamWriter(File.Create(AppState.AppPath + @"\DATA\runitgame.bat"), all);
 
         writer.WriteLine("");
 
@@ -802,7 +802,7 @@ partial class MainForm : System.Windows.Forms.Form
             romPath = FileHelper.ab() + "Unzipped7-Zip";
             AppHost.NotifierCore.n(150, false);
             this.ke();
-            Directory.SetCurrentDirectory(AppState.bpz);
+            Directory.SetCurrentDirectory(AppState.AppPath);
             FileHelper.ac(FileHelper.ab() + "Unzipped7-Zip");
 
             try
@@ -818,7 +818,7 @@ partial class MainForm : System.Windows.Forms.Form
             if (EmulatorConfig.Emulators[emulatorId].aq && StringCompare.a(StringUtil.ar(StringUtil.ar(EmulatorConfig.Emulators[emulatorId].ap, " ", ""), StringUtil.btb, ""), "", false) != 0 && StringUtil.af(StringUtil.ar(StringUtil.ar(EmulatorConfig.Emulators[emulatorId].ap, " ", ""), StringUtil.btb, ""), "*") > 0)
             {
                 Logger.h(@"Extracting with sub folders: " + archivePath);
-                ProcessLauncher.a("\"" + AppState.bpz + "\\7za.exe\" x -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
+                ProcessLauncher.a("\"" + AppState.AppPath + "\\7za.exe\" x -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
                 string[] patterns = StringUtil.av(EmulatorConfig.Emulators[emulatorId].ap, ";");
                 bool found = false;
                 for (int j = 0; j < patterns.Length; j++)
@@ -843,7 +843,7 @@ partial class MainForm : System.Windows.Forms.Form
                 if (!found)
                 {
                     Logger.h(@"Extracting flat: " + archivePath);
-                    Directory.SetCurrentDirectory(AppState.bpz);
+                    Directory.SetCurrentDirectory(AppState.AppPath);
                     FileHelper.ac(FileHelper.ab() + "Unzipped7-Zip");
                     try
                     {
@@ -854,20 +854,20 @@ partial class MainForm : System.Windows.Forms.Form
                     }
 
                     Directory.SetCurrentDirectory(FileHelper.ab() + "Unzipped7-Zip");
-                    ProcessLauncher.a("\"" + AppState.bpz + "\\7za.exe\" e -bd -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
+                    ProcessLauncher.a("\"" + AppState.AppPath + "\\7za.exe\" e -bd -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
                 }
             }
 
             else
             {
                 Logger.h(@"Extracting flat: " + archivePath);
-                ProcessLauncher.a("\"" + AppState.bpz + "\\7za.exe\" e -bd -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
+                ProcessLauncher.a("\"" + AppState.AppPath + "\\7za.exe\" e -bd -y  \"" + StringUtil.ar(archivePath, StringUtil.v(133), "?") + "\"", 0, true);
             }
 
             this.dp();
             this.sk(100);
             this.dp();
-            Directory.SetCurrentDirectory(AppState.bpz);
+            Directory.SetCurrentDirectory(AppState.AppPath);
             this.sk(100);
             this.dp();
             this.kh();
@@ -973,7 +973,7 @@ partial class MainForm : System.Windows.Forms.Form
             command = ProcessLauncher.a(command, "[snappath]", EmulatorConfig.Emulators[emulatorId].aw);
             command = ProcessLauncher.a(command, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             command = ProcessLauncher.a(command, "[rompath]", romPath);
-            command = ProcessLauncher.a(command, "[app]", AppState.bpz);
+            command = ProcessLauncher.a(command, "[app]", AppState.AppPath);
 
             command = StringUtil.ay(command);
 
@@ -1028,7 +1028,7 @@ partial class MainForm : System.Windows.Forms.Form
             preCommand = ProcessLauncher.a(preCommand, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             preCommand = ProcessLauncher.a(preCommand, "[rompath]", romPath);
             preCommand = ProcessLauncher.a(preCommand, "[emu]", StringUtil.ay(ObjectConverter.cme(emulatorId)));
-            preCommand = ProcessLauncher.a(preCommand, "[app]", AppState.bpz);
+            preCommand = ProcessLauncher.a(preCommand, "[app]", AppState.AppPath);
 
             preCommand = StringUtil.ay(preCommand);
 
@@ -1042,7 +1042,7 @@ partial class MainForm : System.Windows.Forms.Form
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[rompath]", romPath);
             alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[emu]", StringUtil.ay(ObjectConverter.cme(emulatorId)));
-            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[app]", AppState.bpz);
+            alsoLaunchCommand = ProcessLauncher.a(alsoLaunchCommand, "[app]", AppState.AppPath);
 
             alsoLaunchCommand = StringUtil.ay(alsoLaunchCommand);
 
@@ -1054,7 +1054,7 @@ partial class MainForm : System.Windows.Forms.Form
             postCommand = ProcessLauncher.a(postCommand, "[videosnappath]", EmulatorConfig.Emulators[emulatorId].ax);
             postCommand = ProcessLauncher.a(postCommand, "[rompath]", romPath);
             postCommand = ProcessLauncher.a(postCommand, "[emu]", StringUtil.ay(ObjectConverter.cme(emulatorId)));
-            postCommand = ProcessLauncher.a(postCommand, "[app]", AppState.bpz);
+            postCommand = ProcessLauncher.a(postCommand, "[app]", AppState.AppPath);
             postCommand = StringUtil.ay(postCommand);
 
             command = AudioPlayer.a(command, RuntimeFlags.c != 0);
@@ -1128,7 +1128,7 @@ partial class MainForm : System.Windows.Forms.Form
                 runCommand = "cmd.exe /c " + driveCommand + " " + aos.d();
             }
 
-            string batchPath = "\"" + AppState.bpz + "\\DATA\\runitgame.bat\"";
+            string batchPath = "\"" + AppState.AppPath + "\\DATA\\runitgame.bat\"";
 
             Logger.h(@"Running: " + (StringCompare.a(steamPassword, "", false) != 0 ? runCommand.Replace(steamPassword, "********") : runCommand));
 
@@ -1310,10 +1310,10 @@ partial class MainForm : System.Windows.Forms.Form
                 {
                     if (StringCompare.a(StringUtil.ay(StringUtil.aj(alsoLaunchCommand)), StringUtil.ay(StringUtil.aj(EmulatorConfig.Emulators[emulatorId].bu)), false) != 0)
                     {
-                        Logger.h("Also Launching: " + ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.bpz));
+                        Logger.h("Also Launching: " + ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.AppPath));
                         try
                         {
-                            alsoLaunchId = ProcessLauncher.a(StringUtil.ay(ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.bpz)), 1, false);
+                            alsoLaunchId = ProcessLauncher.a(StringUtil.ay(ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.AppPath)), 1, false);
                         }
                         catch (Exception)
                         {
@@ -1322,10 +1322,10 @@ partial class MainForm : System.Windows.Forms.Form
 
                     else
                     {
-                        Logger.h("Also Launching: \"" + ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.bpz) + "\"");
+                        Logger.h("Also Launching: \"" + ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.AppPath) + "\"");
                         try
                         {
-                            alsoLaunchId = ProcessLauncher.a("\"" + StringUtil.ay(ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.bpz)) + "\"", 1, false);
+                            alsoLaunchId = ProcessLauncher.a("\"" + StringUtil.ay(ProcessLauncher.a(alsoLaunchCommand, "[apppath]", AppState.AppPath)) + "\"", 1, false);
                         }
                         catch (Exception)
                         {
@@ -1338,21 +1338,21 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (emulatorId == 1003)
                 {
-                    if (Logger.cgn(AppState.bpz + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe"))
+                    if (Logger.cgn(AppState.AppPath + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe"))
                     {
                         try
                         {
-                            wrapperId = StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
+                            wrapperId = StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
                         }
                         catch (Exception)
                         {
                         }
                     }
-                    else if (Logger.cgn(AppState.bpz + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat"))
+                    else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat"))
                     {
                         try
                         {
-                            wrapperId = StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
+                            wrapperId = StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\GOG\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
                         }
                         catch (Exception)
                         {
@@ -1362,28 +1362,28 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (emulatorId == 1004)
                 {
-                    if (Logger.cgn(AppState.bpz + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe"))
+                    if (Logger.cgn(AppState.AppPath + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe"))
                     {
                         try
                         {
-                            wrapperId = StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
+                            wrapperId = StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
                         }
                         catch (Exception)
                         {
                         }
                     }
-                    else if (Logger.cgn(AppState.bpz + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat"))
+                    else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat"))
                     {
                         try
                         {
-                            wrapperId = StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
+                            wrapperId = StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\Uplay\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
                         }
                         catch (Exception)
                         {
                         }
                     }
 
-                    IniFile uplayConfig = new IniFile(AppState.bpz + "\\MEDIA\\Uplay\\configs\\" + GameList.i[AppState.ol].d + ".ini");
+                    IniFile uplayConfig = new IniFile(AppState.AppPath + "\\MEDIA\\Uplay\\configs\\" + GameList.i[AppState.ol].d + ".ini");
                     uplayConfig.b(GameList.i[AppState.ol].d ?? "", "HasBeenLaunched", "true");
                     uplayConfig.cff();
                     int uplayWait = uplayConfig.a(GameList.i[AppState.ol].d ?? "", "Wait", 0);
@@ -1444,7 +1444,7 @@ partial class MainForm : System.Windows.Forms.Form
                 if (emulatorId == 1003 | emulatorId == 1004 | emulatorId == 1002 | emulatorId == 1006)
                 {
                     this.StopEmulator();
-                    if (!AppState.ix)
+                    if (!AppState.Windowed)
                     {
                         this.SetTaskbarButtonVisible(true);
                     }
@@ -1556,7 +1556,7 @@ partial class MainForm : System.Windows.Forms.Form
                         this.StopEmulator();
                         this.sk(1500);
                         string appSection = "AppID_" + GameList.i[AppState.ol].d;
-                        IniFile steamConfig = new IniFile(AppState.bpz + "\\MEDIA\\steam\\configs\\" + GameList.i[AppState.ol].d + ".ini");
+                        IniFile steamConfig = new IniFile(AppState.AppPath + "\\MEDIA\\steam\\configs\\" + GameList.i[AppState.ol].d + ".ini");
                         steamConfig.b(appSection, "HasBeenLaunched", "true");
                         steamConfig.cff();
                         int steamWait = steamConfig.a(appSection, "Wait", 0);
@@ -1597,42 +1597,42 @@ partial class MainForm : System.Windows.Forms.Form
                             global::au.bhv.j = steamConfig.a(appSection, "overidewaitprocess", "");
                         }
 
-                        if (Logger.cgn(AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe"))
+                        if (Logger.cgn(AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe"))
                         {
                             try
                             {
-                                StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
+                                StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
                             }
                             catch (Exception)
                             {
                             }
                         }
-                        else if (Logger.cgn(AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat"))
+                        else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat"))
                         {
                             try
                             {
-                                StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
+                                StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
                             }
                             catch (Exception)
                             {
                             }
                         }
 
-                        if (Logger.cgn(AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".exe"))
+                        if (Logger.cgn(AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".exe"))
                         {
                             try
                             {
-                                StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
+                                StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".exe\"", 1, false, -1);
                             }
                             catch (Exception)
                             {
                             }
                         }
-                        else if (Logger.cgn(AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".bat"))
+                        else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".bat"))
                         {
                             try
                             {
-                                StringUtil.bi("\"" + AppState.bpz + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
+                                StringUtil.bi("\"" + AppState.AppPath + "\\MEDIA\\STEAM\\WRAPPERS2\\" + GameList.i[AppState.ol].d + ".bat\"", 1, false, -1);
                             }
                             catch (Exception)
                             {
@@ -2203,7 +2203,7 @@ partial class MainForm : System.Windows.Forms.Form
                 {
                     if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                     {
-                        if (!AppState.ix)
+                        if (!AppState.Windowed)
                         {
                             this.LaunchHideOs(true, "noloading");
                             this.sk(500);
@@ -2297,7 +2297,7 @@ partial class MainForm : System.Windows.Forms.Form
                 {
                     if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                     {
-                        if (!AppState.ix && !BackgroundSlots.e)
+                        if (!AppState.Windowed && !BackgroundSlots.e)
                         {
                             this.LaunchHideOs(true, "noloading");
                             this.sk(500);
@@ -2697,15 +2697,15 @@ partial class MainForm : System.Windows.Forms.Form
             }
 
             EmulatorConfig.Emulators[1002].af = true;
-            EmulatorConfig.Emulators[1002].co = AppState.bpz + @"\MEDIA\STEAM\BOX";
-            EmulatorConfig.Emulators[1002].cp = AppState.bpz + @"\MEDIA\STEAM\BOX";
-            EmulatorConfig.Emulators[1002].aw = AppState.bpz + @"\MEDIA\STEAM\SNAP";
-            EmulatorConfig.Emulators[1002].ax = AppState.bpz + @"\MEDIA\STEAM\Video";
+            EmulatorConfig.Emulators[1002].co = AppState.AppPath + @"\MEDIA\STEAM\BOX";
+            EmulatorConfig.Emulators[1002].cp = AppState.AppPath + @"\MEDIA\STEAM\BOX";
+            EmulatorConfig.Emulators[1002].aw = AppState.AppPath + @"\MEDIA\STEAM\SNAP";
+            EmulatorConfig.Emulators[1002].ax = AppState.AppPath + @"\MEDIA\STEAM\Video";
             EmulatorConfig.Emulators[1002].an = "steam";
             EmulatorConfig.Emulators[1002].ai = Resources.AppSettings.x;
             EmulatorConfig.Emulators[1002].aj = Resources.AppSettings.w;
             EmulatorConfig.Emulators[1002].cz = "steam";
-            EmulatorConfig.Emulators[1002].ay = AppState.bpz + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
+            EmulatorConfig.Emulators[1002].ay = AppState.AppPath + @"\themes\Default - Default\MEDIA\LOGOS\steam.png";
             EmulatorConfig.Emulators[1002].bm = 35000;
             EmulatorConfig.Emulators[1002].bv = true;
             EmulatorConfig.Emulators[1002].bu = AppState.ConfigStore.a("steam", "launchbefore", "");
@@ -2929,7 +2929,7 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (EmulatorConfig.Emulators[emulatorId].bw || EmulatorConfig.Emulators[emulatorId].bv)
                 {
-                    if (!AppState.ix)
+                    if (!AppState.Windowed)
                     {
                         this.LaunchHideOs(true, "");
                     }

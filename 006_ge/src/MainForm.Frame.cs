@@ -29,9 +29,9 @@ public partial class MainForm : Form
 
     public void SetScreenSize(int width, int height)
     {
-        // Resizing only runs when the size differs from AppState.fb/fa; the frame update below
+        // Resizing only runs when the size differs from AppState.ScreenWidth/ScreenHeight; the frame update below
         // runs on every call either way.
-        if (width != AppState.fb || height != AppState.fa)
+        if (width != AppState.ScreenWidth || height != AppState.ScreenHeight)
         {
             if (AppHost.NotifierCore != null)
             {
@@ -41,8 +41,8 @@ public partial class MainForm : Form
             }
             // The new size is stored in three pairs of fields so each consumer sees the same width
             // and height.
-            AppState.fb = width;
-            AppState.fa = height;
+            AppState.ScreenWidth = width;
+            AppState.ScreenHeight = height;
             apd = width;
             ape = height;
             AppState.ly = width;
@@ -108,10 +108,10 @@ public partial class MainForm : Form
         // viewer opens.
         if (StringCompare.a(AppState.RegistryUtil.a(RegistryRoots.RegistryHive.b, "software\\ralverix", "cabpatch1", "0").ToString(), "1", false) == 0)
         {
-            StreamWriter streamWriter = new StreamWriter(File.Create(AppState.bpz + "\\DATA\\runit.bat"), (System.Text.Encoding)all);
+            StreamWriter streamWriter = new StreamWriter(File.Create(AppState.AppPath + "\\DATA\\runit.bat"), (System.Text.Encoding)all);
             streamWriter.WriteLine("");
-            streamWriter.WriteLine(StringUtil.ao(AppState.bpz, 2));
-            streamWriter.WriteLine("cd \"" + AppState.bpz + "\"");
+            streamWriter.WriteLine(StringUtil.ao(AppState.AppPath, 2));
+            streamWriter.WriteLine("cd \"" + AppState.AppPath + "\"");
             streamWriter.WriteLine("sleep");
             streamWriter.WriteLine("sleep");
             streamWriter.WriteLine("sleep");
@@ -119,11 +119,11 @@ public partial class MainForm : Form
             streamWriter.Flush();
             streamWriter.Close();
             streamWriter.Dispose();
-            ProcessLauncher.a("\"" + AppState.bpz + "\\DATA\\runit.bat\"", 0, false);
+            ProcessLauncher.a("\"" + AppState.AppPath + "\\DATA\\runit.bat\"", 0, false);
         }
         else
         {
-            ProcessLauncher.a("\"" + AppState.bpz + "\\showlog.exe\"", 3, false);
+            ProcessLauncher.a("\"" + AppState.AppPath + "\\showlog.exe\"", 3, false);
         }
         // dp is called repeatedly, with a 100 ms pause, before the notifier is shut down and the
         // form closes.

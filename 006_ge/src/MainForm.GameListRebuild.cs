@@ -181,7 +181,7 @@ public partial class MainForm : Form
                     {
                         index++;
                     }
-                    IniFile addList = new IniFile(global::AppState.AppFolder + "\\CONFIG\\mameemumap.ini");
+                    IniFile addList = new IniFile(global::AppState.AppPath + "\\CONFIG\\mameemumap.ini");
                     // Up to 200 sections named ADD_1 to ADD_200 are read. A section is used only
                     // if Enabled is true and both NAME and ROM are non-blank.
                     for (int slot = 1; slot <= 200; slot++)
@@ -290,7 +290,7 @@ public partial class MainForm : Form
                 Logger.Write("Updating Custom Folders");
                 SetMediaName("Updating Custom Folders");
                 bool hasCustomFolders = true;
-                string customFolderList = global::AppState.AppFolder + "\\DATA\\CustomMAMEFolders.txt";
+                string customFolderList = global::AppState.AppPath + "\\DATA\\CustomMAMEFolders.txt";
                 // The folder map is rebuilt from scratch on every run. Deleting it first means no
                 // stale file remains when there are no custom folders.
                 if (Logger.FileExists(customFolderList))
@@ -407,7 +407,7 @@ public partial class MainForm : Form
                     StreamWriter listWriter;
                     try
                     {
-                        listWriter = Logger.CreateText(global::AppState.AppFolder + "\\DATA\\gamelist.txt");
+                        listWriter = Logger.CreateText(global::AppState.AppPath + "\\DATA\\gamelist.txt");
                         // This copy holds lower-cased titles cut at the first "[" or "(" and
                         // cleaned. For example "Pac-Man (Midway)" becomes "pac-man". Clone
                         // matching compares these short titles while the entries keep their full
@@ -1013,7 +1013,7 @@ public partial class MainForm : Form
                     try
                     {
                         ArrayList writtenRoms = new ArrayList();
-                        listWriter = Logger.CreateText(global::AppState.AppFolder + "\\DATA\\gamelist.txt");
+                        listWriter = Logger.CreateText(global::AppState.AppPath + "\\DATA\\gamelist.txt");
                         // Pass 2 stops at the first empty rom name.
                         while (index <= StringUtil.UBound(GameList.Entries) && !IsEmpty(GameList.Entries[index].RomName))
                         {
@@ -1361,7 +1361,7 @@ public partial class MainForm : Form
                     SortGameList();
                     Logger.Write("Writing MAME Game List To File");
                     SetMediaName("Writing MAME Game List To File");
-                    StreamWriter finalWriter = Logger.CreateText(global::AppState.AppFolder + "\\DATA\\gamelist.txt");
+                    StreamWriter finalWriter = Logger.CreateText(global::AppState.AppPath + "\\DATA\\gamelist.txt");
                     int finalUpper = StringUtil.UBound(GameList.Entries);
                     for (index = 1; index <= finalUpper; index++)
                     {
@@ -1466,7 +1466,7 @@ public partial class MainForm : Form
                     WriteNameList("catlist.txt", ControlProfiles.Categories, true);
                     // The icon bitmap is deleted so CreateIcons below builds it again for the new
                     // list.
-                    string surfaceIcons = global::AppState.AppFolder + "\\MEDIA\\SurfaceICONS.bmp";
+                    string surfaceIcons = global::AppState.AppPath + "\\MEDIA\\SurfaceICONS.bmp";
                     if (Logger.FileExists(surfaceIcons))
                     {
                         Logger.DeleteFile(surfaceIcons);
@@ -1490,7 +1490,7 @@ public partial class MainForm : Form
                         Logger.Write("Creating MAP File");
                         SetMediaName("Creating MAME Map File");
                         SortGameList();
-                        StreamWriter mapWriter = Logger.CreateText(global::AppState.AppFolder + "\\DATA\\MAME.map");
+                        StreamWriter mapWriter = Logger.CreateText(global::AppState.AppPath + "\\DATA\\MAME.map");
                         int mapUpper = StringUtil.UBound(GameList.Entries);
                         for (int i = 1; i <= mapUpper; i++)
                         {
@@ -1508,9 +1508,9 @@ public partial class MainForm : Form
                     {
                         Logger.Write("Creating PinballX XML files");
                         SetMediaName("Creating PinballX XML files");
-                        if (!Logger.DirectoryExists(global::AppState.AppFolder + "\\DATA\\PINBALLX"))
+                        if (!Logger.DirectoryExists(global::AppState.AppPath + "\\DATA\\PINBALLX"))
                         {
-                            CreateFolder(global::AppState.AppFolder + "\\DATA\\PINBALLX");
+                            CreateFolder(global::AppState.AppPath + "\\DATA\\PINBALLX");
                         }
                         SortGameList();
                         // True when the orientation is "v" or "hh". MAME.XML uses the same test.
@@ -1748,7 +1748,7 @@ public partial class MainForm : Form
     /// </summary>
     private static void WriteNameList(string fileName, string[] names, bool skipBios)
     {
-        StreamWriter writer = Logger.CreateText(global::AppState.AppFolder + "\\DATA\\" + fileName);
+        StreamWriter writer = Logger.CreateText(global::AppState.AppPath + "\\DATA\\" + fileName);
         int last = StringUtil.UBound(names);
         for (int i = 1; i <= last; i++)
         {
@@ -1804,7 +1804,7 @@ public partial class MainForm : Form
     private void WritePinballXFile(string fileName, Func<GameList.GameEntry, bool> include)
     {
         string tab = StringUtil.Tab;
-        StreamWriter writer = Logger.CreateText(global::AppState.AppFolder + "\\DATA\\PINBALLX\\" + fileName);
+        StreamWriter writer = Logger.CreateText(global::AppState.AppPath + "\\DATA\\PINBALLX\\" + fileName);
         writer.WriteLine("<menu>");
         int last = StringUtil.UBound(GameList.Entries);
         for (int i = 1; i <= last; i++)

@@ -62,7 +62,7 @@ public partial class MainForm
             GameList.i[row].u = emulator;
             GameList.i[row].s = "[EMU]";
         }
-        AppState.oj = row;
+        AppState.ListCount = row;
         system.Scanned = true;
     }
 

@@ -38,7 +38,7 @@ public partial class MainForm : Form
                         global::VideoPlayer.h = true;
                     }
 
-                    if (global::AppState.ix)
+                    if (global::AppState.Windowed)
                     {
                         base.Visible = true;
                         base.WindowState = FormWindowState.Minimized;
@@ -239,7 +239,7 @@ public partial class MainForm : Form
                 base.WindowState = this.amf;
                 this.dp();
                 sk(50);
-                if (global::AppState.ix)
+                if (global::AppState.Windowed)
                 {
                     this.py();
                 }
@@ -256,9 +256,9 @@ public partial class MainForm : Form
                 // The game list is copied by index from 0 to oj inclusive, so the copy has oj + 1
                 // slots. The overlay may replace GameList.i entries, and this copy puts the
                 // originals back.
-                objVideoRecord = new global::GameList.GameEntry[global::AppState.oj + 1];
-                intGameArrayCountOnEnter = global::AppState.oj;
-                int num = global::AppState.oj;
+                objVideoRecord = new global::GameList.GameEntry[global::AppState.ListCount + 1];
+                intGameArrayCountOnEnter = global::AppState.ListCount;
+                int num = global::AppState.ListCount;
                 for (int n3 = 0; n3 <= num; n3++)
                 {
                     objVideoRecord[n3] = global::GameList.i[n3];
@@ -410,7 +410,7 @@ public partial class MainForm : Form
                     catch (Exception)
                     {
                     }
-                    if (global::AppFlags.c && !global::CursorIdleState.b && !global::AppState.ix)
+                    if (global::AppFlags.c && !global::CursorIdleState.b && !global::AppState.Windowed)
                     {
                         this.StartEmulator();
                         sk(900);
@@ -442,8 +442,8 @@ public partial class MainForm : Form
                 // the saved game entries into GameList.i.
                 global::AppState.ol = n;
                 global::AppState.nk = intReturnState;
-                global::AppState.oj = intGameArrayCountOnEnter;
-                int num2 = global::AppState.oj;
+                global::AppState.ListCount = intGameArrayCountOnEnter;
+                int num2 = global::AppState.ListCount;
                 for (int n4 = 0; n4 <= num2; n4++)
                 {
                     global::GameList.i[n4] = objVideoRecord[n4];

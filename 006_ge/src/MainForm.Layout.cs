@@ -21,16 +21,16 @@ public partial class MainForm : global::System.Windows.Forms.Form {
             if (!(global::RuntimeFlags2.d & global::RuntimeFlags2.t < 0.6)) {
                 int titleY;
                 int detailY = global::AppState.dw - global::System.Convert.ToInt32(global::RuntimeFlags2.r[global::StringUtil.s("W")].Height * 1.108);
-                if (global::AppState.fa + global::AppState.gk > 1000) {
+                if (global::AppState.ScreenHeight + global::AppState.gk > 1000) {
                     detailY += global::System.Convert.ToInt32(global::RuntimeFlags2.r[global::StringUtil.s("W")].Height * 0.35);
                 }
-                if (global::AppState.fb > 3000 & global::AppState.fa > 1500) {
+                if (global::AppState.ScreenWidth > 3000 & global::AppState.ScreenHeight > 1500) {
                     detailY -= 16;
                 }
                 if (global::AppState.dz) {
                     detailY = global::AppState.dw - global::System.Convert.ToInt32(global::RuntimeFlags2.r[global::StringUtil.s("W")].Height * 0.8);
                 }
-                if (global::AppState.fa + global::AppState.gk > 1000) {
+                if (global::AppState.ScreenHeight + global::AppState.gk > 1000) {
                     titleY = detailY - global::System.Convert.ToInt32(global::RuntimeFlags2.r[global::StringUtil.s("W")].Height * 0.89);
                 } else {
                     titleY = detailY - global::RuntimeFlags2.r[global::StringUtil.s("W")].Height * 1;
@@ -73,7 +73,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                 // 10 and the detail at 40, or at 17 and 47 on screens wider or taller than 2800.
                 int lineGap = detailY - titleY;
                 titleY = 10;
-                if ((global::AppState.fb > 2800 || global::AppState.fa > 2800) & global::AppState.dy & global::BackupEnums.h == false) {
+                if ((global::AppState.ScreenWidth > 2800 || global::AppState.ScreenHeight > 2800) & global::AppState.dy & global::BackupEnums.h == false) {
                     titleX += 10;
                     detailX += 10;
                     titleY += 7;
@@ -172,7 +172,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
             this.axf -= 2;
         }
         // The growth per frame scales with screen width: 1920 / 80000 = 0.024.
-        this.axe += global::AppState.fb / 80000d;
+        this.axe += global::AppState.ScreenWidth / 80000d;
         double offset = -0.7;
         int alpha = this.axf;
         double step = 1d;
@@ -188,10 +188,10 @@ public partial class MainForm : global::System.Windows.Forms.Form {
             if (axe + offset > 0.0001 & !global::AppState.rf && alpha > 0 && offset + axe > 0d) {
                 if (alpha <= 255) {
                     if (alpha > 1) {
-                        global::DisplayInfo.ep.r(global::System.Convert.ToInt32(global::AppState.fb / 2.0), global::System.Convert.ToInt32(global::AppState.fa / 2.0), axe + offset, 0f, global::System.Convert.ToByte(alpha));
+                        global::DisplayInfo.ep.r(global::System.Convert.ToInt32(global::AppState.ScreenWidth / 2.0), global::System.Convert.ToInt32(global::AppState.ScreenHeight / 2.0), axe + offset, 0f, global::System.Convert.ToByte(alpha));
                     }
                 } else {
-                    global::DisplayInfo.ep.r(global::System.Convert.ToInt32(global::AppState.fb / 2.0), global::System.Convert.ToInt32(global::AppState.fa / 2.0), axe + offset, 0f, 255);
+                    global::DisplayInfo.ep.r(global::System.Convert.ToInt32(global::AppState.ScreenWidth / 2.0), global::System.Convert.ToInt32(global::AppState.ScreenHeight / 2.0), axe + offset, 0f, 255);
                 }
             }
             offset = offset + 0.2 * step;
@@ -203,8 +203,8 @@ public partial class MainForm : global::System.Windows.Forms.Form {
     private void DrawOverlayBox() {
         double scale = 1d;
         // The box is anchored 20 pixels from the bottom-right corner, and its size is scaled by e.
-        global::AppState.gq.f.X = global::AppState.fb - global::System.Convert.ToInt32(global::DisplayInfo.x.cbn.a() * global::AppState.gq.e * scale) - 20;
-        global::AppState.gq.f.Y = global::AppState.fa - global::System.Convert.ToInt32(global::DisplayInfo.x.cbn.b() * global::AppState.gq.e * scale) - 20;
+        global::AppState.gq.f.X = global::AppState.ScreenWidth - global::System.Convert.ToInt32(global::DisplayInfo.x.cbn.a() * global::AppState.gq.e * scale) - 20;
+        global::AppState.gq.f.Y = global::AppState.ScreenHeight - global::System.Convert.ToInt32(global::DisplayInfo.x.cbn.b() * global::AppState.gq.e * scale) - 20;
         global::AppState.gq.f.Width = global::System.Convert.ToInt32(global::DisplayInfo.x.cbn.a() * global::AppState.gq.e * scale);
         global::AppState.gq.f.Height = global::System.Convert.ToInt32(global::DisplayInfo.x.cbn.b() * global::AppState.gq.e * scale);
         // Alpha follows e, so e = 0.5 gives 110. An e above about 1.16 pushes the value past 255,
@@ -275,8 +275,8 @@ public partial class MainForm : global::System.Windows.Forms.Form {
             return;
         }
         global::RuntimeFlags2.t = 1d;
-        int x = global::System.Convert.ToInt32(global::AppState.fb * 0.05);
-        int y = global::System.Convert.ToInt32(global::AppState.fa * 0.2);
+        int x = global::System.Convert.ToInt32(global::AppState.ScreenWidth * 0.05);
+        int y = global::System.Convert.ToInt32(global::AppState.ScreenHeight * 0.2);
         string text = "";
         global::System.Collections.ArrayList lines;
         try {
@@ -399,17 +399,17 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                 global::AppState.@or.X = 20;
                 // The vertical offsets add up. A height of 1080 with gk at 0 gives 160 + 60 + 18 =
                 // 238 before later adjustments.
-                if (global::AppState.fa > 480 || global::AppState.gk > 0) {
+                if (global::AppState.ScreenHeight > 480 || global::AppState.gk > 0) {
                     global::AppState.@or.Y = 160;
                     // The extra 26 applies only to heights from 720 to 800 on screens at least
                     // 1200 wide.
-                    if (global::AppState.fa + global::AppState.gk > 719 & global::AppState.fa + global::AppState.gk < 801 & global::AppState.fb > 1199) {
+                    if (global::AppState.ScreenHeight + global::AppState.gk > 719 & global::AppState.ScreenHeight + global::AppState.gk < 801 & global::AppState.ScreenWidth > 1199) {
                         global::AppState.@or.Y = global::AppState.@or.Y + 26;
                     }
-                    if (global::AppState.fa + global::AppState.gk > 800) {
+                    if (global::AppState.ScreenHeight + global::AppState.gk > 800) {
                         global::AppState.@or.Y = global::AppState.@or.Y + 60;
                     }
-                    if (global::AppState.fa + global::AppState.gk > 1000) {
+                    if (global::AppState.ScreenHeight + global::AppState.gk > 1000) {
                         global::AppState.@or.Y = global::AppState.@or.Y + 18;
                     }
                     if (global::AppState.dy) {
@@ -487,11 +487,11 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                 global::AppState.oq.Y = 0;
                 global::AppState.oq.Width = global::DisplayInfo.cu.cbn.a();
                 global::AppState.oq.Height = global::DisplayInfo.cu.cbn.b();
-                if ((global::AppState.fb > 2800 || global::AppState.fa > 2800) & !global::BackupEnums.h) {
+                if ((global::AppState.ScreenWidth > 2800 || global::AppState.ScreenHeight > 2800) & !global::BackupEnums.h) {
                     global::AppState.@or.X = global::AppState.@or.X + 30;
                 }
                 if (global::AppState.dz) {
-                    global::AppState.@or.X = global::System.Convert.ToInt32(global::AppState.fb * 0.0297);
+                    global::AppState.@or.X = global::System.Convert.ToInt32(global::AppState.ScreenWidth * 0.0297);
                 }
                 if (global::AppState.ou == 1) {
                     global::AppState.ot.X = global::AppState.@or.X;

@@ -561,7 +561,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     bool flag3 = false;
                     bool changed = false;
                     gx(emuListPath, emuNumber, text1, text2, text3, text4, number, flag1, flag2, flag3, ref changed, false, false, true, false, false);
-                    for (int entryCount = AppState.oj, k = 1; k <= entryCount; k++)
+                    for (int entryCount = AppState.ListCount, k = 1; k <= entryCount; k++)
                     {
                         if (StringCompare.a(StringUtil.aj(AppState.c(GameList.q.e)), StringUtil.aj(AppState.c(GameList.i[k].e)), false) == 0 && StringCompare.a(StringUtil.aj(GameList.q.f), StringUtil.aj(GameList.i[k].f), false) == 0 && StringCompare.a(StringUtil.aj(GameList.q.h), StringUtil.aj(GameList.i[k].h), false) == 0)
                         {
@@ -634,7 +634,7 @@ public partial class MainForm : System.Windows.Forms.Form
             }
             while (i <= 10);
             // There are 11 rows in all: the header at row 1 plus the ten rating choices.
-            AppState.oj = 11;
+            AppState.ListCount = 11;
         }
     }
 }

@@ -299,13 +299,13 @@ public partial class MainForm : Form
                 }
 
                 HideCursorIfIdle();
-                AppState.nk = Convert.ToInt32(AppState.oj - (AppState.ny - 3));
+                AppState.nk = Convert.ToInt32(AppState.ListCount - (AppState.ny - 3));
                 if (AppState.nk < 1)
                 {
                     AppState.nk = 1;
                 }
 
-                AppState.ol = AppState.oj;
+                AppState.ol = AppState.ListCount;
                 ResetListState();
             }
         }
@@ -331,10 +331,10 @@ public partial class MainForm : Form
         // DOWN KEY
         if (StringCompare.a(InputState.Command, "DOWN", false) == 0)
         {
-            if (AppState.ol < AppState.oj)
+            if (AppState.ol < AppState.ListCount)
             {
                 HideCursorIfIdle();
-                if (AppState.ol < AppState.oj)
+                if (AppState.ol < AppState.ListCount)
                 {
                     ResetListState();
                     AppState.ol += 1;
@@ -382,10 +382,10 @@ public partial class MainForm : Form
         }
 
         // HANDLE MOUSE CLICKS ///////////////////
-        if (StringCompare.a(InputState.Command, "MOUSEDOWN", false) == 0 && AppState.nk < AppState.oj && AppState.ol < AppState.oj)
+        if (StringCompare.a(InputState.Command, "MOUSEDOWN", false) == 0 && AppState.nk < AppState.ListCount && AppState.ol < AppState.ListCount)
         {
             HideCursorIfIdle();
-            if (AppState.ol < AppState.oj)
+            if (AppState.ol < AppState.ListCount)
             {
                 ResetListState();
                 AppState.ol += 1;
@@ -442,12 +442,12 @@ public partial class MainForm : Form
                         }
                     }
                 }
-                else if (AppState.nk != AppState.oj | AppState.ol != AppState.oj)
+                else if (AppState.nk != AppState.ListCount | AppState.ol != AppState.ListCount)
                 {
                     HideCursorIfIdle();
                     ResetListState();
-                    AppState.nk = Convert.ToInt32(AppState.oj);
-                    AppState.ol = Convert.ToInt32(AppState.oj);
+                    AppState.nk = Convert.ToInt32(AppState.ListCount);
+                    AppState.ol = Convert.ToInt32(AppState.ListCount);
                 }
             }
 
@@ -514,12 +514,12 @@ public partial class MainForm : Form
         {
             AppHost.j.e = true;
             AppHost.j.d = true;
-            if (AppState.ol < AppState.oj)
+            if (AppState.ol < AppState.ListCount)
             {
                 // Page down moves by nz - 2 rows. It first moves to the bottom of the visible
                 // page, unless the selection is already there or d or e is set. On overshoot, both
                 // the selection and the top row clamp to oj.
-                if (AppState.nk < AppState.oj - (AppState.ny - 3) & AppState.ol != AppState.oj)
+                if (AppState.nk < AppState.ListCount - (AppState.ny - 3) & AppState.ol != AppState.ListCount)
                 {
                     // The PAGEDOWNARROW and PAGEUPARROW variants never call HideCursorIfIdle. The
                     // plain keys always do.
@@ -533,15 +533,15 @@ public partial class MainForm : Form
                         ResetListState();
                         AppState.ol += AppState.nz - 2;
                         AppState.nk += AppState.nz - 2;
-                        if (AppState.ol > AppState.oj)
+                        if (AppState.ol > AppState.ListCount)
                         {
-                            AppState.ol = AppState.oj;
+                            AppState.ol = AppState.ListCount;
                         }
 
-                        if (AppState.nk > AppState.oj | AppState.ol > AppState.oj)
+                        if (AppState.nk > AppState.ListCount | AppState.ol > AppState.ListCount)
                         {
-                            AppState.nk = AppState.oj;
-                            AppState.ol = AppState.oj;
+                            AppState.nk = AppState.ListCount;
+                            AppState.ol = AppState.ListCount;
                         }
                     }
                     else
@@ -563,7 +563,7 @@ public partial class MainForm : Form
                     }
 
                     ResetListState();
-                    AppState.ol = AppState.oj;
+                    AppState.ol = AppState.ListCount;
                 }
             }
             else if (AppState.sn | AppState.sf & !(AppState.ol == 1))
@@ -580,12 +580,12 @@ public partial class MainForm : Form
         {
             AppHost.j.e = true;
             AppHost.j.d = true;
-            if (!((AppState.ol == AppState.oj) & (AppState.nk == AppState.oj)))
+            if (!((AppState.ol == AppState.ListCount) & (AppState.nk == AppState.ListCount)))
             {
                 ResetListState();
                 HideCursorIfIdle();
-                AppState.ol = Convert.ToInt32(AppState.oj);
-                AppState.nk = Convert.ToInt32(AppState.oj);
+                AppState.ol = Convert.ToInt32(AppState.ListCount);
+                AppState.nk = Convert.ToInt32(AppState.ListCount);
             }
         }
 
@@ -652,10 +652,10 @@ public partial class MainForm : Form
             {
                 // Scroll to top and select end of list
                 HideCursorIfIdle();
-                AppState.nk = Convert.ToInt32(AppState.oj - (AppState.ny - 3));
-                if (AppState.nk > AppState.oj)
+                AppState.nk = Convert.ToInt32(AppState.ListCount - (AppState.ny - 3));
+                if (AppState.nk > AppState.ListCount)
                 {
-                    AppState.nk = Convert.ToInt32(AppState.oj);
+                    AppState.nk = Convert.ToInt32(AppState.ListCount);
                 }
 
                 if (AppState.nk < 1)
@@ -663,7 +663,7 @@ public partial class MainForm : Form
                     AppState.nk = 1;
                 }
 
-                AppState.ol = Convert.ToInt32(AppState.oj);
+                AppState.ol = Convert.ToInt32(AppState.ListCount);
                 ResetListState();
             }
         }
@@ -686,7 +686,7 @@ public partial class MainForm : Form
             {
                 CustomMenuState.a = true;
                 {
-                    var withBlock = new IniFile(AppState.bpz + @"\CONFIG\CustomMenu.ini");
+                    var withBlock = new IniFile(AppState.AppPath + @"\CONFIG\CustomMenu.ini");
                     CustomMenuState.b = ProcessLauncher.cgb(withBlock.a("General", "Enabled", "False"));
                     if (CustomMenuState.b)
                     {
@@ -1109,7 +1109,7 @@ public partial class MainForm : Form
                 GameList.i[i].i = rr(dataset.Tables["channel"].Rows[0]["title"].ToString());
                 GameList.i[i].s = rr(StripRedirects(dataset.Tables["items"].Rows[j]["title"].ToString() + " ", @"<a href>", @"</P><BR></TD>"));
 
-                AppState.oj = Convert.ToInt32(i);
+                AppState.ListCount = Convert.ToInt32(i);
                 i += 1;
             }
         }
@@ -1130,7 +1130,7 @@ public partial class MainForm : Form
                 GameList.i[1].e = Resources.AppSettings.kk;
             }
 
-            AppState.oj = 1;
+            AppState.ListCount = 1;
         }
 
         return returnval;

@@ -19,7 +19,7 @@ public partial class MainForm : Form
 	{
 		// te() runs once every 721 passes, and only while ix is false. The counter is then reset
 		// to 0.
-		if (!global::AppState.ix)
+		if (!global::AppState.Windowed)
 		{
 			ate++;
 			if (ate > 720)
@@ -85,7 +85,7 @@ public partial class MainForm : Form
 					double scale = 1.0;
 					// On displays wider or taller than 2400 pixels, rectangles are scaled 2x
 					// through sq, and the target is pushed 15 pixels lower.
-					if (global::AppState.fb > 2400 || global::AppState.fa > 2400)
+					if (global::AppState.ScreenWidth > 2400 || global::AppState.ScreenHeight > 2400)
 					{
 						scale = 2.0;
 					}
@@ -108,8 +108,8 @@ public partial class MainForm : Form
 					atc.Y = 0f;
 					atc.Width = DisplayInfo.ag.cbn.a() - 63;
 					atc.Height = DisplayInfo.ah.cbn.b();
-					atd.X = Convert.ToSingle((double)global::AppState.fb / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0 + 30.0);
-					atd.Y = Convert.ToSingle((double)global::AppState.fa / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0 + 80.0);
+					atd.X = Convert.ToSingle((double)global::AppState.ScreenWidth / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0 + 30.0);
+					atd.Y = Convert.ToSingle((double)global::AppState.ScreenHeight / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0 + 80.0);
 					if (scale == 2.0)
 					{
 						atd.Y += 15f;
@@ -124,13 +124,13 @@ public partial class MainForm : Form
 						atc.Height = DisplayInfo.ag.cbn.b() - 63;
 						if (!global::AppState.fx)
 						{
-							atd.X = Convert.ToSingle((double)global::AppState.fa / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0 + 51.0);
-							atd.Y = Convert.ToSingle((double)global::AppState.fb / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0 + 30.0);
+							atd.X = Convert.ToSingle((double)global::AppState.ScreenHeight / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0 + 51.0);
+							atd.Y = Convert.ToSingle((double)global::AppState.ScreenWidth / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0 + 30.0);
 						}
 						else
 						{
-							atd.X = Convert.ToSingle((double)global::AppState.fa / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0 + 79.0);
-							atd.Y = Convert.ToSingle((double)global::AppState.fb / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0 + 33.0);
+							atd.X = Convert.ToSingle((double)global::AppState.ScreenHeight / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0 + 79.0);
+							atd.Y = Convert.ToSingle((double)global::AppState.ScreenWidth / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0 + 33.0);
 						}
 					}
 					atd.Width = atc.Width;
@@ -144,7 +144,7 @@ public partial class MainForm : Form
 					global::AppState.rf = false;
 					this.je(true, false, false);
 					this.DrawBackground();
-					DisplayInfo.ag.m(this.sq(new RectangleF(Convert.ToSingle((double)global::AppState.fb / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0), Convert.ToSingle((double)global::AppState.fa / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0), (float)DisplayInfo.ag.cbn.a(), (float)DisplayInfo.ag.cbn.b()), scale), new Rectangle(0, 0, DisplayInfo.ag.cbn.a(), DisplayInfo.ag.cbn.b()), 255);
+					DisplayInfo.ag.m(this.sq(new RectangleF(Convert.ToSingle((double)global::AppState.ScreenWidth / 2.0 - (double)DisplayInfo.ag.cbn.a() / 2.0), Convert.ToSingle((double)global::AppState.ScreenHeight / 2.0 - (double)DisplayInfo.ag.cbn.b() / 2.0), (float)DisplayInfo.ag.cbn.a(), (float)DisplayInfo.ag.cbn.b()), scale), new Rectangle(0, 0, DisplayInfo.ag.cbn.a(), DisplayInfo.ag.cbn.b()), 255);
 					if (atd.Width > 0f & atd.Height > 0f)
 					{
 						DisplayInfo.ah.l(this.sq(atd, scale), atc, 255);
@@ -302,7 +302,7 @@ public partial class MainForm : Form
 			// Leaving windowed mode while maximized: the window is restored, and the cached image
 			// and font resolution keys are zeroed so the caches are rebuilt at the new size. The
 			// same block appears again further down.
-			if (global::AppState.ix & base.WindowState == FormWindowState.Maximized)
+			if (global::AppState.Windowed & base.WindowState == FormWindowState.Maximized)
 			{
 				base.WindowState = FormWindowState.Normal;
 				this.py();
@@ -314,7 +314,7 @@ public partial class MainForm : Form
 				global::AppState.bg.b("CachedImagesMenuFont3d", "Res", "0");
 				global::AppState.bg.b("CachedImages3d", "Res", "0");
 				global::AppState.bg.b("CachedImages3d", "bakRes", "0");
-				global::AppState.ix = false;
+				global::AppState.Windowed = false;
 				global::AppState.li = true;
 				this.jh(false, false);
 				return;
@@ -336,7 +336,7 @@ public partial class MainForm : Form
 		// With ix clear and asq clear, iy or iz set, and not in test mode, the emulator is
 		// stopped. If nothing has been launched and the form has lost focus, the front end
 		// minimises itself and shows a normal sizable, minimisable window.
-		if ((!global::AppState.ix & !asq & (global::AppState.iy | global::AppState.iz)) && !global::AppState.ml)
+		if ((!global::AppState.Windowed & !asq & (global::AppState.iy | global::AppState.iz)) && !global::AppState.ml)
 		{
 			this.StopEmulator();
 			if (!ProcessLauncher.bpn && !this.IsFormFocused())
@@ -378,7 +378,7 @@ public partial class MainForm : Form
 		}
 		if (bax)
 		{
-			this.ViewEbook(global::AppState.bpz + "\\DATA");
+			this.ViewEbook(global::AppState.AppPath + "\\DATA");
 			return;
 		}
 		if (global::AppState.ml & RuntimeFlags2.d)
@@ -419,9 +419,9 @@ public partial class MainForm : Form
 			// before showing the transition.
 			if (RuntimeFlags2.k & !global::AppState.ml)
 			{
-				if (!global::AppState.ix)
+				if (!global::AppState.Windowed)
 				{
-					global::AppState.ix = true;
+					global::AppState.Windowed = true;
 					try
 					{
 						this.iw(false, false, false);
@@ -868,7 +868,7 @@ public partial class MainForm : Form
 			{
 				MediaPaths.ct = false;
 			}
-			if (global::AppState.ix & base.WindowState == FormWindowState.Maximized)
+			if (global::AppState.Windowed & base.WindowState == FormWindowState.Maximized)
 			{
 				base.WindowState = FormWindowState.Normal;
 				this.py();
@@ -880,7 +880,7 @@ public partial class MainForm : Form
 				global::AppState.bg.b("CachedImagesMenuFont3d", "Res", "0");
 				global::AppState.bg.b("CachedImages3d", "Res", "0");
 				global::AppState.bg.b("CachedImages3d", "bakRes", "0");
-				global::AppState.ix = false;
+				global::AppState.Windowed = false;
 				global::AppState.li = true;
 				this.jh(false, false);
 				return;
@@ -1144,12 +1144,12 @@ public partial class MainForm : Form
 					global::AppState.bg.cfj("CachedImagesGameFontFaded", "Res", 1);
 					global::AppState.rx = ConfigReader.a("Deadzonex", 0) * 2;
 					global::AppState.rz = ConfigReader.a("Deadzoney", 0) * 2;
-					global::AppState.fb = ConfigReader.a("XRESOLUTION", 0);
-					global::AppState.fa = ConfigReader.a("YRESOLUTION", 0);
+					global::AppState.ScreenWidth = ConfigReader.a("XRESOLUTION", 0);
+					global::AppState.ScreenHeight = ConfigReader.a("YRESOLUTION", 0);
 					if (global::AppState.he)
 					{
-						global::AppState.fb = global::AppState.ly;
-						global::AppState.fa = global::AppState.lz;
+						global::AppState.ScreenWidth = global::AppState.ly;
+						global::AppState.ScreenHeight = global::AppState.lz;
 					}
 					global::AppState.bg.cff();
 					global::AppState.sa = false;
@@ -1257,15 +1257,15 @@ public partial class MainForm : Form
 				global::AppState.hb = true;
 				try
 				{
-					this.ey(global::AppState.bpz + "\\DATA\\AutoUpdate");
+					this.ey(global::AppState.AppPath + "\\DATA\\AutoUpdate");
 				}
 				catch (Exception)
 				{
 				}
-				string path = global::AppState.bpz + "\\DATA\\AutoUpdate";
+				string path = global::AppState.AppPath + "\\DATA\\AutoUpdate";
 				if (FileHelper.t(ref path))
 				{
-					IniFile updateConfig = new IniFile(global::AppState.bpz + "\\DATA\\AutoUpdate\\Config.ini");
+					IniFile updateConfig = new IniFile(global::AppState.AppPath + "\\DATA\\AutoUpdate\\Config.ini");
 					if (ProcessLauncher.cgb(updateConfig.a("SETTINGS", "Update", "FALSE")))
 					{
 						if (StringCompare.a(updateConfig.a("SETTINGS", "VERSION", ""), "19.98", false) == 0)
@@ -1342,7 +1342,7 @@ public partial class MainForm : Form
 						global::AppState.bg.cff();
 						// Removing the last entry (ol == oj) moves the selection back by one, so
 						// it stays inside the shortened list.
-						if (global::AppState.ol == global::AppState.oj)
+						if (global::AppState.ol == global::AppState.ListCount)
 						{
 							global::AppState.ol--;
 						}
@@ -1389,7 +1389,7 @@ public partial class MainForm : Form
 								}
 							}
 						}
-						if (global::AppState.ol == global::AppState.oj)
+						if (global::AppState.ol == global::AppState.ListCount)
 						{
 							global::AppState.om = global::AppState.ol;
 							global::AppState.ol--;
@@ -1420,7 +1420,7 @@ public partial class MainForm : Form
 						EmulatorConfig.a("Ready");
 						global::AppState.bg.b("EMULATOR_" + EmulatorConfig.CurrentIndex.ToString(), "ExcludedFilesWithNames", EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].ct);
 						global::AppState.bg.cff();
-						if (global::AppState.ol == global::AppState.oj)
+						if (global::AppState.ol == global::AppState.ListCount)
 						{
 							global::AppState.om = global::AppState.ol;
 							global::AppState.ol--;
@@ -1532,7 +1532,7 @@ public partial class MainForm : Form
 			}
 			// When windowed and too small (under 300×200) or minimised, the pass ends after a 200
 			// ms sleep.
-			if (global::AppState.ix && !global::AppState.ExitRequested)
+			if (global::AppState.Windowed && !global::AppState.ExitRequested)
 			{
 				if (base.Width < 300 || base.Height < 200 || base.WindowState == FormWindowState.Minimized)
 				{
@@ -1635,8 +1635,8 @@ public partial class MainForm : Form
 					{
 						aoe.X = 0;
 						aoe.Y = 0;
-						aoe.Width = global::AppState.fb;
-						aoe.Height = global::AppState.fa;
+						aoe.Width = global::AppState.ScreenWidth;
+						aoe.Height = global::AppState.ScreenHeight;
 						ant.X = 0;
 						ant.Y = 0;
 						if (DisplayInfo.ab != null)
@@ -1744,7 +1744,7 @@ public partial class MainForm : Form
 			{
 				aza.c();
 			}
-			if (!global::AppState.ix & !RuntimeFlags.e & !ProcessLauncher.bpn)
+			if (!global::AppState.Windowed & !RuntimeFlags.e & !ProcessLauncher.bpn)
 			{
 				if (this.IsFormFocused())
 				{
@@ -1774,7 +1774,7 @@ public partial class MainForm : Form
 				if (AppHost.c.bj())
 				{
 					AppHost.c.bd();
-					if (!global::AppState.ix)
+					if (!global::AppState.Windowed)
 					{
 						if (global::AppState.gw != 5)
 						{
@@ -1813,7 +1813,7 @@ public partial class MainForm : Form
 				}
 				else if (StringCompare.a(global::AppState.rh, "1", false) != 0)
 				{
-					if (!global::AppState.ix && global::AppState.gw != 5)
+					if (!global::AppState.Windowed && global::AppState.gw != 5)
 					{
 						this.StopEmulator();
 						try
@@ -1849,7 +1849,7 @@ public partial class MainForm : Form
 			// Drawing is skipped while unfocused in windowed mode, except in sy 30, and whenever
 			// af() is set. In sy 30 drawing happens only while t is 0.2 or less.
 			bool canRender = true;
-			if (global::AppState.sy != 30 && global::AppState.ix & !this.IsFormFocused())
+			if (global::AppState.sy != 30 && global::AppState.Windowed & !this.IsFormFocused())
 			{
 				canRender = false;
 			}
@@ -2479,15 +2479,15 @@ public partial class MainForm : Form
 			if (!global::AppState.mk & !RuntimeFlags2.d)
 			{
 				anp = 135;
-				if (global::AppState.fa + global::AppState.gk > 719 & global::AppState.fa + global::AppState.gk < 801 & global::AppState.fb > 1199)
+				if (global::AppState.ScreenHeight + global::AppState.gk > 719 & global::AppState.ScreenHeight + global::AppState.gk < 801 & global::AppState.ScreenWidth > 1199)
 				{
 					anp += 20;
 				}
-				if (global::AppState.fa + global::AppState.gk > 800)
+				if (global::AppState.ScreenHeight + global::AppState.gk > 800)
 				{
 					anp += 30;
 				}
-				if (global::AppState.fa + global::AppState.gk > 1000)
+				if (global::AppState.ScreenHeight + global::AppState.gk > 1000)
 				{
 					anp += 40;
 					if (!global::AppState.dy & !BackupEnums.h)
@@ -2525,7 +2525,7 @@ public partial class MainForm : Form
 				if (global::AppState.ln == 0)
 				{
 					global::AppState.ln = 250 + global::AppState.pg;
-					global::AppState.lp = global::AppState.fb - 25 - global::AppState.ln;
+					global::AppState.lp = global::AppState.ScreenWidth - 25 - global::AppState.ln;
 					if (global::AppState.mk)
 					{
 						global::AppState.lo = Convert.ToInt32(global::AppState.nw) + anp + 14;
@@ -2766,15 +2766,15 @@ public partial class MainForm : Form
 							alpha = 255;
 						}
 						int listWidth = global::AppState.rs.X + global::AppState.rs.Width;
-						if (listWidth > global::AppState.fb || !global::AppState.sf)
+						if (listWidth > global::AppState.ScreenWidth || !global::AppState.sf)
 						{
-							listWidth = global::AppState.fb;
+							listWidth = global::AppState.ScreenWidth;
 						}
 						int listLeft = 0;
 						if (rotationAngle == 90)
 						{
 							bottomClip = 0f;
-							DisplayInfo.f.l(this.so(new RectangleF(global::AppState.fa - global::AppState.rs.Y + topClip - (global::AppState.rs.Height - bottomClip - topClip), listLeft, global::AppState.rs.Height - bottomClip - topClip, listWidth), aso), new RectangleF(global::AppState.fa - global::AppState.rs.Y + topClip - (global::AppState.rs.Height - bottomClip - topClip) - scrollOffset, listLeft, global::AppState.rs.Height - bottomClip - topClip, listWidth), (byte)alpha);
+							DisplayInfo.f.l(this.so(new RectangleF(global::AppState.ScreenHeight - global::AppState.rs.Y + topClip - (global::AppState.rs.Height - bottomClip - topClip), listLeft, global::AppState.rs.Height - bottomClip - topClip, listWidth), aso), new RectangleF(global::AppState.ScreenHeight - global::AppState.rs.Y + topClip - (global::AppState.rs.Height - bottomClip - topClip) - scrollOffset, listLeft, global::AppState.rs.Height - bottomClip - topClip, listWidth), (byte)alpha);
 						}
 						else if (rotationAngle == 270)
 						{
@@ -2837,7 +2837,7 @@ public partial class MainForm : Form
 			}
 			lock (global::AppState.l)
 			{
-				if (StringUtil.bj(GameList.i) < global::AppState.ol || StringUtil.bj(GameList.i) < global::AppState.nk || StringCompare.a(GameList.i[1].d, "", false) == 0 || (StringCompare.a(GameList.i[global::AppState.ol].d, "", false) == 0 & global::AppState.ol > 0) || (global::AppState.ol < global::AppState.nk & global::AppState.ol > 0) || global::AppState.ol > global::AppState.oj || global::AppState.nk > global::AppState.oj)
+				if (StringUtil.bj(GameList.i) < global::AppState.ol || StringUtil.bj(GameList.i) < global::AppState.nk || StringCompare.a(GameList.i[1].d, "", false) == 0 || (StringCompare.a(GameList.i[global::AppState.ol].d, "", false) == 0 & global::AppState.ol > 0) || (global::AppState.ol < global::AppState.nk & global::AppState.ol > 0) || global::AppState.ol > global::AppState.ListCount || global::AppState.nk > global::AppState.ListCount)
 				{
 					global::AppState.ol = 1;
 					global::AppState.nk = 1;
@@ -3012,15 +3012,15 @@ public partial class MainForm : Form
 				}
 				if (DisplayInfo.af != null)
 				{
-					aon.Height = Convert.ToInt32((double)DisplayInfo.af.cbn.b() * ((double)global::AppState.fb / (double)DisplayInfo.af.cbn.a()));
-					if (aon.Height < global::AppState.fa)
+					aon.Height = Convert.ToInt32((double)DisplayInfo.af.cbn.b() * ((double)global::AppState.ScreenWidth / (double)DisplayInfo.af.cbn.a()));
+					if (aon.Height < global::AppState.ScreenHeight)
 					{
-						aon.Height = Convert.ToInt32((double)DisplayInfo.af.cbn.b() * ((double)global::AppState.fa / (double)DisplayInfo.af.cbn.b()));
-						aon.Width = Convert.ToInt32((double)DisplayInfo.af.cbn.a() * ((double)global::AppState.fa / (double)DisplayInfo.af.cbn.b()));
+						aon.Height = Convert.ToInt32((double)DisplayInfo.af.cbn.b() * ((double)global::AppState.ScreenHeight / (double)DisplayInfo.af.cbn.b()));
+						aon.Width = Convert.ToInt32((double)DisplayInfo.af.cbn.a() * ((double)global::AppState.ScreenHeight / (double)DisplayInfo.af.cbn.b()));
 					}
 					else
 					{
-						aon.Width = Convert.ToInt32((double)DisplayInfo.af.cbn.a() * ((double)global::AppState.fb / (double)DisplayInfo.af.cbn.a()));
+						aon.Width = Convert.ToInt32((double)DisplayInfo.af.cbn.a() * ((double)global::AppState.ScreenWidth / (double)DisplayInfo.af.cbn.a()));
 					}
 					aoo.Width = Convert.ToInt32((double)DisplayInfo.af.cbn.a() * global::AppState.mv);
 					aoo.Height = Convert.ToInt32((double)DisplayInfo.af.cbn.b() * global::AppState.mv);
@@ -3028,8 +3028,8 @@ public partial class MainForm : Form
 					aoo.Y = Convert.ToInt32(((double)DisplayInfo.af.cbn.b() - (double)DisplayInfo.af.cbn.b() * global::AppState.mv) / 2.0);
 					aon.X = 0;
 					aon.Y = 0;
-					aon.Width = global::AppState.fb;
-					aon.Height = global::AppState.fa;
+					aon.Width = global::AppState.ScreenWidth;
+					aon.Height = global::AppState.ScreenHeight;
 				}
 				if (global::AppState.oc == 0.0 && global::AppState.mu < 0.98)
 				{
@@ -3090,18 +3090,18 @@ public partial class MainForm : Form
 				aom.Y = 0;
 				aom.Width = DisplayInfo.ep.cbn.a();
 				aom.Height = DisplayInfo.ep.cbn.b();
-				aol.Y = Convert.ToInt32((double)global::AppState.fa / 2.0 - (double)splashHeight / 2.0 * global::AppState.mu);
-				aol.X = Convert.ToInt32((double)global::AppState.fb / 2.0 - (double)splashWidth / 2.0 * global::AppState.mu);
+				aol.Y = Convert.ToInt32((double)global::AppState.ScreenHeight / 2.0 - (double)splashHeight / 2.0 * global::AppState.mu);
+				aol.X = Convert.ToInt32((double)global::AppState.ScreenWidth / 2.0 - (double)splashWidth / 2.0 * global::AppState.mu);
 				aol.Width = Convert.ToInt32(global::AppState.mu * (double)DisplayInfo.ep.cbn.a());
 				aol.Height = Convert.ToInt32(global::AppState.mu * (double)DisplayInfo.ep.cbn.b());
 				// When the zoomed splash would run off screen, it is fit to the screen width and
 				// centred vertically.
-				if ((aol.Width + aol.X) > global::AppState.fb || (aol.Height + aol.Y) > global::AppState.fa)
+				if ((aol.Width + aol.X) > global::AppState.ScreenWidth || (aol.Height + aol.Y) > global::AppState.ScreenHeight)
 				{
-					aol.Height = Convert.ToInt32((double)aol.Height * ((double)global::AppState.fb / (double)aol.Width));
-					aol.Width = global::AppState.fb;
+					aol.Height = Convert.ToInt32((double)aol.Height * ((double)global::AppState.ScreenWidth / (double)aol.Width));
+					aol.Width = global::AppState.ScreenWidth;
 					aol.X = 0;
-					aol.Y = Convert.ToInt32((double)global::AppState.fa / 2.0 - (double)aol.Height / 2.0);
+					aol.Y = Convert.ToInt32((double)global::AppState.ScreenHeight / 2.0 - (double)aol.Height / 2.0);
 				}
 				this.DrawFadeOverlay();
 			}
@@ -3230,37 +3230,37 @@ public partial class MainForm : Form
 				if (global::AppState.gq.e == 1.0 && DisplayInfo.x != null)
 				{
 					double scale = 1.0;
-					if (global::AppState.fb > 2800)
+					if (global::AppState.ScreenWidth > 2800)
 					{
 						// The confirm text is placed near the bottom right corner, with extra
 						// margins on screens wider than 1800 or 2800. Type 999 shows no button
 						// hints.
-						this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.fa - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + 20, global::AppState.gq.c, false, false, true, false, false);
-						this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.fa - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + RuntimeFlags2.r[StringUtil.s("W")].Height + 20, global::AppState.gq.d, false, false, true, false, false);
+						this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.ScreenHeight - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + 20, global::AppState.gq.c, false, false, true, false, false);
+						this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.ScreenHeight - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + RuntimeFlags2.r[StringUtil.s("W")].Height + 20, global::AppState.gq.d, false, false, true, false, false);
 						if (global::AppState.gq.b != 999)
 						{
-							this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.fa - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lb, false, false, true, false, false);
-							this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.fa - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lc, false, false, true, false, false);
+							this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.ScreenHeight - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lb, false, false, true, false, false);
+							this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10 + 20, global::AppState.ScreenHeight - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lc, false, false, true, false, false);
 						}
 					}
-					else if (global::AppState.fb > 1800)
+					else if (global::AppState.ScreenWidth > 1800)
 					{
-						this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 8 + 20, global::AppState.fa - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + 20, global::AppState.gq.c, false, false, true, false, false);
-						this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 8 + 20, global::AppState.fa - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + RuntimeFlags2.r[StringUtil.s("W")].Height + 20, global::AppState.gq.d, false, false, true, false, false);
+						this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 8 + 20, global::AppState.ScreenHeight - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + 20, global::AppState.gq.c, false, false, true, false, false);
+						this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 8 + 20, global::AppState.ScreenHeight - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + RuntimeFlags2.r[StringUtil.s("W")].Height + 20, global::AppState.gq.d, false, false, true, false, false);
 						if (global::AppState.gq.b != 999)
 						{
-							this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 0 + 20, global::AppState.fa - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lb, false, false, true, false, false);
-							this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 0 + 20, global::AppState.fa - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lc, false, false, true, false, false);
+							this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 0 + 20, global::AppState.ScreenHeight - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lb, false, false, true, false, false);
+							this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 0 + 20, global::AppState.ScreenHeight - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - 20, Resources.AppSettings.lc, false, false, true, false, false);
 						}
 					}
 					else
 					{
-						this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.fa - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10, global::AppState.gq.c, false, false, true, false, false);
-						this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.fa - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + RuntimeFlags2.r[StringUtil.s("W")].Height, global::AppState.gq.d, false, false, true, false, false);
+						this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.ScreenHeight - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10, global::AppState.gq.c, false, false, true, false, false);
+						this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.ScreenHeight - Convert.ToInt32((double)DisplayInfo.x.cbn.b() * scale) - 20 + 10 + RuntimeFlags2.r[StringUtil.s("W")].Height, global::AppState.gq.d, false, false, true, false, false);
 						if (global::AppState.gq.b != 999)
 						{
-							this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.fa - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - RuntimeFlags2.r[StringUtil.s("W")].Height, Resources.AppSettings.lb, false, false, true, false, false);
-							this.sa(global::AppState.fb - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.fa - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height, Resources.AppSettings.lc, false, false, true, false, false);
+							this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.ScreenHeight - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height - RuntimeFlags2.r[StringUtil.s("W")].Height, Resources.AppSettings.lb, false, false, true, false, false);
+							this.sa(global::AppState.ScreenWidth - Convert.ToInt32((double)DisplayInfo.x.cbn.a() * scale) - 20 + 10, global::AppState.ScreenHeight - 20 - 20 - RuntimeFlags2.r[StringUtil.s("W")].Height, Resources.AppSettings.lc, false, false, true, false, false);
 						}
 					}
 				}
@@ -3276,7 +3276,7 @@ public partial class MainForm : Form
 			{
 				if (!ProcessLauncher.q & !FeatureFlags.bqe & !ProcessLauncher.g() & !global::AppState.iy)
 				{
-					if (global::AppState.iz & !global::AppState.ix)
+					if (global::AppState.iz & !global::AppState.Windowed)
 					{
 						if (AppHost.c.bl())
 						{
@@ -3327,17 +3327,17 @@ public partial class MainForm : Form
 							{
 								if (RuntimeFlags2.d)
 								{
-									DisplayInfo.ai.q(new Rectangle(Convert.ToInt32((double)global::AppState.fb / 2.0 - (double)DisplayInfo.ai.cbn.a() / 2.0), global::AppState.fa - 12 - DisplayInfo.ai.cbn.b(), DisplayInfo.ai.cbn.a(), DisplayInfo.ai.cbn.b()), (byte)DisplayInfo.aj);
+									DisplayInfo.ai.q(new Rectangle(Convert.ToInt32((double)global::AppState.ScreenWidth / 2.0 - (double)DisplayInfo.ai.cbn.a() / 2.0), global::AppState.ScreenHeight - 12 - DisplayInfo.ai.cbn.b(), DisplayInfo.ai.cbn.a(), DisplayInfo.ai.cbn.b()), (byte)DisplayInfo.aj);
 								}
 								else if (!BackupEnums.h)
 								{
 									if (global::AppState.dz)
 									{
-										DisplayInfo.ai.q(new Rectangle(Convert.ToInt32((double)global::AppState.fb * 0.0157), Convert.ToInt32((double)global::AppState.fa - (double)global::AppState.fb * 0.0157) - DisplayInfo.ai.cbn.b(), DisplayInfo.ai.cbn.a(), DisplayInfo.ai.cbn.b()), (byte)DisplayInfo.aj);
+										DisplayInfo.ai.q(new Rectangle(Convert.ToInt32((double)global::AppState.ScreenWidth * 0.0157), Convert.ToInt32((double)global::AppState.ScreenHeight - (double)global::AppState.ScreenWidth * 0.0157) - DisplayInfo.ai.cbn.b(), DisplayInfo.ai.cbn.a(), DisplayInfo.ai.cbn.b()), (byte)DisplayInfo.aj);
 									}
 									else
 									{
-										DisplayInfo.ai.q(new Rectangle(12, global::AppState.fa - 12 - DisplayInfo.ai.cbn.b(), DisplayInfo.ai.cbn.a(), DisplayInfo.ai.cbn.b()), (byte)DisplayInfo.aj);
+										DisplayInfo.ai.q(new Rectangle(12, global::AppState.ScreenHeight - 12 - DisplayInfo.ai.cbn.b(), DisplayInfo.ai.cbn.a(), DisplayInfo.ai.cbn.b()), (byte)DisplayInfo.aj);
 									}
 								}
 								else
@@ -3454,7 +3454,7 @@ public partial class MainForm : Form
 				{
 					this.ti();
 				}
-				ProcessLauncher.a("\"" + global::AppState.bpz + "\\showlog.exe\"", 3, false);
+				ProcessLauncher.a("\"" + global::AppState.AppPath + "\\showlog.exe\"", 3, false);
 				this.dp();
 				try
 				{

@@ -106,7 +106,7 @@ public partial class MainForm : Form
                 string titleText = "";
                 string infoText = "";
                 string optionsText = "";
-                if (global::AppState.sy != 700 && global::AppState.fa > 288)
+                if (global::AppState.sy != 700 && global::AppState.ScreenHeight > 288)
                 {
                     headerText = string.Concat(Resources.AppSettings.ha, " ", GameList.i[global::AppState.ol].d);
                     // Modes 7 and 60 take the title from GameList.q rather than from the list
@@ -317,7 +317,7 @@ public partial class MainForm : Form
                                 string titleText = "";
                                 string infoText = "";
                                 string optionsText = "";
-                                if (global::AppState.sy != 700 && global::AppState.fa > 288)
+                                if (global::AppState.sy != 700 && global::AppState.ScreenHeight > 288)
                                 {
                                     headerText = string.Concat(Resources.AppSettings.ha, " ", GameList.i[global::AppState.ol].d);
                                     if (global::AppState.sy == 7 || global::AppState.sy == 60)
@@ -386,7 +386,7 @@ public partial class MainForm : Form
         IniFile emulatorMap = null;
         if (RuntimeFlags.c > 0)
         {
-            emulatorMap = new IniFile(string.Concat(global::AppState.bpz, "\\CONFIG\\mameemumap.ini"));
+            emulatorMap = new IniFile(string.Concat(global::AppState.AppPath, "\\CONFIG\\mameemumap.ini"));
         }
         // Code 1000 is kept only if an enabled daphne slot (1 to 100) has a RomName equal to the
         // mapped rom. If no slot matches, c stays 0 and the game runs as an ordinary MAME launch.
@@ -670,7 +670,7 @@ public partial class MainForm : Form
         // The batch file is rebuilt on every launch, and only the branch that is chosen writes to
         // it. It must be closed before cmd.exe runs it. The backslashes in its path are replaced
         // with Logger.bqg.
-        TextWriter batchWriter = new StreamWriter(File.Create(StringUtil.ar(string.Concat(global::AppState.bpz, "\\DATA\\runitgame.bat"), "\\", Logger.bqg)), all);
+        TextWriter batchWriter = new StreamWriter(File.Create(StringUtil.ar(string.Concat(global::AppState.AppPath, "\\DATA\\runitgame.bat"), "\\", Logger.bqg)), all);
         batchWriter.WriteLine("");
         batchWriter.WriteLine("@ECHO OFF");
         if (ProcessLauncher.bpr)
@@ -779,7 +779,7 @@ public partial class MainForm : Form
         // name. The placeholder titles hf and hg fall back to the title stored in GameList.q.
         if (EmulatorConfig.bc && GameList.i[global::AppState.ol].m <= 0)
         {
-            StreamReader mapReader = Logger.cgo(string.Concat(global::AppState.bpz, "\\DATA\\aae.map"));
+            StreamReader mapReader = Logger.cgo(string.Concat(global::AppState.AppPath, "\\DATA\\aae.map"));
             string[] mapLines = StringUtil.av(mapReader.ReadToEnd(), StringUtil.bsz);
             mapReader.Close();
             string aaeTitle = GameList.i[global::AppState.ol].e;
@@ -875,7 +875,7 @@ public partial class MainForm : Form
             batchWriter.WriteLine(string.Concat("CD \"", EmulatorConfig.bd, "\""));
             batchWriter.WriteLine(this.ExpandRomTemplate(string.Concat(EmulatorConfig.bll, " ", aaeRom), GameList.i[global::AppState.ol].d, false));
             logCommand = string.Concat(new string[] { "cmd.exe /c ", driveLetter, " ", EmulatorConfig.bll, " ", aaeRom });
-            batchCommand = string.Concat("\"", global::AppState.bpz, "\\DATA\\runitgame.bat\"");
+            batchCommand = string.Concat("\"", global::AppState.AppPath, "\\DATA\\runitgame.bat\"");
         }
         else if (useModel3)
         {
@@ -900,7 +900,7 @@ public partial class MainForm : Form
                 global::AppState.gx++;
             }
             logCommand = string.Concat(new string[] { "cmd.exe /c ", driveLetter, " ", EmulatorConfig.ba, " ", GameList.i[global::AppState.ol].d, ".zip ", EmulatorConfig.bb });
-            batchCommand = string.Concat("\"", global::AppState.bpz, "\\DATA\\runitgame.bat\"");
+            batchCommand = string.Concat("\"", global::AppState.AppPath, "\\DATA\\runitgame.bat\"");
         }
         else if (useModel2)
         {
@@ -929,7 +929,7 @@ public partial class MainForm : Form
             batchWriter.WriteLine(string.Concat("CD \"", EmulatorConfig.av, "\""));
             batchWriter.WriteLine(this.ExpandRomTemplate(string.Concat(EmulatorConfig.aw, " ", GameList.i[global::AppState.ol].d), GameList.i[global::AppState.ol].d, false));
             logCommand = string.Concat(new string[] { "cmd.exe /c ", driveLetter, " ", EmulatorConfig.av, "\\", EmulatorConfig.aw, " ", GameList.i[global::AppState.ol].d });
-            batchCommand = string.Concat("\"", global::AppState.bpz, "\\DATA\\runitgame.bat\"");
+            batchCommand = string.Concat("\"", global::AppState.AppPath, "\\DATA\\runitgame.bat\"");
         }
         else if (EmulatorConfig.ar && GameList.i[global::AppState.ol].u > 0 && GameList.i[global::AppState.ol].u < 1000)
         {
@@ -979,7 +979,7 @@ public partial class MainForm : Form
             batchWriter.WriteLine(string.Concat("CD \"", EmulatorConfig.ap, "\""));
             batchWriter.WriteLine(this.ExpandRomTemplate(string.Concat(new string[] { EmulatorConfig.ao, " ", ObjectConverter.cme(GameList.i[global::AppState.ol].u), " --roms-directory=\"", romPath, "\" ", EmulatorConfig.aq }), GameList.i[global::AppState.ol].d, false));
             logCommand = string.Concat(new string[] { "cmd.exe /c ", driveLetter, " ", EmulatorConfig.ap, "\\", EmulatorConfig.ao, " ", ObjectConverter.cme(GameList.i[global::AppState.ol].u), " --roms-directory=", romPath, " ", EmulatorConfig.aq });
-            batchCommand = string.Concat("\"", global::AppState.bpz, "\\DATA\\runitgame.bat\"");
+            batchCommand = string.Concat("\"", global::AppState.AppPath, "\\DATA\\runitgame.bat\"");
         }
         else if (!AppOptions2.z)
         {
@@ -1017,7 +1017,7 @@ public partial class MainForm : Form
                 }
             }
             logCommand = string.Concat(new string[] { "cmd.exe /c ", driveLetter, " ", mameDir, "\\", mameExe, " ", GameList.i[global::AppState.ol].d, " -rompath ", AppOptions2.s, " ", mameArgs });
-            batchCommand = string.Concat("\"", global::AppState.bpz, "\\DATA\\runitgame.bat\"");
+            batchCommand = string.Concat("\"", global::AppState.AppPath, "\\DATA\\runitgame.bat\"");
         }
         else
         {
@@ -1029,7 +1029,7 @@ public partial class MainForm : Form
             batchWriter.WriteLine(string.Concat("CD \"", AppOptions2.ab, "\""));
             batchWriter.WriteLine(this.ExpandRomTemplate(string.Concat(new string[] { AppOptions2.aa, " ", GameList.i[global::AppState.ol].d, " ", altArgs }), GameList.i[global::AppState.ol].d, false));
             logCommand = string.Concat(new string[] { "cmd.exe /c ", driveLetter, " ", AppOptions2.ab, "\\", AppOptions2.aa, " ", GameList.i[global::AppState.ol].d, " ", altArgs });
-            batchCommand = string.Concat("\"", global::AppState.bpz, "\\DATA\\runitgame.bat\"");
+            batchCommand = string.Concat("\"", global::AppState.AppPath, "\\DATA\\runitgame.bat\"");
         }
         // A shell-on-exit command is added after the game line, so it runs once the emulator
         // returns.
@@ -1241,7 +1241,7 @@ public partial class MainForm : Form
                                 // Executables whose name contains "32" or "ui" receive an Enter
                                 // key twice, only in normal interactive mode and when ix is not
                                 // set.
-                                if (!global::AppState.ix && !BackgroundSlots.e && !ProcessLauncher.cgb(global::AppState.ConfigStore.cfl("BYPASS", "FALSE")) && (StringUtil.bv(StringUtil.aj(mameExe), "*32*") || StringUtil.bv(StringUtil.aj(mameExe), "*ui*")))
+                                if (!global::AppState.Windowed && !BackgroundSlots.e && !ProcessLauncher.cgb(global::AppState.ConfigStore.cfl("BYPASS", "FALSE")) && (StringUtil.bv(StringUtil.aj(mameExe), "*32*") || StringUtil.bv(StringUtil.aj(mameExe), "*ui*")))
                                 {
                                     SendKeys.SendWait("{ENTER}");
                                 }
@@ -1257,7 +1257,7 @@ public partial class MainForm : Form
                                 {
                                     if (!ProcessLauncher.b())
                                     {
-                                        if (!global::AppState.ix && !BackgroundSlots.e && !ProcessLauncher.cgb(global::AppState.ConfigStore.cfl("BYPASS", "FALSE")) && (StringUtil.bv(StringUtil.aj(mameExe), "*32*") || StringUtil.bv(StringUtil.aj(mameExe), "*ui*")))
+                                        if (!global::AppState.Windowed && !BackgroundSlots.e && !ProcessLauncher.cgb(global::AppState.ConfigStore.cfl("BYPASS", "FALSE")) && (StringUtil.bv(StringUtil.aj(mameExe), "*32*") || StringUtil.bv(StringUtil.aj(mameExe), "*ui*")))
                                         {
                                             SendKeys.SendWait("{ENTER}");
                                         }
@@ -1303,12 +1303,12 @@ public partial class MainForm : Form
                                                     try
                                                     {
                                                         this.bb(true, ref controlPanelBitmap, 0);
-                                                        controlPanelBitmap.Save(string.Concat(global::AppState.bpz, "\\DATA\\cp.png"), ImageFormat.Png);
+                                                        controlPanelBitmap.Save(string.Concat(global::AppState.AppPath, "\\DATA\\cp.png"), ImageFormat.Png);
                                                         int lastInput = StringUtil.bj(PendingInput.i);
                                                         global::AppState.gx = 0;
                                                         while (global::AppState.gx <= lastInput)
                                                         {
-                                                            PendingInput.i[global::AppState.gx].m = string.Concat(global::AppState.bpz, "\\DATA\\cp.png");
+                                                            PendingInput.i[global::AppState.gx].m = string.Concat(global::AppState.AppPath, "\\DATA\\cp.png");
                                                             global::AppState.gx++;
                                                         }
                                                     }
@@ -1318,12 +1318,12 @@ public partial class MainForm : Form
                                                         try
                                                         {
                                                             this.bb(true, ref controlPanelBitmap, 0);
-                                                            controlPanelBitmap.Save(string.Concat(global::AppState.bpz, "\\DATA\\cp.png"), ImageFormat.Png);
+                                                            controlPanelBitmap.Save(string.Concat(global::AppState.AppPath, "\\DATA\\cp.png"), ImageFormat.Png);
                                                             int lastInput = StringUtil.bj(PendingInput.i);
                                                             global::AppState.gx = 0;
                                                             while (global::AppState.gx <= lastInput)
                                                             {
-                                                                PendingInput.i[global::AppState.gx].m = string.Concat(global::AppState.bpz, "\\DATA\\cp.png");
+                                                                PendingInput.i[global::AppState.gx].m = string.Concat(global::AppState.AppPath, "\\DATA\\cp.png");
                                                                 global::AppState.gx++;
                                                             }
                                                         }
@@ -1337,7 +1337,7 @@ public partial class MainForm : Form
                                             bool timedOut = false;
                                             // AAE launches call StopEmulator here, and
                                             // StartEmulator is called once the game ends.
-                                            if (useAae && !global::AppState.ix)
+                                            if (useAae && !global::AppState.Windowed)
                                             {
                                                 this.StopEmulator();
                                             }
@@ -1673,7 +1673,7 @@ public partial class MainForm : Form
                 }
             }
         }
-        if (useAae && !global::AppState.ix && !BackgroundSlots.e)
+        if (useAae && !global::AppState.Windowed && !BackgroundSlots.e)
         {
             this.StartEmulator();
         }

@@ -86,7 +86,7 @@ using System.Drawing.Drawing2D;
 			{
 				// make a tmp pdf.pdf file from the nfo or txt file
 				bTrimmed = true;
-				com = "\"" + GetProgramFilesX86Path() + "\\gs\\bin\\enscript.exe" + "\" \"" + a + "\" -f Verdana14 -B --word-wrap -o \"" + global::AppState.bpz + "\\DATA\\tmp.ps\"";
+				com = "\"" + GetProgramFilesX86Path() + "\\gs\\bin\\enscript.exe" + "\" \"" + a + "\" -f Verdana14 -B --word-wrap -o \"" + global::AppState.AppPath + "\\DATA\\tmp.ps\"";
 			}
 			
 				
@@ -127,7 +127,7 @@ using System.Drawing.Drawing2D;
 			
 			try
 			{
-				if ( ConvertManualToImages(a ,global::AppState.bpz + "\\DATA" ,strCode,bTrimmed) == false)
+				if ( ConvertManualToImages(a ,global::AppState.AppPath + "\\DATA" ,strCode,bTrimmed) == false)
 				{
 					
 					return;
@@ -148,7 +148,7 @@ using System.Drawing.Drawing2D;
 			
 				StopWorker();
 				
-				ViewEbook(global::AppState.bpz+"\\DATA");
+				ViewEbook(global::AppState.AppPath+"\\DATA");
 			}
 			catch (Exception exc)
 			{
@@ -235,7 +235,7 @@ using System.Drawing.Drawing2D;
 					}
 					//ghostscript renders the first pages of the pdf into images
 					if (false == Convert.ToBoolean(bTXT)) {
-						objOut = new StreamWriter(File.Create(global::AppState.bpz + "\\DATA\\runit.bat"), all);
+						objOut = new StreamWriter(File.Create(global::AppState.AppPath + "\\DATA\\runit.bat"), all);
 						objOut.WriteLine("");
 						objOut.WriteLine(StringUtil.ap(GetProgramFilesX86Path(), 1, 2));
 						objOut.WriteLine("cd \"" + GetProgramFilesX86Path() + "\\gs\\gs\\bin\"");
@@ -262,7 +262,7 @@ using System.Drawing.Drawing2D;
 						objOut.Flush();
 						objOut.Close();
 						objOut.Dispose();
-						ProcessLauncher.a("cmd.exe /c \"" + global::AppState.bpz + "\\DATA\\runit.bat\"", 0, true);
+						ProcessLauncher.a("cmd.exe /c \"" + global::AppState.AppPath + "\\DATA\\runit.bat\"", 0, true);
 					}
 					//end of pdfs previewer**********************
 					//**********************************************
@@ -270,7 +270,7 @@ using System.Drawing.Drawing2D;
 					//if it is a txt then read the text and break it up into chunks
 					else {
 						// one page sized image per chunk of text
-						img = new Bitmap(global::AppState.fb, Convert.ToInt32((global::AppState.fb * 1.415)));
+						img = new Bitmap(global::AppState.ScreenWidth, Convert.ToInt32((global::AppState.ScreenWidth * 1.415)));
 						grp = Graphics.FromImage(img);
 						iPosition = 1;
 						StreamReader file = Logger.cgo(a);
@@ -283,7 +283,7 @@ using System.Drawing.Drawing2D;
 						iPosition = 1;
 						// Text is fb/40 px high in an area 88% of the width wide, with 12% of the
 						// width taken off the height: fb 1000 gives 25 px text in 880 × 1295.
-						wfont = new Font(new FontFamily("Arial"), Convert.ToInt32(global::AppState.fb / 40.0), FontStyle.Regular, GraphicsUnit.Pixel);
+						wfont = new Font(new FontFamily("Arial"), Convert.ToInt32(global::AppState.ScreenWidth / 40.0), FontStyle.Regular, GraphicsUnit.Pixel);
 						imgtext = new Bitmap(Convert.ToInt32(img.Width * 0.88), Convert.ToInt32(img.Height - img.Width * 0.12));
 						grptext = Graphics.FromImage(imgtext);
 						grptext.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
@@ -368,7 +368,7 @@ using System.Drawing.Drawing2D;
 								// 1200, e() 1920, f() 1080 and a 1360 × 1760 page, 1200/1360 gives
 								// a height of 1553, too tall, so 1080/1760 ≈ 0.61 saves it at 835
 								// × 1080.
-								int iScale = (int)(global::AppState.fb);
+								int iScale = (int)(global::AppState.ScreenWidth);
 								if (iScale > AppHost.NotifierCore.e()) {
 									iScale = (int)(AppHost.NotifierCore.e());
 								}
@@ -466,7 +466,7 @@ using System.Drawing.Drawing2D;
 					// This batch file has the same path as the one the foreground converter
 					// writes; the converter waits for this thread to end before writing its own,
 					// so the two never overlap.
-					StreamWriter objOut = new StreamWriter(File.Create(global::AppState.bpz + "\\DATA\\runit.bat"), all);
+					StreamWriter objOut = new StreamWriter(File.Create(global::AppState.AppPath + "\\DATA\\runit.bat"), all);
 					objOut.WriteLine("");
 					objOut.WriteLine(StringUtil.ap(GetProgramFilesX86Path(), 1, 2));
 					objOut.WriteLine("cd \"" + GetProgramFilesX86Path() + "\\gs\\gs\\bin\"");
@@ -480,7 +480,7 @@ using System.Drawing.Drawing2D;
 					}
 					objOut.Close();
 					objOut.Dispose();
-					ProcessLauncher.a("cmd.exe /c \"" + global::AppState.bpz + "\\DATA\\runit.bat\"", 0, true);
+					ProcessLauncher.a("cmd.exe /c \"" + global::AppState.AppPath + "\\DATA\\runit.bat\"", 0, true);
 					//generate tmppdftmp bitmaps
 					for (I = 0; I <= 7; I++) {
 						if (false == global::AppState.a()) {
@@ -494,7 +494,7 @@ using System.Drawing.Drawing2D;
 							break;
 						}
 						System.Drawing.Bitmap Img = new System.Drawing.Bitmap(Convert.ToString(SearchFlags.b + Logger.bqg + "tmppdftmp-" + StringUtil.dh((1 + I)) + ".png"));
-						int iScale = (int)(global::AppState.fb);
+						int iScale = (int)(global::AppState.ScreenWidth);
 						if (iScale > w) {
 							iScale = (int)(w);
 						}
@@ -583,11 +583,11 @@ using System.Drawing.Drawing2D;
 				global::AppState.mm = false;
 				// Moves out of TMPEXTRACT first; Windows will not remove a folder that is a
 				// process's current directory.
-				Directory.SetCurrentDirectory(global::AppState.bpz);
+				Directory.SetCurrentDirectory(global::AppState.AppPath);
 				// clean up tmp dir
 				try
 				{
-					FileHelper.ac(StringUtil.ar(global::AppState.bpz + "\\DATA\\TMPEXTRACT","\\",Logger.bqg));
+					FileHelper.ac(StringUtil.ar(global::AppState.AppPath + "\\DATA\\TMPEXTRACT","\\",Logger.bqg));
 				}
 				catch
 				{
@@ -597,7 +597,7 @@ using System.Drawing.Drawing2D;
 				// clean up tmp dir
 				try
 				{
-					StringUtil.h(StringUtil.ar(global::AppState.bpz + "\\DATA\\TMPEXTRACT","\\",Logger.bqg));
+					StringUtil.h(StringUtil.ar(global::AppState.AppPath + "\\DATA\\TMPEXTRACT","\\",Logger.bqg));
 				}
 				catch
 				{
@@ -607,17 +607,17 @@ using System.Drawing.Drawing2D;
 				this.Reset();
 				sk(5);
 				// Extraction runs with TMPEXTRACT as the current directory.
-				Directory.SetCurrentDirectory(StringUtil.ar(global::AppState.bpz + "\\DATA\\TMPEXTRACT","\\",Logger.bqg));
-				FileHelper.bc(a, global::AppState.bpz + "\\DATA\\TMPEXTRACT");
+				Directory.SetCurrentDirectory(StringUtil.ar(global::AppState.AppPath + "\\DATA\\TMPEXTRACT","\\",Logger.bqg));
+				FileHelper.bc(a, global::AppState.AppPath + "\\DATA\\TMPEXTRACT");
 				
 				// check for images
-				if (StringUtil.bj(FileHelper.ax(global::AppState.bpz + "\\DATA\\TMPEXTRACT", "*.*", "*.png;*.gif;*.jpg;*.jpeg;*.bmp;*.tif;*.tiff", true, false)) < 0)
+				if (StringUtil.bj(FileHelper.ax(global::AppState.AppPath + "\\DATA\\TMPEXTRACT", "*.*", "*.png;*.gif;*.jpg;*.jpeg;*.bmp;*.tif;*.tiff", true, false)) < 0)
 				{
 					
 					StopWorker();
 					return;
 				}
-				System.String[] ss = FileHelper.ax(global::AppState.bpz + "\\DATA\\TMPEXTRACT", "*.*", "*.png;*.gif;*.jpg;*.jpeg;*.bmp;*.tif;*.tiff", true, false);
+				System.String[] ss = FileHelper.ax(global::AppState.AppPath + "\\DATA\\TMPEXTRACT", "*.*", "*.png;*.gif;*.jpg;*.jpeg;*.bmp;*.tif;*.tiff", true, false);
 				// stop the background page renderer
 				if (ami != null)
 				{
@@ -640,9 +640,9 @@ using System.Drawing.Drawing2D;
 					try
 					{
 						// delete the temp thumbs
-						if (true == Logger.cgn(global::AppState.bpz + "\\DATA\\" + "tmppdf" + "-" + I + ".png"))
+						if (true == Logger.cgn(global::AppState.AppPath + "\\DATA\\" + "tmppdf" + "-" + I + ".png"))
 						{
-							Logger.cgm(StringUtil.ar(global::AppState.bpz + "\\DATA\\" + "tmppdf" + "-" + I + ".png","\\",Logger.bqg));
+							Logger.cgm(StringUtil.ar(global::AppState.AppPath + "\\DATA\\" + "tmppdf" + "-" + I + ".png","\\",Logger.bqg));
 						}
 						else
 						{
@@ -677,7 +677,7 @@ using System.Drawing.Drawing2D;
 					System.Drawing.Bitmap Img = new System.Drawing.Bitmap(ss[I]);
 					
 					// scale the image to the screen
-					int iScale = (int)(global::AppState.fb);
+					int iScale = (int)(global::AppState.ScreenWidth);
 					if (iScale > w)
 					{
 						iScale = (int)(w);
@@ -712,7 +712,7 @@ using System.Drawing.Drawing2D;
 
 						GraphicsUtil.a(ref Img);
 						// Output names start at tmppdf-1, matching the manual pages.
-						ImgNew.Save(StringUtil.ar(global::AppState.bpz + "\\DATA\\", "\\", Logger.bqg) + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+						ImgNew.Save(StringUtil.ar(global::AppState.AppPath + "\\DATA\\", "\\", Logger.bqg) + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 						GraphicsUtil.a(ref ImgNew);
 					}
 					else
@@ -729,7 +729,7 @@ using System.Drawing.Drawing2D;
 						fg.DrawImage(iMg, 0, 0, Convert.ToInt32(iMg.Width * rMulti), Convert.ToInt32(iMg.Height * rMulti));
 						
 						GraphicsUtil.a(ref iMg);
-						ImgA.Save(StringUtil.ar(global::AppState.bpz + "\\DATA\\", "\\", Logger.bqg) + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
+						ImgA.Save(StringUtil.ar(global::AppState.AppPath + "\\DATA\\", "\\", Logger.bqg) + "tmppdf" + "-" + Convert.ToString(I + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
 						GraphicsUtil.a(ref fg);
 						GraphicsUtil.a(ref ImgA);
 					}
@@ -737,7 +737,7 @@ using System.Drawing.Drawing2D;
 				
 				GraphicsUtil.a(ref graphicsImage);
 				StopWorker();
-				ViewEbook(global::AppState.bpz + "\\DATA");
+				ViewEbook(global::AppState.AppPath + "\\DATA");
 			}
 			catch (Exception exc)
 			{
@@ -807,7 +807,7 @@ using System.Drawing.Drawing2D;
 								GameList.i[iCnt].e = StringUtil.ap(child.Name, 1, StringUtil.ac(child.Name, ".") - 1);
 								// oj holds the index of the last entry added, which the shuffle
 								// uses as the count.
-								global::AppState.oj = iCnt;
+								global::AppState.ListCount = iCnt;
 								iCnt = checked (iCnt + 1);
 								if (iCnt > StringUtil.bj(GameList.i))
 								{
@@ -836,7 +836,7 @@ using System.Drawing.Drawing2D;
 				// add a default screenshot
 				GameList.i[1].e = Resources.AppSettings.ia;
 				GameList.i[1].d = "";
-				global::AppState.oj = 1;
+				global::AppState.ListCount = 1;
 				global::AppState.ol = 1;
 				global::AppState.nk = 1;
 				return;
@@ -844,22 +844,22 @@ using System.Drawing.Drawing2D;
 			//randomize all positions in array
 			StringUtil.ba();
 			int m;
-			int loopTo = global::AppState.oj;
+			int loopTo = global::AppState.ListCount;
 			for (m = 1; m <= loopTo; m++)
 			{
 				// iTar = round(r·(oj−1) + 1): with oj 5 and StringUtil.bb() at 0.6, round(3.4) =
 				// 3. Math.Round sends midpoints to even, so 2.5 gives 2; the clamps keep the
 				// target within 1..oj.
-				int iTar = (int) Math.Round(StringUtil.bb() * ( global::AppState.oj - 1) + 1.0f);
+				int iTar = (int) Math.Round(StringUtil.bb() * ( global::AppState.ListCount - 1) + 1.0f);
 				// cant be zero
 				if (iTar == 0)
 				{
 					iTar = 1;
 				}
 				// cant go past end
-				if (iTar > global::AppState.oj)
+				if (iTar > global::AppState.ListCount)
 				{
-					iTar = global::AppState.oj;
+					iTar = global::AppState.ListCount;
 				}
 				GameList.GameEntry Temp = GameList.i[iTar];
 				GameList.i[iTar] = GameList.i[m];

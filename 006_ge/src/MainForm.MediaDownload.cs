@@ -119,7 +119,7 @@ public partial class MainForm : Form
 				emulators[1000].ai = "Daphne";
 				emulators[1000].g = "Daphne";
 				emulators[1000].aj = "Daphne";
-				emulators[1000].bx = AppState.bpz + "\\DATA\\EMU_1000.map";
+				emulators[1000].bx = AppState.AppPath + "\\DATA\\EMU_1000.map";
 				if (StringUtil.bj(EmulatorConfig.bn) < 1000)
 				{
 					EmulatorConfig.bn = (EmulatorConfig.EmulatorSlot[])ArrayHelper.a(EmulatorConfig.bn, new EmulatorConfig.EmulatorSlot[1001]);

@@ -75,7 +75,7 @@ public partial class MainForm : Form
                 {
                     AppState.BackgroundSource = BackupEnums.BakSelected.bak;
                 }
-                var bitmap = new Bitmap(AppState.fb, AppState.fa);
+                var bitmap = new Bitmap(AppState.ScreenWidth, AppState.ScreenHeight);
                 var graphics = Graphics.FromImage(bitmap);
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
@@ -191,14 +191,14 @@ public partial class MainForm : Form
                     case BackupEnums.BakSelected.MostPlayed:
                     case BackupEnums.BakSelected.ThemePicker:
                         // These sections have no guaranteed art of their own. A section video is
-                        // tried first, then a .png or .bmp under AppState.bpz with the section
+                        // tried first, then a .png or .bmp under AppState.AppPath with the section
                         // name. If neither exists, the section is remapped to a related base
                         // section whose image is used instead.
                         if (!LoadBackgroundVideo(unchecked((int)AppState.BackgroundSource), backgroundName))
                         {
                             // A .png or .bmp named after the section keeps its own name, and
                             // AppState.BackgroundSource stays unchanged.
-                            if (Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".png") || Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".bmp"))
+                            if (Logger.cgn(AppState.AppPath + BackupEnums.c + backgroundName + ".png") || Logger.cgn(AppState.AppPath + BackupEnums.c + backgroundName + ".bmp"))
                             {
                                 break;
                             }
@@ -288,7 +288,7 @@ public partial class MainForm : Form
                             // AppState.BackgroundSource stays on the section; only the still-image name changes
                             // when no image exists.
                             videoLoaded = true;
-                            if (!Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".png") && !Logger.cgn(AppState.bpz + BackupEnums.c + backgroundName + ".bmp"))
+                            if (!Logger.cgn(AppState.AppPath + BackupEnums.c + backgroundName + ".png") && !Logger.cgn(AppState.AppPath + BackupEnums.c + backgroundName + ".bmp"))
                             {
                                 switch (AppState.BackgroundSource)
                                 {
@@ -347,32 +347,32 @@ public partial class MainForm : Form
                 if (BackupEnums.h == false & AppState.BackgroundSource != BackupEnums.BakSelected.StartPageImageList)
                 {
                     var scrollerFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "") + "_scroller.txt";
-                    pn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + scrollerFile);
+                    pn(AppState.AppPath + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + scrollerFile);
                 }
                 if (BackupEnums.h && AppState.BackgroundSource != BackupEnums.BakSelected.StartPageImageList)
                 {
                     // Module layouts apply only when CustomModuleLayouts is enabled and the layout
                     // is not already the emulator's own theme ini (or there is no emulator name,
                     // or the section is not emu).
-                    if (ProcessLauncher.cgb(ConfigReader.a("CustomModuleLayouts", "False")) & (StringCompare.a(StringUtil.aj(BackupEnums.d.a()), StringUtil.aj(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj + ".ini"), false) != 0 || StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj, "", false) == 0 || AppState.BackgroundSource != BackupEnums.BakSelected.emu))
+                    if (ProcessLauncher.cgb(ConfigReader.a("CustomModuleLayouts", "False")) & (StringCompare.a(StringUtil.aj(BackupEnums.d.a()), StringUtil.aj(AppState.AppPath + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj + ".ini"), false) != 0 || StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj, "", false) == 0 || AppState.BackgroundSource != BackupEnums.BakSelected.emu))
                     {
                         var moduleLayoutFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "_module") + ".ini";
-                        if (Logger.cgn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + moduleLayoutFile))
+                        if (Logger.cgn(AppState.AppPath + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + moduleLayoutFile))
                         {
                             // The module ini is swapped in only long enough to lay out (sg) and
                             // load its scroller. The main layout ini (BackupEnums.g) is then
                             // restored, so later reads see the normal layout again.
-                            BackupEnums.d = new IniFile(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + moduleLayoutFile);
-                            sg(AppState.fb, AppState.fa, false, true);
+                            BackupEnums.d = new IniFile(AppState.AppPath + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\" + moduleLayoutFile);
+                            sg(AppState.ScreenWidth, AppState.ScreenHeight, false, true);
                             var moduleScrollerFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "") + "_scroller.txt";
-                            pn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + moduleScrollerFile);
+                            pn(AppState.AppPath + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + moduleScrollerFile);
                             BackupEnums.d = new IniFile(BackupEnums.g);
                         }
                     }
                     else
                     {
                         var defaultScrollerFile = StringUtil.ar(StringUtil.aj(sectionName), "bak", "") + "_scroller.txt";
-                        pn(AppState.bpz + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + defaultScrollerFile);
+                        pn(AppState.AppPath + "\\THEMES\\" + AppState.ConfigStore.cfl("THEME", "") + "\\MEDIA\\" + defaultScrollerFile);
                     }
                 }
                 AppState.je = selectedBackground;
@@ -427,8 +427,8 @@ public partial class MainForm : Form
             // The strip sits at the bottom of the form with the height of the source image.
             // Example: form height 1080 and image height 100 give a strip from y 980, with text
             // rows at 986, 1036, 1071 and 1106.
-            targetRect.Y = AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b();
-            targetRect.Width = AppState.fb;
+            targetRect.Y = AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b();
+            targetRect.Width = AppState.ScreenWidth;
             targetRect.Height = DisplayInfo.DisplayInfo.DisplayMetrics.b();
             var yOffset = default(int);
             var lineSpacing = 50;
@@ -437,47 +437,47 @@ public partial class MainForm : Form
             // On screens wider or taller than 2400 the strip is doubled in height and the spacing
             // grows to 90/70. Example: height 2880, image 100 give a strip from 2680 and rows at
             // 2686, 2776, 2846 and 2916, starting at x 30.
-            if (AppState.fb > 2400 | AppState.fa > 2400)
+            if (AppState.ScreenWidth > 2400 | AppState.ScreenHeight > 2400)
             {
                 xOffset = 15;
                 lineSpacing = 90;
                 smallSpacing = 70;
-                targetRect.Y = AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b() * 2;
+                targetRect.Y = AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b() * 2;
                 targetRect.Height = DisplayInfo.DisplayInfo.DisplayMetrics.b() * 2;
                 yOffset = DisplayInfo.DisplayInfo.DisplayMetrics.b();
             }
             // In mode 15 on screens taller than 480, the banner worker is stopped before the
             // footer is drawn so the two do not paint over each other.
-            if (AppState.na == 15 & AppState.fa > 480)
+            if (AppState.na == 15 & AppState.ScreenHeight > 480)
             {
                 StopWorker();
             }
             DisplayInfo.es.aj(targetRect, DisplayInfo.DisplayInfo, sourceRect, DisplayInfo.ev);
             if (StringCompare.a(line1, "", false) == 0)
             {
-                rv(15 + xOffset, 6 + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, Resources.AppSettings.hb);
+                rv(15 + xOffset, 6 + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, Resources.AppSettings.hb);
             }
             else
             {
-                rv(15 + xOffset, 6 + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, line1);
+                rv(15 + xOffset, 6 + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, line1);
             }
             if (StringCompare.a(line2, "", false) == 0)
             {
-                rv(15 + xOffset, lineSpacing + 6 + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, Resources.AppSettings.hc);
+                rv(15 + xOffset, lineSpacing + 6 + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, Resources.AppSettings.hc);
             }
             else
             {
-                rv(15 + xOffset, lineSpacing + 6 + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, line2);
+                rv(15 + xOffset, lineSpacing + 6 + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, line2);
             }
             if (StringCompare.a(line3, "", false) == 0)
             {
-                rv(15 + xOffset, lineSpacing + smallSpacing + 6 + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, Resources.AppSettings.hd);
+                rv(15 + xOffset, lineSpacing + smallSpacing + 6 + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, Resources.AppSettings.hd);
             }
             else
             {
-                rv(15 + xOffset, lineSpacing + smallSpacing + 6 + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, line3);
+                rv(15 + xOffset, lineSpacing + smallSpacing + 6 + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, line3);
             }
-            rv(15 + xOffset, lineSpacing + smallSpacing + 6 + smallSpacing + (AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, message);
+            rv(15 + xOffset, lineSpacing + smallSpacing + 6 + smallSpacing + (AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b()) - yOffset, message);
         }
         catch (Exception)
         {
@@ -615,8 +615,8 @@ public partial class MainForm : Form
             // clamp below is needed so that scale reaches exactly 1.0. The scroll and overlay
             // steps test for equality with 1.0.
             var scale = 0.2;
-            var startWidth = AppState.fb;
-            var startHeight = AppState.fa;
+            var startWidth = AppState.ScreenWidth;
+            var startHeight = AppState.ScreenHeight;
             var startImageWidth = 0;
             var startImageHeight = 0;
             var startLeft = Left;
@@ -670,7 +670,7 @@ public partial class MainForm : Form
                     // match those at start. If ix is set, the handle must also pass
                     // ProcessLauncher.a. Any move or resize stops drawing but keeps the loop
                     // alive.
-                    if ((startLeft == Left && startTop == Top && startWidth == AppState.fb && startHeight == AppState.fa && startImageWidth == imageWidth && startImageHeight == imageHeight && (!AppState.ix || ProcessLauncher.a(AppState.gl))) || singlePass)
+                    if ((startLeft == Left && startTop == Top && startWidth == AppState.ScreenWidth && startHeight == AppState.ScreenHeight && startImageWidth == imageWidth && startImageHeight == imageHeight && (!AppState.Windowed || ProcessLauncher.a(AppState.gl))) || singlePass)
                     {
                         AppHost.NotifierCore.aj(1.0);
                         // Once at full size, the strip scrolls 2 px per frame and wraps to 0 after
@@ -678,7 +678,7 @@ public partial class MainForm : Form
                         if (scale == 1.0) { AppState.ne = AppState.ne + Convert.ToSingle(2); }
                         if (!(AppState.ne <= 448f)) { AppState.ne = 0f; }
                         var sizeFactor = 1.0;
-                        if (AppState.fb > 2400 | AppState.fa > 2400)
+                        if (AppState.ScreenWidth > 2400 | AppState.ScreenHeight > 2400)
                         {
                             sizeFactor = 2.0;
                         }
@@ -693,8 +693,8 @@ public partial class MainForm : Form
                             sourceRect.Y = 0f;
                             sourceRect.Width = (float)(DisplayInfo.ag.DisplayMetrics.a() - 63);
                             sourceRect.Height = (float)DisplayInfo.ah.DisplayMetrics.b();
-                            targetRect.X = Convert.ToSingle((double)AppState.fb / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0 + 30.0);
-                            targetRect.Y = Convert.ToSingle((double)AppState.fa / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0 + 80.0);
+                            targetRect.X = Convert.ToSingle((double)AppState.ScreenWidth / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0 + 30.0);
+                            targetRect.Y = Convert.ToSingle((double)AppState.ScreenHeight / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0 + 80.0);
                             if (sizeFactor == 2.0)
                             {
                                 targetRect.Y += 15f;
@@ -709,18 +709,18 @@ public partial class MainForm : Form
                                 {
                                     // In rotated mode the form's width and height are swapped when
                                     // centering.
-                                    targetRect.X = Convert.ToSingle((double)AppState.fa / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0 + 51.0);
-                                    targetRect.Y = Convert.ToSingle((double)AppState.fb / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0 + 30.0);
+                                    targetRect.X = Convert.ToSingle((double)AppState.ScreenHeight / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0 + 51.0);
+                                    targetRect.Y = Convert.ToSingle((double)AppState.ScreenWidth / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0 + 30.0);
                                 }
                                 else
                                 {
-                                    targetRect.X = Convert.ToSingle((double)AppState.fa / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0 + 79.0);
-                                    targetRect.Y = Convert.ToSingle((double)AppState.fb / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0 + 33.0);
+                                    targetRect.X = Convert.ToSingle((double)AppState.ScreenHeight / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0 + 79.0);
+                                    targetRect.Y = Convert.ToSingle((double)AppState.ScreenWidth / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0 + 33.0);
                                 }
                             }
                         }
 
-                        if (AppState.ix && !(forceRedraw || drawBanner))
+                        if (AppState.Windowed && !(forceRedraw || drawBanner))
                         {
                             targetRect.X += Left;
                             targetRect.Y += Top;
@@ -752,7 +752,7 @@ public partial class MainForm : Form
                             // If ml is cleared while the background is shown, the image is
                             // released and gm is dropped right away. skipCleanup then stops
                             // finally from releasing it again.
-                            DisplayInfo.z.m(new Rectangle(0, 0, AppState.fb, AppState.fa), new Rectangle(0, 0, DisplayInfo.z.DisplayMetrics.a(), DisplayInfo.z.DisplayMetrics.b()), 255);
+                            DisplayInfo.z.m(new Rectangle(0, 0, AppState.ScreenWidth, AppState.ScreenHeight), new Rectangle(0, 0, DisplayInfo.z.DisplayMetrics.a(), DisplayInfo.z.DisplayMetrics.b()), 255);
                             if (!AppState.ml)
                             {
                                 AppState.gm = false;
@@ -773,7 +773,7 @@ public partial class MainForm : Form
 
                         if (useBackground == false) {
                             
-                            DisplayInfo.ag.m(sq(new RectangleF(Convert.ToSingle((double)AppState.fb / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0), Convert.ToSingle((double)AppState.fa / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0), DisplayInfo.ag.DisplayMetrics.a(), DisplayInfo.ag.DisplayMetrics.b()), sizeFactor), new Rectangle(0, 0, DisplayInfo.ag.DisplayMetrics.a(), DisplayInfo.ag.DisplayMetrics.b()), 255);
+                            DisplayInfo.ag.m(sq(new RectangleF(Convert.ToSingle((double)AppState.ScreenWidth / 2.0 - DisplayInfo.ag.DisplayMetrics.a() / 2.0), Convert.ToSingle((double)AppState.ScreenHeight / 2.0 - DisplayInfo.ag.DisplayMetrics.b() / 2.0), DisplayInfo.ag.DisplayMetrics.a(), DisplayInfo.ag.DisplayMetrics.b()), sizeFactor), new Rectangle(0, 0, DisplayInfo.ag.DisplayMetrics.a(), DisplayInfo.ag.DisplayMetrics.b()), 255);
 
                             if (targetRect.Width > 0f & targetRect.Height > 0f & drawBanner)
                             {
@@ -1200,7 +1200,7 @@ public partial class MainForm : Form
                         rectangle.Y -= rectangle.Height;
                         rectangle.Width = 7;
                         // A bar partly off the form is skipped rather than clipped.
-                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.fb && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.fa)))))
+                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.ScreenWidth && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.ScreenHeight)))))
                         {
                             DisplayInfo.es.ai(rectangle, DisplayInfo.ax, DisplayInfo.ev);
                         }
@@ -1220,7 +1220,7 @@ public partial class MainForm : Form
                         }
                         rectangle.Y -= rectangle.Height;
                         rectangle.Width = 6;
-                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.fb && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.fa)))))
+                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.ScreenWidth && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.ScreenHeight)))))
                         {
                             DisplayInfo.es.ai(rectangle, DisplayInfo.ax, DisplayInfo.ev);
                         }
@@ -1245,7 +1245,7 @@ public partial class MainForm : Form
                         }
                         rectangle.Y -= rectangle.Height;
                         rectangle.Width = 7;
-                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.fb && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.fa)))))
+                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.ScreenWidth && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.ScreenHeight)))))
                         {
                             DisplayInfo.es.ai(rectangle, DisplayInfo.ax, DisplayInfo.ev);
                             return;
@@ -1266,7 +1266,7 @@ public partial class MainForm : Form
                         }
                         rectangle.Y -= rectangle.Height;
                         rectangle.Width = 6;
-                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.fb && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.fa)))))
+                        if (rectangle.Width > 0 && (rectangle.X > 0 && (rectangle.X + rectangle.Width < AppState.ScreenWidth && (rectangle.Height > 0 && (rectangle.Y > 0 && rectangle.Y + rectangle.Height < AppState.ScreenHeight)))))
                         {
                             DisplayInfo.es.ai(rectangle, DisplayInfo.ax, DisplayInfo.ev);
                         }

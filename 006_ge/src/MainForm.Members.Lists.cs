@@ -37,7 +37,7 @@ public partial class MainForm
         foreach (int system in untagged ? systems : new List<int>())
         {
             cm(true, system);
-            for (int row = 1; row <= AppState.oj; row++)
+            for (int row = 1; row <= AppState.ListCount; row++)
             {
                 rows.Add(GameList.i[row]);
             }
@@ -53,7 +53,7 @@ public partial class MainForm
         }
         GameList.i = new GameList.GameEntry[rows.Count + 2];
         rows.CopyTo(GameList.i, 1);
-        AppState.oj = rows.Count;
+        AppState.ListCount = rows.Count;
         hb();
     }
 
@@ -65,13 +65,13 @@ public partial class MainForm
     private void ne()
     {
         co(true, 1, "", "", "", "", false, false, true, false, true, true);
-        if (AppState.oj > 0)
+        if (AppState.ListCount > 0)
         {
-            GameList.q = GameList.i[new Random().Next(1, AppState.oj + 1)];
+            GameList.q = GameList.i[new Random().Next(1, AppState.ListCount + 1)];
             GameList.ClearGameList();
             GameList.i[1] = GameList.q;
             GameList.i[1].e = Resources.AppSettings.RandomGameText;
-            AppState.oj = 1;
+            AppState.ListCount = 1;
         }
         AppState.ol = 1;
         AppState.nk = 1;
@@ -84,8 +84,8 @@ public partial class MainForm
     private string[,] gx(string path, int emulator, string a, string b, string c, string d, int e, bool f, bool g, bool h, ref bool changed, bool i, bool j, bool k, bool l, bool m)
     {
         cm(true, emulator);
-        var names = new string[AppState.oj + 2, 2];
-        for (int row = 1; row <= AppState.oj; row++)
+        var names = new string[AppState.ListCount + 2, 2];
+        for (int row = 1; row <= AppState.ListCount; row++)
         {
             names[row, 0] = GameList.i[row].d;
             names[row, 1] = GameList.i[row].e;
@@ -156,7 +156,7 @@ public partial class MainForm
         }
         GameList.i = new GameList.GameEntry[rows.Count + 2];
         rows.CopyTo(GameList.i, 1);
-        AppState.oj = rows.Count;
+        AppState.ListCount = rows.Count;
     }
 
     /// <summary>
@@ -178,7 +178,7 @@ public partial class MainForm
     private static void RemoveMameFavorite(string rom)
     {
         FavoriteStore.Set(0, rom, false);
-        string listFile = AppState.bpz + "\\DATA\\gamelist.txt";
+        string listFile = AppState.AppPath + "\\DATA\\gamelist.txt";
         System.IO.File.WriteAllLines(listFile, Array.ConvertAll(System.IO.File.ReadAllLines(listFile), line =>
         {
             string[] fields = line.Split('|');

@@ -23,10 +23,10 @@ public partial class MainForm
         string table = GetHiScoreText(rom, true, ref changed);
         if (StringCompare.a(table, "", false) != 0)
         {
-            File.WriteAllText(AppState.bpz + "\\DATA\\tmppdf.txt", title + StringUtil.bsz + StringUtil.ar(table, "|", " "));
-            if (ConvertManualToImages(AppState.bpz + "\\DATA\\tmppdf.txt", AppState.bpz + "\\DATA", "tmppdf", true))
+            File.WriteAllText(AppState.AppPath + "\\DATA\\tmppdf.txt", title + StringUtil.bsz + StringUtil.ar(table, "|", " "));
+            if (ConvertManualToImages(AppState.AppPath + "\\DATA\\tmppdf.txt", AppState.AppPath + "\\DATA", "tmppdf", true))
             {
-                ViewEbook(AppState.bpz + "\\DATA");
+                ViewEbook(AppState.AppPath + "\\DATA");
             }
         }
     }
@@ -45,11 +45,11 @@ public partial class MainForm
             return;
         }
         using (var picture = new Bitmap(new MemoryStream(File.ReadAllBytes(image))))
-        using (var page = File.Create(AppState.bpz + "\\DATA\\tmppdf-1.png"))
+        using (var page = File.Create(AppState.AppPath + "\\DATA\\tmppdf-1.png"))
         {
             picture.Save(page, ImageFormat.Png);
         }
-        ViewEbook(AppState.bpz + "\\DATA");
+        ViewEbook(AppState.AppPath + "\\DATA");
     }
 
     // A picture row of the Pictures screen (120) opens in the image viewer.
@@ -115,7 +115,7 @@ public partial class MainForm
     /// </summary>
     private void LoadSongList(string list)
     {
-        string source = AppState.bpz + "\\DATA\\" + list + "Files.dat";
+        string source = AppState.AppPath + "\\DATA\\" + list + "Files.dat";
         GameList.ClearGameList();
         GameList.i[1].e = GameList.i[1].d = "ENTIRELIST";
         GameList.i[2].e = GameList.i[2].d = "ADDENTIRELIST";
@@ -126,11 +126,11 @@ public partial class MainForm
             if (file != "" && count < StringUtil.bj(GameList.i))
             {
                 count += 1;
-                GameList.i[count].d = Path.IsPathRooted(file) || file.Contains(":") ? file : AppState.bpz + "\\" + file;
+                GameList.i[count].d = Path.IsPathRooted(file) || file.Contains(":") ? file : AppState.AppPath + "\\" + file;
                 GameList.i[count].e = Path.GetFileNameWithoutExtension(file.Replace('\\', '/'));
             }
         }
-        AppState.oj = count;
+        AppState.ListCount = count;
         // The songs are also the player's library (Playlist.f: file f, title bpd), which it reads for
         // each track and reshuffles a finished jukebox list from.
         Playlist.f = new Playlist.PlaylistEntry[count - 1];

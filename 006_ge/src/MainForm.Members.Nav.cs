@@ -67,7 +67,7 @@ public partial class MainForm
     private static void ClearList()
     {
         GameList.ClearGameList();
-        AppState.oj = 0;
+        AppState.ListCount = 0;
         AppState.ol = 1;
         AppState.nk = 1;
     }
@@ -82,7 +82,7 @@ public partial class MainForm
     private void ReleaseTextures(bool a, bool b, bool c) => js(a, b, c);
 
     /// <summary>
-    /// After a reset or a new window size the display is made again at the size AppState.fb/fa
+    /// After a reset or a new window size the display is made again at the size AppState.ScreenWidth/ScreenHeight
     /// now holds, with its textures, as jh does when the window mode changes.
     /// </summary>
     private void jb(bool a, bool b, bool c, bool d, int e, int f, int g, bool h, bool i, bool j) => jh(a, b);

@@ -144,7 +144,7 @@ public partial class MainForm
     /// <summary>The width in pixels that a line of text takes in the display's text font (the one iw makes).</summary>
     private int fo(string text)
     {
-        using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel))
+        using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.ScreenHeight / 24), GraphicsUnit.Pixel))
         {
             return TextRenderer.MeasureText(text ?? "", font).Width;
         }
@@ -299,10 +299,10 @@ public partial class MainForm
     /// </summary>
     private void jc(ref Graphics graphics, string name, Image foreground, ref Bitmap bitmap, ref fd slot)
     {
-        string file = AppState.bpz + BackupEnums.c + name + ".png";
+        string file = AppState.AppPath + BackupEnums.c + name + ".png";
         if (!File.Exists(file))
         {
-            file = AppState.bpz + BackupEnums.c + name + ".bmp";
+            file = AppState.AppPath + BackupEnums.c + name + ".bmp";
         }
         if (!File.Exists(file))
         {
@@ -310,7 +310,7 @@ public partial class MainForm
         }
         if (bitmap == null)
         {
-            bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
+            bitmap = new Bitmap(Math.Max(1, AppState.ScreenWidth), Math.Max(1, AppState.ScreenHeight));
             graphics = Graphics.FromImage(bitmap);
         }
         using (Stream stream = File.OpenRead(file))
@@ -338,7 +338,7 @@ public partial class MainForm
             azm = true;
             return true;
         }
-        if (!Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.png") && !Logger.cgn(AppState.bpz + BackupEnums.c + "emubak.bmp"))
+        if (!Logger.cgn(AppState.AppPath + BackupEnums.c + "emubak.png") && !Logger.cgn(AppState.AppPath + BackupEnums.c + "emubak.bmp"))
         {
             AppState.BackgroundSource = BackupEnums.BakSelected.bak;
             RenderBackdrop();
@@ -349,7 +349,7 @@ public partial class MainForm
             return true;
         }
         Image foreground = null;
-        var bitmap = new Bitmap(Math.Max(1, AppState.fb), Math.Max(1, AppState.fa));
+        var bitmap = new Bitmap(Math.Max(1, AppState.ScreenWidth), Math.Max(1, AppState.ScreenHeight));
         var graphics = Graphics.FromImage(bitmap);
         DisplayInfo.a(ref DisplayInfo.ab);
         DisplayInfo.a(ref DisplayInfo.ad);
@@ -364,7 +364,7 @@ public partial class MainForm
     /// <summary>Loads the "_Foreground" layer of a theme background into its own texture.</summary>
     private void jd(ref Graphics graphics, string name, ref Image foreground, ref Bitmap bitmap, ref fd slot)
     {
-        string file = AppState.bpz + BackupEnums.c + name + ".png";
+        string file = AppState.AppPath + BackupEnums.c + name + ".png";
         if (File.Exists(file))
         {
             foreground = new Bitmap(new MemoryStream(File.ReadAllBytes(file)));
@@ -401,27 +401,27 @@ public partial class MainForm
         }
     }
     /// <summary>
-    /// Creates the display at the screen size (AppState.fb x fa): the device, the line painter and
+    /// Creates the display at the screen size (AppState.ScreenWidth x ScreenHeight): the device, the line painter and
     /// the text font. AppState.in marks the display as up; ShutdownDisplay clears it.
     /// </summary>
     private void iw(bool a, bool vsync, bool wide)
     {
-        AppHost.c = new DisplayDevice(this, AppState.fb, AppState.fa, AppState.ix, vsync, wide, ProcessLauncher.b());
+        AppHost.c = new DisplayDevice(this, AppState.ScreenWidth, AppState.ScreenHeight, AppState.Windowed, vsync, wide, ProcessLauncher.b());
         DisplayInfo.Canvas = new Painter(AppHost.c);
         DisplayInfo.Device = DisplayInfo.Canvas;
-        Font font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.fa / 24), GraphicsUnit.Pixel);
+        Font font = new Font(FontFamily.GenericSansSerif, Math.Max(12, AppState.ScreenHeight / 24), GraphicsUnit.Pixel);
         DisplayInfo.bqq = new fb(font, AppHost.c);
         // The weather view, made once at the start, draws on this display (after a game, a new one).
         AppHost.k?.SetDisplay(new RenderHost(AppHost.c), DisplayInfo.bqq);
         // The on-screen keyboard's key labels (avk, DrawMenuItem), in a smaller font that fits "ENT" on a key.
-        avk = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(10, AppState.fa / 36), GraphicsUnit.Pixel), AppHost.c);
+        avk = new fb(new Font(FontFamily.GenericSansSerif, Math.Max(10, AppState.ScreenHeight / 36), GraphicsUnit.Pixel), AppHost.c);
         // The size of each character of the text font, by its code, that text positions are measured with.
         RuntimeFlags2.r = new Size[256];
         for (int code = 0; code < 256; code++)
         {
             RuntimeFlags2.r[code] = TextRenderer.MeasureText(((char)code).ToString(), font);
         }
-        aws = new fd(AppState.fb, AppState.fa, AppHost.c);
+        aws = new fd(AppState.ScreenWidth, AppState.ScreenHeight, AppHost.c);
         AppState.@in = true;
     }
 
@@ -443,14 +443,14 @@ public partial class MainForm
         Visible = true;
     }
 
-    /// <summary>Applies the window mode that AppState.ix now holds (windowed or full screen) and rebuilds the display.</summary>
+    /// <summary>Applies the window mode that AppState.Windowed now holds (windowed or full screen) and rebuilds the display.</summary>
     private void ix(bool a, bool b, bool c, bool d)
     {
-        if (AppState.ix)
+        if (AppState.Windowed)
         {
             FormBorderStyle = FormBorderStyle.Sizable;
             WindowState = FormWindowState.Normal;
-            ClientSize = new Size(AppState.fb, AppState.fa);
+            ClientSize = new Size(AppState.ScreenWidth, AppState.ScreenHeight);
             py();
         }
         else
@@ -478,11 +478,11 @@ public partial class MainForm
         }
         if (DisplayInfo.f == null)
         {
-            DisplayInfo.f = new fd(AppState.fb, AppState.fa, AppHost.c);
+            DisplayInfo.f = new fd(AppState.ScreenWidth, AppState.ScreenHeight, AppHost.c);
         }
-        int rowHeight = Math.Max(16, AppState.fa / 16);
-        AppState.ny = Math.Max(4, AppState.fa / rowHeight - 1);
-        AppState.rs = new Rectangle(AppState.fb / 3, rowHeight / 2, AppState.fb - AppState.fb / 3, AppState.ny * rowHeight);
+        int rowHeight = Math.Max(16, AppState.ScreenHeight / 16);
+        AppState.ny = Math.Max(4, AppState.ScreenHeight / rowHeight - 1);
+        AppState.rs = new Rectangle(AppState.ScreenWidth / 3, rowHeight / 2, AppState.ScreenWidth - AppState.ScreenWidth / 3, AppState.ny * rowHeight);
         AppHost.c.bq(DisplayInfo.f.cch);
         AppHost.c.aw(Color.Transparent);
         int last = Math.Min(StringUtil.UBound(GameList.i), top + AppState.ny - 1);
@@ -704,7 +704,7 @@ public partial class MainForm
     /// </summary>
     private void gq(string filter1, string filter2, string filter3, bool a, bool withHidden)
     {
-        string path = AppState.AppFolder + "\\DATA\\gamelist.txt";
+        string path = AppState.AppPath + "\\DATA\\gamelist.txt";
         string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
         GameList.Entries = new GameList.GameEntry[lines.Length + 2];
         GameList.SourceFiles = new string[lines.Length + 2];
@@ -778,7 +778,7 @@ public partial class MainForm
                 GameList.i[row].e = GameList.Entries[row].Description;
                 GameList.i[row].d = GameList.Entries[row].RomName;
             }
-            AppState.oj = count;
+            AppState.ListCount = count;
         }
 
         bool HasFilterValue(GameList.GameEntry entry, string value) =>
@@ -794,7 +794,7 @@ public partial class MainForm
     {
         GameList.GameEntry[] entries = GameList.Entries, shown = GameList.i;
         string[] sources = GameList.SourceFiles;
-        int shownCount = AppState.oj;
+        int shownCount = AppState.ListCount;
         gq("", "", "", false, true);
         games = GameList.k;
         for (int i = 1; i < games.Length; i++)
@@ -811,7 +811,7 @@ public partial class MainForm
         GameList.Entries = entries;
         GameList.SourceFiles = sources;
         GameList.i = shown;
-        AppState.oj = shownCount;
+        AppState.ListCount = shownCount;
     }
 
     /// <summary>The MAME table's entry of a rom (its name with or without the file extension), or an empty entry.</summary>
@@ -873,27 +873,27 @@ public partial class MainForm
     // The search cache of one search text holds the rom names found, one a line (hy writes it,
     // hv shows it again).
     private void hy(string path) => File.WriteAllLines(path, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
-        System.Linq.Enumerable.Range(1, AppState.oj), row => GameList.i[row].d ?? "")));
+        System.Linq.Enumerable.Range(1, AppState.ListCount), row => GameList.i[row].d ?? "")));
     private void hv(string path) => ShowSearchResults(new ArrayList(File.ReadAllLines(path)));
 
     private void ShowSearchResults(ArrayList romNames)
     {
         GameList.i = new GameList.GameEntry[romNames.Count + 2];
-        AppState.oj = 0;
+        AppState.ListCount = 0;
         foreach (string romName in romNames)
         {
             GameList.GameEntry game = FindMameGame(romName);
             if (!IsEmpty(game.RomName))
             {
-                AppState.oj++;
-                GameList.i[AppState.oj] = game;
-                GameList.i[AppState.oj].e = game.Description;
-                GameList.i[AppState.oj].d = game.RomName;
+                AppState.ListCount++;
+                GameList.i[AppState.ListCount] = game;
+                GameList.i[AppState.ListCount].e = game.Description;
+                GameList.i[AppState.ListCount].d = game.RomName;
             }
         }
-        if (AppState.oj == 0)
+        if (AppState.ListCount == 0)
         {
-            AppState.oj = 1;
+            AppState.ListCount = 1;
             GameList.i[1].e = Resources.AppSettings.hs;
             GameList.i[1].d = "";
         }
@@ -962,7 +962,7 @@ public partial class MainForm
         }
         var picture = new fd(path, AppHost.c);
         je(true, false, false);
-        picture.q(new RectangleF(0, 0, AppState.fb, AppState.fa), 255);
+        picture.q(new RectangleF(0, 0, AppState.ScreenWidth, AppState.ScreenHeight), 255);
         AppHost.c.ay();
         picture.y();
     }
@@ -1004,7 +1004,7 @@ public partial class MainForm
             GameList.i[row].e = values[row];
             GameList.i[row].d = values[row];
         }
-        AppState.oj = values.Length - 1;
+        AppState.ListCount = values.Length - 1;
     }
 
     /// <summary>Every value of one field of the games (from index 1), once and sorted, in a list that starts at index 1.</summary>
@@ -1204,13 +1204,13 @@ public partial class MainForm
     private void UpdateManufacturerList() => ControlProfiles.Manufacturers = GameValues(GameList.Entries, game => game.Manufacturer);
     private void UpdateCategoryList() => ControlProfiles.Categories = GameValues(GameList.Entries, game => game.Category);
 
-    /// <summary>Sorts the shown rows (1 to AppState.oj) by their text.</summary>
+    /// <summary>Sorts the shown rows (1 to AppState.ListCount) by their text.</summary>
     private void hb()
     {
-        if (AppState.oj > 1)
+        if (AppState.ListCount > 1)
         {
             GameList.GameEntry[] rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(
-                System.Linq.Enumerable.Skip(System.Linq.Enumerable.Take(GameList.i, AppState.oj + 1), 1), row => row.e ?? "", StringComparer.OrdinalIgnoreCase));
+                System.Linq.Enumerable.Skip(System.Linq.Enumerable.Take(GameList.i, AppState.ListCount + 1), 1), row => row.e ?? "", StringComparer.OrdinalIgnoreCase));
             Array.Copy(rows, 0, GameList.i, 1, rows.Length);
         }
     }
@@ -1220,7 +1220,7 @@ public partial class MainForm
     {
         var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         int kept = 0;
-        for (int row = 1; row <= AppState.oj; row++)
+        for (int row = 1; row <= AppState.ListCount; row++)
         {
             if (seen.Add(GameList.i[row].e ?? ""))
             {
@@ -1229,8 +1229,8 @@ public partial class MainForm
         }
         if (kept > 0)
         {
-            Array.Clear(GameList.i, kept + 1, AppState.oj - kept);
-            AppState.oj = kept;
+            Array.Clear(GameList.i, kept + 1, AppState.ListCount - kept);
+            AppState.ListCount = kept;
         }
     }
 
@@ -1257,17 +1257,17 @@ public partial class MainForm
     private void gv()
     {
         GameList.i = new GameList.GameEntry[102];
-        AppState.oj = 0;
+        AppState.ListCount = 0;
         for (int slot = 1; slot <= 100; slot++)
         {
             string rom = ConfigReader.a("daphne", "RomName_" + slot, "");
             if (ProcessLauncher.cgb(ConfigReader.a("daphne", "Enabled_" + slot, "False")) && !IsEmpty(rom))
             {
-                AppState.oj++;
-                GameList.i[AppState.oj].d = rom;
-                GameList.i[AppState.oj].e = ConfigReader.a("daphne", "GameName_" + slot, rom);
-                GameList.i[AppState.oj].i = ConfigReader.a("daphne", "GameOptions_" + slot, "");
-                GameList.i[AppState.oj].p = slot.ToString();
+                AppState.ListCount++;
+                GameList.i[AppState.ListCount].d = rom;
+                GameList.i[AppState.ListCount].e = ConfigReader.a("daphne", "GameName_" + slot, rom);
+                GameList.i[AppState.ListCount].i = ConfigReader.a("daphne", "GameOptions_" + slot, "");
+                GameList.i[AppState.ListCount].p = slot.ToString();
             }
         }
     }

@@ -705,13 +705,13 @@ public partial class MainForm : Form {
             // In this mode, drift changes RuntimeFlags2.AppState.b, which stays within 1..bpa.
             // Otherwise it queues "DOWN" or "UP" list commands in InputState.Command.
             if ((global::AppState.sg & global::AppState.so & global::RuntimeFlags2.AppState.n is not null & global::RuntimeFlags2.AppState.m is not null)) {
-                if ((GetCursorX() - global::InputState.ay > Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() - global::InputState.ay > Convert.ToInt32(global::AppState.fa / 2d))) {
+                if ((GetCursorX() - global::InputState.ay > Convert.ToInt32(global::AppState.ScreenWidth / 2d)) | (GetCursorY() - global::InputState.ay > Convert.ToInt32(global::AppState.ScreenHeight / 2d))) {
                     if (global::RuntimeFlags2.AppState.b < global::RuntimeFlags2.AppState.bpa)
                         global::RuntimeFlags2.AppState.b++;
                     // The cursor is shown before it is repositioned and hidden again afterwards,
                     // so it stays hidden between jumps.
                     Cursor.Show();
-                    Cursor.Position = new Point(Convert.ToInt32(global::AppState.fb / 2d), Convert.ToInt32(global::AppState.fa / 2d));
+                    Cursor.Position = new Point(Convert.ToInt32(global::AppState.ScreenWidth / 2d), Convert.ToInt32(global::AppState.ScreenHeight / 2d));
                     Cursor.Hide();
                     global::InputState.az = true;
                     global::InputState.cd = 0;
@@ -719,11 +719,11 @@ public partial class MainForm : Form {
                     global::InputState.cg = false;
                     global::InputState.CommandReady = false;
                 }
-                else if ((GetCursorX() + global::InputState.ay < Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() + global::InputState.ay < Convert.ToInt32(global::AppState.fa / 2d))) {
+                else if ((GetCursorX() + global::InputState.ay < Convert.ToInt32(global::AppState.ScreenWidth / 2d)) | (GetCursorY() + global::InputState.ay < Convert.ToInt32(global::AppState.ScreenHeight / 2d))) {
                     if (global::RuntimeFlags2.AppState.b > 1)
                         global::RuntimeFlags2.AppState.b--;
                     Cursor.Show();
-                    Cursor.Position = new Point(Convert.ToInt32(global::AppState.fb / 2d), Convert.ToInt32(global::AppState.fa / 2d));
+                    Cursor.Position = new Point(Convert.ToInt32(global::AppState.ScreenWidth / 2d), Convert.ToInt32(global::AppState.ScreenHeight / 2d));
                     Cursor.Hide();
                     global::InputState.az = true;
                     global::InputState.cd = 0;
@@ -735,18 +735,18 @@ public partial class MainForm : Form {
                 else
                     global::InputState.az = false;
             }
-            else if ((GetCursorX() - global::InputState.ay > Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() - global::InputState.ay > Convert.ToInt32(global::AppState.fa / 2d))) {
+            else if ((GetCursorX() - global::InputState.ay > Convert.ToInt32(global::AppState.ScreenWidth / 2d)) | (GetCursorY() - global::InputState.ay > Convert.ToInt32(global::AppState.ScreenHeight / 2d))) {
                 // "DOWN" is queued only if another entry lies below, or if sn or sf allow it at
                 // the last entry. ps is set to 2 on every forward drift either way.
-                if ((global::AppState.ol < global::AppState.oj) ||
-                    (((global::AppState.sn || global::AppState.sf) & global::AppState.oj == global::AppState.ol))) {
+                if ((global::AppState.ol < global::AppState.ListCount) ||
+                    (((global::AppState.sn || global::AppState.sf) & global::AppState.ListCount == global::AppState.ol))) {
                     global::InputState.Command = "DOWN";
-                    if (global::AppState.ol < global::AppState.oj)
+                    if (global::AppState.ol < global::AppState.ListCount)
                         global::AppState.ps = 2;
                 }
                 global::AppState.ps = 2;
                 Cursor.Show();
-                Cursor.Position = new Point(Convert.ToInt32(global::AppState.fb / 2d), Convert.ToInt32(global::AppState.fa / 2d));
+                Cursor.Position = new Point(Convert.ToInt32(global::AppState.ScreenWidth / 2d), Convert.ToInt32(global::AppState.ScreenHeight / 2d));
                 Cursor.Hide();
                 global::InputState.az = true;
                 global::InputState.cd = 0;
@@ -754,10 +754,10 @@ public partial class MainForm : Form {
                 global::InputState.cg = false;
                 global::InputState.CommandReady = false;
             }
-            else if ((GetCursorX() + global::InputState.ay < Convert.ToInt32(global::AppState.fb / 2d)) | (GetCursorY() + global::InputState.ay < Convert.ToInt32(global::AppState.fa / 2d))) {
+            else if ((GetCursorX() + global::InputState.ay < Convert.ToInt32(global::AppState.ScreenWidth / 2d)) | (GetCursorY() + global::InputState.ay < Convert.ToInt32(global::AppState.ScreenHeight / 2d))) {
                 // "UP" is queued only above entry 1, or if sn or sf allow it while oj is above 1.
                 if ((global::AppState.ol > 1) ||
-                    (((global::AppState.sn || global::AppState.sf) & global::AppState.oj > 1))) {
+                    (((global::AppState.sn || global::AppState.sf) & global::AppState.ListCount > 1))) {
 
                     global::InputState.Command = "UP";
                     if (global::AppState.ol > 1)
@@ -765,7 +765,7 @@ public partial class MainForm : Form {
                 }
 
                 Cursor.Show();
-                Cursor.Position = new Point(Convert.ToInt32(global::AppState.fb / 2d), Convert.ToInt32(global::AppState.fa / 2d));
+                Cursor.Position = new Point(Convert.ToInt32(global::AppState.ScreenWidth / 2d), Convert.ToInt32(global::AppState.ScreenHeight / 2d));
                 Cursor.Hide();
                 global::InputState.az = true;
                 global::InputState.cd = 0;
@@ -883,12 +883,12 @@ public partial class MainForm : Form {
         if (!global::ProcessLauncher.bpn) {
             sk(50);
             Logger.h("Restoring Window");
-            if (global::AppState.ix)
+            if (global::AppState.Windowed)
                 WindowState = amf;
 
             Visible = true;
 
-            if (global::AppState.ix)
+            if (global::AppState.Windowed)
                 py();
             global::AppHost.j.aa = true;
             Logger.h("Reinitializing Graphics System");

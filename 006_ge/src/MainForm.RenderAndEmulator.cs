@@ -26,13 +26,13 @@ public partial class MainForm : System.Windows.Forms.Form
             {
                 if (!global::AppState.fx)
                 {
-                    InputState.bj = global::AppState.fa - GetCursorX();
+                    InputState.bj = global::AppState.ScreenHeight - GetCursorX();
                     InputState.bi = GetCursorY();
                 }
                 else
                 {
                     InputState.bj = GetCursorX();
-                    InputState.bi = global::AppState.fb - GetCursorY();
+                    InputState.bi = global::AppState.ScreenWidth - GetCursorY();
                 }
             }
             else
@@ -49,17 +49,17 @@ public partial class MainForm : System.Windows.Forms.Form
             }
             // In windowed mode (ix) the position is made relative to the form's client area by
             // subtracting the form origin and the border offsets.
-            if (global::AppState.ix)
+            if (global::AppState.Windowed)
             {
                 InputState.bi = InputState.bi - base.Left - System.Convert.ToInt32(global::AppState.iv / 2d);
             }
-            if (global::AppState.ix)
+            if (global::AppState.Windowed)
             {
                 InputState.bj = InputState.bj - base.Top - global::AppState.@is;
             }
             // Without windowed mode, with g set and more than one screen present, the position is
             // made relative to the second screen, which is taken as the one being drawn on.
-            if (!global::AppState.ix & FeatureFlags.g & StringUtil.bj(System.Windows.Forms.Screen.AllScreens) > 0)
+            if (!global::AppState.Windowed & FeatureFlags.g & StringUtil.bj(System.Windows.Forms.Screen.AllScreens) > 0)
             {
                 InputState.bi -= System.Windows.Forms.Screen.AllScreens[1].Bounds.Left;
                 InputState.bj -= System.Windows.Forms.Screen.AllScreens[1].Bounds.Top;
@@ -236,14 +236,14 @@ public partial class MainForm : System.Windows.Forms.Form
             Logger.h("Creating Surfaces Flags");
         }
 
-        ip(ref DisplayInfo.l, global::AppState.bpz + BackupEnums.c + "(U)", DisplayInfo.eu);
-        ip(ref DisplayInfo.m, global::AppState.bpz + BackupEnums.c + "(E)", DisplayInfo.eu);
-        ip(ref DisplayInfo.n, global::AppState.bpz + BackupEnums.c + "(J)", DisplayInfo.eu);
-        ip(ref DisplayInfo.o, global::AppState.bpz + BackupEnums.c + "(f)", DisplayInfo.eu);
-        ip(ref DisplayInfo.p, global::AppState.bpz + BackupEnums.c + "(g)", DisplayInfo.eu);
-        ip(ref DisplayInfo.q, global::AppState.bpz + BackupEnums.c + "(i)", DisplayInfo.eu);
-        ip(ref DisplayInfo.r, global::AppState.bpz + BackupEnums.c + "(s)", DisplayInfo.eu);
-        ip(ref DisplayInfo.s, global::AppState.bpz + BackupEnums.c + "(a)", DisplayInfo.eu);
+        ip(ref DisplayInfo.l, global::AppState.AppPath + BackupEnums.c + "(U)", DisplayInfo.eu);
+        ip(ref DisplayInfo.m, global::AppState.AppPath + BackupEnums.c + "(E)", DisplayInfo.eu);
+        ip(ref DisplayInfo.n, global::AppState.AppPath + BackupEnums.c + "(J)", DisplayInfo.eu);
+        ip(ref DisplayInfo.o, global::AppState.AppPath + BackupEnums.c + "(f)", DisplayInfo.eu);
+        ip(ref DisplayInfo.p, global::AppState.AppPath + BackupEnums.c + "(g)", DisplayInfo.eu);
+        ip(ref DisplayInfo.q, global::AppState.AppPath + BackupEnums.c + "(i)", DisplayInfo.eu);
+        ip(ref DisplayInfo.r, global::AppState.AppPath + BackupEnums.c + "(s)", DisplayInfo.eu);
+        ip(ref DisplayInfo.s, global::AppState.AppPath + BackupEnums.c + "(a)", DisplayInfo.eu);
     }
     private void DrawBackdrop()
     {
@@ -390,20 +390,20 @@ public partial class MainForm : System.Windows.Forms.Form
             {
                 arguments = " " + arguments;
             }
-            if (global::AppState.ix == false)
+            if (global::AppState.Windowed == false)
             {
                 try
                 {
                     if (FeatureFlags.g == false)
                     {
-                        CursorIdleState.a = ProcessLauncher.a("\"" + global::AppState.bpz + "\\hideos.exe\"" + arguments, 4, false);
+                        CursorIdleState.a = ProcessLauncher.a("\"" + global::AppState.AppPath + "\\hideos.exe\"" + arguments, 4, false);
                         CursorIdleState.b = true;
                         if (wait)
                             WaitForEmulatorWindow();
                     }
                     else if (StringUtil.bj(System.Windows.Forms.Screen.AllScreens) == 0)
                     {
-                        CursorIdleState.a = ProcessLauncher.a("\"" + global::AppState.bpz + "\\hideos.exe\"  second" + arguments, 1, false);
+                        CursorIdleState.a = ProcessLauncher.a("\"" + global::AppState.AppPath + "\\hideos.exe\"  second" + arguments, 1, false);
                         CursorIdleState.b = true;
                         if (wait)
                             WaitForEmulatorWindow();
@@ -565,11 +565,11 @@ public partial class MainForm : System.Windows.Forms.Form
         {
             global::AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Software\\RalveRix", "MinAnimate", (object)"", true);
         }
-        global::AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Control Panel\\desktop\\", "Wallpaper", (object)(global::AppState.bpz + "\\MEDIA\\black.bmp"), false);
+        global::AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Control Panel\\desktop\\", "Wallpaper", (object)(global::AppState.AppPath + "\\MEDIA\\black.bmp"), false);
         global::AppState.RegistryUtil.a(RegistryRoots.RegistryHive.a, "Control Panel\\desktop\\", "TileWallpaper", (object)"1", false);
         long action = 20L;
         int parameter = 0;
-        string wallpaperPath = global::AppState.bpz + "\\MEDIA\\black.bmp";
+        string wallpaperPath = global::AppState.AppPath + "\\MEDIA\\black.bmp";
         // Action 20 sets the desktop wallpaper to the black bitmap, and flag 3 applies the change
         // and broadcasts it.
         KeyboardInput.ag(action, parameter, ref wallpaperPath, 3);
@@ -615,7 +615,7 @@ public partial class MainForm : System.Windows.Forms.Form
             {
                 if (!global::AppState.fx)
                 {
-                    cursorY = global::AppState.fa - GetCursorX();
+                    cursorY = global::AppState.ScreenHeight - GetCursorX();
                 }
                 else
                 {
@@ -626,7 +626,7 @@ public partial class MainForm : System.Windows.Forms.Form
             {
                 cursorY = cursorY - System.Convert.ToInt32(global::AppState.rz / 2d);
             }
-            if (global::AppState.ix)
+            if (global::AppState.Windowed)
             {
                 cursorY = GetCursorY();
                 cursorY = cursorY - base.Top - global::AppState.@is;
@@ -762,14 +762,14 @@ public partial class MainForm : System.Windows.Forms.Form
             }
             else
             {
-                string databaseFolder = global::AppState.bpz + "\\DATA\\hiscoredb";
+                string databaseFolder = global::AppState.AppPath + "\\DATA\\hiscoredb";
                 if (!FileHelper.t(ref databaseFolder))
                 {
                     returnValue = false;
                 }
                 else
                 {
-                    files = Logger.a(global::AppState.bpz + "\\DATA\\hiscoredb", "*.xml");
+                    files = Logger.a(global::AppState.AppPath + "\\DATA\\hiscoredb", "*.xml");
                     if (StringUtil.bj(files) < 0)
                     {
                         returnValue = false;
@@ -841,7 +841,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
                     if (HiScoreCache.b == null)
                     {
-                        HiScoreCache.b = new IniFile(global::AppState.bpz + "\\DATA\\MAMEHiScores.ini");
+                        HiScoreCache.b = new IniFile(global::AppState.AppPath + "\\DATA\\MAMEHiScores.ini");
                     }
                     System.DateTime writeTime = StringUtil.bq();
                     string stamp = "";
@@ -891,7 +891,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         }
                     }
                     process = new System.Diagnostics.Process();
-                    process.StartInfo.FileName = System.IO.Path.Combine(global::AppState.bpz, "Hi2Txt.exe");
+                    process.StartInfo.FileName = System.IO.Path.Combine(global::AppState.AppPath, "Hi2Txt.exe");
                     // aym caches the -hiscoredat argument, preferring plugins\hiscore\hiscore.dat.
                     // A single space means no dat file was found, so the search is not repeated.
                     if (StringCompare.a(aym, "", false) == 0)
@@ -914,7 +914,7 @@ public partial class MainForm : System.Windows.Forms.Form
                             }
                         }
                     }
-                    arguments = "-descr \"" + global::AppState.bpz + "\\DATA\\hiscoredb" + "\" -r \"" + AppOptions2.o + "\\hi\\" + game + ".hi" + "\"";
+                    arguments = "-descr \"" + global::AppState.AppPath + "\\DATA\\hiscoredb" + "\" -r \"" + AppOptions2.o + "\\hi\\" + game + ".hi" + "\"";
                     datArgument = aym;
                     if (StringCompare.a(datArgument, " ", false) == 0)
                     {

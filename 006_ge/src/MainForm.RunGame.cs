@@ -54,7 +54,7 @@ public partial class MainForm : Form
         {
             AppState.mm = true;
             var topArea = new Rectangle(0, 0, DisplayInfo.DisplayInfo.DisplayMetrics.a(), DisplayInfo.DisplayInfo.DisplayMetrics.b());
-            var bottomArea = new Rectangle(0, AppState.fa - DisplayInfo.DisplayInfo.DisplayMetrics.b(), AppState.fb, DisplayInfo.DisplayInfo.DisplayMetrics.b());
+            var bottomArea = new Rectangle(0, AppState.ScreenHeight - DisplayInfo.DisplayInfo.DisplayMetrics.b(), AppState.ScreenWidth, DisplayInfo.DisplayInfo.DisplayMetrics.b());
             string menumsg = "";
             string menusys = "";
             string menusub = "";
@@ -236,7 +236,7 @@ public partial class MainForm : Form
         // The batch file is overwritten on every launch using the encoding in all. When bpr is
         // set, chcp 65001 switches the console to UTF-8 so that non-ASCII paths in the file are
         // handled.
-        var batchWriter = new System.IO.StreamWriter((System.IO.Stream)System.IO.File.Create(StringUtil.ar(AppState.bpz + @"\DATA\runitgame.bat", @"\", Logger.bqg)), (System.Text.Encoding)all);
+        var batchWriter = new System.IO.StreamWriter((System.IO.Stream)System.IO.File.Create(StringUtil.ar(AppState.AppPath + @"\DATA\runitgame.bat", @"\", Logger.bqg)), (System.Text.Encoding)all);
         batchWriter.WriteLine("");
         batchWriter.WriteLine("@ECHO OFF");
         if (ProcessLauncher.bpr)
@@ -263,7 +263,7 @@ public partial class MainForm : Form
         batchWriter.Dispose();
         // This string is used only for the log line; what actually runs is the batch file in prog.
         string bat = "cmd.exe /c " + runitgamename + " " + EmulatorConfig.DaphnePath + "\\\"" + EmulatorConfig.DaphneExe + "\" " + GameList.i[AppState.ol].d + " " + EmulatorConfig.aj + " " + GameList.i[AppState.ol].i;
-        var prog = "\"" + AppState.bpz + @"\DATA\runitgame.bat" + "\"";
+        var prog = "\"" + AppState.AppPath + @"\DATA\runitgame.bat" + "\"";
         Logger.h("Running: " + bat);
         e.Enabled = false;
         d.Enabled = false;

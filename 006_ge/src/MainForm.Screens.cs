@@ -27,7 +27,7 @@ public partial class MainForm : Form
                 GameList.i[count].d = url;
             }
         }
-        AppState.oj = count;
+        AppState.ListCount = count;
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public partial class MainForm : Form
                 }
             }
         }
-        AppState.oj = count;
+        AppState.ListCount = count;
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public partial class MainForm : Form
     /// </summary>
     private static void SetMediaFolders()
     {
-        AppState.bqa = AppState.bpz + "\\MEDIA";
+        AppState.bqa = AppState.AppPath + "\\MEDIA";
         MediaPaths.cv = AppState.bqa + "\\MAME\\SNAP";
         MediaPaths.bx = AppState.bqa + "\\MAME\\VIDEO";
         AppState.po = AppState.bqa + "\\MAME\\TITLE";

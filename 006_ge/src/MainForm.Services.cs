@@ -54,7 +54,7 @@ public partial class MainForm
         string city = AppState.ConfigStore.ReadValue("Weather", "Code", "London");
         if (AppHost.c != null && city != "")
         {
-            AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, AppState.bpz + "\\MEDIA\\ICONS\\WEATHERv2\\");
+            AppHost.k = new WeatherWidget(new RenderHost(AppHost.c), this, city, DisplayInfo.bqq, RegionInfo.CurrentRegion.IsMetric, AppState.AppPath + "\\MEDIA\\ICONS\\WEATHERv2\\");
         }
     }
 
@@ -76,7 +76,7 @@ public partial class MainForm
         string[] themes = new string[0];
         try
         {
-            themes = Directory.GetDirectories(AppState.bpz + Logger.bqg + "THEMES");
+            themes = Directory.GetDirectories(AppState.AppPath + Logger.bqg + "THEMES");
         }
         catch (Exception)
         {
@@ -92,7 +92,7 @@ public partial class MainForm
             if (StringCompare.a(GameList.i[row].d, AppState.ConfigStore.cfl("THEME", ""), true) == 0)
                 AppState.ol = row;
         }
-        AppState.oj = row;
+        AppState.ListCount = row;
     }
 
     /// <summary>

@@ -18,9 +18,9 @@ public partial class MainForm
     {
         // One storage for the program folder (AppPath, AppFolder, AppState2.bpv); the settings and
         // the log are opened from it.
-        AppState.bpz = appFolder.TrimEnd('\\', '/');
+        AppState.AppPath = appFolder.TrimEnd('\\', '/');
         AppState.bg = null;
-        Logger.LogPath = AppState.bpz + "\\LOG\\RalveRix.log";
+        Logger.LogPath = AppState.AppPath + "\\LOG\\RalveRix.log";
         AppState.ExitRequested = false;
         AppState.lr = false;
         ReadSettings();
@@ -58,16 +58,16 @@ public partial class MainForm
         // The roms that the rebuilt MAME list always keeps (none set).
         AppOptions2.AlwaysInclude = new string[0];
         EmulatorConfig.Load();
-        AppState.fb = ConfigReader.a("XRESOLUTION", 800);
-        AppState.fa = ConfigReader.a("YRESOLUTION", 600);
-        Logger.h("RalveRix started in " + AppState.bpz + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.fb + "x" + AppState.fa + ", theme " + AppState.bg.cfl("THEME", "") + ")");
+        AppState.ScreenWidth = ConfigReader.a("XRESOLUTION", 800);
+        AppState.ScreenHeight = ConfigReader.a("YRESOLUTION", 600);
+        Logger.h("RalveRix started in " + AppState.AppPath + " (settings " + AppState.ConfigStore.GetFilePath() + ", " + AppState.ScreenWidth + "x" + AppState.ScreenHeight + ", theme " + AppState.bg.cfl("THEME", "") + ")");
 
         MainForm form = new MainForm(null, 0f, 0);
         // The MAME table (GameList.k) that the genre lists, the launch and the favourites read.
         form.gq("", "", "", false, true);
         form.ClearScreensaverSetting();
         SystemEvents.PowerModeChanged += form.aly;
-        form.ClientSize = new System.Drawing.Size(AppState.fb, AppState.fa);
+        form.ClientSize = new System.Drawing.Size(AppState.ScreenWidth, AppState.ScreenHeight);
         form.Show();
         // -createvideos: the video creation dialog, whose choices the launches read (CreateVideosForm).
         if (BackgroundSlots.e)
@@ -102,7 +102,7 @@ public partial class MainForm
         }
         while (!AppState.ExitRequested && !form.IsDisposed)
         {
-            form.SetScreenSize(AppState.fb, AppState.fa);
+            form.SetScreenSize(AppState.ScreenWidth, AppState.ScreenHeight);
             Application.DoEvents();
         }
         SystemEvents.PowerModeChanged -= form.aly;
@@ -171,7 +171,7 @@ public partial class MainForm
     /// </summary>
     private void LoadThemeTextures()
     {
-        string media = AppState.bpz + BackupEnums.c;
+        string media = AppState.AppPath + BackupEnums.c;
         ip(ref DisplayInfo.ep, media + "Splash", 0);
         ip(ref DisplayInfo.cu, media + "MenuBak", 0);
         // The box of the confirm and update offers (DrawOverlayBox).
@@ -181,7 +181,7 @@ public partial class MainForm
         // The page viewer's textures: the sprite it draws through (es, screen sized), the plain black
         // it clears the screen with (al, 100 x 100, DrawBackdrop) and its backdrop (ao, whose height
         // bounds the pointer fade).
-        DisplayInfo.es = new fd(AppState.fb, AppState.fa, AppHost.c);
+        DisplayInfo.es = new fd(AppState.ScreenWidth, AppState.ScreenHeight, AppHost.c);
         using (var black = new Bitmap(100, 100))
         using (var graphics = Graphics.FromImage(black))
         {

@@ -231,7 +231,7 @@ public partial class MainForm : Form
 								AppState.dp = DialogHelper.ce(DialogHelper.MediaSource.a, ref Playlist.k[Playlist.n], 0L, 0L, DialogHelper.MediaOpenFlags.g);
 								Playlist.e = Playlist.k[Playlist.n];
 							}
-							else if (StringCompare.a(StringUtil.@as(StringUtil.ar(StringUtil.ay(StringUtil.aj(Playlist.k[Playlist.n])), " ", ""), 3), "m4a", false) == 0 && Logger.cgn(AppState.bpz + "\\bass_aac.dll"))
+							else if (StringCompare.a(StringUtil.@as(StringUtil.ar(StringUtil.ay(StringUtil.aj(Playlist.k[Playlist.n])), " ", ""), 3), "m4a", false) == 0 && Logger.cgn(AppState.AppPath + "\\bass_aac.dll"))
 							{
 								AppState.dp = DialogHelper.bz(DialogHelper.MediaSource.a, ref Playlist.k[Playlist.n], 0L, 0L, 0);
 							}
@@ -271,7 +271,7 @@ public partial class MainForm : Form
 											{
 											}
 										}
-										File.Copy(AppState.bpz + "\\sidplayfp.exe", FileHelper.ab() + "RalveRixSid\\sidplayfp.exe", true);
+										File.Copy(AppState.AppPath + "\\sidplayfp.exe", FileHelper.ab() + "RalveRixSid\\sidplayfp.exe", true);
 										aut.StartInfo.WorkingDirectory = FileHelper.ab() + "RalveRixSid";
 										aut.StartInfo.FileName = "sidplayfp.exe";
 										aut.StartInfo.CreateNoWindow = true;
@@ -339,7 +339,7 @@ public partial class MainForm : Form
 										catch (Exception)
 										{
 										}
-										process.StartInfo.WorkingDirectory = AppState.bpz;
+										process.StartInfo.WorkingDirectory = AppState.AppPath;
 										process.StartInfo.FileName = "ffmpeg.exe";
 										process.StartInfo.CreateNoWindow = true;
 										// Only the first five minutes are converted, and -y
@@ -429,13 +429,13 @@ public partial class MainForm : Form
 							{
 								if (StringCompare.a(Playlist.b[Playlist.n].b, "", false) != 0 && StringCompare.a(Playlist.b[Playlist.n].c, "", false) != 0)
 								{
-									if (Logger.cgn(AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg"))
+									if (Logger.cgn(AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg"))
 									{
-										ann = AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg";
+										ann = AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg";
 									}
-									else if (Logger.cgn(AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png"))
+									else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png"))
 									{
-										ann = AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png";
+										ann = AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png";
 									}
 									else
 									{
@@ -473,13 +473,13 @@ public partial class MainForm : Form
 							}
 							else if (StringCompare.a(Playlist.b[Playlist.n].b, "", false) != 0 && StringCompare.a(Playlist.b[Playlist.n].c, "", false) != 0)
 							{
-								if (Logger.cgn(AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg"))
+								if (Logger.cgn(AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg"))
 								{
-									ann = AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg";
+									ann = AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".jpg";
 								}
-								else if (Logger.cgn(AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png"))
+								else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png"))
 								{
-									ann = AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png";
+									ann = AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b + "_" + Playlist.b[Playlist.n].c) + ".png";
 								}
 								else
 								{
@@ -488,13 +488,13 @@ public partial class MainForm : Form
 							}
 							else if (StringCompare.a(Playlist.b[Playlist.n].b, "", false) != 0)
 							{
-								if (Logger.cgn(AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".jpg"))
+								if (Logger.cgn(AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".jpg"))
 								{
-									ann = AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".jpg";
+									ann = AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".jpg";
 								}
-								else if (Logger.cgn(AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".png"))
+								else if (Logger.cgn(AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".png"))
 								{
-									ann = AppState.bpz + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".png";
+									ann = AppState.AppPath + "\\MEDIA\\ALBUMS\\" + ProcessLauncher.cga(Playlist.b[Playlist.n].b) + ".png";
 								}
 								else
 								{
@@ -750,13 +750,13 @@ public partial class MainForm : Form
 				int offset = y;
 				if (AppState.ft)
 				{
-					offset = (AppState.fx ? x : (AppState.fa - x));
+					offset = (AppState.fx ? x : (AppState.ScreenHeight - x));
 				}
 				if (AppState.sa)
 				{
 					offset -= Convert.ToInt32(AppState.rz / 2.0);
 				}
-				if (AppState.ix)
+				if (AppState.Windowed)
 				{
 					offset = y;
 					offset = offset - Top - AppState.@is;

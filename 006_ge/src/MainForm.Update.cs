@@ -117,7 +117,7 @@ public partial class MainForm : Form
 	private bool DownloadAndInstallUpdate(bool skipShutdown)
 	{
 		bool result = false;
-		bool wasWindowed = global::AppState.IsWindowed;
+		bool wasWindowed = global::AppState.Windowed;
 		long contentLength = 0L;
 		checked
 		{
@@ -190,16 +190,16 @@ public partial class MainForm : Form
 						}
 					}
 				}
-				if (!global::AppState.IsWindowed)
+				if (!global::AppState.Windowed)
 				{
 					SetTaskbarButtonVisible(true);
 				}
 				base.FormBorderStyle = FormBorderStyle.Sizable;
 				base.Focus();
-				if (!global::AppState.IsWindowed)
+				if (!global::AppState.Windowed)
 				{
 					base.FormBorderStyle = FormBorderStyle.None;
-					if (global::AppState.CurrentWidth != global::AppState.DesktopWidth | global::AppState.CurrentHeight != global::AppState.DesktopHeight)
+					if (global::AppState.ScreenWidth != global::AppState.DesktopWidth | global::AppState.ScreenHeight != global::AppState.DesktopHeight)
 					{
 						base.WindowState = FormWindowState.Normal;
 						ProcessEvents();
@@ -231,7 +231,7 @@ public partial class MainForm : Form
 					// Read through a stream, so that the path's backslashes work under Mono as well.
 					background = Image.FromStream(File.OpenRead(global::AppState.AppPath + "\\MEDIA\\AutoUpdate1.png"));
 				}
-				if (!global::AppState.IsWindowed)
+				if (!global::AppState.Windowed)
 				{
 					updateScreen.Image = new Bitmap(global::AppState.DesktopWidth, global::AppState.DesktopHeight);
 				}
@@ -249,7 +249,7 @@ public partial class MainForm : Form
 				graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
 				graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
 				graphics.SmoothingMode = SmoothingMode.HighQuality;
-				if (!global::AppState.IsWindowed)
+				if (!global::AppState.Windowed)
 				{
 					graphics.DrawImage(background, new RectangleF(0f, 0f, global::AppState.DesktopWidth, global::AppState.DesktopHeight));
 				}
@@ -453,7 +453,7 @@ public partial class MainForm : Form
 				ProcessLauncher.Run("\"" + global::AppState.AppPath + "\\DATA\\runit.bat\"", 0, false);
 				global::AppState.RestartPending = true;
 				global::AppState.ExitRequested = true;
-				global::AppState.IsWindowed = wasWindowed;
+				global::AppState.Windowed = wasWindowed;
 				Close();
 				config.Write("SETTINGS", "Update", "False");
 				config.Write("SETTINGS", "Version", "");
@@ -494,7 +494,7 @@ public partial class MainForm : Form
 					restartWriter.Close();
 					ProcessLauncher.Run("\"" + global::AppState.AppPath + "\\DATA\\runit.bat\"", 0, false);
 				}
-				global::AppState.IsWindowed = wasWindowed;
+				global::AppState.Windowed = wasWindowed;
 				global::AppState.ExitRequested = true;
 				Close();
 			}
@@ -762,12 +762,12 @@ public partial class MainForm : Form
 					DrawBackground();
 					DrawOverlayBox();
 					global::AppState.Overlay.Opacity = 1.0;
-					DrawMessage(global::AppState.CurrentWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.CurrentHeight - DisplayInfo.MessageLayout.Box.GetHeight() - 20 + 10, Resources.AppSettings.DownloadingText, false, false, false, true, false);
-					DrawMessage(global::AppState.CurrentWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.CurrentHeight - DisplayInfo.MessageLayout.Box.GetHeight() - 20 + 10 + 30, message, false, false, false, true, false);
-					DrawMessage(global::AppState.CurrentWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.CurrentHeight - 20 - 20 - 20, Resources.AppSettings.PressBackText, false, false, false, true, false);
+					DrawMessage(global::AppState.ScreenWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.ScreenHeight - DisplayInfo.MessageLayout.Box.GetHeight() - 20 + 10, Resources.AppSettings.DownloadingText, false, false, false, true, false);
+					DrawMessage(global::AppState.ScreenWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.ScreenHeight - DisplayInfo.MessageLayout.Box.GetHeight() - 20 + 10 + 30, message, false, false, false, true, false);
+					DrawMessage(global::AppState.ScreenWidth - DisplayInfo.MessageLayout.Box.GetWidth() - 20 + 10, global::AppState.ScreenHeight - 20 - 20 - 20, Resources.AppSettings.PressBackText, false, false, false, true, false);
 					RefreshPointer(false);
 					ApplyLayout(false, false, false);
-					if (global::AppState.IsWindowed && WindowState == FormWindowState.Maximized)
+					if (global::AppState.Windowed && WindowState == FormWindowState.Maximized)
 					{
 						break;
 					}

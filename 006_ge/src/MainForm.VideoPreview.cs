@@ -28,7 +28,7 @@ public partial class MainForm : Form
 
 		try
 		{
-			if (AppState.oj == 0)
+			if (AppState.ListCount == 0)
 			{
 				return "";
 			}
@@ -86,7 +86,7 @@ public partial class MainForm : Form
 					// can build their list without it.
 					if (StringUtil.af(listKey, "--") <= 0)
 					{
-						if (FileHelper.al(AppState.bpz + @"\DATA\gamelist.txt") == false)
+						if (FileHelper.al(AppState.AppPath + @"\DATA\gamelist.txt") == false)
 						{
 							return "";
 						}
@@ -97,9 +97,9 @@ public partial class MainForm : Form
 					GameListReader reader;
 					DateTime lastModified = new DateTime(2000, 1, 1);
 
-					if (FileHelper.al(AppState.bpz + @"\DATA\gamelist.txt") == true)
+					if (FileHelper.al(AppState.AppPath + @"\DATA\gamelist.txt") == true)
 					{
-						reader = new GameListReader(StringUtil.ar(AppState.bpz + @"\DATA\gamelist.txt", @"\", Logger.bqg));
+						reader = new GameListReader(StringUtil.ar(AppState.AppPath + @"\DATA\gamelist.txt", @"\", Logger.bqg));
 						lastModified = TruncateToMinute(reader.cgi());
 					}
 
@@ -162,7 +162,7 @@ public partial class MainForm : Form
 						// set.
 						bool savedLt = AppState.lt, savedLv = AppState.lv, savedQd = AppState.qd;
 						string savedVideo = MediaPaths.ch;
-						int savedHs = AppState.hs, savedNk = AppState.nk, savedCount = AppState.oj, savedIndex = AppState.ol, savedSystem = AppState.sy;
+						int savedHs = AppState.hs, savedNk = AppState.nk, savedCount = AppState.ListCount, savedIndex = AppState.ol, savedSystem = AppState.sy;
 						bool savedSound = SoundPlayer.c;
 						string savedOw = AppState.MediaType;
 						int savedPs = AppState.ps;
@@ -207,7 +207,7 @@ public partial class MainForm : Form
 							GameList.i = new GameList.GameEntry[StringUtil.bj(savedList) + 1];
 							Array.Copy(savedList, GameList.i, savedCount + 1);
 							AppState.ps = savedPs;
-							AppState.oj = savedCount;
+							AppState.ListCount = savedCount;
 							AppState.ol = savedIndex;
 							AppState.nk = savedNk;
 							AppState.sy = savedSystem;
@@ -244,7 +244,7 @@ public partial class MainForm : Form
 							GameList.i = new GameList.GameEntry[StringUtil.bj(savedList) + 1];
 							Array.Copy(savedList, GameList.i, savedCount + 1);
 							AppState.ps = savedPs;
-							AppState.oj = savedCount;
+							AppState.ListCount = savedCount;
 							AppState.ol = savedIndex;
 							AppState.nk = savedNk;
 							AppState.sy = savedSystem;
@@ -268,9 +268,9 @@ public partial class MainForm : Form
 
 						// Entry 1 is the first game; the scan starts there, not at 0. The count is
 						// clamped to the array's upper bound.
-						if (AppState.oj > 0 & StringCompare.a(GameList.i[1].d, "", false) != 0)
+						if (AppState.ListCount > 0 & StringCompare.a(GameList.i[1].d, "", false) != 0)
 						{
-							int entryCount = AppState.oj;
+							int entryCount = AppState.ListCount;
 							if (entryCount > StringUtil.bj(GameList.i))
 							{
 								entryCount = StringUtil.bj(GameList.i);
@@ -525,7 +525,7 @@ public partial class MainForm : Form
 						Array.Copy(savedList, GameList.i, savedCount + 1);
 
 						AppState.ps = savedPs;
-						AppState.oj = savedCount;
+						AppState.ListCount = savedCount;
 						AppState.ol = savedIndex;
 						AppState.nk = savedNk;
 						AppState.sy = savedSystem;
@@ -788,7 +788,7 @@ public partial class MainForm : Form
 
 						// Drawing stops when the next line would pass the box. Lines 0 and 3 also
 						// need room for one more line, either within the box or above fa.
-						if (lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height > lineY + alu.Height || (lineIndex == 0 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > lineY + alu.Height) || (lineIndex == 3 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > lineY + alu.Height) || (lineIndex == 0 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > AppState.fa) || (lineIndex == 3 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > AppState.fa))
+						if (lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height > lineY + alu.Height || (lineIndex == 0 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > lineY + alu.Height) || (lineIndex == 3 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > lineY + alu.Height) || (lineIndex == 0 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > AppState.ScreenHeight) || (lineIndex == 3 & lineY + RuntimeFlags2.r[StringUtil.s(@"W")].Height + RuntimeFlags2.r[StringUtil.s(@"W")].Height > AppState.ScreenHeight))
 						{
 							return;
 						}
@@ -840,10 +840,10 @@ public partial class MainForm : Form
 						// This is the width that fits the remaining vertical space at the clip's
 						// aspect ratio, less a 9-pixel margin. For example, a 4:3 clip with 300
 						// pixels free gives 400-9=391.
-						int max_cx = System.Convert.ToInt32((dimen.a() / ((double)(dimen.b()) / (double)(AppState.fa - lineHeight - (alu.Y + alu.Height))))) - 9;
+						int max_cx = System.Convert.ToInt32((dimen.a() / ((double)(dimen.b()) / (double)(AppState.ScreenHeight - lineHeight - (alu.Y + alu.Height))))) - 9;
 						if ((AppState.dy == false || AppState.lt == true))
 						{
-							max_cx = System.Convert.ToInt32((dimen.a() / ((double)(dimen.b()) / (double)(AppState.fa - lineHeight - alu.Y))));
+							max_cx = System.Convert.ToInt32((dimen.a() / ((double)(dimen.b()) / (double)(AppState.ScreenHeight - lineHeight - alu.Y))));
 						}
 
 						int previousY = alu.Y;
@@ -860,15 +860,15 @@ public partial class MainForm : Form
 						else
 						{
 							alu.Width = max_cx;
-							alu.Height = AppState.fa - (previousY + previousHeight + lineHeight) - 9;
+							alu.Height = AppState.ScreenHeight - (previousY + previousHeight + lineHeight) - 9;
 						}
 
 						if ((RuntimeFlags2.d == true))
 						{
 							// In d mode the width is fb/4.9. For example, fb=1960 gives a width of
 							// 400.
-							alu.Height = System.Convert.ToInt32((dimen.b() / (dimen.a() / (AppState.fb / 4.9))));
-							alu.Width = System.Convert.ToInt32((AppState.fb / 4.9));
+							alu.Height = System.Convert.ToInt32((dimen.b() / (dimen.a() / (AppState.ScreenWidth / 4.9))));
+							alu.Width = System.Convert.ToInt32((AppState.ScreenWidth / 4.9));
 
 
 						}
@@ -885,7 +885,7 @@ public partial class MainForm : Form
 								else
 								{
 									alu.Width = max_cx;
-									alu.Height = AppState.fa - (alu.Y + lineHeight);
+									alu.Height = AppState.ScreenHeight - (alu.Y + lineHeight);
 								}
 							} else if ((AppState.lt == true))
 							{

@@ -26,9 +26,9 @@ public partial class MainForm : System.Windows.Forms.Form
 					CreateNoWindow = true,
 					UseShellExecute = false,
 					RedirectStandardOutput = true,
-					WorkingDirectory = AppState.bpz,
+					WorkingDirectory = AppState.AppPath,
 					FileName = Path.Combine(GetProgramFilesX86Path(), "gs\\gs\\bin\\gswin32c.exe"),
-					Arguments = string.Format("-q -sPDFname=\"{0}\" \"{1}\"", pdfPath, Path.Combine(AppState.bpz, "media\\PDFPageCount.ps"))
+					Arguments = string.Format("-q -sPDFname=\"{0}\" \"{1}\"", pdfPath, Path.Combine(AppState.AppPath, "media\\PDFPageCount.ps"))
 				}
 			};
 			process.Start();
@@ -176,7 +176,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		}
 		lock (AppState.l)
 		{
-			// Alt+Return with AppState.im set, outside screen 400, flips AppState.ix and rebuilds
+			// Alt+Return with AppState.im set, outside screen 400, flips AppState.Windowed and rebuilds
 			// the display instead of producing a command. It returns before ld and nv are updated
 			// below.
 			if (Keys.Return == e.KeyCode && e.Alt && AppState.im && AppState.sy != 400)
@@ -186,27 +186,27 @@ public partial class MainForm : System.Windows.Forms.Form
 				AppState.ConfigStore.b("CachedImagesMenuFont", "Res", "0");
 				AppState.ConfigStore.b("CachedImages", "Res", "0");
 				AppState.ConfigStore.b("CachedImages", "bakRes", "0");
-				if (AppState.ix)
+				if (AppState.Windowed)
 				{
 					px();
-					AppState.ix = false;
+					AppState.Windowed = false;
 					if (AppState.sy != 400)
 					{
 						LaunchHideOs(true, "");
 					}
-					AppState.fb = ConfigReader.a("XRESOLUTION", 0);
-					AppState.fa = ConfigReader.a("YRESOLUTION", 0);
+					AppState.ScreenWidth = ConfigReader.a("XRESOLUTION", 0);
+					AppState.ScreenHeight = ConfigReader.a("YRESOLUTION", 0);
 					// ix was cleared just above, so only AppState.he decides whether ly/lz replace
 					// the configured resolution.
-					if (!AppState.ix && AppState.he)
+					if (!AppState.Windowed && AppState.he)
 					{
-						AppState.fb = AppState.ly;
-						AppState.fa = AppState.lz;
+						AppState.ScreenWidth = AppState.ly;
+						AppState.ScreenHeight = AppState.lz;
 					}
 				}
 				else
 				{
-					AppState.ix = true;
+					AppState.Windowed = true;
 				}
 				try
 				{
@@ -644,7 +644,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		InputState.bt = 160;
 		// On screen 400, a left click in the middle half of the height is ENTER. With fa 1080, Y
 		// must lie between 270 and 810. This path returns before the cursor is shown.
-		if (InputState.am & AppState.sy == 400 && e.Button == MouseButtons.Left && e.Y > AppState.fa / 4.0 && e.Y < AppState.fa - AppState.fa / 4.0)
+		if (InputState.am & AppState.sy == 400 && e.Button == MouseButtons.Left && e.Y > AppState.ScreenHeight / 4.0 && e.Y < AppState.ScreenHeight - AppState.ScreenHeight / 4.0)
 		{
 			InputState.Command = "ENTER";
 			InputState.PendingCommand = "ENTER";
@@ -802,7 +802,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		{
 			try
 			{
-				if (AppState.ix)
+				if (AppState.Windowed)
 				{
 					FitWindowToScreen();
 				}
@@ -817,7 +817,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		}
 		// AppHost.q is set only when ix is false, in is set, the window is not minimized, the
 		// screen is 400 and BackgroundSlots.j is "VIDEO".
-		if (AppState.ix || !AppState.@in || !(base.WindowState != FormWindowState.Minimized) || !(AppState.sy == 400) || StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0)
+		if (AppState.Windowed || !AppState.@in || !(base.WindowState != FormWindowState.Minimized) || !(AppState.sy == 400) || StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0)
 		{
 			return;
 		}
@@ -853,7 +853,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			{
 				return;
 			}
-			if (AppState.ix && AppState.@in && !AppState.ml)
+			if (AppState.Windowed && AppState.@in && !AppState.ml)
 			{
 				if (base.Width > Screen.PrimaryScreen.Bounds.Width)
 				{
@@ -873,18 +873,18 @@ public partial class MainForm : System.Windows.Forms.Form
 				{
 					base.Top = 0;
 				}
-				AppState.fb = base.Width - AppState.iv;
+				AppState.ScreenWidth = base.Width - AppState.iv;
 				this.l.Left = 0;
 				this.l.Top = 0;
 				this.l.Height = base.ClientSize.Height;
 				KeyboardInput.bj(this.l.Handle, ref rect);
 				// The height comes from the native rect of control l (d minus b), not from
 				// ClientSize.
-				AppState.fa = rect.d - rect.b;
+				AppState.ScreenHeight = rect.d - rect.b;
 				this.fn();
 				// Example: fb 1280 with pg 0 gives 1280 - 1024 = 256; with pg 1100 it gives 1280 -
 				// 76 = 1204.
-				AppState.sx = AppState.fb - Math.Abs(256 + AppState.pg - AppState.fb) * 1;
+				AppState.sx = AppState.ScreenWidth - Math.Abs(256 + AppState.pg - AppState.ScreenWidth) * 1;
 				AppState.mj = -20;
 				GameList.i[AppState.ol].aa = "";
 				AppState.SearchText = "";

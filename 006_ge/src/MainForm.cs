@@ -123,10 +123,10 @@ public partial class MainForm : Form
         // begins here.
         asp = ReadTickCount();
         ass = 0.2;
-        ast = global::AppState.fb;
-        asu = global::AppState.fa;
-        asv = global::AppState.fb;
-        asw = global::AppState.fa;
+        ast = global::AppState.ScreenWidth;
+        asu = global::AppState.ScreenHeight;
+        asv = global::AppState.ScreenWidth;
+        asw = global::AppState.ScreenHeight;
         asx = 0;
         asy = 0;
         // Left and Top are read before the form is shown, so they hold the form's initial position
@@ -541,7 +541,7 @@ public partial class MainForm : Form
         RuntimeFlags2.m = true;
         RuntimeFlags2.i = true;
 
-        Start(global::AppState.bpz ?? global::System.Windows.Forms.Application.StartupPath);
+        Start(global::AppState.AppPath ?? global::System.Windows.Forms.Application.StartupPath);
         global::System.Windows.Forms.Application.Exit();
     }
 
