@@ -119,9 +119,9 @@ public class FrontEndGameTests
             while (fe.SelectedRow != "Street Fighter II")
                 fe.Key(Keys.Down);
             fe.Key(Keys.Back);
-            fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 8 && fe.MenuShown, 10);
             Choose(fe, Resources.AppSettings.MenuFavorites);
-            fe.WaitFor(() => AppState.sy == 0 && fe.Rows.SequenceEqual(new[] { "Galaga" }), 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 0 && fe.Rows.SequenceEqual(new[] { "Galaga" }), 10);
             fe.Frames(20);
             Assert.True(fe.Running);
             Assert.Equal(1, fe.Selected);
@@ -141,11 +141,11 @@ public class FrontEndGameTests
             Assert.Subset(new System.Collections.Generic.HashSet<string>(fe.Rows), new System.Collections.Generic.HashSet<string> { Resources.AppSettings.MenuOriginal,
                 Resources.AppSettings.MenuNotPlayed, Resources.AppSettings.MenuHorizontal, Resources.AppSettings.MenuVertical, Resources.AppSettings.MenuCps });
             Choose(fe, Resources.AppSettings.MenuNotPlayed);
-            fe.WaitFor(() => AppState.sy == 0 && fe.MenuShown && fe.Rows.SequenceEqual(new[] { "Galaga", "Metal Slug", "Street Fighter II" }), 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 0 && fe.MenuShown && fe.Rows.SequenceEqual(new[] { "Galaga", "Metal Slug", "Street Fighter II" }), 10);
             fe.Key(Keys.Back);
-            fe.WaitFor(() => AppState.sy != 0 && fe.MenuShown, 10);
+            fe.WaitFor(() => AppState.CurrentScreen != 0 && fe.MenuShown, 10);
             Choose(fe, Resources.AppSettings.MenuNeoGeo);
-            fe.WaitFor(() => AppState.sy == 0 && fe.Rows.SequenceEqual(new[] { "Metal Slug" }), 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 0 && fe.Rows.SequenceEqual(new[] { "Metal Slug" }), 10);
         }
     }
 
@@ -155,7 +155,7 @@ public class FrontEndGameTests
         using (FrontEndFixture fe = FrontEndFixture.Start(General("SingleMenu=True\r\nShowRandomGame=True\r\n")))
         {
             Choose(fe, Resources.AppSettings.MenuRandom);
-            fe.WaitFor(() => AppState.sy == 700 && fe.MenuShown && fe.Rows.SequenceEqual(new[] { Resources.AppSettings.RandomGameText }), 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 700 && fe.MenuShown && fe.Rows.SequenceEqual(new[] { Resources.AppSettings.RandomGameText }), 10);
             string rom = GameList.q.d;
             Choose(fe, Resources.AppSettings.RandomGameText, 0);
             fe.WaitFor(() => Ran(fe, "MAME") || Ran(fe, "FakeEmu"), 30);
@@ -173,7 +173,7 @@ public class FrontEndGameTests
         using (FrontEndFixture fe = FrontEndFixture.Start(app => File.WriteAllText(Path.Combine(app, ini), File.ReadAllText(Path.Combine(app, ini)).Replace("[General]\r\n", "[General]\r\nSingleMenu=True\r\nShowSearch=True\r\n"))))
         {
             Choose(fe, Resources.AppSettings.MenuSearch);
-            Assert.Equal(2010, AppState.sy);
+            Assert.Equal(2010, AppState.CurrentScreen);
             fe.Key(Keys.M);
             fe.Key(Keys.E);
             // T (row 2, column 5 of the 800 x 600 keyboard: x 346 to 397, y 381 to 432, MainForm.Pointer.cs),
@@ -186,7 +186,7 @@ public class FrontEndGameTests
                 fe.Key(key);
             Assert.Equal("MET ", AppState.rl);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => !fe.Building && AppState.sy == 2011, 10);
+            fe.WaitFor(() => !fe.Building && AppState.CurrentScreen == 2011, 10);
             Assert.Equal(new[] { "Metal Slug" }, fe.Rows);
             fe.Key(Keys.Enter, 0);
             fe.WaitFor(() => Ran(fe, "MAME"), 30);

@@ -25,7 +25,7 @@ public class FrontEndListTests
         string[] before = fe.Rows;
         AppState.ol = Array.IndexOf(before, row) + 1;
         fe.Key(Keys.Enter);
-        fe.WaitFor(() => AppState.sy == screen && !fe.Rows.SequenceEqual(before), 20);
+        fe.WaitFor(() => AppState.CurrentScreen == screen && !fe.Rows.SequenceEqual(before), 20);
     }
 
     [Fact]
@@ -56,7 +56,7 @@ public class FrontEndListTests
                 // The key is let go as the loop's pass lets go of it: else the pass confirms again, on the list.
                 InputState.Command = "";
             }));
-            fe.WaitFor(() => AppState.sy == 2220 && !fe.Building, 20);
+            fe.WaitFor(() => AppState.CurrentScreen == 2220 && !fe.Building, 20);
             Assert.Equal(new[] { "Galaga", "Maze Runner", "Metal Slug", "Pac-Man (Midway)", "Space Rocks", "Street Fighter II" }, fe.Rows);
             Assert.Equal("[EMU]", GameList.i[2].s);
             Assert.Equal("[MAME]", GameList.i[1].s);
@@ -100,7 +100,7 @@ public class FrontEndListTests
     {
         using (FrontEndFixture fe = FrontEndFixture.Start(FakeMame, "-listupdate"))
         {
-            fe.WaitFor(() => fe.Log.Contains("MAME list update took") && AppState.sy == 0 && fe.MenuShown, 30);
+            fe.WaitFor(() => fe.Log.Contains("MAME list update took") && AppState.CurrentScreen == 0 && fe.MenuShown, 30);
             Assert.Equal(new[] { "Bubbles", "Donkey Kong" }, fe.Rows);
             fe.Key(Keys.Down);
             fe.Key(Keys.Enter);
@@ -116,7 +116,7 @@ public class FrontEndListTests
         string[] before = fe.Rows;
         AppState.MediaType = list;
         fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true })));
-        fe.WaitFor(() => AppState.sy == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
+        fe.WaitFor(() => AppState.CurrentScreen == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
     }
 
     // A row selected and a key pressed on it, once the list takes input (its fade-in over).
@@ -135,7 +135,7 @@ public class FrontEndListTests
             OpenMameList(fe, "");
             // MENU (Alt+Enter) on a game opens its page instead of starting it.
             Press(fe, "Pac-Man (Midway)", Keys.Enter | Keys.Alt);
-            fe.WaitFor(() => AppState.sy == 7 && fe.Rows.Contains("fav"), 20);
+            fe.WaitFor(() => AppState.CurrentScreen == 7 && fe.Rows.Contains("fav"), 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "fav", "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi", "manual" }, fe.Rows);
             Press(fe, "fav", Keys.Enter);
             // The page shown again marks the row.
@@ -143,14 +143,14 @@ public class FrontEndListTests
             Assert.Contains("pacman", FavoriteStore.GetFavorites(0));
             Press(fe, "fav", Keys.Enter);
             fe.WaitFor(() => !FavoriteStore.GetFavorites(0).Contains("pacman"), 20);
-            Assert.Equal(7, AppState.sy);
+            Assert.Equal(7, AppState.CurrentScreen);
             // A system's game: its page, whose fav row marks it under its system.
             EmulatorConfig.CurrentIndex = 1;
             AppState.MediaType = "EMU";
             fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
-            fe.WaitFor(() => AppState.sy == 20 && fe.Rows.Contains("Space Rocks"), 20);
+            fe.WaitFor(() => AppState.CurrentScreen == 20 && fe.Rows.Contains("Space Rocks"), 20);
             Press(fe, "Space Rocks", Keys.Enter | Keys.Alt);
-            fe.WaitFor(() => AppState.sy == 1001 && fe.Rows.Contains("fav"), 20);
+            fe.WaitFor(() => AppState.CurrentScreen == 1001 && fe.Rows.Contains("fav"), 20);
             Assert.Equal(new[] { "Space Rocks", "fav", "title", "marquee" }, fe.Rows);
             Press(fe, "fav", Keys.Enter);
             fe.WaitFor(() => FavoriteStore.GetFavorites(1).Contains("Space Rocks.rom"), 20);
@@ -160,7 +160,7 @@ public class FrontEndListTests
             string played = Path.Combine(fe.AppFolder, "EMULATORS", "FakeEmu", "fakeemu.out");
             fe.WaitFor(() => File.Exists(played) && fe.Log.Contains("Returning to RalveRix"), 30);
             Assert.Contains("Space Rocks.rom", File.ReadAllText(played));
-            fe.WaitFor(() => AppState.sy == 1001 && fe.Rows.SequenceEqual(new[] { "Space Rocks", "fav", "title", "marquee" }), 20);
+            fe.WaitFor(() => AppState.CurrentScreen == 1001 && fe.Rows.SequenceEqual(new[] { "Space Rocks", "fav", "title", "marquee" }), 20);
         }
     }
 
@@ -180,14 +180,14 @@ public class FrontEndListTests
             // and the store, without the game, the next row selected.
             Press(fe, "Galaga", Keys.Delete);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.ListCount == 3, 20);
+            fe.WaitFor(() => !AppState.gq.a && AppState.CurrentScreen == 0 && AppState.ListCount == 3, 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "Metal Slug", "Street Fighter II" }, fe.Rows);
             Assert.Equal("Metal Slug", fe.SelectedRow);
             // A game deleted from another MAME list is left out of the MAME lists from then on.
             OpenMameList(fe, "");
             Press(fe, "Metal Slug", Keys.Delete);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => !AppState.gq.a && AppState.sy == 0 && AppState.ListCount == 3, 20);
+            fe.WaitFor(() => !AppState.gq.a && AppState.CurrentScreen == 0 && AppState.ListCount == 3, 20);
             Assert.Equal(new[] { "Pac-Man (Midway)", "Galaga", "Street Fighter II" }, fe.Rows);
         }
     }

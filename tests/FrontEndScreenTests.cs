@@ -72,7 +72,7 @@ public class FrontEndScreenTests
 			fe.Key(Keys.Down);
 			fe.Key(Keys.Down);
 			fe.Key(Keys.Enter);
-			fe.WaitFor(() => AppState.sy == 20, 10);
+			fe.WaitFor(() => AppState.CurrentScreen == 20, 10);
 		}
 	}
 
@@ -85,11 +85,11 @@ public class FrontEndScreenTests
 			fe.WaitFor(() => fe.MenuShown && fe.Rows.Take(2).SequenceEqual(new[] { "MAME", "Media Library" }), 10);
 			fe.Key(Keys.Down);
 			fe.Key(Keys.Enter);
-			fe.WaitFor(() => AppState.sy == 121 && !fe.Building && AppState.na == 5 && RuntimeFlags2.t == 1.0, 10);
+			fe.WaitFor(() => AppState.CurrentScreen == 121 && !fe.Building && AppState.na == 5 && RuntimeFlags2.t == 1.0, 10);
 			Assert.Empty(fe.Rows);
 			fe.Key(Keys.Enter, 40);
 			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "EMULATORS", "MAME", "fakeemu.out")));
-			Assert.Equal(121, AppState.sy);
+			Assert.Equal(121, AppState.CurrentScreen);
 		}
 	}
 
@@ -113,7 +113,7 @@ public class FrontEndScreenTests
 			fe.Key(Keys.Back);
 			Assert.False((bool)viewer.GetValue(fe.Form));
 			Assert.False(File.Exists(page));
-			Assert.Equal(120, AppState.sy);
+			Assert.Equal(120, AppState.CurrentScreen);
 			Assert.False(File.Exists(Path.Combine(fe.AppFolder, "DATA", "runitgame.bat")));
 		}
 	}
@@ -171,10 +171,10 @@ public class FrontEndScreenTests
 				fe.Key(Keys.Back);
 			}
 			fe.Form.Invoke((Action)(() => { AppState.MediaType = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
-			fe.WaitFor(() => AppState.sy == 0 && fe.MenuShown && fe.Rows.Contains("Pac-Man (Midway)"), 20);
+			fe.WaitFor(() => AppState.CurrentScreen == 0 && fe.MenuShown && fe.Rows.Contains("Pac-Man (Midway)"), 20);
 			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "Pac-Man (Midway)") + 1));
 			fe.Key(Keys.Enter | Keys.Alt);
-			fe.WaitFor(() => AppState.sy == 7 && fe.MenuShown && fe.Rows.Contains("manual"), 20);
+			fe.WaitFor(() => AppState.CurrentScreen == 7 && fe.MenuShown && fe.Rows.Contains("manual"), 20);
 			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "manual") + 1));
 			fe.Key(Keys.Enter);
 			fe.WaitFor(() => (bool)viewer.GetValue(fe.Form), 20);
@@ -230,9 +230,9 @@ public class FrontEndScreenTests
 			Assert.Equal(new[] { "Night Of The Robots", "Ocean Days" }, fe.Rows);
 			// Enter goes to the playback screen (400) with the selected movie; Back there returns to the menus.
 			fe.Key(Keys.Enter);
-			fe.WaitFor(() => AppState.sy == 400 && BackgroundSlots.j == "VIDEO", 10);
+			fe.WaitFor(() => AppState.CurrentScreen == 400 && BackgroundSlots.j == "VIDEO", 10);
 			fe.Key(Keys.Back);
-			fe.WaitFor(() => AppState.sy != 400 && fe.MenuShown, 10);
+			fe.WaitFor(() => AppState.CurrentScreen != 400 && fe.MenuShown, 10);
 			Assert.True(fe.Running);
 		}
 	}
@@ -262,18 +262,18 @@ public class FrontEndScreenTests
 		{
 			fe.Key(Keys.Enter);
 			Built(fe);
-			fe.WaitFor(() => AppState.sy == 10 && fe.Rows.Length == 4, 10);
+			fe.WaitFor(() => AppState.CurrentScreen == 10 && fe.Rows.Length == 4, 10);
 			Assert.Equal(new[] { "ENTIRELIST", "ADDENTIRELIST", "Quiet Morning", "Still Night" }, fe.Rows);
 			fe.Form.Invoke((Action)(() => AppState.ol = 4));
 			fe.Key(Keys.D0);
 			fe.Key(Keys.Enter);
 			fe.WaitFor(() => played.ToString().Contains("plays " + GameList.i[4].d), 10);
 			fe.Key(Keys.Back);
-			fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+			fe.WaitFor(() => AppState.CurrentScreen == 8 && fe.MenuShown, 10);
 			fe.Key(Keys.Down);
 			fe.Key(Keys.Enter);
 			Built(fe);
-			fe.WaitFor(() => AppState.sy == 110 && fe.Rows.Length == 4, 10);
+			fe.WaitFor(() => AppState.CurrentScreen == 110 && fe.Rows.Length == 4, 10);
 			Assert.Equal(new[] { "Empty Stage", "Silent Chorus" }, fe.Rows.Skip(2));
 			fe.Form.Invoke((Action)(() => AppState.ol = 1));
 			fe.Key(Keys.Enter);
@@ -372,14 +372,14 @@ public class FrontEndScreenTests
 		ini.Write("MENU_3", "ITEM_1", "30,Pictures,0");
 		RuntimeFlags2.j = false;
 		CustomMenuState.a = false;
-		AppState.sy = 8;
+		AppState.CurrentScreen = 8;
 		Call("gp", 0);
 		Assert.Equal(new[] { "MAME", "Games", "Line", "Notepad" }, Enumerable.Range(1, AppState.ListCount).Select(row => GameList.i[row].e));
 		Assert.Equal(new[] { "-|-STARTMAME-|-", "-|-MENU-|-", null, "-|-App-|-" }, Enumerable.Range(1, 4).Select(row => GameList.i[row].p));
 		Assert.Equal(3203, GameList.i[2].u);
 		Assert.Equal("---TEXT---", GameList.i[3].d);
 		Assert.Equal(("note.png", 1, ConfigReader.ReadValue("ExternalApplications", "cmd_1", "")), (GameList.i[4].d, GameList.i[4].u, GameList.i[4].Info));
-		AppState.sy = 3203;
+		AppState.CurrentScreen = 3203;
 		Call("gp", 0);
 		Assert.Equal(("Pictures", "-|-Pictures-|-"), (GameList.i[1].e, GameList.i[1].p));
 		RuntimeFlags2.j = true;
@@ -438,7 +438,7 @@ public class FrontEndScreenTests
 		string app = App();
 		Call("SetMediaFolders");
 		GameList.t = new GameList.TEntry[10002];
-		AppState.sy = 0;
+		AppState.CurrentScreen = 0;
 		string Artwork(string rom, bool marquee)
 		{
 			bool a = false, b = false, c = false, d = false, e = false;

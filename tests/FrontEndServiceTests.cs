@@ -65,12 +65,12 @@ public class FrontEndServiceTests
         }, "-glaunch"))
         {
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => AppState.sy == 550, 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 550, 10);
             Assert.Equal(new[] { "Arcade", "default - default", "Default - Media Center" }, fe.Rows);
             while (fe.Selected != 1)
                 fe.Key(Keys.Up);
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 8 && fe.MenuShown, 10);
             Assert.Contains("theme=arcade", File.ReadAllText(Path.Combine(fe.AppFolder, "CONFIG", "RalveRix.ini")).ToLower());
             Assert.Equal("\\THEMES\\Arcade\\MEDIA\\", BackupEnums.c);
         }
@@ -93,22 +93,22 @@ public class FrontEndServiceTests
                 RuntimeFlags2.t = -2;
                 Run(fe, "LaunchGame", "");
                 fe.Key(Keys.Back);
-                fe.WaitFor(() => AppState.sy == 8 && fe.MenuShown, 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 8 && fe.MenuShown, 10);
                 fe.Key(Keys.Enter);
-                fe.WaitFor(() => AppState.sy == 503 && fe.Rows.Length == 3, 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 503 && fe.Rows.Length == 3, 10);
                 Assert.Equal(new[] { "Galaga high score ", "Stage 255", "[YouTube]" }, fe.Rows);
                 Assert.Contains(Web.Asked, uri => uri.Contains("q=galaga&"));
                 fe.Key(Keys.Enter);
-                fe.WaitFor(() => AppState.sy == 504, 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 504, 10);
                 fe.Key(Keys.Enter);
-                fe.WaitFor(() => AppState.sy == 30, 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 30, 10);
                 Assert.Equal("https://online.player.example/youtubefullscreen_4.aspx?v=abc123", GameList.i[AppState.ol].d);
                 // The player page runs (its page flags, AppState.ll, read by EmulatorConfig.CurrentIndex), and Back shows the list again.
                 int logged = fe.Log.Length;
                 fe.Frames(30);
                 Assert.DoesNotContain("Consecutive Exceptions", fe.Log.Substring(logged));
                 fe.Key(Keys.Back);
-                fe.WaitFor(() => AppState.sy == 504 && fe.Shows(AppState.rs), 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 504 && fe.Shows(AppState.rs), 10);
             }
         }
         finally
@@ -167,7 +167,7 @@ public class FrontEndServiceTests
         }, "-glaunch"))
         {
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => AppState.sy == 550, 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 550, 10);
             while (fe.Selected != 1)
                 fe.Key(Keys.Up);
             fe.Key(Keys.Enter);
@@ -195,7 +195,7 @@ public class FrontEndServiceTests
             {
                 Assert.NotNull(AppHost.WeatherForm);
                 fe.Key(Keys.Enter);
-                fe.WaitFor(() => AppState.sy == 1170, 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 1170, 10);
                 Assert.Contains(Web.Asked, uri => uri.StartsWith("https://api.openweathermap.org/data/2.5/weather?q=Tromso&"));
                 // The answer's weather is drawn in the middle of the screen, below the menu's one row.
                 fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.ScreenHeight / 4, AppState.ScreenWidth, AppState.ScreenHeight / 2)), 10);
@@ -230,7 +230,7 @@ public class FrontEndServiceTests
                 fe.WaitFor(() => fe.MenuShown && fe.SelectedRow == "Fake System", 10);
                 fe.Key(Keys.Down);
                 fe.Key(Keys.Enter);
-                fe.WaitFor(() => AppState.sy == 1170, 10);
+                fe.WaitFor(() => AppState.CurrentScreen == 1170, 10);
                 fe.WaitFor(() => fe.Shows(new System.Drawing.Rectangle(0, AppState.ScreenHeight / 2, AppState.ScreenWidth, AppState.ScreenHeight / 4)), 10);
             }
         }
@@ -448,7 +448,7 @@ public class FrontEndServiceTests
         }, "-glaunch"))
         {
             fe.Key(Keys.Enter);
-            fe.WaitFor(() => AppState.sy == 4000, 10);
+            fe.WaitFor(() => AppState.CurrentScreen == 4000, 10);
             fe.Frames(20);
             Assert.True(fe.Running);
             Assert.Equal("Board", AppState.CurrentGameInfo.blr);

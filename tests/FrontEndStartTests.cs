@@ -15,7 +15,7 @@ public class FrontEndStartTests
     {
         using (var frontEnd = FrontEndFixture.Start("-quick", "-mame"))
         {
-            Assert.Equal(8, AppState.sy);
+            Assert.Equal(8, AppState.CurrentScreen);
             Assert.Contains(Resources.AppSettings.MenuMame, frontEnd.Rows);
             Assert.True(RuntimeFlags2.j);
             Assert.Equal(800, frontEnd.Screen().Width);
@@ -46,7 +46,7 @@ public class FrontEndStartTests
             Assert.Equal(1, frontEnd.Selected);
             string[] mainMenu = frontEnd.Rows;
             frontEnd.Key(Keys.Enter, 40);
-            Assert.Equal(8, AppState.sy);
+            Assert.Equal(8, AppState.CurrentScreen);
             Assert.Equal(1, AppState.MenuStage);
             Assert.NotEqual(mainMenu, frontEnd.Rows);
         }
@@ -96,7 +96,7 @@ public class FrontEndStartTests
             frontEnd.Key(Keys.Enter);
             frontEnd.WaitFor(() => AppState.MenuStage == 1 && frontEnd.MenuShown, 20);
             frontEnd.Key(Keys.Enter);
-            frontEnd.WaitFor(() => AppState.sy == 0 && frontEnd.MenuShown, 20);
+            frontEnd.WaitFor(() => AppState.CurrentScreen == 0 && frontEnd.MenuShown, 20);
             Assert.Equal("pacman", GameList.i[AppState.ol].d);
             // Clicks are taken 380 ms after the box is armed (ResetInputState).
             // The box's text shows in the bottom right corner before it is answered.

@@ -30,7 +30,7 @@ internal static partial class AppState
 	public static AppState.GameInfo CurrentGameInfo = new AppState.GameInfo();
 	public static string CurrentGameName;
 	public static string CurrentList;
-	public static int CurrentScreen { get => sy; set => sy = value; }
+	public static int CurrentScreen;
 	public static string CurrentVideoFile;
 	public static string CurrentVideoTitle;
 	public static int CursorOffset;
@@ -128,7 +128,6 @@ internal static partial class AppState
 	public static string[] RomPaths;
 	public static bool Rotated;
 	public static bool RotatedClockwise;
-	public static int ScreenMode { get => sy; set => sy = value; }
 	public static int ScrollDelay;
 	public static int ScrollOffset;
 	public static double ScrollPosition;
@@ -438,7 +437,6 @@ internal static partial class AppState
 	public static bool so;
 	public static bool sq;
 	public static int sx;
-	public static int sy;
 	public static int sz;
 	public static string ta;
 	public static int tc;
@@ -542,5 +540,5 @@ internal static partial class AppState2
 	public static string qm { get => AppState.qn; set => AppState.qn = value; }
 	public static bool sf { get => AppState.sg; set => AppState.sg = value; }
 	public static bool sn { get => AppState.so; set => AppState.so = value; }
-	public static int sx { get => AppState.sy; set => AppState.sy = value; }
+	public static int sx { get => AppState.CurrentScreen; set => AppState.CurrentScreen = value; }
 }

@@ -12,8 +12,8 @@ public partial class MainForm : Form
 		// 2010. In addition gq.a must be clear, the mode must not be 50 and na must equal 5.
 		// Otherwise blocked stays true, and only force or the 2010 exception can get past the
 		// guard below.
-		if ((StringCompare.a(InputState.Command, "", false) != 0 || global::AppState.mm || global::AppState.sy == 2010)
-			&& !global::AppState.gq.a && global::AppState.sy != 50 && global::AppState.na == 5)
+		if ((StringCompare.a(InputState.Command, "", false) != 0 || global::AppState.mm || global::AppState.CurrentScreen == 2010)
+			&& !global::AppState.gq.a && global::AppState.CurrentScreen != 50 && global::AppState.na == 5)
 		{
 			// Within that window the item is blocked only when ps is 1 and dy is set, unless sg
 			// and so are both true.
@@ -22,7 +22,7 @@ public partial class MainForm : Form
 
 		// Unless the call is forced, a blocked state stops here. The one exception is mode 2010
 		// while entry 2010 of GameList.t has its b flag set, which always gets through.
-		if (blocked & !force & !(GameList.t[2010].b & global::AppState.sy == 2010))
+		if (blocked & !force & !(GameList.t[2010].b & global::AppState.CurrentScreen == 2010))
 		{
 			return;
 		}
@@ -32,13 +32,13 @@ public partial class MainForm : Form
 		var launchMame = false;
 		var otherItem = false;
 		// This loop runs at most twice. The only continue is in the LastConsole branch, which sets
-		// sy to 2220 and goes round once more. Every other path returns or breaks out to the
+		// CurrentScreen to 2220 and goes round once more. Every other path returns or breaks out to the
 		// otherItem or launchMame handling after the loop.
 		while (true)
 		{
 			// In mode 2010, pq handles the confirm. This check sits ahead of the command read and
 			// every other check, so search mode never reaches the list dispatch.
-			if (global::AppState.sy == 2010)
+			if (global::AppState.CurrentScreen == 2010)
 			{
 				pq();
 				return;
@@ -75,10 +75,10 @@ public partial class MainForm : Form
 
 			// RECORDX in any of these list modes switches to mode 25 and does not launch. Mode 228
 			// appears twice in the list, which has no effect on the result.
-			if (StringCompare.a(InputState.Command, "RECORDX", false) == 0 && (global::AppState.sy == 20 | global::AppState.sy == 222 | global::AppState.sy == 223 | global::AppState.sy == 224
-				| global::AppState.sy == 225 | global::AppState.sy == 226 | global::AppState.sy == 227 | global::AppState.sy == 2227 | global::AppState.sy == 2220 | global::AppState.sy == 2221
-				| global::AppState.sy == 2222 | global::AppState.sy == 2223 | global::AppState.sy == 2228 | global::AppState.sy == 228 | global::AppState.sy == 2224 | global::AppState.sy == 2225
-				| global::AppState.sy == 2226 | global::AppState.sy == 220 | global::AppState.sy == 228 | global::AppState.sy == 21))
+			if (StringCompare.a(InputState.Command, "RECORDX", false) == 0 && (global::AppState.CurrentScreen == 20 | global::AppState.CurrentScreen == 222 | global::AppState.CurrentScreen == 223 | global::AppState.CurrentScreen == 224
+				| global::AppState.CurrentScreen == 225 | global::AppState.CurrentScreen == 226 | global::AppState.CurrentScreen == 227 | global::AppState.CurrentScreen == 2227 | global::AppState.CurrentScreen == 2220 | global::AppState.CurrentScreen == 2221
+				| global::AppState.CurrentScreen == 2222 | global::AppState.CurrentScreen == 2223 | global::AppState.CurrentScreen == 2228 | global::AppState.CurrentScreen == 228 | global::AppState.CurrentScreen == 2224 | global::AppState.CurrentScreen == 2225
+				| global::AppState.CurrentScreen == 2226 | global::AppState.CurrentScreen == 220 | global::AppState.CurrentScreen == 228 | global::AppState.CurrentScreen == 21))
 			{
 				ResetInputState();
 				hu(25, true, false, true);
@@ -86,7 +86,7 @@ public partial class MainForm : Form
 			}
 
 			// RECORD only acts in mode 40, where it switches to mode 45.
-			if (StringCompare.a(InputState.Command, "RECORD", false) == 0 && global::AppState.sy == 40)
+			if (StringCompare.a(InputState.Command, "RECORD", false) == 0 && global::AppState.CurrentScreen == 40)
 			{
 				ResetInputState();
 				hu(45, true, false, true);
@@ -175,7 +175,7 @@ public partial class MainForm : Form
 
 			// Outside modes 7 and 1001–1004, awd is refreshed from awe. Inside those modes it
 			// keeps its earlier value. A MENU press then forces it to true.
-			if (!(global::AppState.sy == 7) & !(global::AppState.sy == 1001) & !(global::AppState.sy == 1002) & !(global::AppState.sy == 1003) & !(global::AppState.sy == 1004))
+			if (!(global::AppState.CurrentScreen == 7) & !(global::AppState.CurrentScreen == 1001) & !(global::AppState.CurrentScreen == 1002) & !(global::AppState.CurrentScreen == 1003) & !(global::AppState.CurrentScreen == 1004))
 			{
 				awd = awe;
 			}
@@ -195,7 +195,7 @@ public partial class MainForm : Form
 
 			// In add-in modes 4000–4002, a row whose p is the Addin marker, empty or "0" goes to
 			// mode 4000. Any other value goes to 4001.
-			if (global::AppState.sy == 4000 || global::AppState.sy == 4001 || global::AppState.sy == 4002)
+			if (global::AppState.CurrentScreen == 4000 || global::AppState.CurrentScreen == 4001 || global::AppState.CurrentScreen == 4002)
 			{
 				if ((StringCompare.a(GameList.i[global::AppState.ol].p, "-|-Addin-|-", false) == 0
 					|| StringCompare.a(GameList.i[global::AppState.ol].p, "", false) == 0) || StringCompare.a(GameList.i[global::AppState.ol].p, "0", false) == 0)
@@ -229,7 +229,7 @@ public partial class MainForm : Form
 
 			// In the TV modes the row's s field picks the action. It is cleared after use so that
 			// a later confirm does not repeat it. "info" also copies l into p.
-			if (global::AppState.sy == 670 | global::AppState.sy == 671)
+			if (global::AppState.CurrentScreen == 670 | global::AppState.CurrentScreen == 671)
 			{
 				if (StringCompare.a(GameList.i[global::AppState.ol].s, "play", false) == 0)
 				{
@@ -255,7 +255,7 @@ public partial class MainForm : Form
 				return;
 			}
 
-			if (global::AppState.sy == 672)
+			if (global::AppState.CurrentScreen == 672)
 			{
 				hu(400, true, false, true);
 				BackgroundSlots.j = "VIDEO";
@@ -266,7 +266,7 @@ public partial class MainForm : Form
 
 			// In mode 20 with awd or hp set, a Daphne row opens mode 1002 with emulator slot 1000.
 			// Daphne rows that meet neither condition fall through to the checks below.
-			if (global::AppState.sy == 20)
+			if (global::AppState.CurrentScreen == 20)
 			{
 				if (StringCompare.a(GameList.i[global::AppState.ol].s, "[DAPHNE]", false) == 0)
 				{
@@ -288,7 +288,7 @@ public partial class MainForm : Form
 					{
 						if (AudioPlayer.chi(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj))
 						{
-							if (global::AppState.sy == 29)
+							if (global::AppState.CurrentScreen == 29)
 							{
 								global::AppState.MediaType = "EMU";
 								global::AppState.LastMediaType = global::AppState.MediaType;
@@ -335,7 +335,7 @@ public partial class MainForm : Form
 				}
 			}
 
-			if (global::AppState.sy == 21)
+			if (global::AppState.CurrentScreen == 21)
 			{
 				// In mode 21 the row's ac overrides the selected emulator slot, but only when ac
 				// is positive. A value of 0 keeps the current bl.
@@ -377,8 +377,8 @@ public partial class MainForm : Form
 
 			// Any mode other than 8, 3200–3500 or 9999–10020 is handled as an "other" item after
 			// the loop. The command dispatch below is only reached in those menu modes.
-			if (global::AppState.sy != 8 && !(global::AppState.sy >= 3200 && global::AppState.sy <= 3500)
-				&& !(global::AppState.sy >= 9999 && global::AppState.sy <= 10020))
+			if (global::AppState.CurrentScreen != 8 && !(global::AppState.CurrentScreen >= 3200 && global::AppState.CurrentScreen <= 3500)
+				&& !(global::AppState.CurrentScreen >= 9999 && global::AppState.CurrentScreen <= 10020))
 			{
 				otherItem = true;
 				break;
@@ -620,7 +620,7 @@ public partial class MainForm : Form
 				// runs again so that the mode 2220 handling decides what happens next.
 				global::AppState.mm = true;
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
-				global::AppState.sy = 2220;
+				global::AppState.CurrentScreen = 2220;
 				continue;
 			}
 			else
@@ -1082,7 +1082,7 @@ public partial class MainForm : Form
 
 					// hu(20) runs first, so ow and ku are only updated if the mode is 29 after
 					// that call.
-					if (global::AppState.sy == 29)
+					if (global::AppState.CurrentScreen == 29)
 					{
 						global::AppState.MediaType = "EMU";
 						global::AppState.LastMediaType = global::AppState.MediaType;
@@ -1470,13 +1470,13 @@ public partial class MainForm : Form
 			// In mode 9 with awd or hp set, the Daphne options screen opens only if chi accepts
 			// "DAPHNE". The mode is 9 here, so the test for 29 never sets ow, and ku simply copies
 			// the current ow.
-			if (global::AppState.sy == 9)
+			if (global::AppState.CurrentScreen == 9)
 			{
 				if (awd || global::AppState.ForceLaunch)
 				{
 					if (AudioPlayer.chi("DAPHNE"))
 					{
-						if (global::AppState.sy == 29)
+						if (global::AppState.CurrentScreen == 29)
 						{
 							global::AppState.MediaType = "DAPHNE";
 						}
@@ -1522,7 +1522,7 @@ public partial class MainForm : Form
 
 			// Netplay is entered either from the REQUESTNETPLAY command or from any confirm in
 			// mode 257, and both open mode 258.
-			if (StringCompare.a(command, "-|-REQUESTNETPLAY-|-", false) == 0 || global::AppState.sy == 257)
+			if (StringCompare.a(command, "-|-REQUESTNETPLAY-|-", false) == 0 || global::AppState.CurrentScreen == 257)
 			{
 				hu(258, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
@@ -1610,7 +1610,7 @@ public partial class MainForm : Form
 				return;
 			}
 
-			if (global::AppState.sy == 30)
+			if (global::AppState.CurrentScreen == 30)
 			{
 				return;
 			}

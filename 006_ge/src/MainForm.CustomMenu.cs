@@ -22,9 +22,9 @@ public partial class MainForm : Form
     /// </summary>
     private void gp(int stage)
     {
-        if (stage == 0 && (AppState.sy == 8 || AppState.sy >= 3200 && AppState.sy <= 3500) && IsCustomMenuEnabled())
+        if (stage == 0 && (AppState.CurrentScreen == 8 || AppState.CurrentScreen >= 3200 && AppState.CurrentScreen <= 3500) && IsCustomMenuEnabled())
         {
-            BuildCustomMenu(AppState.sy == 8 ? "ROOT" : "MENU_" + (AppState.sy - 3200));
+            BuildCustomMenu(AppState.CurrentScreen == 8 ? "ROOT" : "MENU_" + (AppState.CurrentScreen - 3200));
         }
         else
         {

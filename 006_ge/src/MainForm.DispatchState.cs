@@ -18,7 +18,7 @@ public partial class MainForm : Form
 	{
 		azg = false;
 		RuntimeFlags2.y = false;
-		if ((RuntimeFlags2.e & (StringCompare.a(GameList.f.e, "", false) != 0 || StringCompare.a(GameList.f.d, "", false) != 0 || StringCompare.a(GameList.f.p, "", false) != 0)) && !(global::AppState.sy == 7 || global::AppState.sy == 60 || global::AppState.sy == 1003 || global::AppState.sy == 1004 || global::AppState.sy == 1001 || global::AppState.sy == 1002))
+		if ((RuntimeFlags2.e & (StringCompare.a(GameList.f.e, "", false) != 0 || StringCompare.a(GameList.f.d, "", false) != 0 || StringCompare.a(GameList.f.p, "", false) != 0)) && !(global::AppState.CurrentScreen == 7 || global::AppState.CurrentScreen == 60 || global::AppState.CurrentScreen == 1003 || global::AppState.CurrentScreen == 1004 || global::AppState.CurrentScreen == 1001 || global::AppState.CurrentScreen == 1002))
 		{
 			MediaPaths.al = -11;
 			MediaPaths.ab = -12;
@@ -39,7 +39,7 @@ public partial class MainForm : Form
 		}
 		GameList.i[0].e = "";
 		global::AppState.te = true;
-		GameList.w = global::AppState.sy;
+		GameList.w = global::AppState.CurrentScreen;
 		global::AppState.mj = -20;
 		if (global::AppState.ol < StringUtil.bj(GameList.i) && global::AppState.ol > 0)
 		{
@@ -59,10 +59,10 @@ public partial class MainForm : Form
 			ProjectData.ClearProjectError();
 		}
 		MediaPaths.ch = "";
-		switch (global::AppState.sy)
+		switch (global::AppState.CurrentScreen)
 		{
 		case 2239:
-			global::AppState.sy = 2220;
+			global::AppState.CurrentScreen = 2220;
 			global::AppState.te = true;
 			global::AppState.th = true;
 			global::AppState.tg = true;
@@ -198,7 +198,7 @@ public partial class MainForm : Form
 			break;
 		case 10:
 		case 110:
-			LoadSongList(global::AppState.sy == 10 ? "Jukebox" : "Karaoke");
+			LoadSongList(global::AppState.CurrentScreen == 10 ? "Jukebox" : "Karaoke");
 			break;
 		case 2020:
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.ebooks;
@@ -398,7 +398,7 @@ public partial class MainForm : Form
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			RenderBackdrop();
 			gp(0);
-			global::AppState.sy = 8;
+			global::AppState.CurrentScreen = 8;
 			break;
 		case 20:
 		case 220:
@@ -415,7 +415,7 @@ public partial class MainForm : Form
 			{
 				flag = true;
 			}
-			if (global::AppState.sy != 304)
+			if (global::AppState.CurrentScreen != 304)
 			{
 				sj();
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.emu;
@@ -428,7 +428,7 @@ public partial class MainForm : Form
 			}
 			if (!MediaPaths.ap)
 			{
-				if (global::AppState.sy == 304)
+				if (global::AppState.CurrentScreen == 304)
 				{
 					nd(EmulatorConfig.CurrentIndex);
 				}
@@ -437,7 +437,7 @@ public partial class MainForm : Form
 					cm(true, EmulatorConfig.CurrentIndex);
 				}
 				SaveListSelection();
-				if (global::AppState.sy != 304 && EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cx && cr(EmulatorConfig.CurrentIndex))
+				if (global::AppState.CurrentScreen != 304 && EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cx && cr(EmulatorConfig.CurrentIndex))
 				{
 					global::AppState.te = false;
 					SaveListSelection();
@@ -449,7 +449,7 @@ public partial class MainForm : Form
 			}
 			else
 			{
-				if (global::AppState.sy == 304)
+				if (global::AppState.CurrentScreen == 304)
 				{
 					if (StringCompare.a(global::AppState.MediaType, "EMUERR", false) != 0)
 					{
@@ -462,7 +462,7 @@ public partial class MainForm : Form
 					cm(true, MediaPaths.aq[MediaPaths.ar].z);
 				}
 				LoadSelectedListEntry();
-				if (global::AppState.sy != 304 && EmulatorConfig.Emulators[MediaPaths.aq[MediaPaths.ar].z].cx && cr(EmulatorConfig.CurrentIndex))
+				if (global::AppState.CurrentScreen != 304 && EmulatorConfig.Emulators[MediaPaths.aq[MediaPaths.ar].z].cx && cr(EmulatorConfig.CurrentIndex))
 				{
 					global::AppState.te = false;
 					SaveListSelection();
@@ -476,9 +476,9 @@ public partial class MainForm : Form
 			{
 				StopWorker();
 			}
-			if (global::AppState.sy != 304 && (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cz, "", false) != 0 & !EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cd))
+			if (global::AppState.CurrentScreen != 304 && (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cz, "", false) != 0 & !EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cd))
 			{
-				global::AppState.sy = 220;
+				global::AppState.CurrentScreen = 220;
 				aze = true;
 			}
 			break;
@@ -492,7 +492,7 @@ public partial class MainForm : Form
 				TryStart(false);
 			}
 			EmulatorConfig.CurrentIndex = 1;
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -562,8 +562,8 @@ public partial class MainForm : Form
 		case 224:
 		case 2224:
 		{
-			bool num3 = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			bool num3 = global::AppState.CurrentScreen >= 2222 & global::AppState.CurrentScreen <= 2229;
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -590,8 +590,8 @@ public partial class MainForm : Form
 		case 228:
 		case 2228:
 		{
-			bool num5 = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			bool num5 = global::AppState.CurrentScreen >= 2222 & global::AppState.CurrentScreen <= 2229;
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -618,8 +618,8 @@ public partial class MainForm : Form
 		case 226:
 		case 2226:
 		{
-			bool num4 = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			bool num4 = global::AppState.CurrentScreen >= 2222 & global::AppState.CurrentScreen <= 2229;
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -684,8 +684,8 @@ public partial class MainForm : Form
 		case 222:
 		case 2222:
 		{
-			bool num = global::AppState.sy >= 2222 & global::AppState.sy <= 2229;
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			bool num = global::AppState.CurrentScreen >= 2222 & global::AppState.CurrentScreen <= 2229;
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -1126,7 +1126,7 @@ public partial class MainForm : Form
 				global::AppState.gq.b = 30;
 				global::AppState.gq.c = Resources.AppSettings.ah;
 				global::AppState.gq.d = GameList.i[global::AppState.ol].m + "MB";
-				global::AppState.sy = 550;
+				global::AppState.CurrentScreen = 550;
 				break;
 			}
 			BackupEnums.bpi = GameList.i[global::AppState.ol].d;
@@ -1295,7 +1295,7 @@ public partial class MainForm : Form
 		case 2221:
 		{
 			hn(false);
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -1337,7 +1337,7 @@ public partial class MainForm : Form
 				}
 			}
 			int[] emulators = new int[0];
-			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2221 && global::AppState.CurrentScreen <= 2229)
 			{
 				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
@@ -1378,9 +1378,9 @@ public partial class MainForm : Form
 						count++;
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
+						if (!((global::AppState.CurrentScreen < 2221 || global::AppState.CurrentScreen > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
-							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
+							GameList.i[row].p = global::AppState.CurrentScreen + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
 						global::AppState.ListCount = row;
@@ -1399,9 +1399,9 @@ public partial class MainForm : Form
 						count++;
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
+						if (!((global::AppState.CurrentScreen < 2221 || global::AppState.CurrentScreen > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
-							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
+							GameList.i[row].p = global::AppState.CurrentScreen + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
 						global::AppState.ListCount = row;
@@ -1409,7 +1409,7 @@ public partial class MainForm : Form
 					}
 				}
 			}
-			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2221 && global::AppState.CurrentScreen <= 2229)
 			{
 				int lastItem = StringUtil.bj(GameList.k);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastItem; global::AppState.gx++)
@@ -1418,14 +1418,14 @@ public partial class MainForm : Form
 					{
 						GameList.i[row].e = GameList.k[global::AppState.gx].i;
 						GameList.i[row].d = GameList.k[global::AppState.gx].i;
-						GameList.i[row].p = global::AppState.sy + "--0||||=" + GameList.k[global::AppState.gx].i;
+						GameList.i[row].p = global::AppState.CurrentScreen + "--0||||=" + GameList.k[global::AppState.gx].i;
 						GameList.i[row].s = "90348";
 						global::AppState.ListCount = row;
 						row++;
 					}
 				}
 			}
-			if ((global::AppState.sy >= 2221 && !(global::AppState.sy > 2229)) & global::AppState.ht > 0 & count > 1)
+			if ((global::AppState.CurrentScreen >= 2221 && !(global::AppState.CurrentScreen > 2229)) & global::AppState.ht > 0 & count > 1)
 			{
 				int lastRow = global::AppState.ListCount;
 				for (global::AppState.gx = 1; global::AppState.gx <= lastRow; global::AppState.gx++)
@@ -1455,7 +1455,7 @@ public partial class MainForm : Form
 		case 2223:
 		{
 			hn(false);
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -1496,7 +1496,7 @@ public partial class MainForm : Form
 				}
 			}
 			int[] emulators = new int[0];
-			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2221 && global::AppState.CurrentScreen <= 2229)
 			{
 				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
@@ -1537,9 +1537,9 @@ public partial class MainForm : Form
 					{
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
+						if (!((global::AppState.CurrentScreen < 2221 || global::AppState.CurrentScreen > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
-							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
+							GameList.i[row].p = global::AppState.CurrentScreen + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
 						global::AppState.ListCount = row;
@@ -1567,7 +1567,7 @@ public partial class MainForm : Form
 		case 2227:
 		{
 			hn(false);
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -1608,7 +1608,7 @@ public partial class MainForm : Form
 				}
 			}
 			int[] emulators = new int[0];
-			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2221 && global::AppState.CurrentScreen <= 2229)
 			{
 				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
@@ -1649,9 +1649,9 @@ public partial class MainForm : Form
 					{
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
+						if (!((global::AppState.CurrentScreen < 2221 || global::AppState.CurrentScreen > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
-							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
+							GameList.i[row].p = global::AppState.CurrentScreen + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
 						global::AppState.ListCount = row;
@@ -1679,7 +1679,7 @@ public partial class MainForm : Form
 		case 2225:
 		{
 			hn(false);
-			if (global::AppState.sy >= 2220 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2220 && global::AppState.CurrentScreen <= 2229)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.AllGames;
 				RenderBackdrop();
@@ -1721,7 +1721,7 @@ public partial class MainForm : Form
 			}
 			bh(EmulatorConfig.CurrentIndex);
 			int[] emulators = new int[0];
-			if (global::AppState.sy >= 2221 && global::AppState.sy <= 2229)
+			if (global::AppState.CurrentScreen >= 2221 && global::AppState.CurrentScreen <= 2229)
 			{
 				int lastEmulator = StringUtil.bj(EmulatorConfig.Emulators);
 				for (int i = 0; i <= lastEmulator; i++)
@@ -1760,9 +1760,9 @@ public partial class MainForm : Form
 					{
 						GameList.i[row].e = tag;
 						GameList.i[row].d = tag;
-						if (!((global::AppState.sy < 2221 || global::AppState.sy > 2229) & EmulatorConfig.Emulators[emulator].k))
+						if (!((global::AppState.CurrentScreen < 2221 || global::AppState.CurrentScreen > 2229) & EmulatorConfig.Emulators[emulator].k))
 						{
-							GameList.i[row].p = global::AppState.sy + "--" + emulator + "||||=" + tag;
+							GameList.i[row].p = global::AppState.CurrentScreen + "--" + emulator + "||||=" + tag;
 							GameList.i[row].s = "90348";
 						}
 						global::AppState.ListCount = row;
@@ -1770,7 +1770,7 @@ public partial class MainForm : Form
 					}
 				}
 			}
-			if ((global::AppState.sy >= 2221 && !(global::AppState.sy > 2229)) & !global::AppState.jm & StringCompare.a(GameList.k[1].d, "", false) != 0)
+			if ((global::AppState.CurrentScreen >= 2221 && !(global::AppState.CurrentScreen > 2229)) & !global::AppState.jm & StringCompare.a(GameList.k[1].d, "", false) != 0)
 			{
 				int lastItem = StringUtil.bj(GameList.k);
 				for (global::AppState.gx = 1; global::AppState.gx <= lastItem; global::AppState.gx++)
@@ -1779,7 +1779,7 @@ public partial class MainForm : Form
 					{
 						GameList.i[row].e = GameList.k[global::AppState.gx].f;
 						GameList.i[row].d = GameList.k[global::AppState.gx].f;
-						GameList.i[row].p = global::AppState.sy + "--0||||=" + GameList.k[global::AppState.gx].f;
+						GameList.i[row].p = global::AppState.CurrentScreen + "--0||||=" + GameList.k[global::AppState.gx].f;
 						GameList.i[row].s = "90349";
 						global::AppState.ListCount = row;
 						row++;
@@ -1869,7 +1869,7 @@ public partial class MainForm : Form
 			}
 			if (StringCompare.a(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].cz, "", false) != 0 && EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].br)
 			{
-				global::AppState.sy = 1003;
+				global::AppState.CurrentScreen = 1003;
 			}
 			break;
 		}
@@ -1914,7 +1914,7 @@ public partial class MainForm : Form
 			RenderBackdrop();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.MAMESelect;
 			gp(1);
-			global::AppState.sy = 8;
+			global::AppState.CurrentScreen = 8;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -1929,7 +1929,7 @@ public partial class MainForm : Form
 			RenderBackdrop();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.EmulatorSelect;
 			gp(2);
-			global::AppState.sy = 8;
+			global::AppState.CurrentScreen = 8;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -1944,7 +1944,7 @@ public partial class MainForm : Form
 			RenderBackdrop();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(3);
-			global::AppState.sy = 8;
+			global::AppState.CurrentScreen = 8;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -1959,7 +1959,7 @@ public partial class MainForm : Form
 			RenderBackdrop();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(4);
-			global::AppState.sy = 8;
+			global::AppState.CurrentScreen = 8;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -1974,7 +1974,7 @@ public partial class MainForm : Form
 			RenderBackdrop();
 			global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 			gp(5);
-			global::AppState.sy = 8;
+			global::AppState.CurrentScreen = 8;
 			if (!MediaPaths.ap)
 			{
 				SaveListSelection();
@@ -2000,7 +2000,7 @@ public partial class MainForm : Form
 			SearchYouTubeFeed("", false);
 			break;
 		default:
-			if (global::AppState.sy >= 3200 && global::AppState.sy <= 3500)
+			if (global::AppState.CurrentScreen >= 3200 && global::AppState.CurrentScreen <= 3500)
 			{
 				global::AppState.BackgroundSource = BackupEnums.BakSelected.Start;
 				RenderBackdrop();
@@ -2020,15 +2020,15 @@ public partial class MainForm : Form
 				global::AppState.te = false;
 				// No list code for this screen: it offers no rows, not those of the screen before (the
 				// browser, 30, and the news and video pages, 501 and 504, show the page of the row that opened them).
-				if (global::AppState.sy != 30 && global::AppState.sy != 501 && global::AppState.sy != 504)
+				if (global::AppState.CurrentScreen != 30 && global::AppState.CurrentScreen != 501 && global::AppState.CurrentScreen != 504)
 				{
 					ClearList();
 				}
 			}
 			break;
 		}
-		global::AppState.sz = global::AppState.sy;
-		global::AppState.ta = global::AppState.sy.ToString() + global::AppState.ListCount + GameList.i[1].p + GameList.i[1].r + GameList.i[1].ac + GameList.i[1].e + GameList.i[1].d;
+		global::AppState.sz = global::AppState.CurrentScreen;
+		global::AppState.ta = global::AppState.CurrentScreen.ToString() + global::AppState.ListCount + GameList.i[1].p + GameList.i[1].r + GameList.i[1].ac + GameList.i[1].e + GameList.i[1].d;
 		if (global::AppState.rd)
 		{
 			global::AppState.te = false;

@@ -23,7 +23,7 @@ public partial class MainForm : Form
         // Mode 30 with th set counts as video playback. When the overlay controls are hidden and
         // enough idle time has passed, only a present is issued and the rest of the frame is
         // skipped.
-        bool videoMode = AppState.sy == 30 & AppState.th;
+        bool videoMode = AppState.CurrentScreen == 30 & AppState.th;
         bool overlayHidden;
         if (!alg)
         {
@@ -62,7 +62,7 @@ public partial class MainForm : Form
             // While rf is set, frames are skipped unless forcePresent is passed.
             if (!AppState.rf || forcePresent)
             {
-                if (AppState.sy != 30 | AppState.th != true)
+                if (AppState.CurrentScreen != 30 | AppState.th != true)
                 {
                     if (AppState.fh && !forcePresent)
                     {
@@ -96,7 +96,7 @@ public partial class MainForm : Form
                     }
                     // The background is drawn only when it is not in video mode and not in mode
                     // 400 at full fade (t == 1). AppHost.a must also be null.
-                    if (!(AppState.sy == 30 | (AppState.sy == 400) & RuntimeFlags2.t == 1.0d) && AppHost.a is null)
+                    if (!(AppState.CurrentScreen == 30 | (AppState.CurrentScreen == 400) & RuntimeFlags2.t == 1.0d) && AppHost.a is null)
                     {
                         if (aws is null)
                         {
@@ -178,7 +178,7 @@ public partial class MainForm : Form
                     // The rotation read before drawing is restored, because the background drawing
                     // changed it.
                     AppHost.c.al(rotation);
-                    if (PendingInput.n & AppState.sy != 400)
+                    if (PendingInput.n & AppState.CurrentScreen != 400)
                     {
                         var captureNow = true;
                         // The screen is not captured while thread bs is alive or within 25 ticks
@@ -190,7 +190,7 @@ public partial class MainForm : Form
                         if (captureNow)
                         {
                             GraphicsUtil.a(ref PendingInput.o);
-                            if (AppState.sy != 30)
+                            if (AppState.CurrentScreen != 30)
                             {
                                 PendingInput.m = false;
                                 PendingInput.o = new Bitmap((Image)AppHost.c.aq(false));
@@ -212,7 +212,7 @@ public partial class MainForm : Form
                     }
                     if (!AppState.Windowed)
                     {
-                        if ((IsFormFocused() || FeatureFlags.g || forcePresent) && AppState.sy != 30)
+                        if ((IsFormFocused() || FeatureFlags.g || forcePresent) && AppState.CurrentScreen != 30)
                         {
                             // Two presents less than 3 ticks apart add a sleep of 2, which limits
                             // the frame rate.
@@ -227,14 +227,14 @@ public partial class MainForm : Form
                             axl = ReadTickCount();
                             return;
                         }
-                        else if (AppState.sy != 30)
+                        else if (AppState.CurrentScreen != 30)
                         {
                             return;
                         }
                     }
                     else
                     {
-                        if ((IsFormFocused() || FeatureFlags.g || forcePresent) && AppState.sy != 30)
+                        if ((IsFormFocused() || FeatureFlags.g || forcePresent) && AppState.CurrentScreen != 30)
                         {
                             if (ReadTickCount() - axl < 3)
                             {
@@ -247,7 +247,7 @@ public partial class MainForm : Form
                             axl = ReadTickCount();
                             return;
                         }
-                        else if (AppState.sy != 30)
+                        else if (AppState.CurrentScreen != 30)
                         {
                             return;
                         }
@@ -827,7 +827,7 @@ public partial class MainForm : Form
 
             AppState.MediaType = "";
             AppState.te = false;
-            AppState.sy = 0;
+            AppState.CurrentScreen = 0;
             AppState.na = 16;
             AppState.tg = false;
             AppState.th = false;
@@ -882,7 +882,7 @@ public partial class MainForm : Form
             AppState.ib = false;
             hu(0, true, false, false);
             // A rebuild at the start (-listupdate) ends before the splash: its end shows this list, not the main menu.
-            AppState.og = AppState.sy;
+            AppState.og = AppState.CurrentScreen;
             AppState.oh = true;
             AppHost.j.aa = true;
             ShowMessage(Resources.AppSettings.aq);
@@ -906,13 +906,13 @@ public partial class MainForm : Form
                     anf = true;
                     // Mode 400 repositions through px() and returns early, so the check for 400
                     // just below never runs.
-                    if (AppState.sy == 400)
+                    if (AppState.CurrentScreen == 400)
                     {
                         px();
                         AppHost.q = true;
                         return;
                     }
-                    if (AppState.sy == 400)
+                    if (AppState.CurrentScreen == 400)
                     {
                         BackgroundSlots.l = true;
                     }
@@ -1019,14 +1019,14 @@ public partial class MainForm : Form
                         catch (Exception)
                         {
                         }
-                        if (AppState.sy == 30)
+                        if (AppState.CurrentScreen == 30)
                         {
                             jb(false, true, false, true, 0, 0, 0, true, true, false);
                         }
                         else
                         {
                             jb(true, true, false, true, 0, 0, 0, true, true, false);
-                            var isDvd = AppState.sy == 400 & StringCompare.a(BackgroundSlots.j, "DVD", false) == 0;
+                            var isDvd = AppState.CurrentScreen == 400 & StringCompare.a(BackgroundSlots.j, "DVD", false) == 0;
                             if (isDvd)
                             {
                                 AppHost.c.al(-1);

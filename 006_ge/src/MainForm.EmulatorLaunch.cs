@@ -488,7 +488,7 @@ partial class MainForm : System.Windows.Forms.Form
             {
                 AppState.bw = false;
                 AppState.CurrentGameInfo.c = "";
-                if ((awd || AppState.ForceLaunch || AppState.sy == 700) & !(AppState.sy == 8))
+                if ((awd || AppState.ForceLaunch || AppState.CurrentScreen == 700) & !(AppState.CurrentScreen == 8))
                 {
                     AppState.CurrentGameInfo.b = GameList.q.e;
                     AppState.ep = GameList.q;
@@ -612,7 +612,7 @@ partial class MainForm : System.Windows.Forms.Form
 
         if (!RuntimeFlags.e && AppState.ra & RuntimeFlags.c == 0)
         {
-            if (!awd && AppState.sy != 700)
+            if (!awd && AppState.CurrentScreen != 700)
             {
                 string pageText = "";
                 this.gn(GameList.i[AppState.ol].p, GameList.i[AppState.ol].e, false, true, false, ref pageText, false, false);

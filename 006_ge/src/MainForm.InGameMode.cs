@@ -252,7 +252,7 @@ public partial class MainForm : Form
                 sk(50);
                 base.Activate();
                 this.dp();
-                intMP64MenuPos = global::AppState.sy;
+                intMP64MenuPos = global::AppState.CurrentScreen;
                 // The game list is copied by index from 0 to oj inclusive, so the copy has oj + 1
                 // slots. The overlay may replace GameList.i entries, and this copy puts the
                 // originals back.
@@ -277,17 +277,17 @@ public partial class MainForm : Form
                         this.gm(global::GameList.i[global::AppState.ol].d, false, false, false, ref ShowVideo, false, false);
                     }
 
-                    global::AppState.sy = 7;
+                    global::AppState.CurrentScreen = 7;
                 }
                 else if (!isPinballLaunch)
                 {
                     this.gn(global::GameList.i[global::AppState.ol].p, global::GameList.i[global::AppState.ol].e, true, false, false, ref ShowVideo, false, false);
-                    global::AppState.sy = 1001;
+                    global::AppState.CurrentScreen = 1001;
                 }
                 else
                 {
                     this.go(global::GameList.i[global::AppState.ol].p, true, false, false, ref ShowVideo, false, false);
-                    global::AppState.sy = 1002;
+                    global::AppState.CurrentScreen = 1002;
                 }
                 global::RuntimeFlags2.x = global::RuntimeFlags2.boy;
                 global::GameList.i[global::AppState.ol].aa = "";
@@ -349,7 +349,7 @@ public partial class MainForm : Form
                         {
                             // BACK input is consumed unless menu position 50 is active, so BACK
                             // only reaches the menu there.
-                            if ((global::AppState.sy != 50))
+                            if ((global::AppState.CurrentScreen != 50))
                             {
                                 global::InputState.Command = "";
                                 global::InputState.PendingCommand = "";
@@ -449,7 +449,7 @@ public partial class MainForm : Form
                     global::GameList.i[n4] = objVideoRecord[n4];
                 }
 
-                global::AppState.sy = intMP64MenuPos;
+                global::AppState.CurrentScreen = intMP64MenuPos;
 
 
 

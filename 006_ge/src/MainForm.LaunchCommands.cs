@@ -20,7 +20,7 @@ public partial class MainForm : Form
             // handling further down.
             if (extendedMode || AppState.ForceLaunch)
             {
-                switch (AppState.ScreenMode)
+                switch (AppState.CurrentScreen)
                 {
                     case 0:
                     case 2:
@@ -33,7 +33,7 @@ public partial class MainForm : Form
                             // These three modes arrive from a search or filtered list, so the
                             // search text is cleared before moving on; modes 0, 2, 4 and 6 keep
                             // theirs.
-                            if (AppState.ScreenMode == 800 || AppState.ScreenMode == 2011 || AppState.ScreenMode == 801)
+                            if (AppState.CurrentScreen == 800 || AppState.CurrentScreen == 2011 || AppState.CurrentScreen == 801)
                                 AppState.SearchText = "";
 
                             // An emulator entry opens its own game list unless that emulator is
@@ -46,7 +46,7 @@ public partial class MainForm : Form
                                 // Never true here, because this case is only entered for the
                                 // listed modes and none of them is 29; the MediaType assignment
                                 // only takes effect if mode 29 is routed into this case.
-                                if (AppState.ScreenMode == 29)
+                                if (AppState.CurrentScreen == 29)
                                 {
                                     AppState.MediaType = "EMU";
                                     AppState.LastMediaType = AppState.MediaType;
@@ -63,7 +63,7 @@ public partial class MainForm : Form
 
                             if (StringCompare.Compare(GameList.Items[AppState.SelectedIndex].Category, "[DAPHNE]", false) == 0)
                             {
-                                if (AppState.ScreenMode == 29)
+                                if (AppState.CurrentScreen == 29)
                                 {
                                     AppState.MediaType = "DAPHNE";
                                     AppState.LastMediaType = AppState.MediaType;
@@ -76,7 +76,7 @@ public partial class MainForm : Form
                                 return true;
                             }
 
-                            if (AppState.ScreenMode == 2011)
+                            if (AppState.CurrentScreen == 2011)
                             {
                                 AppState.MediaType = "SEARCH";
                                 AppState.LastMediaType = AppState.MediaType;
@@ -337,11 +337,11 @@ public partial class MainForm : Form
             // Video, DVD and bookmark modes. 410 and 1005 each appear twice in this test, which
             // has no effect on the result. Unlike the switch above, this block runs whether or not
             // extended mode is on.
-            if (AppState.ScreenMode == 40 | AppState.ScreenMode == 399 | AppState.ScreenMode == 1005 | AppState.ScreenMode == 410 | AppState.ScreenMode == 410 | AppState.ScreenMode == 1005)
+            if (AppState.CurrentScreen == 40 | AppState.CurrentScreen == 399 | AppState.CurrentScreen == 1005 | AppState.CurrentScreen == 410 | AppState.CurrentScreen == 410 | AppState.CurrentScreen == 1005)
             {
                 // A "-RIPDVD-" extension opens the rip screen, but only from mode 1005; in the
                 // other modes such a row is played like any other.
-                if (StringCompare.Compare(StringUtil.Extension(romName), "-RIPDVD-", false) == 0 && AppState.ScreenMode == 1005)
+                if (StringCompare.Compare(StringUtil.Extension(romName), "-RIPDVD-", false) == 0 && AppState.CurrentScreen == 1005)
                 {
                     ChangeScreen(1007, true, false, true);
                 }
@@ -364,7 +364,7 @@ public partial class MainForm : Form
                     // MediaSize and no ".dummyvob" marker past index 1; everything else is treated
                     // as a DVD. A marker at index 0 or 1 does not count as present.
                     if ( // VIDEO MODE
-                        (AppState.ScreenMode != 410 && AppState.ScreenMode != 1005 && !(GameList.Items[AppState.SelectedIndex].MediaSize > 0)) & StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ".dummyvob") <= 1
+                        (AppState.CurrentScreen != 410 && AppState.CurrentScreen != 1005 && !(GameList.Items[AppState.SelectedIndex].MediaSize > 0)) & StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ".dummyvob") <= 1
                         )
                         AppState.MediaType = "VIDEO";
                     else
@@ -380,21 +380,21 @@ public partial class MainForm : Form
                     // An ":m3u" playlist always goes to mode 400, whatever the current mode or
                     // size.
                     if (StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ":m3u") > 0)
-                        AppState.ScreenMode = 400;
-                    else if (!extendedMode || AppState.ScreenMode == 399 || AppState.ScreenMode == 410 || StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ".dummyvob") > 1 || AppState.ScreenMode == 1005)
+                        AppState.CurrentScreen = 400;
+                    else if (!extendedMode || AppState.CurrentScreen == 399 || AppState.CurrentScreen == 410 || StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ".dummyvob") > 1 || AppState.CurrentScreen == 1005)
                     {
                         // A MediaSize above 1006 goes straight to mode 1005. For example, a size
                         // of 1007 selects 1005, while 1006 or less falls to the bookmark and
                         // database checks below.
                         if (GameList.Items[AppState.SelectedIndex].MediaSize > 1006)
-                            AppState.ScreenMode = 1005;
-                        else if (extendedMode && (AppState.ScreenMode == 410 || StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ".dummyvob") > 1))
+                            AppState.CurrentScreen = 1005;
+                        else if (extendedMode && (AppState.CurrentScreen == 410 || StringUtil.IndexOf(GameList.Items[AppState.SelectedIndex].Data, ".dummyvob") > 1))
                         {
                             // An existing bookmark file named after the row's Tag sends playback
                             // to 1005, presumably so it can resume.
                             string argHandle = AppState.BaseDirectory + "\\DATA\\DVDBOOKMARKS\\" + GameList.Items[AppState.SelectedIndex].Tag + ".bmk";
                             if (FileHelper.Exists(ref argHandle))
-                                AppState.ScreenMode = 1005;
+                                AppState.CurrentScreen = 1005;
                             else
                             {
                                 // With no bookmark, 1005 is used only when the database holds real
@@ -424,11 +424,11 @@ public partial class MainForm : Form
 
                                     if (StringCompare.Compare(StringUtil.Replace(GetMovieDetails(strRom, argstrdb, ref connDB, CheckCreateTab, the_scraping, ref argHandle, xmArt, xmArtPath, ref ret25, ref wheel, ref fanart, ref rimgs, ref cps6, ref bezel), "No Data Available", ""), "", false) != 0)
                                     {
-                                        AppState.ScreenMode = 1005;
+                                        AppState.CurrentScreen = 1005;
                                     }
                                     else
                                     {
-                                        AppState.ScreenMode = 400;
+                                        AppState.CurrentScreen = 400;
                                     }
 
                                     // Close is skipped when an exception is thrown, so the
@@ -437,18 +437,18 @@ public partial class MainForm : Form
                                 }
                                 catch (Exception)
                                 {
-                                    AppState.ScreenMode = 400;
+                                    AppState.CurrentScreen = 400;
                                 }
                             }
                         }
                         else
-                            AppState.ScreenMode = 400;
+                            AppState.CurrentScreen = 400;
                     }
                     else
                     {
                         // In extended mode, with none of the bookmark or DVD conditions met, mode
                         // 399 is used.
-                        AppState.ScreenMode = 399;
+                        AppState.CurrentScreen = 399;
                     }
 
                     AppState.InfoVisible = false;
@@ -462,13 +462,13 @@ public partial class MainForm : Form
                 return true;
             }
 
-            else if (AppState.ScreenMode == 130 | AppState.ScreenMode == 133 | AppState.ScreenMode == 134)
+            else if (AppState.CurrentScreen == 130 | AppState.CurrentScreen == 133 | AppState.CurrentScreen == 134)
             {
                 AppState.OverlayEnabled = false;
                 if (AppState.FrontEndDisabled)
-                    AppState.ScreenMode = 135;
+                    AppState.CurrentScreen = 135;
                 else
-                    AppState.ScreenMode = 131;
+                    AppState.CurrentScreen = 131;
 
                 AppState.ArtworkSlot = 16;
 
@@ -478,14 +478,14 @@ public partial class MainForm : Form
                 SoundPlayer.Play(ref SoundPlayer.SelectSound);
                 return true;
             }
-            else if (AppState.ScreenMode == 132)
+            else if (AppState.CurrentScreen == 132)
             {
                 ChangeScreen(133, true, false, true);
                 return true;
             }
             else
             {
-                if (AppState.ScreenMode == 131)
+                if (AppState.CurrentScreen == 131)
                 {
                     // In menu 131, row 1 opens screen 135 and row 2 is the radio station toggle;
                     // other rows fall through to the mode 120 check and then return false.
@@ -544,7 +544,7 @@ public partial class MainForm : Form
                     }
                 }
 
-                if (AppState.ScreenMode == 120)
+                if (AppState.CurrentScreen == 120)
                 {
                     // In mode 120 a category "1000" folder row reopens the same screen, and any
                     // other row is opened as media.
@@ -573,7 +573,7 @@ public partial class MainForm : Form
         {
             string romName = GameList.Items[AppState.SelectedIndex].Name;
 
-            if (AppState.ScreenMode == 1002)
+            if (AppState.CurrentScreen == 1002)
             {
                 // A favourite toggle row needs "fav" as the file name of both Data and Name. The
                 // list row's checked text is flipped and the store keyed by emulator index 1000
@@ -670,7 +670,7 @@ public partial class MainForm : Form
                 return true;
             }
 
-            else if (AppState.ScreenMode == 1001 || AppState.ScreenMode == 1003 || AppState.ScreenMode == 1004)
+            else if (AppState.CurrentScreen == 1001 || AppState.CurrentScreen == 1003 || AppState.CurrentScreen == 1004)
             {
                 if (StringCompare.Compare(StringUtil.FileName(GameList.Items[AppState.SelectedIndex].Data), "fav", false) == 0 & StringCompare.Compare(StringUtil.FileName(romName), "fav", false) == 0)      // Favorites 
                 {
@@ -803,7 +803,7 @@ public partial class MainForm : Form
             else if (StringCompare.Compare(GameList.Items[AppState.SelectedIndex].Category, "[MAME]", false) != 0)
             {
                 // 227 appears twice in this test, which has no effect on the result.
-                if (AppState.ScreenMode == 220 || AppState.ScreenMode == 2220 || AppState.ScreenMode == 222 || AppState.ScreenMode == 2222 || AppState.ScreenMode == 227 || AppState.ScreenMode == 224 || AppState.ScreenMode == 2224 || AppState.ScreenMode == 228 || AppState.ScreenMode == 2228 || AppState.ScreenMode == 226 || AppState.ScreenMode == 2226 || AppState.ScreenMode == 227 || AppState.ScreenMode == 2227)
+                if (AppState.CurrentScreen == 220 || AppState.CurrentScreen == 2220 || AppState.CurrentScreen == 222 || AppState.CurrentScreen == 2222 || AppState.CurrentScreen == 227 || AppState.CurrentScreen == 224 || AppState.CurrentScreen == 2224 || AppState.CurrentScreen == 228 || AppState.CurrentScreen == 2228 || AppState.CurrentScreen == 226 || AppState.CurrentScreen == 2226 || AppState.CurrentScreen == 227 || AppState.CurrentScreen == 2227)
                 {
                     // && binds tighter than ||, so ForceLaunch alone selects the submenu path even
                     // when the emulator skips its game list.
@@ -814,7 +814,7 @@ public partial class MainForm : Form
                             if (StringCompare.Compare(GameList.Items[AppState.SelectedIndex].Category, "[DAPHNE]", false) == 0)
                             {
                                 EmulatorConfig.CurrentIndex = 1000;
-                                if (AppState.ScreenMode == 29)
+                                if (AppState.CurrentScreen == 29)
                                 {
                                     AppState.MediaType = "DAPHNE";
                                     AppState.LastMediaType = AppState.MediaType;
@@ -826,7 +826,7 @@ public partial class MainForm : Form
 
                             // Modes above 2000 are the alternate variants of the arcade lists and
                             // open submenu 1004; the others open 1003.
-                            if (AppState.ScreenMode > 2000)
+                            if (AppState.CurrentScreen > 2000)
                             {
                                 ChangeScreen(1004, true, false, true);
                             }
@@ -862,7 +862,7 @@ public partial class MainForm : Form
                             ds1.EmulatorPath = EmulatorConfig.DaphnePath;
                             ds1.RomPath = GameList.Items[AppState.SelectedIndex].Data;
                             AudioPlayer.EmulatorIndex = 1000;
-                            if (AppState.ScreenMode == 29)
+                            if (AppState.CurrentScreen == 29)
                             {
                                 AppState.MediaType = "DAPHNE";
                                 AppState.LastMediaType = AppState.MediaType;

@@ -7,7 +7,7 @@ using global::System.Diagnostics;
 public partial class MainForm : global::System.Windows.Forms.Form {
 
     private void ResolveTitleText(ref string title, ref string number, ref string detail, ref string name) {
-        if (global::AppState.bt && !global::MediaPaths.ct && !(global::AppState.sy == 30 & global::AppState.th)) {
+        if (global::AppState.bt && !global::MediaPaths.ct && !(global::AppState.CurrentScreen == 30 & global::AppState.th)) {
             string entryDetail = global::GameList.i[global::AppState.ol].g;
             if (global::StringCompare.a(global::GameList.i[global::AppState.ol].h, "", false) != 0) {
                 entryDetail = global::GameList.i[global::AppState.ol].h;
@@ -45,7 +45,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                     entry = global::GameList.i[0];
                 }
                 string entryNumber = entry.i;
-                if (global::AppState.sy == 9 || global::AppState.sy == 1002 || global::StringCompare.a(entry.s, "[DAPHNE]", false) == 0) {
+                if (global::AppState.CurrentScreen == 9 || global::AppState.CurrentScreen == 1002 || global::StringCompare.a(entry.s, "[DAPHNE]", false) == 0) {
                     entryNumber = entry.r;
                 }
                 // An entry number longer than four characters is cleared when the two characters
@@ -62,7 +62,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                 if (global::BackupEnums.h) {
                     detailY = global::BackupEnums.bph.aa.Y;
                     titleY = global::BackupEnums.bph.z.Y;
-                    if (global::AppState.sy == 50) {
+                    if (global::AppState.CurrentScreen == 50) {
                         return;
                     }
                 }
@@ -87,25 +87,25 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                 }
                 // Text is drawn only once the animation value has reached 1.
                 if (!(global::RuntimeFlags2.t < 1d)) {
-                    if (global::AppState.sy == 7 || global::AppState.sy == 29 || global::AppState.sy == 60 || global::AppState.sy == 572 || global::AppState.sy == 1001 || global::AppState.sy == 399 || global::AppState.sy == 1002 || global::AppState.sy == 1003 || global::AppState.sy == 1004 || global::AppState.sy == 1005 || global::AppState.sy == 601 || global::AppState.sy == 18) {
+                    if (global::AppState.CurrentScreen == 7 || global::AppState.CurrentScreen == 29 || global::AppState.CurrentScreen == 60 || global::AppState.CurrentScreen == 572 || global::AppState.CurrentScreen == 1001 || global::AppState.CurrentScreen == 399 || global::AppState.CurrentScreen == 1002 || global::AppState.CurrentScreen == 1003 || global::AppState.CurrentScreen == 1004 || global::AppState.CurrentScreen == 1005 || global::AppState.CurrentScreen == 601 || global::AppState.CurrentScreen == 18) {
                         if (global::AppState.tg) {
                             title = global::GameList.q.e;
                             this.rz(titleX, titleY, global::StringUtil.ar(global::StringUtil.ay(global::GameList.q.e), "[\\] ", ""), false, true, true, false, true);
                         }
                     }
-                    if (global::AppState.sy != 7 && global::AppState.sy != 29 && global::AppState.sy != 501 && global::AppState.sy != 504 && global::AppState.sy != 2014 && global::AppState.sy != 60 && global::AppState.sy != 572 && global::AppState.sy != 1001 && global::AppState.sy != 1003 && global::AppState.sy != 1004 && global::AppState.sy != 1005 && global::AppState.sy != 399 && global::AppState.sy != 1002 && global::AppState.sy != 601 && global::AppState.sy != 18) {
+                    if (global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 29 && global::AppState.CurrentScreen != 501 && global::AppState.CurrentScreen != 504 && global::AppState.CurrentScreen != 2014 && global::AppState.CurrentScreen != 60 && global::AppState.CurrentScreen != 572 && global::AppState.CurrentScreen != 1001 && global::AppState.CurrentScreen != 1003 && global::AppState.CurrentScreen != 1004 && global::AppState.CurrentScreen != 1005 && global::AppState.CurrentScreen != 399 && global::AppState.CurrentScreen != 1002 && global::AppState.CurrentScreen != 601 && global::AppState.CurrentScreen != 18) {
                         title = global::StringUtil.ar(global::StringUtil.ay(entry.e), "[\\] ", "");
                         this.rz(titleX, titleY, global::StringUtil.ar(global::StringUtil.ay(entry.e), "[\\] ", ""), false, true, true, false, true);
-                    } else if (global::AppState.sy == 501 | global::AppState.sy == 2014 | global::AppState.sy == 504) {
+                    } else if (global::AppState.CurrentScreen == 501 | global::AppState.CurrentScreen == 2014 | global::AppState.CurrentScreen == 504) {
                         title = global::StringUtil.ar(global::StringUtil.ay(entry.s), "[\\] ", "");
                         this.rz(titleX, titleY, global::StringUtil.ar(global::StringUtil.ay(entry.s), "[\\] ", ""), false, true, true, false, true);
                     }
                     name = entry.f;
                     number = entryNumber;
                     detail = entryDetail;
-                    if (!global::StringUtil.bu(entry.d, "||*") || global::AppState.sy == 501 || global::AppState.sy == 1002 || global::AppState.sy == 504 || global::AppState.sy == 2014) {
-                        if (!(global::AppState.sy == 7 || global::AppState.sy == 29 || global::AppState.sy == 572 || global::AppState.sy == 1001 || global::AppState.sy == 1003 || global::AppState.sy == 1004 || global::AppState.sy == 1005 || global::AppState.sy == 60 || global::AppState.sy == 8 || global::AppState.sy >= 3200 & global::AppState.sy <= 3500 ||
-                            global::AppState.sy == 601 || global::AppState.sy == 18)) {
+                    if (!global::StringUtil.bu(entry.d, "||*") || global::AppState.CurrentScreen == 501 || global::AppState.CurrentScreen == 1002 || global::AppState.CurrentScreen == 504 || global::AppState.CurrentScreen == 2014) {
+                        if (!(global::AppState.CurrentScreen == 7 || global::AppState.CurrentScreen == 29 || global::AppState.CurrentScreen == 572 || global::AppState.CurrentScreen == 1001 || global::AppState.CurrentScreen == 1003 || global::AppState.CurrentScreen == 1004 || global::AppState.CurrentScreen == 1005 || global::AppState.CurrentScreen == 60 || global::AppState.CurrentScreen == 8 || global::AppState.CurrentScreen >= 3200 & global::AppState.CurrentScreen <= 3500 ||
+                            global::AppState.CurrentScreen == 601 || global::AppState.CurrentScreen == 18)) {
                             if (global::StringCompare.a(entryNumber, "", false) != 0) {
                                 this.rz(detailX, detailY, entryNumber + ". " + entry.f + " " + entryDetail, false, true, true, false, false);
                             } else {
@@ -113,21 +113,21 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                             }
                         }
                     }
-                    if (global::AppState.sy != 7 && global::AppState.sy != 29 && global::AppState.sy != 501 && global::AppState.sy != 504 && global::AppState.sy != 2014 && global::AppState.sy != 60 && global::AppState.sy != 572 && global::AppState.sy != 1001 && global::AppState.sy != 1003 && global::AppState.sy != 1004 && global::AppState.sy != 1005 && global::AppState.sy != 399 && global::AppState.sy != 1002 && global::AppState.sy != 601 && global::AppState.sy != 18) {
-                        if ((global::AppState.sy == 8 || global::AppState.sy >= 3200 & global::AppState.sy <= 3500) && (global::StringCompare.a(entry.p, "-|-App-|-", false) != 0 && global::StringCompare.a(entry.s, "[DAPHNE]", false) != 0 && global::StringCompare.a(entryNumber, "", false) != 0)) {
+                    if (global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 29 && global::AppState.CurrentScreen != 501 && global::AppState.CurrentScreen != 504 && global::AppState.CurrentScreen != 2014 && global::AppState.CurrentScreen != 60 && global::AppState.CurrentScreen != 572 && global::AppState.CurrentScreen != 1001 && global::AppState.CurrentScreen != 1003 && global::AppState.CurrentScreen != 1004 && global::AppState.CurrentScreen != 1005 && global::AppState.CurrentScreen != 399 && global::AppState.CurrentScreen != 1002 && global::AppState.CurrentScreen != 601 && global::AppState.CurrentScreen != 18) {
+                        if ((global::AppState.CurrentScreen == 8 || global::AppState.CurrentScreen >= 3200 & global::AppState.CurrentScreen <= 3500) && (global::StringCompare.a(entry.p, "-|-App-|-", false) != 0 && global::StringCompare.a(entry.s, "[DAPHNE]", false) != 0 && global::StringCompare.a(entryNumber, "", false) != 0)) {
                             this.rz(detailX, detailY, entryNumber + ". " + entry.f + " " + entryDetail, false, true, true, false, false);
                         }
                     }
-                    if (global::AppState.sy == 7 || global::AppState.sy == 29 || global::AppState.sy == 60 || global::AppState.sy == 572 || global::AppState.sy == 1001 || global::AppState.sy == 399 || global::AppState.sy == 1002 || global::AppState.sy == 1003 || global::AppState.sy == 1004 || global::AppState.sy == 1005 || global::AppState.sy == 601 || global::AppState.sy == 18) {
+                    if (global::AppState.CurrentScreen == 7 || global::AppState.CurrentScreen == 29 || global::AppState.CurrentScreen == 60 || global::AppState.CurrentScreen == 572 || global::AppState.CurrentScreen == 1001 || global::AppState.CurrentScreen == 399 || global::AppState.CurrentScreen == 1002 || global::AppState.CurrentScreen == 1003 || global::AppState.CurrentScreen == 1004 || global::AppState.CurrentScreen == 1005 || global::AppState.CurrentScreen == 601 || global::AppState.CurrentScreen == 18) {
                         // For these states the detail line and the out parameters come from the
                         // current item q, not the list entry. State 1002 is excluded from this.
                         if (global::AppState.tg) {
-                            if (global::StringCompare.a(global::GameList.q.i, "", false) != 0 && global::AppState.sy != 1002) {
+                            if (global::StringCompare.a(global::GameList.q.i, "", false) != 0 && global::AppState.CurrentScreen != 1002) {
                                 this.rz(detailX, detailY, global::GameList.q.i + ". " + global::GameList.q.f + " " + currentDetail, false, true, true, false, false);
                                 number = global::GameList.q.i;
                                 name = global::GameList.q.f;
                                 detail = currentDetail;
-                            } else if (global::AppState.sy != 1002) {
+                            } else if (global::AppState.CurrentScreen != 1002) {
                                 this.rz(detailX, detailY, global::GameList.q.f + " " + currentDetail, false, true, true, false, false);
                                 number = global::GameList.q.i;
                                 name = global::GameList.q.f;
@@ -376,7 +376,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
         }
         // The launch request is built from the current item and sent once. Clearing dk stops it
         // from being sent again, and lets the layout below run.
-        if (global::RuntimeFlags2.t > 0.5 && global::AppState.sy != 50 && global::AppState.dk) {
+        if (global::RuntimeFlags2.t > 0.5 && global::AppState.CurrentScreen != 50 && global::AppState.dk) {
             request.b = "MAME";
             request.c = global::GameList.q.e;
             request.d = global::AppOptions2.s;
@@ -394,7 +394,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
         }
         if (!global::AppState.dk) {
             global::AppState.re = global::AppState.ou;
-            if (global::AppState.sy != 30) {
+            if (global::AppState.CurrentScreen != 30) {
                 global::AppState.of += 0.35;
                 global::AppState.@or.X = 20;
                 // The vertical offsets add up. A height of 1080 with gk at 0 gives 160 + 60 + 18 =

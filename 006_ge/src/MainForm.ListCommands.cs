@@ -14,7 +14,7 @@ public partial class MainForm : System.Windows.Forms.Form
         // The remembered position is only restored under certain conditions: either flag e or flag
         // d is set, ap is false, the screen is not 304, and p is not already set. Otherwise the
         // cursor starts at the top, with both values at 1.
-        if ((RuntimeFlags2.e | RuntimeFlags2.d) & !MediaPaths.ap & !(AppState.sy == 304) & !RuntimeFlags2.p)
+        if ((RuntimeFlags2.e | RuntimeFlags2.d) & !MediaPaths.ap & !(AppState.CurrentScreen == 304) & !RuntimeFlags2.p)
         {
             // The stored keys are given a suffix from n, so each list keeps its own selected row
             // and top row. If no key is stored, the value defaults to 1.
@@ -35,7 +35,7 @@ public partial class MainForm : System.Windows.Forms.Form
         bool handled = false;
         // When the selected entry's d field is "yes" on screen 25, the command is only marked as
         // handled. No screen change happens.
-        if (StringCompare.a(StringUtil.aj(GameList.i[AppState.ol].d), "yes", false) == 0 && AppState.sy == 25)
+        if (StringCompare.a(StringUtil.aj(GameList.i[AppState.ol].d), "yes", false) == 0 && AppState.CurrentScreen == 25)
         {
             AppState.mm = true;
             handled = true;
@@ -43,17 +43,17 @@ public partial class MainForm : System.Windows.Forms.Form
         else
         {
             string entryParam = GameList.i[AppState.ol].p;
-            if (AppState.sy == 11)
+            if (AppState.CurrentScreen == 11)
             {
                 hu(14, true, false, true);
                 handled = true;
             }
-            else if (AppState.sy == 111)
+            else if (AppState.CurrentScreen == 111)
             {
                 hu(114, true, false, true);
                 handled = true;
             }
-            else if (AppState.sy == 501 | AppState.sy == 2014 | AppState.sy == 504)
+            else if (AppState.CurrentScreen == 501 | AppState.CurrentScreen == 2014 | AppState.CurrentScreen == 504)
             {
                 // If RotatePlus90 is set, nothing is opened in the browser screen.
                 if (ProcessLauncher.cgb(ConfigReader.a("RotatePlus90", "False")))
@@ -66,7 +66,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     EmulatorConfig.CurrentIndex = 500;
                     // Screens 2014 and 504, and any entry containing the hulu address, use mode
                     // 501. Everything else uses 500.
-                    if (AppState.sy == 2014 | AppState.sy == 504 | StringUtil.af(GameList.i[AppState.ol].d, "http://www.hulu.com") > 0)
+                    if (AppState.CurrentScreen == 2014 | AppState.CurrentScreen == 504 | StringUtil.af(GameList.i[AppState.ol].d, "http://www.hulu.com") > 0)
                         EmulatorConfig.CurrentIndex = 501;
                     hu(30, true, false, true);
                     AppState.MediaType = "HTML";
@@ -76,7 +76,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     handled = true;
                 }
             }
-            else if (AppState.sy == 503)
+            else if (AppState.CurrentScreen == 503)
             {
                 if (StringCompare.a(entryParam, "-|-STARTSEARCH-|-", false) == 0)
                 {
@@ -94,12 +94,12 @@ public partial class MainForm : System.Windows.Forms.Form
                     handled = true;
                 }
             }
-            else if (AppState.sy == 500)
+            else if (AppState.CurrentScreen == 500)
             {
                 hu(501, true, false, true);
                 handled = true;
             }
-            else if (AppState.sy == 550)
+            else if (AppState.CurrentScreen == 550)
             {
                 hu(551, true, false, true);
                 handled = true;
@@ -119,88 +119,88 @@ public partial class MainForm : System.Windows.Forms.Form
     private bool HandleNavigationCommand()
     {
         bool handled = false;
-        if (AppState.sy == 12)
+        if (AppState.CurrentScreen == 12)
         {
             hu(15, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 13)
+        else if (AppState.CurrentScreen == 13)
         {
             hu(16, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 112)
+        else if (AppState.CurrentScreen == 112)
         {
             hu(115, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 113)
+        else if (AppState.CurrentScreen == 113)
         {
             hu(116, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 601)
+        else if (AppState.CurrentScreen == 601)
         {
             AppState.ConfigStore.b("Visualize", "Current", GameList.i[AppState.ol].d);
             hu(600, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 221)
+        else if (AppState.CurrentScreen == 221)
         {
             hu(222, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 223)
+        else if (AppState.CurrentScreen == 223)
         {
             hu(224, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 227)
+        else if (AppState.CurrentScreen == 227)
         {
             hu(228, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 225)
+        else if (AppState.CurrentScreen == 225)
         {
             hu(226, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 2221)
+        else if (AppState.CurrentScreen == 2221)
         {
             hu(2222, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 2223)
+        else if (AppState.CurrentScreen == 2223)
         {
             hu(2224, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 2225)
+        else if (AppState.CurrentScreen == 2225)
         {
             hu(2226, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 2227)
+        else if (AppState.CurrentScreen == 2227)
         {
             hu(2228, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 1)
+        else if (AppState.CurrentScreen == 1)
         {
             hu(2, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 3)
+        else if (AppState.CurrentScreen == 3)
         {
             hu(4, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 5)
+        else if (AppState.CurrentScreen == 5)
         {
             hu(6, true, false, true);
             handled = true;
         }
-        else if (AppState.sy == 110 || AppState.sy == 601 || AppState.sy == 114 || AppState.sy == 115 || AppState.sy == 116 || AppState.sy == 10 || AppState.sy == 14 || AppState.sy == 15 || AppState.sy == 16 || AppState.sy == 18)
+        else if (AppState.CurrentScreen == 110 || AppState.CurrentScreen == 601 || AppState.CurrentScreen == 114 || AppState.CurrentScreen == 115 || AppState.CurrentScreen == 116 || AppState.CurrentScreen == 10 || AppState.CurrentScreen == 14 || AppState.CurrentScreen == 15 || AppState.CurrentScreen == 16 || AppState.CurrentScreen == 18)
         {
             SoundPlayer.a(ref SoundPlayer.l);
             if (StringCompare.a(GameList.i[AppState.ol].t, "1CLICK", false) != 0 & StringCompare.a(GameList.i[AppState.ol].d, "ENTIRELISTYOUTUBE", false) != 0)
@@ -264,7 +264,7 @@ public partial class MainForm : System.Windows.Forms.Form
                 // When the chosen entry is already the last item in the playlist, it is reported
                 // instead of being added a second time. The play position moves back one slot so
                 // playback stays on the existing item.
-                if ((AppState.sy != 110 && AppState.sy != 111 && AppState.sy != 112 && AppState.sy != 113 && AppState.sy != 114 && AppState.sy != 115 && AppState.sy != 116 && !(AppState.sy == 117)) & Playlist.o & StringCompare.a(Playlist.k[StringUtil.bj(Playlist.k)], GameList.i[AppState.ol].d, false) == 0)
+                if ((AppState.CurrentScreen != 110 && AppState.CurrentScreen != 111 && AppState.CurrentScreen != 112 && AppState.CurrentScreen != 113 && AppState.CurrentScreen != 114 && AppState.CurrentScreen != 115 && AppState.CurrentScreen != 116 && !(AppState.CurrentScreen == 117)) & Playlist.o & StringCompare.a(Playlist.k[StringUtil.bj(Playlist.k)], GameList.i[AppState.ol].d, false) == 0)
                 {
                     AppState.kr = true;
                     if (StringUtil.bj(Playlist.k) > 1 & Playlist.n == 1)
@@ -285,7 +285,7 @@ public partial class MainForm : System.Windows.Forms.Form
                                 ShowMessage(Resources.AppSettings.ay);
                             }
 
-                            if (AppState.sy == 110 || AppState.sy == 111 || AppState.sy == 112 || AppState.sy == 113 || AppState.sy == 114 || AppState.sy == 115 || AppState.sy == 116 || AppState.sy == 117)
+                            if (AppState.CurrentScreen == 110 || AppState.CurrentScreen == 111 || AppState.CurrentScreen == 112 || AppState.CurrentScreen == 113 || AppState.CurrentScreen == 114 || AppState.CurrentScreen == 115 || AppState.CurrentScreen == 116 || AppState.CurrentScreen == 117)
                                 this.als = true;
                         }
                         else
@@ -315,19 +315,19 @@ public partial class MainForm : System.Windows.Forms.Form
                     // coming from 110.
                     Playlist.n = GameList.i[AppState.ol].m - 1;
                     DialogHelper.bb(ref AppState.dp);
-                    if (AppState.sy == 110 || AppState.sy == 111 || AppState.sy == 112 || AppState.sy == 113 || AppState.sy == 114 || AppState.sy == 115 || AppState.sy == 116 || AppState.sy == 117)
+                    if (AppState.CurrentScreen == 110 || AppState.CurrentScreen == 111 || AppState.CurrentScreen == 112 || AppState.CurrentScreen == 113 || AppState.CurrentScreen == 114 || AppState.CurrentScreen == 115 || AppState.CurrentScreen == 116 || AppState.CurrentScreen == 117)
                     {
                         AppState.te = false;
                         AppState.tg = false;
                         AppState.th = false;
                         AppState.na = 16;
-                        if (AppState.sy != 110)
+                        if (AppState.CurrentScreen != 110)
                         {
-                            AppState.sy = 404;
+                            AppState.CurrentScreen = 404;
                         }
                         else
                         {
-                            AppState.sy = 405;
+                            AppState.CurrentScreen = 405;
                         }
 
                         AppState.mm = false;
@@ -384,7 +384,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     bool optionC = false;
                     bak = "";
                     go(launchPath, optionA, optionB, optionC, ref bak, false, false);
-                    if (AppState.sy == 29)
+                    if (AppState.CurrentScreen == 29)
                         AppState.MediaType = "DAPHNE";
                     break;
                 }

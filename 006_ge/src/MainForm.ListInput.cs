@@ -21,7 +21,7 @@ public partial class MainForm : Form
     private void ProcessLaunchListInput()
     {
         // set selection values to last selection (for back function) so thats when we "go back" we return to this index and not the highest index
-        if (StringCompare.a(InputState.Command, "ENTER", false) == 0 & (RuntimeFlags2.d || RuntimeFlags2.e) & (AppState.sy != 50 & AppState.sy != 60 & AppState.sy != 7 & AppState.sy != 29 & AppState.sy != 1001 & AppState.sy != 1002 & AppState.sy != 1003 & AppState.sy != 1004))
+        if (StringCompare.a(InputState.Command, "ENTER", false) == 0 & (RuntimeFlags2.d || RuntimeFlags2.e) & (AppState.CurrentScreen != 50 & AppState.CurrentScreen != 60 & AppState.CurrentScreen != 7 & AppState.CurrentScreen != 29 & AppState.CurrentScreen != 1001 & AppState.CurrentScreen != 1002 & AppState.CurrentScreen != 1003 & AppState.CurrentScreen != 1004))
         {
             // Saves the selected row and the top row for list n under INTERNAL, so a later back
             // step comes back to this row and not to the end of the list.
@@ -126,7 +126,7 @@ public partial class MainForm : Form
                     // redirect to list
                     AppState.mm = true;
                     AppState.te = false;
-                    AppState.sy = 1;
+                    AppState.CurrentScreen = 1;
                     GameList.i[AppState.ol].e = RuntimeFlags2.boz[RuntimeFlags2.n].i;
                     GameList.d = GameList.i[AppState.ol].e;
                     GameList.i[AppState.ol].d = "||catlist||";
@@ -137,7 +137,7 @@ public partial class MainForm : Form
                 // internal application (or web link)
                 else if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].bpb, "", false) != 0)
                 {
-                    AppState.sy = 8;
+                    AppState.CurrentScreen = 8;
                     if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].bpb, "OTHERLIST", false) == 0)
                     {
                         GameList.i[AppState.ol].p = RuntimeFlags2.boz[RuntimeFlags2.n].e;
@@ -165,7 +165,7 @@ public partial class MainForm : Form
                 // control options (power restart browse setup)
                 else if (RuntimeFlags2.boz[RuntimeFlags2.n].a == 10000)
                 {
-                    AppState.sy = 8;
+                    AppState.CurrentScreen = 8;
                     GameList.i[AppState.ol].p = "-|-STARTCONTROL-|-";
                     GameList.i[AppState.ol].d = "CONTROL";
 
@@ -181,7 +181,7 @@ public partial class MainForm : Form
                 // Daphne
                 else if (RuntimeFlags2.boz[RuntimeFlags2.n].a == 1000)
                 {
-                    AppState.sy = 8;
+                    AppState.CurrentScreen = 8;
                     GameList.i[AppState.ol].p = "-|-Daphne-|-";
                     GameList.i[AppState.ol].d = GameList.i[AppState.ol].p;
 
@@ -196,7 +196,7 @@ public partial class MainForm : Form
                 }
                 else
                 {
-                    AppState.sy = 8;
+                    AppState.CurrentScreen = 8;
                     GameList.i[AppState.ol].p = "-|-Emu-|-";
                     GameList.i[AppState.ol].d = GameList.i[AppState.ol].p;
                     if (RuntimeFlags2.e)
@@ -400,7 +400,7 @@ public partial class MainForm : Form
         }
         ////SPEED UP NAVIGATION THROUGH ALPHABET
         ///////////////////////////////////
-        if (AppState.na != 10 & AppState.sy != 30 & AppState.sy != 1170 & AppState.sy != 45 & AppState.sy != 8 & AppState.sy != 7 & AppState.sy != 29 & AppState.sy != 60 & StringCompare.a(GameList.i[1].d, "", false) != 0)
+        if (AppState.na != 10 & AppState.CurrentScreen != 30 & AppState.CurrentScreen != 1170 & AppState.CurrentScreen != 45 & AppState.CurrentScreen != 8 & AppState.CurrentScreen != 7 & AppState.CurrentScreen != 29 & AppState.CurrentScreen != 60 & StringCompare.a(GameList.i[1].d, "", false) != 0)
         {
             if (StringCompare.a(InputState.Command, "ALPHAPAGEDOWN", false) == 0)
             {
@@ -712,14 +712,14 @@ public partial class MainForm : Form
         return returnval;
     }
     /// <summary>
-    /// Called on every selection change. It plays the key sound, and in the listed sy modes it sets
+    /// Called on every selection change. It plays the key sound, and in the listed screens it sets
     /// ov to 1. It resets timers and stores the previous selection in om.
     /// </summary>
     private void ResetListState()
     {
         // Same effect as key press (Turn On Sound Module)
         SoundPlayer.a(ref SoundPlayer.v);
-        if (AppState.sy == 40 | AppState.sy == 110 | AppState.sy == 410 | AppState.sy == 1005 | AppState.sy == 111 | AppState.sy == 112 | AppState.sy == 113 | AppState.sy == 114 | AppState.sy == 115 | AppState.sy == 116 | AppState.sy == 117 | AppState.sy == 10 | AppState.sy == 11 | AppState.sy == 12 | AppState.sy == 12 | AppState.sy == 14 | AppState.sy == 15 | AppState.sy == 17 | AppState.sy == 17 | AppState.sy == 601 | AppState.sy == 16 | AppState.sy == 18 | AppState.sy == 2013)
+        if (AppState.CurrentScreen == 40 | AppState.CurrentScreen == 110 | AppState.CurrentScreen == 410 | AppState.CurrentScreen == 1005 | AppState.CurrentScreen == 111 | AppState.CurrentScreen == 112 | AppState.CurrentScreen == 113 | AppState.CurrentScreen == 114 | AppState.CurrentScreen == 115 | AppState.CurrentScreen == 116 | AppState.CurrentScreen == 117 | AppState.CurrentScreen == 10 | AppState.CurrentScreen == 11 | AppState.CurrentScreen == 12 | AppState.CurrentScreen == 12 | AppState.CurrentScreen == 14 | AppState.CurrentScreen == 15 | AppState.CurrentScreen == 17 | AppState.CurrentScreen == 17 | AppState.CurrentScreen == 601 | AppState.CurrentScreen == 16 | AppState.CurrentScreen == 18 | AppState.CurrentScreen == 2013)
         {
             AppState.ov = 1;
         }

@@ -165,7 +165,7 @@ public partial class MainForm : Form
 							}
 						}
 					}
-					if (global::AppState.sy == 400)
+					if (global::AppState.CurrentScreen == 400)
 					{
 						if (AppHost.c.af())
 						{
@@ -281,7 +281,7 @@ public partial class MainForm : Form
 					{
 						global::AppState.SearchText = "";
 					}
-					if (global::AppState.sy == 800 || global::AppState.sy == 2011 || global::AppState.sy == 801 || global::AppState.sb)
+					if (global::AppState.CurrentScreen == 800 || global::AppState.CurrentScreen == 2011 || global::AppState.CurrentScreen == 801 || global::AppState.sb)
 					{
 						global::AppState.SearchText = "";
 					}
@@ -590,13 +590,13 @@ public partial class MainForm : Form
 						}
 						global::AppState.bg.cfj("INTERNAL", "GLaunchListArraySelected_" + 1.ToString(), RuntimeFlags2.n);
 						// The type of the selected launch entry decides the list opened: a
-						// non-empty i opens a category list (sy 1), a non-empty bpb opens a named
+						// non-empty i opens a category list (screen 1), a non-empty bpb opens a named
 						// or OTHERLIST list, a = 10000 or a = 1000 opens those fixed lists, entry
 						// 0 opens the full list unless jm is set, and any other positive a opens
 						// that emulator's list.
 						if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].i, "", false) != 0)
 						{
-							global::AppState.sy = 1;
+							global::AppState.CurrentScreen = 1;
 							GameList.i[global::AppState.ol].e = RuntimeFlags2.boz[RuntimeFlags2.n].i;
 							GameList.i[global::AppState.ol].d = "||catlist||";
 							GameList.i[global::AppState.ol].p = 0.ToString() + "||||=" + RuntimeFlags2.boz[RuntimeFlags2.n].i;
@@ -606,7 +606,7 @@ public partial class MainForm : Form
 						}
 						else if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].bpb, "", false) != 0)
 						{
-							global::AppState.sy = 8;
+							global::AppState.CurrentScreen = 8;
 							if (StringCompare.a(RuntimeFlags2.boz[RuntimeFlags2.n].bpb, "OTHERLIST", false) == 0)
 							{
 								GameList.i[global::AppState.ol].p = RuntimeFlags2.boz[RuntimeFlags2.n].e;
@@ -622,7 +622,7 @@ public partial class MainForm : Form
 						}
 						else if (RuntimeFlags2.boz[RuntimeFlags2.n].a == 10000)
 						{
-							global::AppState.sy = 8;
+							global::AppState.CurrentScreen = 8;
 							GameList.i[global::AppState.ol].p = "-|-STARTCONTROL-|-";
 							GameList.i[global::AppState.ol].d = GameList.i[global::AppState.ol].p;
 							global::AppState.mm = true;
@@ -630,7 +630,7 @@ public partial class MainForm : Form
 						}
 						else if (RuntimeFlags2.boz[RuntimeFlags2.n].a == 1000)
 						{
-							global::AppState.sy = 8;
+							global::AppState.CurrentScreen = 8;
 							GameList.i[global::AppState.ol].p = "-|-Daphne-|-";
 							GameList.i[global::AppState.ol].d = GameList.i[global::AppState.ol].p;
 							global::AppState.mm = true;
@@ -638,7 +638,7 @@ public partial class MainForm : Form
 						}
 						else if (RuntimeFlags2.n == 0 & !global::AppState.jm)
 						{
-							global::AppState.sy = 8;
+							global::AppState.CurrentScreen = 8;
 							GameList.i[global::AppState.ol].p = "-|-MAMEALL-|-";
 							GameList.i[global::AppState.ol].d = GameList.i[global::AppState.ol].p;
 							global::AppState.mm = true;
@@ -646,7 +646,7 @@ public partial class MainForm : Form
 						}
 						else
 						{
-							global::AppState.sy = 8;
+							global::AppState.CurrentScreen = 8;
 							if (RuntimeFlags2.boz[RuntimeFlags2.n].a > 0)
 							{
 								GameList.i[global::AppState.ol].p = "-|-Emu-|-";
@@ -892,12 +892,12 @@ public partial class MainForm : Form
 			}
 			asl = true;
 			// When the current emulator (cn) has af set, or cn is 1000, or cn is 0 without jm, the
-			// matching list is opened with ps 2. The long list of excluded sy values keeps this
+			// matching list is opened with ps 2. The long list of excluded screens keeps this
 			// from firing while such a list is already showing.
 			if (global::AppState.cn >= 0 && (EmulatorConfig.Emulators[global::AppState.cn].af || global::AppState.cn == 1000 || (global::AppState.cn == 0 && !global::AppState.jm)) && !RuntimeFlags2.d && !RuntimeFlags2.e && asl && aop)
 			{
 				global::AppState.ps = 2;
-				if (global::AppState.sy != 20 && global::AppState.sy != 220 && global::AppState.sy != 1003 && global::AppState.sy != 1004 && global::AppState.sy != 225 && global::AppState.sy != 223 && global::AppState.sy != 222 && global::AppState.sy != 221 && global::AppState.sy != 228 && global::AppState.sy != 227 && global::AppState.sy != 224 && global::AppState.sy != 226 && global::AppState.sy != 1001 && global::AppState.sy != 1002 && global::AppState.sy != 9 && global::AppState.sy != 0 && global::AppState.sy != 7 && global::AppState.sy != 50 && global::AppState.sy != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
+				if (global::AppState.CurrentScreen != 20 && global::AppState.CurrentScreen != 220 && global::AppState.CurrentScreen != 1003 && global::AppState.CurrentScreen != 1004 && global::AppState.CurrentScreen != 225 && global::AppState.CurrentScreen != 223 && global::AppState.CurrentScreen != 222 && global::AppState.CurrentScreen != 221 && global::AppState.CurrentScreen != 228 && global::AppState.CurrentScreen != 227 && global::AppState.CurrentScreen != 224 && global::AppState.CurrentScreen != 226 && global::AppState.CurrentScreen != 1001 && global::AppState.CurrentScreen != 1002 && global::AppState.CurrentScreen != 9 && global::AppState.CurrentScreen != 0 && global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 50 && global::AppState.CurrentScreen != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
 				{
 					if (global::AppState.cn == 0)
 					{
@@ -925,7 +925,7 @@ public partial class MainForm : Form
 			if (EmulatorConfig.bi > 0 && EmulatorConfig.bg[EmulatorConfig.bi].a && asl && aop)
 			{
 				global::AppState.ps = 2;
-				if (global::AppState.sy != 20 && global::AppState.sy != 220 && global::AppState.sy != 1003 && global::AppState.sy != 1004 && global::AppState.sy != 225 && global::AppState.sy != 223 && global::AppState.sy != 222 && global::AppState.sy != 221 && global::AppState.sy != 228 && global::AppState.sy != 227 && global::AppState.sy != 224 && global::AppState.sy != 226 && global::AppState.sy != 1001 && global::AppState.sy != 1002 && global::AppState.sy != 9 && global::AppState.sy != 0 && global::AppState.sy != 7 && global::AppState.sy != 50 && global::AppState.sy != 29)
+				if (global::AppState.CurrentScreen != 20 && global::AppState.CurrentScreen != 220 && global::AppState.CurrentScreen != 1003 && global::AppState.CurrentScreen != 1004 && global::AppState.CurrentScreen != 225 && global::AppState.CurrentScreen != 223 && global::AppState.CurrentScreen != 222 && global::AppState.CurrentScreen != 221 && global::AppState.CurrentScreen != 228 && global::AppState.CurrentScreen != 227 && global::AppState.CurrentScreen != 224 && global::AppState.CurrentScreen != 226 && global::AppState.CurrentScreen != 1001 && global::AppState.CurrentScreen != 1002 && global::AppState.CurrentScreen != 9 && global::AppState.CurrentScreen != 0 && global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 50 && global::AppState.CurrentScreen != 29)
 				{
 					this.cm(true, EmulatorConfig.bg[EmulatorConfig.bi].i[0]);
 				}
@@ -933,7 +933,7 @@ public partial class MainForm : Form
 			if (global::AppState.cn == 2100 && !RuntimeFlags2.d && !RuntimeFlags2.e && !global::AppState.jm && asl && aop)
 			{
 				global::AppState.ps = 2;
-				if (global::AppState.sy != 0 && global::AppState.sy != 1 && global::AppState.sy != 2 && global::AppState.sy != 3 && global::AppState.sy != 4 && global::AppState.sy != 5 && global::AppState.sy != 6 && global::AppState.sy != 7 && global::AppState.sy != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
+				if (global::AppState.CurrentScreen != 0 && global::AppState.CurrentScreen != 1 && global::AppState.CurrentScreen != 2 && global::AppState.CurrentScreen != 3 && global::AppState.CurrentScreen != 4 && global::AppState.CurrentScreen != 5 && global::AppState.CurrentScreen != 6 && global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
 				{
 					this.hu(0, true, false, false);
 					EmulatorConfig.CurrentIndex = 0;
@@ -942,7 +942,7 @@ public partial class MainForm : Form
 			}
 			// When bj is non-empty outside the listed states, the playlist is reset to a two-slot
 			// array holding a placeholder path, and the list state is backed up.
-			if (StringCompare.a(EmulatorConfig.bj, "", false) != 0 && global::AppState.sy != 20 && global::AppState.sy != 220 && global::AppState.sy != 1003 && global::AppState.sy != 1004 && global::AppState.sy != 225 && global::AppState.sy != 223 && global::AppState.sy != 227 && global::AppState.sy != 222 && global::AppState.sy != 221 && global::AppState.sy != 228 && global::AppState.sy != 224 && global::AppState.sy != 226 && global::AppState.sy != 1001)
+			if (StringCompare.a(EmulatorConfig.bj, "", false) != 0 && global::AppState.CurrentScreen != 20 && global::AppState.CurrentScreen != 220 && global::AppState.CurrentScreen != 1003 && global::AppState.CurrentScreen != 1004 && global::AppState.CurrentScreen != 225 && global::AppState.CurrentScreen != 223 && global::AppState.CurrentScreen != 227 && global::AppState.CurrentScreen != 222 && global::AppState.CurrentScreen != 221 && global::AppState.CurrentScreen != 228 && global::AppState.CurrentScreen != 224 && global::AppState.CurrentScreen != 226 && global::AppState.CurrentScreen != 1001)
 			{
 				EmulatorConfig.bj = "";
 				Playlist.k = new string[2];
@@ -961,7 +961,7 @@ public partial class MainForm : Form
 			if (EmulatorConfig.bi > 0 && StringUtil.bj(EmulatorConfig.bg) >= EmulatorConfig.bi && EmulatorConfig.bg[EmulatorConfig.bi].a)
 			{
 				EmulatorConfig.CurrentIndex = EmulatorConfig.bg[EmulatorConfig.bi].i[0];
-				global::AppState.sy = 20;
+				global::AppState.CurrentScreen = 20;
 				awd = false;
 				awe = false;
 				global::AppState.ps = 2;
@@ -1204,7 +1204,7 @@ public partial class MainForm : Form
 				global::AppState.gx = 30;
 				do
 				{
-					PendingInput.i[global::AppState.gx].a = global::AppState.sy;
+					PendingInput.i[global::AppState.gx].a = global::AppState.CurrentScreen;
 					PendingInput.i[global::AppState.gx].bof = EmulatorConfig.CurrentIndex;
 					PendingInput.i[global::AppState.gx].n = false;
 					PendingInput.i[global::AppState.gx].p = global::AppState.eh;
@@ -1219,7 +1219,7 @@ public partial class MainForm : Form
 					global::AppState.gx = 0;
 					do
 					{
-						PendingInput.i[global::AppState.gx].a = global::AppState.sy;
+						PendingInput.i[global::AppState.gx].a = global::AppState.CurrentScreen;
 						PendingInput.i[global::AppState.gx].bof = EmulatorConfig.CurrentIndex;
 						PendingInput.i[global::AppState.gx].n = false;
 						PendingInput.i[global::AppState.gx].p = global::AppState.eh;
@@ -1227,12 +1227,12 @@ public partial class MainForm : Form
 					}
 					while (global::AppState.gx <= 29);
 				}
-				if (!global::AppState.ml && MediaOptions.s && global::AppState.sy != 400)
+				if (!global::AppState.ml && MediaOptions.s && global::AppState.CurrentScreen != 400)
 				{
 					global::AppState.na = 16;
 					RuntimeFlags2.t = 0.5;
 					global::AppState.te = false;
-					global::AppState.sy = 400;
+					global::AppState.CurrentScreen = 400;
 					global::AppState.tg = false;
 					global::AppState.th = false;
 					global::AppState.mm = false;
@@ -1313,7 +1313,7 @@ public partial class MainForm : Form
 					global::AppState.gq.a = false;
 					if (global::AppState.gq.b == 30)
 					{
-						global::AppState.sy = 550;
+						global::AppState.CurrentScreen = 550;
 					}
 					this.ResetInputState();
 				}
@@ -1328,13 +1328,13 @@ public partial class MainForm : Form
 						this.DownloadAndInstallUpdate(false);
 						return;
 					}
-					if (global::AppState.gq.b == 4 & (global::AppState.sy == 8 | global::AppState.sy == 0))
+					if (global::AppState.gq.b == 4 & (global::AppState.CurrentScreen == 8 | global::AppState.CurrentScreen == 0))
 					{
 						global::AppState.na = 15;
 						global::AppState.mm = false;
 						global::AppState.ou = 0;
 					}
-					if (global::AppState.gq.b == 1 && (global::AppState.sy == 0 || global::AppState.sy == 2 || global::AppState.sy == 4 || global::AppState.sy == 6))
+					if (global::AppState.gq.b == 1 && (global::AppState.CurrentScreen == 0 || global::AppState.CurrentScreen == 2 || global::AppState.CurrentScreen == 4 || global::AppState.CurrentScreen == 6))
 					{
 						AppOptions2.ad = AppOptions2.ad + ";" + GameList.i[global::AppState.ol].d + ";";
 						AppOptions2.ad = StringUtil.aj(AppOptions2.ad);
@@ -1346,10 +1346,10 @@ public partial class MainForm : Form
 						{
 							global::AppState.ol--;
 						}
-						// sy 69 is a one-pass refresh state, and h holds the state to return to
+						// screen 69 is a one-pass refresh state, and h holds the state to return to
 						// afterwards. See the handling of 69 below.
-						GameList.h = global::AppState.sy;
-						global::AppState.sy = 69;
+						GameList.h = global::AppState.CurrentScreen;
+						global::AppState.CurrentScreen = 69;
 						global::AppState.th = true;
 						global::AppState.tg = false;
 						EmulatorConfig.a("Removing Game", GameList.i[global::AppState.ol].d, GameList.i[global::AppState.ol].p, 0, false);
@@ -1358,7 +1358,7 @@ public partial class MainForm : Form
 						global::AppState.na = 16;
 						this.ShowMessage(Resources.AppSettings.at);
 					}
-					if (global::AppState.gq.b == 3 && (global::AppState.sy == 0 || global::AppState.sy == 2 || global::AppState.sy == 4 || global::AppState.sy == 6) && StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
+					if (global::AppState.gq.b == 3 && (global::AppState.CurrentScreen == 0 || global::AppState.CurrentScreen == 2 || global::AppState.CurrentScreen == 4 || global::AppState.CurrentScreen == 6) && StringCompare.a(StringUtil.aj(global::AppState.MediaType), "fav", false) == 0 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
 					{
 						this.ShowMessage(Resources.AppSettings.ar);
 						ProcessLauncher.c(GameList.i[global::AppState.ol].d);
@@ -1394,14 +1394,14 @@ public partial class MainForm : Form
 							global::AppState.om = global::AppState.ol;
 							global::AppState.ol--;
 						}
-						GameList.h = global::AppState.sy;
-						global::AppState.sy = 69;
+						GameList.h = global::AppState.CurrentScreen;
+						global::AppState.CurrentScreen = 69;
 						global::AppState.th = true;
 						global::AppState.tg = false;
 						global::AppState.te = false;
 						global::AppState.na = 16;
 					}
-					if (global::AppState.gq.b == 2 && (global::AppState.sy == 20 || global::AppState.sy == 21 || global::AppState.sy == 220 || global::AppState.sy == 2220 || global::AppState.sy == 2222 || global::AppState.sy == 2224 || global::AppState.sy == 2226 || global::AppState.sy == 228 || global::AppState.sy == 2228 || global::AppState.sy == 222 || global::AppState.sy == 224 || global::AppState.sy == 226))
+					if (global::AppState.gq.b == 2 && (global::AppState.CurrentScreen == 20 || global::AppState.CurrentScreen == 21 || global::AppState.CurrentScreen == 220 || global::AppState.CurrentScreen == 2220 || global::AppState.CurrentScreen == 2222 || global::AppState.CurrentScreen == 2224 || global::AppState.CurrentScreen == 2226 || global::AppState.CurrentScreen == 228 || global::AppState.CurrentScreen == 2228 || global::AppState.CurrentScreen == 222 || global::AppState.CurrentScreen == 224 || global::AppState.CurrentScreen == 226))
 					{
 						this.ShowMessage(Resources.AppSettings.at);
 						// The exclusion is appended in the form ;name; to cs and ;name|-|e; to ct,
@@ -1425,8 +1425,8 @@ public partial class MainForm : Form
 							global::AppState.om = global::AppState.ol;
 							global::AppState.ol--;
 						}
-						GameList.h = global::AppState.sy;
-						global::AppState.sy = 69;
+						GameList.h = global::AppState.CurrentScreen;
+						global::AppState.CurrentScreen = 69;
 						global::AppState.th = true;
 						global::AppState.tg = false;
 						global::AppState.te = false;
@@ -1440,7 +1440,7 @@ public partial class MainForm : Form
 				// in the emulator views. The removal itself happens on ENTER.
 				if (StringCompare.a(InputState.Command, "DELETE", false) == 0 && global::AppState.ps == 2 && StringCompare.a(GameList.i[global::AppState.ol].d, "", false) != 0)
 				{
-					if (global::AppState.sy == 0 || global::AppState.sy == 2 || global::AppState.sy == 4 || global::AppState.sy == 6)
+					if (global::AppState.CurrentScreen == 0 || global::AppState.CurrentScreen == 2 || global::AppState.CurrentScreen == 4 || global::AppState.CurrentScreen == 6)
 					{
 						global::AppState.gq.a = true;
 						global::AppState.gq.e = 0.05;
@@ -1454,7 +1454,7 @@ public partial class MainForm : Form
 						}
 						global::AppState.gq.c = Resources.AppSettings.ld;
 					}
-					if (global::AppState.sy == 20 || global::AppState.sy == 21 || global::AppState.sy == 220 || global::AppState.sy == 2220 || global::AppState.sy == 2222 || global::AppState.sy == 228 || global::AppState.sy == 2228 || global::AppState.sy == 2224 || global::AppState.sy == 2226 || global::AppState.sy == 222 || global::AppState.sy == 224 || global::AppState.sy == 226)
+					if (global::AppState.CurrentScreen == 20 || global::AppState.CurrentScreen == 21 || global::AppState.CurrentScreen == 220 || global::AppState.CurrentScreen == 2220 || global::AppState.CurrentScreen == 2222 || global::AppState.CurrentScreen == 228 || global::AppState.CurrentScreen == 2228 || global::AppState.CurrentScreen == 2224 || global::AppState.CurrentScreen == 2226 || global::AppState.CurrentScreen == 222 || global::AppState.CurrentScreen == 224 || global::AppState.CurrentScreen == 226)
 					{
 						global::AppState.gq.a = true;
 						global::AppState.gq.e = 0.05;
@@ -1571,7 +1571,7 @@ public partial class MainForm : Form
 				if (global::AppState.hr == 6)
 				{
 					bool comboEntered = false;
-					if (global::AppState.sy == 8 && StringCompare.a(global::AppState.hq[1], "PAGEUP", false) == 0 && StringCompare.a(global::AppState.hq[2], "PAGEDOWN", false) == 0 && StringCompare.a(global::AppState.hq[3], "LEFT", false) == 0 && StringCompare.a(global::AppState.hq[4], "UP", false) == 0 && (StringCompare.a(global::AppState.hq[5], "VOLUP", false) == 0 || StringCompare.a(global::AppState.hq[5], "VOLUPAUT", false) == 0))
+					if (global::AppState.CurrentScreen == 8 && StringCompare.a(global::AppState.hq[1], "PAGEUP", false) == 0 && StringCompare.a(global::AppState.hq[2], "PAGEDOWN", false) == 0 && StringCompare.a(global::AppState.hq[3], "LEFT", false) == 0 && StringCompare.a(global::AppState.hq[4], "UP", false) == 0 && (StringCompare.a(global::AppState.hq[5], "VOLUP", false) == 0 || StringCompare.a(global::AppState.hq[5], "VOLUPAUT", false) == 0))
 					{
 						comboEntered = true;
 					}
@@ -1607,7 +1607,7 @@ public partial class MainForm : Form
 			{
 				RuntimeFlags2.t = 1.0;
 			}
-			if (aok == 3 && (!InputState.w | EmulatorConfig.CurrentIndex == 600) && global::AppState.sy == 30 && StringCompare.a(InputState.PendingCommand, "", false) == 0 && global::AppState.te && !InputState.cm)
+			if (aok == 3 && (!InputState.w | EmulatorConfig.CurrentIndex == 600) && global::AppState.CurrentScreen == 30 && StringCompare.a(InputState.PendingCommand, "", false) == 0 && global::AppState.te && !InputState.cm)
 			{
 				if (KeyboardInput.ax(166) != 0)
 				{
@@ -1654,7 +1654,7 @@ public partial class MainForm : Form
 			}
 			if (aok == 5)
 			{
-				if (global::AppState.sy == 9)
+				if (global::AppState.CurrentScreen == 9)
 				{
 					global::AppState.CurrentGameInfo.i = "";
 					global::AppState.CurrentGameInfo.k = "";
@@ -1664,19 +1664,19 @@ public partial class MainForm : Form
 					global::AppState.CurrentGameInfo.k = GameList.i[global::AppState.ol].g;
 					global::AppState.CurrentGameInfo.i = GameList.i[global::AppState.ol].i;
 				}
-				if (global::AppState.sy != 7 && global::AppState.sy != 60)
+				if (global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 60)
 				{
 					global::AppState.CurrentGameInfo.h = "";
 				}
-				if (global::AppState.sy >= 0 & global::AppState.sy <= 7)
+				if (global::AppState.CurrentScreen >= 0 & global::AppState.CurrentScreen <= 7)
 				{
 					global::AppState.CurrentGameInfo.l = Resources.AppSettings.dt;
 				}
-				else if (global::AppState.sy == 1001 || global::AppState.sy == 1003 || global::AppState.sy == 1004 || global::AppState.sy == 22 || global::AppState.sy == 220 || global::AppState.sy == 2220 || global::AppState.sy == 21 || global::AppState.sy == 227)
+				else if (global::AppState.CurrentScreen == 1001 || global::AppState.CurrentScreen == 1003 || global::AppState.CurrentScreen == 1004 || global::AppState.CurrentScreen == 22 || global::AppState.CurrentScreen == 220 || global::AppState.CurrentScreen == 2220 || global::AppState.CurrentScreen == 21 || global::AppState.CurrentScreen == 227)
 				{
 					global::AppState.CurrentGameInfo.l = EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].aj;
 				}
-				else if (global::AppState.sy == 9 || global::AppState.sy == 1002)
+				else if (global::AppState.CurrentScreen == 9 || global::AppState.CurrentScreen == 1002)
 				{
 					global::AppState.CurrentGameInfo.l = Resources.AppSettings.fu;
 				}
@@ -1740,7 +1740,7 @@ public partial class MainForm : Form
 			{
 				aza.c();
 			}
-			else if (global::AppState.sy == 30 && global::AppState.ll[EmulatorConfig.CurrentIndex].b && global::AppState.te)
+			else if (global::AppState.CurrentScreen == 30 && global::AppState.ll[EmulatorConfig.CurrentIndex].b && global::AppState.te)
 			{
 				aza.c();
 			}
@@ -1846,10 +1846,10 @@ public partial class MainForm : Form
 			{
 				AppHost.c.al(0);
 			}
-			// Drawing is skipped while unfocused in windowed mode, except in sy 30, and whenever
-			// af() is set. In sy 30 drawing happens only while t is 0.2 or less.
+			// Drawing is skipped while unfocused in windowed mode, except in screen 30, and whenever
+			// af() is set. In screen 30 drawing happens only while t is 0.2 or less.
 			bool canRender = true;
-			if (global::AppState.sy != 30 && global::AppState.Windowed & !this.IsFormFocused())
+			if (global::AppState.CurrentScreen != 30 && global::AppState.Windowed & !this.IsFormFocused())
 			{
 				canRender = false;
 			}
@@ -1861,7 +1861,7 @@ public partial class MainForm : Form
 			{
 				global::AppState.rf = false;
 			}
-			if (global::AppState.sy == 30 && !global::AppState.gm & !global::AppState.rf)
+			if (global::AppState.CurrentScreen == 30 && !global::AppState.gm & !global::AppState.rf)
 			{
 				canRender = true;
 				if (RuntimeFlags2.t > 0.2)
@@ -1873,7 +1873,7 @@ public partial class MainForm : Form
 			{
 				if (!global::AppState.rf & canRender)
 				{
-					if (global::AppState.sy == 30)
+					if (global::AppState.CurrentScreen == 30)
 					{
 						AppHost.c.ar(true);
 					}
@@ -1909,7 +1909,7 @@ public partial class MainForm : Form
 			anh = false;
 			global::AppState.ip = global::AppState.io;
 			global::AppState.io = RuntimeFlags2.x;
-			if (global::AppState.ra & global::AppState.sy != 30 && global::AppState.kx != global::AppState.ol)
+			if (global::AppState.ra & global::AppState.CurrentScreen != 30 && global::AppState.kx != global::AppState.ol)
 			{
 				this.af(false, true, false, false);
 				global::AppState.kx = global::AppState.ol;
@@ -1922,10 +1922,10 @@ public partial class MainForm : Form
 					this.dp();
 				}
 			}
-			if (global::AppState.sy != 30)
+			if (global::AppState.CurrentScreen != 30)
 			{
 				this.af(false, false, false, false);
-				if (global::AppState.sy != 8 && !(global::AppState.sy >= 81 & global::AppState.sy <= 85) && !(global::AppState.sy >= 3200 & global::AppState.sy <= 3500) || global::AppState.lt)
+				if (global::AppState.CurrentScreen != 8 && !(global::AppState.CurrentScreen >= 81 & global::AppState.CurrentScreen <= 85) && !(global::AppState.CurrentScreen >= 3200 & global::AppState.CurrentScreen <= 3500) || global::AppState.lt)
 				{
 					if (!ProcessLauncher.g())
 					{
@@ -1957,14 +1957,14 @@ public partial class MainForm : Form
 				InputState.bx = false;
 			}
 			// The refresh state (69: a row deleted or excluded) builds its list (screen h) again.
-			if (global::AppState.sy == 69)
+			if (global::AppState.CurrentScreen == 69)
 			{
 				this.RefreshList();
 			}
-			if (global::AppState.sy == 69)
+			if (global::AppState.CurrentScreen == 69)
 			{
 				GameList.g = true;
-				global::AppState.sy = GameList.h;
+				global::AppState.CurrentScreen = GameList.h;
 			}
 			else
 			{
@@ -2019,7 +2019,7 @@ public partial class MainForm : Form
 			}
 			if (GameList.g)
 			{
-				global::AppState.sy = 69;
+				global::AppState.CurrentScreen = 69;
 				GameList.g = false;
 			}
 			if (global::AppState.of > 29.0)
@@ -2053,7 +2053,7 @@ public partial class MainForm : Form
 			{
 				anw = 0;
 			}
-			if (global::AppState.nb > 1.0 && global::AppState.na != 10 && global::AppState.sy != 1170 || RuntimeFlags2.d)
+			if (global::AppState.nb > 1.0 && global::AppState.na != 10 && global::AppState.CurrentScreen != 1170 || RuntimeFlags2.d)
 			{
 				if (global::AppState.dz)
 				{
@@ -2077,20 +2077,20 @@ public partial class MainForm : Form
 						global::AppState.nw -= Convert.ToInt32((double)any[StringUtil.s("A")].Height * 0.2);
 					}
 				}
-				if ((!global::AppState.mk || (global::AppState.mk && global::AppState.mw)) && global::AppState.sy != 30 || RuntimeFlags2.d)
+				if ((!global::AppState.mk || (global::AppState.mk && global::AppState.mw)) && global::AppState.CurrentScreen != 30 || RuntimeFlags2.d)
 				{
 					if (global::AppState.nd + 59.0 - 5.0 > 1.0 && (global::AppState.nw + 69.0 > 1.0 || (global::AppState.mx && global::AppState.nw + 200.0 > 1.0)) || RuntimeFlags2.d)
 					{
-						if (global::AppState.sy == 69)
+						if (global::AppState.CurrentScreen == 69)
 						{
 							GameList.g = true;
-							global::AppState.sy = GameList.h;
+							global::AppState.CurrentScreen = GameList.h;
 						}
 						else
 						{
 							GameList.g = false;
 						}
-						if (global::AppState.sy == 4000 || global::AppState.sy == 4001 || global::AppState.sy == 4002)
+						if (global::AppState.CurrentScreen == 4000 || global::AppState.CurrentScreen == 4001 || global::AppState.CurrentScreen == 4002)
 						{
 							if (StringUtil.bj(AddinRegistry.zn) >= AddinRegistry.m & AddinRegistry.m >= 0)
 							{
@@ -2098,7 +2098,7 @@ public partial class MainForm : Form
 								global::AppState.CurrentGameInfo.blr = AddinRegistry.b(AddinRegistry.m);
 							}
 						}
-						else if (global::AppState.sy == 29)
+						else if (global::AppState.CurrentScreen == 29)
 						{
 							this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.e);
 							global::AppState.CurrentGameInfo.blr = Resources.AppSettings.e;
@@ -2108,14 +2108,14 @@ public partial class MainForm : Form
 							this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.du);
 							global::AppState.CurrentGameInfo.blr = Resources.AppSettings.du;
 						}
-						else if (global::AppState.sy >= 3200 & global::AppState.sy <= 3500)
+						else if (global::AppState.CurrentScreen >= 3200 & global::AppState.CurrentScreen <= 3500)
 						{
-							this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, CustomMenuState.c[global::AppState.sy - 3200]);
-							global::AppState.CurrentGameInfo.blr = CustomMenuState.c[global::AppState.sy - 3200];
+							this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, CustomMenuState.c[global::AppState.CurrentScreen - 3200]);
+							global::AppState.CurrentGameInfo.blr = CustomMenuState.c[global::AppState.CurrentScreen - 3200];
 						}
-						else if (global::AppState.sy != 8)
+						else if (global::AppState.CurrentScreen != 8)
 						{
-							if (global::AppState.sy != 20 && global::AppState.sy != 21 && global::AppState.sy != 121 && !GameList.t[global::AppState.sy].a && global::AppState.sy != 1003 && global::AppState.sy != 1004 && (global::AppState.sy != 1001 || (global::AppState.sy == 1001 && StringCompare.a(global::AppState.MediaType, "FAV", false) == 0)) && global::AppState.sy != 25 && global::AppState.sy != 257 && global::AppState.sy != 258)
+							if (global::AppState.CurrentScreen != 20 && global::AppState.CurrentScreen != 21 && global::AppState.CurrentScreen != 121 && !GameList.t[global::AppState.CurrentScreen].a && global::AppState.CurrentScreen != 1003 && global::AppState.CurrentScreen != 1004 && (global::AppState.CurrentScreen != 1001 || (global::AppState.CurrentScreen == 1001 && StringCompare.a(global::AppState.MediaType, "FAV", false) == 0)) && global::AppState.CurrentScreen != 25 && global::AppState.CurrentScreen != 257 && global::AppState.CurrentScreen != 258)
 							{
 								string listName = StringUtil.aj(global::AppState.MediaType);
 								if (StringCompare.a(listName, "", false) == 0)
@@ -2295,7 +2295,7 @@ public partial class MainForm : Form
 								}
 								else
 								{
-									if (global::AppState.sy == 1002)
+									if (global::AppState.CurrentScreen == 1002)
 									{
 										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.fu);
 										global::AppState.CurrentGameInfo.blr = Resources.AppSettings.fu;
@@ -2307,19 +2307,19 @@ public partial class MainForm : Form
 										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, parts[1]);
 										global::AppState.CurrentGameInfo.blr = parts[1];
 									}
-									else if (global::AppState.sy == 503 || global::AppState.sy == 504)
+									else if (global::AppState.CurrentScreen == 503 || global::AppState.CurrentScreen == 504)
 									{
 										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.kl);
 										global::AppState.CurrentGameInfo.blr = Resources.AppSettings.kl;
 									}
-									else if (global::AppState.sy == 501 || global::AppState.sy == 500)
+									else if (global::AppState.CurrentScreen == 501 || global::AppState.CurrentScreen == 500)
 									{
 										this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.kj);
 										global::AppState.CurrentGameInfo.blr = Resources.AppSettings.kj;
 									}
 									else
 									{
-										int viewState = global::AppState.sy;
+										int viewState = global::AppState.CurrentScreen;
 										if (viewState >= 0 && viewState <= 7)
 										{
 											this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.dt);
@@ -2343,17 +2343,17 @@ public partial class MainForm : Form
 									}
 								}
 							}
-							else if (global::AppState.sy == 257 || global::AppState.sy == 258)
+							else if (global::AppState.CurrentScreen == 257 || global::AppState.CurrentScreen == 258)
 							{
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.bi);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.bi;
 							}
-							else if (global::AppState.sy == 121)
+							else if (global::AppState.CurrentScreen == 121)
 							{
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.cd);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.cd;
 							}
-							else if (global::AppState.sy >= 2220 & global::AppState.sy <= 2229)
+							else if (global::AppState.CurrentScreen >= 2220 & global::AppState.CurrentScreen <= 2229)
 							{
 								this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, Resources.AppSettings.bl);
 								global::AppState.CurrentGameInfo.blr = Resources.AppSettings.bl;
@@ -2375,7 +2375,7 @@ public partial class MainForm : Form
 							}
 							else if (!EmulatorConfig.v)
 							{
-								int viewState = global::AppState.sy;
+								int viewState = global::AppState.CurrentScreen;
 								if (viewState == 1001 || viewState == 1003 || viewState == 1004)
 								{
 									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[GameList.i[1].u].aj);
@@ -2389,7 +2389,7 @@ public partial class MainForm : Form
 							}
 							else if (this.cr(EmulatorConfig.CurrentIndex))
 							{
-								int viewState = global::AppState.sy;
+								int viewState = global::AppState.CurrentScreen;
 								if (viewState == 1001 || viewState == 1003 || viewState == 1004)
 								{
 									this.se(Convert.ToInt32(global::AppState.nd) + 59 - 5, Convert.ToInt32(global::AppState.nw) + global::AppState.nx + 69 - anw, EmulatorConfig.Emulators[GameList.i[1].u].aj);
@@ -2403,7 +2403,7 @@ public partial class MainForm : Form
 							}
 							else
 							{
-								int viewState = global::AppState.sy;
+								int viewState = global::AppState.CurrentScreen;
 								if (viewState == 1001 || viewState == 1003 || viewState == 1004)
 								{
 									if (this.cr(GameList.i[1].u))
@@ -2468,7 +2468,7 @@ public partial class MainForm : Form
 						}
 						if (GameList.g)
 						{
-							global::AppState.sy = 69;
+							global::AppState.CurrentScreen = 69;
 							GameList.g = false;
 						}
 					}
@@ -2515,7 +2515,7 @@ public partial class MainForm : Form
 					RuntimeFlags2.x = 1.0;
 					global::AppState.em = 0.0;
 				}
-				if (global::AppState.sy == 50 && global::AppState.te)
+				if (global::AppState.CurrentScreen == 50 && global::AppState.te)
 				{
 					bool preview = false;
 					Bitmap bitmap = null;
@@ -2553,7 +2553,7 @@ public partial class MainForm : Form
 						anu += ScrollState.l;
 					}
 				}
-				if (global::AppState.na != 10 && global::AppState.sy != 30 && global::AppState.sy != 1170 && global::AppState.sy != 50)
+				if (global::AppState.na != 10 && global::AppState.CurrentScreen != 30 && global::AppState.CurrentScreen != 1170 && global::AppState.CurrentScreen != 50)
 				{
 					this.ji();
 				}
@@ -2831,7 +2831,7 @@ public partial class MainForm : Form
 				this.DrawProgressMarkers();
 			}
 			// The search screen's on-screen keyboard, under the list.
-			if (global::AppState.sy == 2010)
+			if (global::AppState.CurrentScreen == 2010)
 			{
 				this.DrawVirtualKeyboard();
 			}
@@ -2847,7 +2847,7 @@ public partial class MainForm : Form
 			// to that list restores the position.
 			if (global::AppState.te)
 			{
-				switch (global::AppState.sy)
+				switch (global::AppState.CurrentScreen)
 				{
 					case 0:
 						global::AppState.nt = global::AppState.ol;
@@ -2877,14 +2877,14 @@ public partial class MainForm : Form
 			{
 				ank = global::AppState.pl;
 			}
-			if (global::AppState.sy != 8 || global::AppState.hs > 0)
+			if (global::AppState.CurrentScreen != 8 || global::AppState.hs > 0)
 			{
 				if (StringCompare.a(InputState.Command, "HOME", false) == 0)
 				{
 					global::AppState.hs = 0;
 					global::AppState.MediaType = "";
 					global::AppState.te = false;
-					global::AppState.sy = 8;
+					global::AppState.CurrentScreen = 8;
 					global::AppState.na = 16;
 					global::AppState.tg = false;
 					global::AppState.th = false;
@@ -2915,8 +2915,8 @@ public partial class MainForm : Form
 			InputState.cm = false;
 			if (!global::AppState.@as)
 			{
-				bool inputIdle = (StringCompare.a(InputState.Command, "", false) == 0 && !global::AppState.mm && global::AppState.sy != 2010) || global::AppState.gq.a || global::AppState.sy == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
-				if (!inputIdle || (GameList.t[2010].b & global::AppState.sy == 2010))
+				bool inputIdle = (StringCompare.a(InputState.Command, "", false) == 0 && !global::AppState.mm && global::AppState.CurrentScreen != 2010) || global::AppState.gq.a || global::AppState.CurrentScreen == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
+				if (!inputIdle || (GameList.t[2010].b & global::AppState.CurrentScreen == 2010))
 				{
 					if (!EmulatorConfig.y)
 					{
@@ -2931,7 +2931,7 @@ public partial class MainForm : Form
 				{
 					global::AppState.pt = global::AppState.ps;
 				}
-				if (!global::AppState.mk && global::AppState.sy != 30 && global::AppState.sy != 1170)
+				if (!global::AppState.mk && global::AppState.CurrentScreen != 30 && global::AppState.CurrentScreen != 1170)
 				{
 					this.hp();
 				}
@@ -2958,14 +2958,14 @@ public partial class MainForm : Form
 				}
 				this.ob(false, false, global::AppState.ml);
 			}
-			if (!(global::AppState.sy == 30 & global::AppState.th) && global::AppState.@as)
+			if (!(global::AppState.CurrentScreen == 30 & global::AppState.th) && global::AppState.@as)
 			{
 				this.DrawBackground();
 			}
 			if (global::AppState.@as)
 			{
-				bool inputIdle = (StringCompare.a(InputState.Command, "", false) == 0 && !global::AppState.mm && global::AppState.sy != 2010) || global::AppState.gq.a || global::AppState.sy == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
-				if ((!inputIdle || (GameList.t[2010].b & global::AppState.sy == 2010)) && !EmulatorConfig.y)
+				bool inputIdle = (StringCompare.a(InputState.Command, "", false) == 0 && !global::AppState.mm && global::AppState.CurrentScreen != 2010) || global::AppState.gq.a || global::AppState.CurrentScreen == 50 || global::AppState.na != 5 || (global::AppState.ps == 1 && global::AppState.dy);
+				if ((!inputIdle || (GameList.t[2010].b & global::AppState.CurrentScreen == 2010)) && !EmulatorConfig.y)
 				{
 					this.RefreshViewDefault();
 				}
@@ -2973,7 +2973,7 @@ public partial class MainForm : Form
 				{
 					global::AppState.pt = global::AppState.ps;
 				}
-				if (!global::AppState.mk && global::AppState.sy != 30 && global::AppState.sy != 1170)
+				if (!global::AppState.mk && global::AppState.CurrentScreen != 30 && global::AppState.CurrentScreen != 1170)
 				{
 					this.hp();
 				}
@@ -3071,11 +3071,11 @@ public partial class MainForm : Form
 						global::AppState.th = false;
 						if (!global::AppState.oh)
 						{
-							global::AppState.sy = 8;
+							global::AppState.CurrentScreen = 8;
 						}
 						else
 						{
-							global::AppState.sy = global::AppState.og;
+							global::AppState.CurrentScreen = global::AppState.og;
 						}
 						global::AppState.te = false;
 					}
@@ -3114,7 +3114,7 @@ public partial class MainForm : Form
 					this.DrawFadeOverlay();
 				}
 			}
-			if (global::AppState.sy == 1170 & global::AppState.th && global::AppState.na != 10 && AppHost.k != null)
+			if (global::AppState.CurrentScreen == 1170 & global::AppState.th && global::AppState.na != 10 && AppHost.k != null)
 			{
 				AppHost.c.aj(1.0);
 				AppHost.c.bzt = 255;
@@ -3272,7 +3272,7 @@ public partial class MainForm : Form
 			}
 			// After a launch ends (iz in fullscreen), the device is reset if it was lost, or the
 			// layout is redone. The pass returns while the device cannot yet be reset.
-			if (global::AppState.sy != 400 && global::AppState.sy != 30)
+			if (global::AppState.CurrentScreen != 400 && global::AppState.CurrentScreen != 30)
 			{
 				if (!ProcessLauncher.q & !FeatureFlags.bqe & !ProcessLauncher.g() & !global::AppState.iy)
 				{
@@ -3300,7 +3300,7 @@ public partial class MainForm : Form
 					this.jh(false, false);
 				}
 			}
-			if (global::AppState.sy != 30)
+			if (global::AppState.CurrentScreen != 30)
 			{
 				this.ShowMessage("");
 				GameList.GameEntry currentEntry = GameList.i[global::AppState.ol];
@@ -3384,7 +3384,7 @@ public partial class MainForm : Form
 			}
 			if (base.WindowState != FormWindowState.Minimized)
 			{
-				if (global::AppState.sy == 30 & global::AppState.th & global::AppState.rf)
+				if (global::AppState.CurrentScreen == 30 & global::AppState.th & global::AppState.rf)
 				{
 					this.sk(5);
 				}
@@ -3474,13 +3474,13 @@ public partial class MainForm : Form
 			else
 			{
 				// The emulator index and view state are clamped before the counters run, so an
-				// out-of-range bl or sy that caused the exception is not repeated on the next
+				// out-of-range CurrentIndex or CurrentScreen that caused the exception is not repeated on the next
 				// pass.
 				if (EmulatorConfig.CurrentIndex < 0 || EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
 					EmulatorConfig.CurrentIndex = 0;
 				}
-				if (global::AppState.sy < 0 | global::AppState.sy > StringUtil.bj(GameList.t))
+				if (global::AppState.CurrentScreen < 0 | global::AppState.CurrentScreen > StringUtil.bj(GameList.t))
 				{
 					this.hu(8, false, false, false);
 				}

@@ -61,7 +61,7 @@ public partial class MainForm : Form
         // The game is taken from GameList.q when the launch comes from outside the normal list
         // position (awd, hp or mode 700). Otherwise GameList.q is set from the list entry at index
         // ol, so the code after this point can read either source.
-        if (awd || global::AppState.ForceLaunch || global::AppState.sy == 700)
+        if (awd || global::AppState.ForceLaunch || global::AppState.CurrentScreen == 700)
         {
             global::AppState.CurrentGameInfo.b = GameList.q.e;
             romName = GameList.q.d;
@@ -106,12 +106,12 @@ public partial class MainForm : Form
                 string titleText = "";
                 string infoText = "";
                 string optionsText = "";
-                if (global::AppState.sy != 700 && global::AppState.ScreenHeight > 288)
+                if (global::AppState.CurrentScreen != 700 && global::AppState.ScreenHeight > 288)
                 {
                     headerText = string.Concat(Resources.AppSettings.ha, " ", GameList.i[global::AppState.ol].d);
                     // Modes 7 and 60 take the title from GameList.q rather than from the list
                     // entry at index ol.
-                    if (global::AppState.sy == 7 || global::AppState.sy == 60)
+                    if (global::AppState.CurrentScreen == 7 || global::AppState.CurrentScreen == 60)
                     {
                         titleText = StringUtil.al(GameList.q.e, 70);
                     }
@@ -204,7 +204,7 @@ public partial class MainForm : Form
                 }
                 if (global::AppState.ra)
                 {
-                    if (!awd && global::AppState.sy != 700)
+                    if (!awd && global::AppState.CurrentScreen != 700)
                     {
                         try
                         {
@@ -286,7 +286,7 @@ public partial class MainForm : Form
                 showControls = true;
                 // When dt is true, the controls screen is left to the external wizard started
                 // later, and this in-process preview loop is skipped.
-                if (!RuntimeFlags.e && !BackgroundSlots.e && global::AppState.sy != 700 && !global::AppState.dt)
+                if (!RuntimeFlags.e && !BackgroundSlots.e && global::AppState.CurrentScreen != 700 && !global::AppState.dt)
                 {
                     bool done = false;
                     this.ResetInputState();
@@ -317,10 +317,10 @@ public partial class MainForm : Form
                                 string titleText = "";
                                 string infoText = "";
                                 string optionsText = "";
-                                if (global::AppState.sy != 700 && global::AppState.ScreenHeight > 288)
+                                if (global::AppState.CurrentScreen != 700 && global::AppState.ScreenHeight > 288)
                                 {
                                     headerText = string.Concat(Resources.AppSettings.ha, " ", GameList.i[global::AppState.ol].d);
-                                    if (global::AppState.sy == 7 || global::AppState.sy == 60)
+                                    if (global::AppState.CurrentScreen == 7 || global::AppState.CurrentScreen == 60)
                                     {
                                         titleText = StringUtil.al(GameList.q.e, 70);
                                     }

@@ -801,7 +801,7 @@ public partial class MainForm : Form
                             {
                                 try
                                 {
-                                    if (useBackground || AppState.sy == 400)
+                                    if (useBackground || AppState.CurrentScreen == 400)
                                     {
                                         if (AppHost.NotifierCore.af())
                                         {
@@ -819,7 +819,7 @@ public partial class MainForm : Form
                             }
                             else
                             {
-                                if (useBackground || AppState.sy == 400)
+                                if (useBackground || AppState.CurrentScreen == 400)
                                 {
                                     if (AppHost.NotifierCore.af())
                                     {
@@ -838,7 +838,7 @@ public partial class MainForm : Form
                                 {
                                     if (!AppHost.NotifierCore.af())
                                     {
-                                        if (useBackground || AppState.sy == 400)
+                                        if (useBackground || AppState.CurrentScreen == 400)
                                         {
                                             AppHost.NotifierCore.ar(true);
                                         }
@@ -854,7 +854,7 @@ public partial class MainForm : Form
                             }
                             else if (!AppHost.NotifierCore.af())
                             {
-                                if (useBackground || AppState.sy == 400)
+                                if (useBackground || AppState.CurrentScreen == 400)
                                 {
                                     AppHost.NotifierCore.ar(false);
                                 }
@@ -876,7 +876,7 @@ public partial class MainForm : Form
                             {
                                 try
                                 {
-                                    if (useBackground || AppState.sy == 400)
+                                    if (useBackground || AppState.CurrentScreen == 400)
                                     {
                                         if (AppHost.NotifierCore.af())
                                         {
@@ -894,7 +894,7 @@ public partial class MainForm : Form
                             }
                             else
                             {
-                                if (useBackground || AppState.sy == 400)
+                                if (useBackground || AppState.CurrentScreen == 400)
                                 {
                                     if (AppHost.NotifierCore.af())
                                     {
@@ -913,7 +913,7 @@ public partial class MainForm : Form
                                 {
                                     if (!AppHost.NotifierCore.af())
                                     {
-                                        if (useBackground || AppState.sy == 400)
+                                        if (useBackground || AppState.CurrentScreen == 400)
                                         {
                                             AppHost.NotifierCore.ar(true);
                                         }
@@ -929,7 +929,7 @@ public partial class MainForm : Form
                             }
                             else if (!AppHost.NotifierCore.af())
                             {
-                                if (useBackground || AppState.sy == 400)
+                                if (useBackground || AppState.CurrentScreen == 400)
                                 {
                                     AppHost.NotifierCore.ar(true);
                                 }

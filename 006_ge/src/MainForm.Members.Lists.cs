@@ -109,8 +109,8 @@ public partial class MainForm
     {
         GameList.GameEntry game = new[] { GameList.q, GameList.i[AppState.ol] }.Concat(GameList.k ?? new GameList.GameEntry[0])
             .FirstOrDefault(entry => !IsEmpty(rom) && (SameText(entry.d, rom) || SameText(entry.p, rom)));
-        ShowGamePage(IsEmpty(game.d) ? new GameList.GameEntry { d = rom, e = rom } : game, AppState.sy == 1002 ? 1000 : 0, rom,
-            AppState.sy == 1002 ? new[] { "cabinet", "panel", "title", "marquee", "flyer" } : new[] { "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi", "manual" });
+        ShowGamePage(IsEmpty(game.d) ? new GameList.GameEntry { d = rom, e = rom } : game, AppState.CurrentScreen == 1002 ? 1000 : 0, rom,
+            AppState.CurrentScreen == 1002 ? new[] { "cabinet", "panel", "title", "marquee", "flyer" } : new[] { "cabinet", "panel", "title", "pcb", "artwork", "marquee", "cabinet3d", "flyer", "hi", "manual" });
     }
 
     /// <summary>The game page of a system's game (screens 1001, 1003, 1004): the rom file and title, its favourite row and its title and marquee.</summary>

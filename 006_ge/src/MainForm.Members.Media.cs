@@ -39,7 +39,7 @@ public partial class MainForm
     private void os(bool a)
     {
         bool entryPath = false, imagesOnly = true, noPreview = false, noThumbnail = false, filePreview = false;
-        string image = FileHelper.d(GameList.i[AppState.ol], ref entryPath, ref imagesOnly, ref noPreview, ref noThumbnail, ref filePreview, true, true, AppState.sy, false, false, false, false, false, true, false, 0, false);
+        string image = FileHelper.d(GameList.i[AppState.ol], ref entryPath, ref imagesOnly, ref noPreview, ref noThumbnail, ref filePreview, true, true, AppState.CurrentScreen, false, false, false, false, false, true, false, 0, false);
         if (StringCompare.a(image, "", false) == 0)
         {
             return;
@@ -91,8 +91,8 @@ public partial class MainForm
         MediaPaths.bk = false;
         MediaPaths.cm = 0;
         bool entryPath = false, imagesOnly = false, noPreview = false, noThumbnail = false, filePreview = false;
-        MediaPaths.ck = AppState.sy == 8 || AppState.sy >= 3200 && AppState.sy <= 3500 ? GetVideoPath()
-            : FileHelper.d(GameList.i[AppState.ol], ref entryPath, ref imagesOnly, ref noPreview, ref noThumbnail, ref filePreview, false, false, AppState.sy, false, false, false, false, false, false, false, 0, false);
+        MediaPaths.ck = AppState.CurrentScreen == 8 || AppState.CurrentScreen >= 3200 && AppState.CurrentScreen <= 3500 ? GetVideoPath()
+            : FileHelper.d(GameList.i[AppState.ol], ref entryPath, ref imagesOnly, ref noPreview, ref noThumbnail, ref filePreview, false, false, AppState.CurrentScreen, false, false, false, false, false, false, false, 0, false);
         if (FileHelper.aw(MediaPaths.ck))
         {
             BackgroundSlots.o = new VideoClip(MediaPaths.ck, AppHost.c);

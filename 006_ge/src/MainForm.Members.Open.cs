@@ -33,7 +33,7 @@ public partial class MainForm
         {
             ApplyLayout(a, b, c);
         }
-        else if (AppState.sy == 30 || AppState.sy == 1170)
+        else if (AppState.CurrentScreen == 30 || AppState.CurrentScreen == 1170)
         {
             ReturnToPreviousScreen();
         }

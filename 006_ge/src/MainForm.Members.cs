@@ -87,8 +87,8 @@ public partial class MainForm
     private void PumpMessages() => dp();
 
     /// <summary>
-    /// Moves to another screen: AppState.sy becomes the screen and DispatchState builds it (its
-    /// switch is on sy; azk keeps the screen it came from). azi marks the change as running, so the
+    /// Moves to another screen: AppState.CurrentScreen becomes the screen and DispatchState builds it (its
+    /// switch is on CurrentScreen; azk keeps the screen it came from). azi marks the change as running, so the
     /// frame loop shows the wait frame and input waits.
     /// </summary>
     private void hu(int screen, bool a, bool b, bool c)
@@ -98,8 +98,8 @@ public partial class MainForm
             RecordScreen();
         }
         AppState.tc = screen;
-        azk = AppState.sy;
-        AppState.sy = screen;
+        azk = AppState.CurrentScreen;
+        AppState.CurrentScreen = screen;
         azf = ReadTickCount();
         azi = true;
         // The screen is built once the caller has set what it asks for (MediaType, bl ...), as by the
@@ -757,7 +757,7 @@ public partial class MainForm
                 table.Add(entry);
             }
             if ((entry.Hidden && !withHidden) || !HasFilterValue(entry, filter1) || !HasFilterValue(entry, filter2) || !HasFilterValue(entry, filter3)
-                || (!withHidden && AppState.sy == 0 && !IsInOpenList(entry)) || (!withHidden && StringUtil.af(AppOptions2.ad, ";" + StringUtil.aj(entry.RomName) + ";") > 0))
+                || (!withHidden && AppState.CurrentScreen == 0 && !IsInOpenList(entry)) || (!withHidden && StringUtil.af(AppOptions2.ad, ";" + StringUtil.aj(entry.RomName) + ";") > 0))
             {
                 continue;
             }

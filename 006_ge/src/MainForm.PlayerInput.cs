@@ -893,19 +893,19 @@ public partial class MainForm : Form {
             global::AppHost.j.aa = true;
             Logger.h("Reinitializing Graphics System");
 
-            // jh may change AppState.sy. The old value is put back on both paths, and on failure
+            // jh may change AppState.CurrentScreen. The old value is put back on both paths, and on failure
             // the exception is thrown again after the restore.
-            int oldSy = global::AppState.sy;
+            int oldSy = global::AppState.CurrentScreen;
             try {
                 jh(false, false);
             }
             catch (Exception exception) {
-                global::AppState.sy = oldSy;
+                global::AppState.CurrentScreen = oldSy;
 
                 throw exception;
             }
 
-            global::AppState.sy = oldSy;
+            global::AppState.CurrentScreen = oldSy;
             // The new display has no backdrop yet: the shown screen's one is drawn again, as the emulator launcher does.
             RenderBackdrop();
             if (global::SoundPlayer.bpe)

@@ -169,7 +169,7 @@ public partial class MainForm : System.Windows.Forms.Form
         }
         SoundPlayer.a(ref SoundPlayer.l);
         // ENT in mode ps == 2 either submits the entry (when bf is set and the
-        // text isn't blank), switching na to 16 and sy to 2011, or steps back to
+        // text isn't blank), switching na to 16 and CurrentScreen to 2011, or steps back to
         // mode 1.
         if (global::AppState.ps == 2 && StringCompare.a(global::AppState.be, "ENT", false) == 0)
         {
@@ -180,7 +180,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     global::AppState.na = 16;
                     global::AppState.tg = false;
                     global::AppState.th = false;
-                    global::AppState.sy = 2011;
+                    global::AppState.CurrentScreen = 2011;
                     global::AppState.te = false;
                 }
             }
@@ -254,7 +254,7 @@ public partial class MainForm : System.Windows.Forms.Form
         RenderScene(clear,false);
     }
     /// <summary>
-    /// Renders only when a device exists and is usable, and not in sy state 30, or state 400 with t
+    /// Renders only when a device exists and is usable, and not in screen 30, or state 400 with t
     /// == 1. A null AppHost.c returns at once, before any later call dereferences it.
     /// </summary>
     private void RenderScene(bool clear, bool alternate)
@@ -269,7 +269,7 @@ public partial class MainForm : System.Windows.Forms.Form
         {
             canDraw = false;
         }
-        if (global::AppState.sy == 30 | global::AppState.sy == 400 & RuntimeFlags2.t == 1d)
+        if (global::AppState.CurrentScreen == 30 | global::AppState.CurrentScreen == 400 & RuntimeFlags2.t == 1d)
         {
             canDraw = false;
         }
@@ -603,7 +603,7 @@ public partial class MainForm : System.Windows.Forms.Form
     }
     /// <summary>
     /// Hides the cursor unless it rests in the on-screen keyboard band, meaning il is above 0, jk
-    /// is 3, h is off, and Y lies between 0 and il + 18 * hw. The cursor stays visible in sy state
+    /// is 3, h is off, and Y lies between 0 and il + 18 * hw. The cursor stays visible on screen
     /// 30 while am is set.
     /// </summary>
     private void HideCursorIfIdle()
@@ -633,7 +633,7 @@ public partial class MainForm : System.Windows.Forms.Form
             }
             if(global::AppState.il<=0 || BackupEnums.h || global::AppState.jk!=3 || !(cursorY< global::AppState.il + (18d * global::AppState.hw) ) || cursorY< 0)
             {
-                if (!(global::AppState.sy == 30 & InputState.am))
+                if (!(global::AppState.CurrentScreen == 30 & InputState.am))
                 {
                     if (ProcessLauncher.g() == false)
                     {

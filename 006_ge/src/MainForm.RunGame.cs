@@ -91,9 +91,9 @@ public partial class MainForm : Form
 
                 AppState.CurrentGameInfo.blr = Resources.AppSettings.ip;
 
-                // Under awd, hp or sy == 700 the game comes from GameList.q rather than the list
+                // Under awd, hp or CurrentScreen == 700 the game comes from GameList.q rather than the list
                 // entry at ol, and GameList.q is left unchanged.
-                if (awd | AppState.ForceLaunch | AppState.sy == 700)
+                if (awd | AppState.ForceLaunch | AppState.CurrentScreen == 700)
                 {
                     AppState.CurrentGameInfo.b = GameList.q.e;
                     AppState.ep = GameList.q;
@@ -151,7 +151,7 @@ public partial class MainForm : Form
         {
             if (AppState.ra)
             {
-                if (!awd && AppState.sy != 700)
+                if (!awd && AppState.CurrentScreen != 700)
                 {
                     string command = GameList.i[AppState.ol].p; var isClone = false; var append = true; var fullRam = false;
                     messagname = "";

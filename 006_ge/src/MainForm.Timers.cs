@@ -7,8 +7,8 @@ public partial class MainForm : Form
 {
 	public void AdvancePlayback()
 	{
-		// Nothing advances while AppState.sy is 400 or AppState.rq is false.
-		if (AppState.sy != 400 && AppState.rq)
+		// Nothing advances while AppState.CurrentScreen is 400 or AppState.rq is false.
+		if (AppState.CurrentScreen != 400 && AppState.rq)
 		{
 			// State 6 is reached only after a fade-out has finished (see FadeVolume). It stays
 			// there until the playlist no longer matches the snapshot taken at line 160, or until
@@ -597,7 +597,7 @@ public partial class MainForm : Form
 		}
 		MediaPaths.cq = MediaPaths.cq + 1;
 		int refreshLimit = 190;
-		if (AppState.sy != 400)
+		if (AppState.CurrentScreen != 400)
 		{
 			if ((StringCompare.a(GameList.i[AppState.ol].s, "90348", false) == 0 | StringCompare.a(GameList.i[AppState.ol].s, "90349", false) == 0) && StringCompare.a(GameList.i[AppState.ol].t, "SET", false) == 0 && StringCompare.a(MediaPaths.ch, "", false) != 0 & StringCompare.a(MediaPaths.ch, "NONE", false) != 0 && FileHelper.av(MediaPaths.ch))
 			{
@@ -733,7 +733,7 @@ public partial class MainForm : Form
 					}
 					InputState.InputMode = 1;
 					AppState.PointerFade = amc - 1;
-					if (AppState.sy == 30 || (AppState.sy == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0))
+					if (AppState.CurrentScreen == 30 || (AppState.CurrentScreen == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0))
 					{
 						AppState.rt = 255;
 					}
@@ -782,7 +782,7 @@ public partial class MainForm : Form
 					{
 						// The cursor hides after exactly 40 idle ticks, or 80 when am is set. The
 						// equality tests make this fire once per idle period.
-						if (((CursorIdleState.e == 40 && !InputState.am) || (CursorIdleState.e == 80 && InputState.am)) && (AppState.sy != 30 || EmulatorConfig.CurrentIndex != 600) && (!InputState.am || (AppState.sy == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0) || AppState.ao))
+						if (((CursorIdleState.e == 40 && !InputState.am) || (CursorIdleState.e == 80 && InputState.am)) && (AppState.CurrentScreen != 30 || EmulatorConfig.CurrentIndex != 600) && (!InputState.am || (AppState.CurrentScreen == 400 && StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0) || AppState.ao))
 						{
 							if (!ProcessLauncher.g())
 							{
@@ -824,9 +824,9 @@ public partial class MainForm : Form
 
 	private void UpdateDisplayState()
 	{
-		if (AppState.sy != 400 && (ans == null || !ans.IsAlive))
+		if (AppState.CurrentScreen != 400 && (ans == null || !ans.IsAlive))
 		{
-			if (!AppState.tp && StringCompare.a(LcdState.blq.d, AppState.CurrentGameInfo.d, false) != 0 && AppState.sy != 30 && AppState.sy != 400)
+			if (!AppState.tp && StringCompare.a(LcdState.blq.d, AppState.CurrentGameInfo.d, false) != 0 && AppState.CurrentScreen != 30 && AppState.CurrentScreen != 400)
 			{
 				auv++;
 				// The LCD value is written to the registry only on every 5th change.
@@ -837,9 +837,9 @@ public partial class MainForm : Form
 				}
 				LcdState.blq.d = AppState.CurrentGameInfo.d;
 			}
-			if (AppState.sy != 700 && AppState.sy != 2000)
+			if (AppState.CurrentScreen != 700 && AppState.CurrentScreen != 2000)
 			{
-				if (AppState.sy != 30 || (StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "https://online.ralverix.com/youtubefullscreen_4.aspx") <= 0 && StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "hulu.com") <= 0 && !((EmulatorConfig.CurrentIndex == 501) | (EmulatorConfig.CurrentIndex == 503) | (EmulatorConfig.CurrentIndex == 505)) && !(EmulatorConfig.CurrentIndex < 0 | EmulatorConfig.CurrentIndex > StringUtil.bj(AppState.ll)) && !AppState.ll[EmulatorConfig.CurrentIndex].c))
+				if (AppState.CurrentScreen != 30 || (StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "https://online.ralverix.com/youtubefullscreen_4.aspx") <= 0 && StringUtil.af(StringUtil.aj(GameList.i[AppState.ol].d), "hulu.com") <= 0 && !((EmulatorConfig.CurrentIndex == 501) | (EmulatorConfig.CurrentIndex == 503) | (EmulatorConfig.CurrentIndex == 505)) && !(EmulatorConfig.CurrentIndex < 0 | EmulatorConfig.CurrentIndex > StringUtil.bj(AppState.ll)) && !AppState.ll[EmulatorConfig.CurrentIndex].c))
 				{
 					if (!azj)
 					{

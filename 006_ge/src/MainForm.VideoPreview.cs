@@ -162,7 +162,7 @@ public partial class MainForm : Form
 						// set.
 						bool savedLt = AppState.lt, savedLv = AppState.lv, savedQd = AppState.qd;
 						string savedVideo = MediaPaths.ch;
-						int savedHs = AppState.hs, savedNk = AppState.nk, savedCount = AppState.ListCount, savedIndex = AppState.ol, savedSystem = AppState.sy;
+						int savedHs = AppState.hs, savedNk = AppState.nk, savedCount = AppState.ListCount, savedIndex = AppState.ol, savedSystem = AppState.CurrentScreen;
 						bool savedSound = SoundPlayer.c;
 						string savedOw = AppState.MediaType;
 						int savedPs = AppState.ps;
@@ -186,7 +186,7 @@ public partial class MainForm : Form
 							GameList.i[AppState.ol].p = "-|-MAMEALL-|-";
 							GameList.i[AppState.ol].s = "90345";
 							GameList.i[AppState.ol].z = "ISLIST";
-							AppState.sy = 8;
+							AppState.CurrentScreen = 8;
 						}
 
 						try
@@ -210,7 +210,7 @@ public partial class MainForm : Form
 							AppState.ListCount = savedCount;
 							AppState.ol = savedIndex;
 							AppState.nk = savedNk;
-							AppState.sy = savedSystem;
+							AppState.CurrentScreen = savedSystem;
 							SoundPlayer.c = savedSound;
 							AppState.MediaType = savedOw;
 							AppState.BackgroundSource = savedJd; AppState.jh = savedJh;
@@ -247,7 +247,7 @@ public partial class MainForm : Form
 							AppState.ListCount = savedCount;
 							AppState.ol = savedIndex;
 							AppState.nk = savedNk;
-							AppState.sy = savedSystem;
+							AppState.CurrentScreen = savedSystem;
 							SoundPlayer.c = savedSound;
 							AppState.MediaType = savedOw;
 							AppState.BackgroundSource = savedJd;
@@ -315,7 +315,7 @@ public partial class MainForm : Form
 											try
 											{
 												bool flagA = false, flagB = false, flagC = false, flagD = false, flagE = false;
-												media = FileHelper.d(GameList.i[position], ref flagA, ref flagB, ref flagC, ref flagD, ref flagE, false, false, AppState.sy, false, false, false, true, false, false, false, 0, true);
+												media = FileHelper.d(GameList.i[position], ref flagA, ref flagB, ref flagC, ref flagD, ref flagE, false, false, AppState.CurrentScreen, false, false, false, true, false, false, false, 0, true);
 											}
 											catch
 											{
@@ -410,7 +410,7 @@ public partial class MainForm : Form
 													try
 													{
 														bool flagA = false, flagB = false, flagC = false, flagD = false, flagE = false;
-														image = FileHelper.d(GameList.i[imagePosition], ref flagA, ref flagB, ref flagC, ref flagD, ref flagE, true, false, AppState.sy, false, false, false, false, false, false, false, 0, true);
+														image = FileHelper.d(GameList.i[imagePosition], ref flagA, ref flagB, ref flagC, ref flagD, ref flagE, true, false, AppState.CurrentScreen, false, false, false, false, false, false, false, 0, true);
 													}
 													catch
 													{
@@ -528,7 +528,7 @@ public partial class MainForm : Form
 						AppState.ListCount = savedCount;
 						AppState.ol = savedIndex;
 						AppState.nk = savedNk;
-						AppState.sy = savedSystem;
+						AppState.CurrentScreen = savedSystem;
 						SoundPlayer.c = savedSound;
 						AppState.MediaType = savedOw;
 						AppState.BackgroundSource = savedJd;
@@ -637,7 +637,7 @@ public partial class MainForm : Form
 		if (MediaPaths.c == null || MediaPaths.c.IsAlive == false)
 		{
 
-			if (StringCompare.a(MediaPaths.ck, "", false) == 0 || AppState.sy == 30)
+			if (StringCompare.a(MediaPaths.ck, "", false) == 0 || AppState.CurrentScreen == 30)
 			{
 				if (BackgroundSlots.o != null)
 				{
@@ -661,7 +661,7 @@ public partial class MainForm : Form
 			}
 
 			// If your playing a stand alone handled tag for these systems
-			if (AppState.sy == 9 || AppState.sy == 1002 || StringCompare.a(GameList.i[AppState.ol].s, "[DAPHNE]", false) == 0)
+			if (AppState.CurrentScreen == 9 || AppState.CurrentScreen == 1002 || StringCompare.a(GameList.i[AppState.ol].s, "[DAPHNE]", false) == 0)
 			{
 				if ((StringCompare.a(MediaPaths.bz, "", false) != 0 && StringCompare.a(MediaPaths.ch, "", false) != 0) && StringCompare.a(MediaPaths.bz.ToLower(), Path.GetDirectoryName(MediaPaths.ch).ToLower(), false) == 0)
 				{
@@ -736,7 +736,7 @@ public partial class MainForm : Form
 				}
 			}
 
-			if (AppState.dy && (AppState.sy == 670 || AppState.sy == 672) && StringCompare.a(GameList.i[AppState.ol].p, "", false) != 0)
+			if (AppState.dy && (AppState.CurrentScreen == 670 || AppState.CurrentScreen == 672) && StringCompare.a(GameList.i[AppState.ol].p, "", false) != 0)
 			{
 
 				// The description text waits while the bs thread is running or ran within the last
@@ -808,7 +808,7 @@ public partial class MainForm : Form
 				if (((AppState.dy || RuntimeFlags2.d) && !ReferenceEquals(DisplayInfo.el, null)) || (AppState.me == 0 && !ReferenceEquals(DisplayInfo.el, null)))
 				{
 
-					if (AppState.sy != 229)
+					if (AppState.CurrentScreen != 229)
 					{
 						AspectRatio dimen = new AspectRatio();
 						dimen.a(DisplayInfo.el.cbn.a());
@@ -965,7 +965,7 @@ public partial class MainForm : Form
 									{
 
 
-										if ((AppState.sy == 8 || (AppState.sy >= 3200 && AppState.sy <= 3500)))
+										if ((AppState.CurrentScreen == 8 || (AppState.CurrentScreen >= 3200 && AppState.CurrentScreen <= 3500)))
 										{
 											DisplayInfo.a(ref DisplayInfo.el);
 											MediaPaths.ck = "";

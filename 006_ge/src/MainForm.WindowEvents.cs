@@ -179,7 +179,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			// Alt+Return with AppState.im set, outside screen 400, flips AppState.Windowed and rebuilds
 			// the display instead of producing a command. It returns before ld and nv are updated
 			// below.
-			if (Keys.Return == e.KeyCode && e.Alt && AppState.im && AppState.sy != 400)
+			if (Keys.Return == e.KeyCode && e.Alt && AppState.im && AppState.CurrentScreen != 400)
 			{
 				amg = false;
 				amh = false;
@@ -190,7 +190,7 @@ public partial class MainForm : System.Windows.Forms.Form
 				{
 					px();
 					AppState.Windowed = false;
-					if (AppState.sy != 400)
+					if (AppState.CurrentScreen != 400)
 					{
 						LaunchHideOs(true, "");
 					}
@@ -252,7 +252,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			}
 			atf = Environment.TickCount;
 			string command = "";
-			if (Keys.Escape == e.KeyCode && !AppState.ExitRequested && (!AppState.lg || AppState.ForceLaunch) && (AppState.na == 5 || AppState.sy == 400 || AppState.sy == 1170) && !InputState.ae)
+			if (Keys.Escape == e.KeyCode && !AppState.ExitRequested && (!AppState.lg || AppState.ForceLaunch) && (AppState.na == 5 || AppState.CurrentScreen == 400 || AppState.CurrentScreen == 1170) && !InputState.ae)
 			{
 				// Escape is ignored while AppState.ks is set or the amv thread is still running.
 				if (!AppState.ks && (amv == null || !amv.IsAlive))
@@ -262,20 +262,20 @@ public partial class MainForm : System.Windows.Forms.Form
 					AppState.tg = true;
 					SoundPlayer.a(ref SoundPlayer.l);
 					aof = true;
-					if (AppState.sy == 400 || AppState.sy == 1170)
+					if (AppState.CurrentScreen == 400 || AppState.CurrentScreen == 1170)
 					{
 						AppState.th = true;
 						AppState.tg = true;
 					}
 				}
 			}
-			else if ((Keys.Escape == e.KeyCode) & (AppState.sy == 1007))
+			else if ((Keys.Escape == e.KeyCode) & (AppState.CurrentScreen == 1007))
 			{
 				base.Close();
 			}
 			// e.Shift matches any key pressed with Shift, so Shift+Up both toggles here and still
 			// yields UP below.
-			if ((Keys.D0 == e.KeyCode || e.Shift) & !(AppState.sy == 400))
+			if ((Keys.D0 == e.KeyCode || e.Shift) & !(AppState.CurrentScreen == 400))
 			{
 				if (((int)DialogHelper.hf(AppState.dp) != 0 || (int)DialogHelper.hf(SoundPlayer.i) != 0) && AppState.oe != 0 && AppState.oe != 6)
 				{
@@ -296,9 +296,9 @@ public partial class MainForm : System.Windows.Forms.Form
 					ShowMessage(Resources.AppSettings.ax);
 				}
 			}
-			if (Keys.S == e.KeyCode && (AppState.sy != 2010 || AppState.ps != 2) || Keys.MediaNextTrack == e.KeyCode)
+			if (Keys.S == e.KeyCode && (AppState.CurrentScreen != 2010 || AppState.ps != 2) || Keys.MediaNextTrack == e.KeyCode)
 			{
-				if (AppState.sy == 400)
+				if (AppState.CurrentScreen == 400)
 				{
 					command = "RIGHT";
 				}
@@ -316,9 +316,9 @@ public partial class MainForm : System.Windows.Forms.Form
 			{
 				command = "DELETE";
 			}
-			if (Keys.A == e.KeyCode && (AppState.sy != 2010 || AppState.ps != 2) || Keys.MediaPreviousTrack == e.KeyCode)
+			if (Keys.A == e.KeyCode && (AppState.CurrentScreen != 2010 || AppState.ps != 2) || Keys.MediaPreviousTrack == e.KeyCode)
 			{
-				if (AppState.sy == 400)
+				if (AppState.CurrentScreen == 400)
 				{
 					command = "LEFT";
 				}
@@ -332,7 +332,7 @@ public partial class MainForm : System.Windows.Forms.Form
 					}
 				}
 			}
-			if (Keys.Space == e.KeyCode && e.Control || (e.Alt && e.Control || Keys.Home == e.KeyCode || e.Control & AppState.bf & !(AppState.sy == 30) & !(AppState.sy == 400)))
+			if (Keys.Space == e.KeyCode && e.Control || (e.Alt && e.Control || Keys.Home == e.KeyCode || e.Control & AppState.bf & !(AppState.CurrentScreen == 30) & !(AppState.CurrentScreen == 400)))
 			{
 				command = "HOME";
 			}
@@ -360,11 +360,11 @@ public partial class MainForm : System.Windows.Forms.Form
 			}
 			// With bx null and bf set, plain Left or NumPad4 also pages, except on screens 30,
 			// 400, 600 and 2010.
-			if (Keys.PageUp == e.KeyCode || AppState.bx == null & Keys.NumPad4 == e.KeyCode & AppState.bf & !(AppState.sy == 30) & !(AppState.sy == 400) & !(AppState.sy == 600) & !(AppState.sy == 2010) || Keys.Left == e.KeyCode & AppState.bx == null & AppState.bf & !(AppState.sy == 600) & !(AppState.sy == 2010) & !(AppState.sy == 30) & !(AppState.sy == 400) || (Keys.Up == e.KeyCode && e.Control || Keys.NumPad8 == e.KeyCode && e.Control))
+			if (Keys.PageUp == e.KeyCode || AppState.bx == null & Keys.NumPad4 == e.KeyCode & AppState.bf & !(AppState.CurrentScreen == 30) & !(AppState.CurrentScreen == 400) & !(AppState.CurrentScreen == 600) & !(AppState.CurrentScreen == 2010) || Keys.Left == e.KeyCode & AppState.bx == null & AppState.bf & !(AppState.CurrentScreen == 600) & !(AppState.CurrentScreen == 2010) & !(AppState.CurrentScreen == 30) & !(AppState.CurrentScreen == 400) || (Keys.Up == e.KeyCode && e.Control || Keys.NumPad8 == e.KeyCode && e.Control))
 			{
 				command = "PAGEUP";
 			}
-			if (Keys.Next == e.KeyCode || (Keys.Right == e.KeyCode) & AppState.bx == null & AppState.bf & !(AppState.sy == 30) & !(AppState.sy == 400) & !(AppState.sy == 600) & !(AppState.sy == 2010) || Keys.NumPad6 == e.KeyCode & AppState.bf & AppState.bx == null & !(AppState.sy == 600) & !(AppState.sy == 2010) & !(AppState.sy == 30) & !(AppState.sy == 400) || (Keys.Down == e.KeyCode && e.Control || Keys.NumPad2 == e.KeyCode && e.Control))
+			if (Keys.Next == e.KeyCode || (Keys.Right == e.KeyCode) & AppState.bx == null & AppState.bf & !(AppState.CurrentScreen == 30) & !(AppState.CurrentScreen == 400) & !(AppState.CurrentScreen == 600) & !(AppState.CurrentScreen == 2010) || Keys.NumPad6 == e.KeyCode & AppState.bf & AppState.bx == null & !(AppState.CurrentScreen == 600) & !(AppState.CurrentScreen == 2010) & !(AppState.CurrentScreen == 30) & !(AppState.CurrentScreen == 400) || (Keys.Down == e.KeyCode && e.Control || Keys.NumPad2 == e.KeyCode && e.Control))
 			{
 				command = "PAGEDOWN";
 			}
@@ -384,7 +384,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			{
 				command = "VOLDOWNAUT";
 			}
-			if (Keys.Back == e.KeyCode || Keys.Space == e.KeyCode & (AppState.sy != 2010 || !(AppState.ps == 2)))
+			if (Keys.Back == e.KeyCode || Keys.Space == e.KeyCode & (AppState.CurrentScreen != 2010 || !(AppState.ps == 2)))
 			{
 				command = "BACK";
 			}
@@ -409,7 +409,7 @@ public partial class MainForm : System.Windows.Forms.Form
 					command = "ALPHAPAGEDOWN";
 				}
 			}
-			if (AppState.sy == 45 || AppState.sy == 400)
+			if (AppState.CurrentScreen == 45 || AppState.CurrentScreen == 400)
 			{
 				if (Keys.MediaPlayPause == e.KeyCode)
 				{
@@ -426,7 +426,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			}
 			else if (Keys.MediaPlayPause == e.KeyCode || Keys.MediaStop == e.KeyCode)
 			{
-				if (AppState.sy != 400)
+				if (AppState.CurrentScreen != 400)
 				{
 					if ((int)DialogHelper.hf(AppState.dp) != 0 && AppState.oe != 0 && AppState.oe != 6)
 					{
@@ -464,7 +464,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			// This is type-ahead and runs only when no command was produced. A to Z pass their
 			// letter; 2 to 9 give the first letter of the phone keypad group, for example 2=a,
 			// 7=p, 9=w.
-			if (StringCompare.a(command, "", false) == 0 && AppState.cv && AppState.na != 10 && AppState.sy != 1170 && AppState.sy != 30 && AppState.sy != 45 && AppState.sy != 8 && AppState.sy != 801 && AppState.sy != 7 && AppState.sy != 29 && AppState.sy != 60 && StringCompare.a(GameList.i[1].d, "", false) != 0)
+			if (StringCompare.a(command, "", false) == 0 && AppState.cv && AppState.na != 10 && AppState.CurrentScreen != 1170 && AppState.CurrentScreen != 30 && AppState.CurrentScreen != 45 && AppState.CurrentScreen != 8 && AppState.CurrentScreen != 801 && AppState.CurrentScreen != 7 && AppState.CurrentScreen != 29 && AppState.CurrentScreen != 60 && StringCompare.a(GameList.i[1].d, "", false) != 0)
 			{
 				if (e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z)
 				{
@@ -525,11 +525,11 @@ public partial class MainForm : System.Windows.Forms.Form
 				}
 				if (StringCompare.a(command, "PREVLIST", false) == 0 || StringCompare.a(command, "NEXTLIST", false) == 0)
 				{
-					if (AppState.sy == 60 || AppState.sy == 70 || AppState.sy == 7 || AppState.sy == 29 || AppState.sy == 1001 || AppState.sy == 1002 || AppState.sy == 1003 || AppState.sy == 1004 || AppState.gq.a)
+					if (AppState.CurrentScreen == 60 || AppState.CurrentScreen == 70 || AppState.CurrentScreen == 7 || AppState.CurrentScreen == 29 || AppState.CurrentScreen == 1001 || AppState.CurrentScreen == 1002 || AppState.CurrentScreen == 1003 || AppState.CurrentScreen == 1004 || AppState.gq.a)
 					{
 						command = "GLAUNCHBACK";
 					}
-					else if (AppState.sy == 50)
+					else if (AppState.CurrentScreen == 50)
 					{
 						command = "BACK";
 					}
@@ -537,7 +537,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			}
 			// On screen 2010, page 2, letters become upper case "A" plus offset and digits "0"
 			// plus offset. D1 stays ENTER because the digit rule skips ENTER.
-			if (AppState.sy == 2010 && AppState.ps == 2)
+			if (AppState.CurrentScreen == 2010 && AppState.ps == 2)
 			{
 				if (Keys.Back == e.KeyCode)
 				{
@@ -587,13 +587,13 @@ public partial class MainForm : System.Windows.Forms.Form
 					}
 					break;
 				case "GLAUNCHBACK":
-					if (AppState.gq.a || AppState.sy == 50)
+					if (AppState.gq.a || AppState.CurrentScreen == 50)
 					{
 						command = "BACK";
 					}
 					break;
 				case "BACK":
-					if (AppState.sy != 50)
+					if (AppState.CurrentScreen != 50)
 					{
 						command = "GLAUNCHGOBACK";
 						AppState.ee = true;
@@ -614,7 +614,7 @@ public partial class MainForm : System.Windows.Forms.Form
 			}
 			// Without AppState.ef, LEFT and RIGHT page outside screen 2010, the same remap as
 			// above.
-			if (AppState.sy != 2010 && !AppState.ef)
+			if (AppState.CurrentScreen != 2010 && !AppState.ef)
 			{
 				if (StringCompare.a(command, "LEFT", false) == 0)
 				{
@@ -644,7 +644,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		InputState.bt = 160;
 		// On screen 400, a left click in the middle half of the height is ENTER. With fa 1080, Y
 		// must lie between 270 and 810. This path returns before the cursor is shown.
-		if (InputState.am & AppState.sy == 400 && e.Button == MouseButtons.Left && e.Y > AppState.ScreenHeight / 4.0 && e.Y < AppState.ScreenHeight - AppState.ScreenHeight / 4.0)
+		if (InputState.am & AppState.CurrentScreen == 400 && e.Button == MouseButtons.Left && e.Y > AppState.ScreenHeight / 4.0 && e.Y < AppState.ScreenHeight - AppState.ScreenHeight / 4.0)
 		{
 			InputState.Command = "ENTER";
 			InputState.PendingCommand = "ENTER";
@@ -817,7 +817,7 @@ public partial class MainForm : System.Windows.Forms.Form
 		}
 		// AppHost.q is set only when ix is false, in is set, the window is not minimized, the
 		// screen is 400 and BackgroundSlots.j is "VIDEO".
-		if (AppState.Windowed || !AppState.@in || !(base.WindowState != FormWindowState.Minimized) || !(AppState.sy == 400) || StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0)
+		if (AppState.Windowed || !AppState.@in || !(base.WindowState != FormWindowState.Minimized) || !(AppState.CurrentScreen == 400) || StringCompare.a(BackgroundSlots.j, "VIDEO", false) != 0)
 		{
 			return;
 		}
