@@ -87,7 +87,7 @@ public sealed class FrontEndFixture : IDisposable
     /// </summary>
     public bool MenuShown => AppState.ListCount > 0 && AppState.oc >= 4900 && AppState.na == 5 && RuntimeFlags2.t == 1.0 && Application.OpenForms.Cast<Form>().Any(form => MainForm.IsInstanceOfType(form) && form.Visible);
 
-    /// <summary>True while a screen is being built (azi: from hu until DispatchState, which pumps messages meanwhile, has filled it).</summary>
+    /// <summary>True while a screen is being built (azi: from ChangeScreen until DispatchState, which pumps messages meanwhile, has filled it).</summary>
     public bool Building => (bool)MainForm.GetField("azi", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
 
     /// <summary>True while the front end's Main has not returned.</summary>

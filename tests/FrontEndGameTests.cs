@@ -28,7 +28,7 @@ public class FrontEndGameTests
     private static void Open(FrontEndFixture fe, int screen, string list = "")
     {
         AppState.MediaType = list;
-        Call(fe, "hu", screen, true, false, true);
+        Call(fe, "ChangeScreen", screen, true, false, true);
         fe.WaitFor(() => !fe.Building, 10);
     }
 

@@ -115,7 +115,7 @@ public class FrontEndListTests
     {
         string[] before = fe.Rows;
         AppState.MediaType = list;
-        fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true })));
+        fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("ChangeScreen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true })));
         fe.WaitFor(() => AppState.CurrentScreen == 0 && AppState.na == 5 && !fe.Rows.SequenceEqual(before), 20);
     }
 
@@ -147,7 +147,7 @@ public class FrontEndListTests
             // A system's game: its page, whose fav row marks it under its system.
             EmulatorConfig.CurrentIndex = 1;
             AppState.MediaType = "EMU";
-            fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
+            fe.Form.Invoke((Action)(() => fe.Form.GetType().GetMethod("ChangeScreen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 20, true, false, true })));
             fe.WaitFor(() => AppState.CurrentScreen == 20 && fe.Rows.Contains("Space Rocks"), 20);
             Press(fe, "Space Rocks", Keys.Enter | Keys.Alt);
             fe.WaitFor(() => AppState.CurrentScreen == 1001 && fe.Rows.Contains("fav"), 20);

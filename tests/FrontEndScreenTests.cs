@@ -25,11 +25,11 @@ public class FrontEndScreenTests
 			.Replace("Paths=MEDIA\\PICTURES", "Paths=" + app + "\\MEDIA\\PICTURES"));
 	};
 
-	// A screen opened as its menu command opens it (hu, on the window's thread).
+	// A screen opened as its menu command opens it (ChangeScreen, on the window's thread).
 	static void Show(FrontEndFixture fe, int screen)
 	{
-		MethodInfo hu = MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic);
-		fe.Form.Invoke((Action)(() => hu.Invoke(fe.Form, new object[] { screen, true, false, true })));
+		MethodInfo changeScreen = MainForm.GetMethod("ChangeScreen", BindingFlags.Instance | BindingFlags.NonPublic);
+		fe.Form.Invoke((Action)(() => changeScreen.Invoke(fe.Form, new object[] { screen, true, false, true })));
 		Built(fe);
 	}
 
@@ -170,7 +170,7 @@ public class FrontEndScreenTests
 				Assert.Empty(Directory.GetFiles(Path.Combine(fe.AppFolder, "DATA"), "tmppdf-*.png"));
 				fe.Key(Keys.Back);
 			}
-			fe.Form.Invoke((Action)(() => { AppState.MediaType = ""; RuntimeFlags2.j = true; MainForm.GetMethod("hu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
+			fe.Form.Invoke((Action)(() => { AppState.MediaType = ""; RuntimeFlags2.j = true; MainForm.GetMethod("ChangeScreen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fe.Form, new object[] { 0, true, false, true }); }));
 			fe.WaitFor(() => AppState.CurrentScreen == 0 && fe.MenuShown && fe.Rows.Contains("Pac-Man (Midway)"), 20);
 			fe.Form.Invoke((Action)(() => AppState.ol = Array.IndexOf(fe.Rows, "Pac-Man (Midway)") + 1));
 			fe.Key(Keys.Enter | Keys.Alt);

@@ -87,7 +87,7 @@ public class FrontEndServiceTests
         {
             using (var fe = FrontEndFixture.Start(Menu("34,YouTube,0"), "-glaunch"))
             {
-                Run(fe, "hu", 0, true, false, true);
+                Run(fe, "ChangeScreen", 0, true, false, true);
                 fe.Frames(2);
                 AppState.ol = Array.IndexOf(fe.Rows, "Galaga") + 1;
                 RuntimeFlags2.t = -2;

@@ -81,7 +81,7 @@ public partial class MainForm : Form
 				| global::AppState.CurrentScreen == 2226 | global::AppState.CurrentScreen == 220 | global::AppState.CurrentScreen == 228 | global::AppState.CurrentScreen == 21))
 			{
 				ResetInputState();
-				hu(25, true, false, true);
+				ChangeScreen(25, true, false, true);
 				return;
 			}
 
@@ -89,7 +89,7 @@ public partial class MainForm : Form
 			if (StringCompare.a(InputState.Command, "RECORD", false) == 0 && global::AppState.CurrentScreen == 40)
 			{
 				ResetInputState();
-				hu(45, true, false, true);
+				ChangeScreen(45, true, false, true);
 				return;
 			}
 
@@ -200,11 +200,11 @@ public partial class MainForm : Form
 				if ((StringCompare.a(GameList.i[global::AppState.ol].p, "-|-Addin-|-", false) == 0
 					|| StringCompare.a(GameList.i[global::AppState.ol].p, "", false) == 0) || StringCompare.a(GameList.i[global::AppState.ol].p, "0", false) == 0)
 				{
-					hu(4000, true, false, true);
+					ChangeScreen(4000, true, false, true);
 				}
 				else
 				{
-					hu(4001, true, false, true);
+					ChangeScreen(4001, true, false, true);
 				}
 
 				global::AppState.MediaType = "ADDIN";
@@ -235,7 +235,7 @@ public partial class MainForm : Form
 				{
 					BackgroundSlots.j = "VIDEO";
 					GameList.i[global::AppState.ol].s = "";
-					hu(400, true, false, true);
+					ChangeScreen(400, true, false, true);
 				}
 				else if (StringCompare.a(GameList.i[global::AppState.ol].s, "info", false) == 0)
 				{
@@ -243,11 +243,11 @@ public partial class MainForm : Form
 					GameList.q.e = GameList.i[global::AppState.ol].e;
 					GameList.i[global::AppState.ol].s = "";
 					GameList.i[global::AppState.ol].p = GameList.i[global::AppState.ol].l;
-					hu(399, true, false, true);
+					ChangeScreen(399, true, false, true);
 				}
 				else
 				{
-					hu(670, true, false, true);
+					ChangeScreen(670, true, false, true);
 				}
 
 				global::AppState.MediaType = "TV";
@@ -257,7 +257,7 @@ public partial class MainForm : Form
 
 			if (global::AppState.CurrentScreen == 672)
 			{
-				hu(400, true, false, true);
+				ChangeScreen(400, true, false, true);
 				BackgroundSlots.j = "VIDEO";
 				global::AppState.MediaType = "TV";
 				global::AppState.LastMediaType = global::AppState.MediaType;
@@ -273,7 +273,7 @@ public partial class MainForm : Form
 					if (awd || global::AppState.ForceLaunch)
 					{
 						EmulatorConfig.CurrentIndex = 1000;
-						hu(1002, true, false, true);
+						ChangeScreen(1002, true, false, true);
 						global::AppState.SearchText = "";
 						return;
 					}
@@ -294,7 +294,7 @@ public partial class MainForm : Form
 								global::AppState.LastMediaType = global::AppState.MediaType;
 							}
 
-							hu(1001, true, false, true);
+							ChangeScreen(1001, true, false, true);
 						}
 
 						return;
@@ -389,7 +389,7 @@ public partial class MainForm : Form
 			// branches, and the second write has no further effect.
 			if (StringCompare.a(command, "-|-MENU-|-", false) == 0)
 			{
-				hu(GameList.i[global::AppState.ol].u, true, false, true);
+				ChangeScreen(GameList.i[global::AppState.ol].u, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
@@ -404,7 +404,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-STARTMAME-|-", false) == 0)
 			{
-				hu(81, true, false, true);
+				ChangeScreen(81, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
@@ -417,7 +417,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-STARTEMU-|-", false) == 0)
 			{
-				hu(82, true, false, true);
+				ChangeScreen(82, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
@@ -430,7 +430,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-STARTMEDIA-|-", false) == 0)
 			{
-				hu(83, true, false, true);
+				ChangeScreen(83, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -442,7 +442,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-STARTSEARCH-|-", false) == 0)
 			{
-				hu(2010, true, false, true);
+				ChangeScreen(2010, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -454,7 +454,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-STARTAPPS-|-", false) == 0)
 			{
-				hu(84, true, false, true);
+				ChangeScreen(84, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -466,7 +466,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-STARTCONTROL-|-", false) == 0)
 			{
-				hu(85, true, false, true);
+				ChangeScreen(85, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -478,7 +478,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-MAMENET-|-", false) == 0)
 			{
-				hu(257, true, false, true);
+				ChangeScreen(257, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -492,7 +492,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 					{
@@ -559,7 +559,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-THEMEPICKER-|-", false) == 0)
 			{
-				hu(550, true, false, true);
+				ChangeScreen(550, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -571,7 +571,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Addin-|-", false) == 0)
 			{
-				hu(4000, true, false, true);
+				ChangeScreen(4000, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -583,7 +583,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-NEWS-|-", false) == 0)
 			{
-				hu(500, true, false, true);
+				ChangeScreen(500, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
@@ -595,21 +595,21 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Random-|-", false) == 0)
 			{
-				hu(700, true, false, true);
+				ChangeScreen(700, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				global::AppState.MediaType = "RANDOM";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Most-|-", false) == 0)
 			{
-				hu(800, true, false, true);
+				ChangeScreen(800, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				global::AppState.MediaType = "MOST";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Last-|-", false) == 0 || StringCompare.a(tag, "-|-Last-|-", false) == 0)
 			{
-				hu(801, true, false, true);
+				ChangeScreen(801, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				global::AppState.MediaType = "LAST";
 				global::AppState.LastMediaType = global::AppState.MediaType;
@@ -638,11 +638,11 @@ public partial class MainForm : Form
 		{
 			if (StringCompare.a(command, "-|-SETUP-|-", false) == 0)
 			{
-				hu(10000, true, false, true);
+				ChangeScreen(10000, true, false, true);
 			}
 			else if (StringCompare.a(command, "-|-SETUPWIZARD-|-", false) == 0)
 			{
-				hu(10001, true, false, true);
+				ChangeScreen(10001, true, false, true);
 			}
 			else if (StringCompare.a(command, "-|-MAMEF-|-", false) == 0)
 			{
@@ -650,7 +650,7 @@ public partial class MainForm : Form
 				// confirm is ignored, with no feedback.
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					// These branches set ja only when ku differs from the list being opened.
 					// Re-opening the current list therefore does not raise it.
@@ -667,7 +667,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "NEOGEO", false) != 0 && !MediaPaths.ap)
 					{
@@ -682,7 +682,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "ORIGINAL", false) != 0 && !MediaPaths.ap)
 					{
@@ -697,7 +697,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(2221, true, false, true);
+					ChangeScreen(2221, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "GENRES", false) != 0 && !MediaPaths.ap)
 					{
@@ -712,7 +712,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "ADULT", false) != 0 && !MediaPaths.ap)
 					{
@@ -727,7 +727,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "CHD", false) != 0 && !MediaPaths.ap)
 					{
@@ -742,7 +742,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "HORIZONTAL", false) != 0 && !MediaPaths.ap)
 					{
@@ -757,7 +757,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.ey + "=" + global::AppState.AppPath + "\\DATA\\Maws.ini=mawsonline", false) != 0 && !MediaPaths.ap)
 					{
@@ -772,7 +772,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + Resources.AppSettings.fa + "=" + global::AppState.AppPath + "\\DATA\\RalveRixPlayed.ini=gameexonline", false) != 0 && !MediaPaths.ap)
 					{
@@ -787,7 +787,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "NOTPLAYED", false) != 0 && !MediaPaths.ap)
 					{
@@ -802,7 +802,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "VERTICAL", false) != 0 && !MediaPaths.ap)
 					{
@@ -817,7 +817,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "ATARI", false) != 0 && !MediaPaths.ap)
 					{
@@ -832,7 +832,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "GUN", false) != 0 && !MediaPaths.ap)
 					{
@@ -847,7 +847,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "SPINNER", false) != 0 && !MediaPaths.ap)
 					{
@@ -862,7 +862,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "TRACKBALL", false) != 0 && !MediaPaths.ap)
 					{
@@ -877,7 +877,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "GOLDEN", false) != 0 && !MediaPaths.ap)
 					{
@@ -892,7 +892,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "CPS", false) != 0 && !MediaPaths.ap)
 					{
@@ -905,7 +905,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-LASTGAME-|-", false) == 0)
 			{
-				hu(60, true, false, true);
+				ChangeScreen(60, true, false, true);
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{
 					global::AppState.ja = true;
@@ -918,7 +918,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "VECTOR", false) != 0 && !MediaPaths.ap)
 					{
@@ -931,7 +931,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Daphne-|-", false) == 0)
 			{
-				hu(9, true, false, true);
+				ChangeScreen(9, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "DAPHNE", false) != 0 && !MediaPaths.ap)
 				{
@@ -945,7 +945,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "4PLAYER", false) != 0 && !MediaPaths.ap)
 					{
@@ -960,7 +960,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "MULTI", false) != 0 && !MediaPaths.ap)
 					{
@@ -973,10 +973,10 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-Jukebox-|-", false) == 0)
 			{
-				// Jukebox and Karaoke open their song lists (hu builds them). When
+				// Jukebox and Karaoke open their song lists (ChangeScreen builds them). When
 				// ContextSelection.e is non-empty, hf runs before the state flags are cleared.
 				global::AppState.te = false;
-				hu(10, true, false, true);
+				ChangeScreen(10, true, false, true);
 				JukeboxState.g = true;
 				global::AppState.na = 16;
 				if (StringCompare.a(ContextSelection.e, "", false) != 0)
@@ -1000,7 +1000,7 @@ public partial class MainForm : Form
 			else if (StringCompare.a(command, "-|-Karaoke-|-", false) == 0)
 			{
 				global::AppState.te = false;
-				hu(110, true, false, true);
+				ChangeScreen(110, true, false, true);
 				global::AppState.na = 16;
 				if (StringCompare.a(ContextSelection.e, "", false) != 0)
 				{
@@ -1022,7 +1022,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-RandomEXNOTHING-|-", false) == 0)
 			{
-				hu(300, true, false, true);
+				ChangeScreen(300, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				global::AppState.MediaType = "RANDOM";
 				global::AppState.LastMediaType = global::AppState.MediaType;
@@ -1031,7 +1031,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi(GameList.i[global::AppState.ol].e))
 				{
-					hu(2220, true, false, true);
+					ChangeScreen(2220, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					EmulatorConfig.CurrentIndex = 1;
 					if (StringCompare.a(global::AppState.LastMediaType, "EMU", false) != 0 && !MediaPaths.ap && !RuntimeFlags2.d && !RuntimeFlags2.e)
@@ -1045,7 +1045,7 @@ public partial class MainForm : Form
 			}
 			else if (StringCompare.a(command, "-|-EmuErr-|-", false) == 0)
 			{
-				hu(304, true, false, true);
+				ChangeScreen(304, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				// A slot index u beyond the last emulator entry falls back to 0, which prevents an
@@ -1067,7 +1067,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi(GameList.i[global::AppState.ol].e))
 				{
-					hu(20, true, false, true);
+					ChangeScreen(20, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 					if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
@@ -1080,7 +1080,7 @@ public partial class MainForm : Form
 						global::AppState.ja = true;
 					}
 
-					// hu(20) runs first, so ow and ku are only updated if the mode is 29 after
+					// ChangeScreen(20) runs first, so ow and ku are only updated if the mode is 29 after
 					// that call.
 					if (global::AppState.CurrentScreen == 29)
 					{
@@ -1097,14 +1097,14 @@ public partial class MainForm : Form
 			else if (StringCompare.a(command, "-|-HTML-|-", false) == 0)
 			{
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
-				hu(30, true, false, true);
+				ChangeScreen(30, true, false, true);
 				global::AppState.MediaType = "HTML";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
 			}
 			else if (StringCompare.a(command, "-|-MCEEXPORT-|-", false) == 0)
 			{
-				hu(2000, true, false, true);
+				ChangeScreen(2000, true, false, true);
 				global::AppState.MediaType = "MCEEXPORT";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
@@ -1112,14 +1112,14 @@ public partial class MainForm : Form
 			else if (StringCompare.a(command, "-|-WEATHER-|-", false) == 0)
 			{
 				AppHost.k?.Refresh();
-				hu(1170, true, false, true);
+				ChangeScreen(1170, true, false, true);
 				global::AppState.MediaType = "WEATHER";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
 			}
 			else if (StringCompare.a(command, "-|-SCREENIE-|-", false) == 0)
 			{
-				hu(341, true, false, true);
+				ChangeScreen(341, true, false, true);
 				global::AppState.MediaType = "SCREENIE";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 				GameList.i[global::AppState.ol].aa = "";
@@ -1132,7 +1132,7 @@ public partial class MainForm : Form
 					EmulatorConfig.CurrentIndex = 0;
 				}
 
-				hu(40, true, false, true);
+				ChangeScreen(40, true, false, true);
 				global::AppState.MediaType = "VIDEO";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
@@ -1144,13 +1144,13 @@ public partial class MainForm : Form
 					EmulatorConfig.CurrentIndex = 0;
 				}
 
-				hu(40, true, false, true);
+				ChangeScreen(40, true, false, true);
 				global::AppState.MediaType = "VIDEO";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-DVDDISK-|-", false) == 0)
 			{
-				hu(410, true, false, true);
+				ChangeScreen(410, true, false, true);
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				if (EmulatorConfig.CurrentIndex > StringUtil.bj(EmulatorConfig.Emulators))
 				{
@@ -1163,34 +1163,34 @@ public partial class MainForm : Form
 			else if (StringCompare.a(command, "-|-Pictures-|-", false) == 0)
 			{
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
-				hu(120, true, false, true);
+				ChangeScreen(120, true, false, true);
 				global::AppState.MediaType = "PICTURES";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-Mediaplayer-|-", false) == 0)
 			{
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
-				hu(121, true, false, true);
+				ChangeScreen(121, true, false, true);
 				global::AppState.MediaType = "MEDIAPLAYER";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-YOUTUBE-|-", false) == 0)
 			{
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
-				hu(503, true, false, true);
+				ChangeScreen(503, true, false, true);
 				global::AppState.MediaType = "YOUTUBE";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-TV-|-", false) == 0)
 			{
-				hu(670, true, false, true);
+				ChangeScreen(670, true, false, true);
 				global::AppState.MediaType = "TV";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
 			else if (StringCompare.a(command, "-|-EBOOK-|-", false) == 0)
 			{
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
-				hu(2020, true, false, true);
+				ChangeScreen(2020, true, false, true);
 				global::AppState.MediaType = "EBOOK";
 				global::AppState.LastMediaType = global::AppState.MediaType;
 			}
@@ -1210,23 +1210,23 @@ public partial class MainForm : Form
 				// calls it again.
 				if (!(StringCompare.a(discTitle, "", false) != 0 || awd & InitializeDvdRipFolder()))
 				{
-					hu(400, true, false, true);
+					ChangeScreen(400, true, false, true);
 				}
 				else if (!(awd & InitializeDvdRipFolder()))
 				{
 					var bookmarkPath = global::AppState.AppPath + "\\DATA\\DVDBOOKMARKS\\" + discTitle;
 					if (FileHelper.az(ref bookmarkPath))
 					{
-						hu(1005, true, false, true);
+						ChangeScreen(1005, true, false, true);
 					}
 					else
 					{
-						hu(400, true, false, true);
+						ChangeScreen(400, true, false, true);
 					}
 				}
 				else
 				{
-					hu(1005, true, false, true);
+					ChangeScreen(1005, true, false, true);
 				}
 
 				BackgroundSlots.j = "DVD";
@@ -1238,11 +1238,11 @@ public partial class MainForm : Form
 				EmulatorConfig.CurrentIndex = GameList.i[global::AppState.ol].u;
 				if (global::AppState.tp)
 				{
-					hu(130, true, false, true);
+					ChangeScreen(130, true, false, true);
 				}
 				else
 				{
-					hu(134, true, false, true);
+					ChangeScreen(134, true, false, true);
 				}
 
 				global::AppState.MediaType = "RADIO";
@@ -1263,7 +1263,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "ZINC", false) != 0 && !MediaPaths.ap)
 					{
@@ -1278,7 +1278,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "CUSTOMMAMELIST=" + GameList.i[global::AppState.ol].d, false) != 0 && !MediaPaths.ap)
 					{
@@ -1293,7 +1293,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "MODEL2", false) != 0 && !MediaPaths.ap)
 					{
@@ -1308,7 +1308,7 @@ public partial class MainForm : Form
 			{
 				if (AudioPlayer.chi("MAME"))
 				{
-					hu(0, true, false, true);
+					ChangeScreen(0, true, false, true);
 					GameList.i[global::AppState.ol].aa = "";
 					if (StringCompare.a(global::AppState.LastMediaType, "MODEL3", false) != 0 && !MediaPaths.ap)
 					{
@@ -1482,7 +1482,7 @@ public partial class MainForm : Form
 						}
 
 						global::AppState.LastMediaType = global::AppState.MediaType;
-						hu(1002, true, false, true);
+						ChangeScreen(1002, true, false, true);
 					}
 
 					return;
@@ -1524,7 +1524,7 @@ public partial class MainForm : Form
 			// mode 257, and both open mode 258.
 			if (StringCompare.a(command, "-|-REQUESTNETPLAY-|-", false) == 0 || global::AppState.CurrentScreen == 257)
 			{
-				hu(258, true, false, true);
+				ChangeScreen(258, true, false, true);
 				GameList.i[global::AppState.ol].aa = "";
 				if (StringCompare.a(global::AppState.LastMediaType, "", false) != 0 && !MediaPaths.ap)
 				{

@@ -880,7 +880,7 @@ public partial class MainForm : Form
             AppState.MediaType = "";
             AppState.LastMediaType = "";
             AppState.ib = false;
-            hu(0, true, false, false);
+            ChangeScreen(0, true, false, false);
             // A rebuild at the start (-listupdate) ends before the splash: its end shows this list, not the main menu.
             AppState.og = AppState.CurrentScreen;
             AppState.oh = true;

@@ -137,7 +137,7 @@ public partial class MainForm
         if (AppState.ps == 1 && StringCompare.a(command, "ENTER", false) == 0 && StringCompare.a(pr(AppState.rl), "", false) != 0)
         {
             AppState.ps = 2;
-            hu(2011, true, false, true);
+            ChangeScreen(2011, true, false, true);
         }
     }
 

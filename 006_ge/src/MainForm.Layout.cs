@@ -256,7 +256,7 @@ public partial class MainForm : global::System.Windows.Forms.Form {
                     // the end of the method.
                     client.Dispose();
                     this.azq = true;
-                    this.hu(10000, true, false, false);
+                    this.ChangeScreen(10000, true, false, false);
                     this.azr = true;
                     return;
                 }

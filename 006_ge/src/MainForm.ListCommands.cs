@@ -45,12 +45,12 @@ public partial class MainForm : System.Windows.Forms.Form
             string entryParam = GameList.i[AppState.ol].p;
             if (AppState.CurrentScreen == 11)
             {
-                hu(14, true, false, true);
+                ChangeScreen(14, true, false, true);
                 handled = true;
             }
             else if (AppState.CurrentScreen == 111)
             {
-                hu(114, true, false, true);
+                ChangeScreen(114, true, false, true);
                 handled = true;
             }
             else if (AppState.CurrentScreen == 501 | AppState.CurrentScreen == 2014 | AppState.CurrentScreen == 504)
@@ -68,7 +68,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     // 501. Everything else uses 500.
                     if (AppState.CurrentScreen == 2014 | AppState.CurrentScreen == 504 | StringUtil.af(GameList.i[AppState.ol].d, "http://www.hulu.com") > 0)
                         EmulatorConfig.CurrentIndex = 501;
-                    hu(30, true, false, true);
+                    ChangeScreen(30, true, false, true);
                     AppState.MediaType = "HTML";
                     AppState.LastMediaType = AppState.MediaType;
                     GameList.i[AppState.ol].aa = "";
@@ -80,7 +80,7 @@ public partial class MainForm : System.Windows.Forms.Form
             {
                 if (StringCompare.a(entryParam, "-|-STARTSEARCH-|-", false) == 0)
                 {
-                    hu(2010, true, false, true);
+                    ChangeScreen(2010, true, false, true);
                     GameList.i[AppState.ol].aa = "";
                     if (StringCompare.a(AppState.LastMediaType, "", false) != 0 & !MediaPaths.ap)
                         AppState.ja = true;
@@ -90,23 +90,23 @@ public partial class MainForm : System.Windows.Forms.Form
                 }
                 else
                 {
-                    hu(504, true, false, true);
+                    ChangeScreen(504, true, false, true);
                     handled = true;
                 }
             }
             else if (AppState.CurrentScreen == 500)
             {
-                hu(501, true, false, true);
+                ChangeScreen(501, true, false, true);
                 handled = true;
             }
             else if (AppState.CurrentScreen == 550)
             {
-                hu(551, true, false, true);
+                ChangeScreen(551, true, false, true);
                 handled = true;
             }
             else if (StringCompare.a(GameList.i[AppState.ol].t, "||Rate||", false) == 0)
             {
-                hu(29, true, false, true);
+                ChangeScreen(29, true, false, true);
                 AppState.MediaType = "||Rate||";
                 AppState.LastMediaType = AppState.MediaType;
                 handled = true;
@@ -121,83 +121,83 @@ public partial class MainForm : System.Windows.Forms.Form
         bool handled = false;
         if (AppState.CurrentScreen == 12)
         {
-            hu(15, true, false, true);
+            ChangeScreen(15, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 13)
         {
-            hu(16, true, false, true);
+            ChangeScreen(16, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 112)
         {
-            hu(115, true, false, true);
+            ChangeScreen(115, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 113)
         {
-            hu(116, true, false, true);
+            ChangeScreen(116, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 601)
         {
             AppState.ConfigStore.b("Visualize", "Current", GameList.i[AppState.ol].d);
-            hu(600, true, false, true);
+            ChangeScreen(600, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 221)
         {
-            hu(222, true, false, true);
+            ChangeScreen(222, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 223)
         {
-            hu(224, true, false, true);
+            ChangeScreen(224, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 227)
         {
-            hu(228, true, false, true);
+            ChangeScreen(228, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 225)
         {
-            hu(226, true, false, true);
+            ChangeScreen(226, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 2221)
         {
-            hu(2222, true, false, true);
+            ChangeScreen(2222, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 2223)
         {
-            hu(2224, true, false, true);
+            ChangeScreen(2224, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 2225)
         {
-            hu(2226, true, false, true);
+            ChangeScreen(2226, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 2227)
         {
-            hu(2228, true, false, true);
+            ChangeScreen(2228, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 1)
         {
-            hu(2, true, false, true);
+            ChangeScreen(2, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 3)
         {
-            hu(4, true, false, true);
+            ChangeScreen(4, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 5)
         {
-            hu(6, true, false, true);
+            ChangeScreen(6, true, false, true);
             handled = true;
         }
         else if (AppState.CurrentScreen == 110 || AppState.CurrentScreen == 601 || AppState.CurrentScreen == 114 || AppState.CurrentScreen == 115 || AppState.CurrentScreen == 116 || AppState.CurrentScreen == 10 || AppState.CurrentScreen == 14 || AppState.CurrentScreen == 15 || AppState.CurrentScreen == 16 || AppState.CurrentScreen == 18)

@@ -901,21 +901,21 @@ public partial class MainForm : Form
 				{
 					if (global::AppState.cn == 0)
 					{
-						this.hu(0, true, false, false);
+						this.ChangeScreen(0, true, false, false);
 						EmulatorConfig.CurrentIndex = global::AppState.cn;
 						this.gq("", "", "", false, false);
 						MediaPaths.ce = true;
 					}
 					else if (global::AppState.cn == 1000)
 					{
-						this.hu(9, true, false, false);
+						this.ChangeScreen(9, true, false, false);
 						EmulatorConfig.CurrentIndex = global::AppState.cn;
 						this.gv();
 						MediaPaths.ce = true;
 					}
 					else
 					{
-						this.hu(20, true, false, false);
+						this.ChangeScreen(20, true, false, false);
 						EmulatorConfig.CurrentIndex = global::AppState.cn;
 						this.cm(true, EmulatorConfig.CurrentIndex);
 						MediaPaths.ce = true;
@@ -935,7 +935,7 @@ public partial class MainForm : Form
 				global::AppState.ps = 2;
 				if (global::AppState.CurrentScreen != 0 && global::AppState.CurrentScreen != 1 && global::AppState.CurrentScreen != 2 && global::AppState.CurrentScreen != 3 && global::AppState.CurrentScreen != 4 && global::AppState.CurrentScreen != 5 && global::AppState.CurrentScreen != 6 && global::AppState.CurrentScreen != 7 && global::AppState.CurrentScreen != 29 && (global::AppState.na == 5 || global::AppState.na == 16))
 				{
-					this.hu(0, true, false, false);
+					this.ChangeScreen(0, true, false, false);
 					EmulatorConfig.CurrentIndex = 0;
 					MediaPaths.ce = true;
 				}
@@ -3482,7 +3482,7 @@ public partial class MainForm : Form
 				}
 				if (global::AppState.CurrentScreen < 0 | global::AppState.CurrentScreen > StringUtil.bj(GameList.t))
 				{
-					this.hu(8, false, false, false);
+					this.ChangeScreen(8, false, false, false);
 				}
 				// mn counts consecutive failed passes; it is reset to 0 only at the end of a pass
 				// that completes with rf false. The first exception of a run is kept in ej.

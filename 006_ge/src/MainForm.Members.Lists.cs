@@ -161,13 +161,13 @@ public partial class MainForm
 
     /// <summary>
     /// The list's refresh state (69, set when the confirm box deletes a favourite or excludes a
-    /// game; GameList.h is the list's screen): the screen is built again from its source, as hu
+    /// game; GameList.h is the list's screen): the screen is built again from its source, as ChangeScreen
     /// builds it (no history entry), and keeps the row the delete left selected.
     /// </summary>
     private void RefreshList()
     {
         int selected = AppState.ol, top = AppState.nk;
-        hu(GameList.h, true, false, false);
+        ChangeScreen(GameList.h, true, false, false);
         BeginInvoke((Action)(() => { AppState.ol = selected; AppState.nk = top; }));
     }
 

@@ -9,10 +9,10 @@ using System.Windows.Forms;
 public partial class MainForm
 {
     /// <summary>
-    /// A screen opened by a move of the user (hu with its last flag) puts the screen being left into
+    /// A screen opened by a move of the user (ChangeScreen with its last flag) puts the screen being left into
     /// the history MediaPaths.aq[ar], with the values the form keeps for it (azt ... bat): its
     /// selected and top rows, list keys, the rows it was built from, its emulator and its screen
-    /// (AppState.tc, the one hu opened). BACK reopens aq[ar - 1] from these (see hp).
+    /// (AppState.tc, the one ChangeScreen opened). BACK reopens aq[ar - 1] from these (see hp).
     /// </summary>
     private void RecordScreen()
     {
@@ -58,7 +58,7 @@ public partial class MainForm
             // The list takes the input again (ps 2), unless the screen's dispatch says otherwise (the
             // search screen's, returned to from its results, leaves its keyboard: 1).
             AppState.ps = 2;
-            hu(MediaPaths.aq[MediaPaths.ar].b, true, false, true);
+            ChangeScreen(MediaPaths.aq[MediaPaths.ar].b, true, false, true);
         }
         BeginInvoke((Action)(() => MediaPaths.ap = false));
     }

@@ -91,7 +91,7 @@ public partial class MainForm
     /// switch is on CurrentScreen; azk keeps the screen it came from). azi marks the change as running, so the
     /// frame loop shows the wait frame and input waits.
     /// </summary>
-    private void hu(int screen, bool a, bool b, bool c)
+    private void ChangeScreen(int screen, bool a, bool b, bool c)
     {
         if (c & !MediaPaths.ap)
         {
@@ -113,7 +113,6 @@ public partial class MainForm
             RunWithErrorLogging();
         }
     }
-    private void ChangeScreen(int screen, bool a, bool b, bool c) => hu(screen, a, b, c);
     private void StartSession(bool fromCommandLine) => TryStartWorkerWithFlag(fromCommandLine);
 
     // The four-flag frame call, the eight-argument message call and the timed message are the
@@ -608,7 +607,7 @@ public partial class MainForm
         {
             ReadSettings();
             jh(false, false);
-            hu(8, true, false, true);
+            ChangeScreen(8, true, false, true);
             return true;
         }
         catch (Exception ex)

@@ -78,7 +78,7 @@ public partial class MainForm
         form.CreateWeatherView();
         // The four timers run while the menus are shown, as after a game (input, fade, display, playback).
         form.b.Enabled = form.d.Enabled = form.e.Enabled = form.f.Enabled = true;
-        form.hu(8, true, false, true);
+        form.ChangeScreen(8, true, false, true);
         // Once, at the start: the plug-ins and the update check (on its own thread).
         form.asn = true;
         try
