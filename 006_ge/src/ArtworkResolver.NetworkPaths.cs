@@ -837,6 +837,7 @@ internal sealed partial class ArtworkResolver
 				}
 				if (IsKnownDrive(aDrive) == false)
 				{
+					ReadOnlyMode = false;
 					CheckRemotePathAccessible = false;
 					return CheckRemotePathAccessible;
 				}
