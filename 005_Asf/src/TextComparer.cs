@@ -39,7 +39,7 @@ public class TextComparer
 		}
 		else
 		{
-			result = System.Math.Sign(textCompare ? string.Compare(left, right, System.StringComparison.CurrentCultureIgnoreCase) : string.CompareOrdinal(left, right));
+			result = StringEquality.CompareStrings(left, right, textCompare);
 		}
 		return result;
 	}
