@@ -9,7 +9,7 @@ namespace SharpDX.Direct3D9
     [Flags]
     public enum Usage { None = 0, RenderTarget = 1, SoftwareProcessing = 16, Dynamic = 512 }
 
-    public enum Format { R8G8B8 = 20, A8R8G8B8 = 21, X8R8G8B8 = 22 }
+    public enum Format { A8R8G8B8 = 21, X8R8G8B8 = 22 }
 
     public enum Pool { Default = 0, Managed = 1, SystemMemory = 2 }
 
