@@ -243,16 +243,21 @@ static class Host {
 		Assert.Contains("Name=Default\r\n", ini);
 	}
 
-	// Editing a user renames its folder and sets the new name and password.
+	// Editing a user renames its folder and sets the new name and password; an edit that leaves
+	// the password fields empty keeps the password.
 	[Fact]
 	public void EditUserRenamesItsFolder()
 	{
-		Users("ad", "", "Default", "bob");
+		Users("ad", "", "Default", "bob", "cy=pw");
 		Write(@"CONFIG\USERS\bob\mameemumap.ini", "bob's");
 		string[] s = Run("Left", "A", "D", "Return", "Right", "Right", "Right", "Return", "Down", "Return", "Down", "Back", "Back", "Back",
-			"A", "L", "Down", "P", "W", "Down", "P", "W", "Down", "Return");
+			"A", "L", "Down", "P", "W", "Down", "P", "W", "Down", "Return",
+			"Return", "Down", "Down", "Return", "Right", "Down", "Down", "Down", "Down", "Return");
 		Assert.Equal("EditUser - 0", s[10]);
 		Assert.Equal("AdminMenu - 3", s[24]);
+		Assert.Equal("EditUser - 1", s[29]);
+		Assert.Equal("AdminMenu - 3", s[34]);
+		Assert.Contains("Name=cy\r\nAvatar=Player.png\r\nPassword=" + LoginConvert.StrToMD5("pw") + "\r\n", Read(@"CONFIG\Users.ini"));
 		Assert.Equal("bob's", Read(@"CONFIG\USERS\al\mameemumap.ini"));
 		Assert.False(Directory.Exists(P(@"CONFIG\USERS\bob")));
 		Assert.Contains("Name=al\r\nAvatar=Default.png\r\nPassword=" + LoginConvert.StrToMD5("pw") + "\r\n", Read(@"CONFIG\Users.ini"));

@@ -834,7 +834,10 @@ namespace Login
                                 {
                                     m_selectedUser.Text = m_name;
                                 }
-                                m_selectedUser.Password       = Convert.StrToMD5(m_password);
+                                if (m_password != string.Empty)
+                                {
+                                    m_selectedUser.Password   = Convert.StrToMD5(m_password);
+                                }
                                 m_selectedUser.LoadIcon();                                
                                 ShowDisplay(DisplayType.AdminMenu, 3);
                             }
