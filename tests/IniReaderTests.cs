@@ -30,6 +30,13 @@ public class IniReaderTests : IDisposable
 		ini = new inireader(file);
 		Assert.Equal("A", ini.ReadString("a", "title"));
 		Assert.Equal("B", ini.ReadString("b", "title"));
+
+		// A key new to a section whose header is the last line goes after it.
+		ini = Load("[a]\r\nx=1\r\n[b]");
+		ini.Write("b", "y", "2");
+		Assert.Equal("2", ini.ReadString("b", "y"));
+		ini.Flush();
+		Assert.Equal("[a]\r\nx=1\r\n[b]\r\ny=2", File.ReadAllText(file));
 	}
 
 	// LF files read as well as CRLF ones; Flush writes CRLF, and a reload gives back the same lines.
@@ -61,15 +68,18 @@ public class IniReaderTests : IDisposable
 		Assert.Equal("[a]\r\nx=1\r\n[c]\r\nz=3\r\nw=4\r\n", File.ReadAllText(file));
 	}
 
-	// A missing file reads as defaults and is created by the first write; bad numbers fall back,
-	// except in ReadLong.
+	// A missing file reads as defaults and is created by the first write, also when a first
+	// Flush failed; bad numbers fall back, except in ReadLong.
 	[Fact]
 	public void MissingFileAndBadValues()
 	{
 		File.Delete(file);
+		Directory.CreateDirectory(file);
 		var ini = new inireader(file);
 		Assert.Equal("d", ini.ReadString("s", "k", "d"));
 		ini.Write("s", "n", "abc");
+		Assert.ThrowsAny<Exception>(() => ini.Flush());
+		Directory.Delete(file);
 		ini.Flush();
 		ini = new inireader(file);
 		Assert.Equal(7, ini.ReadInteger("s", "n", 7));

@@ -296,6 +296,13 @@ namespace UpgradeConfig
                 }
                 i0++;
             }
+            // A header on the last line has no line after it: the key goes at the end, where the
+            // end marker then points.
+            if (!inNextSection)
+            {
+                tmpIni[i0] = key + "=" + System.Convert.ToString(defVal);
+                SectionsSeek[SectionsSeek.Count - 1] = i0;
+            }
 
             INI = new string[CalviroVB.Ubound(tmpIni) + 1];
             INI2 = new string[CalviroVB.Ubound(tmpIni) + 1];
@@ -527,12 +534,12 @@ namespace UpgradeConfig
 			}
 			else
 			{
-				// Cleared before writing, so if the write throws, the changes count as saved.
-				Modified = false;
+				// Cleared once written, so if the write throws, the next Flush tries again.
 				TextWriter tw = new StreamWriter(File.Create(Filename), Encoding.Unicode);
 				tw.Write(string.Join(CalviroVB.vbNewLine, INI));
 				tw.Flush();
 				tw.Close();
+				Modified = false;
 			}
 			return Flush;
 		}
