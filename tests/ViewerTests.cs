@@ -120,7 +120,8 @@ public class ViewerTests : IDisposable
 		Assert.True(viewer.Visible);
 	}
 
-	// With no server the error screen fills the picture box; the timer goes on, and the next tick after the server is back shows a picture.
+	// With no server the error screen fills the picture box; the timer goes on without holding on to its sockets, and the next
+	// tick after the server is back shows a picture.
 	[Fact]
 	public void ShowsTheErrorScreenAndRetries()
 	{
@@ -128,6 +129,10 @@ public class ViewerTests : IDisposable
 		Tick();
 		Assert.Equal(Pic.Size, Pic.Image.Size);
 		Assert.True(((System.Windows.Forms.Timer)Get("Timer1")).Enabled);
+		int open = Directory.GetFileSystemEntries("/proc/self/fd").Length;
+		Tick();
+		Tick();
+		Assert.InRange(Directory.GetFileSystemEntries("/proc/self/fd").Length, 0, open);
 		Image error = Pic.Image;
 		server = StartServer(port);
 		Tick();

@@ -415,6 +415,7 @@ namespace GameExtender {
                     GXIP = "127.0.0.1";
                 }
             } catch (Exception ex) {
+                s.Close();
                 if (Pic.Image != null) {
                     Pic.Image.Dispose();
                     Pic.Image = null;
@@ -443,6 +444,7 @@ namespace GameExtender {
                 // /getimage gxre800|450endre justi HTTP/1.0".
                 s.Send(Encoding.ASCII.GetBytes("GET /getimage gxre" + w + "|" + h + "endre justi" + " HTTP/1.0\r\n\r\n"));
             } catch (Exception ex) {
+                s.Close();
                 if (Pic.Image != null) {
                     Pic.Image.Dispose();
                     Pic.Image = null;
@@ -528,7 +530,7 @@ namespace GameExtender {
                         return;
                     }
                 } catch (Exception ex) {
-
+                    s.Close();
                 }
                 System.Windows.Forms.Application.DoEvents();
                 return;
@@ -555,7 +557,7 @@ namespace GameExtender {
             }
             MemoryStream ms = null;
             ms = new System.IO.MemoryStream(Buffer2);
-            Pic.Image = System.Drawing.Image.FromStream(ms);
+            using (System.Drawing.Image shown = System.Drawing.Image.FromStream(ms)) Pic.Image = new Bitmap(shown);
             g2 = System.Drawing.Graphics.FromImage(Pic.Image);
             if (changed) {
                 img = System.Drawing.Image.FromStream(ms);
