@@ -50,7 +50,7 @@ public class FrontEndHelperTests
         string folder = Path.Combine(Path.GetTempPath(), "frontend-helpers-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         string path = Path.Combine(folder, "test.ini");
-        File.WriteAllText(path, "[General]\r\nTheme=Arcade\r\nVolume = 80\r\n\r\n[VideoCapture]\r\nSeconds=30\r\n", Encoding.UTF8);
+        File.WriteAllText(path, "[General]\r\nTheme=Arcade\r\nVolume = 80\r\nWindowed=-1\r\n\r\n[VideoCapture]\r\nSeconds=30\r\n", Encoding.UTF8);
 
         IniFile ini = new IniFile(path);
         Assert.Equal("Arcade", ini.a("general", "THEME", "x"));
@@ -60,11 +60,16 @@ public class FrontEndHelperTests
         Assert.Equal("none", ini.a("VideoCapture", "Missing", "none"));
         Assert.Equal(7, ini.a("NoSection", "Count", 7));
         Assert.True(ini.a("NoSection", "Flag", true));
+        Assert.True(ProcessLauncher.cgb(ini.a("General", "Windowed", "False")));
 
         ini.b("VideoCapture", "Seconds", 60);
         // A key new to [General] goes there, not over the next section's first line.
         ini.b("General", "Seconds", 5);
         ini.b("INTERNAL", "SelectedGame", "12");
+        // A save that fails (its folder gone) is made by the next one.
+        Directory.Delete(folder, true);
+        Assert.False(ini.Save());
+        Directory.CreateDirectory(folder);
         ini.cff();
 
         IniFile again = new IniFile(path);
@@ -130,6 +135,11 @@ public class FrontEndHelperTests
         Assert.False(FileHelper.al(folder + "\\Pacman.png"));
         Assert.EndsWith("Galaga.png", ArtworkResolver.FindExistingFile(folder, "Galaga (Namco 1981)", "png"));
         Assert.Equal("", ArtworkResolver.FindExistingFile(folder, "Pacman", "png"));
+        // A title with its article in front or behind finds the file named the other way.
+        File.WriteAllText(Path.Combine(folder, "The Simpsons (1991).avi"), "x");
+        File.WriteAllText(Path.Combine(folder, "Addams Family, The (1992).avi"), "x");
+        Assert.EndsWith("the simpsons (1991).avi", ArtworkResolver.ResolveArticleFileUncached(folder, "Simpsons, The", "avi").ToLower());
+        Assert.EndsWith("addams family, the (1992).avi", ArtworkResolver.ResolveArticleFileUncached(folder, "The Addams Family", "avi").ToLower());
         Assert.True(FileHelper.t(ref folder));
         Directory.Delete(folder, true);
     }

@@ -493,7 +493,7 @@ public class IniFile2
         bool result = default;
         StreamWriter writer = default;
         // When nothing is marked modified, no write happens. Modified is cleared before the write
-        // is attempted.
+        // is attempted, and set again when it fails.
         if (!this.Modified)
         {
             result = true;
@@ -540,6 +540,7 @@ public class IniFile2
                 }
                 catch (Exception)
                 {
+                    this.Modified = true;
                     try
                     {
                         writer.Close();
@@ -610,6 +611,7 @@ public class IniFile2
                 }
                 catch (Exception)
                 {
+                    this.Modified = true;
                     try
                     {
                         writer.Close();

@@ -50,7 +50,7 @@ public class ValueConverters
 	}
 
 	/// <summary>
-	/// Null gives false. "1" gives true, while "0" and "-1" give false.
+	/// Null gives false. "1" and "-1" give true, while "0" gives false.
 	/// </summary>
 	public static bool ParseBool(string value)
 	{
@@ -69,7 +69,7 @@ public class ValueConverters
 		}
 		else if (TextComparer.CompareStrings(value, "-1", false) == 0)
 		{
-			result = false;
+			result = true;
 		}
         else
 		{

@@ -163,8 +163,9 @@ using System.Collections.Generic;
 
 		/// <summary>
 		/// Builds a list of title variants and returns the first match across them. The list always
-		/// starts with the title as given. The "the " case adds the ao(title, 5) form and the ",
-		/// the" suffix form. The ", the" case adds the "The " form and the bare form.
+		/// starts with the title as given. The "the " case adds the ao(title, 5) form and that form
+		/// with the ", the" suffix. The ", the" case (by then "? the", as commas are made "?"
+		/// wildcards) adds the "The " form and the bare form.
 		/// </summary>
 		public static string ResolveArticleFile(string folder, string title, string extension)
 		{
@@ -177,11 +178,11 @@ using System.Collections.Generic;
 			if (StringHelper.af(StringHelper.aj(title), "the ") == 1)
 			{
 				arrayList.Add(StringHelper.ao(title, 5));
-				arrayList.Add(title + ", the");
+				arrayList.Add(StringHelper.ao(title, 5) + ", the");
 			}
-			else if (StringHelper.af(StringHelper.aj(title), ", the") > 1)
+			else if (StringHelper.af(StringHelper.aj(title), "? the") > 1)
 			{
-				string text2 = StringHelper.ay(StringHelper.ap(title, 1, checked(StringHelper.af(StringHelper.aj(title), ", the") - 1)));
+				string text2 = StringHelper.ay(StringHelper.ap(title, 1, checked(StringHelper.af(StringHelper.aj(title), "? the") - 1)));
 				arrayList.Add("The " + text2);
 				arrayList.Add(text2);
 			}
@@ -262,11 +263,11 @@ using System.Collections.Generic;
 			if (StringHelper.af(StringHelper.aj(title), "the ") == 1)
 			{
 				arrayList.Add(StringHelper.ao(title, 5));
-				arrayList.Add(title + ", the");
+				arrayList.Add(StringHelper.ao(title, 5) + ", the");
 			}
-			else if (StringHelper.af(StringHelper.aj(title), ", the") > 1)
+			else if (StringHelper.af(StringHelper.aj(title), "? the") > 1)
 			{
-				string text2 = StringHelper.ay(StringHelper.ap(title, 1, checked(StringHelper.af(StringHelper.aj(title), ", the") - 1)));
+				string text2 = StringHelper.ay(StringHelper.ap(title, 1, checked(StringHelper.af(StringHelper.aj(title), "? the") - 1)));
 				arrayList.Add("The " + text2);
 				arrayList.Add(text2);
 			}
