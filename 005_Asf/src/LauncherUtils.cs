@@ -313,7 +313,7 @@ internal sealed class LauncherUtils
         LauncherUtils.FfdshowChecked = true;
         try
         {
-            if (!(DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\ffdshow") | DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\lav filters") | DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\ffdshow") | DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\lav filters")) && LauncherUtils.TryMarkCodecChecked())
+            if ((DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\ffdshow") | DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\lav filters") | DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\ffdshow") | DebugLog.b(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\lav filters")) || LauncherUtils.TryMarkCodecChecked())
             {
                 LauncherUtils.FfdshowInstalled = true;
                 return true;

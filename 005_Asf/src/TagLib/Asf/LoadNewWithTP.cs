@@ -50,13 +50,13 @@ internal interface IComStorage
     /// negative result before using the out parameter.
     /// </summary>
     [MethodImpl(MethodImplOptions.PreserveSig)]
-    int OpenStream([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] int reserved1, [In] int mode, [In] int reserved2, out IStream stream);
+    int CreateStream([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] int mode, [In] int reserved1, [In] int reserved2, out IStream stream);
     [MethodImpl(MethodImplOptions.PreserveSig)]
-    int CreateStream([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] IntPtr reserved1, [In] int mode, [In] int reserved2, out IStream stream);
+    int OpenStream([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] IntPtr reserved1, [In] int mode, [In] int reserved2, out IStream stream);
     [MethodImpl(MethodImplOptions.PreserveSig)]
-    int OpenStorage([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] int mode, [In] int reserved1, [In] int reserved2, out IComStorage storage);
+    int CreateStorage([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] int mode, [In] int reserved1, [In] int reserved2, out IComStorage storage);
     [MethodImpl(MethodImplOptions.PreserveSig)]
-    int OpenSubStorage([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] IComStorage priority, [In] int mode, [In] int exclude, [In] int reserved, out IComStorage storage);
+    int OpenStorage([In][MarshalAs(UnmanagedType.LPWStr)] string name, [In] IComStorage priority, [In] int mode, [In] int exclude, [In] int reserved, out IComStorage storage);
     [MethodImpl(MethodImplOptions.PreserveSig)]
     int CopyTo([In] int excludeCount, [In] System.Guid[] excludeIds, [In] string[] excludeNames, [In] IComStorage destination);
     [MethodImpl(MethodImplOptions.PreserveSig)]
