@@ -2627,6 +2627,12 @@ partial class MainForm : System.Windows.Forms.Form
 
                 if (!resumeAfterError)
                 {
+                    this.Unmount();
+                    if ((StringUtil.bj(global::au.bhv.s) >= 0 || StringUtil.bj(global::au.bhv.t) >= 0) & global::au.bhv.bhw)
+                    {
+                        AppState.qz.b();
+                    }
+
                     if (EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.g)
                     {
                         KeyboardEmitter.b.cif(Convert.ToInt16(EmulatorConfig.Emulators[EmulatorConfig.CurrentIndex].i.d));

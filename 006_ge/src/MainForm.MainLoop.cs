@@ -1340,6 +1340,7 @@ public partial class MainForm : Form
 						AppOptions2.ad = StringUtil.aj(AppOptions2.ad);
 						global::AppState.bg.b("General", "ExcludedMAMERoms", AppOptions2.ad);
 						global::AppState.bg.cff();
+						EmulatorConfig.a("Removing Game", GameList.i[global::AppState.ol].d, GameList.i[global::AppState.ol].p, 0, false);
 						// Removing the last entry (ol == oj) moves the selection back by one, so
 						// it stays inside the shortened list.
 						if (global::AppState.ol == global::AppState.ListCount)
@@ -1352,7 +1353,6 @@ public partial class MainForm : Form
 						global::AppState.CurrentScreen = 69;
 						global::AppState.th = true;
 						global::AppState.tg = false;
-						EmulatorConfig.a("Removing Game", GameList.i[global::AppState.ol].d, GameList.i[global::AppState.ol].p, 0, false);
 						EmulatorConfig.a("Ready");
 						global::AppState.te = false;
 						global::AppState.na = 16;
@@ -3399,18 +3399,18 @@ public partial class MainForm : Form
 				global::AppState.ke = true;
 				if (global::AppState.ke && !global::AppState.rf)
 				{
-					// Frame limiter: sleeps for the elapsed time minus 1 ms when a frame took less
-					// than 1000/cg ms. For example, with cg 60 and 10 ms elapsed, it sleeps 9 ms.
-					// The formula reduces to elapsed − 1 and is not the time left in the frame.
+					// Frame limiter: sleeps for the time left in the frame minus 1 ms when a frame
+					// took less than 1000/cg ms. For example, with cg 60 and 10 ms elapsed, it
+					// sleeps 6 ms; with none measured, it sleeps a frame less 1 ms.
 					int elapsed = this.ReadTickCount() - asp;
 					if ((double)elapsed < 1000.0 / (double)global::AppState.cg)
 					{
 						double divisor = 1.0;
 						if (elapsed <= 0)
 						{
-							elapsed = Convert.ToInt32(1000.0 / (double)global::AppState.cg);
+							elapsed = 0;
 						}
-						double delay = 1000.0 / (double)global::AppState.cg - (1000.0 / (double)global::AppState.cg - (double)elapsed);
+						double delay = 1000.0 / (double)global::AppState.cg - (double)elapsed;
 						delay -= 1.0;
 						if (Convert.ToInt32(delay / divisor) >= 1)
 						{
